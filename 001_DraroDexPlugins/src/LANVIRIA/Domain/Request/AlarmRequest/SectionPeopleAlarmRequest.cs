@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+{
+    /// <summary>
+    /// One alarm type as a string, but list IDs as an array. Several people lists can therefore be
+    /// searched under a single type.
+    /// </summary>
+    public class SectionPeopleAlarmRequest : SectionAlarmRequest
+    {
+        /// <summary>
+        /// 選択対象
+        /// </summary>
+        [JsonProperty(PropertyName = "alarm_type")]
+        public string AlarmType { get; set; }
+
+        /// <summary>
+        /// リストID配列
+        /// </summary>
+        [JsonProperty(PropertyName = "matching_list_id")]
+        public List<string> MatchingListID { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using Newtonsoft.Json;
+
+namespace DraroDex.Plugins.LANVIRIA.Domain.Request.LPRGroupRequest
+{
+    /// <summary>
+    /// Adds only app_type to what BaseRequest already sends. Which group list is fetched depends on
+    /// which request class is used.
+    /// </summary>
+    public class GetContainerGroupRequest : BaseRequest
+    {
+        /// <summary>
+        /// アプリ種別
+        /// </summary>
+        [JsonProperty(PropertyName = "app_type")]
+        public string AppType { get; set; }
+    }
+}

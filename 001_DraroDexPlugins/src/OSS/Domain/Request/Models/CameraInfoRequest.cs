@@ -1,0 +1,23 @@
+using Newtonsoft.Json;
+using System.Collections.Generic;
+
+namespace DraroDex.Plugins.OSS.Domain.Request.Models
+{
+    /// <summary>
+    /// Search condition of CameraInfo
+    /// </summary>
+    public class CameraInfoRequest : BaseRequest
+    {
+        /// <summary>
+        ///
+        /// </summary>
+        [JsonProperty(PropertyName = "srv_id")]
+        public List<string> SrvId { get; set; }
+
+        /// <summary>
+        /// 
+        /// </summary>
+        [JsonProperty(PropertyName = "status")]
+        public string Status { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest 
+{
+    public class SetFreeTextSearchPermissionRequest : BaseRequest
+    {
+        /// <summary>
+        /// 
+        /// </summary>
+        [Newtonsoft.Json.JsonProperty(PropertyName = "user_name")]
+        public string UserName { get; set; }
+    }
+}

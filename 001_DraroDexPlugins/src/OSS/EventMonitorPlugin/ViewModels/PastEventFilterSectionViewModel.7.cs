@@ -1,0 +1,175 @@
+using DraroDex.DataAccess;
+using DraroDex.Plugins.OSS.Common.Imports.TextDetection;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain.Models;
+using DraroDex.Plugins.OSS.Domain.Response;
+using DraroDex.Plugins.OSS.Domain.Response.AlarmMatching;
+using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
+using DraroDex.Plugins.OSS.Domain.Response.OccupancyResponse;
+using DraroDex.Plugins.OSS.Domain.Response.PeopleLocationResponse;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.MapEventTab;
+using DraroDex.Plugins.OSS.Models;
+using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.ViewModels.AI;
+using DraroDex.Plugins.OSS.ViewModels.AI.AIOccupancy;
+using DraroDex.Plugins.OSS.ViewModels.AI.AIPeopleLocation;
+using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
+using DraroDex.Plugins.OSS.ViewModels.Thumbnail;
+using DraroDex.Plugins.OSS.ViewModels.Video;
+using DraroDex.Plugins.OSS.Views.GlobalPlayback;
+using DraroDex.Plugins.OSS.Views.PlaybackControl;
+using DraroDex.Services.NetworkClient.Http.DTO.Audio;
+using DraroDex.Services.NetworkClient.Http.DTO.People;
+using DraroDex.Video.Playback;
+using DraroDex.Video.Shared;
+using Microsoft.Xaml.Behaviors.Core;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Interop;
+using System.Windows.Markup;
+using System.Windows.Threading;
+
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
+{
+	public partial class PastEventFilterSectionViewModel : AIPluginViewModel, IDisposable
+	{
+		/// <summary>
+		/// Drops every cached past-event resource that this section holds, so a later search starts
+		/// with no stale state. Each step except the session map is guarded against null, so it can
+		/// run before those fields are set.
+		/// </summary>
+		private void ReleaseMemoryProperties()
+		{
+			bool flag = this.FaceAlarmDetails != null;
+			if (flag)
+			{
+				this.FaceAlarmDetails = null;
+			}
+			// Cancelling the token comes before stopping the background alarm thread, so any work
+			// still running sees the cancellation before the thread is torn down.
+			bool flag2 = this._CancelTokenPastEventTab != null;
+			if (flag2)
+			{
+				this._CancelTokenPastEventTab.Cancel();
+			}
+			this.StopThreadGetAlarmBackground();
+			bool flag3 = this._LogMultiThreadGetThumbnailPastEvent != null;
+			if (flag3)
+			{
+				this._LogMultiThreadGetThumbnailPastEvent.Clear();
+			}
+			bool flag4 = this._LocalAlarmPastEventThread != null;
+			if (flag4)
+			{
+				this._LocalAlarmPastEventThread.Clear();
+			}
+			bool flag5 = this._LocalCachePastAlarmModels != null;
+			if (flag5)
+			{
+				this._LocalCachePastAlarmModels.Clear();
+			}
+			// Unlike the fields above, this map is cleared without a null check, so it must always
+			// be set before this runs.
+			this._SessionIDByAIServer.Clear();
+			this.SearchButtonName = null;
+		}
+
+		/// <summary>
+		/// Returns the filter on/off state keyed by system type, with an entry only for each model
+		/// that exists. A section with no models gives an empty dictionary, never null.
+		/// </summary>
+		public Dictionary<Constants.SystemType, bool> GetFilterControlStatusPastEvent()
+		{
+			Dictionary<Constants.SystemType, bool> filterControlStatus = new Dictionary<Constants.SystemType, bool>();
+			bool flag = this.FacePastEventModel != null;
+			if (flag)
+			{
+				filterControlStatus.Add(Constants.SystemType.Face, this.FacePastEventModel.IsOnFilter);
+			}
+			bool flag2 = this.PeoplePastEventModel != null;
+			if (flag2)
+			{
+				filterControlStatus.Add(Constants.SystemType.People, this.PeoplePastEventModel.IsOnFilter);
+			}
+			bool flag3 = this.AIVMDPastEventModel != null;
+			if (flag3)
+			{
+				filterControlStatus.Add(Constants.SystemType.Aivmd, this.AIVMDPastEventModel.IsOnFilter);
+			}
+			bool flag4 = this.SoundPastEventModel != null;
+			if (flag4)
+			{
+				filterControlStatus.Add(Constants.SystemType.Sound, this.SoundPastEventModel.IsOnFilter);
+			}
+			bool flag5 = this.OccupancyPastEventModel != null;
+			if (flag5)
+			{
+				filterControlStatus.Add(Constants.SystemType.Occupancy, this.OccupancyPastEventModel.IsOnFilter);
+			}
+			bool flag6 = this.VehiclePastEventModel != null;
+			if (flag6)
+			{
+				filterControlStatus.Add(Constants.SystemType.Vehicle, this.VehiclePastEventModel.IsOnFilter);
+			}
+			bool flag7 = this.AnomalyPastEventModel != null;
+			if (flag7)
+			{
+				filterControlStatus.Add(Constants.SystemType.Anomaly, this.AnomalyPastEventModel.IsOnFilter);
+			}
+			bool flag8 = this.LPRPastEventModel != null;
+			if (flag8)
+			{
+				filterControlStatus.Add(Constants.SystemType.LPR, this.LPRPastEventModel.IsOnFilter);
+			}
+			bool flag9 = this.OCRPastEventModel != null;
+			if (flag9)
+			{
+				// The OCR model is reported under SystemType.Genesis, not under a type of its own
+				// name, so readers of this dictionary must look it up by Genesis.
+				filterControlStatus.Add(Constants.SystemType.Genesis, this.OCRPastEventModel.IsOnFilter);
+			}
+			bool flag10 = this.ContainerPastEventModel != null;
+			if (flag10)
+			{
+				filterControlStatus.Add(Constants.SystemType.Container, this.ContainerPastEventModel.IsOnFilter);
+			}
+			bool flag11 = this.CustomPastEventModel != null;
+			if (flag11)
+			{
+				filterControlStatus.Add(Constants.SystemType.Custom, this.CustomPastEventModel.IsOnFilter);
+			}
+			return filterControlStatus;
+		}
+
+		/// <summary>
+		/// The release step runs at most once. The flag is set even when the method is called
+		/// again, and the release step runs whether or not disposing is true.
+		/// </summary>
+		protected virtual void Dispose(bool disposing)
+		{
+			bool flag = !this._DisposedValue;
+			if (flag)
+			{
+                this.ReleaseMemoryProperties();
+			}
+            this._DisposedValue = true;
+		}
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			// This forces a full collection on every dispose so that the released caches are
+			// reclaimed at once. It blocks the calling thread while the collection runs.
+			GC.Collect();
+			GC.SuppressFinalize(this);
+		}
+
+		public delegate void OnHandleEventMonitorSizeChangedEventHandler();
+
+		public delegate void OnHandleRefreshBorderBrushColorEventHandler(Constants.SystemType systemType);
+	}
+}

@@ -1,0 +1,12 @@
+namespace DraroDex.Plugins.OSS.Models.Class
+{
+    /// <summary>
+    /// Adds nothing to FeaturePreset; only the type differs.
+    /// </summary>
+    public class ShoesItemPreset:FeaturePreset
+    {
+        public ShoesItemPreset()
+        {
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace DraroDex.Plugins.OSS.Views.UserControls
+{
+    /// <summary>
+    /// Interaction logic for UserManagementControl.xaml
+    /// </summary>
+    public partial class UserManagementControl : UserControl
+    {
+        /// <summary>
+        /// Loads the XAML layout, which holds only an empty grid.
+        /// </summary>
+        public UserManagementControl()
+        {
+            InitializeComponent();
+        }
+
+        private void OpenFilterPopup(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}

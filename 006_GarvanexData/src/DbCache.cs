@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using CentralServer;
+
+namespace Garvanex.Data
+{
+    /// <summary>
+    /// Bundles the per-type entity maps with the lookup data built for the same database type.
+    /// </summary>
+    public class DbCache
+    {
+        public DatabaseType DatabaseType { get; }
+        public Dictionary<Type, IReadOnlyEntityMap> Cache { get; }
+
+        public LookupData LookupData { get; }
+    }
+}

@@ -1,0 +1,28 @@
+using SharpDX;
+
+namespace Garvanex.D2D.Maps.ImageMap
+{
+    public class MapClientFactory : IFactory
+    {
+        public ISceneRenderer CreateRenderer()
+        {
+            return new MapRenderer();
+        }
+
+        public IController CreateController(IUiEventSource ui)
+        {
+            return new ImageMapClientController(ui);
+        }
+
+        public ISceneResources CreateResources()
+        {
+            // A null back color means Clear is called with no color; handles of selected items are
+            // drawn in yellow.
+            return new MapResources
+            {
+                BackColor = null,
+                HandleSelectedBrushColor = new Color4(Color.Yellow.ToVector4())
+            };
+        }
+    }
+}

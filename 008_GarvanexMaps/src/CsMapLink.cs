@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using CentralServer;
+
+using Garvanex.D2D.Maps;
+using Garvanex.Infrastructure.Utililities;
+using Garvanex.Maps.Properties;
+
+namespace Garvanex.Maps {
+    /// <summary>
+    /// Wraps map link from CsServer.
+    /// </summary>
+    public class CsMapLink : MapLink, ICsObjectWrapper, ICsMapItem, IInitializableMapItem {
+        /// <summary>
+        /// Creates <see cref="CsMapLink"/>.
+        /// </summary>
+        public CsMapLink() { }
+
+        /// <summary>
+        /// Creates <see cref="CsMapLink"/>.
+        /// </summary>
+        /// <param name="other">Other item to clone.</param>
+        public CsMapLink(CsMapLink other):base((MapLink)other) {
+            // Copies the shared references; the base constructor handles the rest of the item
+            // state.
+            this.MapItem=other.MapItem;
+            this.LinkedResource=other.LinkedResource;
+        }
+
+        /// <summary>
+        /// Gets base map item.
+        /// </summary>
+        public MapItem MapItem { get; private set; }
+
+        /// <summary>
+        /// Gets linked map.
+        /// </summary>
+        public IResource LinkedResource { get; private set; }
+
+        /// <summary>
+        /// Gets second linked item.
+        /// </summary>
+        public IResource LinkedResource2 { get { return this.LinkedResource; } }
+
+        public ICSObject CSObject { get { return this.MapItem; } }
+
+        /// <summary>
+        /// Returns false only when saved display settings exist and SetUiData rejects them.
+        /// </summary>
+        public bool Initialize(MapData data, MapItem mapItem, IDictionary<int, IResource> resources) {
+            IResource linkedResource=resources.GetValueOrDefault(mapItem.LinkedResourceId);
+            this.MapItem=mapItem;
+            this.LinkedResource=linkedResource;
+            // With no linked map the number is the count of map links already present plus one.
+            this.Title=(linkedResource!=null)?linkedResource.Title
+                                          :string.Format(
+                                              Resources.MapLink_DefaultTitle_Format,
+                                              data.GetAllItems().OfType<MapLink>().Count()+1);
+            if(string.IsNullOrWhiteSpace(mapItem.UIData))
+                return true;
+            if(this.SetUiData(data,mapItem.UIData))
+                return true;
+            return false;
+        }
+        public override object Clone() {
+            return new CsMapLink(this);
+        }
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using CentralServer;
+using CentralServer.BaseTypes.Serialization;
+using CentralServer.Serialization.Internal;
+using ControlPanels;
+using ControlPanels.Managed;
+using Garvanex.ActionCenter.Managed.Serialization;
+using Garvanex.Core.Data.Processes;
+using Garvanex.D2D;
+using Garvanex.Data;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Properties;
+using Garvanex.Scheduling;
+using Garvanex.Shell.Views.DetailViews.AnalyticsDefinitions.Analytics.Meta;
+using Garvanex.Shell.Helpers;
+using Garvanex.Shell.Renderers;
+using Garvanex.Shell.Views.Windows;
+using Garvanex.SystemReports.Serialization.Internal;
+using Garvanex.Views;
+using Garvanex.Windows.Forms;
+using ManagedUtilities;
+using Managed.WebUtilities;
+using Newtonsoft.Json;
+using CentralServer.RemoteAccess;
+using Garvanex.Data.CentralServerIntegration;
+using Garvanex.VmsDataServer.Serialization.Internal;
+
+namespace Garvanex.Shell.Views.DetailViews.ControlPanel
+{
+    public class ControlPanelViewModel : ResourceViewModel<CentralServer.ControlPanel>
+    {
+        /// <summary>
+        /// Readers get the whole dictionary through this field. The polling loop never changes a
+        /// published dictionary; it builds a copy and swaps the reference, so readers on other
+        /// threads see either the old or the new set, never a half-updated one.
+        /// </summary>
+        private volatile Dictionary<string, ControlPanelItemValue> _controlPanelItemValues = new Dictionary<string, ControlPanelItemValue>();
+
+        public ControlPanelViewModel()
+            : base(DatabaseType.Single)
+        {
+
+            this.PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.Details));
+            this.PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ControlPanelItems2));
+        }
+
+        public Dictionary<string, ControlPanelItemValue> ControlPanelItemValues => _controlPanelItemValues;
+
+        protected override bool ApplyChanges()
+        {
+            var controlPanelItemsPageViewModel = PageViewModelInfos[PageViewType.ControlPanelItems2].ViewModel as ControlPanelItemsPageViewModel2;
+            // The items page model is null until that page has been created; then there is nothing
+            // to check. If BeforeApply returns false, the save stops before the base method runs.
+            if (controlPanelItemsPageViewModel != null && !controlPanelItemsPageViewModel.ControlPanelControlViewModel.BeforeApply())
+                return false;
+            return base.ApplyChanges();
+        }
+
+        protected override void Load(CentralServer.ControlPanel resource, ObjectResult response)
+        {
+            base.Load(resource, response);
+            TaskHelpers.SwallowCancellation(LoadControlPanelItemValues(CancellationToken), CancellationToken);
+        }
+
+        async System.Threading.Tasks.Task LoadControlPanelItemValues(System.Threading.CancellationToken cancellationToken)
+        {
+            // Start empty so values from a previously loaded panel are not kept.
+            _controlPanelItemValues = new Dictionary<string, ControlPanelItemValue>();
+            uint version = 0;
+            // Zero makes the first fetch run at once. After that every poll waits 5000 ms, whether
+            // the last one worked or failed.
+            int delay = 0;
+            while (true)
+            {
+                try
+                {
+                    await System.Threading.Tasks.Task.Delay(delay, cancellationToken);
+                    await System.Threading.Tasks.Task.Run(() =>
+                    {
+                        var controlPanelAdmin = RemoteCoreTransport
+                            .GetControlPanelAdmin(Globals.CurrentSession.Connection.GetCurrentSession().AdminSession);
+                        // The returned version is passed to the next call. The first call uses 0.
+                        version = controlPanelAdmin.GetUpdatedItemValues(version, out var items);
+                        // Copy first, then merge the changed values, so entries left out of this
+                        // response keep their last known value.
+                        var itemValues = new Dictionary<string, ControlPanelItemValue>(_controlPanelItemValues);
+                        foreach (var keyValuePair in items)
+                            itemValues[keyValuePair.Key] = keyValuePair.Value;
+                        _controlPanelItemValues = itemValues;
+                    }, cancellationToken);
+                    delay = 5000;
+                }
+                catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
+                {
+                    break; // Don't throw exception. Just silently exit when a cancellation is requested.
+                }
+                catch
+                {
+                    delay = 5000;
+                    // Ignore all other exceptions.
+                }
+            }
+        }
+
+        public async System.Threading.Tasks.Task<Dictionary<string,ControlPanelItem>> GetControlPanelItemsAsync()
+        {
+            return await System.Threading.Tasks.Task.Run(() =>
+            {
+                var controlPanelAdmin = RemoteCoreTransport.GetControlPanelAdmin(Globals.CurrentSession.Connection.GetCurrentSession().AdminSession);
+                controlPanelAdmin.GetItems(0, out var items);
+                return items;
+            }, CancellationToken);
+        }
+
+        protected override CentralServer.ControlPanel GetNewItem()
+        {
+            CentralServer.ControlPanel entity = base.GetNewItem();
+            // New panels are always tied to the central server.
+            entity.ServerId = BuiltInResources.CenralServerId;
+            return entity;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Garvanex.Shell.Views.DetailViews
+{
+    /// <summary>
+    /// Exposes a title string.
+    /// </summary>
+    public interface ITitleProvider
+    {
+        string Title { get; }
+    }
+}

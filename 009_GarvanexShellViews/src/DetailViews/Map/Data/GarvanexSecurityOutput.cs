@@ -1,0 +1,180 @@
+using CentralServer;
+using Garvanex.D2D.Maps;
+using Garvanex.Infrastructure.Utililities;
+using Garvanex.Maps;
+using Garvanex.D2D;
+using Garvanex.Infrastructure.Annotations;
+using Garvanex.Shell.Views.Common.Editors;
+using Garvanex.Controls.Grids.CustomPropertyGrid;
+using Garvanex.Shell.Views.DetailViews.Map.Editors;
+using Garvanex.Controls.CustomRepositoryItem.Generic;
+using Garvanex.Shell.Views.DetailViews.Map.Editors.ResourceIdEditor;
+using System.Linq;
+using System.ComponentModel.DataAnnotations;
+
+using XTS = CentralServer;
+
+namespace Garvanex.Shell.Views.DetailViews.Map.Data
+{
+    /// <summary>
+    /// SecurityOutput
+    /// </summary>
+    public class GarvanexSecurityOutput : SecurityOutput, IGarvanexMapObject
+    {
+        /// <summary>
+        /// Map items of this kind may always be cloned.
+        /// </summary>
+        public bool IsCloneable { get; } = true;
+
+        public GarvanexSecurityOutput()
+        {
+            StateTitle = "SecurityOutput state";
+        }
+
+        /// <summary>
+        /// The copy shares the same MapItem instance as the source, so edits to linked ids on
+        /// either one change both.
+        /// </summary>
+        public GarvanexSecurityOutput(GarvanexSecurityOutput other)
+            : base(other)
+        {
+            DefaultTitle = other.DefaultTitle;
+            MapItem = other.MapItem;
+            Title = other.Title;
+        }
+
+        public string DefaultTitle { get; set; }
+
+        /// <summary>
+        /// The linked id lives on the shared MapItem; setting it also refreshes the title.
+        /// </summary>
+        public int LinkedResourceId
+        {
+            get { return MapItem.LinkedResourceId; }
+            set
+            {
+                MapItem.LinkedResourceId = value;
+                UpdateTitle();
+            }
+        }
+
+        /// <summary>
+        /// Unlike LinkedResourceId, setting this does not change the title.
+        /// </summary>
+        public int LinkedResourceId2
+        {
+            get { return MapItem.LinkedResourceId2; }
+            set
+            {
+                MapItem.LinkedResourceId2 = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets map item.
+        /// </summary>
+        public XTS.MapItem MapItem { get; private set; }
+        public ICSObject CSObject
+        {
+            get { return MapItem; }
+        }
+        /// <summary>
+        /// The default title number is one more than the count of security outputs already in the
+        /// map data.
+        /// </summary>
+        public void Initialize(MapData data, XTS.MapItem mapItem)
+        {
+            MapItem = mapItem;
+            DefaultTitle = string.Format(
+                  Garvanex.Maps.Properties.Resources.SecurityOutput_DefaultTitle_Format,
+                 data.GetAllItems().OfType<SecurityOutput>().Count() + 1);
+            // The title is set before UI data is applied, so a map with no stored UI data still
+            // has a title.
+            UpdateTitle();
+
+            // Blank or whitespace UI data is skipped; the item then keeps its defaults.
+            if (string.IsNullOrWhiteSpace(mapItem.UIData))
+            {
+                return;
+            }
+
+            SetUiData(data, mapItem.UIData);
+        }
+        /// <summary>
+        /// Writes the current scene state back into the map item so it is saved with it.
+        /// </summary>
+        public void UpdateCSObject(MapData scene)
+        {
+            MapItem.UIData = GetUiData(scene);
+        }
+
+        public override object Clone()
+        {
+            return new GarvanexSecurityOutput(this);
+        }
+
+        protected override IUiProperties CreateUiProperties()
+        {
+            return new GarvanexSecurityOutputUiProperties(this);
+        }
+
+        private void UpdateTitle()
+        {
+            // A linked resource gives its display name as the title; id 0 means no link and uses
+            // the default title.
+            Title = MapItem.LinkedResourceId != 0
+                ? (MapItem.LinkedResourceId).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter)
+                : DefaultTitle;
+        }
+
+        private class GarvanexSecurityOutputUiProperties : GarvanexUiMapIconItemProperties<GarvanexSecurityOutput>
+        {
+            public GarvanexSecurityOutputUiProperties(GarvanexSecurityOutput owner)
+                : base(owner)
+            {
+            }
+
+            /// <summary>
+            /// Changing the resource in the grid goes through the owner setter, which also updates
+            /// the title.
+            /// </summary>
+            [UsedImplicitly]
+            [System.ComponentModel.Category("Appearance")]
+            [Display(Name = "GarvanexSecurityOutputUiProperties_LinkedResource", ResourceType = typeof(Garvanex.Shell.Properties.Resources), Order = 200)]
+            [EditorControl(typeof(CustomRepositoryItem<SecurityOutputIdEditor>), true, true, DevExpress.Utils.DefaultBoolean.Default, DevExpress.Utils.DefaultBoolean.Default)]
+            public int LinkedResourceId
+            {
+                get { return Owner.LinkedResourceId; }
+                set { Owner.LinkedResourceId = value; }
+            }
+
+            /// <summary>
+            /// Shows state.
+            /// </summary>
+            [UsedImplicitly]
+            [System.ComponentModel.Category("Appearance")]
+            [Display(Name = "GarvanexIndicatorUiProperties_ShowState", ResourceType = typeof(Garvanex.Shell.Properties.Resources), Order = 1000)]
+            [EditorControl(typeof(DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit), false, true, DevExpress.Utils.DefaultBoolean.Default, DevExpress.Utils.DefaultBoolean.Default)]
+            public bool ShowState
+            {
+                get { return Owner.ShowState; }
+                set { Owner.ShowState = value; }
+            }
+            /// <summary>
+            /// Gets or sets the linked resource identifier.
+            /// </summary>
+            /// <value>
+            /// The linked resource identifier.
+            /// </value>
+            [UsedImplicitly]
+            [System.ComponentModel.Category("Appearance")]
+            [Display(Name = "GarvanexUiProperties_LinkedChannel", ResourceType = typeof(Garvanex.Shell.Properties.Resources), Order = 1100)]
+            [EditorControl(typeof(CustomRepositoryItem<ChannelIdEditor>), true, true, DevExpress.Utils.DefaultBoolean.Default, DevExpress.Utils.DefaultBoolean.Default)]
+            public int LinkedResourceId2
+            {
+                get { return Owner.LinkedResourceId2; }
+                set { Owner.LinkedResourceId2 = value; }
+            }
+        }
+    }
+}

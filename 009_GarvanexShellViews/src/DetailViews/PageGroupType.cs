@@ -1,0 +1,10 @@
+namespace Garvanex.Shell.Views.DetailViews
+{
+    /// <summary>
+    /// Single page group for detail views.
+    /// </summary>
+    public enum PageGroupType
+    {
+        Default,
+    }
+}

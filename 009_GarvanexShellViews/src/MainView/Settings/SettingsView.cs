@@ -1,0 +1,7 @@
+namespace Garvanex.Shell.Views.MainView.Settings
+{
+    public partial class SettingsView : MultiPageDialogView
+    {
+
+    }
+}

@@ -1,0 +1,51 @@
+using CentralServer;
+
+namespace Garvanex.Shell.Views.TableViews.Configuration
+{
+  public abstract class ConfigurationResourceTableViewModel<T> : ResourceTableViewModel<T> where T : ResourceTableItem
+  {
+    /// <summary>
+    /// Maps each resource type to the view that lists it; unmapped types return None, which means
+    /// the edit dialog opens instead.
+    /// </summary>
+    protected override ViewType GetViewTypeForItem(T item)
+    {
+      switch (item.ItemType)
+      {
+        case ResourceType.Server:
+          return ViewType.Servers;
+
+        case ResourceType.User:
+        case ResourceType.UserGroup:
+          return ViewType.Users;
+
+        case ResourceType.Device:
+          return ViewType.Devices;
+
+        case ResourceType.DeviceChannel:
+          return ViewType.Channels;
+
+        case ResourceType.VideoWall:
+          return ViewType.VideoWalls;
+
+        case ResourceType.UserButton:
+          return ViewType.UserButtons;
+
+        case ResourceType.DataChannel:
+          return ViewType.DataChannels;
+    case ResourceType.Map:
+          return ViewType.Maps;
+
+        case ResourceType.Layout:
+          return ViewType.Layouts;
+
+        case ResourceType.ExternalService:
+          return ViewType.ExternalServices;
+
+        case ResourceType.VisualGroup:
+          return ViewType.VisualGroups;
+      }
+      return ViewType.None;
+    }
+  }
+}
