@@ -9,6 +9,13 @@ namespace Garvanex.Data
     /// </summary>
     public class DbCache
     {
+        public DbCache(DatabaseType databaseType, Dictionary<Type, IReadOnlyEntityMap> cache, LookupData lookupData)
+        {
+            DatabaseType = databaseType;
+            Cache = cache;
+            LookupData = lookupData;
+        }
+
         public DatabaseType DatabaseType { get; }
         public Dictionary<Type, IReadOnlyEntityMap> Cache { get; }
 

@@ -21,6 +21,25 @@ namespace Garvanex.Data
         /// </summary>
         private readonly IDictionary<CSObjectTypes, IList<CsRelationDefinition>> _relations;
 
+        /// <summary>
+        /// Registers the key properties by which stored objects point at the object they belong to.
+        /// </summary>
+        public CsRelationsHelper()
+        {
+            _relations = new Dictionary<CSObjectTypes, IList<CsRelationDefinition>>();
+            AddRelation<DeviceChannel, int>(x => x.ParentId, typeof(Device), RelationTypes.Parent);
+            AddRelation<Device, int>(x => x.ParentId, typeof(Server), RelationTypes.Parent);
+            AddRelation<ServerStorage, int>(x => x.ServerId, typeof(Server), RelationTypes.Parent);
+            AddRelation<BinaryData, int>(x => x.ResourceId, typeof(IResource), RelationTypes.Parent);
+            AddRelation<MapItem, int>(x => x.ResourceId, typeof(Map), RelationTypes.Parent);
+            AddRelation<Permission, int>(x => x.ResourceId, typeof(IResource), RelationTypes.Parent);
+            AddRelation<Permission, int>(x => x.RecipientId, typeof(IResource), RelationTypes.Dependency);
+            AddRelation<ResourceFolderRelation, int>(x => x.ResourceId, typeof(IResource), RelationTypes.Parent);
+            AddRelation<ResourceFolderRelation, int>(x => x.FolderId, typeof(Folder), RelationTypes.Dependency);
+            AddRelation<UserFolderRelation, int>(x => x.UserId, typeof(User), RelationTypes.Parent);
+            AddRelation<UserFolderRelation, int>(x => x.FolderId, typeof(Folder), RelationTypes.Dependency);
+        }
+
         public IDictionary<CSObjectTypes, IList<CsRelationDefinition>> Relations
         {
             get { return _relations; }

@@ -5,9 +5,9 @@ namespace Garvanex.Data
     /// </summary>
     public class Verb
     {
-        public Garvanex.CentralServer.UserPermissions AllowedPermission { get; set; }
-        public Garvanex.CentralServer.ResourceType To { get; set; }
-        public Garvanex.CentralServer.ResourceType From { get; set; }
-        public Garvanex.CentralServer.UserPermissions DepenendsOn { get; set; }
+        public CentralServer.UserPermissions AllowedPermission { get; set; }
+        public CentralServer.ResourceType To { get; set; }
+        public CentralServer.ResourceType From { get; set; }
+        public CentralServer.UserPermissions DepenendsOn { get; set; }
     }
 }

@@ -192,7 +192,7 @@ namespace Garvanex.D2D
 
             // A single-threaded factory, so all drawing calls have to come from the UI thread,
             // which is why work is queued with BeginInvoke.
-            _disposables.Add(_factory = new SharpDX.Direct2D1.Factory(FactoryType.SingleThreaded, DebugLevel.None));
+            _disposables.Add(_factory = new SharpDX.Direct2D1.Factory(SharpDX.Direct2D1.FactoryType.SingleThreaded, DebugLevel.None));
             _disposables.Add(_directWriteFactory = new Factory());
 
             _disposables.Add(_renderTarget = new WindowRenderTarget(_factory, new RenderTargetProperties(new PixelFormat(SharpDX.DXGI.Format.B8G8R8A8_UNorm, AlphaMode.Premultiplied)), new HwndRenderTargetProperties() { Hwnd = Handle, PixelSize = ClientSize.ToSize2(), PresentOptions = PresentOptions.None }));

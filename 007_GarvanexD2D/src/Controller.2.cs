@@ -5,9 +5,10 @@ namespace Garvanex.D2D
 {
     /// <summary>
     /// Base for controllers that publish an immutable scene snapshot for rendering: edits happen
-    /// under the monitor, readers take the latest snapshot via GetBuffer.
+    /// under the monitor, readers take the latest snapshot via GetBuffer. Controller&lt;T&gt; adds
+    /// the typed data and the client area on top of it.
     /// </summary>
-    public abstract class Controller : IDisposable
+    public abstract class Controller : IController, IDisposable
     {
         private readonly SynchronizedMonitor _monitor;
         private readonly object _bufferLock = new object();
@@ -22,12 +23,41 @@ namespace Garvanex.D2D
             _monitor.Updated += delegate { UpdateBuffer(); };
         }
 
-        public bool RaiseUpdated { get; set; }
+        protected bool _raiseUpdated;
 
+        public bool RaiseUpdated
+        {
+            get { return _raiseUpdated; }
+            set { _raiseUpdated = value; }
+        }
+
+        public bool IsDisposed { get; private set; }
+
+        /// <summary>
+        /// A second Dispose returns at once, so Dispose(bool) runs at most once.
+        /// </summary>
         public virtual void Dispose()
         {
+            if (IsDisposed)
+            {
+                return;
+            }
             Dispose(true);
+            IsDisposed = true;
             GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Enters the monitor for writing; the snapshot is rebuilt when the outermost entry ends.
+        /// </summary>
+        public IDisposable Lock()
+        {
+            return LockWrite();
+        }
+
+        public void RequestUpdate()
+        {
+            _monitor.RequestUpdate();
         }
 
         /// <summary>
@@ -47,6 +77,9 @@ namespace Garvanex.D2D
             return _monitor.Enter(true, checkReentrancy);
         }
 
+        /// <summary>
+        /// Runs BeforeUpdate under the write lock; leaving the write lock publishes a new snapshot.
+        /// </summary>
         public void Update()
         {
             using (LockWrite())
@@ -56,8 +89,7 @@ namespace Garvanex.D2D
         }
 
         /// <summary>
-        /// Requests a new snapshot when BeforeUpdate reports a change or force is set; the
-        /// parameterless Update only runs BeforeUpdate and never requests one.
+        /// Requests a new snapshot when BeforeUpdate reports a change or force is set.
         /// </summary>
         public void Update(bool force)
         {
@@ -88,8 +120,16 @@ namespace Garvanex.D2D
             return _monitor.Enter(false, checkReentrancy);
         }
 
+        /// <summary>
+        /// Notifications arriving after Dispose are dropped, so no subscriber sees a disposed
+        /// controller.
+        /// </summary>
         protected virtual void OnUpdated()
         {
+            if (IsDisposed)
+            {
+                return;
+            }
             EventHandler h = Updated;
             if (h != null)
             {

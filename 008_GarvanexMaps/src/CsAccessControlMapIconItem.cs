@@ -4,6 +4,8 @@ using System.Linq;
 using Garvanex.D2D;
 using Garvanex.D2D.Maps;
 using Garvanex.Data;
+using Garvanex.Controls;
+using Garvanex.Resources.Media;
 using CentralServer;
 using Garvanex.Infrastructure.Utililities;
 using MapItem = CentralServer.MapItem;
@@ -16,7 +18,7 @@ namespace Garvanex.Maps
     /// Access-control device icon that wraps a server map item and its linked resource, with a
     /// title and an icon chosen from that resource.
     /// </summary>
-    public class CsAccessControlMapIconItem : AccessControlMapIconItem, ICsObjectWrapper, ICsMapItem, IInitializableMapItem
+    public class CsAccessControlMapIconItem : AccessControlMapIconItem, ICsObjectWrapper, ICsMapItem, ICsMapItemInitialize
     {
         public CsAccessControlMapIconItem()
         {

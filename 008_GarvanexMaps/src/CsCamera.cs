@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using CentralServer;
+using MapItem = CentralServer.MapItem;
 using Garvanex.D2D;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Ui;
@@ -13,7 +14,7 @@ namespace Garvanex.Maps {
     /// <summary>
     /// Wraps camera from CsServer.
     /// </summary>
-    public class CsCamera : Camera, ICsObjectWrapper, ICsMapItem, IInitializableMapItem, ITrackable {
+    public class CsCamera : Camera, ICsObjectWrapper, ICsMapItem, ICsMapItemInitialize, ITrackable {
         /// <summary>
         /// Creates <see cref="CsCamera"/>.
         /// </summary>

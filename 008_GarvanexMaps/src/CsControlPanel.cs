@@ -14,7 +14,7 @@ namespace Garvanex.Maps
     /// Control panel that wraps a server map item and the resource it links to, so it can be placed
     /// on the map.
     /// </summary>
-    public class CsControlPanel : ControlPanel, ICsObjectWrapper, ICsMapItem, IInitializableMapItem
+    public class CsControlPanel : ControlPanel, ICsObjectWrapper, ICsMapItem, ICsMapItemInitialize
     {
         #region Constructor
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using CentralServer;
+using MapItem = CentralServer.MapItem;
 
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
@@ -12,7 +13,7 @@ namespace Garvanex.Maps {
     /// <summary>
     /// Wraps map link from CsServer.
     /// </summary>
-    public class CsMapLink : MapLink, ICsObjectWrapper, ICsMapItem, IInitializableMapItem {
+    public class CsMapLink : MapLink, ICsObjectWrapper, ICsMapItem, ICsMapItemInitialize {
         /// <summary>
         /// Creates <see cref="CsMapLink"/>.
         /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
+using MapItem = CentralServer.MapItem;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps.Properties;
@@ -10,7 +11,7 @@ namespace Garvanex.Maps {
     /// <summary>
     /// Wraps map item from CsServer.
     /// </summary>
-    public class CsZone : Zone, ICsObjectWrapper, ICsMapItem, IInitializableMapItem {
+    public class CsZone : Zone, ICsObjectWrapper, ICsMapItem, ICsMapItemInitialize {
         /// <summary>
         /// Creates <see cref="CsZone"/>.
         /// </summary>

@@ -19,7 +19,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using DraroDex.Plugins.OSS.Common.Data;
 using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
@@ -34,13 +33,11 @@ using DraroDex.Plugins.OSS.Views.UserControls;
 using Microsoft.Win32;
 using Microsoft.Xaml.Behaviors;
 using Newtonsoft.Json.Linq;
-using TextModeration;
 using MessageBox = System.Windows.MessageBox;
 using Rectangle = System.Drawing.Rectangle;
 using MessageBoxButton = System.Windows.MessageBoxButton;
 using System.Reflection.Emit;
 using System.Globalization;
-using DraroDex.Plugins.OSS.Common.Object;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using System.Diagnostics;
@@ -57,11 +54,10 @@ using Cursors = System.Windows.Forms.Cursors;
 using Application = System.Windows.Application;
 using Point = System.Windows.Point;
 using System.Xml.Linq;
-using DraroDex.Plugins.OSS.Domain.Dictionary;
-using static DraroDex.Plugins.OSS.Common.Object.Constants;
+using static DraroDex.Plugins.OSS.Common.Constants;
 using Stream = System.IO.Stream;
 using System.Windows.Documents;
-using DraroDex.Plugins.OSS.Domain.BaseEntity;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS
 {
@@ -3260,7 +3256,7 @@ namespace DraroDex.Plugins.OSS
         /// </summary>
         /// <param name="attributeSetting"></param>
         /// <param name="saveResult"></param>
-        public static void SaveAttributeSettingToXMLFile(AttributeSetting attributeSetting, ref bool saveResult)
+        public static void SaveAttributeSettingToXMLFile(Models.AttributeSetting attributeSetting, ref bool saveResult)
         {
             // A change to any checked state needs confirmation first, and confirming deletes the
             // watchlists of the changed kinds. Declining saves nothing and leaves saveResult

@@ -11,9 +11,9 @@ namespace Garvanex.Maps.GeoMap
     using Garvanex.Infrastructure.Serialization;
 
     /// <summary>
-    /// CentralServerのマップデータクラスを使用した<see cref="GeoMap.MapData"/>クラス。
+    /// CentralServerのマップデータクラスを使用した<see cref="GeoMapData"/>クラス。
     /// </summary>
-    public class ClientGeoMapData : Garvanex.D2D.Maps.GeoMap.MapData, ICsObjectWrapper
+    public class ClientGeoMapData : Garvanex.D2D.Maps.GeoMap.GeoMapData, ICsObjectWrapper
     {
         /// <summary>
         /// Creates an empty wrapper; Initialize or Create must set Map before Id or CSObject is
@@ -93,13 +93,15 @@ namespace Garvanex.Maps.GeoMap
                 var mapItem = factory.CreateMapItem(mapData, mapItemType);
 
                 var initialize = mapItem as ICsMapItemInitialize;
+
                 if (initialize != null)
+
                 {
-                    IResource resource;
-                    // An item whose linked resource is not in the list is initialized with a null
-                    // resource.
-                    resourceTable.TryGetValue(item.LinkedResourceId, out resource);
-                    initialize.Initialize(mapData, item, resource);
+
+                    // A linked resource missing from the list leaves that link empty.
+
+                    initialize.Initialize(mapData, item, resourceTable);
+
                 }
 
                 // The factory may return null for an unknown type; such items are skipped, and the

@@ -13,7 +13,7 @@ namespace Garvanex.Maps.ImageMap
     /// <summary>
     /// CentralServerのマップデータクラスを使用した<see cref="MapData"/>クラス。
     /// </summary>
-    public class ClientImageMapData : Garvanex.D2D.Maps.ImageMap.MapData, ICsObjectWrapper
+    public class ClientImageMapData : Garvanex.D2D.Maps.ImageMap.ImageMapData, ICsObjectWrapper
     {
         /// <summary>
         /// Map stays null until Initialize runs, so Id and CSObject throw before then.
@@ -88,13 +88,15 @@ namespace Garvanex.Maps.ImageMap
                 var mapItem = factory.CreateMapItem(mapData, mapItemType);
 
                 var initialize = mapItem as ICsMapItemInitialize;
+
                 if (initialize != null)
+
                 {
-                    IResource resource;
-                    // A missing linked resource leaves resource null, and the item is initialized
-                    // with it.
-                    resourceTable.TryGetValue(item.LinkedResourceId, out resource);
-                    initialize.Initialize(mapData, item, resource);
+
+                    // A linked resource missing from the list leaves that link empty.
+
+                    initialize.Initialize(mapData, item, resourceTable);
+
                 }
 
                 // Items the factory cannot create come back null and are left out.

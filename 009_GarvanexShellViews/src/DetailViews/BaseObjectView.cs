@@ -21,7 +21,7 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Tools;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Events;
+using static Garvanex.Shell.Events;
 using Garvanex.Shell.Properties;
 using Garvanex.Views;
 using DevExpress.Utils;

@@ -16,7 +16,7 @@ using Garvanex.Infrastructure.DisplayableValues;
 using Garvanex.Infrastructure.Exceptions;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Shell.Data;
-using Garvanex.Shell.Events;
+using static Garvanex.Shell.Events;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews;

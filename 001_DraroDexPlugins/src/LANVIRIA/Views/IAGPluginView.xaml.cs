@@ -4,14 +4,15 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-using DraroDex.Plugins.LANVIRIA.Domain.Models;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels;
-using DraroDex.Plugins.LANVIRIA.Models.Class;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
-using ThumbnailResponses = DraroDex.Plugins.LANVIRIA.Domain.Response.ThumbnailResponse;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain.Models;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels;
+using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.ViewModels;
+using ThumbnailResponses = DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
+using DraroDex.Plugins.OSS.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Views
+namespace DraroDex.Plugins.OSS.Views
 {
     public partial class iAGPluginView : UserControl
     {

@@ -2,10 +2,10 @@ using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Input;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
-using DraroDex.Plugins.LANVIRIA.Views.UserControls;
+using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Views.UserControls;
 
-namespace DraroDex.Plugins.LANVIRIA.Views
+namespace DraroDex.Plugins.OSS.Views
 {
     public partial class LicensePlateEditWindow : Window
     {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Models
 

@@ -344,7 +344,7 @@ namespace DraroDex.Plugins.OSS.Models
     public class ModeDisplayItem
     {
         public string ModeDisplayText { get; set; }
-        public DraroDex.Plugins.OSS.Models.Constants.ModeDisplayType ModeDisplayType { get; set; }
+        public DraroDex.Plugins.OSS.Common.Constants.ModeDisplayType ModeDisplayType { get; set; }
     }
 
     public class ServerConnection : IDisposable

@@ -1,4 +1,4 @@
-using DraroDex.Plugins.OSS.Constants;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels.FeatureItem;
@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Newtonsoft.Json;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

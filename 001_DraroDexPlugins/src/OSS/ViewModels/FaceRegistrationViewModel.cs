@@ -1,4 +1,3 @@
-using DraroDex.Plugins.OSS.Domain.Enums;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.Parameter;
@@ -14,6 +13,7 @@ using System.Windows.Threading;
 using System.Linq;
 using DraroDex.Plugins.OSS.Views.UserControls;
 using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -4,7 +4,6 @@ using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.Views;
 using DraroDex.Plugins.OSS.Views.UserControls;
-using DraroDex.Plugins.OSS.Views.UserControls.APIEditor;
 using DraroDex.Plugins.OSS.Views.UserControls.SyncFace;
 using DraroDex.Plugins.OSS.Models.SyncFace;
 using System;

@@ -8,6 +8,7 @@ using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels.FeatureItem;
 
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

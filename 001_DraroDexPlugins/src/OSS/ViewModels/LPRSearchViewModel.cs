@@ -15,10 +15,9 @@ using DraroDex.Plugins.OSS.Models.Parameter;
 using DraroDex.Plugins.OSS.ViewModels.FeatureItem;
 using DraroDex.Plugins.OSS.ViewModels.FeatureParam;
 using DraroDex.Plugins.OSS.Views;
-using DraroDex.Plugins.OSS.Views.Feature;
-using DraroDex.Plugins.OSS.Views.Feature.LPR;
 using Application = System.Windows.Application;
 using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -1,7 +1,6 @@
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
-using DraroDex.Plugins.OSS.ViewModels.ControlTemplate;
 using DraroDex.Plugins.OSS.ViewModels.FeatureItem;
 using Newtonsoft.Json;
 using System;
@@ -10,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -1,4 +1,3 @@
-using DraroDex.Plugins.OSS.Common.ApplicationExceptions;
 using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
@@ -23,6 +22,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

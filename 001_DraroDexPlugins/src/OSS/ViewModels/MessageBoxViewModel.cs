@@ -1,6 +1,6 @@
-using DraroDex.Plugins.OSS.Common.ApplicationExceptions;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

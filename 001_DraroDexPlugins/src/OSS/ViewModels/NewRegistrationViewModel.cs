@@ -1,6 +1,5 @@
 #region Namespace
 
-using DraroDex.Plugins.OSS.Common.Controls;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.Class;
@@ -26,6 +25,7 @@ using System.Windows.Shapes;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using Brushes = System.Windows.Media.Brushes;
 using Path = System.IO.Path;
+using DraroDex.Plugins.OSS.Common;
 
 #endregion
 

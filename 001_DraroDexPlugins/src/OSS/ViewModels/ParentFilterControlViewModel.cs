@@ -2,8 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using DraroDex.Plugins.OSS.Common;
-using DraroDex.Plugins.OSS.Common.Core;
-using DraroDex.Plugins.OSS.HelpersS;
 using DraroDex.Plugins.OSS.Models;
 using static DraroDex.Plugins.OSS.Common.Constants;
 using static DraroDex.Plugins.OSS.Common.Utitlity.CallBack;

@@ -1,6 +1,5 @@
 using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Common.Logs;
-using DraroDex.Plugins.OSS.Common.Resource;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Request;

@@ -1,23 +1,12 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Domain.Configuration;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Request;
-using DraroDex.Plugins.OSS.Domain.Request.LocalMode;
 using DraroDex.Plugins.OSS.Domain.Response;
-using DraroDex.Plugins.OSS.Domain.Response.LocalMode;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using DraroDex.Plugins.OSS.Models;
-using DraroDex.Plugins.OSS.Models.Class.CameraInfo;
 using DraroDex.Plugins.OSS.Models.Class.Container;
-using DraroDex.Plugins.OSS.Models.InnerClass;
-using DraroDex.Plugins.OSS.Models.SystemInfo;
-using DraroDex.Plugins.OSS.PluginService;
 using DraroDex.Plugins.OSS.Properties;
-using DraroDex.Plugins.OSS.Services;
-using DraroDex.Plugins.OSS.Services.OSS;
 using DraroDex.Plugins.OSS.Views;
-using DraroDex.Plugins.OSS.Views.Modals;
-using DraroDex.Plugins.OSS.Views.Search;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -29,7 +18,6 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using AppSettingsConfig = DraroDex.Plugins.OSS.Domain.Configuration.AppSettingsConfig;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -15,6 +15,7 @@ using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.Views;
 using DraroDex.Plugins.OSS.Views.UserControls;
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -7,8 +7,6 @@ using DraroDex.Plugins.OSS.Models.Class.SearchInterest;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.ViewModels.Container;
 using DraroDex.Plugins.OSS.ViewModels.FaceSearch;
-using DraroDex.Plugins.OSS.ViewModels.OCRSearch;
-using DraroDex.Plugins.OSS.ViewModels.VehicleSearch;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -19,6 +17,7 @@ using System.Reflection;
 using System.Text;
 using System.Xml.Serialization;
 using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -12,8 +12,6 @@ using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.ViewModels.Container;
 using DraroDex.Plugins.OSS.ViewModels.FaceSearch;
-using DraroDex.Plugins.OSS.ViewModels.OCRSearch;
-using DraroDex.Plugins.OSS.ViewModels.VehicleSearch;
 using DraroDex.Plugins.OSS.Views;
 
 namespace DraroDex.Plugins.OSS.ViewModels

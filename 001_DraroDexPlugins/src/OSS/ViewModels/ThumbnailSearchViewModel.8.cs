@@ -5,13 +5,13 @@ using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.ViewModels.Container;
-using Controls.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Media.Imaging;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {
@@ -428,7 +428,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         /// Starts a new vehicle search. With null attributes the vehicle filter is not reset, only
         /// switched on, so its current values stay in place.
         /// </summary>
-        public void ResearchVehicle(List<ThumbnailResponse.HighScoreAttribute> attributes, Constants.SystemType objectType, string dayNight = "")
+        public void ResearchVehicle(List<HighScoreAttribute> attributes, Constants.SystemType objectType, string dayNight = "")
         {
             try
             {
@@ -482,7 +482,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         /// Works like ResearchVehicle for people. The camera list is also filtered to cameras that
         /// support attribute search.
         /// </summary>
-        public void ResearchPeople(List<ThumbnailResponse.HighScoreAttribute> attributes, Constants.SystemType objectType, bool isSetSimilarityToLow, string dayNight = "")
+        public void ResearchPeople(List<HighScoreAttribute> attributes, Constants.SystemType objectType, bool isSetSimilarityToLow, string dayNight = "")
         {
             try
             {

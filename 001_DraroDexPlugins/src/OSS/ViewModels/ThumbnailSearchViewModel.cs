@@ -1,14 +1,9 @@
 using DraroDex.Plugins.OSS.Common;
-using DraroDex.Plugins.OSS.Common.Controls;
-using DraroDex.Plugins.OSS.Common.ExceptionHandler;
-using DraroDex.Plugins.OSS.Common.Extensions;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest;
-using DraroDex.Plugins.OSS.Domain.Response.AIAppResponse;
 using DraroDex.Plugins.OSS.Domain.Response.Common;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
-using DraroDex.Plugins.OSS.Plugins;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.Views;
 using System;

@@ -1,5 +1,4 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Utlitity;
 using DraroDex.Plugins.OSS.Views;
 using AG.Lib;
 using System;
@@ -17,7 +16,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
 
 		private System.Windows.Visibility _EventViewVisibility;
 
-		private ForensicFilterSectionView _ForensicView;
+		private ThumbnailSearchView _ForensicView;
 
 		private ThumbnailSearchViewModel _SearchViewModel;
 
@@ -53,7 +52,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
 			}
 		}
 
-		public ForensicFilterSectionView ForensicView
+		public ThumbnailSearchView ForensicView
 		{
 			get
 			{
@@ -153,7 +152,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
 				DataContext = this.EventViewModel
 			};
 			this.SearchViewModel = new ThumbnailSearchViewModel();
-			this.ForensicView = new ForensicFilterSectionView
+			this.ForensicView = new ThumbnailSearchView
 			{
 				DataContext = this.SearchViewModel
 			};

@@ -1,11 +1,10 @@
 using DraroDex.Plugins.OSS.Models.Class;
-using DraroDex.Plugins.OSS.Services;
-using DraroDex.Plugins.OSS.ViewModels.Class;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views
 {

@@ -1,7 +1,6 @@
 #region Using namespaces
 
 using DraroDex.Plugins.OSS.Models.Class;
-using DraroDex.Plugins.OSS.Models.EventArg;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.Views.UserControls;
 using System;
@@ -10,6 +9,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using DraroDex.Plugins.OSS.Common;
 #endregion
 
 namespace DraroDex.Plugins.OSS.Views

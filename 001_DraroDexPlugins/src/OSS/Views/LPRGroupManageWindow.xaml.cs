@@ -8,6 +8,7 @@ using System.Windows.Input;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Linq;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views
 {

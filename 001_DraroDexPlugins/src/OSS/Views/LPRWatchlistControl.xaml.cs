@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views
 {
@@ -106,7 +107,7 @@ namespace DraroDex.Plugins.OSS.Views
                     {
                         // A server qualifies when any of its cameras lists the lower-cased
                         // SystemType.LPR name in Capability. The match is case-sensitive.
-                        if (item.CameraInfo.Where(a => a.Capability.Contains(DraroDex.Plugins.OSS.Constants.SystemType.LPR.ToString().ToLower())).Any())
+                        if (item.CameraInfo.Where(a => a.Capability.Contains(DraroDex.Plugins.OSS.Common.Constants.SystemType.LPR.ToString().ToLower())).Any())
                         {
                             serverNames.Add(item.ServerName);
                         }

@@ -1,4 +1,5 @@
 using System.Windows.Media;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views
 {

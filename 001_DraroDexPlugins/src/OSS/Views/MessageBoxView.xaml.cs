@@ -2,6 +2,7 @@ using DraroDex.Plugins.OSS.Properties;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Media;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views
 {

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.Properties;
@@ -26,7 +27,7 @@ public partial class OCRGroupManageWindow
     {
         InitializeComponent();
         txtGroupName.Focus();
-        Title = Resources.ManageGroupTitle;
+        Title = Properties.Resources.ManageGroupTitle;
         _ViewModel = groupViewModel;
         _ViewModel.AppType = appType;
     }
@@ -83,8 +84,8 @@ public partial class OCRGroupManageWindow
             // Closing is refused while changes are unsaved. The notice is owned by the open manage
             // window so it stays in front of it.
             if (_ViewModel.IsChangedData){
-                var messageBoxView = new MessageBoxView(Resources.GroupUnsavedChanges,
-                    Resources.ManageGroupTitle, Constants.MessageLayoutType.OKLayout);
+                var messageBoxView = new MessageBoxView(Properties.Resources.GroupUnsavedChanges,
+                    Properties.Resources.ManageGroupTitle, Constants.MessageLayoutType.OKLayout);
                 var manageWindow = Application.Current.Windows.OfType<Window>()
                     .FirstOrDefault(w => w is OCRGroupManageWindow);
                 if (manageWindow != null){

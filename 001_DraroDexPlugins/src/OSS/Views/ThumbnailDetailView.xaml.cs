@@ -1,7 +1,5 @@
 using DraroDex.Plugins.OSS.Common.Logs;
-using DraroDex.Plugins.OSS.Common.Metadata;
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Common.VideoPlayer;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using DraroDex.Plugins.OSS.Models.Class;

@@ -11,7 +11,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 
         public IController CreateController(IUiEventSource ui)
         {
-            return new GeoMapClientController(ui);
+            return new MapClientController(ui);
         }
 
         public ISceneResources CreateResources()

@@ -9,6 +9,9 @@ using Point = System.Windows.Point;
 
 namespace Garvanex.D2D.Maps.GeoMap
 {
+	// The map data of this generation is named GeoMapData; MapData below means it.
+	using MapData = Garvanex.D2D.Maps.GeoMap.GeoMapData;
+
 	/// <summary>
 	/// Turns mouse input from the UI source into panning, cursor-centred zooming and item click
 	/// events on the map data.
@@ -600,7 +603,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 				handler(this, EventArgs.Empty);
 		}
 
-		public MapData GetData()
+		public Maps.MapData GetData()
 		{
 			return Data;
 		}

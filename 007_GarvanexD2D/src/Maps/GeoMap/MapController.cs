@@ -1,13 +1,15 @@
 using BruTile;
 using BruTile.Cache;
 using BruTile.Predefined;
-using BruTile.Web;
 using Garvanex.Infrastructure.Ui;
 using SharpDX;
 using System.Windows;
 
 namespace Garvanex.D2D.Maps.GeoMap
 {
+	// The map data of this generation is named GeoMapData; MapData below means it.
+	using MapData = Garvanex.D2D.Maps.GeoMap.GeoMapData;
+
 	public class MapController : Controller<MapData>
 	{
 		/// <summary>

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using Garvanex.D2D.AppCode;
 using Garvanex.D2D.BruTile;
 using Garvanex.Infrastructure.Ui;
 
 namespace Garvanex.D2D.Maps.GeoMap
 {
-    public class MapData : Garvanex.D2D.Maps.MapData
+    public class GeoMapData : Garvanex.D2D.Maps.MapData
     {
         #region static Members
 
@@ -21,7 +20,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 
         #region ctors
 
-        static MapData()
+        static GeoMapData()
         {
             var extent = OsmData.TileSchema.Extent;
             var bounds = new Rect(new Point(extent.MinX, extent.MinY), new Size(extent.Width, extent.Height));
@@ -70,7 +69,7 @@ namespace Garvanex.D2D.Maps.GeoMap
             Scales = scales;
         }
 
-        public MapData()
+        public GeoMapData()
         {
             var extent = OsmData.TileSchema.Extent;
             ClientSize = new Size(1000, 1000);
@@ -83,7 +82,7 @@ namespace Garvanex.D2D.Maps.GeoMap
         /// Copy constructor used by Clone. The slippy map is cloned and the attribution is cloned
         /// when one is present, while the home position is assigned directly.
         /// </summary>
-        protected MapData(MapData other) : base(other)
+        protected GeoMapData(GeoMapData other) : base(other)
         {
             SlippyMap = (SlippyMap)other.SlippyMap.Clone();
             if (other.Attribution != null)
@@ -145,6 +144,24 @@ namespace Garvanex.D2D.Maps.GeoMap
 
         public SlippyMap SlippyMap { get; private set; }
 
+        /// <summary>
+        /// The zoom as a share of the tile levels: 0 is level MinZoomLevel, 1 is MaxZoomLevel, and
+        /// values between follow the scale doubling per level.
+        /// </summary>
+        public double RelativeScale
+        {
+            get
+            {
+                var levels = Math.Log(ScaleVector.X / Scales[MinZoomLevel].X, 2);
+                return levels / (MaxZoomLevel - MinZoomLevel);
+            }
+            set
+            {
+                var scale = Scales[MinZoomLevel].X * Math.Pow(2, value * (MaxZoomLevel - MinZoomLevel));
+                ScaleVector = new Vector(scale, scale);
+            }
+        }
+
         public int ZoomLevel
         {
             get
@@ -175,7 +192,7 @@ namespace Garvanex.D2D.Maps.GeoMap
         /// &gt;=, a tie goes to the higher zoom level. If all scales compare as NaN, the result is
         /// -1.
         /// </summary>
-        public static int GetBestZoomLevel(MapData data)
+        public static int GetBestZoomLevel(GeoMapData data)
         {
             var index = -1;
             var diff = double.MaxValue;
@@ -204,7 +221,7 @@ namespace Garvanex.D2D.Maps.GeoMap
                 viewPort.Location = new Point(position.X - viewPort.Width / 2, position.Y - viewPort.Height / 2);
                 // The home zoom is truncated to an int and used as a raw index into Scales, so it
                 // must lie between MinZoomLevel and MaxZoomLevel.
-                scaleVector = MapData.Scales[(int)home.Zoom];
+                scaleVector = GeoMapData.Scales[(int)home.Zoom];
             }
 
             // Below this point a zero client size or scale only moves a locked view to its home
@@ -326,7 +343,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 
         public override object Clone()
         {
-            return new MapData(this);
+            return new GeoMapData(this);
         }
 
         /// <summary>

@@ -8,6 +8,9 @@ using BruTile;
 
 namespace Garvanex.D2D.Maps.GeoMap
 {
+	// The map data of this generation is named GeoMapData; MapData below means it.
+	using MapData = Garvanex.D2D.Maps.GeoMap.GeoMapData;
+
 	/// <summary>
 	/// Map controller that can edit the map.
 	/// </summary>
@@ -114,7 +117,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 			ClientSize = _ui.ClientSize.ToSize();
 		}
 
-		public MapData GetData()
+		public Maps.MapData GetData()
 		{
 			return _data;
 		}

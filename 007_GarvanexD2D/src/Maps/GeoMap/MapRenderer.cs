@@ -6,11 +6,11 @@ namespace Garvanex.D2D.Maps.GeoMap
 {
     /// <summary>
     /// Chooses an item renderer by the item's exact runtime type; subclasses of the listed types
-    /// are not matched, and unknown types get null.
+    /// are not matched, and types it does not list go to the map renderer's table.
     /// </summary>
-    public class MapRenderer : SceneRenderer<MapResources, Scene, MapLayer>
+    public class MapRenderer : Maps.MapRenderer
     {
-        public MapRenderer() : base(EnumLayer<MapLayer.MapLayerType, MapLayer>.CreateLayers())
+        public MapRenderer()
         {
         }
 
@@ -27,7 +27,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 
         protected override ISceneItemRenderer GetRenderer(ISceneItem item)
         {
-            return Renderers.GetValueOrDefault(item.GetType());
+            return Renderers.GetValueOrDefault(item.GetType()) ?? base.GetRenderer(item);
         }
 
         protected override void OnClearing(RenderingEventArgs<MapResources, Scene> e)

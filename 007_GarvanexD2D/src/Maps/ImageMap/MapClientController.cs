@@ -7,6 +7,9 @@ using Garvanex.Infrastructure.Annotations;
 
 namespace Garvanex.D2D.Maps.ImageMap
 {
+	// The map data of this generation is named ImageMapData; MapData below means it.
+	using MapData = Garvanex.D2D.Maps.ImageMap.ImageMapData;
+
     /// <summary>
     /// Drives a MapData view from an IUiEventSource: left-drag pans, the wheel zooms around the
     /// pointer, and hover, click and double-click are resolved to selectable map items.

@@ -11,7 +11,7 @@ namespace Garvanex.D2D.Maps.ImageMap
 
         public IController CreateController(IUiEventSource ui)
         {
-            return new ImageMapClientController(ui);
+            return new MapClientController(ui);
         }
 
         public ISceneResources CreateResources()

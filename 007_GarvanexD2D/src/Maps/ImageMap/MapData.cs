@@ -3,14 +3,14 @@ using Garvanex.D2D.Maps;
 
 namespace Garvanex.D2D.Maps.ImageMap
 {
-    public class MapData : Maps.MapData
+    public class ImageMapData : Maps.MapData
     {
-        public MapData()
+        public ImageMapData()
         {
             Background = new Background {Size = Size};
         }
 
-        protected MapData(MapData other) : base(other)
+        protected ImageMapData(ImageMapData other) : base(other)
         {
             // The clone gets its own background copy rather than sharing the instance.
             Background = (Background) other.Background.Clone();
@@ -38,7 +38,7 @@ namespace Garvanex.D2D.Maps.ImageMap
 
         public override object Clone()
         {
-            return new MapData(this);
+            return new ImageMapData(this);
         }
     }
 }

@@ -8,6 +8,9 @@ using Rectangle = System.Windows.Rect;
 using Vector = System.Windows.Vector;
 
 namespace Garvanex.D2D.Maps.ImageMap {
+	// The map data of this generation is named ImageMapData; MapData below means it.
+	using MapData = Garvanex.D2D.Maps.ImageMap.ImageMapData;
+
     public class MapEditorController : Controller<MapData>, IMapEditorController {
         private readonly IUiEventSource _ui;
         private readonly double _maxZoom = 100.0f;
@@ -34,7 +37,7 @@ namespace Garvanex.D2D.Maps.ImageMap {
             ClientSize = _ui.ClientSize.ToSize();
         }
 
-        public MapData GetData() {
+        public Maps.MapData GetData() {
             return _data;
         }
 

@@ -2,7 +2,7 @@ using Garvanex.Controls.NavBar;
 using Garvanex.Infrastructure.Threading;
 using Garvanex.Resources.Translating;
 using Garvanex.Views;
-using Garvanex.Shell.Events;
+using static Garvanex.Shell.Events;
 using Garvanex.Presentation;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;

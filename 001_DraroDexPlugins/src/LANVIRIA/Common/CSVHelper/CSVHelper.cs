@@ -1,25 +1,25 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common.Utitlity;
 using Microsoft.VisualBasic.FileIO;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.LicensePlateResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.LicensePlateRequest;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Common;
+using DraroDex.Plugins.OSS.Domain.Response.LicensePlateResponse;
+using DraroDex.Plugins.OSS.Domain.Request.LicensePlateRequest;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 using System.Text;
-using DraroDex.Plugins.LANVIRIA.Models.Class;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
+using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.ViewModels;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using System.Reflection;
-using DraroDex.Plugins.LANVIRIA.Models.ContainerMap;
-using DraroDex.Plugins.LANVIRIA.Views;
+using DraroDex.Plugins.OSS.Models.ContainerMap;
+using DraroDex.Plugins.OSS.Views;
 using System.Windows;
-using DraroDex.Plugins.LANVIRIA.Properties;
+using DraroDex.Plugins.OSS.Properties;
 
 
-namespace DraroDex.Plugins.LANVIRIA.Common.CSVHelper
+namespace DraroDex.Plugins.OSS.Common.CSVHelper
 {
     public static class CSVHelper
     {

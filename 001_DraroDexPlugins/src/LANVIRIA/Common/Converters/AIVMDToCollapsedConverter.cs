@@ -2,12 +2,10 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 using System.Windows;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
-using DraroDex.Plugins.LANVIRIA.ViewModels.MainWindow;
-using DraroDex.Plugins.LANVIRIA.ViewModels.SetupPluginItem;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+using DraroDex.Plugins.OSS.ViewModels;
 
-namespace DraroDex.Plugins.LANVIRIA.Common.Converters
+namespace DraroDex.Plugins.OSS.Common.Converters
 {
     public class AIVMDToCollapsedConverter : IValueConverter
     {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Models
+namespace DraroDex.Plugins.OSS.Domain.Models
 {
     /// <summary>
     /// Checkbox row for one attribute. Every setter raises PropertyChanged even when the value is

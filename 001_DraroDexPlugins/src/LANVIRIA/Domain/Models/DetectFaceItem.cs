@@ -1,8 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Media;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common.Utitlity;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Models
+namespace DraroDex.Plugins.OSS.Domain.Models
 {
     /// <summary>
     /// Face tile in a face picker. The icon flags let the same class represent a detected face, a

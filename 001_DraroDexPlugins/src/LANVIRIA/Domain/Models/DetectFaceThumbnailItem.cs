@@ -1,6 +1,7 @@
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Models
+namespace DraroDex.Plugins.OSS.Domain.Models
 {
     /// <summary>
     /// The upper-body box is nullable int, so an absent box is null, while the face box is held as

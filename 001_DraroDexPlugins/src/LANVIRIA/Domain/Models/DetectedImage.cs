@@ -1,8 +1,9 @@
 using System.Windows.Media;
 using System.ComponentModel;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Models
+namespace DraroDex.Plugins.OSS.Domain.Models
 {
     /// <summary>
     /// Detected image with two separate sets of box values: XMin/YMin/Width/Height and the

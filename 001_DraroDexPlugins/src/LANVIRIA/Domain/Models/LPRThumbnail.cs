@@ -1,7 +1,7 @@
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.ThumbnailResponse;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Models
+namespace DraroDex.Plugins.OSS.Domain.Models
 {
     public class LPRThumbnail : BaseThumbnail, Interface.IThumbnail
     {

@@ -1,7 +1,7 @@
-using DraroDex.Plugins.LANVIRIA.ViewModels;
+using DraroDex.Plugins.OSS.ViewModels;
 using System;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.Models
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Models
 {
     /// <summary>
     /// Selectable row for a status filter list; each setter raises PropertyChanged unconditionally,

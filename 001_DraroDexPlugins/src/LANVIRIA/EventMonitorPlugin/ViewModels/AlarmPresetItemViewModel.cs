@@ -1,9 +1,9 @@
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {
-    using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-    using DraroDex.Plugins.LANVIRIA.Domain.Classes;
-    using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-    using DraroDex.Plugins.LANVIRIA.ViewModels;
+    using DraroDex.Plugins.OSS.Common.Utitlity;
+    using DraroDex.Plugins.OSS.Domain.Classes;
+    using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+    using DraroDex.Plugins.OSS.ViewModels;
     using System;
     using System.Collections.ObjectModel;
 

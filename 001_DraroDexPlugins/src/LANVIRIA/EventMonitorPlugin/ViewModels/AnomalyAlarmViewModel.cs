@@ -1,12 +1,13 @@
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels
+using DraroDex.Plugins.OSS.Common;
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {
-    using DraroDex.Plugins.LANVIRIA.Domain.Models;
-    using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.Models;
-    using DraroDex.Plugins.LANVIRIA.Properties;
+    using DraroDex.Plugins.OSS.Domain.Models;
+    using DraroDex.Plugins.OSS.EventMonitorPlugin.Models;
+    using DraroDex.Plugins.OSS.Properties;
     using System;
     using System.Reflection;
     using System.Text;
-    using static DraroDex.Plugins.LANVIRIA.Domain.Response.AlarmResponse;
+    using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
 
     public class AnomalyAlarmViewModel : AlarmItemViewModel
     {

@@ -1,22 +1,18 @@
-using DraroDex.Plugins.LANVIRIA.Common;
-using DraroDex.Plugins.LANVIRIA.Common.Logs;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-using DraroDex.Plugins.LANVIRIA.Domain;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Common;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.AlarmResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.CameraResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.MatchingBehaviorResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.MatchingResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.NodeResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.ServerResponse;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.ThumbnailResponse;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
-using DraroDex.Plugins.LANVIRIA;
-using DraroDex.Plugins.LANVIRIA.Properties;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
-using DraroDex.Plugins.LANVIRIA.Views;
+using DraroDex.Plugins.OSS.Common;
+using DraroDex.Plugins.OSS.Common.Logs;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain;
+using DraroDex.Plugins.OSS.Domain.Request.AlarmRequest;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
+using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
+using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
+using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
+using DraroDex.Plugins.OSS;
+using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Views;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -29,7 +25,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {
     public partial class PastEventFilterSectionViewModel : AIPluginViewModel, IDisposable
     {

@@ -1,14 +1,13 @@
-using DraroDex.Plugins.LANVIRIA.Common;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-using DraroDex.Plugins.LANVIRIA.Domain.Configurations;
-using DraroDex.Plugins.LANVIRIA.Domain.Models;
-using DraroDex.Plugins.LANVIRIA.Domain.Request;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Common;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.MatchingResponse;
-using DraroDex.Plugins.LANVIRIA.Properties;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
-using DraroDex.Plugins.LANVIRIA.Views;
+using DraroDex.Plugins.OSS.Common;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain.Models;
+using DraroDex.Plugins.OSS.Domain.Request;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
+using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest;
+using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
+using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Views;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -29,7 +28,7 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 
-namespace DraroDex.Plugins.LANVIRIA.Models.SyncFace
+namespace DraroDex.Plugins.OSS.Models.SyncFace
 {
     public class SysnFaceWatchlistViewModel : ViewModelBase
     {

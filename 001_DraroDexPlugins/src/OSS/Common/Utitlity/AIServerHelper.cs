@@ -1,4 +1,4 @@
-using DraroDex.Plugins.OSS.Domain.Response.FaceMatching;
+using static DraroDex.Plugins.OSS.Common.Constants;
 using DraroDex.Plugins.OSS.Domain.Response.Models;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;

@@ -1,6 +1,7 @@
+using static DraroDex.Plugins.OSS.Common.Constants;
 namespace DraroDex.Plugins.OSS.Common.Utitlity
 {
-    using DraroDex.Plugins.OSS.Common.Constants;
+    using DraroDex.Plugins.OSS.Common;
     using DraroDex.Plugins.OSS.Domain.Models;
     using DraroDex.Plugins.OSS.Domain.Response.Models;
     using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels;

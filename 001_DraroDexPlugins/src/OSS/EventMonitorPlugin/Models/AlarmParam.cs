@@ -1,5 +1,5 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Constants;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels;
@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Models
 {

@@ -1,3 +1,4 @@
+using DraroDex.Plugins.OSS.Common;
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {
 	public class AIVmdAlarmViewModel : AlarmItemViewModel

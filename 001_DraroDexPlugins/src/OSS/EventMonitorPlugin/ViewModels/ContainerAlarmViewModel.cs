@@ -9,6 +9,7 @@ using System.Text;
 using ResponseModel = DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using System.Linq;
 using DraroDex.Plugins.OSS.Domain.Request.LicensePlateRequest;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

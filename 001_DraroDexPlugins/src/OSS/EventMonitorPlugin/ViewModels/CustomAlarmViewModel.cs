@@ -10,6 +10,7 @@ using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.ViewModels;
 using AlarmItemResult = DraroDex.Plugins.OSS.Domain.Response.AlarmResponse.AlarmItemResult;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

@@ -8,6 +8,7 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Media;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

@@ -4,8 +4,6 @@ using DraroDex.Plugins.OSS.Domain.Request.Common;
 using DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest;
 using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
-using DraroDex.Plugins.OSS.Services.Impl;
-using DraroDex.Plugins.OSS.Services.Interfaces;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.Views.UserControls;
 using Newtonsoft.Json;
@@ -22,6 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

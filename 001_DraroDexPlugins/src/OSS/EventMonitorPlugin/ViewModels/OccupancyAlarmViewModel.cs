@@ -1,5 +1,6 @@
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
 using System;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

@@ -1,11 +1,6 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Domain.Constants;
-using DraroDex.Plugins.OSS.Domain.Request.FacematchRequest.CommonRequest;
-using DraroDex.Plugins.OSS.Domain.Request.LogFileRequest;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
-using DraroDex.Plugins.OSS.Domain.Response.CompanyResponse;
-using DraroDex.Plugins.OSS.Domain.Response.FaceTokenResponse.CommonResponse;
-using DraroDex.Plugins.OSS.Domain.Response.LogFileResponse.CallLogFileResponse;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
 using Newtonsoft.Json;

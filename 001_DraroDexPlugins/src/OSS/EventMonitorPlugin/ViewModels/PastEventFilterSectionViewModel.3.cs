@@ -14,37 +14,15 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
     using System.Windows.Controls;
     using System.Windows.Input;
     using DraroDex.Plugins.OSS.Common;
-    using DraroDex.Plugins.OSS.Common.Buttons;
-    using DraroDex.Plugins.OSS.Common.Constants;
-    using DraroDex.Plugins.OSS.Common.EventLogger;
-    using DraroDex.Plugins.OSS.Common.Extensions;
+    using DraroDex.Plugins.OSS.Common;
     using DraroDex.Plugins.OSS.Common.Utitlity;
-    using DraroDex.Plugins.OSS.Constants;
-    using DraroDex.Plugins.OSS.Domain.Base;
-    using DraroDex.Plugins.OSS.Domain.Model;
-    using DraroDex.Plugins.OSS.Domain.Model.LPR;
-    using DraroDex.Plugins.OSS.Domain.Model.OCR;
-    using DraroDex.Plugins.OSS.Domain.Model.Occupancy;
-    using DraroDex.Plugins.OSS.Domain.Model.VCA;
-    using DraroDex.Plugins.OSS.Domain.Request.AlarmEvent;
+    using DraroDex.Plugins.OSS.Common;
     using DraroDex.Plugins.OSS.Domain.Request.Common;
     using DraroDex.Plugins.OSS.Domain.Response;
-    using DraroDex.Plugins.OSS.Domain.Response.AlarmEvent;
-    using DraroDex.Plugins.OSS.Domain.Response.ALPR.FindPlate;
-    using DraroDex.Plugins.OSS.Domain.Response.FRS.FindFace;
-    using DraroDex.Plugins.OSS.Domain.Response.OCR.FindTextFromImage;
-    using DraroDex.Plugins.OSS.Domain.Response.OCR.FindTextFromVideo;
-    using DraroDex.Plugins.OSS.Domain.Response.Occupancy.Occupancy;
-    using DraroDex.Plugins.OSS.EventMonitorPlugin.Collections;
     using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
-    using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.Base;
-    using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.EntityViewModel;
-    using DraroDex.Plugins.OSS.Manager;
-    using DraroDex.Plugins.OSS.MultipleVideoDisplayControl;
     using DraroDex.Plugins.OSS.ViewModels;
     using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
     using DraroDex.Plugins.OSS.Views;
-    using DraroDex.Plugins.OSS.WorkerTask;
 
     public partial class PastEventFilterSectionViewModel : AIPluginViewModel, IDisposable
     {

@@ -1,17 +1,11 @@
-using DraroDex.Plugins.OSS.Cod.Request;
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Domain.DataTransferObject;
 using DraroDex.Plugins.OSS.Domain.Request.AlarmRequest;
 using DraroDex.Plugins.OSS.Domain.Request.Common;
 using DraroDex.Plugins.OSS.Domain.Request.Models;
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
-using DraroDex.Plugins.OSS.Domain.Response.EventHistory;
-using DraroDex.Plugins.OSS.EventMonitorPlugin.Views.PastEventScreen;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
-using DraroDex.Plugins.OSS.Utilities;
 using DraroDex.Plugins.OSS.ViewModels;
-using DraroDex.Plugins.OSS.ViewModels.AddWatchlistPlugin;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.Views;
 using Microsoft.Win32;
@@ -26,8 +20,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using UAndPlugIn.PluginCommon.Framework.TextType;
-using UAndPlugIn.PluginCommon.Framework.Windows.Mvvm;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

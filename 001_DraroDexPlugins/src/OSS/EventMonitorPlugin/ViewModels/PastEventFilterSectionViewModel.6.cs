@@ -13,8 +13,6 @@ using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
-using DraroDex.Plugins.OSS.Services;
-using DraroDex.Plugins.OSS.Services.EventSettings;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;

@@ -1,29 +1,11 @@
-using DraroDex.DataAccess;
-using DraroDex.Plugins.OSS.Common.Imports.TextDetection;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Response;
-using DraroDex.Plugins.OSS.Domain.Response.AlarmMatching;
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
-using DraroDex.Plugins.OSS.Domain.Response.OccupancyResponse;
-using DraroDex.Plugins.OSS.Domain.Response.PeopleLocationResponse;
-using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.MapEventTab;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
-using DraroDex.Plugins.OSS.ViewModels.AI;
-using DraroDex.Plugins.OSS.ViewModels.AI.AIOccupancy;
-using DraroDex.Plugins.OSS.ViewModels.AI.AIPeopleLocation;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
-using DraroDex.Plugins.OSS.ViewModels.Thumbnail;
-using DraroDex.Plugins.OSS.ViewModels.Video;
-using DraroDex.Plugins.OSS.Views.GlobalPlayback;
-using DraroDex.Plugins.OSS.Views.PlaybackControl;
-using DraroDex.Services.NetworkClient.Http.DTO.Audio;
-using DraroDex.Services.NetworkClient.Http.DTO.People;
-using DraroDex.Video.Playback;
-using DraroDex.Video.Shared;
-using Microsoft.Xaml.Behaviors.Core;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -32,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using System.Windows.Markup;
 using System.Windows.Threading;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

@@ -1,31 +1,15 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Core.Base;
-using DraroDex.Plugins.OSS.Dialogs;
 using DraroDex.Plugins.OSS.Domain.Classes;
 using DraroDex.Plugins.OSS.Domain.Request.AlarmRequest;
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
-using DraroDex.Plugins.OSS.Domain.Response.AnomalyResponse;
-using DraroDex.Plugins.OSS.Domain.Response.ConfigurationResponse;
-using DraroDex.Plugins.OSS.Domain.Response.HealthCheckResponse;
-using DraroDex.Plugins.OSS.Domain.Response.LPRResponse;
 using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
-using DraroDex.Plugins.OSS.Domain.Response.OCRContainerResponse;
-using DraroDex.Plugins.OSS.Domain.Response.OccupancyResponse;
-using DraroDex.Plugins.OSS.Domain.Response.PeopleResponse;
-using DraroDex.Plugins.OSS.Domain.Response.VCAResponse;
-using DraroDex.Plugins.OSS.Domain.Response.VMDResponse;
-using DraroDex.Plugins.OSS.Domain.Response.VehicleResponse;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmSearch;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.Views;
-using DraroDex.Plugins.OSS.Helpers;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
-using DraroDex.Plugins.OSS.Services.Repository;
-using DraroDex.Plugins.OSS.Services.Service;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
-using HealthCheckAIVA;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
@@ -44,6 +28,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using System.Xml;
 using System.Xml.Serialization;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

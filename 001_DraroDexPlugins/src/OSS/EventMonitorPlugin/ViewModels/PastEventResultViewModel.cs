@@ -1,10 +1,8 @@
-using DraroDex.DataAccess;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.Models;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
-using DraroDex.Plugins.OSS.ViewModels.Search;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using System;
 using System.Collections.Generic;
@@ -15,10 +13,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Constants = DraroDex.Plugins.OSS.Common.Utitlity.Constants;
-using DraroDex.Plugins.OSS.ViewModels.AI;
-using DraroDex.Plugins.OSS.ViewModels.AI.AIPeopleLocation;
-using DraroDex.Plugins.OSS.ViewModels.AI.AIPeople;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.Domain.Models;
 

@@ -1,9 +1,9 @@
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
 using DraroDex.Plugins.OSS.Properties;
-using DraroDex.Plugins.OSS.ViewModels.AI.AIList;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using System;
 using System.Reflection;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

@@ -1,21 +1,18 @@
-using DraroDex.Plugins.OSS.Common.Imports.Global;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
-using DraroDex.Plugins.OSS.EventMonitorPlugin.BaseClass;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
-using DraroDex.Plugins.OSS.ViewModels.AI.AIList;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
-using DraroDex.Plugins.OSS.ViewModels.Thumbnail;
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Timers;
 using System.Windows;
 using System.Windows.Threading;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

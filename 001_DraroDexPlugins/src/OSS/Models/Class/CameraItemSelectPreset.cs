@@ -1,4 +1,5 @@
 using System;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Models.Class
 {

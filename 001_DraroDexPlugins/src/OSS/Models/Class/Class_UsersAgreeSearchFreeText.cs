@@ -1,4 +1,3 @@
-using DraroDex.Plugins.OSS.Common.Db.Response;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.ViewModels;
 using System;

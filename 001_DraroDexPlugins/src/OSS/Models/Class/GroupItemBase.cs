@@ -1,4 +1,5 @@
 using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Models.Class
 {

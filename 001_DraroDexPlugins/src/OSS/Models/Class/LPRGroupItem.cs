@@ -1,7 +1,7 @@
-using DraroDex.Plugins.OSS.Common.Db.Response;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Models.Class
 {

@@ -1,9 +1,7 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Models.ContainerMap;
-using DraroDex.Plugins.OSS.Models.Spatial;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
-using Microsoft.Xaml.Behaviors.Media;
 using System;
 using System.ComponentModel;
 using System.Globalization;

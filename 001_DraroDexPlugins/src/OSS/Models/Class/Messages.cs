@@ -1,4 +1,5 @@
 using System.Windows;
+using DraroDex.Plugins.OSS.Common;
 namespace DraroDex.Plugins.OSS.Models.Class
 {
     public class Messages

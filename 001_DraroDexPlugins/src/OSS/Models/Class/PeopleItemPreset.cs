@@ -1,5 +1,6 @@
 using System;
 using DraroDex.Plugins.OSS.Properties;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Models.Class
 {

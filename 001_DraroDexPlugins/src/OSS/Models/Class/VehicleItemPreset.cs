@@ -1,4 +1,4 @@
-using static DraroDex.Plugins.OSS.Constants.Constant.AISearchConditionFlag;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Models.Class
 {

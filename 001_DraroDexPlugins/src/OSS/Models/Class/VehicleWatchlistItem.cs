@@ -1,4 +1,3 @@
-using DraroDex.Plugins.OSS.Models.Spatial;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

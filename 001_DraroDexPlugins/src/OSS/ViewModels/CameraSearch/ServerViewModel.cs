@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using static DraroDex.Plugins.OSS.Models.Class.Constants;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.ViewModels.CameraSearch
 {

@@ -1,9 +1,8 @@
-using DraroDex.Plugins.OSS.Constants;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.Parameter;
-using DraroDex.Plugins.OSS.Platforms.Helpers;
 using DraroDex.Plugins.OSS.Properties;
 using System;
 using System.Collections.Generic;
@@ -11,6 +10,7 @@ using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 
 namespace DraroDex.Plugins.OSS.ViewModels.FaceSearch

@@ -2,7 +2,6 @@ using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
-using DraroDex.Plugins.OSS.ViewModels.Settings;
 using Newtonsoft.Json;
 using System;
 using System.ComponentModel;

@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
-using static DraroDex.Plugins.OSS.Models.Constants;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.ViewModels.FeatureParam
 {

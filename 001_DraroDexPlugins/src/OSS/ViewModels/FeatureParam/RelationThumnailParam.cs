@@ -1,6 +1,6 @@
-using DraroDex.Plugins.UiCommon;
 using System;
 using System.Windows.Media.Imaging;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels.FeatureParam
 {

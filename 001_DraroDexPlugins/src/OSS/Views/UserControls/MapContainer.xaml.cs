@@ -1,7 +1,5 @@
 using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Domain.Models;
-using DraroDex.Plugins.OSS.Helpers.DataAccess;
-using DraroDex.Plugins.OSS.Helpers.Imaging;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.ViewModels;
 using Newtonsoft.Json;
@@ -20,6 +18,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Media.Media3D;
 using System.Windows.Shapes;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls
 {

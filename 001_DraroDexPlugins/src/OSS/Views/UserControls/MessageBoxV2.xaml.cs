@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls
 {

@@ -5,13 +5,9 @@ using DraroDex.Plugins.OSS.ViewModels;
 using System.Windows.Media;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Common.Components;
-using DraroDex.Plugins.OSS.Services;
 using System.Windows.Media.Imaging;
 using System.Linq;
 using System.Reflection;
-using static DraroDex.Plugins.OSS.Services.APITimeCounterServices;
-using DraroDex.Plugins.OSS.API;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls
 {

@@ -1,8 +1,8 @@
 using DraroDex.Plugins.OSS.Common.Helper;
-using DraroDex.Plugins.OSS.Converters;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.ViewModels;
 using Microsoft.VisualBasic;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

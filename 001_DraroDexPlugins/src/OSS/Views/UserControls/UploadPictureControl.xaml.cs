@@ -14,6 +14,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using Microsoft.VisualBasic;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls
 {

@@ -131,7 +131,7 @@ namespace Garvanex.D2D2.Schedule
 		{
 			// The clamped point always yields a cell, but the result reports whether the original
 			// point was inside the data area.
-			Vector2 pt = Helpers.Clamp(point, this._dataBounds.TopLeft, this._dataBounds.BottomRight);
+			Vector2 pt = Garvanex.D2D.Helpers.Clamp(point, this._dataBounds.TopLeft, this._dataBounds.BottomRight);
 			cell = this.GetCell(pt);
 			return this._dataBounds.Contains(point);
 		}
@@ -340,7 +340,7 @@ namespace Garvanex.D2D2.Schedule
 		private void DrawTable(RenderEventArgs args)
 		{
 			args.RenderTarget.AntialiasMode = AntialiasMode.Aliased;
-			args.RenderTarget.TextAntialiasMode = TextAntialiasMode.Cleartype;
+			args.RenderTarget.TextAntialiasMode = SharpDX.Direct2D1.TextAntialiasMode.Cleartype;
 			using (var lineBrush0 = new SolidColorBrush(args.RenderTarget, (Color4)this.HeaderColor))
 			using (var lineBrush1 = new SolidColorBrush(args.RenderTarget, (Color4)this.GridBrushColor))
 			using (var lineBrush2 = new SolidColorBrush(args.RenderTarget, (Color4)this.GridLightBrushColor))

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.AlarmRequest
 {
     /// <summary>
     /// 確認情報設定 リクエスト

@@ -1,8 +1,7 @@
 using Newtonsoft.Json;
-using DraroDex.Plugins.LANVIRIA.Cod.Request;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Common;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.AlarmRequest
 {
     /// <summary>
     /// 警告ログ検索のリクエスト用Bean

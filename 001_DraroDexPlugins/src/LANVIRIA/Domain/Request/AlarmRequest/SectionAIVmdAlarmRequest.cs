@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.AlarmRequest
 {
     /// <summary>
     /// Here alarm_type, object_type and others_label are all lists, so several types and labels can

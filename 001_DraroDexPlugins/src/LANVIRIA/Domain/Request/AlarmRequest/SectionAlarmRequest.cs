@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Models;
+using DraroDex.Plugins.OSS.Domain.Request.Models;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.AlarmRequest
 {
     /// <summary>
     /// セクション情報Base

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.AlarmRequest
 {
     /// <summary>
     /// Only alarm_type is added, and it is a list, so multiple object types can be selected.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.AlarmRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.AlarmRequest
 {
     /// <summary>
     /// One alarm type as a string, but list IDs as an array. Several vehicle lists can therefore be

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.LPRGroupRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.LPRGroupRequest
 {
     /// <summary>
     /// Adds only app_type to what BaseRequest already sends. Which group list is fetched depends on

@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.LicensePlateRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.LicensePlateRequest
 {
     /// <summary>
     /// Search filter for plate matching lists. Every field is a string, including the paging start
@@ -14,13 +15,13 @@ namespace DraroDex.Plugins.LANVIRIA.Domain.Request.LicensePlateRequest
         /// <summary>
         /// 取得開始位置
         /// </summary>
-        [JsonProperty(PropertyName = "result_from ")]
+        [JsonProperty(PropertyName = "result_from")]
         public string ResultFrom { get; set; }
 
         /// <summary>
         /// 取得件数
         /// </summary>
-        [JsonProperty(PropertyName = "result_count ")]
+        [JsonProperty(PropertyName = "result_count")]
         public string ResultCount { get; set; }
 
         /// <summary>

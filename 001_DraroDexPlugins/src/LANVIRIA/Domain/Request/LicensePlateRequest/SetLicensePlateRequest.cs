@@ -1,6 +1,7 @@
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.LicensePlateRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.LicensePlateRequest
 {
     /// <summary>
     /// Registration data for plate matching lists. It holds both the single-entry fields (number,

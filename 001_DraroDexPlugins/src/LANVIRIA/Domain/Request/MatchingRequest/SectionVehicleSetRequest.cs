@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Models;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest.SetMatchingRequest;
+using DraroDex.Plugins.OSS.Domain.Request.Models;
+using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.MatchingRequest
 {
     /// <summary>
     /// 補足一致リスト設定データ　車両

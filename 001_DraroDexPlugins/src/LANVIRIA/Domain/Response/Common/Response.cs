@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Response.Common
+namespace DraroDex.Plugins.OSS.Domain.Response.Common
 {
     /// <summary>
     /// Status and per-server details shared by every reply; Details defaults to an empty list so

@@ -1,9 +1,9 @@
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Common;
+using DraroDex.Plugins.OSS.Domain.Response.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Response.Models
+namespace DraroDex.Plugins.OSS.Domain.Response.Models
 {
     /// <summary>
     /// Camera list reply; ResultBody is pre-created so SystemTypes is an empty list when

@@ -1,9 +1,9 @@
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Common;
+using DraroDex.Plugins.OSS.Domain.Response.Common;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Response.Models
+namespace DraroDex.Plugins.OSS.Domain.Response.Models
 {
     /// <summary>
     /// Server list reply; ResultBody is created up front so callers can read SystemTypes even when

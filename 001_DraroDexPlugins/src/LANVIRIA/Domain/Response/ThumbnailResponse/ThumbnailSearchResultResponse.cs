@@ -1,9 +1,9 @@
 using System.Collections.Generic;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Models;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Common;
+using DraroDex.Plugins.OSS.Domain.Response.Models;
+using DraroDex.Plugins.OSS.Domain.Response.Common;
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Response.ThumbnailResponse
+namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
 {
     public class ThumbnailSearchResultResponse : DefaultResponse<ThumbnailResultResponse>
     {

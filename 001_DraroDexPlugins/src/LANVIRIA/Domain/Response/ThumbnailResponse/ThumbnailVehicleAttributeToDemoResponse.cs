@@ -1,9 +1,9 @@
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Models;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Common;
+using DraroDex.Plugins.OSS.Domain.Response.Models;
+using DraroDex.Plugins.OSS.Domain.Response.Common;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Response.ThumbnailResponse
+namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
 {
     /// <summary>
     /// ResultBody is pre-created so an absent result_body yields empty attributes rather than null.

@@ -1,10 +1,9 @@
-using DraroDex.Plugins.LANVIRIA.BaseClass;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-using DraroDex.Plugins.LANVIRIA.Domain.Classes;
-using DraroDex.Plugins.LANVIRIA.Models.Class;
-using DraroDex.Plugins.LANVIRIA.Models.Parameter;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
-using DraroDex.Plugins.LANVIRIA.Views;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain.Classes;
+using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.Models.Parameter;
+using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,14 +17,14 @@ using System.Windows.Input;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmSearch
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmSearch
 {
     public sealed class AlarmSearchViewModel : ViewModelBase
     {
         #region Constants
 
         private const string FilePath =
-            "DraroDex.Plugins.LANVIRIA\\EventMonitorPlugin\\ViewModels\\AlarmSearch\\AlarmSearchViewModel";
+            "DraroDex.Plugins.OSS\\EventMonitorPlugin\\ViewModels\\AlarmSearch\\AlarmSearchViewModel";
 
         private const int PresetNameSettingMaxLength = 50;
 

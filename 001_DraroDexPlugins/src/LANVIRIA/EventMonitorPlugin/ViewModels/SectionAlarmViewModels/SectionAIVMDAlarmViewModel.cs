@@ -1,14 +1,14 @@
-using DraroDex.Plugins.LANVIRIA.Domain.Classes;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.Models;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-using DraroDex.Plugins.LANVIRIA.Models;
-using DraroDex.Plugins.LANVIRIA.Properties;
+using DraroDex.Plugins.OSS.Domain.Classes;
+using DraroDex.Plugins.OSS.Domain.Response.Models;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+using DraroDex.Plugins.OSS.Models;
+using DraroDex.Plugins.OSS.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Constants = DraroDex.Plugins.LANVIRIA.Common.Constants;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {
     /// <summary>
     /// View model for the detection-alarm section: turns detected alarm types and object lists into

@@ -1,16 +1,16 @@
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-using DraroDex.Plugins.LANVIRIA.Models;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+using DraroDex.Plugins.OSS.Models;
+using DraroDex.Plugins.OSS.ViewModels;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
+using DraroDex.Plugins.OSS.Common.Utitlity;
 using System.Reflection;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
-using Constants = DraroDex.Plugins.LANVIRIA.Common.Constants;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {
     /// <summary>
     /// Base view model for one alarm section: holds the tickable alarm items, the filter chips made

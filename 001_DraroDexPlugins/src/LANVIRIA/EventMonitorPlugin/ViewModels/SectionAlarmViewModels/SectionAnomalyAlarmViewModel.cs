@@ -1,11 +1,11 @@
 using System.Windows;
-using DraroDex.Plugins.LANVIRIA.Common;
-using DraroDex.Plugins.LANVIRIA.Domain.Classes;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-using DraroDex.Plugins.LANVIRIA.Models;
-using DraroDex.Plugins.LANVIRIA.Properties;
+using DraroDex.Plugins.OSS.Common;
+using DraroDex.Plugins.OSS.Domain.Classes;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+using DraroDex.Plugins.OSS.Models;
+using DraroDex.Plugins.OSS.Properties;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {
     /// <summary>
     /// Anomaly-alarm section; all of its behaviour comes from SectionAlarmEvent.

@@ -4,19 +4,19 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
-using DraroDex.Plugins.LANVIRIA.Common.Utitlity;
-using DraroDex.Plugins.LANVIRIA.Domain.Classes;
-using DraroDex.Plugins.LANVIRIA.Domain.Models;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Common;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest;
-using DraroDex.Plugins.LANVIRIA.Domain.Response.MatchingResponse;
-using DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.AlarmItem;
-using DraroDex.Plugins.LANVIRIA.Models;
-using DraroDex.Plugins.LANVIRIA.Models.ContainerMap;
-using DraroDex.Plugins.LANVIRIA.ViewModels;
+using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.Domain.Classes;
+using DraroDex.Plugins.OSS.Domain.Models;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
+using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest;
+using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
+using DraroDex.Plugins.OSS.Models;
+using DraroDex.Plugins.OSS.Models.ContainerMap;
+using DraroDex.Plugins.OSS.ViewModels;
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {
 	/// <summary>
 	/// Loads licence-plate watchlists from every connected server into AlarmEventList and saves or

@@ -1,6 +1,6 @@
-using DraroDex.Plugins.LANVIRIA.Models;
+using DraroDex.Plugins.OSS.Models;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {
     /// <inheritdoc />
     /// <summary>

@@ -12,11 +12,12 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Effects;
 using System.Windows.Markup;
 using System.Runtime.CompilerServices;
-using DraroDex.Plugins.LANVIRIA.Models;
+using DraroDex.Plugins.OSS.Models;
 
-using DraroDex.Plugins.LANVIRIA.Models.Class;
+using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.Common;
 
-namespace DraroDex.Plugins.LANVIRIA.EventMonitorPlugin.Views.Controls
+namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
 {
     /// <summary>
     /// SectionPeopleAlarmControl.xaml 的交互逻辑

@@ -152,7 +152,7 @@ namespace DraroDex.Plugins.OSS.Domain.Request.Common
         /// <param name="strJsonData"></param>
         /// <param name="x_mddb_id"></param>
         /// <returns></returns>
-        public string GetMethodWithBodyRequest(string strUri, string strJsonData, string x_mddb_id)
+        public string GetMethodWithBodyRequest(string strUri, string strJsonData, string x_mddb_id = null)
         {
             var logger = new StringBuilder();
             logger.AppendLine("====================================================================");
@@ -260,14 +260,14 @@ namespace DraroDex.Plugins.OSS.Domain.Request.Common
         /// 
         /// </summary>
         /// <param name="paramKey"></param>
-        /// <param name="isVersionRqst"></param>
-        /// <param name="specifyVersion"></param>
+        /// <param name="isProtected">marks the routes that need the login; every request sends the credentials, so the URL is the same</param>
+        /// <param name="isUsingExternal">an external route (system/info, v1.1/...) carries its own version; the others get the server's version segment</param>
         /// <returns></returns>
-        public string GetInterfaceUrl(string paramKey, bool isVersionRqst = true, bool specifyVersion = false)
+        public string GetInterfaceUrl(string paramKey, bool isProtected = true, bool isUsingExternal = false)
         {
             try
             {
-                if (specifyVersion)
+                if (isUsingExternal)
                     return $"{m_schema}://{m_server}:{m_port}/{m_path}/{paramKey}";
                 else
                     return $"{m_schema}://{m_server}:{m_port}/{m_path}/{m_version}/{paramKey}";

@@ -153,11 +153,15 @@ namespace DraroDex.Plugins.OSS.Domain.Request.Common
             httpRequest.Method = "GET";
             httpRequest.ContentType = "application/json;charset=UTF-8";
 
-            var currentMethod = httpRequest.GetType().GetProperty("CurrentMethod", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(httpRequest, null);
-            currentMethod.GetType().GetField("ContentBodyNotAllowed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(currentMethod, false);
+            // The body goes out only when there is one; a GET without a body needs no unlocking.
+            if (!string.IsNullOrEmpty(strJsonData))
+            {
+                var currentMethod = httpRequest.GetType().GetProperty("CurrentMethod", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(httpRequest, null);
+                currentMethod.GetType().GetField("ContentBodyNotAllowed", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(currentMethod, false);
 
-            using (var requestStream = new StreamWriter(httpRequest.GetRequestStream()))
-                requestStream.Write(strJsonData);
+                using (var requestStream = new StreamWriter(httpRequest.GetRequestStream()))
+                    requestStream.Write(strJsonData);
+            }
 
             using (var response = httpRequest.GetResponse())
             {

@@ -1,6 +1,5 @@
 using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Common.Utitlity.Entity;
 using DraroDex.Plugins.OSS.Domain.Request.AlarmRequest;
 using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest;
 using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest;
@@ -23,6 +22,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using AlarmResponse = DraroDex.Plugins.OSS.Domain.Response.AlarmResponse;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Domain.Request.Common
 {

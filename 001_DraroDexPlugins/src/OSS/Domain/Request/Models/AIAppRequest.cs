@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using DraroDex.Plugins.OSS.Domain.Response.Models;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
 namespace DraroDex.Plugins.OSS.Domain.Request.Models
 {

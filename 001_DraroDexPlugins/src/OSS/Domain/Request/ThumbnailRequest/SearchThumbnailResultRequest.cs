@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 
 namespace DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest
 {

@@ -1,3 +1,4 @@
+using DraroDex.Plugins.OSS.Domain.Request.Common;
 namespace DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest 
 {
     public class SetFreeTextSearchPermissionRequest : BaseRequest

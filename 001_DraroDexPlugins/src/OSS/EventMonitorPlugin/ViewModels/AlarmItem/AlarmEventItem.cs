@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem
 {

@@ -1,5 +1,6 @@
-using DraroDex.Plugins.OSS.Constants;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.ViewModels;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem
 {

@@ -2,7 +2,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using DraroDex.Plugins.OSS.Constants;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Classes;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
 using DraroDex.Plugins.OSS.Models;

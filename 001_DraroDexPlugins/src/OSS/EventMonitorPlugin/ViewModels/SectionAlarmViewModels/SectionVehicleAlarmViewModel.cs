@@ -1,5 +1,5 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Constants;
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Classes;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Request.Common;

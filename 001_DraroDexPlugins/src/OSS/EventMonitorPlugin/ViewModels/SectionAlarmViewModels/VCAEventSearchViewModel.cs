@@ -6,6 +6,7 @@ using DraroDex.Plugins.OSS.Domain.Classes;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
 using DraroDex.Plugins.OSS.Models;
 using System.Windows;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {

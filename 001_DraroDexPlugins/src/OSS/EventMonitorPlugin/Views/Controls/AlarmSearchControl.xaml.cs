@@ -1,5 +1,4 @@
 using DraroDex.Plugins.OSS.Common;
-using DraroDex.Plugins.OSS.Common.Constant;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using System;
 using System.Windows;

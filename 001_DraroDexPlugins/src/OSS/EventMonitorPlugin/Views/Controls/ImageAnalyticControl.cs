@@ -1,5 +1,4 @@
 using DraroDex.Plugins.OSS.Common;
-using DraroDex.Plugins.OSS.Common.Constant;
 using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Domain;
 using DraroDex.Plugins.OSS.Domain.Models;

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
 {

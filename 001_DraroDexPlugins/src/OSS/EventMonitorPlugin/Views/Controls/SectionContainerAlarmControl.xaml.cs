@@ -2,8 +2,6 @@ using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.Class;
-using DraroDex.Plugins.OSS.Models.MyInfo;
-using DraroDex.Plugins.OSS.Utility;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -21,7 +21,7 @@ namespace DraroDex.Plugins.OSS.Models.Class.Container
         /// </summary>
         public void ConvertObjectToModel(object obj, string base64Thumbnail)
         {
-            var result = (ThumbnailResponse.ThumbnailItemResult)obj;
+            var result = (Domain.Response.ThumbnailResponse.ThumbnailItemResult)obj;
             SystemType = result.SystemType;
             SourceType = result.SourceType;
             ThumbnailKey = result.ThumbnailKey;

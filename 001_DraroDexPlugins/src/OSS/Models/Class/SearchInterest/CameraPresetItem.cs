@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
 {

@@ -2,6 +2,7 @@ using DraroDex.Plugins.OSS.ViewModels;
 using System.Collections;
 using System.Windows;
 using System.Windows.Shapes;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
 {

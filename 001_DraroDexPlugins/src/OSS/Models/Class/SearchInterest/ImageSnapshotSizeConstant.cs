@@ -1,4 +1,3 @@
-using DraroDex.Plugins.OSS.Domain.Request.ImagesPersonRequest;
 
 namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
 {

@@ -9,8 +9,7 @@ using System.Windows.Input;
 
 using DraroDex.Plugins.OSS.Models.SyncFace;
 
-using Constants = DraroDex.Common.Constants;
-using Log = DraroDex.Utilities.Log;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls.SyncFace
 {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest.SetMatchingRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest
 {
     /// <summary>
     /// グループ情報編集データ　コンテナグループ

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using DraroDex.Plugins.LANVIRIA.Domain.Request.Models;
+using DraroDex.Plugins.OSS.Domain.Request.Models;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest.SetMatchingRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest
 {
     /// <summary>
     /// 補足一致リスト設定データ　コンテナ

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace DraroDex.Plugins.LANVIRIA.Domain.Request.MatchingRequest.SetMatchingRequest
+namespace DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest
 {
     /// <summary>
     /// One image entry in a vehicle matching list. Every value, including the position and the

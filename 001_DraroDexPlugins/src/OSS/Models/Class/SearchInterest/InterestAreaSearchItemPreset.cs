@@ -1,0 +1,6 @@
+namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
+{
+    public class InterestAreaSearchItemPreset
+    {
+    }
+}

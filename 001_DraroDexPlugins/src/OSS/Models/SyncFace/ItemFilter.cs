@@ -1,0 +1,6 @@
+namespace DraroDex.Plugins.OSS.Models.SyncFace
+{
+    public class ItemFilter
+    {
+    }
+}

@@ -1,0 +1,59 @@
+using System.Collections.Generic;
+
+namespace DraroDex.Plugins.OSS.ViewModels.CameraSearch
+{
+    /// <summary>
+    /// One camera of an AI server in the camera selection tree: its identity, the AI
+    /// applications it runs (Capability), those it can search by photo (PhotoSupportedMatching)
+    /// and whether it is checked.
+    /// </summary>
+    public class CameraViewModel : ViewModelBase
+    {
+        private bool? _IsChecked = false;
+        private bool _IsSelected;
+        private bool _IsVisible = true;
+
+        public delegate void OnHandleCameraCheckedChangedEventHandler(CameraViewModel camera);
+
+        /// <summary>Raised after IsChecked changes.</summary>
+        public event OnHandleCameraCheckedChangedEventHandler OnHandleCameraCheckedChanged;
+
+        public string ServerId { get; set; }
+        public string ServerName { get; set; }
+        public string CameraId { get; set; }
+        public string CameraName { get; set; }
+        public string CameraIP { get; set; }
+        public string CameraModel { get; set; }
+        public List<string> Capability { get; set; } = new List<string>();
+        public List<string> LocationInfo { get; set; } = new List<string>();
+        public List<string> PhotoSupportedMatching { get; set; } = new List<string>();
+
+        public bool? IsChecked
+        {
+            get => _IsChecked;
+            set
+            {
+                if (_IsChecked == value)
+                {
+                    return;
+                }
+                _IsChecked = value;
+                OnPropertyChanged();
+                OnHandleCameraCheckedChanged?.Invoke(this);
+            }
+        }
+
+        public bool IsSelected
+        {
+            get => _IsSelected;
+            set { _IsSelected = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>False when the camera does not run the application the screen filters on.</summary>
+        public bool IsVisible
+        {
+            get => _IsVisible;
+            set { _IsVisible = value; OnPropertyChanged(); }
+        }
+    }
+}

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Garvanex.Infrastructure.Validation;
+
+namespace Garvanex.Infrastructure.Bindings
+{
+    /// <summary>
+    /// View model with commands and a cached validation result gathered from itself and its
+    /// validation sources.
+    /// </summary>
+    public interface ICommandViewModel : IViewModel, IErrorSource
+    {
+        event EventHandler Updating;
+
+        event EventHandler StateChanged;
+
+        /// <summary>
+        /// Raised when the view model is asked to look for changes again.
+        /// </summary>
+        event EventHandler DetectingChanges;
+
+        void NotifyCommands();
+
+        bool EnsureIsValid();
+
+        void RaiseValidationError();
+    }
+
+    public class CommandViewModel : ViewModel, ICommandViewModel
+    {
+        private ValidationResult _validationResult;
+
+        public event EventHandler DetectingChanges;
+
+        public event EventHandler<ValidationEventArgs> Validated;
+
+        /// <summary>
+        /// Raised by <see cref="RaiseValidationError"/> so views can show the current errors.
+        /// </summary>
+        public event EventHandler<ValidationEventArgs> ValidationErrorRaised;
+
+        /// <summary>
+        /// Validity of the cached (or a fresh) result.
+        /// </summary>
+        public bool IsValid => EnsureValidationResult().IsValid;
+
+        public ValidationResult EnsureValidationResult()
+        {
+            return _validationResult ?? ValidateAll();
+        }
+
+        /// <summary>
+        /// Validates afresh; returns whether the result holds no error.
+        /// </summary>
+        public bool Validate()
+        {
+            return ValidateAll().IsValid;
+        }
+
+        /// <summary>
+        /// Validates this view model and every validation source and caches the joined result.
+        /// </summary>
+        private ValidationResult ValidateAll()
+        {
+            var errors = new List<ValidationError>(ValidateLocalCore()?.ValidationErrors ?? Enumerable.Empty<ValidationError>());
+            foreach (var source in GetValidationSources().Where(x => x != null && !ReferenceEquals(x, this)))
+                errors.AddRange(source.EnsureValidationResult().ValidationErrors);
+
+            _validationResult = new ValidationResult(errors);
+            Validated?.Invoke(this, new ValidationEventArgs(_validationResult));
+            return _validationResult;
+        }
+
+        public bool EnsureIsValid()
+        {
+            return EnsureValidationResult().IsValid;
+        }
+
+        /// <summary>
+        /// Validates afresh and announces the result to the views that show errors.
+        /// </summary>
+        public virtual void RaiseValidationError()
+        {
+            var result = ValidateAll();
+            ValidationErrorRaised?.Invoke(this, new ValidationEventArgs(result));
+        }
+
+        /// <summary>
+        /// Drops the cached result, so the next query validates again.
+        /// </summary>
+        protected void ResetValidation()
+        {
+            _validationResult = null;
+        }
+
+        /// <summary>
+        /// Asks listeners to look for changes again, then refreshes.
+        /// </summary>
+        public void DetectChanges()
+        {
+            DetectingChanges?.Invoke(this, EventArgs.Empty);
+            Update();
+        }
+
+        /// <summary>
+        /// The errors of this view model itself; none by default.
+        /// </summary>
+        protected virtual ValidationResult ValidateLocalCore()
+        {
+            return new ValidationResult(null);
+        }
+
+        /// <summary>
+        /// Other objects whose errors count as errors of this view model.
+        /// </summary>
+        protected virtual IEnumerable<IErrorSource> GetValidationSources()
+        {
+            return Enumerable.Empty<IErrorSource>();
+        }
+
+        /// <summary>
+        /// Every refresh may change what is valid, so the cached result is dropped first.
+        /// </summary>
+        protected override void OnUpdating()
+        {
+            ResetValidation();
+            base.OnUpdating();
+        }
+    }
+}

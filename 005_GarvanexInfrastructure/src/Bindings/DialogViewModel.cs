@@ -1,0 +1,91 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace Garvanex.Infrastructure.Bindings
+{
+    /// <summary>
+    /// View model of a dialog: caption, icon, result, and the request to close.
+    /// </summary>
+    public interface IDialogViewModel : IViewModel
+    {
+        string Caption { get; }
+
+        Bitmap IconBitmap { get; }
+
+        ViewDialogResult Result { get; }
+
+        bool IsClosed { get; }
+
+        /// <summary>
+        /// Raised before closing; a handler may cancel.
+        /// </summary>
+        event EventHandler<CancelEventArgs> Closing;
+
+        /// <summary>
+        /// Raised once the dialog is to go away; the host closes its window.
+        /// </summary>
+        event EventHandler Closed;
+
+        bool Close(bool result);
+    }
+
+    public class DialogViewModel : ChangeableViewModel, IDialogViewModel
+    {
+        private string _caption;
+        private Bitmap _iconBitmap;
+
+        public DialogViewModel()
+        {
+            Result = new ViewDialogResult(false);
+        }
+
+        public event EventHandler<CancelEventArgs> Closing;
+
+        public event EventHandler Closed;
+
+        public string Caption
+        {
+            get => _caption;
+            set => SetProperty(ref _caption, value);
+        }
+
+        public virtual Bitmap IconBitmap
+        {
+            get => _iconBitmap;
+            protected set => SetProperty(ref _iconBitmap, value);
+        }
+
+        public ViewDialogResult Result { get; protected set; }
+
+        public bool IsClosed { get; private set; }
+
+        /// <summary>
+        /// When set, closing with false keeps the result as it is (for example accepted by an
+        /// earlier Apply) instead of setting it to false.
+        /// </summary>
+        protected bool KeepCancelButtonResult { get; set; }
+
+        /// <summary>
+        /// Sets the result and asks the host to close; returns false when a Closing handler
+        /// refused or the dialog is closed already.
+        /// </summary>
+        public bool Close(bool result)
+        {
+            if (IsClosed)
+                return false;
+
+            var e = new CancelEventArgs();
+            Closing?.Invoke(this, e);
+            if (e.Cancel)
+                return false;
+
+            if (result || !KeepCancelButtonResult)
+                Result.Value = result;
+
+            IsClosed = true;
+            Closed?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using Garvanex.Data;
+using Garvanex.Infrastructure.Bindings.Commands;
+using Garvanex.Shell.Views.TableViews;
+
+namespace Garvanex.Shell.Data
+{
+    /// <summary>
+    ///     Marks a member that is available only when the session's licence grants all the given features.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class RequiredFeatureAttribute : Attribute
+    {
+        public RequiredFeatureAttribute(params Feature[] features)
+        {
+            Restriction = new FeatureRestriction(features);
+        }
+
+        public IRestriction Restriction { get; }
+    }
+}

@@ -1,0 +1,237 @@
+using System;
+using System.Collections.Generic;
+
+namespace CentralServer
+{
+    [Serializable]
+    [CsObjectType(CSObjectTypes.Server)]
+    public class Server : Resource
+    {
+        public Server() : base(ResourceType.Server)
+        {
+        }
+
+        public string Host { get; set; }
+
+        public int Port { get; set; }
+
+        /// <summary>
+        /// Unique key of the server installation.
+        /// </summary>
+        public string Key { get; set; }
+
+        public Guid VideoSharingGuid { get; set; }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.ServerStorage)]
+    public class ServerStorage : CsObject
+    {
+        public int ServerId { get; set; }
+
+        public string Title { get; set; }
+
+        public string Path { get; set; }
+
+        public override int GetParentResourceId()
+        {
+            return ServerId;
+        }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.Device)]
+    public class Device : Resource
+    {
+        public Device() : base(ResourceType.Device)
+        {
+        }
+
+        public int ModelId { get; set; }
+
+        public DeviceModelCapabilities ConfigFlags { get; set; }
+
+        public string Host { get; set; }
+
+        public int Port { get; set; }
+
+        public string LoginName { get; set; }
+
+        public string Password { get; set; }
+
+        public bool Enabled { get; set; } = true;
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.DeviceChannel)]
+    public class DeviceChannel : Resource
+    {
+        public DeviceChannel() : base(ResourceType.Channel)
+        {
+        }
+
+        public int ChannelNumber { get; set; }
+
+        public int ReplicationChannelId { get; set; }
+
+        public int RecordingGroupId { get; set; }
+
+        public int MainStorageId { get; set; }
+
+        public byte[] ConfigurationData { get; set; }
+
+        public bool Enabled { get; set; } = true;
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.DeviceGroup)]
+    public class DeviceGroup : Resource
+    {
+        public DeviceGroup() : base(ResourceType.DeviceGroup)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A device model the server knows drivers for.
+    /// </summary>
+    [Serializable]
+    [CsObjectType(CSObjectTypes.DeviceModel)]
+    public class DeviceModel : CsObject
+    {
+        public string Title { get; set; }
+
+        public string ModelName { get; set; }
+
+        public string Vendor { get; set; }
+
+        public string DriverData { get; set; }
+
+        public int ChannelCount { get; set; }
+
+        public int LicenseChannelCount { get; set; }
+
+        public int LicenseId { get; set; }
+
+        public int Priority { get; set; }
+
+        public DeviceModelCapabilities Capabilities { get; set; }
+
+        public Dictionary<string, string> DataDict { get; set; } = new Dictionary<string, string>();
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.User)]
+    public class User : Resource
+    {
+        public User() : base(ResourceType.User)
+        {
+        }
+
+        public string LoginName { get; set; }
+
+        public string FullName { get; set; }
+
+        public string Password { get; set; }
+
+        public string Email { get; set; }
+
+        public bool Enabled { get; set; } = true;
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.UserGroup)]
+    public class UserGroup : Resource
+    {
+        public UserGroup() : base(ResourceType.UserGroup)
+        {
+        }
+
+        public List<AdminPermissions> AdminPermissions { get; set; } = new List<AdminPermissions>();
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.Folder)]
+    public class Folder : Resource
+    {
+        public Folder() : base(ResourceType.Folder)
+        {
+        }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.Organization)]
+    public class Organization : Resource
+    {
+        public Organization() : base(ResourceType.Organization)
+        {
+        }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.BinaryData)]
+    public class BinaryData : CsObject
+    {
+        public int ResourceId { get; set; }
+
+        public string Name { get; set; }
+
+        public byte[] Data { get; set; }
+
+        public override int GetParentResourceId()
+        {
+            return ResourceId;
+        }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.MailServer)]
+    public class MailServer : Resource
+    {
+        public MailServer() : base(ResourceType.MailServer)
+        {
+        }
+
+        public string Host { get; set; }
+
+        public int Port { get; set; }
+
+        public string Sender { get; set; }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.Map)]
+    public class Map : Resource
+    {
+        public Map() : base(ResourceType.Map)
+        {
+        }
+
+        public string UIData { get; set; }
+    }
+
+    [Serializable]
+    [CsObjectType(CSObjectTypes.MapItem)]
+    public class MapItem : CsObject
+    {
+        /// <summary>
+        /// The map the item is placed on.
+        /// </summary>
+        public int ResourceId { get; set; }
+
+        public int Type { get; set; }
+
+        public int LinkedResourceId { get; set; }
+
+        public int LinkedResourceId2 { get; set; }
+
+        public string UIData { get; set; }
+
+        public bool Trackable { get; set; }
+
+        public override int GetParentResourceId()
+        {
+            return ResourceId;
+        }
+    }
+}

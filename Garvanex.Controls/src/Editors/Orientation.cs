@@ -1,0 +1,8 @@
+namespace Garvanex.Controls.Editors
+{
+    public enum Orientation
+    {
+        Horizontal,
+        Vertical
+    }
+}

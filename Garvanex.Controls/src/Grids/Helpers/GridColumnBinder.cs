@@ -1,0 +1,160 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+
+namespace Garvanex.Controls.Grids.Helpers
+{
+    /// <summary>
+    /// Settings of one grid column made by a <see cref="GridViewBinder"/> (fluent).
+    /// </summary>
+    public class GridColumnBinder
+    {
+        private readonly GridViewBinder _owner;
+        private IFormatProvider _formatter;
+        private string _format;
+        private bool _isAllowed = true;
+
+        internal GridColumnBinder(GridViewBinder owner, GridColumn column, GridColumnType type)
+        {
+            _owner = owner;
+            GridColumn = column;
+            ColumnType = type;
+            IsSearchable = true;
+        }
+
+        public GridColumn GridColumn { get; }
+
+        public GridColumnType ColumnType { get; }
+
+        /// <summary>
+        /// Type of the column values, when known.
+        /// </summary>
+        public Type ValueType { get; internal set; }
+
+        public bool IsSearchable { get; private set; }
+
+        /// <summary>
+        /// False hides the column for good (for example a feature the session does not have).
+        /// </summary>
+        public bool IsAllowed => _isAllowed;
+
+        internal IComparer<string> Comparer { get; private set; }
+
+        internal ColumnSortMode SortMode { get; private set; }
+
+        /// <summary>
+        /// Shows the values as the formatter formats them.
+        /// </summary>
+        public GridColumnBinder FormatWith(IFormatProvider formatter, string format = null)
+        {
+            _formatter = formatter;
+            _format = format;
+            return this;
+        }
+
+        /// <summary>
+        /// Shows the values as their plain text (no formatter).
+        /// </summary>
+        public GridColumnBinder FormatAsText()
+        {
+            _formatter = null;
+            _format = null;
+            return this;
+        }
+
+        /// <summary>
+        /// Draws the text as HTML, with &lt;image=N&gt; tags taken from images.
+        /// </summary>
+        public GridColumnBinder AllowHtmlDraw(ImageCollection images = null)
+        {
+            var edit = EnsureEdit();
+            edit.AllowHtmlDraw = DefaultBoolean.True;
+            if (images != null)
+                edit.HtmlImages = images;
+            return this;
+        }
+
+        public GridColumnBinder SetHtmlImages(ImageCollection images)
+        {
+            EnsureEdit().HtmlImages = images;
+            return this;
+        }
+
+        /// <summary>
+        /// The user cannot resize the column.
+        /// </summary>
+        public GridColumnBinder SetFixedWidth()
+        {
+            GridColumn.OptionsColumn.FixedWidth = true;
+            GridColumn.OptionsColumn.AllowSize = false;
+            return this;
+        }
+
+        /// <summary>
+        /// Whether the search text is looked for in this column.
+        /// </summary>
+        public GridColumnBinder Search(bool searchable)
+        {
+            IsSearchable = searchable;
+            return this;
+        }
+
+        /// <summary>
+        /// Sorts the column by comparing values (or display texts) with comparer.
+        /// </summary>
+        public GridColumnBinder CompareWith(IComparer<string> comparer, ColumnSortMode sortMode)
+        {
+            Comparer = comparer;
+            SortMode = sortMode;
+            GridColumn.SortMode = DevExpress.XtraGrid.ColumnSortMode.Custom;
+            return this;
+        }
+
+        public GridColumnBinder SetAllowed(bool allowed)
+        {
+            _isAllowed = allowed;
+            GridColumn.Visible = allowed;
+            GridColumn.OptionsColumn.ShowCaption = allowed;
+            return this;
+        }
+
+        public GridColumnBinder Do(Action<GridColumnBinder> action)
+        {
+            action(this);
+            return this;
+        }
+
+        public GridColumnBinder GetGridColumn(out GridColumn column)
+        {
+            column = GridColumn;
+            return this;
+        }
+
+        /// <summary>
+        /// The text shown for a value; null when the column has no formatter.
+        /// </summary>
+        internal string Format(object value)
+        {
+            if (_formatter == null)
+                return null;
+
+            var custom = _formatter.GetFormat(typeof(ICustomFormatter)) as ICustomFormatter;
+            return custom != null ? custom.Format(_format, value, _formatter) : string.Format(_formatter, "{0}", value);
+        }
+
+        internal RepositoryItemTextEdit EnsureEdit()
+        {
+            if (!(GridColumn.ColumnEdit is RepositoryItemTextEdit edit))
+            {
+                edit = new RepositoryItemTextEdit();
+                GridColumn.ColumnEdit = edit;
+            }
+
+            return edit;
+        }
+    }
+}

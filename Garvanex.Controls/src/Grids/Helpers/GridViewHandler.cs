@@ -1,0 +1,142 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using DevExpress.XtraGrid.Views.Base;
+using Garvanex.Infrastructure.Bindings;
+
+namespace Garvanex.Controls.Grids.Helpers
+{
+    /// <summary>
+    /// Keeps a grid view and a view model in step: the focused row follows <see cref="ICurrent.Current"/> and
+    /// back, the selected rows follow <see cref="ISelectItems"/> and back.
+    /// </summary>
+    public class GridViewHandler
+    {
+        private readonly ColumnView _view;
+        private object _dataSource;
+        private bool _updating;
+
+        public GridViewHandler(ColumnView view)
+        {
+            _view = view;
+            _view.FocusedRowChanged += (s, e) => PushCurrent();
+            _view.SelectionChanged += (s, e) => PushSelection();
+        }
+
+        /// <summary>
+        /// The view model (ICurrent and/or ISelectItems); null detaches.
+        /// </summary>
+        public object DataSource
+        {
+            get => _dataSource;
+            set
+            {
+                if (_dataSource is ICurrent oldCurrent)
+                    oldCurrent.CurrentChanged -= OnCurrentChanged;
+                if (_dataSource is ISelectItems oldSelect)
+                    oldSelect.SelectedItemsChanged -= OnSelectedItemsChanged;
+
+                _dataSource = value;
+
+                if (_dataSource is ICurrent current)
+                    current.CurrentChanged += OnCurrentChanged;
+                if (_dataSource is ISelectItems select)
+                    select.SelectedItemsChanged += OnSelectedItemsChanged;
+
+                UpdateGridView();
+            }
+        }
+
+        /// <summary>
+        /// Shows the view model's current and selected items in the grid.
+        /// </summary>
+        public void UpdateGridView()
+        {
+            if (_dataSource == null || _updating)
+                return;
+
+            _updating = true;
+            try
+            {
+                if (_dataSource is ISelectItems select)
+                {
+                    var selected = select.GetSelectedItems()?.Cast<object>().ToList() ?? new List<object>();
+                    for (var handle = 0; handle < _view.DataRowCount; handle++)
+                    {
+                        var isSelected = selected.Contains(_view.GetRow(handle));
+                        if (isSelected != _view.IsRowSelected(handle))
+                        {
+                            if (isSelected)
+                                _view.SelectRow(handle);
+                            else
+                                _view.UnselectRow(handle);
+                        }
+                    }
+                }
+
+                if (_dataSource is ICurrent current)
+                {
+                    var handle = FindHandle(current.Current);
+                    if (handle >= 0 && handle != _view.FocusedRowHandle)
+                        _view.FocusedRowHandle = handle;
+                }
+            }
+            finally
+            {
+                _updating = false;
+            }
+        }
+
+        private int FindHandle(object row)
+        {
+            if (row == null)
+                return -1;
+
+            for (var handle = 0; handle < _view.DataRowCount; handle++)
+            {
+                if (Equals(_view.GetRow(handle), row))
+                    return handle;
+            }
+
+            return -1;
+        }
+
+        private void PushCurrent()
+        {
+            if (_updating || !(_dataSource is ICurrent current))
+                return;
+
+            _updating = true;
+            try
+            {
+                current.Current = _view.GetFocusedRow();
+            }
+            finally
+            {
+                _updating = false;
+            }
+        }
+
+        private void PushSelection()
+        {
+            if (_updating || !(_dataSource is ISelectItems select))
+                return;
+
+            _updating = true;
+            try
+            {
+                IList rows = _view.GetSelectedRows().Where(_view.IsDataRow).Select(_view.GetRow).ToList();
+                select.SetSelectedItems(rows);
+            }
+            finally
+            {
+                _updating = false;
+            }
+        }
+
+        private void OnCurrentChanged(object sender, EventArgs e) => UpdateGridView();
+
+        private void OnSelectedItemsChanged(object sender, EventArgs e) => UpdateGridView();
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Garvanex.Controls.Controls;
+
+namespace Garvanex.Controls.Helpers
+{
+    /// <summary>
+    /// Shows the validation errors of a view model on the editors bound to it: for each control inside the
+    /// container bound to the view model (by the ControlBindings of the views in the container, or by a
+    /// WinForms data binding), the error of the bound property (<see cref="IDataErrorInfo"/>) becomes the
+    /// control's error text. Errors follow every property change.
+    /// </summary>
+    public class DxPropertyErrorManager : IDisposable
+    {
+        private readonly Control _container;
+        private readonly ErrorProvider _errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
+        private object _dataSource;
+
+        public DxPropertyErrorManager(Control container)
+        {
+            _container = container;
+        }
+
+        /// <summary>
+        /// The view model whose errors are shown.
+        /// </summary>
+        public object DataSource
+        {
+            get => _dataSource;
+            set
+            {
+                if (_dataSource is INotifyPropertyChanged oldSource)
+                    oldSource.PropertyChanged -= OnPropertyChanged;
+
+                _dataSource = value;
+
+                if (_dataSource is INotifyPropertyChanged newSource)
+                    newSource.PropertyChanged += OnPropertyChanged;
+
+                Refresh();
+            }
+        }
+
+        /// <summary>
+        /// Reads the errors again and shows them.
+        /// </summary>
+        public void Refresh()
+        {
+            foreach (var (control, propertyName) in GetBoundControls(_container))
+                SetError(control, GetError(propertyName));
+        }
+
+        private string GetError(string propertyName)
+        {
+            if (!(_dataSource is IDataErrorInfo errorInfo) || string.IsNullOrEmpty(propertyName))
+                return string.Empty;
+
+            return errorInfo[propertyName] ?? string.Empty;
+        }
+
+        private void SetError(Control control, string error)
+        {
+            if (control is BaseEdit edit)
+                edit.ErrorText = error;
+            else
+                _errorProvider.SetError(control, error);
+        }
+
+        private IEnumerable<(Control, string)> GetBoundControls(Control parent)
+        {
+            if (parent == null)
+                yield break;
+
+            if (parent is GarvanexXtraView view)
+            {
+                foreach (var binding in view.ControlBindings.Bindings)
+                {
+                    if (binding.Target is Control target && ReferenceEquals(binding.Source, _dataSource) && !string.IsNullOrEmpty(binding.SourceProperty))
+                        yield return (target, binding.SourceProperty);
+                }
+            }
+
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                {
+                    if (ReferenceEquals(binding.DataSource, _dataSource))
+                        yield return (control, binding.BindingMemberInfo.BindingField);
+                }
+
+                foreach (var child in GetBoundControls(control))
+                    yield return child;
+            }
+        }
+
+        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (_container.InvokeRequired)
+                _container.BeginInvoke(new Action(Refresh));
+            else
+                Refresh();
+        }
+
+        public void Dispose()
+        {
+            if (_dataSource is INotifyPropertyChanged source)
+                source.PropertyChanged -= OnPropertyChanged;
+
+            foreach (var (control, _) in GetBoundControls(_container))
+                SetError(control, string.Empty);
+
+            _dataSource = null;
+            _errorProvider.Dispose();
+        }
+    }
+
+    /// <summary>
+    /// Shows the error of the whole view model (<see cref="IDataErrorInfo.Error"/>) beside the container,
+    /// for errors that no single editor carries.
+    /// </summary>
+    public class ValidationErrorUiInformer : IDisposable
+    {
+        private readonly Control _container;
+        private readonly ErrorProvider _errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink, RightToLeft = true };
+        private object _dataSource;
+
+        public ValidationErrorUiInformer(Control container)
+        {
+            _container = container;
+        }
+
+        public object DataSource
+        {
+            get => _dataSource;
+            set
+            {
+                if (_dataSource is INotifyPropertyChanged oldSource)
+                    oldSource.PropertyChanged -= OnPropertyChanged;
+
+                _dataSource = value;
+
+                if (_dataSource is INotifyPropertyChanged newSource)
+                    newSource.PropertyChanged += OnPropertyChanged;
+
+                Show();
+            }
+        }
+
+        private void Show()
+        {
+            var error = (_dataSource as IDataErrorInfo)?.Error ?? string.Empty;
+            _errorProvider.SetIconAlignment(_container, ErrorIconAlignment.TopRight);
+            _errorProvider.SetError(_container, error);
+        }
+
+        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (_container.InvokeRequired)
+                _container.BeginInvoke(new Action(Show));
+            else
+                Show();
+        }
+
+        public void Dispose()
+        {
+            if (_dataSource is INotifyPropertyChanged source)
+                source.PropertyChanged -= OnPropertyChanged;
+
+            _dataSource = null;
+            _errorProvider.SetError(_container, string.Empty);
+            _errorProvider.Dispose();
+        }
+    }
+}

@@ -1,0 +1,666 @@
+// Stand-in for the commercial DevExpress WinForms suite (DevExpress.XtraEditors): value editors on plain
+// WinForms controls. EditValue is the edited value; typing or clicking changes it and raises EditValueChanged.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.Utils.Win;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Popup;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    [DefaultBindingProperty("EditValue")]
+    public abstract class BaseEdit : Control
+    {
+        readonly RepositoryItem _properties;
+        object _editValue;
+        int _updating;
+        ErrorProvider _errorProvider;
+        string _errorText;
+
+        protected BaseEdit()
+        {
+            _properties = CreateRepositoryItem();
+            _properties.OwnerEdit = this;
+        }
+
+        protected abstract RepositoryItem CreateRepositoryItem();
+        public RepositoryItem Properties => _properties;
+
+        public event ChangingEventHandler EditValueChanging;
+        public event EventHandler EditValueChanged;
+        public object OldEditValue { get; private set; }
+        public bool IsModified { get; set; }
+
+        [Bindable(true)]
+        public virtual object EditValue { get => _editValue; set => ChangeEditValue(value, true); }
+
+        /// <summary>Sets the value unless an EditValueChanging handler cancels it; false when refused.</summary>
+        protected bool ChangeEditValue(object value, bool refreshDisplay)
+        {
+            if (Equals(_editValue, value)) return true;
+            var e = new ChangingEventArgs(_editValue, value);
+            EditValueChanging?.Invoke(this, e);
+            if (e.Cancel || !Properties.RaiseEditValueChanging(this, e)) { RefreshDisplay(); return false; }
+            OldEditValue = _editValue;
+            _editValue = e.NewValue;
+            IsModified = true;
+            if (refreshDisplay) RefreshDisplay();
+            OnEditValueChanged();
+            return true;
+        }
+
+        protected virtual void OnEditValueChanged()
+        {
+            EditValueChanged?.Invoke(this, EventArgs.Empty);
+            Properties.RaiseEditValueChanged(this);
+        }
+
+        protected bool IsUpdatingDisplay => _updating > 0;
+        protected void RefreshDisplay() { _updating++; try { UpdateDisplay(); } finally { _updating--; } }
+        /// <summary>Shows EditValue in the inner control.</summary>
+        protected abstract void UpdateDisplay();
+
+        protected internal virtual void OnPropertiesChanged()
+        {
+            Properties.Appearance.ApplyTo(this);
+            foreach (Control c in Controls) Properties.Appearance.ApplyTo(c);
+            RefreshDisplay();
+        }
+
+        [Bindable(false)]
+        public override string Text { get => Properties.GetDisplayText(EditValue); set => EditValue = value; }
+        public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
+        public virtual bool EditorContainsFocus => ContainsFocus;
+
+        /// <summary>An error shown by an error icon beside the editor.</summary>
+        public string ErrorText
+        {
+            get => _errorText;
+            set
+            {
+                _errorText = value;
+                if (_errorProvider == null && string.IsNullOrEmpty(value)) return;
+                (_errorProvider ?? (_errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink })).SetError(this, value ?? "");
+            }
+        }
+
+        public virtual bool DoValidate() => Validate();
+        bool Validate() { var e = new CancelEventArgs(); OnValidating(e); if (!e.Cancel) OnValidated(EventArgs.Empty); return !e.Cancel; }
+        public void Reset() => EditValue = null;
+
+        protected override void OnCreateControl() { base.OnCreateControl(); OnPropertiesChanged(); }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) { _errorProvider?.Dispose(); _properties.Dispose(); }
+            base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>A text box; its value is the typed text, or the text converted to the type of the value it holds.</summary>
+    public class TextEdit : BaseEdit
+    {
+        protected readonly TextBox Box = new TextBox { Dock = DockStyle.Fill, BorderStyle = BorderStyle.FixedSingle };
+        readonly Label _prompt = new Label { Dock = DockStyle.Fill, ForeColor = SystemColors.GrayText, Visible = false, AutoSize = false };
+
+        public TextEdit()
+        {
+            Box.TextChanged += (s, e) => { if (!IsUpdatingDisplay) OnEditorTextChanged(); UpdatePrompt(); };
+            Box.Enter += (s, e) => { if (EditValue == null) RefreshDisplay(); UpdatePrompt(); };
+            Box.Leave += (s, e) => { OnEditorLeave(); if (EditValue == null) RefreshDisplay(); UpdatePrompt(); };
+            Box.KeyDown += (s, e) => OnEditorKeyDown(e);
+            Box.ContextMenuStrip = new ContextMenuStrip();
+            Box.ContextMenuStrip.Opening += (s, e) => { e.Cancel = true; ShowMenu(Box.PointToClient(Cursor.Position)); };
+            _prompt.Click += (s, e) => Box.Focus();
+            Box.Controls.Add(_prompt);
+            Controls.Add(Box);
+            Size = new Size(100, 20);
+        }
+
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
+        public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
+        public TextBox MaskBox => Box;
+        public int SelectionStart { get => Box.SelectionStart; set => Box.SelectionStart = value; }
+        public int SelectionLength { get => Box.SelectionLength; set => Box.SelectionLength = value; }
+        public string SelectedText { get => Box.SelectedText; set => Box.SelectedText = value; }
+        public void SelectAll() => Box.SelectAll();
+
+        protected virtual void OnEditorTextChanged()
+        {
+            if (!Properties.IsTextAllowed(Box.Text)) { int caret = Math.Max(0, Box.SelectionStart - 1); RefreshDisplay(); Box.SelectionStart = caret; return; }
+            object value;
+            try { value = Properties.ParseText(Box.Text, EditValue?.GetType()); }
+            catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException || ex is NotSupportedException || ex is ArgumentException) { return; }
+            ChangeEditValue(value, false);
+        }
+
+        protected virtual void OnEditorLeave() => RefreshDisplay();
+
+        protected virtual void OnEditorKeyDown(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter && Properties.ValidateOnEnterKey) DoValidate();
+        }
+
+        protected override void UpdateDisplay()
+        {
+            Box.Text = EditValue == null && Box.Focused ? "" : Properties.GetDisplayText(EditValue);
+        }
+
+        protected internal override void OnPropertiesChanged()
+        {
+            var p = Properties;
+            Box.ReadOnly = p.ReadOnly;
+            Box.BorderStyle = p.BorderStyle == BorderStyles.NoBorder ? BorderStyle.None : BorderStyle.FixedSingle;
+            Box.UseSystemPasswordChar = p.UseSystemPasswordChar;
+            Box.PasswordChar = p.PasswordChar;
+            Box.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
+            Box.CharacterCasing = p.CharacterCasing;
+            if (p.ReadOnly && p.UseReadOnlyAppearance && !p.Appearance.Options.UseBackColor) Box.BackColor = SystemColors.Control;
+            base.OnPropertiesChanged();
+            if (p.ReadOnly && p.UseReadOnlyAppearance) p.AppearanceReadOnly.ApplyTo(Box);
+            _prompt.Text = p.NullValuePrompt ?? "";
+            _prompt.Font = Box.Font;
+            UpdatePrompt();
+            if (p.AutoHeight && !Box.Multiline) Height = PreferredEditHeight;
+        }
+
+        void UpdatePrompt()
+        {
+            var p = Properties;
+            _prompt.Visible = !string.IsNullOrEmpty(p.NullValuePrompt) && Box.TextLength == 0
+                && (EditValue == null || p.NullValuePromptShowForEmptyValue || Equals(EditValue, ""))
+                && (!Box.Focused || p.ShowNullValuePromptWhenFocused);
+        }
+
+        int PreferredEditHeight => Box.PreferredHeight;
+
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            if (Properties != null && Properties.AutoHeight && !Box.Multiline) height = PreferredEditHeight;
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Box.Focus(); }
+
+        /// <summary>The editor's context menu: the text commands, plus what BeforeShowMenu handlers add.</summary>
+        protected void ShowMenu(Point location)
+        {
+            var menu = new DXPopupMenu();
+            bool canEdit = !Properties.ReadOnly;
+            menu.Items.Add(new DXMenuItem("Cut", (s, e) => Box.Cut()) { Enabled = canEdit && Box.SelectionLength > 0 });
+            menu.Items.Add(new DXMenuItem("Copy", (s, e) => Box.Copy()) { Enabled = Box.SelectionLength > 0 });
+            menu.Items.Add(new DXMenuItem("Paste", (s, e) => Box.Paste()) { Enabled = canEdit && Clipboard.ContainsText() });
+            menu.Items.Add(new DXMenuItem("Select All", (s, e) => Box.SelectAll()) { BeginGroup = true, Enabled = Box.TextLength > 0 });
+            Properties.RaiseBeforeShowMenu(this, new BeforeShowMenuEventArgs(menu));
+            menu.CloseUp += (s, e) => menu.Dispose();
+            menu.ShowPopup(Box, location);
+        }
+    }
+
+    public class MemoEdit : TextEdit
+    {
+        public MemoEdit() { Box.Multiline = true; Size = new Size(100, 96); }
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
+        public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
+        public string[] Lines => Box.Lines;
+        protected internal override void OnPropertiesChanged()
+        {
+            Box.ScrollBars = Properties.ScrollBars;
+            Box.WordWrap = Properties.WordWrap;
+            Box.AcceptsReturn = Properties.AcceptsReturn;
+            Box.AcceptsTab = Properties.AcceptsTab;
+            base.OnPropertiesChanged();
+        }
+    }
+
+    /// <summary>A text edit with buttons at its side; a click on one raises ButtonClick.</summary>
+    public class ButtonEdit : TextEdit
+    {
+        readonly FlowLayoutPanel _right = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
+        readonly FlowLayoutPanel _left = new FlowLayoutPanel { Dock = DockStyle.Left, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
+
+        public ButtonEdit()
+        {
+            Controls.Add(_right);
+            Controls.Add(_left);
+            Box.BringToFront();
+            Box.MouseDown += (s, e) => { if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor) OnTextAreaClick(); };
+        }
+
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemButtonEdit();
+        public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
+        public event ButtonPressedEventHandler ButtonClick;
+
+        /// <summary>The button shown when the collection is empty; popup editors show a drop-down button.</summary>
+        protected virtual EditorButton DefaultButton => new EditorButton(ButtonPredefines.Ellipsis);
+
+        protected internal override void OnPropertiesChanged()
+        {
+            base.OnPropertiesChanged();
+            Box.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+            if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor) Box.ReadOnly = true;
+            _right.Controls.Clear();
+            _left.Controls.Clear();
+            var buttons = Properties.Buttons.Count > 0 ? (System.Collections.Generic.IEnumerable<EditorButton>)Properties.Buttons : new[] { DefaultButton };
+            foreach (var b in buttons)
+            {
+                if (!b.Visible) continue;
+                var button = new Button
+                {
+                    Text = b.Image == null ? b.DisplayText : "", Image = b.Image, Enabled = b.Enabled && !Properties.ReadOnly,
+                    FlatStyle = FlatStyle.Flat, Margin = Padding.Empty, TabStop = false, Tag = b,
+                    Size = new Size(b.Width > 0 ? b.Width : Math.Max(18, Height), Math.Max(18, Height)),
+                };
+                button.FlatAppearance.BorderSize = 0;
+                button.Click += (s, e) => OnEditorButtonClick((EditorButton)((Button)s).Tag);
+                (b.IsLeft ? _left : _right).Controls.Add(button);
+            }
+        }
+
+        protected virtual void OnTextAreaClick() { }
+
+        protected virtual void OnEditorButtonClick(EditorButton button)
+        {
+            Properties.RaiseButtonClick(this, button);
+            ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
+        }
+
+        /// <summary>Clicks a button as the user would.</summary>
+        public void PerformClick(EditorButton button) => OnEditorButtonClick(button);
+    }
+
+    /// <summary>A button edit whose drop-down button opens a popup window under it.</summary>
+    public abstract class PopupBaseEdit : ButtonEdit, IPopupControl
+    {
+        PopupBaseForm _popup;
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
+        public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
+        public event EventHandler Popup;
+        public event ClosedEventHandler Closed;
+        public bool IsPopupOpen => _popup != null && _popup.Visible;
+        Form IPopupControl.PopupWindow => _popup;
+        protected override EditorButton DefaultButton => new EditorButton(ButtonPredefines.Combo);
+
+        protected abstract PopupBaseForm CreatePopupForm();
+        /// <summary>Takes the value chosen in the popup window.</summary>
+        protected abstract void AcceptPopupValue(PopupBaseForm form);
+
+        public virtual void ShowPopup()
+        {
+            if (IsPopupOpen || Properties.ReadOnly || !Properties.RaiseQueryPopUp(this)) return;
+            _popup = CreatePopupForm();
+            _popup.StartPosition = FormStartPosition.Manual;
+            _popup.Location = PointToScreen(new Point(0, Height));
+            _popup.Size = Properties.PopupFormSize.IsEmpty ? new Size(Math.Max(Width, 150), 200) : Properties.PopupFormSize;
+            _popup.Deactivate += (s, e) => BeginInvoke((Action)(() => { if (ReferenceEquals(_popup, s)) ClosePopup(PopupCloseMode.Cancel); }));
+            _popup.Show(FindForm());
+            Properties.RaisePopup(this);
+            Popup?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void ClosePopup() => ClosePopup(PopupCloseMode.Normal);
+        public void CancelPopup() => ClosePopup(PopupCloseMode.Cancel);
+
+        protected internal void ClosePopup(PopupCloseMode mode)
+        {
+            var popup = _popup;
+            if (popup == null) return;
+            _popup = null;
+            if (mode != PopupCloseMode.Cancel) AcceptPopupValue(popup);
+            popup.Close();
+            popup.Dispose();
+            Properties.RaiseClosed(this, mode);
+            Closed?.Invoke(this, new ClosedEventArgs(mode));
+        }
+
+        protected override void OnEditorButtonClick(EditorButton button)
+        {
+            if (button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown)
+            {
+                if (IsPopupOpen) ClosePopup(PopupCloseMode.ButtonClick); else ShowPopup();
+            }
+            else base.OnEditorButtonClick(button);
+        }
+
+        protected override void OnTextAreaClick() { if (!IsPopupOpen) ShowPopup(); }
+
+        protected override void OnEditorKeyDown(KeyEventArgs e)
+        {
+            if (e.Alt && e.KeyCode == Keys.Down || e.KeyCode == Keys.F4) { ShowPopup(); e.Handled = true; }
+            else base.OnEditorKeyDown(e);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) ClosePopup(PopupCloseMode.Immediate);
+            base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>Typed text selects the row of that display text when the editor is left or Enter is pressed.</summary>
+    public abstract class LookUpEditBase : PopupBaseEdit
+    {
+        public new RepositoryItemLookUpEditBase Properties => (RepositoryItemLookUpEditBase)base.Properties;
+        public object GetSelectedDataRow() => Properties.GetDataSourceRowByKeyValue(EditValue);
+
+        /// <summary>The text typed since the value was shown, which filters the popup's rows.</summary>
+        public string PopupFilterText => Box.Text == Properties.GetDisplayText(EditValue) ? "" : Box.Text;
+
+        protected override void OnEditorTextChanged() { }
+        protected override void OnEditorLeave() { if (!IsPopupOpen) CommitText(); }
+        protected override void OnEditorKeyDown(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter) CommitText();
+            base.OnEditorKeyDown(e);
+        }
+
+        void CommitText()
+        {
+            var text = Box.Text;
+            if (text == Properties.GetDisplayText(EditValue)) return;
+            if (text.Length == 0 && Properties.AllowNullInput != DefaultBoolean.False) { EditValue = null; return; }
+            var row = Properties.GetDataSourceRowByDisplayText(text);
+            if (row == null && Properties.RaiseProcessNewValue(this, new ProcessNewValueEventArgs(text)))
+                row = Properties.GetDataSourceRowByDisplayText(text);
+            if (row != null) EditValue = Properties.GetKeyValue(row); else RefreshDisplay();
+        }
+
+        /// <summary>Selects a row of the data source.</summary>
+        protected internal void SelectRow(object row) { if (row != null) EditValue = Properties.GetKeyValue(row); }
+    }
+
+    public class LookUpEdit : LookUpEditBase
+    {
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemLookUpEdit();
+        public new RepositoryItemLookUpEdit Properties => (RepositoryItemLookUpEdit)base.Properties;
+        protected override PopupBaseForm CreatePopupForm() => new PopupLookUpEditForm(this);
+        protected override void AcceptPopupValue(PopupBaseForm form) => SelectRow(((PopupLookUpEditForm)form).SelectedRow);
+    }
+
+    public class GridLookUpEdit : LookUpEditBase
+    {
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemGridLookUpEdit();
+        public new RepositoryItemGridLookUpEdit Properties => (RepositoryItemGridLookUpEdit)base.Properties;
+        protected override PopupBaseForm CreatePopupForm() => new PopupGridLookUpEditForm(this);
+        protected override void AcceptPopupValue(PopupBaseForm form) => SelectRow(Properties.View.GetFocusedRow());
+    }
+
+    public class DateEdit : PopupBaseEdit
+    {
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemDateEdit();
+        public new RepositoryItemDateEdit Properties => (RepositoryItemDateEdit)base.Properties;
+        public DateTime DateTime { get => EditValue is DateTime d ? d : DateTime.MinValue; set => EditValue = value; }
+        protected override PopupBaseForm CreatePopupForm()
+        {
+            var form = new PopupBaseForm(this);
+            var calendar = new MonthCalendar { MaxSelectionCount = 1, MinDate = Properties.MinValue, MaxDate = Properties.MaxValue };
+            if (EditValue is DateTime d && d >= calendar.MinDate && d <= calendar.MaxDate) calendar.SetDate(d);
+            calendar.DateSelected += (s, e) => ClosePopup();
+            form.Controls.Add(calendar);
+            form.Tag = calendar;
+            return form;
+        }
+        protected override void AcceptPopupValue(PopupBaseForm form)
+        {
+            var picked = ((MonthCalendar)form.Tag).SelectionStart.Date;
+            EditValue = EditValue is DateTime d ? picked + d.TimeOfDay : picked;
+        }
+        protected override void OnEditorTextChanged()
+        {
+            if (DateTime.TryParse(Box.Text, CultureInfo.CurrentCulture, DateTimeStyles.None, out var d)) ChangeEditValue(d, false);
+            else if (Box.TextLength == 0) ChangeEditValue(null, false);
+        }
+    }
+
+    /// <summary>A colour: the drop-down button opens the colour dialog.</summary>
+    public class ColorEdit : PopupBaseEdit
+    {
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemColorEdit();
+        public new RepositoryItemColorEdit Properties => (RepositoryItemColorEdit)base.Properties;
+        public Color Color { get => EditValue is Color c ? c : EditValue is int i ? Color.FromArgb(i) : Color.Empty; set => EditValue = Properties.StoreColorAsInteger ? (object)value.ToArgb() : value; }
+        protected override PopupBaseForm CreatePopupForm() => null;
+        protected override void AcceptPopupValue(PopupBaseForm form) { }
+        public override void ShowPopup()
+        {
+            if (Properties.ReadOnly || !Properties.RaiseQueryPopUp(this)) return;
+            using (var dialog = new ColorDialog { Color = Color, FullOpen = true })
+                if (dialog.ShowDialog(FindForm()) == DialogResult.OK) Color = dialog.Color;
+        }
+        protected override void OnEditorTextChanged() { }
+    }
+
+    public class TimeSpanEdit : ButtonEdit
+    {
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTimeSpanEdit();
+        public new RepositoryItemTimeSpanEdit Properties => (RepositoryItemTimeSpanEdit)base.Properties;
+        public TimeSpan TimeSpan { get => EditValue is TimeSpan t ? t : TimeSpan.Zero; set => EditValue = value; }
+        protected override EditorButton DefaultButton => new EditorButton(ButtonPredefines.SpinUp);
+        protected override void OnEditorButtonClick(EditorButton button)
+        {
+            if (button.Kind == ButtonPredefines.SpinUp || button.Kind == ButtonPredefines.Plus) EditValue = Clamp(TimeSpan + TimeSpan.FromSeconds(1));
+            else if (button.Kind == ButtonPredefines.SpinDown || button.Kind == ButtonPredefines.Minus) EditValue = Clamp(TimeSpan - TimeSpan.FromSeconds(1));
+            else base.OnEditorButtonClick(button);
+        }
+        TimeSpan Clamp(TimeSpan t) => t < Properties.MinValue ? Properties.MinValue : t > Properties.MaxValue ? Properties.MaxValue : t;
+        protected override void OnEditorTextChanged()
+        {
+            try { ChangeEditValue(Properties.ParseText(Box.Text, typeof(TimeSpan)), false); }
+            catch (FormatException) { }
+        }
+    }
+
+    /// <summary>A check box; its value is Properties.ValueChecked / ValueUnchecked / ValueGrayed.</summary>
+    public class CheckEdit : BaseEdit
+    {
+        readonly CheckBox _box = new CheckBox { Dock = DockStyle.Fill, AutoSize = false };
+
+        public CheckEdit()
+        {
+            base.EditValue = Properties.ValueUnchecked;
+            IsModified = false;
+            _box.CheckStateChanged += (s, e) => { if (!IsUpdatingDisplay) ChangeEditValue(Properties.GetValue(_box.CheckState), false); };
+            Controls.Add(_box);
+            Size = new Size(75, 20);
+        }
+
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemCheckEdit();
+        public new RepositoryItemCheckEdit Properties => (RepositoryItemCheckEdit)base.Properties;
+        public event EventHandler CheckedChanged;
+        public event EventHandler CheckStateChanged;
+
+        public CheckState CheckState { get => Properties.GetCheckState(EditValue); set => EditValue = Properties.GetValue(value); }
+        public bool Checked { get => CheckState == CheckState.Checked; set => CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+
+        protected override void OnEditValueChanged()
+        {
+            base.OnEditValueChanged();
+            CheckStateChanged?.Invoke(this, EventArgs.Empty);
+            CheckedChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void UpdateDisplay() => _box.CheckState = CheckState;
+
+        protected internal override void OnPropertiesChanged()
+        {
+            var p = Properties;
+            _box.Text = p.Caption;
+            _box.AutoCheck = !p.ReadOnly;
+            _box.ThreeState = p.AllowGrayed;
+            _box.CheckAlign = p.GlyphAlignment == HorzAlignment.Far ? ContentAlignment.MiddleRight
+                : p.GlyphAlignment == HorzAlignment.Center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
+            base.OnPropertiesChanged();
+            if (p.AutoWidth) Width = _box.PreferredSize.Width;
+        }
+
+        protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); _box.Focus(); }
+    }
+
+    /// <summary>A bar filled to EditValue within Properties.Minimum..Maximum, with the percentage as title.</summary>
+    public class ProgressBarControl : BaseEdit
+    {
+        public ProgressBarControl()
+        {
+            SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
+            base.EditValue = 0;
+            Size = new Size(100, 18);
+        }
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemProgressBar();
+        public new RepositoryItemProgressBar Properties => (RepositoryItemProgressBar)base.Properties;
+        public int Position
+        {
+            get => EditValue == null ? Properties.Minimum : Convert.ToInt32(EditValue, CultureInfo.InvariantCulture);
+            set => EditValue = Math.Max(Properties.Minimum, Math.Min(Properties.Maximum, value));
+        }
+        public void PerformStep() => Position += Properties.Step;
+        protected override void UpdateDisplay() => Invalidate();
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            var p = Properties;
+            var r = ClientRectangle;
+            e.Graphics.Clear(BackColor);
+            int range = Math.Max(1, p.Maximum - p.Minimum);
+            int filled = (int)((long)(Position - p.Minimum) * r.Width / range);
+            e.Graphics.FillRectangle(SystemBrushes.Highlight, 0, 0, filled, r.Height);
+            ControlPaint.DrawBorder(e.Graphics, r, SystemColors.ControlDark, ButtonBorderStyle.Solid);
+            if (p.ShowTitle)
+                TextRenderer.DrawText(e.Graphics, p.GetDisplayText(Position), p.Appearance.Font ?? Font, r, ForeColor,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+        }
+    }
+
+    /// <summary>A track bar whose value is EditValue; labels are drawn under their values.</summary>
+    public class TrackBarControl : BaseEdit
+    {
+        readonly TrackBar _bar = new TrackBar { Dock = DockStyle.Top };
+        readonly ToolTip _valueTip = new ToolTip();
+
+        public TrackBarControl()
+        {
+            base.EditValue = 0;
+            _bar.ValueChanged += (s, e) => { if (!IsUpdatingDisplay) ChangeEditValue(_bar.Value, false); };
+            _bar.Scroll += (s, e) => { if (Properties.ShowValueToolTip) _valueTip.Show(Properties.GetDisplayText(_bar.Value), _bar, _bar.Width / 2, -20, 1000); };
+            Controls.Add(_bar);
+            Size = new Size(150, 45);
+        }
+        protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTrackBar();
+        public new RepositoryItemTrackBar Properties => (RepositoryItemTrackBar)base.Properties;
+        public int Value { get => _bar.Value; set => EditValue = value; }
+
+        protected override void Dispose(bool disposing) { if (disposing) _valueTip.Dispose(); base.Dispose(disposing); }
+
+        protected override void UpdateDisplay()
+        {
+            var v = EditValue == null ? Properties.Minimum : Convert.ToInt32(EditValue, CultureInfo.InvariantCulture);
+            _bar.Value = Math.Max(_bar.Minimum, Math.Min(_bar.Maximum, v));
+        }
+
+        protected internal override void OnPropertiesChanged()
+        {
+            var p = Properties;
+            _bar.Minimum = p.Minimum;
+            _bar.Maximum = Math.Max(p.Minimum, p.Maximum);
+            _bar.TickFrequency = Math.Max(1, p.TickFrequency);
+            _bar.LargeChange = p.LargeChange;
+            _bar.SmallChange = p.SmallChange;
+            _bar.TickStyle = p.TickStyle;
+            _bar.Enabled = !p.ReadOnly;
+            base.OnPropertiesChanged();
+            Invalidate();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var p = Properties;
+            if (!p.ShowLabels || p.Maximum <= p.Minimum) return;
+            int left = 13, width = Math.Max(1, _bar.Width - 2 * left);
+            foreach (var label in p.Labels)
+            {
+                if (!label.Visible) continue;
+                int x = left + (int)((long)(label.Value - p.Minimum) * width / (p.Maximum - p.Minimum));
+                var size = TextRenderer.MeasureText(label.Label ?? "", p.LabelAppearance.Font ?? Font);
+                TextRenderer.DrawText(e.Graphics, label.Label, p.LabelAppearance.Font ?? Font, new Point(x - size.Width / 2, _bar.Bottom),
+                    p.LabelAppearance.Options.UseForeColor ? p.LabelAppearance.ForeColor : ForeColor);
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Popup
+{
+    /// <summary>The borderless window a popup editor opens under itself; Escape cancels it.</summary>
+    public class PopupBaseForm : Form
+    {
+        public PopupBaseForm(PopupBaseEdit ownerEdit)
+        {
+            OwnerEdit = ownerEdit;
+            FormBorderStyle = FormBorderStyle.None;
+            ShowInTaskbar = false;
+            KeyPreview = true;
+            TopMost = true;
+        }
+        public PopupBaseEdit OwnerEdit { get; }
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape) OwnerEdit.CancelPopup();
+            else if (e.KeyCode == Keys.Enter) OwnerEdit.ClosePopup();
+            base.OnKeyDown(e);
+        }
+    }
+
+    /// <summary>Lists the lookup's rows; a click chooses one.</summary>
+    public class PopupLookUpEditForm : PopupBaseForm
+    {
+        readonly ListBox _list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        public PopupLookUpEditForm(LookUpEdit ownerEdit) : base(ownerEdit)
+        {
+            var p = ownerEdit.Properties;
+            foreach (var row in p.GetRows())
+                if (p.PassesPopupFilter(p.GetListText(row), ownerEdit.PopupFilterText)) _list.Items.Add(new Entry(row, p.GetListText(row)));
+            var selected = ownerEdit.GetSelectedDataRow();
+            for (int i = 0; i < _list.Items.Count; i++) if (ReferenceEquals(((Entry)_list.Items[i]).Row, selected)) _list.SelectedIndex = i;
+            _list.MouseClick += (s, e) => { if (_list.IndexFromPoint(e.Location) >= 0) ownerEdit.ClosePopup(); };
+            Controls.Add(_list);
+        }
+        public object SelectedRow => (_list.SelectedItem as Entry)?.Row;
+        sealed class Entry
+        {
+            public Entry(object row, string text) { Row = row; Text = text; }
+            public object Row { get; }
+            public string Text { get; }
+            public override string ToString() => Text;
+        }
+    }
+
+    /// <summary>Shows the grid lookup's View over its data source; a double click chooses the focused row.</summary>
+    public class PopupGridLookUpEditForm : PopupBaseForm
+    {
+        public PopupGridLookUpEditForm(GridLookUpEdit ownerEdit) : base(ownerEdit)
+        {
+            var p = ownerEdit.Properties;
+            Grid = new XtraGrid.GridControl { Dock = DockStyle.Fill, MainView = p.View };
+            Grid.DataSource = p.DataSource;
+            p.View.ApplyFindFilter(ownerEdit.PopupFilterText);
+            var selected = ownerEdit.GetSelectedDataRow();
+            if (selected != null) p.View.FocusedRowHandle = p.View.GetRowHandle(DataHelperIndex(p, selected));
+            p.View.DoubleClick += ViewDoubleClick;
+            Controls.Add(Grid);
+        }
+        public XtraGrid.GridControl Grid { get; }
+        static int DataHelperIndex(RepositoryItemGridLookUpEdit p, object row) => p.GetRows().IndexOf(row);
+        void ViewDoubleClick(object sender, EventArgs e) => OwnerEdit.ClosePopup();
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) { ((GridLookUpEdit)OwnerEdit).Properties.View.DoubleClick -= ViewDoubleClick; Grid.MainView = null; }
+            base.Dispose(disposing);
+        }
+    }
+}
