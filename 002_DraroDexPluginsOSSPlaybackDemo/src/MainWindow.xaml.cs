@@ -18,6 +18,10 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo
             textPlaybackTime.Text += playDate.ToString();
             // The view model supplies DemoMediaPlayer, which the VideoView binds to.
             DataContext = new PlaybackDemoViewModel(videoFileName, startFrom);
+            // The clip starts once the video view is loaded; closing the window stops the player
+            // and releases LibVLC.
+            VideoView.Loaded += (s, e) => ((PlaybackDemoViewModel)DataContext).VideoViewLoadedCommand?.Execute(e);
+            Closing += (s, e) => ((PlaybackDemoViewModel)DataContext).Dispose();
         }
     }
 }

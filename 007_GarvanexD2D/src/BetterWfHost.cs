@@ -121,6 +121,12 @@ namespace Garvanex.D2D
                     Controller.RequestUpdate();
                 }
             }
+            else
+            {
+                e.Graphics.Clear(BackColor);
+                System.Windows.Forms.TextRenderer.DrawText(e.Graphics, "Direct2D rendering is not available.", Font, ClientRectangle, ForeColor,
+                    TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+            }
         }
 
 
@@ -135,7 +141,17 @@ namespace Garvanex.D2D
             }
 
             CheckInitialized();
-            InitializeRendering();
+            try
+            {
+                InitializeRendering();
+            }
+            catch (System.DllNotFoundException ex)
+            {
+                // Without Direct2D (Mono, no DirectX) the controller still works; the control
+                // only shows a note instead of the scene.
+                System.Diagnostics.Trace.TraceWarning("Direct2D rendering is not available: {0}", ex.Message);
+                _disposables.DisposeAndClear();
+            }
         }
 
         protected override void OnHandleDestroyed(System.EventArgs e)

@@ -5,7 +5,6 @@ using Garvanex.D2D;
 using Garvanex.D2D.Maps;
 using Garvanex.Data;
 using Garvanex.Controls;
-using Garvanex.Resources.Media;
 using CentralServer;
 using Garvanex.Infrastructure.Utililities;
 using MapItem = CentralServer.MapItem;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows;
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using Camera = Garvanex.D2D.Maps.Camera;
 using Garvanex.D2D;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Ui;
@@ -62,7 +63,7 @@ namespace Garvanex.Maps {
             // With no linked camera the number is the count of cameras already present plus one.
             this.Title = (linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.Camera_DefaultTitle_Format,
+                                              Properties.Resources.Camera_DefaultTitle_Format,
                                               data.GetAllItems().OfType<Camera>().Count()+1);
             this.IsLocationTrackable=mapItem.Trackable;
             if(string.IsNullOrWhiteSpace(mapItem.UIData))

@@ -6,6 +6,7 @@ using CentralServer;
 
 using Garvanex.Infrastructure.Utililities;
 using MapItem = CentralServer.MapItem;
+using ControlPanel = Garvanex.D2D.Maps.ControlPanel;
 
 
 namespace Garvanex.Maps

@@ -4,6 +4,7 @@ using System.Linq;
 
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using DataChannel = Garvanex.D2D.Maps.DataChannel;
 
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
@@ -63,7 +64,7 @@ namespace Garvanex.Maps {
             // whether this item is already in the map data.
             this.Title=(linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.DataChannel_DefaultTitle_Format,
+                                              Properties.Resources.DataChannel_DefaultTitle_Format,
                                               data.GetAllItems().OfType<DataChannel>().Count()+1);
             // Blank or whitespace UI data means nothing to restore, which counts as success.
             if(string.IsNullOrWhiteSpace(mapItem.UIData))

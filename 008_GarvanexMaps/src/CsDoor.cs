@@ -4,6 +4,7 @@ using System.Linq;
 
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using Door = Garvanex.D2D.Maps.Door;
 
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
@@ -58,7 +59,7 @@ namespace Garvanex.Maps {
             // A missing resource id gives a numbered default, for example "door 4" style numbering
             // when 3 doors already exist.
             this.Title=(linkedResource!=null)?linkedResource.Title
-                                          :string.Format(Resources.Door_DefaultTitle_Format,
+                                          :string.Format(Properties.Resources.Door_DefaultTitle_Format,
                                               data.GetAllItems().OfType<Door>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

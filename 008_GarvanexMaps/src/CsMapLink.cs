@@ -4,6 +4,7 @@ using System.Linq;
 
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using MapLink = Garvanex.D2D.Maps.MapLink;
 
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
@@ -57,7 +58,7 @@ namespace Garvanex.Maps {
             // With no linked map the number is the count of map links already present plus one.
             this.Title=(linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.MapLink_DefaultTitle_Format,
+                                              Properties.Resources.MapLink_DefaultTitle_Format,
                                               data.GetAllItems().OfType<MapLink>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using SecurityOutput = Garvanex.D2D.Maps.SecurityOutput;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps.Properties;
@@ -60,7 +61,7 @@ namespace Garvanex.Maps {
             // The title comes from the first resource, or from the security output count plus one
             // when it is missing.
             this.Title=(linkedResource!=null)?linkedResource.Title
-                                          :string.Format(Resources.SecurityOutput_DefaultTitle_Format,
+                                          :string.Format(Properties.Resources.SecurityOutput_DefaultTitle_Format,
                                               data.GetAllItems().OfType<SecurityOutput>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using SecurityPartition = Garvanex.D2D.Maps.SecurityPartition;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps.Properties;
@@ -60,7 +61,7 @@ namespace Garvanex.Maps {
             // of security partitions present plus one.
             this.Title=(linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.SecurityPartition_DefaultTitle_Format,
+                                              Properties.Resources.SecurityPartition_DefaultTitle_Format,
                                               data.GetAllItems().OfType<SecurityPartition>().Count()+1);
             // Blank UI data means nothing to restore, which counts as success.
             if(string.IsNullOrWhiteSpace(mapItem.UIData))

@@ -4,6 +4,7 @@ using System.Linq;
 
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using SharedLayout = Garvanex.D2D.Maps.SharedLayout;
 
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
@@ -58,7 +59,7 @@ namespace Garvanex.Maps {
             // plus one.
             this.Title=(linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.SharedLayout_DefaultTitle_Format,
+                                              Properties.Resources.SharedLayout_DefaultTitle_Format,
                                               data.GetAllItems().OfType<SharedLayout>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

@@ -4,6 +4,7 @@ using System.Linq;
 
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using UserButton = Garvanex.D2D.Maps.UserButton;
 
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
@@ -58,7 +59,7 @@ namespace Garvanex.Maps {
             // one.
             this.Title=(linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.UserButton_DefaultTitle_Format,
+                                              Properties.Resources.UserButton_DefaultTitle_Format,
                                               data.GetAllItems().OfType<UserButton>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using Webpage = Garvanex.D2D.Maps.Webpage;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps.Properties;
@@ -56,7 +57,7 @@ namespace Garvanex.Maps {
             // one.
             this.Title=(linkedResource!=null)?linkedResource.Title
                                           :string.Format(
-                                              Resources.Webpage_DefaultTitle_Format,
+                                              Properties.Resources.Webpage_DefaultTitle_Format,
                                               data.GetAllItems().OfType<Webpage>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
 using MapItem = CentralServer.MapItem;
+using Zone = Garvanex.D2D.Maps.Zone;
 using Garvanex.D2D.Maps;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps.Properties;
@@ -59,7 +60,7 @@ namespace Garvanex.Maps {
             // The default title uses the indicator format string but numbers by counting zones,
             // plus one.
             this.Title=(linkedResource!=null)?linkedResource.Title
-                                          :string.Format(Resources.Indicator_DefaultTitle_Format,
+                                          :string.Format(Properties.Resources.Indicator_DefaultTitle_Format,
                                               data.GetAllItems().OfType<Zone>().Count()+1);
             if(string.IsNullOrWhiteSpace(mapItem.UIData))
                 return true;

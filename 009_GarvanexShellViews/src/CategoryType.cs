@@ -1,5 +1,6 @@
 using System.ComponentModel.DataAnnotations;
-using Garvanex.Data;
+using CentralServer;
+using Garvanex.Controls;
 using Garvanex.Shell.Data;
 
 namespace Garvanex.Shell.Views;

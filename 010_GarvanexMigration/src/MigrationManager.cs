@@ -159,7 +159,7 @@ namespace Garvanex.Migration
 						if (bd.Name == migration.TargetStub.Name)
 						{
 							ImportSource importSource = null;
-							SerializationHelpers.TryDeserializeXml(bd.Data.GetString(), ref importSource);
+							SerializationHelpers.TryDeserializeXml(bd.Data.GetString(), out importSource);
 							if (migration.ImportSource.Equals(importSource))
 							{
 								migration.Target.ResourceId = id;

@@ -208,6 +208,17 @@ namespace CentralServer
             return true;
         }
 
+        public bool TryGetItem<T>(int id, out T item) where T : ICSObject
+        {
+            if (_maps.TryGetValue(typeof(T), out var map) && map.TryGetObject(id, out var found))
+            {
+                item = (T)found;
+                return true;
+            }
+            item = default;
+            return false;
+        }
+
         public void Add(ICSObject item)
         {
             this[item.GetType()].AddObject(item.Id, item);

@@ -34,6 +34,8 @@ namespace Garvanex.Controls
         /// </summary>
         public ImageCollection ImageCollection { get; }
 
+        public Image this[ImageType imageType] => GetImage(imageType);
+
         public Image GetImage(ImageType imageType)
         {
             return _images.TryGetValue(imageType, out var image) ? image : null;

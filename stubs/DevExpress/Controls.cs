@@ -31,13 +31,6 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; }
     }
 
-    public class XtraForm : Form
-    {
-        public XtraForm() { LookAndFeel = new UserLookAndFeel(this); Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public UserLookAndFeel LookAndFeel { get; }
-    }
-
     public class XtraScrollableControl : ScrollableControl
     {
         public XtraScrollableControl()
@@ -66,7 +59,6 @@ namespace DevExpress.XtraEditors
         public ImageCollection HtmlImages { get; set; }
         public DefaultBoolean AllowGlyphSkinning { get; set; }
         public ImageAlignToText ImageAlignToText { get; set; }
-        public bool LineVisible { get; set; }
         public bool AllowHtmlString { get => _allowHtml; set { _allowHtml = value; Invalidate(); } }
 
         public LabelAutoSizeMode AutoSizeMode
@@ -124,10 +116,6 @@ namespace DevExpress.XtraEditors
         internal SimpleButtonImageOptions(SimpleButton owner) { _owner = owner; }
         public Image Image { get => _image; set { _image = value; _owner.ApplyImage(); } }
         public ImageLocation Location { get => _location; set { _location = value; _owner.ApplyImage(); } }
-        public ImageAlignToText ImageToTextAlignment { get; set; }
-        public int ImageToTextIndent { get; set; } = -1;
-        public ImageList ImageList { get; set; }
-        public int ImageIndex { get; set; } = -1;
     }
 
     /// <summary>A push button; ImageOptions place its image.</summary>
@@ -177,7 +165,7 @@ namespace DevExpress.XtraEditors
 
         internal void ApplyImage()
         {
-            var image = StateImage ?? ImageOptions.Image ?? (ImageOptions.ImageList != null && ImageOptions.ImageIndex >= 0 ? ImageOptions.ImageList.Images[ImageOptions.ImageIndex] : null);
+            var image = StateImage ?? ImageOptions.Image;
             base.Image = image;
             switch (ImageOptions.Location)
             {
@@ -190,17 +178,13 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A button with a drop-down arrow: a click on the arrow raises ShowDropDownControl and shows DropDownControl.</summary>
+    /// <summary>A button with a drop-down arrow: a click on the arrow raises ShowDropDownControl, a click elsewhere Click.</summary>
     public class DropDownButton : SimpleButton
     {
         const int ArrowWidth = 16;
         DropDownArrowStyle _arrowStyle;
 
         public event ShowDropDownControlEventHandler ShowDropDownControl;
-        public event EventHandler ArrowButtonClick;
-        public IDXDropDownControl DropDownControl { get; set; }
-        public IDXMenuManager MenuManager { get; set; }
-        public bool ActAsDropDown { get; set; }
         public DropDownArrowStyle DropDownArrowStyle
         {
             get => _arrowStyle;
@@ -208,27 +192,16 @@ namespace DevExpress.XtraEditors
         }
         bool ArrowVisible => _arrowStyle != DropDownArrowStyle.Hide;
 
-        public void ShowDropDown()
-        {
-            var e = new ShowDropDownControlEventArgs(DropDownControl);
-            ShowDropDownControl?.Invoke(this, e);
-            e.DropDownControl?.Show(MenuManager, this, new Point(0, Height));
-        }
+        void ShowDropDown() => ShowDropDownControl?.Invoke(this, new ShowDropDownControlEventArgs());
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left && ArrowVisible && ClientRectangle.Contains(e.Location) && (ActAsDropDown || e.X >= Width - ArrowWidth))
+            if (e.Button == MouseButtons.Left && ArrowVisible && ClientRectangle.Contains(e.Location) && e.X >= Width - ArrowWidth)
             {
-                ArrowButtonClick?.Invoke(this, EventArgs.Empty);
                 ShowDropDown();
                 return;
             }
             base.OnMouseUp(e);
-        }
-
-        protected override void OnClick(EventArgs e)
-        {
-            if (ActAsDropDown) ShowDropDown(); else base.OnClick(e);
         }
 
         protected override void OnPaint(PaintEventArgs pevent)
@@ -253,29 +226,10 @@ namespace DevExpress.XtraEditors
         }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; }
-        public Image ContentImage { get => BackgroundImage; set => BackgroundImage = value; }
         public new BorderStyles BorderStyle
         {
             get => _borderStyle;
             set { _borderStyle = value; base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : value == BorderStyles.Style3D ? System.Windows.Forms.BorderStyle.Fixed3D : System.Windows.Forms.BorderStyle.FixedSingle; }
-        }
-    }
-
-    /// <summary>A panel with its Text as a caption bar.</summary>
-    public class GroupControl : PanelControl
-    {
-        bool _showCaption = true;
-        public GroupControl() { ApplyPadding(); ResizeRedraw = true; }
-        public bool ShowCaption { get => _showCaption; set { _showCaption = value; ApplyPadding(); Invalidate(); } }
-        void ApplyPadding() => Padding = new Padding(2, _showCaption ? Font.Height + 6 : 2, 2, 2);
-        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); Invalidate(); }
-        protected override void OnPaint(PaintEventArgs e)
-        {
-            base.OnPaint(e);
-            if (!_showCaption) return;
-            var bar = new Rectangle(0, 0, Width, Font.Height + 4);
-            e.Graphics.FillRectangle(SystemBrushes.ControlLight, bar);
-            TextRenderer.DrawText(e.Graphics, Text, Font, bar, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
         }
     }
 
@@ -313,13 +267,11 @@ namespace DevExpress.XtraEditors
                 SplitterMoving?.Invoke(this, args);
                 e.Cancel = args.Cancel;
             };
-            Splitter.SplitterMoved += (s, e) => SplitterPositionChanged?.Invoke(this, EventArgs.Empty);
             Controls.Add(Splitter);
             Size = new Size(400, 200);
         }
 
         public event SplitMovingEventHandler SplitterMoving;
-        public event EventHandler SplitterPositionChanged;
         public SplitGroupPanel Panel1 { get; }
         public SplitGroupPanel Panel2 { get; }
         public UserLookAndFeel LookAndFeel { get; }
@@ -329,7 +281,6 @@ namespace DevExpress.XtraEditors
             set => Splitter.Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
         }
         public int SplitterPosition { get => Splitter.SplitterDistance; set => Splitter.SplitterDistance = value; }
-        public bool IsSplitterFixed { get => Splitter.IsSplitterFixed; set => Splitter.IsSplitterFixed = value; }
         public SplitPanelVisibility PanelVisibility
         {
             get => _visibility;

@@ -25,11 +25,7 @@ namespace DevExpress.XtraEditors
     }
     public delegate void SplitMovingEventHandler(object sender, SplitMovingEventArgs e);
 
-    public class ShowDropDownControlEventArgs : EventArgs
-    {
-        public ShowDropDownControlEventArgs(IDXDropDownControl dropDownControl) { DropDownControl = dropDownControl; }
-        public IDXDropDownControl DropDownControl { get; set; }
-    }
+    public class ShowDropDownControlEventArgs : EventArgs { }
     public delegate void ShowDropDownControlEventHandler(object sender, ShowDropDownControlEventArgs e);
 }
 
@@ -61,7 +57,7 @@ namespace DevExpress.XtraEditors.Controls
             object tag, SuperToolTip superTip, bool enableImageTransparency)
         {
             Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; IsLeft = isLeft;
-            ImageLocation = imageLocation; Image = image; Shortcut = shortcut; ToolTip = toolTip; Tag = tag;
+            ImageLocation = imageLocation; Image = image; Tag = tag;
             if (appearance != null) Appearance.Assign(appearance);
         }
         public ButtonPredefines Kind { get; set; }
@@ -72,8 +68,6 @@ namespace DevExpress.XtraEditors.Controls
         public bool IsLeft { get; set; }
         public ImageLocation ImageLocation { get; set; }
         public Image Image { get; set; }
-        public KeyShortcut Shortcut { get; set; }
-        public string ToolTip { get; set; }
         public object Tag { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
@@ -96,21 +90,6 @@ namespace DevExpress.XtraEditors.Controls
         void OnChanged() => CollectionChanged?.Invoke(this, EventArgs.Empty);
     }
 
-    public class ButtonPressedEventArgs : EventArgs
-    {
-        public ButtonPressedEventArgs(EditorButton button) { Button = button; }
-        public EditorButton Button { get; }
-    }
-    public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
-
-    public class ChangingEventArgs : CancelEventArgs
-    {
-        public ChangingEventArgs(object oldValue, object newValue) { OldValue = oldValue; NewValue = newValue; }
-        public object OldValue { get; }
-        public object NewValue { get; set; }
-    }
-    public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
-
     public class ClosedEventArgs : EventArgs
     {
         public ClosedEventArgs(PopupCloseMode closeMode) { CloseMode = closeMode; }
@@ -122,7 +101,6 @@ namespace DevExpress.XtraEditors.Controls
     {
         public BeforeShowMenuEventArgs(DXPopupMenu menu) { Menu = menu; }
         public DXPopupMenu Menu { get; }
-        public bool RestoreMenu { get; set; }
     }
     public delegate void BeforeShowMenuEventHandler(object sender, BeforeShowMenuEventArgs e);
 
@@ -133,15 +111,6 @@ namespace DevExpress.XtraEditors.Controls
         public string DisplayText { get; set; }
     }
     public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
-
-    /// <summary>Raised when the text typed into a lookup names no item of its list.</summary>
-    public class ProcessNewValueEventArgs : EventArgs
-    {
-        public ProcessNewValueEventArgs(object displayValue) { DisplayValue = displayValue; }
-        public object DisplayValue { get; set; }
-        public bool Handled { get; set; }
-    }
-    public delegate void ProcessNewValueEventHandler(object sender, ProcessNewValueEventArgs e);
 
     /// <summary>A column of a lookup's drop-down list.</summary>
     public class LookUpColumnInfo
@@ -173,9 +142,6 @@ namespace DevExpress.XtraEditors.Mask
         public AutoCompleteType AutoComplete { get; set; }
         public bool ShowPlaceHolders { get; set; } = true;
         public bool UseMaskAsDisplayFormat { get; set; }
-        public bool IgnoreMaskBlank { get; set; } = true;
-        public char PlaceHolder { get; set; } = '_';
-        public bool SaveLiteral { get; set; } = true;
     }
 
     /// <summary>Named mask settings; MaskExpression is the "mask" setting.</summary>

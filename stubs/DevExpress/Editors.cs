@@ -32,27 +32,20 @@ namespace DevExpress.XtraEditors
         protected abstract RepositoryItem CreateRepositoryItem();
         public RepositoryItem Properties => _properties;
 
-        public event ChangingEventHandler EditValueChanging;
         public event EventHandler EditValueChanged;
         public object OldEditValue { get; private set; }
-        public bool IsModified { get; set; }
 
         [Bindable(true)]
         public virtual object EditValue { get => _editValue; set => ChangeEditValue(value, true); }
 
-        /// <summary>Sets the value unless an EditValueChanging handler cancels it; false when refused.</summary>
-        protected bool ChangeEditValue(object value, bool refreshDisplay)
+        /// <summary>Sets the value; typing passes refreshDisplay false so the text typed stays as it is.</summary>
+        protected void ChangeEditValue(object value, bool refreshDisplay)
         {
-            if (Equals(_editValue, value)) return true;
-            var e = new ChangingEventArgs(_editValue, value);
-            EditValueChanging?.Invoke(this, e);
-            if (e.Cancel || !Properties.RaiseEditValueChanging(this, e)) { RefreshDisplay(); return false; }
+            if (Equals(_editValue, value)) return;
             OldEditValue = _editValue;
-            _editValue = e.NewValue;
-            IsModified = true;
+            _editValue = value;
             if (refreshDisplay) RefreshDisplay();
             OnEditValueChanged();
-            return true;
         }
 
         protected virtual void OnEditValueChanged()
@@ -62,7 +55,9 @@ namespace DevExpress.XtraEditors
         }
 
         protected bool IsUpdatingDisplay => _updating > 0;
-        protected void RefreshDisplay() { _updating++; try { UpdateDisplay(); } finally { _updating--; } }
+        protected void RefreshDisplay() => Showing(UpdateDisplay);
+        /// <summary>Runs a change of the inner control that is not the user's input.</summary>
+        protected void Showing(Action show) { _updating++; try { show(); } finally { _updating--; } }
         /// <summary>Shows EditValue in the inner control.</summary>
         protected abstract void UpdateDisplay();
 
@@ -76,7 +71,6 @@ namespace DevExpress.XtraEditors
         [Bindable(false)]
         public override string Text { get => Properties.GetDisplayText(EditValue); set => EditValue = value; }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
-        public virtual bool EditorContainsFocus => ContainsFocus;
 
         /// <summary>An error shown by an error icon beside the editor.</summary>
         public string ErrorText
@@ -90,9 +84,14 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public virtual bool DoValidate() => Validate();
-        bool Validate() { var e = new CancelEventArgs(); OnValidating(e); if (!e.Cancel) OnValidated(EventArgs.Empty); return !e.Cancel; }
-        public void Reset() => EditValue = null;
+        /// <summary>Runs the Validating and Validated events as leaving the editor would.</summary>
+        public virtual bool DoValidate()
+        {
+            var e = new CancelEventArgs();
+            OnValidating(e);
+            if (!e.Cancel) OnValidated(EventArgs.Empty);
+            return !e.Cancel;
+        }
 
         protected override void OnCreateControl() { base.OnCreateControl(); OnPropertiesChanged(); }
 
@@ -126,10 +125,6 @@ namespace DevExpress.XtraEditors
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTextEdit();
         public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
         public TextBox MaskBox => Box;
-        public int SelectionStart { get => Box.SelectionStart; set => Box.SelectionStart = value; }
-        public int SelectionLength { get => Box.SelectionLength; set => Box.SelectionLength = value; }
-        public string SelectedText { get => Box.SelectedText; set => Box.SelectedText = value; }
-        public void SelectAll() => Box.SelectAll();
 
         protected virtual void OnEditorTextChanged()
         {
@@ -147,10 +142,10 @@ namespace DevExpress.XtraEditors
             if (e.KeyCode == Keys.Enter && Properties.ValidateOnEnterKey) DoValidate();
         }
 
-        protected override void UpdateDisplay()
-        {
-            Box.Text = EditValue == null && Box.Focused ? "" : Properties.GetDisplayText(EditValue);
-        }
+        protected override void UpdateDisplay() => Box.Text = EditValue == null && Box.Focused ? "" : Properties.GetDisplayText(EditValue);
+
+        /// <summary>Shows a text without taking it as typed.</summary>
+        protected void ShowText(string text) => Showing(() => Box.Text = text);
 
         protected internal override void OnPropertiesChanged()
         {
@@ -158,12 +153,9 @@ namespace DevExpress.XtraEditors
             Box.ReadOnly = p.ReadOnly;
             Box.BorderStyle = p.BorderStyle == BorderStyles.NoBorder ? BorderStyle.None : BorderStyle.FixedSingle;
             Box.UseSystemPasswordChar = p.UseSystemPasswordChar;
-            Box.PasswordChar = p.PasswordChar;
             Box.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
-            Box.CharacterCasing = p.CharacterCasing;
-            if (p.ReadOnly && p.UseReadOnlyAppearance && !p.Appearance.Options.UseBackColor) Box.BackColor = SystemColors.Control;
+            if (!p.Appearance.Options.UseBackColor) Box.BackColor = p.ReadOnly && p.UseReadOnlyAppearance ? SystemColors.Control : SystemColors.Window;
             base.OnPropertiesChanged();
-            if (p.ReadOnly && p.UseReadOnlyAppearance) p.AppearanceReadOnly.ApplyTo(Box);
             _prompt.Text = p.NullValuePrompt ?? "";
             _prompt.Font = Box.Font;
             UpdatePrompt();
@@ -205,22 +197,13 @@ namespace DevExpress.XtraEditors
 
     public class MemoEdit : TextEdit
     {
-        public MemoEdit() { Box.Multiline = true; Size = new Size(100, 96); }
+        public MemoEdit() { Box.Multiline = true; Box.AcceptsReturn = true; Box.ScrollBars = ScrollBars.Vertical; Size = new Size(100, 96); }
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
-        public string[] Lines => Box.Lines;
-        protected internal override void OnPropertiesChanged()
-        {
-            Box.ScrollBars = Properties.ScrollBars;
-            Box.WordWrap = Properties.WordWrap;
-            Box.AcceptsReturn = Properties.AcceptsReturn;
-            Box.AcceptsTab = Properties.AcceptsTab;
-            base.OnPropertiesChanged();
-        }
     }
 
-    /// <summary>A text edit with buttons at its side; a click on one raises ButtonClick.</summary>
-    public class ButtonEdit : TextEdit
+    /// <summary>A text edit with buttons at its side.</summary>
+    public abstract class ButtonEdit : TextEdit
     {
         readonly FlowLayoutPanel _right = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
         readonly FlowLayoutPanel _left = new FlowLayoutPanel { Dock = DockStyle.Left, AutoSize = true, WrapContents = false, Margin = Padding.Empty, Padding = Padding.Empty };
@@ -230,15 +213,13 @@ namespace DevExpress.XtraEditors
             Controls.Add(_right);
             Controls.Add(_left);
             Box.BringToFront();
-            Box.MouseDown += (s, e) => { if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor) OnTextAreaClick(); };
         }
 
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemButtonEdit();
         public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
-        public event ButtonPressedEventHandler ButtonClick;
 
-        /// <summary>The button shown when the collection is empty; popup editors show a drop-down button.</summary>
-        protected virtual EditorButton DefaultButton => new EditorButton(ButtonPredefines.Ellipsis);
+        /// <summary>The button shown when the collection is empty: a drop-down button, or a spin button.</summary>
+        protected abstract EditorButton DefaultButton { get; }
 
         protected internal override void OnPropertiesChanged()
         {
@@ -263,22 +244,18 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        protected virtual void OnTextAreaClick() { }
-
-        protected virtual void OnEditorButtonClick(EditorButton button)
-        {
-            Properties.RaiseButtonClick(this, button);
-            ButtonClick?.Invoke(this, new ButtonPressedEventArgs(button));
-        }
-
-        /// <summary>Clicks a button as the user would.</summary>
-        public void PerformClick(EditorButton button) => OnEditorButtonClick(button);
+        /// <summary>Runs a button: popup editors open their popup, spin buttons step the value.</summary>
+        protected abstract void OnEditorButtonClick(EditorButton button);
     }
 
     /// <summary>A button edit whose drop-down button opens a popup window under it.</summary>
     public abstract class PopupBaseEdit : ButtonEdit, IPopupControl
     {
         PopupBaseForm _popup;
+        protected PopupBaseEdit()
+        {
+            Box.MouseDown += (s, e) => { if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor && !IsPopupOpen) ShowPopup(); };
+        }
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemPopupBase();
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
         public event EventHandler Popup;
@@ -293,11 +270,11 @@ namespace DevExpress.XtraEditors
 
         public virtual void ShowPopup()
         {
-            if (IsPopupOpen || Properties.ReadOnly || !Properties.RaiseQueryPopUp(this)) return;
+            if (IsPopupOpen || Properties.ReadOnly) return;
             _popup = CreatePopupForm();
             _popup.StartPosition = FormStartPosition.Manual;
             _popup.Location = PointToScreen(new Point(0, Height));
-            _popup.Size = Properties.PopupFormSize.IsEmpty ? new Size(Math.Max(Width, 150), 200) : Properties.PopupFormSize;
+            _popup.Size = new Size(Math.Max(Width, 150), 200);
             _popup.Deactivate += (s, e) => BeginInvoke((Action)(() => { if (ReferenceEquals(_popup, s)) ClosePopup(PopupCloseMode.Cancel); }));
             _popup.Show(FindForm());
             Properties.RaisePopup(this);
@@ -321,14 +298,8 @@ namespace DevExpress.XtraEditors
 
         protected override void OnEditorButtonClick(EditorButton button)
         {
-            if (button.Kind == ButtonPredefines.Combo || button.Kind == ButtonPredefines.DropDown)
-            {
-                if (IsPopupOpen) ClosePopup(PopupCloseMode.ButtonClick); else ShowPopup();
-            }
-            else base.OnEditorButtonClick(button);
+            if (IsPopupOpen) ClosePopup(PopupCloseMode.ButtonClick); else ShowPopup();
         }
-
-        protected override void OnTextAreaClick() { if (!IsPopupOpen) ShowPopup(); }
 
         protected override void OnEditorKeyDown(KeyEventArgs e)
         {
@@ -352,10 +323,28 @@ namespace DevExpress.XtraEditors
         /// <summary>The text typed since the value was shown, which filters the popup's rows.</summary>
         public string PopupFilterText => Box.Text == Properties.GetDisplayText(EditValue) ? "" : Box.Text;
 
-        protected override void OnEditorTextChanged() { }
+        bool _deleting;
+
+        /// <summary>Typing does not change the value until it is committed; with SearchMode.AutoComplete the
+        /// first row whose text starts with the typed text completes it, the added part selected.</summary>
+        protected override void OnEditorTextChanged()
+        {
+            var typed = Box.Text;
+            if (Properties.SearchMode != SearchMode.AutoComplete || _deleting || typed.Length == 0 || Box.SelectionStart != typed.Length) return;
+            foreach (var row in Properties.GetRows())
+            {
+                var text = Properties.GetRowText(row);
+                if (text.Length <= typed.Length || !text.StartsWith(typed, StringComparison.CurrentCultureIgnoreCase)) continue;
+                ShowText(typed + text.Substring(typed.Length));
+                Box.Select(typed.Length, text.Length - typed.Length);
+                return;
+            }
+        }
+
         protected override void OnEditorLeave() { if (!IsPopupOpen) CommitText(); }
         protected override void OnEditorKeyDown(KeyEventArgs e)
         {
+            _deleting = e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete;
             if (e.KeyCode == Keys.Enter) CommitText();
             base.OnEditorKeyDown(e);
         }
@@ -366,8 +355,6 @@ namespace DevExpress.XtraEditors
             if (text == Properties.GetDisplayText(EditValue)) return;
             if (text.Length == 0 && Properties.AllowNullInput != DefaultBoolean.False) { EditValue = null; return; }
             var row = Properties.GetDataSourceRowByDisplayText(text);
-            if (row == null && Properties.RaiseProcessNewValue(this, new ProcessNewValueEventArgs(text)))
-                row = Properties.GetDataSourceRowByDisplayText(text);
             if (row != null) EditValue = Properties.GetKeyValue(row); else RefreshDisplay();
         }
 
@@ -418,21 +405,42 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A colour: the drop-down button opens the colour dialog.</summary>
+    /// <summary>A colour: typed as a name or "R, G, B", or picked from the swatches of the popup.</summary>
     public class ColorEdit : PopupBaseEdit
     {
+        static readonly Color[] Palette =
+        {
+            Color.Black, Color.DimGray, Color.Gray, Color.Silver, Color.White, Color.Maroon, Color.Red, Color.Orange,
+            Color.Yellow, Color.Olive, Color.Lime, Color.Green, Color.Teal, Color.Cyan, Color.Blue, Color.Navy, Color.Purple, Color.Magenta,
+        };
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemColorEdit();
         public new RepositoryItemColorEdit Properties => (RepositoryItemColorEdit)base.Properties;
-        public Color Color { get => EditValue is Color c ? c : EditValue is int i ? Color.FromArgb(i) : Color.Empty; set => EditValue = Properties.StoreColorAsInteger ? (object)value.ToArgb() : value; }
-        protected override PopupBaseForm CreatePopupForm() => null;
-        protected override void AcceptPopupValue(PopupBaseForm form) { }
-        public override void ShowPopup()
+        public Color Color { get => EditValue is Color c ? c : EditValue is int i ? Color.FromArgb(i) : Color.Empty; set => EditValue = value; }
+
+        protected override PopupBaseForm CreatePopupForm()
         {
-            if (Properties.ReadOnly || !Properties.RaiseQueryPopUp(this)) return;
-            using (var dialog = new ColorDialog { Color = Color, FullOpen = true })
-                if (dialog.ShowDialog(FindForm()) == DialogResult.OK) Color = dialog.Color;
+            var form = new PopupBaseForm(this);
+            var swatches = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            foreach (var color in Palette)
+            {
+                var swatch = new Button { BackColor = color, FlatStyle = FlatStyle.Flat, Size = new Size(20, 20), Margin = new Padding(1) };
+                swatch.Click += (s, e) => { form.Tag = color; ClosePopup(); };
+                swatches.Controls.Add(swatch);
+            }
+            form.Controls.Add(swatches);
+            return form;
         }
-        protected override void OnEditorTextChanged() { }
+
+        protected override void AcceptPopupValue(PopupBaseForm form) { if (form.Tag is Color color) Color = color; }
+
+        protected override void OnEditorTextChanged()
+        {
+            var parts = Box.Text.Split(',');
+            if (parts.Length == 3 && int.TryParse(parts[0], out int r) && int.TryParse(parts[1], out int g) && int.TryParse(parts[2], out int b) && r is >= 0 and <= 255 && g is >= 0 and <= 255 && b is >= 0 and <= 255)
+                ChangeEditValue(Color.FromArgb(r, g, b), false);
+            else if (Color.FromName(Box.Text.Trim()) is var named && named.IsKnownColor)
+                ChangeEditValue(named, false);
+        }
     }
 
     public class TimeSpanEdit : ButtonEdit
@@ -445,25 +453,23 @@ namespace DevExpress.XtraEditors
         {
             if (button.Kind == ButtonPredefines.SpinUp || button.Kind == ButtonPredefines.Plus) EditValue = Clamp(TimeSpan + TimeSpan.FromSeconds(1));
             else if (button.Kind == ButtonPredefines.SpinDown || button.Kind == ButtonPredefines.Minus) EditValue = Clamp(TimeSpan - TimeSpan.FromSeconds(1));
-            else base.OnEditorButtonClick(button);
         }
         TimeSpan Clamp(TimeSpan t) => t < Properties.MinValue ? Properties.MinValue : t > Properties.MaxValue ? Properties.MaxValue : t;
         protected override void OnEditorTextChanged()
         {
-            try { ChangeEditValue(Properties.ParseText(Box.Text, typeof(TimeSpan)), false); }
-            catch (FormatException) { }
+            // A time still being typed keeps the last value.
+            if (Properties.TryParse(Box.Text, out var value)) ChangeEditValue(value, false);
         }
     }
 
-    /// <summary>A check box; its value is Properties.ValueChecked / ValueUnchecked / ValueGrayed.</summary>
+    /// <summary>A check box; its value is true or false.</summary>
     public class CheckEdit : BaseEdit
     {
         readonly CheckBox _box = new CheckBox { Dock = DockStyle.Fill, AutoSize = false };
 
         public CheckEdit()
         {
-            base.EditValue = Properties.ValueUnchecked;
-            IsModified = false;
+            base.EditValue = false;
             _box.CheckStateChanged += (s, e) => { if (!IsUpdatingDisplay) ChangeEditValue(Properties.GetValue(_box.CheckState), false); };
             Controls.Add(_box);
             Size = new Size(75, 20);
@@ -492,7 +498,6 @@ namespace DevExpress.XtraEditors
             var p = Properties;
             _box.Text = p.Caption;
             _box.AutoCheck = !p.ReadOnly;
-            _box.ThreeState = p.AllowGrayed;
             _box.CheckAlign = p.GlyphAlignment == HorzAlignment.Far ? ContentAlignment.MiddleRight
                 : p.GlyphAlignment == HorzAlignment.Center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
             base.OnPropertiesChanged();
@@ -518,7 +523,6 @@ namespace DevExpress.XtraEditors
             get => EditValue == null ? Properties.Minimum : Convert.ToInt32(EditValue, CultureInfo.InvariantCulture);
             set => EditValue = Math.Max(Properties.Minimum, Math.Min(Properties.Maximum, value));
         }
-        public void PerformStep() => Position += Properties.Step;
         protected override void UpdateDisplay() => Invalidate();
 
         protected override void OnPaint(PaintEventArgs e)
@@ -569,7 +573,6 @@ namespace DevExpress.XtraEditors
             _bar.Maximum = Math.Max(p.Minimum, p.Maximum);
             _bar.TickFrequency = Math.Max(1, p.TickFrequency);
             _bar.LargeChange = p.LargeChange;
-            _bar.SmallChange = p.SmallChange;
             _bar.TickStyle = p.TickStyle;
             _bar.Enabled = !p.ReadOnly;
             base.OnPropertiesChanged();

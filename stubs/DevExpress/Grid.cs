@@ -72,8 +72,6 @@ namespace DevExpress.XtraGrid
             }
         }
 
-        public BaseView DefaultView => MainView;
-        public BaseView FocusedView => MainView;
 
         public void RefreshDataSource() => MainView?.RefreshData();
         public void BeginUpdate() => _updateCount++;
@@ -115,13 +113,11 @@ namespace DevExpress.XtraGrid.Columns
         bool _visible;
         int _visibleIndex = -1, _width = 75;
 
-        public GridColumn() { }
         public ColumnView View { get; internal set; }
         public string FieldName { get => _fieldName; set { _fieldName = value ?? ""; Changed(); } }
         public string Caption { get => _caption ?? _fieldName; set { _caption = value; Changed(); } }
         public string Name { get; set; }
         public object Tag { get; set; }
-        public string ToolTip { get; set; }
         ColumnSortMode _sortMode; ColumnSortOrder _sortOrder; int _sortIndex = -1, _groupIndex = -1; string _fieldNameSortGroup = "";
         public UnboundColumnType UnboundType { get; set; }
         public ColumnSortMode SortMode { get => _sortMode; set { _sortMode = value; Changed(); } }
@@ -132,12 +128,7 @@ namespace DevExpress.XtraGrid.Columns
         public RepositoryItem ColumnEdit { get; set; }
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public FormatInfo DisplayFormat { get; } = new FormatInfo();
-        public int MinWidth { get; set; } = 20;
-        public int MaxWidth { get; set; }
-        public int AbsoluteIndex => View?.Columns.IndexOf(this) ?? -1;
 
         public bool Visible
         {
@@ -157,7 +148,7 @@ namespace DevExpress.XtraGrid.Columns
             set { _visibleIndex = value; _visible = value >= 0; Changed(); }
         }
 
-        public int Width { get => _width; set { _width = Math.Max(value, MinWidth); Changed(); } }
+        public int Width { get => _width; set { _width = value; Changed(); } }
 
         public bool IsUnbound => UnboundType != UnboundColumnType.Bound;
         public void BestFit() => View?.BestFitColumn(this);
@@ -169,10 +160,7 @@ namespace DevExpress.XtraGrid.Columns
     {
         readonly ColumnView _view;
         internal GridColumnCollection(ColumnView view) { _view = view; }
-        public GridColumn this[string fieldName] => ColumnByFieldName(fieldName);
-        public GridColumn ColumnByFieldName(string fieldName) => this.FirstOrDefault(c => c.FieldName == fieldName);
-        public GridColumn ColumnByName(string name) => this.FirstOrDefault(c => c.Name == name);
-        public GridColumn AddField(string fieldName) { var c = new GridColumn { FieldName = fieldName }; Add(c); return c; }
+        public GridColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
         public GridColumn AddVisible(string fieldName, string caption = null)
         {
             var c = new GridColumn { FieldName = fieldName, Caption = caption }; Add(c); c.Visible = true; return c;
@@ -206,7 +194,6 @@ namespace DevExpress.XtraGrid.Views.Base
         protected abstract void OnDetaching();
         internal void OnDataSourceChanged() { DataSourceChanged?.Invoke(this, EventArgs.Empty); RefreshData(); }
         public abstract void RefreshData();
-        public void LayoutChanged() => RefreshData();
         protected void RaiseDoubleClick() => DoubleClick?.Invoke(this, EventArgs.Empty);
         protected void RaiseClick() => Click?.Invoke(this, EventArgs.Empty);
     }
@@ -219,7 +206,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public int ListSourceRowIndex { get; }
         public object Row { get; }
         public bool IsGetData { get; }
-        public bool IsSetData => !IsGetData;
         public object Value { get; set; }
     }
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
@@ -227,14 +213,12 @@ namespace DevExpress.XtraGrid.Views.Base
     public class CustomColumnSortEventArgs : EventArgs
     {
         public CustomColumnSortEventArgs(GridColumn column, object value1, object value2, object row1, object row2, int list1, int list2, ColumnSortOrder order)
-        { Column = column; Value1 = value1; Value2 = value2; RowObject1 = row1; RowObject2 = row2; ListSourceRowIndex1 = list1; ListSourceRowIndex2 = list2; SortOrder = order; }
+        { Column = column; Value1 = value1; Value2 = value2; RowObject1 = row1; RowObject2 = row2; SortOrder = order; }
         public GridColumn Column { get; }
         public object Value1 { get; }
         public object Value2 { get; }
         public object RowObject1 { get; }
         public object RowObject2 { get; }
-        public int ListSourceRowIndex1 { get; }
-        public int ListSourceRowIndex2 { get; }
         public ColumnSortOrder SortOrder { get; }
         public int Result { get; set; }
         public bool Handled { get; set; }
@@ -279,12 +263,6 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
-    public class RowObjectEventArgs : EventArgs
-    {
-        public RowObjectEventArgs(int rowHandle, object row) { RowHandle = rowHandle; Row = row; }
-        public int RowHandle { get; }
-        public object Row { get; }
-    }
 
     public class ColumnView : BaseView
     {
@@ -326,8 +304,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public event CellValueChangedEventHandler CellValueChanged;
         public event RowStyleEventHandler RowStyle;
         public event EventHandler ColumnFilterChanged;
-        public event EventHandler EndSorting;
-        public event CancelEventHandler ShowingEditor;
 
         DataGridView Grid => Control?.Grid;
         public object DataSource => Control?.DataSource;
@@ -336,8 +312,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public bool IsDataRow(int rowHandle) => rowHandle >= 0 && rowHandle < _dataRows.Count;
         public bool IsGroupRow(int rowHandle) => rowHandle < 0 && rowHandle != GridControl.InvalidRowHandle && EntryOf(rowHandle) != null;
         public bool IsValidRowHandle(int rowHandle) => IsDataRow(rowHandle) || IsGroupRow(rowHandle);
-        public IEnumerable<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex);
-        public GridColumn FocusedColumn { get; set; }
+        IEnumerable<GridColumn> VisibleColumns => Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex);
 
         Entry EntryOf(int handle) => _entries.FirstOrDefault(e => e.Handle == handle);
 
@@ -362,12 +337,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public object GetFocusedRow() => GetRow(FocusedRowHandle);
         public object GetGroupRowValue(int rowHandle) => EntryOf(rowHandle)?.GroupValue;
         public object GetGroupRowValue(int rowHandle, GridColumn column) => EntryOf(rowHandle) is Entry e && e.IsGroup && e.GroupColumn == column ? e.GroupValue : null;
-        public int GetChildRowCount(int rowHandle) { var e = EntryOf(rowHandle); return e == null || !e.IsGroup ? 0 : _entries.Count(x => x.Level == e.Level + 1 && Parent(x) == e); }
-        Entry Parent(Entry child) { int i = _entries.IndexOf(child); for (int j = i - 1; j >= 0; j--) if (_entries[j].IsGroup && _entries[j].Level == child.Level - 1) return _entries[j]; return null; }
 
         public object GetRowCellValue(int rowHandle, GridColumn column) => IsDataRow(rowHandle) ? GetListValue(_dataRows[rowHandle], column) : GetGroupRowValue(rowHandle, column);
-        public object GetRowCellValue(int rowHandle, string fieldName) => Columns[fieldName] is GridColumn c ? GetRowCellValue(rowHandle, c) : DataHelper.GetValue(GetRow(rowHandle), fieldName);
-        public object GetFocusedRowCellValue(GridColumn column) => GetRowCellValue(FocusedRowHandle, column);
 
         public string GetRowCellDisplayText(int rowHandle, GridColumn column)
         {
@@ -401,9 +372,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
         string GetDisplayText(int listIndex, GridColumn column, object value, bool forGroup)
         {
-            string text = column.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value)
-                : column.DisplayFormat.FormatType != FormatType.None || column.DisplayFormat.Format != null ? column.DisplayFormat.GetDisplayText(value)
-                : value is Image ? "" : Convert.ToString(value);
+            string text = column.ColumnEdit != null ? column.ColumnEdit.GetDisplayText(value) : value is Image ? "" : Convert.ToString(value);
             if (CustomColumnDisplayText == null) return text;
             var e = new CustomColumnDisplayTextEventArgs(column, value, text, listIndex, forGroup);
             CustomColumnDisplayText(this, e);
@@ -438,7 +407,7 @@ namespace DevExpress.XtraGrid.Views.Base
             if (e.ListChangedType == ListChangedType.ItemChanged) Grid?.Invalidate(); else RefreshData();
         }
 
-        public void PopulateColumns()
+        void PopulateColumns()
         {
             if (_list.Count == 0 && !(_list is ITypedList)) return;
             foreach (PropertyDescriptor p in ListBindingHelper.GetListItemProperties(_list))
@@ -477,7 +446,6 @@ namespace DevExpress.XtraGrid.Views.Base
                 }
                 _entries.Add(new Entry { Handle = d, ListIndex = _dataRows[d], Level = groups.Count });
             }
-            EndSorting?.Invoke(this, EventArgs.Empty);
         }
 
         object GroupValue(int listIndex, GridColumn column)
@@ -518,12 +486,10 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         /// <summary>Shows only the rows with the text in a visible column's display text.</summary>
-        public void ApplyFindFilter(string text) { _findText = text ?? ""; RefreshData(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
-        public string FindFilterText => _findText;
-        public void RefreshFilter() { RefreshData(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
+        internal void ApplyFindFilter(string text) { _findText = text ?? ""; RefreshData(); ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
 
-        public void BeginSort() => _sortLock++;
-        public void EndSort() { if (_sortLock > 0 && --_sortLock == 0) RefreshData(); }
+        void BeginSort() => _sortLock++;
+        void EndSort() { if (_sortLock > 0 && --_sortLock == 0) RefreshData(); }
         public void BeginDataUpdate() => BeginSort();
         public void EndDataUpdate() => EndSort();
         public void BeginUpdate() => BeginSort();
@@ -566,7 +532,6 @@ namespace DevExpress.XtraGrid.Views.Base
             return Grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i).Where(i => i < _entries.Count).Select(i => _entries[i].Handle).ToArray();
         }
 
-        public int SelectedRowsCount => GetSelectedRows().Length;
         public bool IsRowSelected(int rowHandle) => GetSelectedRows().Contains(rowHandle);
         public void SelectRow(int rowHandle) => SetSelected(rowHandle, true);
         public void UnselectRow(int rowHandle) => SetSelected(rowHandle, false);
@@ -593,9 +558,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public void BestFitColumns() => Grid?.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
         internal void BestFitColumn(GridColumn column) { var c = GridColumnOf(column); if (c != null) Grid.AutoResizeColumn(c.Index, DataGridViewAutoSizeColumnMode.AllCells); }
         public void CloseEditor() => Grid?.EndEdit();
-        public bool PostEditor() => Grid == null || Grid.EndEdit();
-        public void ShowEditor() => Grid?.BeginEdit(true);
-        public void HideEditor() => Grid?.CancelEdit();
         public bool Editable => OptionsBehavior.Editable && !OptionsBehavior.ReadOnly;
 
         // ---- the DataGridView ---------------------------------------------------------------------------------
@@ -648,13 +610,10 @@ namespace DevExpress.XtraGrid.Views.Base
             g.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
             g.DefaultCellStyle.WrapMode = OptionsView.RowAutoHeight ? DataGridViewTriState.True : DataGridViewTriState.False;
             g.AutoSizeRowsMode = OptionsView.RowAutoHeight ? DataGridViewAutoSizeRowsMode.DisplayedCells : DataGridViewAutoSizeRowsMode.None;
-            g.CellBorderStyle = OptionsView.ShowHorizontalLines == DefaultBoolean.False
-                ? (OptionsView.ShowVerticalLines == DefaultBoolean.False ? DataGridViewCellBorderStyle.None : DataGridViewCellBorderStyle.SingleVertical)
-                : (OptionsView.ShowVerticalLines == DefaultBoolean.False ? DataGridViewCellBorderStyle.SingleHorizontal : DataGridViewCellBorderStyle.Single);
+            g.CellBorderStyle = OptionsView.ShowVerticalLines == DefaultBoolean.False ? DataGridViewCellBorderStyle.SingleHorizontal : DataGridViewCellBorderStyle.Single;
             g.MultiSelect = OptionsSelection.MultiSelect;
             g.BorderStyle = BorderStyle == XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
             g.ReadOnly = !Editable;
-            g.AllowUserToResizeColumns = OptionsCustomization.AllowColumnResizing;
             g.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
             Appearance.Row.ApplyTo(g);
             if (Appearance.Row.Options.UseBackColor) { g.DefaultCellStyle.BackColor = Appearance.Row.BackColor; g.BackgroundColor = Appearance.Row.BackColor; }
@@ -665,11 +624,6 @@ namespace DevExpress.XtraGrid.Views.Base
             else if (Appearance.FocusedRow.Options.UseBackColor) g.DefaultCellStyle.SelectionBackColor = Appearance.FocusedRow.BackColor;
             if (Appearance.HeaderPanel.Options.UseFont) g.ColumnHeadersDefaultCellStyle.Font = Appearance.HeaderPanel.Font;
             if (Appearance.HeaderPanel.Options.UseForeColor) g.ColumnHeadersDefaultCellStyle.ForeColor = Appearance.HeaderPanel.ForeColor;
-            if (!OptionsSelection.EnableAppearanceFocusedRow)
-            {
-                g.DefaultCellStyle.SelectionBackColor = g.DefaultCellStyle.BackColor.IsEmpty ? SystemColors.Window : g.DefaultCellStyle.BackColor;
-                g.DefaultCellStyle.SelectionForeColor = g.DefaultCellStyle.ForeColor.IsEmpty ? SystemColors.ControlText : g.DefaultCellStyle.ForeColor;
-            }
         }
 
         static bool IsCheckColumn(GridColumn c, Type fieldType) => c.ColumnEdit is BaseRepositoryItemCheckEdit || c.ColumnEdit == null && (fieldType == typeof(bool) || fieldType == typeof(bool?));
@@ -705,16 +659,11 @@ namespace DevExpress.XtraGrid.Views.Base
                     var c = (GridColumn)column.Tag;
                     column.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
                     column.Width = Math.Max(c.Width, 2);
-                    column.MinimumWidth = Math.Max(2, c.MinWidth);
                     column.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
                     column.Resizable = c.OptionsColumn.FixedWidth || !c.OptionsColumn.AllowSize ? DataGridViewTriState.False : DataGridViewTriState.True;
                     column.AutoSizeMode = c.OptionsColumn.FixedWidth ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.NotSet;
                     column.SortMode = DataGridViewColumnSortMode.Programmatic;
                     column.HeaderCell.SortGlyphDirection = c.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : c.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
-                    column.ToolTipText = c.ToolTip;
-                    c.AppearanceCell.ApplyTo(g);
-                    if (c.AppearanceCell.Options.UseBackColor) column.DefaultCellStyle.BackColor = c.AppearanceCell.BackColor;
-                    if (c.AppearanceCell.Options.UseForeColor) column.DefaultCellStyle.ForeColor = c.AppearanceCell.ForeColor;
                     if (c.AppearanceHeader.Options.UseTextOptions)
                         column.HeaderCell.Style.Alignment = (DataGridViewContentAlignment)c.AppearanceHeader.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
                 }
@@ -814,10 +763,9 @@ namespace DevExpress.XtraGrid.Views.Base
             if (entry.IsGroup)
             {
                 e.CellStyle.Font = new Font(e.CellStyle.Font ?? Grid.Font, FontStyle.Bold);
-                e.CellStyle.BackColor = Appearance.GroupRow.Options.UseBackColor ? Appearance.GroupRow.BackColor : SystemColors.ControlLight;
+                e.CellStyle.BackColor = SystemColors.ControlLight;
                 return;
             }
-            if (OptionsView.EnableAppearanceEvenRow && entry.Handle % 2 == 1 && Appearance.EvenRow.Options.UseBackColor) e.CellStyle.BackColor = Appearance.EvenRow.BackColor;
             if (RowStyle == null) return;
             var args = new RowStyleEventArgs(entry.Handle, new AppearanceObject());
             RowStyle(this, args);
@@ -830,12 +778,7 @@ namespace DevExpress.XtraGrid.Views.Base
         void CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
         {
             var column = ColumnAt(e.ColumnIndex);
-            if (!Editable || e.RowIndex >= _entries.Count || _entries[e.RowIndex].IsGroup || column == null || !column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly)
-            { e.Cancel = true; return; }
-            FocusedColumn = column;
-            var args = new CancelEventArgs();
-            ShowingEditor?.Invoke(this, args);
-            e.Cancel = args.Cancel;
+            e.Cancel = !Editable || e.RowIndex >= _entries.Count || _entries[e.RowIndex].IsGroup || column == null || !column.OptionsColumn.AllowEdit || column.OptionsColumn.ReadOnly;
         }
 
         /// <summary>A header click sorts by that column: ascending, then descending; other columns stop sorting unless Ctrl is held.</summary>
@@ -903,25 +846,21 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsView : ViewOptions
     {
-        bool _headers = true, _indicator = true, _autoWidth = true, _autoHeight, _hLines = true, _vLines = true, _groupPanel = true;
+        bool _headers = true, _indicator = true, _autoWidth = true, _autoHeight, _vLines = true, _groupPanel = true;
         public bool ShowColumnHeaders { get => _headers; set => Set(ref _headers, value); }
         public bool ShowIndicator { get => _indicator; set => Set(ref _indicator, value); }
         public bool ColumnAutoWidth { get => _autoWidth; set => Set(ref _autoWidth, value); }
         public bool RowAutoHeight { get => _autoHeight; set => Set(ref _autoHeight, value); }
         public bool ShowGroupPanel { get => _groupPanel; set => Set(ref _groupPanel, value); }
-        public DefaultBoolean ShowHorizontalLines { get => _hLines ? DefaultBoolean.Default : DefaultBoolean.False; set => Set(ref _hLines, value != DefaultBoolean.False); }
         public DefaultBoolean ShowVerticalLines { get => _vLines ? DefaultBoolean.Default : DefaultBoolean.False; set => Set(ref _vLines, value != DefaultBoolean.False); }
-        public bool EnableAppearanceEvenRow { get; set; }
         public bool ShowGroupedColumns { get; set; }
     }
 
     public class GridOptionsSelection : ViewOptions
     {
-        bool _multi, _focusedRow = true;
+        bool _multi;
         public bool MultiSelect { get => _multi; set => Set(ref _multi, value); }
-        public bool EnableAppearanceFocusedRow { get => _focusedRow; set => Set(ref _focusedRow, value); }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceHideSelection { get; set; } = true;
     }
 
     public class GridOptionsBehavior : ViewOptions
@@ -934,9 +873,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsCustomization : ViewOptions
     {
-        bool _sort = true, _resize = true, _move = true;
+        bool _sort = true, _move = true;
         public bool AllowSort { get => _sort; set => Set(ref _sort, value); }
-        public bool AllowColumnResizing { get => _resize; set => Set(ref _resize, value); }
         public bool AllowColumnMoving { get => _move; set => Set(ref _move, value); }
         public bool AllowGroup { get; set; } = true;
         public bool AllowFilter { get; set; } = true;
@@ -946,12 +884,10 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridViewAppearances
     {
         public AppearanceObject Row { get; } = new AppearanceObject();
-        public AppearanceObject EvenRow { get; } = new AppearanceObject();
         public AppearanceObject HeaderPanel { get; } = new AppearanceObject();
         public AppearanceObject FocusedRow { get; } = new AppearanceObject();
         public AppearanceObject SelectedRow { get; } = new AppearanceObject();
         public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
-        public AppearanceObject GroupRow { get; } = new AppearanceObject();
         public AppearanceObject Empty { get; } = new AppearanceObject();
     }
 

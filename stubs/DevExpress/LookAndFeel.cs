@@ -17,21 +17,17 @@ namespace DevExpress.LookAndFeel
 
         public UserLookAndFeel(object owner) { Owner = owner; _parent = owner == null ? null : Default; }
         public object Owner { get; }
-        public event EventHandler StyleChanged;
-
-        public bool UseDefaultLookAndFeel { get => _parent != null && _useDefault; set { _useDefault = value; OnChanged(); } }
+        public bool UseDefaultLookAndFeel { get => _parent != null && _useDefault; set => _useDefault = value; }
         public string SkinName
         {
             get => UseDefaultLookAndFeel ? _parent.SkinName : _skinName;
-            set { _skinName = value; _useDefault = false; OnChanged(); }
+            set { _skinName = value; _useDefault = false; }
         }
         public LookAndFeelStyle Style
         {
             get => UseDefaultLookAndFeel ? _parent.Style : _style;
-            set { _style = value; _useDefault = false; OnChanged(); }
+            set { _style = value; _useDefault = false; }
         }
-        public UserLookAndFeel ActiveLookAndFeel => UseDefaultLookAndFeel ? _parent.ActiveLookAndFeel : this;
-        public void SetSkinStyle(string skinName) => SkinName = skinName;
-        void OnChanged() => StyleChanged?.Invoke(this, EventArgs.Empty);
+
     }
 }

@@ -14,22 +14,17 @@ namespace DevExpress.Utils.Menu
 
     public class DXMenuItem : Component
     {
-        string _caption; bool _enabled = true; Image _image;
         public DXMenuItem() { }
-        public DXMenuItem(string caption) { _caption = caption; }
+        public DXMenuItem(string caption) { Caption = caption; }
         public DXMenuItem(string caption, EventHandler click) : this(caption) { if (click != null) Click += click; }
-        public DXMenuItem(string caption, EventHandler click, Image image) : this(caption, click) { _image = image; }
+        public DXMenuItem(string caption, EventHandler click, Image image) : this(caption, click) { Image = image; }
 
         public event EventHandler Click;
-        public event PropertyChangedEventHandler PropertyChanged;
-        void Changed(string name) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
 
-        public string Caption { get => _caption; set { _caption = value; Changed(nameof(Caption)); } }
-        public bool Enabled { get => _enabled; set { _enabled = value; Changed(nameof(Enabled)); } }
-        public bool Visible { get; set; } = true;
-        public Image Image { get => _image; set { _image = value; Changed(nameof(Image)); } }
+        public string Caption { get; set; }
+        public bool Enabled { get; set; } = true;
+        public Image Image { get; set; }
         public bool BeginGroup { get; set; }
-        public object Tag { get; set; }
 
         /// <summary>Runs the item as if the user chose it.</summary>
         public virtual void GenerateClickEvent() { if (Enabled) OnClick(); }
@@ -74,7 +69,6 @@ namespace DevExpress.Utils.Menu
         public int Count => _items.Count;
         public DXMenuItem this[int index] => _items[index];
         public void Add(DXMenuItem item) => _items.Add(item);
-        public void Insert(int index, DXMenuItem item) => _items.Insert(index, item);
         public void Remove(DXMenuItem item) => _items.Remove(item);
         public bool Contains(DXMenuItem item) => _items.Contains(item);
         public void Clear() => _items.Clear();
@@ -84,8 +78,6 @@ namespace DevExpress.Utils.Menu
 
     public class DXSubMenuItem : DXMenuItem
     {
-        public DXSubMenuItem() { }
-        public DXSubMenuItem(string caption) : base(caption) { }
         public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
 
         internal override ToolStripItem CreateToolStripItem()
@@ -97,7 +89,6 @@ namespace DevExpress.Utils.Menu
 
         internal static void AddTo(ToolStripItemCollection target, DXMenuItem item)
         {
-            if (!item.Visible) return;
             if (item.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
             target.Add(item.CreateToolStripItem());
         }
@@ -116,9 +107,6 @@ namespace DevExpress.Utils.Menu
     public interface IDXDropDownControl
     {
         void Show(IDXMenuManager manager, Control control, Point pos);
-        void Hide();
-        bool Visible { get; }
-        event EventHandler CloseUp;
     }
 
     /// <summary>A popup menu: shown as a ContextMenuStrip built from its items.</summary>
@@ -128,15 +116,12 @@ namespace DevExpress.Utils.Menu
         public DXPopupMenu() { }
         public DXPopupMenu(IContainer container) { container?.Add(this); }
         public MenuViewType MenuViewType { get; set; }
-        public event EventHandler BeforePopup;
         public event EventHandler CloseUp;
-        public bool Visible => _strip != null && _strip.Visible;
 
         public void ShowPopup(Control control, Point pos) => Show(null, control, pos);
 
         public void Show(IDXMenuManager manager, Control control, Point pos)
         {
-            BeforePopup?.Invoke(this, EventArgs.Empty);
             Hide();
             _strip = new ContextMenuStrip();
             foreach (var item in Items) AddTo(_strip.Items, item);
@@ -153,7 +138,7 @@ namespace DevExpress.Utils.Menu
             if (control != null) strip.Show(control, pos); else strip.Show(pos);
         }
 
-        public void Hide() => _strip?.Close();
+        void Hide() => _strip?.Close();
 
         protected override void Dispose(bool disposing)
         {

@@ -183,7 +183,6 @@ namespace DevExpress.XtraVerticalGrid
         public PGridOptionsBehavior OptionsBehavior { get; } = new PGridOptionsBehavior();
         public PGridOptionsView OptionsView { get; } = new PGridOptionsView();
         public bool AutoGenerateRows { get; set; } = true;
-        public object SelectedObject { get => _grid.SelectedObject; set => _grid.SelectedObject = value; }
         public object[] SelectedObjects { get => _grid.SelectedObjects; set => _grid.SelectedObjects = value ?? new object[0]; }
 
         /// <summary>The control editing a value now, or null.</summary>

@@ -32,35 +32,27 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         /// <summary>Raised when a setting changes, so the owning editor shows it.</summary>
-        public event EventHandler PropertiesChanged;
         public event CustomDisplayTextEventHandler CustomDisplayText;
         public event EventHandler EditValueChanged;
-        public event ChangingEventHandler EditValueChanging;
 
         public BaseEdit OwnerEdit { get; internal set; }
         public string Name { get; set; }
         public object Tag { get; set; }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
         public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; }
         public ExportMode ExportMode { get; set; }
-        public bool AllowFocused { get; set; } = true;
         public bool AutoHeight { get => _autoHeight; set { _autoHeight = value; OnPropertiesChanged(); } }
         public bool ReadOnly { get => _readOnly; set { _readOnly = value; OnPropertiesChanged(); } }
         public BorderStyles BorderStyle { get => _borderStyle; set { _borderStyle = value; OnPropertiesChanged(); } }
         public string NullText { get => _nullText; set { _nullText = value ?? ""; OnPropertiesChanged(); } }
-        public bool IsLoading => _initCount > 0;
 
         public virtual void BeginInit() => _initCount++;
         public virtual void EndInit() { if (_initCount > 0 && --_initCount == 0) OnPropertiesChanged(); }
-        public void BeginUpdate() => BeginInit();
-        public void EndUpdate() => EndInit();
 
         protected internal void OnPropertiesChanged()
         {
             if (_initCount > 0) return;
-            PropertiesChanged?.Invoke(this, EventArgs.Empty);
             OwnerEdit?.OnPropertiesChanged();
         }
 
@@ -80,25 +72,20 @@ namespace DevExpress.XtraEditors.Repository
         protected internal virtual object ParseText(string text, Type valueType)
             => valueType == null || valueType == typeof(object) || valueType == typeof(string) ? text : DataHelper.Convert(text, valueType);
 
-        public virtual BaseEdit CreateEditor() => new TextEdit();
 
-        internal bool RaiseEditValueChanging(object sender, ChangingEventArgs e) { EditValueChanging?.Invoke(sender, e); return !e.Cancel; }
         internal void RaiseEditValueChanged(object sender) => EditValueChanged?.Invoke(sender, EventArgs.Empty);
     }
 
     public class RepositoryItemTextEdit : RepositoryItem
     {
-        string _nullValuePrompt; bool _password; char _passwordChar; int _maxLength;
-        public RepositoryItemTextEdit() { }
+        string _nullValuePrompt; bool _password; int _maxLength;
 
         public event BeforeShowMenuEventHandler BeforeShowMenu;
         public string NullValuePrompt { get => _nullValuePrompt; set { _nullValuePrompt = value; OnPropertiesChanged(); } }
         public bool NullValuePromptShowForEmptyValue { get; set; }
         public bool ShowNullValuePromptWhenFocused { get; set; }
         public bool UseSystemPasswordChar { get => _password; set { _password = value; OnPropertiesChanged(); } }
-        public char PasswordChar { get => _passwordChar; set { _passwordChar = value; OnPropertiesChanged(); } }
         public int MaxLength { get => _maxLength; set { _maxLength = value; OnPropertiesChanged(); } }
-        public CharacterCasing CharacterCasing { get; set; }
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskSettings MaskSettings { get; } = new MaskSettings();
         public bool UseMaskAsDisplayFormat { get => Mask.UseMaskAsDisplayFormat; set => Mask.UseMaskAsDisplayFormat = value; }
@@ -115,34 +102,20 @@ namespace DevExpress.XtraEditors.Repository
             return System.Text.RegularExpressions.Regex.IsMatch(text, "^(?:" + expression + ")$");
         }
 
-        public override BaseEdit CreateEditor() => new TextEdit();
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
         TextEditStyles _textEditStyle;
         public RepositoryItemButtonEdit() { Buttons.CollectionChanged += (s, e) => OnPropertiesChanged(); }
-        public event ButtonPressedEventHandler ButtonClick;
-        public event ButtonPressedEventHandler ButtonPressed;
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         public TextEditStyles TextEditStyle { get => _textEditStyle; set { _textEditStyle = value; OnPropertiesChanged(); } }
-        internal void RaiseButtonClick(object sender, EditorButton button)
-        {
-            var e = new ButtonPressedEventArgs(button);
-            ButtonPressed?.Invoke(sender, e);
-            ButtonClick?.Invoke(sender, e);
-        }
-        public override BaseEdit CreateEditor() => new ButtonEdit();
     }
 
     public class RepositoryItemPopupBase : RepositoryItemButtonEdit
     {
         public event EventHandler Popup;
-        public event CancelEventHandler QueryPopUp;
         public event ClosedEventHandler Closed;
-        public Size PopupFormSize { get; set; }
-        public Size PopupFormMinSize { get; set; }
-        internal bool RaiseQueryPopUp(object sender) { var e = new CancelEventArgs(); QueryPopUp?.Invoke(sender, e); return !e.Cancel; }
         internal void RaisePopup(object sender) => Popup?.Invoke(sender, EventArgs.Empty);
         internal void RaiseClosed(object sender, PopupCloseMode mode) => Closed?.Invoke(sender, new ClosedEventArgs(mode));
     }
@@ -151,7 +124,6 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemLookUpEditBase : RepositoryItemPopupBase
     {
         object _dataSource; string _displayMember = "", _valueMember = "";
-        public event ProcessNewValueEventHandler ProcessNewValue;
         public object DataSource { get => _dataSource; set { _dataSource = value; OnPropertiesChanged(); } }
         public string DisplayMember { get => _displayMember; set { _displayMember = value ?? ""; OnPropertiesChanged(); } }
         public string ValueMember { get => _valueMember; set { _valueMember = value ?? ""; OnPropertiesChanged(); } }
@@ -193,7 +165,6 @@ namespace DevExpress.XtraEditors.Repository
             return row != null ? GetRowText(row) : "";
         }
 
-        internal bool RaiseProcessNewValue(object sender, ProcessNewValueEventArgs e) { ProcessNewValue?.Invoke(sender, e); return e.Handled; }
     }
 
     public class RepositoryItemLookUpEdit : RepositoryItemLookUpEditBase
@@ -211,15 +182,12 @@ namespace DevExpress.XtraEditors.Repository
                 if (c.Visible) sb.Append(sb.Length > 0 ? "    " : "").Append(Convert.ToString(DataHelper.GetValue(row, c.FieldName), CultureInfo.CurrentCulture));
             return sb.Length > 0 ? sb.ToString() : GetRowText(row);
         }
-        public override BaseEdit CreateEditor() => new LookUpEdit();
     }
 
     public class RepositoryItemGridLookUpEdit : RepositoryItemLookUpEditBase
     {
         GridView _view;
         public GridView View { get => _view ?? (_view = new GridView()); set => _view = value; }
-        public GridView PopupView => View;
-        public override BaseEdit CreateEditor() => new GridLookUpEdit();
     }
 
     public class BaseRepositoryItemCheckEdit : RepositoryItem
@@ -230,32 +198,16 @@ namespace DevExpress.XtraEditors.Repository
         public HorzAlignment GlyphAlignment { get => _glyphAlignment; set { _glyphAlignment = value; OnPropertiesChanged(); } }
         public CheckStyles CheckStyle { get => _checkStyle; set { _checkStyle = value; OnPropertiesChanged(); } }
         public bool FullFocusRect { get; set; }
-        public bool AllowGrayed { get; set; }
-        public object ValueChecked { get; set; } = true;
-        public object ValueUnchecked { get; set; } = false;
-        public object ValueGrayed { get; set; }
-
-        public CheckState GetCheckState(object editValue)
-            => Equals(editValue, ValueChecked) ? CheckState.Checked
-             : Equals(editValue, ValueUnchecked) ? CheckState.Unchecked
-             : AllowGrayed ? CheckState.Indeterminate : CheckState.Unchecked;
-
-        public object GetValue(CheckState state)
-            => state == CheckState.Checked ? ValueChecked : state == CheckState.Unchecked ? ValueUnchecked : ValueGrayed;
+        internal CheckState GetCheckState(object editValue) => editValue is bool b && b ? CheckState.Checked : CheckState.Unchecked;
+        internal object GetValue(CheckState state) => state == CheckState.Checked;
 
         protected override string FormatValue(object editValue) => GetCheckState(editValue).ToString();
-        public override BaseEdit CreateEditor() => new CheckEdit();
     }
 
     public class RepositoryItemCheckEdit : BaseRepositoryItemCheckEdit { }
 
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit
     {
-        public ScrollBars ScrollBars { get; set; } = ScrollBars.Vertical;
-        public bool WordWrap { get; set; } = true;
-        public bool AcceptsReturn { get; set; } = true;
-        public bool AcceptsTab { get; set; }
-        public override BaseEdit CreateEditor() => new MemoEdit();
     }
 
     public class RepositoryItemProgressBar : RepositoryItem
@@ -263,18 +215,14 @@ namespace DevExpress.XtraEditors.Repository
         int _minimum, _maximum = 100;
         public int Minimum { get => _minimum; set { _minimum = value; OnPropertiesChanged(); } }
         public int Maximum { get => _maximum; set { _maximum = value; OnPropertiesChanged(); } }
-        public int Step { get; set; } = 10;
         public bool ShowTitle { get; set; }
-        public bool PercentView { get; set; } = true;
 
         /// <summary>The title shown on the bar: the percentage of the range, or the value.</summary>
         protected override string FormatValue(object editValue)
         {
             var value = Convert.ToInt32(editValue, CultureInfo.InvariantCulture);
-            if (!PercentView) return value.ToString(CultureInfo.CurrentCulture);
             return Maximum == Minimum ? "0%" : ((value - Minimum) * 100 / (Maximum - Minimum)).ToString(CultureInfo.CurrentCulture) + "%";
         }
-        public override BaseEdit CreateEditor() => new ProgressBarControl();
     }
 
     public class TrackBarLabel
@@ -293,12 +241,11 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTrackBar : RepositoryItem
     {
-        int _minimum, _maximum = 10, _tick = 1, _large = 5, _small = 1; bool _showLabels;
+        int _minimum, _maximum = 10, _tick = 1, _large = 5; bool _showLabels;
         public int Minimum { get => _minimum; set { _minimum = value; OnPropertiesChanged(); } }
         public int Maximum { get => _maximum; set { _maximum = value; OnPropertiesChanged(); } }
         public int TickFrequency { get => _tick; set { _tick = value; OnPropertiesChanged(); } }
         public int LargeChange { get => _large; set { _large = value; OnPropertiesChanged(); } }
-        public int SmallChange { get => _small; set { _small = value; OnPropertiesChanged(); } }
         public bool ShowLabels { get => _showLabels; set { _showLabels = value; OnPropertiesChanged(); } }
         public bool ShowValueToolTip { get; set; }
         public TickStyle TickStyle { get; set; } = TickStyle.BottomRight;
@@ -312,7 +259,6 @@ namespace DevExpress.XtraEditors.Repository
             foreach (var l in Labels) if (Equals(l.Value, editValue)) return l.Label;
             return base.FormatValue(editValue);
         }
-        public override BaseEdit CreateEditor() => new TrackBarControl();
     }
 
     /// <summary>A time span typed as text in the form of its "mask" setting (for example "mm:ss").</summary>
@@ -331,6 +277,12 @@ namespace DevExpress.XtraEditors.Repository
             return span < TimeSpan.Zero ? "-" + text : text;
         }
 
+        internal bool TryParse(string text, out object value)
+        {
+            try { value = ParseText(text, typeof(TimeSpan)); return true; }
+            catch (FormatException) { value = null; return false; }
+        }
+
         protected internal override object ParseText(string text, Type valueType)
         {
             text = (text ?? "").Trim();
@@ -342,21 +294,17 @@ namespace DevExpress.XtraEditors.Repository
             if (negative) span = span.Negate();
             return span < MinValue ? MinValue : span > MaxValue ? MaxValue : span;
         }
-        public override BaseEdit CreateEditor() => new TimeSpanEdit();
     }
 
     public class RepositoryItemDateEdit : RepositoryItemPopupBase
     {
         public DateTime MinValue { get; set; } = DateTimePicker.MinimumDateTime;
         public DateTime MaxValue { get; set; } = DateTimePicker.MaximumDateTime;
-        public override BaseEdit CreateEditor() => new DateEdit();
     }
 
     public class RepositoryItemColorEdit : RepositoryItemPopupBase
     {
-        public bool StoreColorAsInteger { get; set; }
         protected override string FormatValue(object editValue)
             => editValue is Color c ? (c.IsNamedColor ? c.Name : $"{c.R}, {c.G}, {c.B}") : base.FormatValue(editValue);
-        public override BaseEdit CreateEditor() => new ColorEdit();
     }
 }

@@ -51,9 +51,8 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsView
     {
         internal Action Changed;
-        bool _buttons = true, _checkBoxes;
+        bool _buttons = true;
         public bool ShowButtons { get => _buttons; set { _buttons = value; Changed?.Invoke(); } }
-        public bool ShowCheckBoxes { get => _checkBoxes; set { _checkBoxes = value; Changed?.Invoke(); } }
         public bool ShowColumns { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
         public bool ShowHorzLines { get; set; } = true;
@@ -190,7 +189,6 @@ namespace DevExpress.XtraTreeList
         public PopupMenuShowingEventArgs(TreeListMenu menu, Point point) { Menu = menu; Point = point; }
         public TreeListMenu Menu { get; set; }
         public Point Point { get; }
-        public bool Allow { get; set; } = true;
     }
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
 
@@ -214,7 +212,7 @@ namespace DevExpress.XtraTreeList
         TreeListNode _focused;
         object _stateImages;
         BorderStyles _borderStyle;
-        int _updateCount, _syncing, _nextId;
+        int _updateCount, _syncing;
 
         public TreeList()
         {
@@ -251,7 +249,6 @@ namespace DevExpress.XtraTreeList
         public string KeyFieldName { get; set; } = "ID";
         public string ParentFieldName { get; set; } = "ParentID";
         public string PreviewFieldName { get; set; } = "";
-        public object RootValue { get; set; }
         public int RowHeight { get => View.ItemHeight; set { if (value > 0) View.ItemHeight = value; } }
         public BorderStyles BorderStyle
         {
@@ -307,30 +304,11 @@ namespace DevExpress.XtraTreeList
         }
 
         /// <summary>The data source row of a bound node, or the data given to AppendNode.</summary>
-        public object GetDataRecordByNode(TreeListNode node)
-            => node == null ? null : node.Data ?? (node.Id >= 0 && node.Id < _list.Count ? _list[node.Id] : null);
+        public object GetDataRecordByNode(TreeListNode node) => node != null && node.Id >= 0 && node.Id < _list.Count ? _list[node.Id] : null;
 
-        public IEnumerable<TreeListNode> GetNodeList() => Nodes.SelectMany(n => n.SelfAndDescendants());
-        public TreeListNode FindNodeByKeyID(object key) => GetNodeList().FirstOrDefault(n => Equals(n.GetValue(KeyFieldName), key));
-        public TreeListNode FindNodeByFieldValue(string fieldName, object value) => GetNodeList().FirstOrDefault(n => Equals(n.GetValue(fieldName), value));
-
-        public TreeListNode AppendNode(object nodeData, TreeListNode parentNode)
-        {
-            var owner = parentNode?.Nodes ?? Nodes;
-            var node = CreateNode(_nextId++, owner);
-            node.Data = nodeData;
-            owner.AddNode(node);
-            NodeChanged?.Invoke(this, new NodeChangedEventArgs(node, NodeChangeTypeEnum.Add));
-            SyncView();
-            return node;
-        }
-
-        public void ClearNodes() { Nodes.ClearNodes(); _focused = null; Selection.Set(new TreeListNode[0]); SyncView(); }
+        IEnumerable<TreeListNode> GetNodeList() => Nodes.SelectMany(n => n.SelfAndDescendants());
         public void BeginUpdate() => _updateCount++;
         public void EndUpdate() { if (_updateCount > 0 && --_updateCount == 0) SyncView(); }
-        public void ExpandAll() { foreach (var n in GetNodeList()) n.Expanded = true; }
-        public void CollapseAll() { foreach (var n in GetNodeList()) n.Expanded = false; }
-        public void BestFitColumns() => View.Invalidate();
 
         TreeListNode CreateNode(int id, TreeListNodes owner)
         {
@@ -363,7 +341,7 @@ namespace DevExpress.XtraTreeList
                 if (hierarchical)
                 {
                     var parentKey = DataHelper.GetValue(_list[i], ParentFieldName);
-                    if (parentKey != null && !Equals(parentKey, RootValue) && byKey.TryGetValue(parentKey, out int p) && p != i && path.Add(i))
+                    if (parentKey != null && byKey.TryGetValue(parentKey, out int p) && p != i && path.Add(i))
                         owner = Build(p, path).Nodes;
                 }
                 var node = CreateNode(i, owner);
@@ -374,7 +352,6 @@ namespace DevExpress.XtraTreeList
                 return node;
             }
             for (int i = 0; i < _list.Count; i++) Build(i, new HashSet<int>());
-            _nextId = _list.Count;
             _focused = null;
             FocusedNode = GetNodeList().FirstOrDefault(n => focusedRecord != null && ReferenceEquals(GetDataRecordByNode(n), focusedRecord)) ?? Nodes.FirstOrDefault();
             if (OptionsBehavior.EnableFiltering) FilterNodes(); else SyncView();
@@ -443,7 +420,7 @@ namespace DevExpress.XtraTreeList
                     foreach (var node in list)
                     {
                         var viewNode = new TreeNode(GetNodeText(node)) { Tag = node };
-                        var image = new GetStateImageEventArgs(node, node.StateImageIndex);
+                        var image = new GetStateImageEventArgs(node, -1);
                         GetStateImage?.Invoke(this, image);
                         if (image.NodeImageIndex >= 0) { viewNode.ImageIndex = image.NodeImageIndex; viewNode.SelectedImageIndex = image.NodeImageIndex; }
                         node.ViewNode = viewNode;
@@ -462,7 +439,6 @@ namespace DevExpress.XtraTreeList
         void ApplyView()
         {
             View.ShowPlusMinus = OptionsView.ShowButtons;
-            View.CheckBoxes = OptionsView.ShowCheckBoxes;
             if (Appearance.Row.Options.UseBackColor) View.BackColor = Appearance.Row.BackColor;
             if (Appearance.Row.Options.UseForeColor) View.ForeColor = Appearance.Row.ForeColor;
             if (Appearance.Row.Options.UseFont && Appearance.Row.Font != null) View.Font = Appearance.Row.Font;
@@ -506,11 +482,11 @@ namespace DevExpress.XtraTreeList
         {
             var e = new PopupMenuShowingEventArgs(null, location);
             PopupMenuShowing?.Invoke(this, e);
-            if (e.Allow && e.Menu != null && e.Menu.Items.Count > 0) e.Menu.ShowPopup(View, location);
+            if (e.Menu != null && e.Menu.Items.Count > 0) e.Menu.ShowPopup(View, location);
         }
 
         /// <summary>Copies the selected nodes' text, one line each, with the column captions first when asked.</summary>
-        public void CopyToClipboard()
+        void CopyToClipboard()
         {
             var lines = new List<string>();
             if (OptionsClipboard.CopyColumnHeaders == DefaultBoolean.True) lines.Add(string.Join("\t", VisibleColumns.Select(c => c.Caption)));
@@ -530,8 +506,6 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode ParentNode { get; }
         public int Count => _nodes.Count;
         public TreeListNode this[int index] => _nodes[index];
-        public TreeListNode FirstNode => _nodes.FirstOrDefault();
-        public TreeListNode LastNode => _nodes.LastOrDefault();
         internal void AddNode(TreeListNode node) => _nodes.Add(node);
         internal void ClearNodes() => _nodes.Clear();
         public IEnumerator<TreeListNode> GetEnumerator() => _nodes.GetEnumerator();
@@ -554,13 +528,9 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNodes Nodes { get; }
         public TreeListNode RootNode => ParentNode?.RootNode ?? this;
         public int Level => ParentNode == null ? 0 : ParentNode.Level + 1;
-        public bool HasChildren => Nodes.Count > 0;
         public object Tag { get; set; }
-        public int StateImageIndex { get; set; } = -1;
-        public bool Checked { get; set; }
         public bool Selected => TreeList.Selection.Contains(this);
         public bool Focused => ReferenceEquals(TreeList.FocusedNode, this);
-        internal object Data { get; set; }
         internal TreeNode ViewNode { get; set; }
 
         public bool Expanded
@@ -589,12 +559,6 @@ namespace DevExpress.XtraTreeList.Nodes
             if (DataHelper.SetValue(TreeList.GetDataRecordByNode(this), field, value) && ViewNode != null) ViewNode.Text = TreeList.GetNodeText(this);
         }
 
-        public string GetDisplayText(object column)
-        {
-            var value = GetValue(column);
-            return column is TreeListColumn c && c.ColumnEdit != null ? c.ColumnEdit.GetDisplayText(value) : Convert.ToString(value);
-        }
-
         internal IEnumerable<TreeListNode> SelfAndDescendants()
         {
             yield return this;
@@ -614,7 +578,6 @@ namespace DevExpress.XtraTreeList.Columns
         public string Caption { get; set; }
         public string Name { get; set; }
         public int Width { get; set; } = 75;
-        public int MinWidth { get; set; } = 20;
         public SortOrder SortOrder { get; set; }
         public ColumnSortMode SortMode { get; set; }
         public int SortIndex { get; set; } = -1;
@@ -622,8 +585,6 @@ namespace DevExpress.XtraTreeList.Columns
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-        public FormatInfo Format { get; } = new FormatInfo();
         public bool Visible { get => _visible; set { _visible = value; if (value && _visibleIndex < 0) _visibleIndex = TreeList?.Columns.Count(c => c.Visible && c != this) ?? 0; if (!value) _visibleIndex = -1; } }
         public int VisibleIndex { get => _visibleIndex; set { _visibleIndex = value; _visible = value >= 0; } }
     }
@@ -633,8 +594,6 @@ namespace DevExpress.XtraTreeList.Columns
         readonly TreeList _treeList;
         internal TreeListColumnCollection(TreeList treeList) { _treeList = treeList; }
         public TreeListColumn this[string fieldName] => this.FirstOrDefault(c => c.FieldName == fieldName);
-        public TreeListColumn ColumnByFieldName(string fieldName) => this[fieldName];
-        public TreeListColumn AddField(string fieldName) { var c = new TreeListColumn { FieldName = fieldName }; Add(c); return c; }
         public void AddRange(TreeListColumn[] columns) { foreach (var c in columns) Add(c); }
         protected override void InsertItem(int index, TreeListColumn item) { item.TreeList = _treeList; base.InsertItem(index, item); }
     }

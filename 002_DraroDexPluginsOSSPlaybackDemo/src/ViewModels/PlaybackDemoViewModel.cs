@@ -18,6 +18,8 @@ using DraroDex.Plugins.OSS.NamedPipesServerClient.Server;
 using DraroDex.Plugins.OSS.NamedPipesServerClient.Interfaces;
 using System.Threading;
 using DraroDex.Plugins.OSS.Common.Utitlity;
+using DraroDex.Plugins.OSS.ViewModels;
+using MediaPlayer = LibVLCSharp.Shared.MediaPlayer;
 
 namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
 {
@@ -189,8 +191,9 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
                 string message = null;
                 AutoResetEvent autoEvent = new AutoResetEvent(false);
                 // Commands are executed so that pipe requests take the same paths as the on-screen
-                // buttons.
-                _server.MessageReceivedEvent +=  (sender, args) =>
+                // buttons. The server raises the event on its listening thread; the commands open
+                // dialogs and set bound images, so they run on the UI thread, in arrival order.
+                _server.MessageReceivedEvent +=  (sender, args) => Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     message = args.Message;
                     switch (message)
@@ -209,7 +212,7 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
                             break;
                     }
                     autoEvent.Set();
-                };
+                }));
                 _server.Start();
 
             }
@@ -344,7 +347,7 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
                     SnapshotViewModel snapshotViewModel = new SnapshotViewModel(snapshot);
                     snapshotView.DataContext = snapshotViewModel;
                     snapshotView.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
-                    Plugins.OSS.Common.Utitlity.Utilities.ShowDialog(snapshotView);
+                    Plugins.OSS.Utilities.ShowDialog(snapshotView);
                 }
                 File.Delete(savePath);
             }
@@ -354,7 +357,7 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
             if (!File.Exists(VideoFileName))
             {
                 var messageBoxView = new MessageBoxView(Resources.NoVideoExport, Resources.ExportVideoClip, Constants.MessageLayoutType.OkOnly);
-                Plugins.OSS.Common.Utitlity.Utilities.ShowMessageBox(messageBoxView);
+                Plugins.OSS.Utilities.ShowMessageBox(messageBoxView);
                 return;
             }
             // The extension is the text after the last '.' in the full path. For "C:\v\clip.mp4"
@@ -392,19 +395,19 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
                         if (File.Exists(filePath))
                         {
                             var confirmReplaceExistsFileView = new MessageBoxView(string.Format(Resources.ReplaceExistsFileConfirm, videoFile.Filename + "." + videoFile.Extension), Resources.ExportVideoClip, Constants.MessageLayoutType.OkCancelButton);
-                            var result = Plugins.OSS.Common.Utitlity.Utilities.ShowDialog(confirmReplaceExistsFileView);
+                            var result = Plugins.OSS.Utilities.ShowDialog(confirmReplaceExistsFileView);
                             if (result.Value)
                             {
                                 File.Copy(videoPath, filePath, true);
                                 var messageBoxView = new MessageBoxView(Resources.ExportedSuccessfully, Resources.ExportVideoClip, Constants.MessageLayoutType.OkOnly);
-                                Plugins.OSS.Common.Utitlity.Utilities.ShowMessageBox(messageBoxView);
+                                Plugins.OSS.Utilities.ShowMessageBox(messageBoxView);
                             }
                         }
                         else
                         {
                             File.Copy(videoPath, filePath, true);
                             var messageBoxView = new MessageBoxView(Resources.ExportedSuccessfully, Resources.ExportVideoClip, Constants.MessageLayoutType.OkOnly);
-                            Plugins.OSS.Common.Utitlity.Utilities.ShowMessageBox(messageBoxView);                          
+                            Plugins.OSS.Utilities.ShowMessageBox(messageBoxView);                          
                         }
                     }
                     catch (Exception exception)

@@ -15,6 +15,7 @@ using DraroDex.Plugins.OSS.ViewModels;
 using Microsoft.Win32;
 using Image = System.Drawing.Image;
 using Rect = System.Windows.Rect;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels;
 

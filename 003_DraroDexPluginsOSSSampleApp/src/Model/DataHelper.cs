@@ -1,20 +1,15 @@
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Models;
-using DraroDex.Plugins.OSS.SampleApp.Enums;
 using DraroDex.Plugins.OSS.SampleApp.Model;
 using DraroDex.Plugins.OSS.SampleApp.ViewModels;
-using DraroDex.Plugins.OSS.SampleApp.MultiCommunication;
-using DraroDex.Plugins.OSS.SampleApp.MultiCommunication.Models;
-using DraroDex.Plugins.OSS.SampleApp.MultiCommunication.Dto;
-using DraroDex.Plugins.OSS.DataLib;
 using DraroDex.Plugins.OSS.SampleApp.Libs;
-using DraroDex.Plugins.OSS.SampleApp.Helper;
 using DraroDex.Plugins.OSS.Common.Logs;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Xml;
+using AttributeType = DraroDex.Plugins.OSS.Common.Constants.AttributeType;
 
 namespace DraroDex.Plugins.OSS.SampleApp.Model
 {
@@ -38,7 +33,7 @@ namespace DraroDex.Plugins.OSS.SampleApp.Model
             {
                 // Resolved against Environment.CurrentDirectory, not the executable's folder, so a
                 // different working directory makes the file look missing.
-                var path = Environment.CurrentDirectory + "\\SampleData" + "\\CurrentUser.xml";
+                var path = System.IO.Path.Combine(Environment.CurrentDirectory, "SampleData", "CurrentUser.xml");
                 if (!System.IO.File.Exists(path))
                 {
                     // This early return also skips the OCR name fallbacks at the end, so with no
@@ -244,10 +239,10 @@ namespace DraroDex.Plugins.OSS.SampleApp.Model
                                 // An attribute is available when it is hidden (IsVisible false) or
                                 // checked; a visible, unchecked one is filtered out. Names are
                                 // taken unchanged here, unlike in the XML branch below.
-                                result.AvailableFaceAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == AttributeType.Face).Select(x => x.Name).ToList();
-                                result.AvailablePeopleAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == AttributeType.People).Select(x => x.Name).ToList();
-                                result.AvailableVehicleAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == AttributeType.Vehicle).Select(x => x.Name).ToList();
-                                result.AvailableLPRAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == AttributeType.LPR).Select(x => x.Name).ToList();
+                                result.AvailableFaceAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == (int)AttributeType.Body).Select(x => x.Name).ToList();
+                                result.AvailablePeopleAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == (int)AttributeType.People).Select(x => x.Name).ToList();
+                                result.AvailableVehicleAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == (int)AttributeType.Vehicle).Select(x => x.Name).ToList();
+                                result.AvailableLPRAttributes = listAtt.Where(x => ((x.IsVisible == false || x.IsChecked == true)) && x.Type == (int)AttributeType.LPR).Select(x => x.Name).ToList();
                             }
                             else
                             {
@@ -411,7 +406,7 @@ namespace DraroDex.Plugins.OSS.SampleApp.Model
             UserMng user = null;
             try
             {
-                var path = Environment.CurrentDirectory + "\\SampleData" + "\\UserMng.xml";
+                var path = System.IO.Path.Combine(Environment.CurrentDirectory, "SampleData", "UserMng.xml");
                 if (!System.IO.File.Exists(path))
                 {
                     return result;

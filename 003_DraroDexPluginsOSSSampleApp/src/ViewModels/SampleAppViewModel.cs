@@ -24,6 +24,7 @@ using System.Xml.Serialization;
 using CameraViewModel = DraroDex.Plugins.OSS.ViewModels.CameraSearch.CameraViewModel;
 using Map = DraroDex.Plugins.OSS.Models.Map;
 using Resources = DraroDex.Plugins.OSS.SampleApp.Properties.Resources;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.SampleApp.ViewModels
 {
@@ -726,8 +727,15 @@ namespace DraroDex.Plugins.OSS.SampleApp.ViewModels
             CameraViewModel ret = new CameraViewModel();
 
             CurrentThumbnail = DraroDexFactory.GetCurrentThumbnail();
+            // The demo player starts once the plug-in has placed the control in its window.
+            PlaybackControl.Loaded += PlaybackControl_Loaded;
 
             DraroDexFactory.SetMediaElement(PlaybackControl);
+        }
+        private void PlaybackControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            ((SamplePlaybackControl)sender).Loaded -= PlaybackControl_Loaded;
+            CallBack.AddPlaybackDemoCB();
         }
         public void AddPlaybackDemo()
         {
@@ -1078,7 +1086,7 @@ namespace DraroDex.Plugins.OSS.SampleApp.ViewModels
                     // view model is constructed.
                     await taskRun;
                     ViewModel = new iAGPluginViewModel();
-                    iAGPluginView = new iAGPluginView { DataContext = ViewModel };
+                    iAGPluginView = new iAGPluginView(ViewModel);
                 }
                 ListMenuSelected.Add(MenuSelected);
             }

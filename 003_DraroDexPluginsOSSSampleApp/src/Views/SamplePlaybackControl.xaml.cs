@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using DraroDex.Plugins.OSS.SampleApp.Libs;
 using Process = System.Diagnostics.Process;
 using DraroDex.Plugins.OSS.Common.Utitlity;
-using DraroDex.Plugins.OSS.Commons;
+using Constants = DraroDex.Plugins.OSS.Common.Constants;
 using DraroDex.Plugins.OSS.SampleApp.ViewModels;
 using System.Globalization;
 

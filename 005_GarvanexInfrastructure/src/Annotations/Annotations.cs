@@ -20,3 +20,21 @@ namespace Garvanex.Infrastructure.Annotations
     {
     }
 }
+
+namespace Garvanex.Infrastructure.Annotations
+{
+    /// <summary>
+    /// A fixed identifier of a class, kept when the class is renamed (for settings and remembered
+    /// dialog answers).
+    /// </summary>
+    [System.AttributeUsage(System.AttributeTargets.Class, Inherited = false)]
+    public sealed class IdAttribute : System.Attribute
+    {
+        public IdAttribute(string id)
+        {
+            Id = id;
+        }
+
+        public string Id { get; }
+    }
+}

@@ -25,6 +25,7 @@ namespace Garvanex.Infrastructure.Bindings
         private readonly List<KeyValuePair<string, Func<bool>>> _isChangedDelegates = new List<KeyValuePair<string, Func<bool>>>();
         private readonly Dictionary<string, Func<object>> _subModels = new Dictionary<string, Func<object>>();
         private readonly HashSet<INotifyPropertyChanged> _subscribed = new HashSet<INotifyPropertyChanged>();
+        private TrackedMember[] _trackedMembers;
         private bool _isChanged;
 
         /// <summary>
@@ -93,6 +94,23 @@ namespace Garvanex.Infrastructure.Bindings
         public bool IsPropertyChanged<T>(Expression<Func<T>> property)
         {
             return IsPropertyChanged(ReflectionHelpers.GetPropertyName(property));
+        }
+
+        /// <summary>
+        /// Tracks a property like <see cref="TrackChangesAttribute"/> does, for properties that
+        /// carry no attribute.
+        /// </summary>
+        protected void TrackChanges<T>(Expression<Func<T>> property)
+        {
+            var body = property.Body as MemberExpression;
+            if (!(body?.Member is PropertyInfo info))
+                throw new ArgumentException($"The expression '{property}' does not read a property.", nameof(property));
+
+            var members = GetTrackedMembers();
+            if (members.Any(x => x.Name == info.Name))
+                return;
+
+            _trackedMembers = members.Concat(new[] { TrackedMember.FromProperty(info, new TrackChangesAttribute()) }).ToArray();
         }
 
         /// <summary>
@@ -219,7 +237,7 @@ namespace Garvanex.Infrastructure.Bindings
 
         private TrackedMember[] GetTrackedMembers()
         {
-            return MemberCache.GetOrAdd(GetType(), TrackedMember.Find);
+            return _trackedMembers ?? (_trackedMembers = MemberCache.GetOrAdd(GetType(), TrackedMember.Find));
         }
 
         private sealed class TrackedMember
@@ -284,6 +302,11 @@ namespace Garvanex.Infrastructure.Bindings
                 return Equals(original, value);
             }
 
+            public static TrackedMember FromProperty(PropertyInfo property, TrackChangesAttribute attribute)
+            {
+                return new TrackedMember(property, property.PropertyType, property.GetValue, attribute);
+            }
+
             public static TrackedMember[] Find(Type type)
             {
                 var result = new List<TrackedMember>();
@@ -295,7 +318,7 @@ namespace Garvanex.Infrastructure.Bindings
                         var attribute = property.GetCustomAttribute<TrackChangesAttribute>(true);
                         if (attribute != null && property.CanRead && property.GetIndexParameters().Length == 0 &&
                             result.All(x => x.Name != property.Name))
-                            result.Add(new TrackedMember(property, property.PropertyType, property.GetValue, attribute));
+                            result.Add(FromProperty(property, attribute));
                     }
 
                     foreach (var field in t.GetFields(flags))

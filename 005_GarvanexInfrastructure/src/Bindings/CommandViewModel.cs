@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using Garvanex.Infrastructure.Validation;
 
@@ -27,9 +28,20 @@ namespace Garvanex.Infrastructure.Bindings
         void RaiseValidationError();
     }
 
-    public class CommandViewModel : ViewModel, ICommandViewModel
+    /// <summary>
+    /// Its validation errors are also given per property through IDataErrorInfo, for the views
+    /// that mark invalid editors: after <see cref="RaiseValidationError"/>, or at once when
+    /// <see cref="Validation"/> is <see cref="ValidationType.SetDataError"/>.
+    /// </summary>
+    public class CommandViewModel : ViewModel, ICommandViewModel, IDataErrorInfo
     {
         private ValidationResult _validationResult;
+        private bool _errorsRaised;
+
+        /// <summary>
+        /// When the errors become visible to the views.
+        /// </summary>
+        public ValidationType Validation { get; set; }
 
         public event EventHandler DetectingChanges;
 
@@ -82,8 +94,21 @@ namespace Garvanex.Infrastructure.Bindings
         /// </summary>
         public virtual void RaiseValidationError()
         {
+            _errorsRaised = true;
             var result = ValidateAll();
             ValidationErrorRaised?.Invoke(this, new ValidationEventArgs(result));
+        }
+
+        string IDataErrorInfo.this[string columnName] => GetVisibleErrors()
+            .FirstOrDefault(x => ReferenceEquals(x.Source, this) && x.PropertyName == columnName && x.IsError)?.Message ?? string.Empty;
+
+        string IDataErrorInfo.Error => GetVisibleErrors().FirstOrDefault(x => x.IsError)?.Message ?? string.Empty;
+
+        private IEnumerable<ValidationError> GetVisibleErrors()
+        {
+            return _errorsRaised || Validation == ValidationType.SetDataError
+                ? EnsureValidationResult().ValidationErrors
+                : Enumerable.Empty<ValidationError>();
         }
 
         /// <summary>

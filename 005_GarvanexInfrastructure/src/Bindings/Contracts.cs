@@ -15,21 +15,13 @@ namespace Garvanex.Infrastructure.Bindings
         void Search(string criteria);
     }
 
-    public class SearchTextChangedEventArgs : EventArgs
-    {
-        public SearchTextChangedEventArgs(string searchString)
-        {
-            SearchString = searchString;
-        }
-
-        public string SearchString { get; }
-    }
-
     /// <summary>
     /// A list view model with a current item.
     /// </summary>
     public interface ICurrent
     {
+        event EventHandler CurrentChanged;
+
         object Current { get; set; }
     }
 
@@ -139,5 +131,18 @@ namespace Garvanex.Infrastructure.Bindings
         {
             return _services.TryGetValue(serviceType, out var service) ? service : null;
         }
+    }
+}
+
+namespace Garvanex.Infrastructure.Bindings
+{
+    /// <summary>
+    /// A view that handles keys forwarded from the window that hosts it.
+    /// </summary>
+    public interface IInputEventPerformer
+    {
+        bool CanPerformOnKeyDown(System.Windows.Forms.KeyEventArgs e);
+
+        void PerformOnKeyDown(System.Windows.Forms.KeyEventArgs e);
     }
 }

@@ -62,9 +62,17 @@ namespace Garvanex.Infrastructure.Bindings
 
         /// <summary>
         /// When set, closing with false keeps the result as it is (for example accepted by an
-        /// earlier Apply) instead of setting it to false.
+        /// earlier Apply) instead of resetting it.
         /// </summary>
         protected bool KeepCancelButtonResult { get; set; }
+
+        /// <summary>
+        /// Makes a closed dialog closable again, for a host window that is shown once more.
+        /// </summary>
+        internal void Reopen()
+        {
+            IsClosed = false;
+        }
 
         /// <summary>
         /// Sets the result and asks the host to close; returns false when a Closing handler
@@ -80,8 +88,10 @@ namespace Garvanex.Infrastructure.Bindings
             if (e.Cancel)
                 return false;
 
-            if (result || !KeepCancelButtonResult)
-                Result.Value = result;
+            if (result)
+                Result.IsSuccess = true;
+            else if (!KeepCancelButtonResult)
+                Result.Reset();
 
             IsClosed = true;
             Closed?.Invoke(this, EventArgs.Empty);

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
+using Garvanex.Infrastructure.Utililities;
 
 namespace Garvanex.Infrastructure.Bindings
 {
@@ -14,14 +17,27 @@ namespace Garvanex.Infrastructure.Bindings
         private static readonly ConcurrentDictionary<Tuple<Type, bool>, string[]> GroupCache =
             new ConcurrentDictionary<Tuple<Type, bool>, string[]>();
 
+        private readonly List<string> _registered = new List<string>();
+
         /// <summary>
         /// Raises PropertyChanged for every public readable property whose group flag equals
-        /// <paramref name="notify"/>; a property without the attribute belongs to the <c>true</c> group.
+        /// <paramref name="notify"/> (a property without the attribute belongs to the <c>true</c>
+        /// group), and, for the <c>true</c> group, for every property registered with <see cref="RegisterProperty{TViewModel,TProperty}"/>.
         /// </summary>
         protected void NotifyProperties(bool notify)
         {
-            foreach (var name in GetGroup(GetType(), notify))
+            foreach (var name in notify ? GetGroup(GetType(), true).Union(_registered) : GetGroup(GetType(), false))
                 OnPropertyChanged(name);
+        }
+
+        /// <summary>
+        /// Adds a property that every bulk notification raises, whatever its group.
+        /// </summary>
+        protected void RegisterProperty<TViewModel, TProperty>(Expression<Func<TViewModel, TProperty>> property)
+        {
+            var name = ReflectionHelpers.GetPropertyName(property);
+            if (!_registered.Contains(name))
+                _registered.Add(name);
         }
 
         internal static string[] GetGroup(Type type, bool notify)

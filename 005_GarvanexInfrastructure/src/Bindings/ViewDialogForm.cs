@@ -49,6 +49,7 @@ namespace Garvanex.Infrastructure.Bindings
         internal void OnShowing()
         {
             Attach(((_view as IDialogView)?.DialogViewModel) ?? (_view as IView)?.ViewModel as IDialogViewModel);
+            (_dialogViewModel as DialogViewModel)?.Reopen();
 
             if (_view is IInitializeView initializeView)
             {
@@ -124,7 +125,7 @@ namespace Garvanex.Infrastructure.Bindings
         {
             MethodInvoker close = () =>
             {
-                DialogResult = (_dialogViewModel?.Result?.Value ?? false) ? DialogResult.OK : DialogResult.Cancel;
+                DialogResult = (_dialogViewModel?.Result?.IsSuccess ?? false) ? DialogResult.OK : DialogResult.Cancel;
                 Close();
             };
 

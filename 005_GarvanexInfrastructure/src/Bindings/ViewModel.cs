@@ -116,7 +116,6 @@ namespace Garvanex.Infrastructure.Bindings
             if (!PropertyChangedNotifier.SetField(ref field, value))
                 return false;
 
-            OnFieldChanged(propertyName);
             OnPropertyChanged(propertyName);
             return true;
         }
@@ -161,17 +160,9 @@ namespace Garvanex.Infrastructure.Bindings
                 return false;
 
             setter(value);
-            OnFieldChanged(propertyName);
             OnPropertyChanged(propertyName);
             Update();
             return true;
-        }
-
-        /// <summary>
-        /// Called after a setter of this class stored a new value, before PropertyChanged.
-        /// </summary>
-        protected virtual void OnFieldChanged(string propertyName)
-        {
         }
 
         protected virtual void OnUpdating()

@@ -55,29 +55,47 @@ namespace Garvanex.Infrastructure.Bindings
     }
 
     /// <summary>
-    /// Result of a dialog: whether it was accepted, plus whatever derived results add.
+    /// Result of a dialog: whether it succeeded (was accepted), plus whatever derived results add.
     /// </summary>
     public class ViewDialogResult
     {
-        public ViewDialogResult(bool value)
+        public ViewDialogResult(bool isSuccess)
         {
-            Value = value;
+            IsSuccess = isSuccess;
         }
 
         public static ViewDialogResult True => new ViewDialogResult(true);
 
         public static ViewDialogResult False => new ViewDialogResult(false);
 
-        public bool Value { get; set; }
+        public bool IsSuccess { get; set; }
+
+        /// <summary>
+        /// Marks the result as not successful and clears what derived results hold.
+        /// </summary>
+        public void Reset()
+        {
+            IsSuccess = false;
+            OnReset();
+        }
+
+        protected virtual void OnReset()
+        {
+        }
 
         public static implicit operator bool(ViewDialogResult result)
         {
-            return result != null && result.Value;
+            return result != null && result.IsSuccess;
+        }
+
+        public static implicit operator ViewDialogResult(bool isSuccess)
+        {
+            return new ViewDialogResult(isSuccess);
         }
 
         public static bool operator ==(ViewDialogResult x, ViewDialogResult y)
         {
-            return ReferenceEquals(x, null) ? ReferenceEquals(y, null) : !ReferenceEquals(y, null) && x.Value == y.Value;
+            return ReferenceEquals(x, null) ? ReferenceEquals(y, null) : !ReferenceEquals(y, null) && x.IsSuccess == y.IsSuccess;
         }
 
         public static bool operator !=(ViewDialogResult x, ViewDialogResult y)
@@ -87,17 +105,17 @@ namespace Garvanex.Infrastructure.Bindings
 
         public override bool Equals(object obj)
         {
-            return obj is ViewDialogResult other && other.Value == Value;
+            return obj is ViewDialogResult other && other.IsSuccess == IsSuccess;
         }
 
         public override int GetHashCode()
         {
-            return Value.GetHashCode();
+            return IsSuccess.GetHashCode();
         }
 
         public override string ToString()
         {
-            return Value.ToString();
+            return IsSuccess.ToString();
         }
     }
 }

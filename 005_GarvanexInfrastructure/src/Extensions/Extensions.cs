@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
-using System.Windows.Forms;
 
 namespace Garvanex.Infrastructure.Extensions
 {
@@ -90,59 +88,6 @@ namespace Garvanex.Infrastructure.Extensions
             var mask = Convert.ToUInt64(flag);
             var result = set ? bits | mask : bits & ~mask;
             return (T) Enum.ToObject(typeof(T), result);
-        }
-    }
-
-    public static class ControlExtensions
-    {
-        private const int WM_SETREDRAW = 0x000B;
-
-        /// <summary>
-        /// Holds the layout of the control until the returned scope is disposed; with
-        /// <paramref name="performLayout"/> the layout runs then.
-        /// </summary>
-        public static IDisposable NoLayout(this Control control, bool performLayout = true)
-        {
-            control.SuspendLayout();
-            return new Scope(() => control.ResumeLayout(performLayout));
-        }
-
-        /// <summary>
-        /// Stops the control from painting until the returned scope is disposed, then repaints it.
-        /// </summary>
-        public static IDisposable NoRedraw(this Control control)
-        {
-            if (!control.IsHandleCreated || Type.GetType("Mono.Runtime") != null)
-                return NoLayout(control);
-
-            SendMessage(control.Handle, WM_SETREDRAW, IntPtr.Zero, IntPtr.Zero);
-            return new Scope(() =>
-            {
-                if (control.IsDisposed)
-                    return;
-                SendMessage(control.Handle, WM_SETREDRAW, new IntPtr(1), IntPtr.Zero);
-                control.Invalidate(true);
-            });
-        }
-
-        [DllImport("user32.dll")]
-        private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
-
-        private sealed class Scope : IDisposable
-        {
-            private Action _end;
-
-            public Scope(Action end)
-            {
-                _end = end;
-            }
-
-            public void Dispose()
-            {
-                var end = _end;
-                _end = null;
-                end?.Invoke();
-            }
         }
     }
 }

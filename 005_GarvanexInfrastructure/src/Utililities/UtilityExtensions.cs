@@ -6,18 +6,6 @@ namespace Garvanex.Infrastructure.Utililities
     public static class UtilityExtensions
     {
         /// <summary>
-        /// Formats the value with the formatter; null gives an empty text unless the formatter
-        /// handles it.
-        /// </summary>
-        public static string FormatWith<T>(this T value, ICustomFormatter formatter, string format = null)
-        {
-            if (formatter == null)
-                return value?.ToString() ?? string.Empty;
-
-            return formatter.Format(format, value, formatter as IFormatProvider) ?? string.Empty;
-        }
-
-        /// <summary>
         /// The value under the key, or the default value; a null dictionary or key gives the default.
         /// (The IDictionary and Dictionary forms are in DictionaryInterfaceExtensions.)
         /// </summary>

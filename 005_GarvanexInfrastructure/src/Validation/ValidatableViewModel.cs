@@ -23,11 +23,26 @@ namespace Garvanex.Infrastructure.Validation
         /// Adds a rule: while <paramref name="isValid"/> returns false for the object given by
         /// <paramref name="source"/>, the property carries the message.
         /// </summary>
-        protected void AddValidationRule<TSource, TProperty>(Expression<Func<TProperty>> property, Func<TSource> source,
+        public void AddValidationRule<TSource, TProperty>(Expression<Func<TProperty>> property, Func<TSource> source,
             Func<TSource, bool> isValid, Func<TSource, string> message,
             ValidationSeverity severity = ValidationSeverity.Error)
         {
-            var propertyName = ReflectionHelpers.GetPropertyName(property);
+            AddRule(ReflectionHelpers.GetPropertyName(property), source, isValid, message, severity);
+        }
+
+        /// <summary>
+        /// The same, with the property named by a lambda over the source.
+        /// </summary>
+        public void AddValidationRule<TSource, TProperty>(Expression<Func<TSource, TProperty>> property, Func<TSource> source,
+            Func<TSource, bool> isValid, Func<TSource, string> message,
+            ValidationSeverity severity = ValidationSeverity.Error)
+        {
+            AddRule(ReflectionHelpers.GetPropertyName(property), source, isValid, message, severity);
+        }
+
+        private void AddRule<TSource>(string propertyName, Func<TSource> source, Func<TSource, bool> isValid,
+            Func<TSource, string> message, ValidationSeverity severity)
+        {
             _rules.Add(() =>
             {
                 var target = source();

@@ -18,7 +18,7 @@ namespace Garvanex.Infrastructure.Validation
         /// <summary>
         /// True when <paramref name="value"/> lies between the bounds, both included.
         /// </summary>
-        public static bool IsInRange<T>(T value, T min, T max) where T : IComparable<T>
+        public static bool IsInRange<T>(this T value, T min, T max) where T : IComparable<T>
         {
             return value.CompareTo(min) >= 0 && value.CompareTo(max) <= 0;
         }

@@ -114,6 +114,7 @@ namespace Garvanex.D2D
             var scene = new Scene
             {
                 Bounds = Bounds,
+                SceneData = this,
                 Size = new Size2F((float)_size.Width, (float)_size.Height)
             };
             foreach (var item in _items)

@@ -208,6 +208,11 @@ namespace Garvanex.D2D
         public Rect Bounds { get; set; }
 
         /// <summary>
+        /// The data snapshot the frame was computed from.
+        /// </summary>
+        public ISceneData SceneData { get; set; }
+
+        /// <summary>
         /// Scene to client transform as Direct2D takes it.
         /// </summary>
         public Matrix3x2 Transform { get; set; }

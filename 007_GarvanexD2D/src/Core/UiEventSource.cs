@@ -16,8 +16,6 @@ namespace Garvanex.D2D
 
         event EventHandler<HandledMouseEventArgs> MouseWheel;
 
-        event EventHandler<HandledMouseEventArgs> MouseDoubleClick;
-
         event EventHandler MouseLeave;
 
         event EventHandler Resize;
@@ -50,7 +48,6 @@ namespace Garvanex.D2D
                     handled.Handled = args.Handled;
                 }
             };
-            _control.MouseDoubleClick += (s, e) => Raise(MouseDoubleClick, e);
             _control.MouseLeave += (s, e) => MouseLeave?.Invoke(this, e);
             _control.Resize += (s, e) => Resize?.Invoke(this, e);
             _control.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
@@ -63,8 +60,6 @@ namespace Garvanex.D2D
         public event EventHandler<HandledMouseEventArgs> MouseMove;
 
         public event EventHandler<HandledMouseEventArgs> MouseWheel;
-
-        public event EventHandler<HandledMouseEventArgs> MouseDoubleClick;
 
         public event EventHandler MouseLeave;
 

@@ -1,7 +1,6 @@
 using System;
 using Garvanex.Infrastructure.Serialization;
 using Garvanex.Controls;
-using Garvanex.Resources.Media;
 using SharpDX;
 
 namespace Garvanex.D2D.Maps

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using SharpDX;
 using Garvanex.Infrastructure.Serialization;
-using Garvanex.Resources.Media;
 
 namespace Garvanex.D2D.Maps
 {

@@ -35,7 +35,7 @@ namespace Garvanex.Shell.Views.MainView
             this._container = new Garvanex.Controls.Controls.GarvanexSplitContainer();
             this._navigationTreeView = new Garvanex.Controls.NavBar.NavigationTree.NavigationTreeView();
             this._tableContainer = new Garvanex.Controls.Controls.GarvanexSplitContainer();
-            this._folderFilterView = new Garvanex.Shell.Views.Common.Folders.FolderFilterMainView();
+            this._folderFilterView = new Garvanex.Shell.Views.Common.Folders.FolderFilterView();
             this._viewCollection = new Garvanex.Views.ViewCollection();
             this._topNavigationPanel = new Garvanex.Controls.Controls.GarvanexPanel();
             this._topTableLayoutPanel = new Garvanex.Controls.Layouts.GarvanexTableLayoutPanel();
@@ -418,7 +418,7 @@ namespace Garvanex.Shell.Views.MainView
         private Controls.Controls.GarvanexSplitContainer _container;
         private Controls.Controls.GarvanexSplitContainer _tableContainer;
         public Garvanex.Views.ViewCollection _viewCollection;
-        private Common.Folders.FolderFilterMainView _folderFilterView;
+        private Common.Folders.FolderFilterView _folderFilterView;
         private Controls.Controls.GarvanexNewHeaderIconButton _userInfo;
         private Garvanex.Controls.Layouts.GarvanexTableLayoutPanel _tableLayoutUserInfo;
         private Garvanex.Controls.Layouts.GarvanexTableLayoutPanel garvanexTableLayoutPanel3;

@@ -60,6 +60,13 @@ namespace CentralServer
         public string Password { get; set; }
 
         public bool Enabled { get; set; } = true;
+
+        public string HardwareId { get; set; }
+
+        /// <summary>
+        /// Driver settings, written by VMSManagedDevices.Serialization.ConfigSerializer.
+        /// </summary>
+        public string Configuration { get; set; }
     }
 
     [Serializable]
@@ -78,9 +85,32 @@ namespace CentralServer
 
         public int MainStorageId { get; set; }
 
-        public byte[] ConfigurationData { get; set; }
+        /// <summary>
+        /// Driver settings, written by VMSManagedDevices.Serialization.ConfigSerializer.
+        /// </summary>
+        public string ConfigurationData { get; set; }
 
         public bool Enabled { get; set; } = true;
+
+        public int ServerId { get; set; }
+
+        public int SubstreamRecordingGroupId { get; set; }
+
+        public int SubStreamStorageId { get; set; }
+
+        public int EdgeStreamStorageId { get; set; }
+
+        public int EdgeStreamRecordingGroupId { get; set; }
+
+        public int DataSourceId { get; set; }
+
+        public int AudioSourceId { get; set; }
+
+        public Guid SourceGuid { get; set; }
+
+        public bool VideoAnalyticsEnabled { get; set; }
+
+        public MotionDetectorModes MDMode { get; set; }
     }
 
     [Serializable]

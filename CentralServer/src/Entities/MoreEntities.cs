@@ -167,6 +167,8 @@ namespace CentralServer
         public ClientUnit() : base(ResourceType.Workstation)
         {
         }
+
+        public ClientUnitType UnitType { get; set; }
     }
 
     [Serializable]

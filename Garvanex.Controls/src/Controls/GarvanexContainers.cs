@@ -220,7 +220,7 @@ namespace Garvanex.Controls.Controls
         /// <summary>
         /// The magnifier icon.
         /// </summary>
-        public static Image ImageSearch => UiGlobals.ImageStore16.GetImage(ImageType.SearchCategory);
+        public Image ImageSearch => UiGlobals.ImageStore16.GetImage(ImageType.SearchCategory);
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public IGarvanexControlProperties GarvanexControlProperties { get; }

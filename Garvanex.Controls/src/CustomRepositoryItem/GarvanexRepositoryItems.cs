@@ -188,7 +188,7 @@ namespace Garvanex.Controls.CustomRepositoryItem
     /// </summary>
     public interface IEditValue
     {
-        object EditValue { get; set; }
+        object EditValue { get; }
 
         event EventHandler EditValueChanged;
     }

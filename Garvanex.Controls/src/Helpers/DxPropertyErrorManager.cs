@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Garvanex.Controls.Controls;
+using Garvanex.Infrastructure.Validation;
 
 namespace Garvanex.Controls.Helpers
 {
@@ -11,7 +12,7 @@ namespace Garvanex.Controls.Helpers
     /// Shows the validation errors of a view model on the editors bound to it: for each control inside the
     /// container bound to the view model (by the ControlBindings of the views in the container, or by a
     /// WinForms data binding), the error of the bound property (<see cref="IDataErrorInfo"/>) becomes the
-    /// control's error text. Errors follow every property change.
+    /// control's error text. Errors follow every property change and every validation of the view model.
     /// </summary>
     public class DxPropertyErrorManager : IDisposable
     {
@@ -34,11 +35,15 @@ namespace Garvanex.Controls.Helpers
             {
                 if (_dataSource is INotifyPropertyChanged oldSource)
                     oldSource.PropertyChanged -= OnPropertyChanged;
+                if (_dataSource is IErrorSource oldErrorSource)
+                    oldErrorSource.Validated -= OnValidated;
 
                 _dataSource = value;
 
                 if (_dataSource is INotifyPropertyChanged newSource)
                     newSource.PropertyChanged += OnPropertyChanged;
+                if (_dataSource is IErrorSource newErrorSource)
+                    newErrorSource.Validated += OnValidated;
 
                 Refresh();
             }
@@ -104,10 +109,17 @@ namespace Garvanex.Controls.Helpers
                 Refresh();
         }
 
+        private void OnValidated(object sender, ValidationEventArgs e)
+        {
+            OnPropertyChanged(sender, null);
+        }
+
         public void Dispose()
         {
             if (_dataSource is INotifyPropertyChanged source)
                 source.PropertyChanged -= OnPropertyChanged;
+            if (_dataSource is IErrorSource errorSource)
+                errorSource.Validated -= OnValidated;
 
             foreach (var (control, _) in GetBoundControls(_container))
                 SetError(control, string.Empty);

@@ -45,14 +45,14 @@ namespace Garvanex.Controls.Helpers
         }
 
         /// <summary>
-        /// As <see cref="FormatForLookupEntry(RepositoryItemLookUpEdit)"/> for a grid lookup whose texts hold HTML
+        /// As FormatForLookupEntry for a grid lookup whose texts hold HTML
         /// (coloured text, &lt;image=N&gt; icons).
         /// </summary>
-        public static void FormatForLookupEntryHtmlDraw(this RepositoryItemGridLookUpEdit properties)
+        public static void FormatForLookupEntryHtmlDraw(this Garvanex.Controls.UserControls.GarvanexRepositoryItemGridLookUpEdit properties)
         {
             properties.DisplayMember = DisplayMember;
             properties.ValueMember = ValueMember;
-            properties.AllowHtmlDraw = DefaultBoolean.True;
+            properties.IsHtmlDraw = true;
         }
 
         /// <summary>

@@ -157,7 +157,7 @@ namespace Garvanex.Controls.Helpers
         /// <summary>
         /// Usual look of a grid lookup: no null text, the popup filtered by the typed text.
         /// </summary>
-        public static void DefaultUi(RepositoryItemGridLookUpEdit properties, DevExpress.XtraEditors.PopupFilterMode filterMode = DevExpress.XtraEditors.PopupFilterMode.Contains)
+        public static void DefaultUi(Garvanex.Controls.UserControls.GarvanexRepositoryItemGridLookUpEdit properties, DevExpress.XtraEditors.PopupFilterMode filterMode = DevExpress.XtraEditors.PopupFilterMode.Contains)
         {
             properties.PopupFilterMode = filterMode;
             properties.NullText = string.Empty;
@@ -166,9 +166,9 @@ namespace Garvanex.Controls.Helpers
         /// <summary>
         /// Lets the editor draw HTML text with &lt;image=N&gt; tags taken from images.
         /// </summary>
-        public static void AllowHtmlDraw(RepositoryItemGridLookUpEdit properties, ImageCollection images)
+        public static void AllowHtmlDraw(this Garvanex.Controls.UserControls.GarvanexRepositoryItemGridLookUpEdit properties, ImageCollection images)
         {
-            properties.AllowHtmlDraw = DefaultBoolean.True;
+            properties.IsHtmlDraw = true;
             properties.HtmlImages = images;
         }
     }

@@ -76,6 +76,13 @@ namespace Garvanex.Controls.UserControls
     /// </summary>
     public class GarvanexRepositoryItemGridLookUpEdit : RepositoryItemGridLookUpEdit
     {
+        /// <summary>
+        /// Draws the row texts as HTML (&lt;image=N&gt; icons from HtmlImages).
+        /// </summary>
+        public bool IsHtmlDraw { get; set; }
+
+        public ImageCollection HtmlImages { get; set; }
+
         public bool IsInstantUpdate { get; set; }
 
         public int MaxRows { get; set; } = 10;

@@ -92,7 +92,7 @@ namespace Garvanex.Tests.Data
         }
 
         [Fact]
-        public void Devices_and_their_channels_are_read_into_the_cache()
+        public void Devices_and_their_channels_are_read_into_the_cache_and_linked_by_parent()
         {
             using (var session = Login())
             {
@@ -100,7 +100,7 @@ namespace Garvanex.Tests.Data
                 var channels = session.DataReader.GetCache<DeviceChannel>();
                 Assert.Equal(new[] { "Gate camera", "Parking encoder" }, devices.Values.Select(x => x.Title).OrderBy(x => x));
                 Assert.Equal(3, channels.Count);
-                Assert.All(channels.Values, c => Assert.True(devices.ContainsKey(c.ParentId)));
+                Assert.All(channels.Values, c => Assert.Same(devices[c.ParentId], CsRelationsHelper.Instance.GetParent(c, session.DataReader.Cache)));
             }
         }
 

@@ -18,7 +18,6 @@ namespace Garvanex.Tests.Maps
         public event EventHandler<HandledMouseEventArgs> MouseUp;
         public event EventHandler<HandledMouseEventArgs> MouseMove;
         public event EventHandler<HandledMouseEventArgs> MouseWheel;
-        public event EventHandler<HandledMouseEventArgs> MouseDoubleClick;
         public event EventHandler MouseLeave;
         public event EventHandler Resize;
         public event EventHandler<KeyEventArgs> KeyDown;
@@ -44,8 +43,6 @@ namespace Garvanex.Tests.Maps
             ClientSize = new System.Drawing.Size(width, height);
             Resize?.Invoke(this, EventArgs.Empty);
         }
-
-        public void DoubleClick(int x, int y) => MouseDoubleClick?.Invoke(this, Args(x, y, 0));
 
         private static HandledMouseEventArgs Args(int x, int y, int delta)
         {

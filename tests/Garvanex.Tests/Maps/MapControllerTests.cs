@@ -114,6 +114,52 @@ namespace Garvanex.Tests.Maps
         }
     }
 
+    public class ImageMapClientControllerTests
+    {
+        [Fact]
+        public void ClickOnAnItemRaisesItemClickedAndADragOnlyPans()
+        {
+            var ui = new FakeUiEventSource(400, 400);
+            var controller = new D2D.Maps.ImageMap.MapClientController(ui);
+            var door = new Door { Location = new Point(500, 500) };
+            controller.Data.Items.Add(door);
+            MapItem clicked = null;
+            controller.ItemClicked += (s, e) => clicked = e.MapItem;
+
+            ui.Down(200, 200);
+            ui.Up(200, 200);
+            Assert.Same(door, clicked);
+
+            clicked = null;
+            controller.SetZoom(2);
+            var viewPort = controller.Data.ViewPort;
+            ui.Down(200, 200);
+            ui.Drag(240, 200);
+            ui.Up(240, 200);
+            Assert.Null(clicked);
+            Assert.Equal(viewPort.X - 40 / controller.Data.ScaleVector.X, controller.Data.ViewPort.X, 6);
+        }
+
+        [Fact]
+        public void BlinkEndsWhenItsTimeHasPassed()
+        {
+            var controller = new D2D.Maps.ImageMap.MapClientController(new FakeUiEventSource(400, 400));
+            var door = new Door();
+            controller.Data.Items.Add(door);
+
+            controller.BlinkItem(door, 0);
+            Assert.NotNull(door.BlinkEndTime);
+            controller.Update(false);
+            Assert.Null(door.BlinkEndTime);
+
+            controller.HighlightItem(door, 60000);
+            controller.Update(false);
+            Assert.NotNull(door.WarnEndTime);
+            controller.ResetItems();
+            Assert.Null(door.WarnEndTime);
+        }
+    }
+
     public class GeoMapEditorControllerTests
     {
         [Fact]
@@ -165,6 +211,26 @@ namespace Garvanex.Tests.Maps
             var now = controller.Data.TransformClientPoint(new Point(356, 296)).PointToGeoCoordinate(controller.Data.Bounds);
             Assert.Equal(grabbed.Latitude, now.Latitude, 6);
             Assert.Equal(grabbed.Longitude, now.Longitude, 6);
+        }
+
+        [Fact]
+        public void DroppedItemFollowsTheMouseAndDeleteRemovesIt()
+        {
+            var ui = new FakeUiEventSource(512, 512);
+            var controller = new GeoEditor(ui);
+            controller.GoTo(new GeoPosition(new GeoCoordinate(52.52, 13.40), 14));
+            var camera = new Camera();
+            controller.AddItem(camera, new System.Drawing.Point(200, 200));
+            var target = controller.Data.TransformClientPoint(new Point(260, 230));
+
+            ui.Down(200, 200);
+            ui.Drag(260, 230);
+            ui.Up(260, 230);
+            Assert.Equal(target.X, camera.Location.X, 3);
+            Assert.Equal(target.Y, camera.Location.Y, 3);
+
+            ui.Key(Keys.Delete);
+            Assert.Empty(controller.Data.Items);
         }
 
         [Fact]

@@ -146,7 +146,13 @@ namespace Garvanex.Tests.Maps
             var copy = new Partition();
             Assert.True(copy.Load(map, partition.Save(map)));
 
-            Assert.Equal(partition.Points, copy.Points);
+            // Relative points are stored as single precision.
+            Assert.Equal(partition.Points.Length, copy.Points.Length);
+            for (var i = 0; i < copy.Points.Length; i++)
+            {
+                Assert.Equal(partition.Points[i].X, copy.Points[i].X, 4);
+                Assert.Equal(partition.Points[i].Y, copy.Points[i].Y, 4);
+            }
             Assert.Equal("North wing", copy.Title);
             Assert.True(copy.UseIndicatorColor);
             Assert.Equal(1, copy.TextScale);
@@ -255,6 +261,30 @@ namespace Garvanex.Tests.Maps
 
             controller.Merge();
             Assert.Equal(9, controller.Data.Viewports.Count());
+        }
+    }
+
+    public class ExclusionGridControllerTests
+    {
+        [Fact]
+        public void DragAddsCellsAndADragFromAnExcludedCellTakesThemOut()
+        {
+            var ui = new FakeUiEventSource(400, 300);
+            var controller = new D2D.ExclusionGrid.ExclusionGridController(ui);
+            controller.SetExcludedCells(new bool[4, 3]);
+            var updated = 0;
+            controller.DataUpdated += (s, e) => updated++;
+
+            ui.Down(10, 10);
+            ui.Drag(250, 150);
+            ui.Up(250, 150);
+            ui.Down(150, 150);
+            ui.Up(250, 150);
+
+            var cells = controller.GetExcludedCells();
+            var excluded = Enumerable.Range(0, 4).SelectMany(c => Enumerable.Range(0, 3).Where(r => cells[c, r]).Select(r => c + "," + r)).ToList();
+            Assert.Equal(new[] { "0,0", "0,1", "1,0", "2,0" }, excluded);
+            Assert.Equal(2, updated);
         }
     }
 

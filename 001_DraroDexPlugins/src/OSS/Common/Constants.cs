@@ -8,27 +8,27 @@ namespace DraroDex.Plugins.OSS.Common
     {
         public const string StringHyphenCharacter = "-";
 
-        // Age range bounds used by the age filter.
-        public const int AgeNine = 9;
-        public const int AgeTen = 10;
-        public const int AgeNineteen = 19;
-        public const int AgeTwenty = 20;
-        public const int AgeTwentyNine = 29;
-        public const int AgeThirty = 30;
-        public const int AgeThirtyNine = 39;
-        public const int AgeFourty = 40;
-        public const int AgeFortyNine = 49;
-        public const int AgeFifty = 50;
-        public const int AgeFiftyNine = 59;
-        public const int AgeSixty = 60;
-        public const int AgeSixtyNine = 69;
-        public const int AgeSeventy = 70;
-        public const int AgeSeventyNine = 79;
-        public const int AgeEighty = 80;
-        public const int AgeEightyNine = 89;
-        public const int AgeNinety = 90;
-        public const int AgeNinetyNine = 99;
-        public const int AgeHundredPlus = 100;
+        // Age range bounds offered by the age filters (the last one is open-ended).
+        public const string AgeNine = "9";
+        public const string AgeTen = "10";
+        public const string AgeNineteen = "19";
+        public const string AgeTwenty = "20";
+        public const string AgeTwentyNine = "29";
+        public const string AgeThirty = "30";
+        public const string AgeThirtyNine = "39";
+        public const string AgeFourty = "40";
+        public const string AgeFortyNine = "49";
+        public const string AgeFifty = "50";
+        public const string AgeFiftyNine = "59";
+        public const string AgeSixty = "60";
+        public const string AgeSixtyNine = "69";
+        public const string AgeSeventy = "70";
+        public const string AgeSeventyNine = "79";
+        public const string AgeEighty = "80";
+        public const string AgeEightyNine = "89";
+        public const string AgeNinety = "90";
+        public const string AgeNinetyNine = "99";
+        public const string AgeHundredPlus = "100+";
 
         public enum SystemType
         {

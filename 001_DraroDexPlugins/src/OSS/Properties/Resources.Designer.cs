@@ -962,5 +962,26 @@ namespace DraroDex.Plugins.OSS.Properties
         public static Bitmap tops_short_type_disable => (Bitmap)ResourceManager.GetObject("tops_short_type_disable", resourceCulture);
 
         public static Bitmap tops_short_type_enable => (Bitmap)ResourceManager.GetObject("tops_short_type_enable", resourceCulture);
+
+        // Captions read by the sample host (003) and the playback demo (002).
+        public static string BtnPause => ResourceManager.GetString("BtnPause", resourceCulture);
+
+        public static string BtnPlay => ResourceManager.GetString("BtnPlay", resourceCulture);
+
+        public static string ErrorSavingFile2 => ResourceManager.GetString("ErrorSavingFile2", resourceCulture);
+
+        public static string ExportVideoClip => ResourceManager.GetString("ExportVideoClip", resourceCulture);
+
+        public static string ExportedSuccessfully => ResourceManager.GetString("ExportedSuccessfully", resourceCulture);
+
+        public static string ImageSavedClipboard => ResourceManager.GetString("ImageSavedClipboard", resourceCulture);
+
+        public static string NoVideoExport => ResourceManager.GetString("NoVideoExport", resourceCulture);
+
+        public static string ReplaceExistsFileConfirm => ResourceManager.GetString("ReplaceExistsFileConfirm", resourceCulture);
+
+        public static string SaveSnapshotMessage => ResourceManager.GetString("SaveSnapshotMessage", resourceCulture);
+
+        public static string SnapshotSelectImageArea => ResourceManager.GetString("SnapshotSelectImageArea", resourceCulture);
     }
 }

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using Newtonsoft.Json;
 using System.Threading.Tasks;
 using System.Windows.Input;
 
@@ -22,7 +24,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
         private string _AIServerSelectedItem;
         private ObservableCollection<string> _CategoryList = new ObservableCollection<string>();
         private string _CategorySelectedItem;
-        private string _SearchName;
+        private string _FirstName;
+        private string _LastName;
+        private bool _IsLoadingDataFaceExport;
+        private string _TotalResult;
         private ObservableCollection<FaceRegisteredItem> _FaceRegisteredList = new ObservableCollection<FaceRegisteredItem>();
         private bool _IsLoadingDataFaceRegistered;
         private bool _HasWatchlistResult;
@@ -81,12 +86,42 @@ namespace DraroDex.Plugins.OSS.ViewModels
             set { _CategorySelectedItem = value; OnPropertyChanged(); }
         }
 
-        /// <summary>Part of the first or last name to look for.</summary>
-        public string SearchName
+        /// <summary>Part of the first name to look for.</summary>
+        public string FirstName
         {
-            get => _SearchName;
-            set { _SearchName = value; OnPropertyChanged(); }
+            get => _FirstName;
+            set { _FirstName = value; OnPropertyChanged(); }
         }
+
+        /// <summary>Part of the last name to look for.</summary>
+        public string LastName
+        {
+            get => _LastName;
+            set { _LastName = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>True while the watchlist sync reads a server's watchlist.</summary>
+        public bool IsLoadingDataFaceExport
+        {
+            get => _IsLoadingDataFaceExport;
+            set { _IsLoadingDataFaceExport = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>Result line of the last watchlist sync read.</summary>
+        public string TotalResult
+        {
+            get => _TotalResult;
+            set { _TotalResult = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>Number of persons the server reported in the last watchlist sync read.</summary>
+        public int _TotalResponseSysnFace;
+
+        /// <summary>Cancels a watchlist sync read.</summary>
+        public CancellationTokenSource CancelTokenSource { get; set; }
+
+        /// <summary>API client of the server the watchlist sync reads from.</summary>
+        public DefaultClientApi ClientToSysnFace { get; set; }
 
         public ObservableCollection<FaceRegisteredItem> FaceRegisteredList
         {
@@ -152,16 +187,11 @@ namespace DraroDex.Plugins.OSS.ViewModels
         public async Task SearchFaceRegistered(object param)
         {
             var server = AIServerSelectedItem;
-            var name = SearchName?.Trim();
             var category = CategorySelectedItem;
             IsLoadingDataFaceRegistered = true;
             OnHandleDisableButton?.Invoke();
             var items = await Task.Run(() => ReadFaceRegistered(server, null));
-            if (!string.IsNullOrEmpty(name))
-            {
-                items = items.Where(i => (i.FirstName ?? string.Empty).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0
-                                         || (i.LastName ?? string.Empty).IndexOf(name, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
-            }
+            items = FilterByName(items);
             if (!string.IsNullOrEmpty(category))
             {
                 items = items.Where(i => category.Equals(i.Category)).ToList();
@@ -205,9 +235,50 @@ namespace DraroDex.Plugins.OSS.ViewModels
             FaceRegisteredSearchResult(true);
         }
 
+        /// <summary>
+        /// Reads the whole face watchlist of a server for the watchlist sync, through
+        /// ClientToSysnFace, keeping the persons that match the name conditions.
+        /// </summary>
+        public async Task<List<FaceRegisteredItem>> SearchFaceSync(string serverName, CancellationToken token)
+        {
+            var client = ClientToSysnFace;
+            IsLoadingDataFaceExport = true;
+            var items = await Task.Run(() =>
+            {
+                var result = new List<FaceRegisteredItem>();
+                if (client == null)
+                {
+                    return result;
+                }
+                var request = new GetMatchingRequests { SrvId = "9999", SectionFace = new SectionFaceGetRequest { Cond = new List<SectionFaceItemGetRequest>() } };
+                var url = client.GetInterfaceUrl("matchinglist/list", isProtected: true, isUsingExternal: false);
+                var json = client.PostMethodWithBodyRequest(url, request.ToJson(), 20000);
+                if (string.IsNullOrEmpty(json) || token.IsCancellationRequested)
+                {
+                    return result;
+                }
+                var response = JsonConvert.DeserializeObject<SectionFaceGetResponse>(json);
+                var list = response?.ResultBody?.MatchingList ?? new List<SectionFaceGetResponseItem>();
+                _TotalResponseSysnFace = int.TryParse(response?.ResultBody?.ResultCount, out var count) ? count : list.Count;
+                result.AddRange(list.Select(i => ToFaceRegisteredItem(i, serverName)));
+                return result;
+            }, token);
+            IsLoadingDataFaceExport = false;
+            return FilterByName(items);
+        }
+
+        private List<FaceRegisteredItem> FilterByName(List<FaceRegisteredItem> items)
+        {
+            var first = FirstName?.Trim();
+            var last = LastName?.Trim();
+            return items.Where(i => (string.IsNullOrEmpty(first) || (i.FirstName ?? string.Empty).IndexOf(first, StringComparison.OrdinalIgnoreCase) >= 0)
+                                    && (string.IsNullOrEmpty(last) || (i.LastName ?? string.Empty).IndexOf(last, StringComparison.OrdinalIgnoreCase) >= 0)).ToList();
+        }
+
         public void ClearConditionSearch()
         {
-            SearchName = string.Empty;
+            FirstName = string.Empty;
+            LastName = string.Empty;
             CategorySelectedItem = null;
             IsEditMode = false;
         }

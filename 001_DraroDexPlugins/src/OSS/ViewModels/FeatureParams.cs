@@ -1,6 +1,146 @@
+using DraroDex.Plugins.OSS.Common;
+using DraroDex.Plugins.OSS.Models;
+using System.Collections.Generic;
+
 namespace DraroDex.Plugins.OSS.ViewModels
 {
+    /// <summary>
+    /// Base of one people/vehicle attribute filter (age, gender, hair, bag ...): the chosen
+    /// values, the colour options (excluded colours, similar colours) and the notifications
+    /// that the filter's summary or its watchlist value changed.
+    /// </summary>
     public class FeatureParams : ViewModelBase
     {
+        /// <summary>Colours counted as similar to each colour (ColorValue names).</summary>
+        protected readonly Dictionary<string, List<string>> similarColor = new Dictionary<string, List<string>>
+        {
+            { "black", new List<string> { "gray", "navy" } },
+            { "white", new List<string> { "beige", "gray" } },
+            { "gray", new List<string> { "black", "white" } },
+            { "red", new List<string> { "orange", "pink", "brown" } },
+            { "orange", new List<string> { "red", "yellow", "brown" } },
+            { "yellow", new List<string> { "orange", "gold", "beige" } },
+            { "green", new List<string> { "aqua" } },
+            { "blue", new List<string> { "navy", "aqua", "purple" } },
+            { "navy", new List<string> { "blue", "black" } },
+            { "purple", new List<string> { "violet", "pink", "blue" } },
+            { "violet", new List<string> { "purple", "pink" } },
+            { "pink", new List<string> { "red", "violet" } },
+            { "brown", new List<string> { "beige", "orange" } },
+            { "beige", new List<string> { "brown", "white" } },
+            { "gold", new List<string> { "yellow", "golden" } },
+            { "golden", new List<string> { "gold", "yellow" } },
+            { "aqua", new List<string> { "blue", "green" } },
+        };
+
+        /// <summary>Vehicle colours counted as similar to each vehicle colour.</summary>
+        protected readonly Dictionary<string, List<string>> similarColorVehicle = new Dictionary<string, List<string>>
+        {
+            { "black", new List<string> { "gray" } },
+            { "gray", new List<string> { "black", "white" } },
+            { "white", new List<string> { "gray", "beige" } },
+            { "beige", new List<string> { "white", "brown", "golden" } },
+            { "brown", new List<string> { "beige", "red" } },
+            { "red", new List<string> { "brown", "orange", "pink" } },
+            { "orange", new List<string> { "red", "yellow" } },
+            { "yellow", new List<string> { "orange", "golden" } },
+            { "golden", new List<string> { "yellow", "beige" } },
+            { "green", new List<string> { "blue" } },
+            { "blue", new List<string> { "navy", "green" } },
+            { "navy", new List<string> { "blue" } },
+            { "purple", new List<string> { "violet", "pink" } },
+            { "violet", new List<string> { "purple" } },
+            { "pink", new List<string> { "red", "purple" } },
+        };
+
+        protected bool _DisposedValue;
+
+        private double _Similarity;
+        private bool _IsExcluded;
+        private bool _IsIncludedSimilar;
+        private bool _IsEnabledSimilar;
+        private bool _IsEnabledExcluded = true;
+
+        public delegate void OnHandleDataItemChangedEventHandler(List<FilterDataItem> listItemChanged);
+        public delegate void OnHandlePeopleWatchlistItemChangedEventHandler(FeatureParams featureParams);
+
+        /// <summary>Raised with the filter's chosen values whenever they change.</summary>
+        public event OnHandleDataItemChangedEventHandler OnHandleDataItemChanged;
+
+        /// <summary>Raised in watchlist mode when the single chosen value (ItemChanged/ItemColorChanged) changes.</summary>
+        public event OnHandlePeopleWatchlistItemChangedEventHandler OnHandlePeopleWatchlistItemChanged;
+
+        /// <summary>Search filter or watchlist registration (one value per attribute).</summary>
+        public Constants.ControlParmeterType ItemControlType { get; set; }
+
+        /// <summary>The value chosen in watchlist mode, and its colour.</summary>
+        public string ItemChanged { get; set; }
+        public string ItemColorChanged { get; set; }
+
+        /// <summary>"yes" when the chosen colours are excluded, else "no".</summary>
+        public string ColorExcludedValue { get; set; }
+
+        /// <summary>The colour whose similar colours are included.</summary>
+        public string ColorIncludedValue { get; set; }
+
+        /// <summary>Set while the code changes IsExcluded itself.</summary>
+        public bool IsFlagNotChangeExcluded { get; set; }
+
+        public double Similarity
+        {
+            get => _Similarity;
+            set { _Similarity = value; OnPropertyChanged(); }
+        }
+
+        public bool IsExcluded
+        {
+            get => _IsExcluded;
+            set { _IsExcluded = value; OnPropertyChanged(); ItemSummarySelectionChanged(); }
+        }
+
+        public bool IsIncludedSimilar
+        {
+            get => _IsIncludedSimilar;
+            set { _IsIncludedSimilar = value; OnPropertyChanged(); ItemSummarySelectionChanged(); }
+        }
+
+        public bool IsEnabledSimilar
+        {
+            get => _IsEnabledSimilar;
+            set { _IsEnabledSimilar = value; OnPropertyChanged(); }
+        }
+
+        public bool IsEnabledExcluded
+        {
+            get => _IsEnabledExcluded;
+            set { _IsEnabledExcluded = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>Rebuilds the filter's summary; each attribute filter overrides it.</summary>
+        public virtual void ItemSummarySelectionChanged()
+        {
+            OnPropertyChanged(nameof(ItemChanged));
+        }
+
+        /// <summary>Announces the watchlist value; attribute filters set ItemChanged first.</summary>
+        public virtual void PeopleWatchlistItemSelectionChanged()
+        {
+            OnHandlePeopleWatchlistItemChanged?.Invoke(this);
+        }
+
+        protected void DataItemSelectionChanged(List<FilterDataItem> listItemChanged)
+        {
+            OnHandleDataItemChanged?.Invoke(listItemChanged);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                OnHandleDataItemChanged = null;
+                OnHandlePeopleWatchlistItemChanged = null;
+            }
+            base.Dispose(disposing);
+        }
     }
 }

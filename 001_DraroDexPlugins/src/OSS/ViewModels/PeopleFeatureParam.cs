@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics.Eventing.Reader;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -520,7 +520,7 @@ namespace Garvanex.D2D.Maps.GeoMap
 					}
 					_mode = Mode.None;
 				}
-				else if (_mode == Mode.None && mouseUpPoint == _mouseDownPoint)
+				if (_mode == Mode.None && mouseUpPoint == _mouseDownPoint)
 				{
 					item =
 						GetItemsByHitPoint(workPoint)

@@ -216,12 +216,17 @@ namespace Garvanex.D2D.Maps.GeoMap
             if (lockPosition)
             {
                 var position = Helpers.Transform(home.Coordinate, bounds);
-                // The location is centred using the viewport size from the previous calculation,
-                // because the new size is computed only after this.
-                viewPort.Location = new Point(position.X - viewPort.Width / 2, position.Y - viewPort.Height / 2);
                 // The home zoom is truncated to an int and used as a raw index into Scales, so it
                 // must lie between MinZoomLevel and MaxZoomLevel.
                 scaleVector = GeoMapData.Scales[(int)home.Zoom];
+                // The viewport takes the size of the home scale before it is centred on the home
+                // position.
+                if (!clientSize.Width.Equals(0) && !clientSize.Height.Equals(0))
+                {
+                    viewPort.Width = Math.Min(clientSize.Width / scaleVector.X, bounds.Width);
+                    viewPort.Height = Math.Min(clientSize.Height / scaleVector.Y, bounds.Height);
+                }
+                viewPort.Location = new Point(position.X - viewPort.Width / 2, position.Y - viewPort.Height / 2);
             }
 
             // Below this point a zero client size or scale only moves a locked view to its home

@@ -470,7 +470,7 @@ namespace Garvanex.D2D.Maps.ImageMap
                     }
                     _mode = Mode.None;
                 }
-                else if (_mode == Mode.None && screenPoint == _mouseDownPoint)
+                if (_mode == Mode.None && screenPoint == _mouseDownPoint)
                 {
                     item = GetItemsByHitPoint(transformedPoint).FirstOrDefault(x => x.IsSelectable);
                     clicks = _clicks;

@@ -6,7 +6,6 @@ using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Serialization;
 using Garvanex.Infrastructure.Ui;
 using Garvanex.Controls;
-using Garvanex.Resources.Media;
 using SharpDX;
 using Point = System.Windows.Point;
 using Rect = System.Windows.Rect;
@@ -163,8 +162,16 @@ namespace Garvanex.D2D.Maps
             return false;
         }
 
+        /// <summary>
+        /// The grip sits at the end of the radius; a camera without a sector has none, so a press
+        /// on it grabs the camera itself.
+        /// </summary>
         public override HandleType GetHandleTypeByPoint(MapData data, Point point)
         {
+            if (_radiusVector.Length.Equals(0))
+            {
+                return HandleType.None;
+            }
             return IsNear(data, Location + _radiusVector, point) ? HandleType.Radius : HandleType.None;
         }
 

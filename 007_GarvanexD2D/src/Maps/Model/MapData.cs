@@ -193,6 +193,7 @@ namespace Garvanex.D2D.Maps
             var scene = new Scene
             {
                 Bounds = _bounds,
+                SceneData = this,
                 ViewTransform = _transform,
                 Transform = new Matrix3x2((float)_transform.M11, (float)_transform.M12, (float)_transform.M21, (float)_transform.M22, (float)_transform.OffsetX, (float)_transform.OffsetY),
                 ScaleVector = _scaleVector,

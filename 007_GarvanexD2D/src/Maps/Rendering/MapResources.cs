@@ -31,6 +31,7 @@ namespace Garvanex.D2D.Maps
             IconColor = new Color4(0.25f, 0.4f, 0.75f, 1f);
             WarnColor = new Color4(1f, 0.15f, 0.15f, 1f);
             SectorColor = new Color4(0.2f, 0.6f, 1f, 0.35f);
+            IconProvider = GetLibraryIcon;
         }
 
         /// <summary>
@@ -53,7 +54,8 @@ namespace Garvanex.D2D.Maps
         public Color4 SectorColor { get; set; }
 
         /// <summary>
-        /// Supplies the picture of an icon id; without it icons are drawn as coloured discs.
+        /// Supplies the picture of an icon id (by default from the shared icon library); icons
+        /// without a picture are drawn as coloured discs.
         /// </summary>
         public Func<string, System.Drawing.Bitmap> IconProvider { get; set; }
 
@@ -164,6 +166,19 @@ namespace Garvanex.D2D.Maps
                 _images[key] = bitmap;
             }
             return bitmap;
+        }
+
+        /// <summary>
+        /// Icon ids are ImageType names of the shared 32 pixel icon library.
+        /// </summary>
+        private static System.Drawing.Bitmap GetLibraryIcon(string iconId)
+        {
+            Garvanex.Controls.ImageType type;
+            if (!Enum.TryParse(iconId, out type))
+            {
+                return null;
+            }
+            return Garvanex.Controls.UiGlobals.ImageStore32.GetImage(type) as System.Drawing.Bitmap;
         }
 
         private Bitmap ToBitmap(System.Drawing.Bitmap picture)

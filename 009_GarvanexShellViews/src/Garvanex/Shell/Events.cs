@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using Garvanex.Shell.Views;
-using Garvanex.Views;
 
 namespace Garvanex.Shell
 {
@@ -35,6 +34,7 @@ namespace Garvanex.Shell
 
         public class ViewChangeRequestedEventArgs : CancelEventArgs
         {
+            public bool IsViewChangeAllowed => !Cancel;
         }
 
         public class ViewChangedEventArgs : EventArgs

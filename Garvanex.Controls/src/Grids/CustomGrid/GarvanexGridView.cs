@@ -177,6 +177,23 @@ namespace Garvanex.Controls.Grids.CustomGrid
             return this;
         }
 
+        /// <summary>
+        /// Images for the &lt;image=N&gt; tags of HTML cells and group rows.
+        /// </summary>
+        public DevExpress.Utils.ImageCollection HtmlImages { get; private set; }
+
+        public GarvanexGridView SetHtmlImages(DevExpress.Utils.ImageCollection images)
+        {
+            HtmlImages = images;
+            foreach (GridColumn column in Columns)
+            {
+                if (column.ColumnEdit is Garvanex.Controls.Editors.GlyphSkinnedTextEdit.RepositoryItemGlyphSkinnedTextEdit edit)
+                    edit.HtmlImages = images;
+            }
+
+            return this;
+        }
+
         public GarvanexGridView ColumnAutoWidth(bool value = true)
         {
             OptionsView.ColumnAutoWidth = value;

@@ -5,6 +5,7 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
+using Garvanex.Controls.Editors.GlyphSkinnedTextEdit;
 
 namespace Garvanex.Controls.Grids.Helpers
 {
@@ -104,6 +105,30 @@ namespace Garvanex.Controls.Grids.Helpers
         }
 
         /// <summary>
+        /// Searches the column's values as this formatter turns them into text.
+        /// </summary>
+        public GridColumnBinder SearchWith(IFormatProvider formatter)
+        {
+            SearchFormatter = formatter;
+            IsSearchable = true;
+            return this;
+        }
+
+        internal IFormatProvider SearchFormatter { get; private set; }
+
+        /// <summary>
+        /// The text searched for a value: as the search formatter (or else the display formatter) gives it.
+        /// </summary>
+        internal string FormatForSearch(object value)
+        {
+            if (SearchFormatter == null)
+                return Format(value) ?? Convert.ToString(value);
+
+            var custom = SearchFormatter.GetFormat(typeof(ICustomFormatter)) as ICustomFormatter;
+            return custom != null ? custom.Format(null, value, SearchFormatter) : string.Format(SearchFormatter, "{0}", value);
+        }
+
+        /// <summary>
         /// Sorts the column by comparing values (or display texts) with comparer.
         /// </summary>
         public GridColumnBinder CompareWith(IComparer<string> comparer, ColumnSortMode sortMode)
@@ -146,11 +171,11 @@ namespace Garvanex.Controls.Grids.Helpers
             return custom != null ? custom.Format(_format, value, _formatter) : string.Format(_formatter, "{0}", value);
         }
 
-        internal RepositoryItemTextEdit EnsureEdit()
+        internal RepositoryItemGlyphSkinnedTextEdit EnsureEdit()
         {
-            if (!(GridColumn.ColumnEdit is RepositoryItemTextEdit edit))
+            if (!(GridColumn.ColumnEdit is RepositoryItemGlyphSkinnedTextEdit edit))
             {
-                edit = new RepositoryItemTextEdit();
+                edit = new RepositoryItemGlyphSkinnedTextEdit();
                 GridColumn.ColumnEdit = edit;
             }
 

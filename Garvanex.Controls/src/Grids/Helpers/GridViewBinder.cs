@@ -206,32 +206,13 @@ namespace Garvanex.Controls.Grids.Helpers
             return this;
         }
 
-        /// <summary>
-        /// Whether the row with this data source index passes the search: every word is found in the text of a
-        /// searchable column.
-        /// </summary>
-        public bool MatchesSearch(int listSourceRow)
-        {
-            if (_searchWords.Length == 0)
-                return true;
-
-            var handle = _view.GetRowHandle(listSourceRow);
-            var texts = _binders.Where(b => b.IsSearchable && b.GridColumn.Visible)
-                                .Select(b => handle == GridControl.InvalidRowHandle ? GetText(b, listSourceRow) : _view.GetRowCellDisplayText(handle, b.GridColumn))
-                                .Where(t => !string.IsNullOrEmpty(t))
-                                .Select(Html.ToPlainText)
-                                .ToList();
-
-            return _searchWords.All(w => texts.Any(t => t.IndexOf(w, StringComparison.CurrentCultureIgnoreCase) >= 0));
-        }
-
         private string GetText(GridColumnBinder binder, int listSourceRow)
         {
             var list = DataHelper.GetList(_view.DataSource);
             if (list == null || listSourceRow < 0 || listSourceRow >= list.Count || binder.GridColumn.IsUnbound)
                 return null;
 
-            return binder.Format(DataHelper.GetValue(list[listSourceRow], binder.GridColumn.FieldName));
+            return binder.FormatForSearch(DataHelper.GetValue(list[listSourceRow], binder.GridColumn.FieldName));
         }
 
         private GridColumnBinder CreateBinder(GridColumn column, GridColumnType type, Type valueType)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using DevExpress.XtraGrid.Views.Base;
 using Garvanex.Infrastructure.Bindings;
@@ -8,8 +9,8 @@ using Garvanex.Infrastructure.Bindings;
 namespace Garvanex.Controls.Grids.Helpers
 {
     /// <summary>
-    /// Keeps a grid view and a view model in step: the focused row follows <see cref="ICurrent.Current"/> and
-    /// back, the selected rows follow <see cref="ISelectItems"/> and back.
+    /// Keeps a grid view and a view model in step: the focused row follows <see cref="ICurrent.Current"/> (announced by
+    /// PropertyChanged) and back, the selected rows follow <see cref="ISelectItems"/> and back.
     /// </summary>
     public class GridViewHandler
     {
@@ -32,15 +33,15 @@ namespace Garvanex.Controls.Grids.Helpers
             get => _dataSource;
             set
             {
-                if (_dataSource is ICurrent oldCurrent)
-                    oldCurrent.CurrentChanged -= OnCurrentChanged;
+                if (_dataSource is INotifyPropertyChanged oldNotifier)
+                    oldNotifier.PropertyChanged -= OnPropertyChanged;
                 if (_dataSource is ISelectItems oldSelect)
                     oldSelect.SelectedItemsChanged -= OnSelectedItemsChanged;
 
                 _dataSource = value;
 
-                if (_dataSource is ICurrent current)
-                    current.CurrentChanged += OnCurrentChanged;
+                if (_dataSource is INotifyPropertyChanged notifier)
+                    notifier.PropertyChanged += OnPropertyChanged;
                 if (_dataSource is ISelectItems select)
                     select.SelectedItemsChanged += OnSelectedItemsChanged;
 
@@ -135,7 +136,11 @@ namespace Garvanex.Controls.Grids.Helpers
             }
         }
 
-        private void OnCurrentChanged(object sender, EventArgs e) => UpdateGridView();
+        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == nameof(ICurrent.Current))
+                UpdateGridView();
+        }
 
         private void OnSelectedItemsChanged(object sender, EventArgs e) => UpdateGridView();
     }

@@ -109,8 +109,7 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
             // any row is checked.
             if (data.Count > 1001)
             {
-                var dialog = new MessageBoxView(Properties.Resources.Over1000ItemsMessage, string.Empty, Constants.MessageLayoutType.OKLayout);
-                dialog.ShowDialog();
+                ShowImportMessage(Properties.Resources.Over1000ItemsMessage, string.Empty, false);
                 isFileHasError = true;
                 return;
             }
@@ -119,11 +118,7 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
             itemCount = data.Count - 1;
             if (data.Count <= 1)
             {
-                Application.Current.Dispatcher.Invoke(new Action(() =>
-                {
-                    var dialog = new MessageBoxView(Properties.Resources.NoDataImportMessage, Properties.Resources.LicensePlateTitle, Constants.MessageLayoutType.OKLayout);
-                    dialog.ShowDialog();
-                }));
+                ShowImportMessage(Properties.Resources.NoDataImportMessage, Properties.Resources.LicensePlateTitle, true);
                 isFileHasError = true;
                 return;
             }
@@ -139,11 +134,7 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
             {
                 if (headerData.Length != 5 && headerData.Length != 9)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() =>
-                    {
-                        var dialog = new MessageBoxView(Properties.Resources.DataInputFileInvalid, Properties.Resources.LicensePlateTitle, Constants.MessageLayoutType.OKLayout);
-                        dialog.ShowDialog();
-                    }));
+                    ShowImportMessage(Properties.Resources.DataInputFileInvalid, Properties.Resources.LicensePlateTitle, true);
                     isFileHasError = true;
                     return;
                 }
@@ -321,11 +312,7 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
                 // OCR files must have exactly one header column.
                 if (headerData.Length != 1)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() =>
-                    {
-                        var dialog = new MessageBoxView(Properties.Resources.DataInputFileInvalid, Properties.Resources.LicensePlateTitle, Constants.MessageLayoutType.OKLayout);
-                        dialog.ShowDialog();
-                    }));
+                    ShowImportMessage(Properties.Resources.DataInputFileInvalid, Properties.Resources.LicensePlateTitle, true);
                     isFileHasError = true;
                     return;
                 }
@@ -375,11 +362,7 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
                 // Container files must have exactly five header columns.
                 if(headerData.Length != 5)
                 {
-                    Application.Current.Dispatcher.Invoke(new Action(() =>
-                    {
-                        var dialog = new MessageBoxView(Properties.Resources.DataInputFileInvalid, Properties.Resources.LicensePlateTitle, Constants.MessageLayoutType.OKLayout);
-                        dialog.ShowDialog();
-                    }));
+                    ShowImportMessage(Properties.Resources.DataInputFileInvalid, Properties.Resources.LicensePlateTitle, true);
                     isFileHasError = true;
                     return;
                 }
@@ -508,6 +491,27 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
                 base64CSV = System.Convert.ToBase64String(bin);
             }
 
+        }
+
+        /// <summary>
+        /// Shows a message of the CSV import, on the UI thread's dispatcher when onUIThread is
+        /// true.
+        /// </summary>
+        private static void ShowImportMessage(string message, string title, bool onUIThread)
+        {
+            if (onUIThread)
+            {
+                Application.Current.Dispatcher.Invoke(new Action(() =>
+                {
+                    var dialog = new MessageBoxView(message, title, Constants.MessageLayoutType.OKLayout);
+                    dialog.ShowDialog();
+                }));
+            }
+            else
+            {
+                var dialog = new MessageBoxView(message, title, Constants.MessageLayoutType.OKLayout);
+                dialog.ShowDialog();
+            }
         }
 
         /// <summary>

@@ -1466,10 +1466,10 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
                 #endregion
         #endregion
         #region Copy face item
-        public MatchingRequest.SetMatchingRequests CreateFaceRegisteredItemRequest(FaceRegisteredItem faceRegistered)
+        public SetMatchingRequests CreateFaceRegisteredItemRequest(FaceRegisteredItem faceRegistered)
         {
             SectionFaceSetRequest sectionFaceSet = new SectionFaceSetRequest();
-            MatchingRequest.SetMatchingRequests setMatchingRequests = new MatchingRequest.SetMatchingRequests();
+            SetMatchingRequests setMatchingRequests = new SetMatchingRequests();
             try
             {
                 foreach (var item in faceRegistered.ImageIdList)
@@ -1517,7 +1517,7 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
             return setMatchingRequests;
         }
 
-        private async Task<MessageItem> SaveMatchingDataAsync(ServerConnectionModel server, MatchingRequest.SetMatchingRequests itemRequest)
+        private async Task<MessageItem> SaveMatchingDataAsync(ServerConnectionModel server, SetMatchingRequests itemRequest)
         {
             try
             {
@@ -1731,7 +1731,7 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
                     .Append(serverPort);
                 responseString.Url.Append("/ai/");
 
-                var request = (HttpWebRequest)WebRequest.Create($"{responseString.Url.ToString()}system/info");
+                var request = (System.Net.HttpWebRequest)WebRequest.Create($"{responseString.Url.ToString()}system/info");
                 request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 request.KeepAlive = false;
                 // This clears the process-wide default proxy, so every later WebRequest in the

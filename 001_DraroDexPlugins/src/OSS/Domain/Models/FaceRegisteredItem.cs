@@ -31,6 +31,29 @@ namespace DraroDex.Plugins.OSS.Domain.Models
 
         public string FullName => string.Join(" ", new[] { FirstName, LastName }).Trim();
 
+        /// <summary>The name the watchlist lists sort and show.</summary>
+        public string FaceName => FullName;
+
+        /// <summary>Gender as shown: the caption of male/female, else as the server sent it.</summary>
+        public string GenderDisplay => "male".Equals(Gender, System.StringComparison.OrdinalIgnoreCase) ? Properties.Resources.Male
+            : "female".Equals(Gender, System.StringComparison.OrdinalIgnoreCase) ? Properties.Resources.Female
+            : (string.IsNullOrEmpty(Gender) ? Properties.Resources.None : Gender);
+
+        public string MatchingStatusDisplay => string.IsNullOrEmpty(MatchingStatus) ? Properties.Resources.None : MatchingStatus;
+
+        public string DeleteTypeDisplay => string.IsNullOrEmpty(DeleteType) ? Properties.Resources.None : DeleteType;
+
+        public string ExpiredDateDisplay => string.IsNullOrEmpty(ExpiredDate) ? Properties.Resources.None : ExpiredDate;
+
+        private string _CopyResult;
+
+        /// <summary>Result code of copying the person to another server (watchlist sync).</summary>
+        public string CopyResult
+        {
+            get => _CopyResult;
+            set { _CopyResult = value; OnPropertyChanged(); }
+        }
+
         /// <summary>The representative face image (base64) and its decoded image.</summary>
         public string Base64FaceImage
         {

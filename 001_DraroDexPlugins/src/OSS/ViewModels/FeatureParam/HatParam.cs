@@ -79,7 +79,7 @@ namespace DraroDex.Plugins.OSS.ViewModels.FeatureParam
 
             foreach (HatItem p in _HatList)
             {
-                p.OnHandleItemSelectionChanged += new FeatureItem.OnHandleItemSelectionChangedEventHandler(ItemSummarySelectionChanged);
+                p.OnHandleItemSelectionChanged += new FeatureItem.FeatureItem.OnHandleItemSelectionChangedEventHandler(ItemSummarySelectionChanged);
             }
         }
 
@@ -107,9 +107,9 @@ namespace DraroDex.Plugins.OSS.ViewModels.FeatureParam
             // subscribe them twice.
             foreach (HatItem p in _HatTypes)
             {
-                p.OnHandleItemSelectionChanged += new FeatureItem.OnHandleItemSelectionChangedEventHandler(ItemSummarySelectionChanged);
-                p.OnHandleOtherItemSelectionChanged += new FeatureItem.OnHandleOtherItemSelectionChangedEventHandler(SelectionOnlyItem);
-                p.OnHandlePeoplewatchlistItemSelectionChanged += new FeatureItem.OnHandlePeoplewatchlistItemSelectionChangedEventHandler(PeopleWatchlistItemSelectionChanged);
+                p.OnHandleItemSelectionChanged += new FeatureItem.FeatureItem.OnHandleItemSelectionChangedEventHandler(ItemSummarySelectionChanged);
+                p.OnHandleOtherItemSelectionChanged += new FeatureItem.FeatureItem.OnHandleOtherItemSelectionChangedEventHandler(SelectionOnlyItem);
+                p.OnHandlePeoplewatchlistItemSelectionChanged += new FeatureItem.FeatureItem.OnHandlePeoplewatchlistItemSelectionChangedEventHandler(PeopleWatchlistItemSelectionChanged);
             }
         }
         #endregion

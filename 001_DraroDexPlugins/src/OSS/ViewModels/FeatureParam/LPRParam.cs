@@ -10,6 +10,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using static DraroDex.Plugins.OSS.Common.Constants;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels.FeatureParam
 {

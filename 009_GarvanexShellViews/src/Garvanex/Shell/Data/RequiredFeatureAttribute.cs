@@ -1,5 +1,5 @@
 using System;
-using Garvanex.Data;
+using CentralServer;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Views.TableViews;
 

@@ -1,0 +1,6 @@
+namespace DraroDex.Plugins.OSS.Domain.Models
+{
+    public class ThumbnailSearchItem
+    {
+    }
+}

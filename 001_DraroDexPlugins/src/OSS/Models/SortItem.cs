@@ -1,0 +1,6 @@
+namespace DraroDex.Plugins.OSS.Models
+{
+    public class SortItem
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DraroDex.Plugins.OSS
+{
+    public static class ReportUtils
+    {
+    }
+}

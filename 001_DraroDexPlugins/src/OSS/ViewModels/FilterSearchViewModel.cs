@@ -1,0 +1,6 @@
+namespace DraroDex.Plugins.OSS.ViewModels
+{
+    public class FilterSearchViewModel : ViewModelBase
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace Garvanex.Infrastructure.Bindings
+{
+    /// <summary>
+    /// When the validation errors of a view model are shown on its editors.
+    /// </summary>
+    public enum ValidationType
+    {
+        /// <summary>After the first attempt to apply (RaiseValidationError).</summary>
+        OnRaise,
+
+        /// <summary>As soon as they exist, through IDataErrorInfo.</summary>
+        SetDataError
+    }
+}

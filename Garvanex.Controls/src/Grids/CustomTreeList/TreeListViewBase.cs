@@ -1,0 +1,59 @@
+using System;
+using System.ComponentModel;
+using Garvanex.Controls.Controls;
+using Garvanex.Views.Grids;
+using DevExpress.XtraTreeList;
+
+namespace Garvanex.Controls.Grids.CustomTreeList
+{
+    /// <summary>
+    /// Base of views showing a grid view model as a tree.
+    /// </summary>
+    public class TreeListViewBase : GarvanexXtraView
+    {
+        /// <summary>
+        /// Expands every node once the data is shown.
+        /// </summary>
+        public bool AutoExpand { get; set; }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public new IBaseGridViewModel ViewModel
+        {
+            get => (IBaseGridViewModel)base.ViewModel;
+            set => base.ViewModel = value;
+        }
+
+        protected override void BindViewModel()
+        {
+            base.BindViewModel();
+
+            if (!AutoExpand)
+                return;
+
+            foreach (var tree in FindTrees(this))
+                ExpandAll(tree.Nodes);
+        }
+
+        private static System.Collections.Generic.IEnumerable<TreeList> FindTrees(System.Windows.Forms.Control parent)
+        {
+            foreach (System.Windows.Forms.Control control in parent.Controls)
+            {
+                if (control is TreeList tree)
+                    yield return tree;
+                else
+                    foreach (var child in FindTrees(control))
+                        yield return child;
+            }
+        }
+
+        private static void ExpandAll(DevExpress.XtraTreeList.Nodes.TreeListNodes nodes)
+        {
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode node in nodes)
+            {
+                node.Expanded = true;
+                ExpandAll(node.Nodes);
+            }
+        }
+    }
+}
