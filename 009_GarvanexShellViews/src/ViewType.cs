@@ -1,8 +1,4 @@
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell.Views.TableViews.Configuration.Devices;
-using Garvanex.Shell.Views.TableViews.Configuration.Organizations;
-using Garvanex.Shell.Views.TableViews.Configuration.VisualGroups;
-using Garvanex.Shell.Views.TableViews.EventsActions.BookmarkEscalationRules;
 
 namespace Garvanex.Shell.Views
 {
@@ -14,7 +10,7 @@ namespace Garvanex.Shell.Views
     {
         None,
 
-        [View(typeof(DevicesTableView)), ViewCategory(CategoryType.Configuration)]
+        [ViewCategory(CategoryType.Configuration)]
         Devices,
 
         Channels,
@@ -23,10 +19,10 @@ namespace Garvanex.Shell.Views
 
         Users,
 
-        [View(typeof(OrganizationsTableView)), ViewCategory(CategoryType.Configuration)]
+        [ViewCategory(CategoryType.Configuration)]
         Organizations,
 
-        [View(typeof(VisualGroupsTableView)), ViewCategory(CategoryType.Configuration)]
+        [ViewCategory(CategoryType.Configuration)]
         VisualGroups,
 
         VideoWalls,
@@ -41,7 +37,7 @@ namespace Garvanex.Shell.Views
 
         DataChannels,
 
-        [View(typeof(BookmarkEscalationRulesTableView)), ViewCategory(CategoryType.EventsActions)]
+        [ViewCategory(CategoryType.EventsActions)]
         BookmarkEscalationRules
     }
 }

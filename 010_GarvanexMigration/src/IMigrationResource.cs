@@ -1,6 +1,7 @@
 namespace Garvanex.Migration
 {
     using CentralServer;
+    using Garvanex.Controls;
 
     /// <summary>
     /// A migration of a resource, whose Source and Target hide the base members with resource-typed

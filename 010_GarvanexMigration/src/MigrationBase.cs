@@ -19,6 +19,8 @@ namespace Garvanex.Migration
         private bool _isVisible = true;
         private MigrationAction _migrationAction;
         private int _newId;
+        private ICSObject _mergeTarget;
+        private bool _mergeTargetFound;
         private ValidationResult _validationResult = new ValidationResult(null);
 
         protected MigrationBase(ICSObject source)
@@ -37,7 +39,18 @@ namespace Garvanex.Migration
         /// <summary>
         /// The server object found by <see cref="GetMergeTarget"/>, or null.
         /// </summary>
-        public ICSObject MergeTarget { get; private set; }
+        public ICSObject MergeTarget
+        {
+            get
+            {
+                if (!_mergeTargetFound)
+                {
+                    FindMergeTarget();
+                }
+
+                return _mergeTarget;
+            }
+        }
 
         public CSObjectTypes CSObjectType => Source.ObjectType;
 
@@ -77,13 +90,15 @@ namespace Garvanex.Migration
         public ISet<IMigration> Dependencies { get; }
 
         /// <summary>
-        /// Id the target has on the server once sent: the merge target's id, or the temporary id.
+        /// Id the target has on the server once sent: the merge target's id unless the object is
+        /// added, else its temporary id.
         /// </summary>
-        public int TargetId => MigrationAction == MigrationAction.Merge && MergeTarget != null ? MergeTarget.Id : _newId;
+        public int TargetId => MigrationAction != MigrationAction.Add && MergeTarget != null ? MergeTarget.Id : NewId;
+
+        private int NewId => _newId != 0 ? _newId : (_newId = Context.IdGenerator.GetNextId());
 
         public void Initialize()
         {
-            _newId = Context.IdGenerator.GetNextId();
             FindMergeTarget();
             _migrationAction = MigrationActions.Contains(MigrationAction.Merge) ? MigrationAction.Merge : MigrationActions.FirstOrDefault();
         }
@@ -98,7 +113,7 @@ namespace Garvanex.Migration
             else
             {
                 var target = (ICSObject)Source.Clone();
-                target.Id = _newId;
+                target.Id = NewId;
                 target.AccessToData(new ReferenceMapper(this));
                 Target = target;
                 OnTargetCreated(target);
@@ -187,10 +202,21 @@ namespace Garvanex.Migration
         {
         }
 
+        /// <summary>
+        /// Where a source reference points on the target server: at the target of the imported
+        /// resource with that id, else unchanged.
+        /// </summary>
+        protected int MapReference(int sourceId)
+        {
+            var referenced = Context.MigrationData.FindResource(sourceId) as MigrationBase;
+            return referenced != null && referenced != this ? referenced.TargetId : sourceId;
+        }
+
         private void FindMergeTarget()
         {
-            MergeTarget = GetMergeTarget();
-            MigrationActions = GetMigrationActions(MergeTarget);
+            _mergeTargetFound = true;
+            _mergeTarget = GetMergeTarget();
+            MigrationActions = GetMigrationActions(_mergeTarget);
         }
 
         private List<IMigration> GetMissingDependencies()

@@ -15,7 +15,7 @@ namespace Garvanex.Migration
         protected MigrationContext(EntitySet serverData, List<CSObjectTypes> csObjectTypes)
         {
             ServerData = serverData;
-            CSObjectTypes = csObjectTypes;
+            ObjectTypes = csObjectTypes;
             ResourceNamingStrategy = new ResourceNamingStrategy();
             IdGenerator = new IdGenerator();
             MigrationData = new MigrationData(this);
@@ -35,7 +35,11 @@ namespace Garvanex.Migration
         /// </summary>
         public EntitySet ServerData { get; }
 
-        public List<CSObjectTypes> CSObjectTypes { get; }
+        /// <summary>
+        /// The kinds of objects the import moves, in the order they are sent. (Not named after
+        /// the enum, so that the derived contexts can name its members.)
+        /// </summary>
+        public List<CSObjectTypes> ObjectTypes { get; }
 
         public ResourceNamingStrategy ResourceNamingStrategy { get; }
 

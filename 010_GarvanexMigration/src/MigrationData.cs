@@ -17,7 +17,7 @@ namespace Garvanex.Migration
         public MigrationData(MigrationContext context)
         {
             _context = context;
-            foreach (var csObjectType in context.CSObjectTypes)
+            foreach (var csObjectType in context.ObjectTypes)
             {
                 _objectLists[csObjectType] = new List<IMigration>();
             }

@@ -48,7 +48,7 @@ namespace Garvanex.Migration
             // Each type is requested with the version already held, so the server can answer
             // relative to it.
             var objectRequest = new ObjectRequest();
-			foreach (var cstype in Context.CSObjectTypes)
+			foreach (var cstype in Context.ObjectTypes)
 			{
 				var server = Context.ServerData[cstype.GetObjectType()];
                 objectRequest.Add(cstype, server.Version);
@@ -57,7 +57,7 @@ namespace Garvanex.Migration
             var result = Session.DataManager.GetObjects(objectRequest);
 			// The result is applied per type in a second pass, after the single request for all
 			// types returns.
-			foreach (var cstype in Context.CSObjectTypes)
+			foreach (var cstype in Context.ObjectTypes)
 			{
 				var server = Context.ServerData[cstype.GetObjectType()];
                 server.Update(cstype, result);
@@ -183,9 +183,9 @@ namespace Garvanex.Migration
 				}
             }
 
-            // Returns true once the first update succeeds, even when a later binary data
-            // replacement fails.
-            return true;
+            // A binary data replacement that failed leaves its placeholder on the server, so the
+            // migration as a whole failed.
+            return list.Count == 0;
         }
 
         public void RefreshTargets()

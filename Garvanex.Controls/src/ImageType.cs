@@ -1,4 +1,4 @@
-namespace Garvanex.Controls
+namespace Garvanex
 {
     /// <summary>
     /// Keys of the shared icon library (UiGlobals.ImageStore16 / ImageStore32); every key has a 16 and a 32 pixel image.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Garvanex.Controls
+namespace Garvanex
 {
     /// <summary>
     /// Ties an enum value (or a class) to an icon of the shared library.

@@ -7,7 +7,7 @@ namespace Garvanex.Controls
     /// <summary>
     /// Shared look of the administration client: icon stores, colours and comparers.
     /// </summary>
-    public static class UiGlobals
+    public static partial class UiGlobals
     {
         public static readonly ImageStore ImageStore16 = new ImageStore(16);
 

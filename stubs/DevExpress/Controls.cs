@@ -31,7 +31,7 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; }
     }
 
-    public class XtraScrollableControl : ScrollableControl
+    public class XtraScrollableControl : ScrollableControl, System.ComponentModel.ISupportInitialize
     {
         public XtraScrollableControl()
         {
@@ -40,6 +40,9 @@ namespace DevExpress.XtraEditors
         }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public UserLookAndFeel LookAndFeel { get; }
+        // Designer code brackets its setup with BeginInit/EndInit (added for the shell's MainView).
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout();
     }
 
     /// <summary>A label; with AllowHtmlString its text is shown without its HTML tags.</summary>
@@ -247,8 +250,12 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Two panels beside (Horizontal) or above each other, with a movable splitter.</summary>
-    public class SplitContainerControl : Control
+    public class SplitContainerControl : Control, System.ComponentModel.ISupportInitialize
     {
+        // Designer code brackets its setup with BeginInit/EndInit (added for the shell's MainView).
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout();
+
         internal readonly SplitContainer Splitter = new SplitContainer { Dock = DockStyle.Fill };
         SplitPanelVisibility _visibility;
         SplitFixedPanel _fixedPanel = SplitFixedPanel.Panel1;

@@ -549,7 +549,7 @@ namespace DraroDex.Plugins.OSS
         /// </summary>
         /// <param name="window"></param>
         /// <returns></returns>
-        public static Screen GetScreenFrom(Window window)
+        public static Screen GetScreenFrom(this Window window)
         {
             var windowInteropHelper = new WindowInteropHelper(window);
             return Screen.FromHandle(windowInteropHelper.Handle);
@@ -561,7 +561,7 @@ namespace DraroDex.Plugins.OSS
         /// <param name="element"></param>
         /// <param name="relativeToScreen"></param>
         /// <returns></returns>
-        public static Rect GetAbsolutePlacement(FrameworkElement element, bool relativeToScreen = false)
+        public static Rect GetAbsolutePlacement(this FrameworkElement element, bool relativeToScreen = false)
         {
             // PointToScreen returns physical pixels.
             var absolutePos = element.PointToScreen(new Point(0, 0));
@@ -1022,7 +1022,7 @@ namespace DraroDex.Plugins.OSS
         /// <typeparam name="childItem"></typeparam>
         /// <param name="obj"></param>
         /// <returns></returns>
-        public static childItem FindVisualChild<childItem>(DependencyObject obj) where childItem : DependencyObject
+        public static childItem FindVisualChild<childItem>(this DependencyObject obj) where childItem : DependencyObject
         {
             // Depth-first: the first match in pre-order wins, so a match deep under an earlier
             // child beats a direct later child. obj itself is not tested.

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
-using Garvanex.Controls.Avalonia;
 using Garvanex.Data;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
+using Garvanex.Infrastructure.Validation;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.TableViews;
@@ -107,7 +107,7 @@ namespace Garvanex.Shell.Views.DetailViews
 
             Result = new CsObjectViewDialogResult();
             Objects = new List<CentralServer.ICSObject>();
-            OnApply = new List<Action>();
+            OnApply = new List<System.Action>();
 
             // Each update rebuilds the caption and refreshes every page info, so the changed
             // marker and title stay in step with the pages.
@@ -162,7 +162,7 @@ namespace Garvanex.Shell.Views.DetailViews
         public abstract void ReloadPages();
 
         public event EventHandler ChangesApplied;
-        public IList<Action> OnApply { get; }
+        public IList<System.Action> OnApply { get; }
         public ICommand ApplyCommand { get; protected set; }
         public ResourceContext Context { get; set; }
         public ICommand OkCommand { get; }
@@ -381,7 +381,7 @@ namespace Garvanex.Shell.Views.DetailViews
         /// <summary>
         /// При закрытии диалога, отмена всех незаконченных задач
         /// </summary>
-        private void ViewModel_Closed(object sender, ClosedEventArgs e)
+        private void ViewModel_Closed(object sender, EventArgs e)
         {
             _cancellationTokenSource.Cancel();
         }

@@ -1,6 +1,5 @@
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Models;
 
 namespace Garvanex.Shell.Views.DetailViews
 {

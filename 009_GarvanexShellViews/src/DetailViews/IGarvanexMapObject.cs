@@ -17,7 +17,7 @@ namespace Garvanex.Shell.Views.DetailViews
         /// <summary>
         /// Binds the element to its map data and map item.
         /// </summary>
-        void Initialize(MapData data, MapItem mapItem);
+        void Initialize(MapData data, CentralServer.MapItem mapItem);
 
         bool IsCloneable { get; }
 

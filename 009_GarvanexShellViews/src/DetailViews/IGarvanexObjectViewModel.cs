@@ -30,7 +30,7 @@ namespace Garvanex.Shell.Views.DetailViews
         /// <summary>
         /// Actions queued to run when changes are applied.
         /// </summary>
-        IList<Action> OnApply { get; }
+        IList<System.Action> OnApply { get; }
         event EventHandler ActiveViewChanged;
         /// <summary>
         /// Returns whether the changes were applied; reload asks for the object to be read back

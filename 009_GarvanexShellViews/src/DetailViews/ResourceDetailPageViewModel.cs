@@ -7,7 +7,6 @@ using Garvanex.Shell.Views.Common;
 using System.Linq;
 using CentralServer;
 using Garvanex.Data;
-using static Garvanex.Controls.Controls.GarvanexBitmapSelector;
 
 namespace Garvanex.Shell.Views.DetailViews
 {

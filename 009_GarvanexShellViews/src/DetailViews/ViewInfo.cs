@@ -1,4 +1,5 @@
 using System;
+using Garvanex.Controls;
 using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Bindings;
 

@@ -1,10 +1,8 @@
 using Garvanex.Controls;
-using Garvanex.Controls.Buttons;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.NavBar;
 using Garvanex.Controls.NavBar.NavigationTree;
-using Garvanex.Controls.UiStyle;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
@@ -13,7 +11,6 @@ using Garvanex.Infrastructure.Tools;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Shell.Data;
-using Garvanex.Shell.Data.State;
 using Garvanex.Shell.Views.Common.Folders;
 using Garvanex.Shell.Views.TableViews;
 using DevExpress.Utils.Menu;
@@ -86,7 +83,7 @@ namespace Garvanex.Shell.Views.MainView
 
             // While either search box has focus, keys other than F5 stay with the text box and are
             // not sent to the active view.
-            var focusedControl = Helpers.FindFocusedControl(this);
+            var focusedControl = this.FindFocusedControl();
             if (focusedControl != null)
             {
                 if (focusedControl.IsChildControl(_searchControl))

@@ -11,7 +11,6 @@ using Garvanex.Infrastructure.Extensions;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common.Folders;
-using Garvanex.Shell.Views.MainView.Settings;
 using Garvanex.Shell.Views.TableViews;
 
 namespace Garvanex.Shell.Views.MainView
@@ -62,10 +61,7 @@ namespace Garvanex.Shell.Views.MainView
             RefreshCommand = new HardCommand(() => RefreshActiveViewAsync(CancellationToken.None));
             GoBackCommand = new HardCommand(() => Navigate(_back, _forward), () => _back.Count > 0);
             GoForwardCommand = new HardCommand(() => Navigate(_forward, _back), () => _forward.Count > 0);
-            ApplicationCommands = new List<UiCommand>
-            {
-                new UiCommand(() => DialogUtils.ShowDialogView(new SettingsView { ViewModel = new SettingsViewModel() })) { Text = Resources.SettingsViewModel_Caption }
-            };
+            ApplicationCommands = new List<UiCommand>();
             UserCommands = new List<UiCommand>
             {
                 new UiCommand(Globals.CloseCurrentSession) { Text = Resources.MainViewModel_Logout }
@@ -164,10 +160,6 @@ namespace Garvanex.Shell.Views.MainView
             }
 
             _tableModels[viewType] = tableViewModel;
-            if (tableViewModel is BaseTableViewModel baseTableViewModel)
-            {
-                baseTableViewModel.ConfigureServices(viewType, Globals.ServiceProvider);
-            }
         }
 
         public void SetSearchString(string search) => ActiveTableModel?.SetSearchString(search, true);

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace Garvanex.Shell.Properties
+namespace Garvanex.Shell
 {
     /// <summary>
     ///     The Shell's icons. The artwork is not part of the repository: each icon is a blank (transparent)

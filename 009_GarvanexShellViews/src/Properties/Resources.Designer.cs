@@ -256,6 +256,8 @@ namespace Garvanex.Shell.Properties
         public static string LayoutTemplateView_Caption => ResourceManager.GetString("LayoutTemplateView_Caption", Culture);
         public static string LayoutTemplateView_Text => ResourceManager.GetString("LayoutTemplateView_Text", Culture);
         public static string LdapGroupDetailViewModel_ExecuteSelectLdapGroupCommand_TableCation => ResourceManager.GetString("LdapGroupDetailViewModel_ExecuteSelectLdapGroupCommand_TableCation", Culture);
+        public static string Lookups_Off => ResourceManager.GetString("Lookups_Off", Culture);
+        public static string Lookups_On => ResourceManager.GetString("Lookups_On", Culture);
         public static string MainViewModel_Logout => ResourceManager.GetString("MainViewModel_Logout", Culture);
         public static string MapView_Caption => ResourceManager.GetString("MapView_Caption", Culture);
         public static string MapView_Text => ResourceManager.GetString("MapView_Text", Culture);
@@ -343,7 +345,6 @@ namespace Garvanex.Shell.Properties
         public static string ServerConnectionView_HasNotNetwork_Caption => ResourceManager.GetString("ServerConnectionView_HasNotNetwork_Caption", Culture);
         public static string ServerConnectionView_HasNotNetwork_ColumnCaption => ResourceManager.GetString("ServerConnectionView_HasNotNetwork_ColumnCaption", Culture);
         public static string ServerConnectionView_HasNotNetwork_Description => ResourceManager.GetString("ServerConnectionView_HasNotNetwork_Description", Culture);
-        public static string SettingsViewModel_Caption => ResourceManager.GetString("SettingsViewModel_Caption", Culture);
         public static string SettingsViewModel_Validate_Application_restart_is_reqired_to_apply_the_changes => ResourceManager.GetString("SettingsViewModel_Validate_Application_restart_is_reqired_to_apply_the_changes", Culture);
         public static string SettingsViewModel_Validate_Language_has_been_changed => ResourceManager.GetString("SettingsViewModel_Validate_Language_has_been_changed", Culture);
         public static string SettingsView_CancelButtonText => ResourceManager.GetString("SettingsView_CancelButtonText", Culture);

@@ -372,7 +372,7 @@ namespace Garvanex.Shell.Views.TableViews
         /// </summary>
         public virtual void ConfigureServices(ViewType viewType, IServiceProvider appServiceProvider)
         {
-            MainView.MainViewModel view = appServiceProvider.GetService<MainView.MainViewModel>();
+            MainView.MainViewModel view = (MainView.MainViewModel)appServiceProvider.GetService(typeof(MainView.MainViewModel));
             if (view != null && view.NavBarItems.TryGetValue(viewType, out var navBarItem))
                 ServiceProvider.RegisterService(navBarItem);
         }
@@ -529,7 +529,7 @@ namespace Garvanex.Shell.Views.TableViews
 			if (reset)
 				Items.ResetBindings();
 
-			this.NotifyProperties(updateCheckboxColumn: false);
+			NotifyProperties(false);
 
 			OnEndUpdate();
 		}

@@ -205,6 +205,12 @@ namespace CentralServer
         public Policies() : base(ResourceType.Component)
         {
         }
+
+        /// <summary>
+        /// Names of the cyber-security rules the system enforces (added for the administration client's
+        /// CyberSecuritySettings).
+        /// </summary>
+        public System.Collections.Generic.List<string> CyberSecurityItems { get; set; } = new System.Collections.Generic.List<string>();
     }
 
     [Serializable]

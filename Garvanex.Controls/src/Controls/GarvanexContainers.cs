@@ -24,7 +24,7 @@ namespace Garvanex.Controls.Controls
     /// A panel whose content image (background) can be shifted; it may report the preferred size of its
     /// content instead of its own.
     /// </summary>
-    public class GarvanexPanel : PanelControl, IGarvanexControl
+    public class GarvanexPanel : PanelControl, IGarvanexControl, ISupportInitialize
     {
         private Point _contentImageOffset;
 
@@ -35,6 +35,19 @@ namespace Garvanex.Controls.Controls
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public IGarvanexControlProperties GarvanexControlProperties { get; }
+
+        /// <summary>
+        /// Holds back layout while the designer code sets the panel up.
+        /// </summary>
+        public void BeginInit()
+        {
+            SuspendLayout();
+        }
+
+        public void EndInit()
+        {
+            ResumeLayout(true);
+        }
 
         public Point ContentImageOffset
         {

@@ -177,6 +177,14 @@ namespace Garvanex.Controls.CustomRepositoryItem
     }
 
     /// <summary>
+    /// Editor settings that make their own editor control.
+    /// </summary>
+    public interface IEditorFactory
+    {
+        DevExpress.XtraEditors.BaseEdit CreateEditor();
+    }
+
+    /// <summary>
     /// Marks editor settings made for a Garvanex control.
     /// </summary>
     public interface ICustomRepositoryItem

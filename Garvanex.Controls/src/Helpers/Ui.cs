@@ -60,8 +60,7 @@ namespace Garvanex.Controls.Helpers
                 case ControlStyleKind.LabelTransparent:
                 case ControlStyleKind.ButtonTransparent:
                 case ControlStyleKind.TransparentButton:
-                    if (IsTransparentAllowed(control))
-                        control.BackColor = Color.Transparent;
+                    SetTransparent(control);
                     break;
                 case ControlStyleKind.HelperText:
                 case ControlStyleKind.Comment:
@@ -113,16 +112,18 @@ namespace Garvanex.Controls.Helpers
             }
         }
 
-        private static bool IsTransparentAllowed(Control control)
+        /// <summary>
+        /// A transparent background where the control supports one (others refuse it with ArgumentException).
+        /// </summary>
+        private static void SetTransparent(Control control)
         {
             try
             {
                 control.BackColor = Color.Transparent;
-                return true;
             }
             catch (ArgumentException)
             {
-                return false;
+                control.BackColor = control.Parent?.BackColor ?? SystemColors.Control;
             }
         }
 

@@ -19,6 +19,15 @@ namespace Garvanex.Controls.Shapes
             BackColor = Color.Transparent;
         }
 
+        /// <summary>
+        /// How the line sizes itself when AutoSize is on.
+        /// </summary>
+        public AutoSizeMode AutoSizeMode
+        {
+            get => GetAutoSizeMode();
+            set => SetAutoSizeMode(value);
+        }
+
         public float LineWidth
         {
             get => _lineWidth;

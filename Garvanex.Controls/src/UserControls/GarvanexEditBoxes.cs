@@ -135,6 +135,16 @@ namespace Garvanex.Controls.UserControls
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public AppearanceObject Appearance { get; } = new AppearanceObject();
 
+        /// <summary>
+        /// The check box's text (what validation messages call the field).
+        /// </summary>
+        [Localizable(true)]
+        public new string Caption
+        {
+            get => CheckEdit.Properties.Caption;
+            set => CheckEdit.Properties.Caption = value;
+        }
+
         public bool Checked
         {
             get => CheckEdit.Checked;

@@ -39,6 +39,7 @@ namespace DraroDex.Plugins.OSS.Views
             CallBack.OnHandleResearchThumbnailEvent += ResearchThumbnail;
             CallBack.OnHandleOpenFilterAreaEvent += OpenFilterArea;
             CallBack.OnHandleCollapsedFilterAreaEvent += CollapsedpeFilterArea;
+            CallBack.OnHandleDataLoadingEvent += ShowDataLoading;
             Loaded += IAGPluginView_Loaded;
         }
 
@@ -58,7 +59,14 @@ namespace DraroDex.Plugins.OSS.Views
             CallBack.OnHandleResearchThumbnailEvent += ResearchThumbnail;
             CallBack.OnHandleOpenFilterAreaEvent += OpenFilterArea;
             CallBack.OnHandleCollapsedFilterAreaEvent += CollapsedpeFilterArea;
+            CallBack.OnHandleDataLoadingEvent += ShowDataLoading;
             Loaded += IAGPluginView_Loaded;
+        }
+
+        /// <summary>Shows the loading mark of the past-event tab while its timeline loads.</summary>
+        private void ShowDataLoading(bool isLoading)
+        {
+            Dispatcher.Invoke(() => LoadingIconPastEventTab.Visibility = isLoading ? Visibility.Visible : Visibility.Collapsed);
         }
 
         /// <summary>

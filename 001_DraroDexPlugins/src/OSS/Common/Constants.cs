@@ -48,7 +48,7 @@ namespace DraroDex.Plugins.OSS.Common
         {
             Gender, Age, Hair, Hat, Top, Bottom, Bag, Shoes, Sunglasses, FaceMask, Beard, PeopleFeature,
             LPRType, LPRColor, LPRBrand, LPRModel, Country, State, Group, OtherType, OwnerCountry,
-            OwnerCity, OwnerCompany, SizeCode
+            OwnerCity, OwnerCompany, SizeCode, VehicleType, VehicleColor
         }
 
         public enum ColorValue
@@ -118,7 +118,11 @@ namespace DraroDex.Plugins.OSS.Common
 
         public enum AttributeSetting { People = (int)AttributeType.People, Vehicle = (int)AttributeType.Vehicle }
 
-        public enum AttributeSettingType { People = (int)AttributeType.People, Vehicle = (int)AttributeType.Vehicle }
+        public static class AttributeSettingType
+        {
+            public const int People = (int)AttributeType.People;
+            public const int Vehicle = (int)AttributeType.Vehicle;
+        }
 
         /// <summary>Face attributes (gender, age) are stored with the Body type.</summary>
         public static class PropertyType

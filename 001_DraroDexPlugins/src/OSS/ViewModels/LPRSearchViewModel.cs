@@ -459,7 +459,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 {
                     // Get the data from the matching between Attribute Settings (list option) and LocalCaching data.
                     // Apply for LPR depended disabled/enabled from Attribute Setting
-                    List<AttributeSettingItem> attributeSettingItems = AIPluginViewModel.AttributeSettings.Where(x => x.Type == FilterType.LPR).ToList();
+                    List<AttributeSettingItem> attributeSettingItems = AIPluginViewModel.AttributeSettings.Where(x => x.Type == (int)Constants.AttributeType.LPR).ToList();
                     // When the preset's filter control is off, nothing is restored and the display
                     // state is not refreshed either.
                     if (!lprItemPreset.IsFilterControlTurnOn)
@@ -987,7 +987,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 // The popup is closed while the message is shown, then reopened after the text is
                 // cut.
                 IsLPRPopupOpen = false;
-                Utilities.ShowMessageBoxAsync(new MessageBoxView(Resources.LicensePlateInvalidMessage, layout: Constants.MessageLayoutType.OKLayout));
+                Utilities.ShowMessageBoxAsync(new MessageBoxView(Resources.LicensePlateInvalidMessage, string.Empty, Constants.MessageLayoutType.OKLayout));
                 value = value.Substring(0, 32);
                 IsLPRPopupOpen = true;
             }

@@ -25,6 +25,7 @@ using DraroDex.Plugins.OSS.Domain.Request.Models;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest;
 using DraroDex.Plugins.OSS.Properties;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {

@@ -14,7 +14,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
     {
         private bool _IsOpenMenu;
 
-        public delegate void OnHandleDisplayAlertWorkspaceEventHandler(bool isAlertSuccess, bool isOpenAlert, string message);
+        public delegate void OnHandleDisplayAlertWorkspaceEventHandler(bool isAlertSuccess, string message);
 
         /// <summary>Asks the screen to show (or hide) its alert line.</summary>
         public event OnHandleDisplayAlertWorkspaceEventHandler OnHandleDisplayAlertWorkspace;
@@ -46,7 +46,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             {
                 AIPluginViewModel.OldAttributeSettings = AIPluginViewModel.AttributeSettings;
                 AIPluginViewModel.AttributeSettings = after;
-                OnHandleDisplayAlertWorkspace?.Invoke(true, true, Resources.ReopenEventMonitorMessage);
+                OnHandleDisplayAlertWorkspace?.Invoke(true, Resources.ReopenEventMonitorMessage);
             }
         }
     }

@@ -10,6 +10,7 @@ using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.Views.UserControls;
+using DraroDex.Plugins.OSS.Common;
 
 #endregion
 
@@ -65,7 +66,7 @@ public partial class OCRCodeEditWindow
         bdBody.Child = editControl;
 
         // show Title model with {OCRCode} ({OCRCodeDisplayName})
-        lblTitle.Content = string.Format(Resources.NewRegistrationForOCRWatchlist,
+        lblTitle.Content = string.Format(Properties.Resources.NewRegistrationForOCRWatchlist,
             DraroDexFactory.CurrentUser.OCRCodeDisplayName);
     }
     #endregion
@@ -86,7 +87,7 @@ public partial class OCRCodeEditWindow
             // Closing is refused while the selected item has unsaved edits. The user only gets an
             // OK notice and the window stays open. With no item selected, it closes directly.
             if (_ViewModel.OCRCodeItemSelected != null && _ViewModel.OCRCodeItemSelected.IsEdited){
-                var messageBoxView = new MessageBoxView(Resources.LicensePlateUnsavedChanges, "",
+                var messageBoxView = new MessageBoxView(Properties.Resources.LicensePlateUnsavedChanges, "",
                     Constants.MessageLayoutType.OKLayout);
                 messageBoxView.ShowDialog();
             } else {

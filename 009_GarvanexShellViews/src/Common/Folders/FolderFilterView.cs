@@ -4,11 +4,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Garvanex.Controls;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
-using Garvanex.Shell.Models;
-using Garvanex.Shell.Plugins.Interfaces;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.Common.Folders

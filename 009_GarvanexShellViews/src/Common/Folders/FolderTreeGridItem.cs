@@ -1,5 +1,6 @@
 namespace Garvanex.Shell.Views.Common.Folders;
 
+  using Garvanex.Controls;
   using Garvanex.Infrastructure.Bindings;
   using Garvanex.Infrastructure.Utililities;
   using CentralServer;

@@ -155,7 +155,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
             // 
             // _warningLabel
             // 
-            this._warningLabel.Appearance.Image = global::Garvanex.Shell.Properties.Images.icon_16_yellow_alert;
+            this._warningLabel.Appearance.Image = global::Garvanex.Shell.Images.icon_16_yellow_alert;
             this._warningLabel.Appearance.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
             this._warningLabel.AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical;
             this._warningLabel.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.GroupControlCaption;

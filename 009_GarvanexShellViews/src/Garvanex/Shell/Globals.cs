@@ -7,26 +7,22 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using CentralServer;
-using CentralServer.UI.Administration;
 using Garvanex.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Data;
-using Garvanex.D2D.D2DSpritesLibrary;
-using Garvanex.D2D.Text;
 using Garvanex.Data.CyberSecurity;
-using Garvanex.Data.Identity;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Exceptions;
 using Garvanex.Infrastructure.Tools;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Maps.Management;
-using Garvanex.Maps.Management.Map2D;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.MainView;
 using Garvanex.Shell.Views.TableViews;
+using Action = System.Action;
+using License = CentralServer.License;
 
 namespace Garvanex.Shell
 {
@@ -265,7 +261,7 @@ namespace Garvanex.Shell
         {
             // Unregistering first keeps at most one instance registered. Passing null only clears
             // it.
-            _serviceProvider.UnregisterService<MainViewModel>();
+            _serviceProvider.UnregisterService(typeof(MainViewModel));
             if (mainViewModel != null)
             {
                 _serviceProvider.RegisterService(mainViewModel);

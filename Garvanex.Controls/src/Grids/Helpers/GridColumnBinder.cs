@@ -119,7 +119,7 @@ namespace Garvanex.Controls.Grids.Helpers
         /// <summary>
         /// The text searched for a value: as the search formatter (or else the display formatter) gives it.
         /// </summary>
-        internal string FormatForSearch(object value)
+        public string FormatForSearch(object value)
         {
             if (SearchFormatter == null)
                 return Format(value) ?? Convert.ToString(value);

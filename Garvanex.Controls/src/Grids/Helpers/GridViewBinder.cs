@@ -54,7 +54,10 @@ namespace Garvanex.Controls.Grids.Helpers
 
         public ColumnView View => _view;
 
-        internal IReadOnlyList<GridColumnBinder> Binders => _binders;
+        /// <summary>
+        /// The columns made by this binder, in the order they were added (for searching rows by their texts).
+        /// </summary>
+        public IReadOnlyList<GridColumnBinder> Columns => _binders;
 
         /// <summary>
         /// A column bound to the row property the selector names.

@@ -42,6 +42,8 @@ namespace Garvanex.Controls.NavBar.NavigationTree
 
         internal event EventHandler<string> SearchRequested;
 
+        internal event EventHandler<Tuple<INavBarItem, INavBarItem>> MoveRequested;
+
         public IReadOnlyList<Row> Rows => _rows;
 
         public List<INavBarItem> PinnedItems { get; } = new List<INavBarItem>();
@@ -77,5 +79,10 @@ namespace Garvanex.Controls.NavBar.NavigationTree
         public void ToggleCollapsed(INavBarGroup group) => CollapseToggled?.Invoke(this, group);
 
         public void RequestSearch(string text) => SearchRequested?.Invoke(this, text);
+
+        /// <summary>
+        /// Asks to show item just before target.
+        /// </summary>
+        public void RequestMove(INavBarItem item, INavBarItem target) => MoveRequested?.Invoke(this, Tuple.Create(item, target));
     }
 }

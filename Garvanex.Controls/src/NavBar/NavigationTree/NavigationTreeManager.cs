@@ -29,6 +29,7 @@ namespace Garvanex.Controls.NavBar.NavigationTree
             _table.PinRequested += (s, item) => TogglePinned(item);
             _table.CollapseToggled += (s, group) => ToggleCollapsed(group);
             _table.SearchRequested += (s, text) => Search(text);
+            _table.MoveRequested += (s, move) => Move(move.Item1, move.Item2);
 
             NavigationItems.CollectionChanged += OnItemsChanged;
             NavigationGroups.CollectionChanged += OnItemsChanged;
@@ -182,6 +183,26 @@ namespace Garvanex.Controls.NavBar.NavigationTree
             if (!_pinned.Remove(key))
                 _pinned.Add(key);
 
+            Bind();
+            ConfigurationChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Shows item just before target (same group) and remembers the order in the configuration.
+        /// </summary>
+        private void Move(INavBarItem item, INavBarItem target)
+        {
+            if (item == null || target == null || ReferenceEquals(item, target))
+                return;
+
+            var order = GetDisplayedItems().Select(i => Key(i.Value)).ToList();
+            var key = Key(item.Value);
+            order.Remove(key);
+            var index = order.IndexOf(Key(target.Value));
+            order.Insert(index < 0 ? order.Count : index, key);
+
+            _order.Clear();
+            _order.AddRange(order);
             Bind();
             ConfigurationChanged?.Invoke(this, EventArgs.Empty);
         }

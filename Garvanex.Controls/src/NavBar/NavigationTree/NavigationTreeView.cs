@@ -43,6 +43,18 @@ namespace Garvanex.Controls.NavBar.NavigationTree
             _tree.BeforeSelect += OnBeforeSelect;
             _tree.NodeMouseDoubleClick += OnNodeDoubleClick;
             _tree.NodeMouseClick += OnNodeMouseClick;
+            _tree.ItemDrag += (s, e) =>
+            {
+                if (_tree.AllowDrop && ((TreeNode)e.Item).Tag is INavBarItem)
+                    _tree.DoDragDrop(e.Item, DragDropEffects.Move);
+            };
+            _tree.DragOver += (s, e) => e.Effect = GetDropTarget(e) != null ? DragDropEffects.Move : DragDropEffects.None;
+            _tree.DragDrop += (s, e) =>
+            {
+                var target = GetDropTarget(e);
+                if (target != null && e.Data.GetData(typeof(TreeNode)) is TreeNode node && node.Tag is INavBarItem item)
+                    _viewModel?.RequestMove(item, target);
+            };
 
             Controls.Add(_tree);
             Controls.Add(_rootPanel);
@@ -205,6 +217,15 @@ namespace Garvanex.Controls.NavBar.NavigationTree
 
             e.Cancel = true;
             _viewModel?.RequestSelect(item);
+        }
+
+        private INavBarItem GetDropTarget(DragEventArgs e)
+        {
+            if (!(e.Data.GetData(typeof(TreeNode)) is TreeNode dragged) || !(dragged.Tag is INavBarItem item))
+                return null;
+
+            var node = _tree.GetNodeAt(_tree.PointToClient(new Point(e.X, e.Y)));
+            return node?.Tag is INavBarItem target && !ReferenceEquals(target, item) && ReferenceEquals(target.Group, item.Group) ? target : null;
         }
 
         private void OnNodeDoubleClick(object sender, TreeNodeMouseClickEventArgs e)

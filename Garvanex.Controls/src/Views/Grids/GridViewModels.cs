@@ -109,6 +109,14 @@ namespace Garvanex.Views.Grids
         {
             ItemsSource.ResetBindings(false);
         }
+
+        // Added for the shell's folder tree (Garvanex.Shell FolderItemsTable2): whether a search is active, and
+        // the notice that one row changed so its view redraws it.
+        public bool IsSearch => _searchWords.Length > 0;
+
+        public event EventHandler<ListItemUpdatedEventArgs> ListItemUpdated;
+
+        protected virtual void OnListItemUpdated(ListItemUpdatedEventArgs e) => ListItemUpdated?.Invoke(this, e);
     }
 
     /// <summary>

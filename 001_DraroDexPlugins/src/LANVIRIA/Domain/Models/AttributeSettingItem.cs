@@ -10,6 +10,18 @@ namespace DraroDex.Plugins.OSS.Domain.Models
     public class AttributeSettingItem : System.IDisposable, INotifyPropertyChanged
     {
         /// <summary>
+        /// The watchlist an attribute belongs to, by its Type value (the OCR watchlist shares the
+        /// LPR attributes).
+        /// </summary>
+        public enum ChildItemType
+        {
+            PeopleWatchlist = (int)Common.Constants.AttributeType.People,
+            VehicleWatchlist = (int)Common.Constants.AttributeType.Vehicle,
+            LPRWatchlist = (int)Common.Constants.AttributeType.LPR,
+            OCRWatchlist = (int)Common.Constants.AttributeType.LPR
+        }
+
+        /// <summary>
         /// Receives the new checked state together with this item's Type, so one handler can serve
         /// many items.
         /// </summary>

@@ -194,7 +194,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                         // The error dialog must be created and shown on the UI thread.
                         Application.Current.Dispatcher.Invoke(() =>
                         {
-                            MessageBoxView MessageBoxView = new MessageBoxView(Resources.ConnectToServerErrorMessage);
+                            MessageBoxView MessageBoxView = new MessageBoxView(Resources.ConnectToServerErrorMessage, string.Empty);
                             MessageBoxView.ShowDialog();
                         });
                     }

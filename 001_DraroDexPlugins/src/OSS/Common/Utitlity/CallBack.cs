@@ -54,6 +54,21 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
 
         public static event OnHandleAddPlaybackDemoEventHandler OnHandleAddPlaybackDemoEvent;
 
+        public delegate void OnHandleDataLoadingEventHandler(bool isLoading);
+
+        /// <summary>Raised when a screen starts (true) or ends (false) a long data load.</summary>
+        public static event OnHandleDataLoadingEventHandler OnHandleDataLoadingEvent;
+
+        public static void ShowDataLoadingCB()
+        {
+            OnHandleDataLoadingEvent?.Invoke(true);
+        }
+
+        public static void HiddenLoadingCB()
+        {
+            OnHandleDataLoadingEvent?.Invoke(false);
+        }
+
         public static event OnRefreshFilterStatusControlEventHandler OnRefreshFilterStatusControlEvent;
         public static event OnHandleSupportedCameraTextChangeEventHandler OnHandleSupportedCameraTextChangeEvent;
         public static event OnHandleStartUpCalendarEventEventHandler OnHandleStartUpCalendarEvent;

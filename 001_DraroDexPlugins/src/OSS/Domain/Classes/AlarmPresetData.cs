@@ -37,8 +37,15 @@ namespace DraroDex.Plugins.OSS.Domain.Classes
         public List<AlarmPresetData> PresetData { get; set; } = new List<AlarmPresetData>();
     }
 
+    /// <summary>What every alarm section saves: whether the section is shown and switched on.</summary>
+    public class AlarmItemPresetBase
+    {
+        public bool IsFilterControlVisible { get; set; }
+        public bool IsFilterControlTurnOn { get; set; }
+    }
+
     /// <summary>Face section: a registered face (watchlist entry) or face categories.</summary>
-    public class FaceAlarmItemPreset
+    public class FaceAlarmItemPreset : AlarmItemPresetBase
     {
         public string MatchingListID { get; set; }
         public string Base64Watchlist { get; set; }
@@ -46,7 +53,7 @@ namespace DraroDex.Plugins.OSS.Domain.Classes
     }
 
     /// <summary>Sections filtered by matching-list ids.</summary>
-    public class MatchingListAlarmItemPreset
+    public class MatchingListAlarmItemPreset : AlarmItemPresetBase
     {
         public List<string> MatchingListID { get; set; } = new List<string>();
     }
@@ -62,7 +69,7 @@ namespace DraroDex.Plugins.OSS.Domain.Classes
     public class ContainerAlarmItemPreset : MatchingListAlarmItemPreset { }
 
     /// <summary>Sections filtered by alarm types.</summary>
-    public class AlarmTypeAlarmItemPreset
+    public class AlarmTypeAlarmItemPreset : AlarmItemPresetBase
     {
         public List<string> AlarmType { get; set; } = new List<string>();
     }
@@ -74,7 +81,7 @@ namespace DraroDex.Plugins.OSS.Domain.Classes
     public class AIVMDAlarmItemPreset : AlarmTypeAlarmItemPreset { }
 
     /// <summary>VCA section: the chosen VCA events.</summary>
-    public class VCAAlarmItemPreset
+    public class VCAAlarmItemPreset : AlarmItemPresetBase
     {
         public List<AlarmVCAItemPreset> AlarmType { get; set; } = new List<AlarmVCAItemPreset>();
     }

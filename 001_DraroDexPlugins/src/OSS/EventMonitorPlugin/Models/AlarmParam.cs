@@ -969,7 +969,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Models
                 return;
             }
 
-            Utilities.SaveImage(alarmItem.DateItem, alarmItem.BitmapDetection);
+            Utilities.SaveImage(alarmItem.DateItem, alarmItem.BitmapDetection as System.Windows.Media.Imaging.BitmapSource);
         }
 
         /// <summary>

@@ -654,6 +654,20 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		}
 		public global::System.DateTime DateTimeToUtc { get; set; }
 		public bool IsVisibled { get; set; }
+
+		// The timeline (PastEventFilterSectionViewModel.6) reads the alarm by these names.
+		public string CameraID => this.CameraInfo?.CameraID;
+
+		public string ServerID => this.CameraInfo?.ServerID;
+
+		public string SystemType => this.EventType.ToString();
+
+		public global::System.Windows.Media.ImageSource BitmapItem => this.BitmapDetection;
+
+		/// <summary>The face images (thumbnail keys) a face alarm refers to; null for other alarms.</summary>
+		public AlarmFaceDetails FaceDetails => this.EventType == Constants.SystemType.Face
+			? new AlarmFaceDetails { FaceURL = new global::System.Collections.Generic.List<string> { this.DetectedThumbnailKey, this.RegisteredThumbnailKey }.FindAll(k => !string.IsNullOrEmpty(k)) }
+			: null;
 		public AlarmItemViewModel()
 		{
 			this.IsVisibled = true;
@@ -834,5 +848,11 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		{
 			this.Dispose(true);
 		}
+	}
+
+	/// <summary>The face images of a face alarm.</summary>
+	public class AlarmFaceDetails
+	{
+		public global::System.Collections.Generic.List<string> FaceURL { get; set; }
 	}
 }

@@ -4,6 +4,7 @@ using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels;
 using DraroDex.Plugins.OSS.ViewModels;
 using System;
 using System.Linq;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {

@@ -435,7 +435,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 CoordinateHeight = analyticImage.YMax - analyticImage.YMin
             };
 
-            switch (analyticImage.Lable)
+            switch (System.Convert.ToInt32(analyticImage.Lable))
             {
                 case (int)Constants.DetectedLabel.Face:
                     if (!AIPluginViewModel.IsFaceAppSupported || analyticImage.Score < _FaceMinScore)

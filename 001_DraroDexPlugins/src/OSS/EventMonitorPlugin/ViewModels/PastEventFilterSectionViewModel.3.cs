@@ -1,3 +1,4 @@
+using static DraroDex.Plugins.OSS.Common.Constants;
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 {
     using System;

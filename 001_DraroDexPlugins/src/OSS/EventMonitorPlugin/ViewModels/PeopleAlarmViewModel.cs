@@ -82,7 +82,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 				alarm.EventType = eventType;
 				alarm.DetectedThumbnailKey = alarmSearch.DetectedThumbnail;
 				alarm.MatchingListId = alarmSearch.MatchingListId;
-				AlarmItemResult.PeopleSearch peopleSearch = alarmSearch.People;
+				var peopleSearch = alarmSearch.People;
 				alarm.ObjectID = ((peopleSearch != null) ? peopleSearch.ObjectID : null);
 				return alarm;
 			}

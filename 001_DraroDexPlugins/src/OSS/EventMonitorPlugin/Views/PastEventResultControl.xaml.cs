@@ -41,6 +41,7 @@ using Screen = System.Windows.Forms.Screen;
 using SystemColors = System.Windows.SystemColors;
 using UserControl = System.Windows.Controls.UserControl;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views
 {

@@ -18,6 +18,11 @@ namespace DraroDex.Plugins.OSS.ViewModels.CameraSearch
         /// <summary>Raised after IsChecked changes.</summary>
         public event OnHandleCameraCheckedChangedEventHandler OnHandleCameraCheckedChanged;
 
+        public delegate void OnHandleCheckedMapCameraItemWatchlistEventHandler(string cameraId, string srvID, bool value, string multiAIserverName);
+
+        /// <summary>Raised after IsChecked changes, for the watchlist screens' maps.</summary>
+        public event OnHandleCheckedMapCameraItemWatchlistEventHandler OnHandleCheckedMapCameraItemWatchlist;
+
         public string ServerId { get; set; }
         public string ServerName { get; set; }
         public string CameraId { get; set; }
@@ -27,6 +32,9 @@ namespace DraroDex.Plugins.OSS.ViewModels.CameraSearch
         public List<string> Capability { get; set; } = new List<string>();
         public List<string> LocationInfo { get; set; } = new List<string>();
         public List<string> PhotoSupportedMatching { get; set; } = new List<string>();
+
+        /// <summary>The AI applications of the camera in lower case.</summary>
+        public List<string> SupportedApps => Capability.ConvertAll(c => c.ToLower());
 
         public bool? IsChecked
         {
@@ -40,6 +48,7 @@ namespace DraroDex.Plugins.OSS.ViewModels.CameraSearch
                 _IsChecked = value;
                 OnPropertyChanged();
                 OnHandleCameraCheckedChanged?.Invoke(this);
+                OnHandleCheckedMapCameraItemWatchlist?.Invoke(CameraId, ServerId, value == true, ServerName);
             }
         }
 

@@ -8,6 +8,7 @@ using DraroDex.Plugins.OSS.Common.Utitlity;
 using System.Windows.Media.Imaging;
 using System.Linq;
 using System.Reflection;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls
 {

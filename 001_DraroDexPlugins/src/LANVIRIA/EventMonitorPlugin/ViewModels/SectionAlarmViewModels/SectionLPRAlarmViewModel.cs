@@ -15,6 +15,7 @@ using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Models.ContainerMap;
 using DraroDex.Plugins.OSS.ViewModels;
 using Newtonsoft.Json;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {

@@ -1,4 +1,5 @@
 using DraroDex.Plugins.OSS.Models;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {

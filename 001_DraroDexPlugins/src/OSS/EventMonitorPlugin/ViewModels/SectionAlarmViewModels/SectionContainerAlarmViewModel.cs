@@ -1,3 +1,4 @@
+using static DraroDex.Plugins.OSS.Common.Constants;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Classes;

@@ -2,6 +2,7 @@ using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
 using DraroDex.Plugins.OSS.Models;
 using System.Windows;
 using System.Windows.Controls.Primitives;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {

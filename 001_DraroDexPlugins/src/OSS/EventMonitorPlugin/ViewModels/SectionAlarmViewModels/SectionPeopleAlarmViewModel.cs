@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {
@@ -39,7 +40,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                     // The attribute settings are read once per rebuild. An attribute's value is
                     // copied into the item only when its setting is checked, so unchecked
                     // attributes keep their default values.
-                    var attributeSets = AIPluginViewModel.AttributeSettings.Where(x => x.Type == Constants.SystemType.People).ToList();
+                    var attributeSets = AIPluginViewModel.AttributeSettings.Where(x => x.Type == (int)Constants.AttributeType.People).ToList();
                     foreach (KeyValuePair<string, DefaultClientApi> item in RequestApi.GetInstance().ClientAPIByServer)
                     {
                         SectionPeopleGetResponse response = null;

@@ -7,6 +7,7 @@ using DraroDex.Plugins.OSS.Domain.Classes;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmItem;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.Properties;
+using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels
 {

@@ -67,9 +67,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
             set
             {
                 _VCAFilterData = value;
-                // Raises change notification for FilterDataAlarmListByModel, not VCAFilterData, so
-                // bindings to VCAFilterData are not told when the collection is replaced.
-                OnPropertyChanged(nameof(FilterDataAlarmListByModel));
+                OnPropertyChanged(nameof(VCAFilterData));
             }
         }
 

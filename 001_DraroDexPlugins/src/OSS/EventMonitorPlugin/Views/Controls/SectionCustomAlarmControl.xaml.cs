@@ -99,9 +99,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
         /// <summary>
         /// Lets an outside caller raise the border-color event on this control's behalf.
         /// </summary>
-        public void UpdateBorderBrushColor(bool isOpenPopup, Constants.FilterSearchItemType filterControl)
+        public void UpdateBorderBrushColor(bool isDropdown, Constants.FilterSearchItemType filterControl)
         {
-            OnHandleUpdateBorderBrushColor?.Invoke(isOpenPopup, filterControl);
+            OnHandleUpdateBorderBrushColor?.Invoke(isDropdown, filterControl);
         }
         public void RefreshFilterBorder()
         {

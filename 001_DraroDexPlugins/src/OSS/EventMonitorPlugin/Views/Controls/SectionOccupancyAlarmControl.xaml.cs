@@ -137,7 +137,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
                     if (filterItem != null)
                     {
                         var dconText = this.DataContext as ViewModels.SectionAlarmViewModels.SectionOccupancyAlarmViewModel;
-                        dconText.RemoveFilterDataItem(filterItem);
+                        dconText.ClearFilterDataItem(filterItem);
 
                         // After the last item is removed, focus returns to the section button.
                         if (dconText.FilterDataAlarmList == null || dconText.FilterDataAlarmList.Count == 0)

@@ -47,5 +47,10 @@ namespace DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest
         [JsonProperty(PropertyName = "height")]
         public string Height { get; set; }
         #endregion
+
+        // Added by helper "plugin": the key of the registered image when the item comes back in a
+        // matching-list response (used to fetch the image with GET thumbnail).
+        [JsonProperty(PropertyName = "thumbnail_key")]
+        public string ThumbnailKey { get; set; }
     }
 }

@@ -1,0 +1,32 @@
+using System;
+using CentralServer;
+
+namespace Garvanex.Data
+{
+    /// <summary>
+    /// Where a detail dialog was opened from: the object a new item copies (Source/CopyFrom), the
+    /// group it is created in, the server it belongs to and the folder it goes into.
+    /// </summary>
+    public class ResourceContext
+    {
+        public ICSObject Source { get; set; }
+
+        public IResource CopyFrom { get; set; }
+
+        public IResource ParentGroup { get; set; }
+
+        public Server Server { get; set; }
+
+        public int? FolderId { get; set; }
+
+        /// <summary>
+        /// Raised by the create dialog with the object it has just saved.
+        /// </summary>
+        public event Action<ICSObject> AfterCreate;
+
+        public void RaiseAfterCreate(ICSObject created)
+        {
+            AfterCreate?.Invoke(created);
+        }
+    }
+}
