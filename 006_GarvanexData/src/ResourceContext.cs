@@ -1,5 +1,6 @@
 using System;
 using CentralServer;
+using Garvanex.Data.Local;
 
 namespace Garvanex.Data
 {
@@ -18,6 +19,17 @@ namespace Garvanex.Data
         public Server Server { get; set; }
 
         public int? FolderId { get; set; }
+
+        /// <summary>
+        /// The objects a wizard builds; an object created from this context goes in here, to be
+        /// saved with them. Null outside a wizard.
+        /// </summary>
+        public CsObjectDataSet DataSet { get; set; }
+
+        /// <summary>
+        /// The database the created or edited object lives in.
+        /// </summary>
+        public DatabaseType DatabaseType { get; set; } = DatabaseType.Main;
 
         /// <summary>
         /// Raised by the create dialog with the object it has just saved.

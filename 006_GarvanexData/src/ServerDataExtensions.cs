@@ -39,6 +39,11 @@ namespace Garvanex.Data
         public bool IsGroup => MemberPredicate != null;
 
         /// <summary>
+        /// Icon of this kind.
+        /// </summary>
+        public ImageType ImageType => CsObjectImages.GetImageType(CsObjectType, ResourceType);
+
+        /// <summary>
         /// For a group kind: tells whether a resource may be a member; null for other kinds.
         /// </summary>
         public Func<IResource, bool> MemberPredicate { get; set; }
@@ -66,6 +71,43 @@ namespace Garvanex.Data
         public Type GetEditViewType(ICSObject csObject)
         {
             return csObject != null && csObject.IsSystemObject ? null : DefaultViewType;
+        }
+
+        /// <summary>
+        /// Whether a copy of the object can be opened for editing: the object has an edit view.
+        /// </summary>
+        public bool CanEditCopy(ICSObject csObject)
+        {
+            return GetEditViewType(csObject) != null;
+        }
+
+        /// <summary>
+        /// Whether objects of this kind can be created here: the kind has a view to create them.
+        /// </summary>
+        public bool IsNewAllowed => DefaultViewType != null;
+
+        /// <summary>
+        /// Caption of the command that creates an object of this kind.
+        /// </summary>
+        public string NewItemCommandTitle => string.Format(Properties.Resources.CsObjectInfo_NewItemCommandTitle_Format, DisplayName);
+
+        /// <summary>
+        /// The kind's name as words ("DataSourceProfile" reads "Data source profile").
+        /// </summary>
+        private string DisplayName
+        {
+            get
+            {
+                var text = new System.Text.StringBuilder();
+                foreach (var c in Name)
+                {
+                    if (char.IsUpper(c) && text.Length > 0)
+                        text.Append(' ').Append(char.ToLowerInvariant(c));
+                    else
+                        text.Append(c);
+                }
+                return text.ToString();
+            }
         }
     }
 

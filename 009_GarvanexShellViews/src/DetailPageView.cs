@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Garvanex.Controls.Bindings;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
 

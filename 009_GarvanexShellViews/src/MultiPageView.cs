@@ -5,13 +5,12 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Garvanex.Controls.DesignServices;
 using Garvanex.Controls.NavBar;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Tools;
 using Garvanex.Infrastructure.Utililities;
-using NavBarItem = Garvanex.Controls.DataStructures.NavBarItem;
+using NavBarItem = Garvanex.Controls.NavBar.NavBarItem;
 
 namespace Garvanex.Shell.Views;
 

@@ -2,7 +2,6 @@ using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.NavBar.NavigationTree;
 using Garvanex.Controls.UserControls;
-using Garvanex.Shell.Views.ControlViewModels;
 using Garvanex.Views;
 using DevExpress.XtraEditors;
 using System.ComponentModel;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BindingFoundation;
 
 namespace CentralServer
 {
@@ -74,5 +75,58 @@ namespace CentralServer
         /// Channels in use per licence kind.
         /// </summary>
         Dictionary<ModelLicenses, int> GetActiveChannelCount();
+
+        /// <summary>
+        /// Disks of the server on which local storage directories can be placed.
+        /// </summary>
+        List<RecordingDiskInformation> GetRecordingDiskInformation();
+
+        /// <summary>
+        /// Checks a directory for a new storage location; <paramref name="password"/> opens an
+        /// encrypted archive found there.
+        /// </summary>
+        DirectoryInfoResult GetDirectoryInfo(string directory, string password);
+
+        TestMailServerResponse TestMailServer(TestMailServerRequest request);
+
+        /// <summary>
+        /// Tests the OPC client configuration; a negative result is an error code.
+        /// </summary>
+        int TestOpcClient(int opcClientConfigId);
+
+        /// <summary>
+        /// Runs a JSON command on an external service.
+        /// </summary>
+        ServiceCommandResponse ExecuteServiceCommand(int externalServiceId, string request);
+
+        /// <summary>
+        /// Actions the access control system of the configuration offers.
+        /// </summary>
+        List<TitleIdPair> GetAccessControlActions(int accessControlConfigId);
+
+        DeviceConfigurationDefinitions GetDeviceConfigurationDefinitions(int deviceId, DeviceConfigurationDefinitions.DefinitionFlags flags);
+
+        /// <summary>
+        /// Video analytics configurations the server offers, as JSON in <paramref name="configurations"/>;
+        /// returns a negative error code when it offers none.
+        /// </summary>
+        int GetAvailableVideoAnalyticsConfigurations(string siteDomain, out string configurations);
+
+        List<VcaRuleDef> GetVcaRules(DeviceChannel channel);
+
+        List<TitleIdPair> GetPTZPresets(DeviceChannel channel);
+
+        List<Counter> GetCounters();
+
+        List<ExternalUserGroup> GetExternalUserGroups();
+
+        Dictionary<InstallationPackages, InstallationPackageData> GetInstallationPackages();
+
+        InstallationStatus GetInstallationStatus();
+
+        /// <summary>
+        /// Address of the cloud service the server is linked to, null when it is not linked.
+        /// </summary>
+        string GetCloudServiceUrl();
     }
 }

@@ -128,6 +128,10 @@ namespace CentralServer
             }
         }
 
+        /// <summary>
+        /// The stored values of a class: its public read-write properties, less those that only
+        /// give another name to a stored value (marked JsonIgnore).
+        /// </summary>
         internal static PropertyInfo[] GetDataProperties(Type type)
         {
             lock (_lock)
@@ -135,7 +139,7 @@ namespace CentralServer
                 if (!_properties.TryGetValue(type, out var properties))
                 {
                     properties = type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                        .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0)
+                        .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && !p.IsDefined(typeof(Newtonsoft.Json.JsonIgnoreAttribute), true))
                         .ToArray();
                     _properties[type] = properties;
                 }

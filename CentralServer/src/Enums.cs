@@ -153,6 +153,7 @@ namespace CentralServer
         SecurityOutputConfig = 244,
         SecurityPartitionConfig = 245,
         StorageDirectory = 246,
+        OAuth2AuthProvider = 247,
     }
 
     /// <summary>
@@ -215,6 +216,7 @@ namespace CentralServer
         Undefined = -1,
         Main = 0,
         Default = Main,
+        GARVANEX = Main,
         Config = 1,
         Configuration = Config,
         Access = 2,

@@ -38,6 +38,11 @@ namespace CentralServer
         string Title { get; set; }
 
         ResourceType Type { get; }
+
+        /// <summary>
+        /// The folder the resource is filed in.
+        /// </summary>
+        int FolderId { get; set; }
     }
 
     /// <summary>
@@ -56,6 +61,11 @@ namespace CentralServer
     public interface ICsObjectSurrogate
     {
         bool IsDefault { get; }
+
+        /// <summary>
+        /// Whether a default choice still shows its kind's icon.
+        /// </summary>
+        bool ShowIcon { get; }
     }
 
     /// <summary>

@@ -93,6 +93,18 @@ namespace CentralServer
 
         public IEnumerable<ObjectTypeResult> TypeResults => _results.Values;
 
+        /// <summary>
+        /// The results by type, to change in place (for example to drop a type).
+        /// </summary>
+        public Dictionary<CSObjectTypes, ObjectTypeResult> ListDictionary
+        {
+            get
+            {
+                _set = null;
+                return _results;
+            }
+        }
+
         public ObjectTypeResult GetOrAdd(CSObjectTypes objectType)
         {
             if (!_results.TryGetValue(objectType, out var result))

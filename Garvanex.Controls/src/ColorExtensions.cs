@@ -3,7 +3,7 @@ using System.Drawing;
 
 namespace Garvanex.Controls
 {
-    public static class ColorExtensions
+    public static class ColorTools
     {
         /// <summary>
         /// Moves the colour towards white (factor &gt; 0) or black (factor &lt; 0); factor is -1..1.

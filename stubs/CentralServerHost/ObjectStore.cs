@@ -12,7 +12,7 @@ using Newtonsoft.Json.Linq;
 
 namespace CentralServerHost
 {
-    public class ObjectStore
+    public partial class ObjectStore
     {
         private class TypeStore
         {
@@ -60,6 +60,12 @@ namespace CentralServerHost
                 store._relationTypes.Add(item.ToObject<ResourceRelationType>(serializer));
             foreach (JObject item in (JArray)root["resourcesPermissions"] ?? new JArray())
                 store._resourcesPermissions.Add(item.ToObject<ResourcesPermission>(serializer));
+            foreach (var name in (JArray)root["externalUserGroups"] ?? new JArray())
+                store._externalUserGroups.Add((string)name);
+            foreach (var pair in (JObject)root["driverOptions"] ?? new JObject())
+                store._driverOptions[int.Parse(pair.Key)] = (pair.Value["Device"]?.ToString(Formatting.None), pair.Value["Channel"]?.ToString(Formatting.None));
+            foreach (var pair in (JObject)root["installationPackages"] ?? new JObject())
+                store._installationPackages[(InstallationPackages)Enum.Parse(typeof(InstallationPackages), pair.Key)] = pair.Value.ToObject<InstallationPackageData>(serializer);
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;
@@ -120,13 +126,16 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// A copy fit to send: passwords never leave the server.
+        /// A copy fit to send: passwords never leave the server, and a channel carries the model of
+        /// its device.
         /// </summary>
-        private static ICSObject Outgoing(CsObject csObject)
+        private ICSObject Outgoing(CsObject csObject)
         {
             var copy = (CsObject)csObject.Clone();
             if (copy is User user)
                 user.Password = null;
+            if (copy is DeviceChannel channel && Find<Device>(channel.ParentId) is Device device)
+                channel.DeviceModelId = device.ModelId;
             return copy;
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the central server: the remoted login entry point and administration session.
 using System;
 using System.Collections.Generic;
+using BindingFoundation;
 using CentralServer;
 
 namespace CentralServerHost
@@ -116,6 +117,96 @@ namespace CentralServerHost
         {
             CheckSession();
             return _store.GetActiveChannelCount();
+        }
+
+        public List<RecordingDiskInformation> GetRecordingDiskInformation()
+        {
+            CheckSession();
+            return _store.GetRecordingDiskInformation();
+        }
+
+        public DirectoryInfoResult GetDirectoryInfo(string directory, string password)
+        {
+            CheckSession();
+            return _store.GetDirectoryInfo(directory, password);
+        }
+
+        public TestMailServerResponse TestMailServer(TestMailServerRequest request)
+        {
+            CheckSession();
+            return _store.TestMailServer(request);
+        }
+
+        public int TestOpcClient(int opcClientConfigId)
+        {
+            CheckSession();
+            return _store.TestOpcClient(opcClientConfigId);
+        }
+
+        public ServiceCommandResponse ExecuteServiceCommand(int externalServiceId, string request)
+        {
+            CheckSession();
+            return _store.ExecuteServiceCommand(externalServiceId, request);
+        }
+
+        public List<TitleIdPair> GetAccessControlActions(int accessControlConfigId)
+        {
+            CheckSession();
+            return _store.GetAccessControlActions(accessControlConfigId);
+        }
+
+        public DeviceConfigurationDefinitions GetDeviceConfigurationDefinitions(int deviceId, DeviceConfigurationDefinitions.DefinitionFlags flags)
+        {
+            CheckSession();
+            return _store.GetDeviceConfigurationDefinitions(deviceId, flags);
+        }
+
+        public int GetAvailableVideoAnalyticsConfigurations(string siteDomain, out string configurations)
+        {
+            CheckSession();
+            return _store.GetAvailableVideoAnalyticsConfigurations(siteDomain, out configurations);
+        }
+
+        public List<VcaRuleDef> GetVcaRules(DeviceChannel channel)
+        {
+            CheckSession();
+            return _store.GetVcaRules(channel);
+        }
+
+        public List<TitleIdPair> GetPTZPresets(DeviceChannel channel)
+        {
+            CheckSession();
+            return _store.GetPTZPresets(channel);
+        }
+
+        public List<Counter> GetCounters()
+        {
+            CheckSession();
+            return _store.GetCounters();
+        }
+
+        public List<ExternalUserGroup> GetExternalUserGroups()
+        {
+            CheckSession();
+            return _store.GetExternalUserGroups();
+        }
+
+        public Dictionary<InstallationPackages, InstallationPackageData> GetInstallationPackages()
+        {
+            CheckSession();
+            return _store.GetInstallationPackages();
+        }
+
+        public InstallationStatus GetInstallationStatus()
+        {
+            CheckSession();
+            return _store.GetInstallationStatus();
+        }
+
+        public string GetCloudServiceUrl()
+        {
+            CheckSession();
+            return _store.GetCloudServiceUrl();
         }
     }
 }

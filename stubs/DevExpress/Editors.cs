@@ -153,6 +153,7 @@ namespace DevExpress.XtraEditors
             Box.ReadOnly = p.ReadOnly;
             Box.BorderStyle = p.BorderStyle == BorderStyles.NoBorder ? BorderStyle.None : BorderStyle.FixedSingle;
             Box.UseSystemPasswordChar = p.UseSystemPasswordChar;
+            Box.PasswordChar = p.PasswordChar;
             Box.MaxLength = p.MaxLength > 0 ? p.MaxLength : 32767;
             if (!p.Appearance.Options.UseBackColor) Box.BackColor = p.ReadOnly && p.UseReadOnlyAppearance ? SystemColors.Control : SystemColors.Window;
             base.OnPropertiesChanged();

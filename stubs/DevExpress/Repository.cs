@@ -78,13 +78,14 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTextEdit : RepositoryItem
     {
-        string _nullValuePrompt; bool _password; int _maxLength;
+        string _nullValuePrompt; bool _password; char _passwordChar; int _maxLength;
 
         public event BeforeShowMenuEventHandler BeforeShowMenu;
         public string NullValuePrompt { get => _nullValuePrompt; set { _nullValuePrompt = value; OnPropertiesChanged(); } }
         public bool NullValuePromptShowForEmptyValue { get; set; }
         public bool ShowNullValuePromptWhenFocused { get; set; }
         public bool UseSystemPasswordChar { get => _password; set { _password = value; OnPropertiesChanged(); } }
+        public char PasswordChar { get => _passwordChar; set { _passwordChar = value; OnPropertiesChanged(); } }
         public int MaxLength { get => _maxLength; set { _maxLength = value; OnPropertiesChanged(); } }
         public MaskProperties Mask { get; } = new MaskProperties();
         public MaskSettings MaskSettings { get; } = new MaskSettings();

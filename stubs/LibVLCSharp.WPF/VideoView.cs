@@ -92,9 +92,9 @@ namespace LibVLCSharp.WPF
             _overlay.Height = ActualHeight;
         }
 
+        /// <summary>Closes the overlay and the video host; the player itself belongs to its owner.</summary>
         public void Dispose()
         {
-            if (MediaPlayer != null) MediaPlayer.Hwnd = IntPtr.Zero;
             _overlay?.Close();
             _overlay = null;
             _host.Dispose();

@@ -390,7 +390,7 @@ namespace DraroDex.Plugins.OSS
         /// </summary>
         /// <param name="exMessage"></param>
         /// <param name="method"></param>
-        public static void WriteLogException(string exMessage, string method)
+        public static void WriteLogException(this string exMessage, string method)
         {
             var stringBuilder = new StringBuilder();
             stringBuilder.AppendLine("====================================================================");

@@ -473,9 +473,10 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
                 if (disposing)
                 {
                     Plugins.OSS.Common.Utitlity.DraroDexFactory.ClosePlaybackCB();
-                    _DemoMediaPlayer.Stop();
-                    _DemoMediaPlayer.Dispose();
-                    _libVLC.Dispose();
+                    // The player is null when no clip was found (see VideoViewLoaded).
+                    _DemoMediaPlayer?.Stop();
+                    _DemoMediaPlayer?.Dispose();
+                    _libVLC?.Dispose();
                 }
                 _DisposedValue = true;
             }

@@ -20,7 +20,7 @@ namespace Garvanex.Infrastructure.Bindings
         /// <summary>
         /// Raised before closing; a handler may cancel.
         /// </summary>
-        event EventHandler<CancelEventArgs> Closing;
+        event EventHandler<ClosingEventArgs> Closing;
 
         /// <summary>
         /// Raised once the dialog is to go away; the host closes its window.
@@ -40,7 +40,7 @@ namespace Garvanex.Infrastructure.Bindings
             Result = new ViewDialogResult(false);
         }
 
-        public event EventHandler<CancelEventArgs> Closing;
+        public event EventHandler<ClosingEventArgs> Closing;
 
         public event EventHandler Closed;
 
@@ -83,7 +83,7 @@ namespace Garvanex.Infrastructure.Bindings
             if (IsClosed)
                 return false;
 
-            var e = new CancelEventArgs();
+            var e = new ClosingEventArgs(result);
             Closing?.Invoke(this, e);
             if (e.Cancel)
                 return false;
@@ -97,5 +97,18 @@ namespace Garvanex.Infrastructure.Bindings
             Closed?.Invoke(this, EventArgs.Empty);
             return true;
         }
+    }
+
+    /// <summary>
+    /// Closing of a dialog, which a handler may cancel; IsAccepted tells whether it closes with OK.
+    /// </summary>
+    public class ClosingEventArgs : CancelEventArgs
+    {
+        public ClosingEventArgs(bool isAccepted)
+        {
+            IsAccepted = isAccepted;
+        }
+
+        public bool IsAccepted { get; }
     }
 }

@@ -28,6 +28,8 @@ namespace Garvanex.Data.Properties
 
         public static string Add => ResourceManager.GetString("Add", Culture);
 
+        public static string CsObjectInfo_NewItemCommandTitle_Format => ResourceManager.GetString("CsObjectInfo_NewItemCommandTitle_Format", Culture);
+
         public static string AuditRecordFieldFormat_BackupFilePath => ResourceManager.GetString("AuditRecordFieldFormat_BackupFilePath", Culture);
 
         public static string AuditRecordFieldFormat_ChannelId => ResourceManager.GetString("AuditRecordFieldFormat_ChannelId", Culture);

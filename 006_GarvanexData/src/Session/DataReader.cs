@@ -4,28 +4,10 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
+using Garvanex.Data.Local;
 
 namespace Garvanex.Data
 {
-    /// <summary>
-    /// Read-only snapshot of some types of the session cache.
-    /// </summary>
-    public class CsObjectDataSet : IReadOnlyEntitySet
-    {
-        public CsObjectDataSet(EntitySet entitySet)
-        {
-            EntitySet = entitySet;
-        }
-
-        public EntitySet EntitySet { get; }
-
-        public IReadOnlyEntityMap<T> GetReadOnlyEntityMap<T>() where T : ICSObject => EntitySet.GetReadOnlyEntityMap<T>();
-
-        public IEnumerable<T> GetCsObjects<T>() where T : ICSObject => EntitySet.GetCsObjects<T>();
-
-        public bool TryGetItem(Type type, object key, out object item) => EntitySet.TryGetItem(type, key, out item);
-    }
-
     /// <summary>
     /// The session's cache of server objects, one entity set per database. A type is loaded on first
     /// use and brought up to date by version on <see cref="Refresh"/>. Resources and relations also
@@ -132,8 +114,9 @@ namespace Garvanex.Data
         /// <summary>
         /// Brings the types up to date and returns a snapshot of them.
         /// </summary>
-        public CsObjectDataSet GetData(List<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)
+        public CsObjectDataSet GetData(IEnumerable<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)
         {
+            objectTypes = objectTypes.ToList();
             Refresh(objectTypes, databaseType);
             var state = GetState(databaseType);
             var set = new EntitySet();
@@ -152,9 +135,21 @@ namespace Garvanex.Data
             return new CsObjectDataSet(set);
         }
 
-        public Task<CsObjectDataSet> GetDataAsync(List<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)
+        public CsObjectDataSet GetData(CSObjectTypes objectType, DatabaseType databaseType = DatabaseType.Main)
         {
-            return Task.Run(() => GetData(objectTypes, databaseType));
+            return GetData(new[] { objectType }, databaseType);
+        }
+
+        public Task<CsObjectDataSet> GetDataAsync(IEnumerable<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)
+        {
+            var types = objectTypes.ToList();
+            return Task.Run(() => GetData(types, databaseType));
+        }
+
+        public Task<CsObjectDataSet> GetDataAsync(IEnumerable<CSObjectTypes> objectTypes, CancellationToken cancellationToken)
+        {
+            var types = objectTypes.ToList();
+            return Task.Run(() => GetData(types), cancellationToken);
         }
 
         /// <summary>
@@ -221,6 +216,11 @@ namespace Garvanex.Data
             if (changed.Count > 0)
                 DataChanged?.Invoke(this, new DataChangedEventArgs(changed, false));
             return changed.Count > 0;
+        }
+
+        public bool? Refresh(CSObjectTypes objectType, DatabaseType databaseType = DatabaseType.Main)
+        {
+            return Refresh(new[] { objectType }, databaseType);
         }
 
         public Task<bool?> RefreshAsync(IEnumerable<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)

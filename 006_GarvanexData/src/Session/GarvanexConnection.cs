@@ -73,6 +73,7 @@ namespace Garvanex.Data
         private ConnectionSession _session;
         private DataManager _dataManager;
         private bool _disposed;
+        private int _references;
 
         private GarvanexConnection(ConnectionArgs args)
         {
@@ -283,6 +284,39 @@ namespace Garvanex.Data
                 var clientProvider = new BinaryClientFormatterSinkProvider();
                 ChannelServices.RegisterChannel(new TcpClientChannel(properties, clientProvider), false);
                 _channelRegistered = true;
+            }
+        }
+
+        /// <summary>
+        /// Takes a reference to the connection for a piece of work; disposing the result gives it
+        /// back. The connection closes when its last reference is given back, so a connection made
+        /// for one job closes after it, while a session's own connection stays open (the session
+        /// holds a reference until it is disposed).
+        /// </summary>
+        public IDisposable UseRef()
+        {
+            Interlocked.Increment(ref _references);
+            return new ConnectionReference(this);
+        }
+
+        private void ReleaseRef()
+        {
+            if (Interlocked.Decrement(ref _references) == 0)
+                Dispose();
+        }
+
+        private sealed class ConnectionReference : IDisposable
+        {
+            private GarvanexConnection _connection;
+
+            public ConnectionReference(GarvanexConnection connection)
+            {
+                _connection = connection;
+            }
+
+            public void Dispose()
+            {
+                Interlocked.Exchange(ref _connection, null)?.ReleaseRef();
             }
         }
 

@@ -24,10 +24,12 @@ namespace Garvanex.Data
         private LoginInfo _loginInfo;
         private int? _organizationId;
         private bool _disposed;
+        private readonly IDisposable _connectionReference;
 
         public Session(GarvanexConnection connection)
         {
             Connection = connection ?? throw new ArgumentNullException(nameof(connection));
+            _connectionReference = connection.UseRef();
             IdGenerator = new IdGenerator();
             ObjectFactory = new CsObjectFactory(IdGenerator);
             DataManager = connection.DataManager;
@@ -242,6 +244,7 @@ namespace Garvanex.Data
             _changePoll.Dispose();
             Connection.Connected -= OnConnected;
             Connection.Disconnected -= OnDisconnected;
+            _connectionReference.Dispose();
             Connection.Dispose();
         }
     }

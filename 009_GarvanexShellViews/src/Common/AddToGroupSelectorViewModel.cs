@@ -1,5 +1,5 @@
 using CentralServer;
-using Garvanex.Controls.UiGlobals;
+using static Garvanex.Controls.UiGlobals;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Properties;
 using System;

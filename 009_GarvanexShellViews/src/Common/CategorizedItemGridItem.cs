@@ -1,7 +1,6 @@
 #region using directives
 
 using Garvanex.Infrastructure.Validation;
-using Garvanex.Infrastructure.Providers;
 using Garvanex.Views.Grids;
 
 #endregion

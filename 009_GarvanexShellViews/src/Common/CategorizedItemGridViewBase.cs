@@ -7,7 +7,7 @@ using DevExpress.XtraGrid.Views.Base;
 using System;
 using System.Linq;
 using Garvanex.Controls.Grids;
-using Garvanex.Controls.UiGlobals;
+using static Garvanex.Controls.UiGlobals;
 using Globals = Garvanex.Infrastructure.Globals;
 
 namespace Garvanex.Shell.Views.Common

@@ -7,7 +7,7 @@ using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Heplers;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Helpers.StyleControllers;
-using Garvanex.Controls.UiGlobals;
+using static Garvanex.Controls.UiGlobals;
 using Garvanex.Controls.UiGlobals.Menu;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;

@@ -371,7 +371,7 @@ namespace Garvanex.Shell.Views.DetailViews
                     // Each view is built in a posted call and Task.Yield lets the message loop run
                     // between pages, keeping the UI responsive. Disposal is checked again inside
                     // the call because the form can close between posting and running.
-                    BeginInvoke(new Action(() =>
+                    BeginInvoke(new System.Action(() =>
                     {
                         if (IsDisposed || Disposing)
                         {
@@ -431,14 +431,14 @@ namespace Garvanex.Shell.Views.DetailViews
             if (!info.IsFeatureDisabled)
             {
                 item.Text = info.IsChanged
-                    ? string.Format(Garvanex.Properties.Resources.Strings_ChangedCaptionFormat, viewInfo.Text)
+                    ? string.Format(Shell.Properties.Resources.Strings_ChangedCaptionFormat, viewInfo.Text)
                     : viewInfo.Text;
-                item.ForeColor = null;
+                item.ForeColor = Color.Empty;
             }
             else
             {
                 item.Text = info.IsChanged
-                    ? string.Format(Garvanex.Properties.Resources.Strings_ChangedCaptionFormat, viewInfo.Text)
+                    ? string.Format(Shell.Properties.Resources.Strings_ChangedCaptionFormat, viewInfo.Text)
                     : string.Format(Shell.Properties.Resources.MainViewModel_UpdateItem_Text_Format, viewInfo.Text);
                 item.ForeColor = UiGlobals.DisabledTextColor;
                 // Restricted pages are greyed out and stay hidden unless ShowRestrictedFeatures is

@@ -205,7 +205,7 @@ namespace Garvanex.Shell.Views.DetailViews
                 OnActiveViewChanged();
                 ActiveViewModel?.Activate();
 
-                (ActiveViewModel as ISupportUpdate)?.Update();
+                ActiveViewModel?.Update();
                 // The dialog update comes last so the caption uses the page state just refreshed.
                 Update();
             }

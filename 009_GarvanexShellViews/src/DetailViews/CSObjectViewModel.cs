@@ -2,8 +2,7 @@ using System;
 using System.Linq;
 using CentralServer;
 using Garvanex.Data;
-using Garvanex.Shell.Data;
-using Garvanex.Shell.Views.Common;
+using Garvanex.Infrastructure.Bindings;
 
 namespace Garvanex.Shell.Views.DetailViews
 {
@@ -40,7 +39,7 @@ namespace Garvanex.Shell.Views.DetailViews
         protected CSObjectViewModel(DatabaseType databaseType)
         {
             DatabaseType = databaseType;
-            CsObjectType = ServerModelHelpers.GetCsObjectInfo(typeof(T)).CsObjectType;
+            CsObjectType = typeof(T).GetCsObjectType();
         }
 
         public DatabaseType DatabaseType { get; }
@@ -185,9 +184,11 @@ namespace Garvanex.Shell.Views.DetailViews
             // The object itself goes first, so objects the pages added can refer to it.
             request.UpdateRequestObjects.Insert(0, resource.ToUpdateRequestObject());
 
-            var result = Utils.UpdateObjects(request, DatabaseType);
-            if (result == null || result.ErrorCode != UpdateResult.ResultCode.NoError)
+            var result = Globals.CurrentSession.DataManager.UpdateObjects(request, DatabaseType);
+            if (result.ErrorCode != UpdateResult.ResultCode.NoError)
             {
+                // The server refused the whole request; the edits stay in the dialog.
+                DialogUtils.ShowError(CSException.GetErrorMessage(result.ErrorCode), result.ErrorMsg);
                 return false;
             }
 

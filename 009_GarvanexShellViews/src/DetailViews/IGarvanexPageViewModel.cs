@@ -55,5 +55,10 @@ namespace Garvanex.Shell.Views.DetailViews
         /// to register a property change handler or anything else.
         /// </summary>
         void Activate();
+
+        /// <summary>
+        /// Refreshes the page's derived state.
+        /// </summary>
+        void Update();
     }
 }

@@ -5,6 +5,7 @@ using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using System.Linq;
+using System.Text;
 using CentralServer;
 using Garvanex.Data;
 
@@ -32,7 +33,7 @@ namespace Garvanex.Shell.Views.DetailViews
             SelectIconCommand = new HardCommand(ExecuteSelectIconCommand, CanExecuteSelectIconCommand);
 
             AddValidationRule(() => Title, () => this, x => !string.IsNullOrWhiteSpace(x.Title),
-               Resources.GenericValidation_FieldCannotBeEmptyOrSpaces_ErrorFormat);
+               x => Resources.GenericValidation_FieldCannotBeEmptyOrSpaces_ErrorFormat);
         }
 
         [TrackChanges]
@@ -69,7 +70,7 @@ namespace Garvanex.Shell.Views.DetailViews
             SuspendUpdates();
             Load((IResource)csObject, response);
             ResetChanges();
-            ResumeUpdates();
+            ResumeUpdates(true);
         }
 
         [TrackChanges]
@@ -104,7 +105,7 @@ namespace Garvanex.Shell.Views.DetailViews
             {
                 // With no response or no icon in it, the page has no icon.
                 _resourceIcon = response?.GetCsObjects<ResourceIcon>()?.FirstOrDefault();
-                IconId = _resourceIcon?.IconData;
+                IconId = _resourceIcon?.IconData != null ? Encoding.UTF8.GetString(_resourceIcon.IconData) : null;
             }
             else
             {
@@ -133,7 +134,7 @@ namespace Garvanex.Shell.Views.DetailViews
                 // A write is sent when there was no icon, the icon data changed, or the resource
                 // is new. For example, a loaded "a" changed to "b" is written, while "a" left as
                 // "a" on a stored resource is not.
-                bool iconIsNew = ((_resourceIcon == null) || (_resourceIcon.IconData != IconId))
+                bool iconIsNew = ((_resourceIcon == null) || (_resourceIcon.IconData == null || Encoding.UTF8.GetString(_resourceIcon.IconData) != IconId))
                                  || (resource.IsNew() && !string.IsNullOrEmpty(IconId));
 
                 if (iconIsNew)
@@ -147,7 +148,7 @@ namespace Garvanex.Shell.Views.DetailViews
                                                ResourceId = _resource.Id
                                            };
 
-                    newIcon.IconData = IconId;
+                    newIcon.IconData = Encoding.UTF8.GetBytes(IconId);
 
                     request.UpdateRequestObjects.Add(newIcon.ToUpdateRequestObject());
                 }

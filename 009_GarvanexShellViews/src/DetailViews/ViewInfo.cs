@@ -124,6 +124,11 @@ namespace Garvanex.Shell.Views.DetailViews
         case ViewKind.Banner:
           CreateBannerView();
           return;
+        case ViewKind.Disabled:
+          // A page whose feature the licence lacks gets no view model: it shows its banner, if
+          // any, and nothing else.
+          View = BannerViewGenerator?.Invoke() ?? new GarvanexXtraView();
+          return;
       }
     }
 

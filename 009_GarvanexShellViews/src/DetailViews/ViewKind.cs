@@ -7,6 +7,10 @@ namespace Garvanex.Shell.Views.DetailViews
     {
         None,
         Regular,
-        Banner
+        Banner,
+        /// <summary>
+        /// A page whose licensed feature is missing: shown greyed out, without its view model.
+        /// </summary>
+        Disabled
     }
 }

@@ -174,8 +174,8 @@ namespace Garvanex.Shell.Views.MainView
             {
                 var model = _tableModels.TryGetValue(item.Key, out var tableModel) ? tableModel : null;
                 var notification = model != null && model.SupportsNotification ? model.Notification : null;
-                item.Value.Notification = notification?.CriticalText ?? notification?.WarningText;
-                item.Value.IsNotificationVisible = item.Value.Notification != null;
+                item.Value.Notification = notification;
+                item.Value.IsNotificationVisible = notification?.CriticalText != null || notification?.WarningText != null;
             }
         }
 

@@ -1,4 +1,5 @@
 using CentralServer;
+using Garvanex.Controls;
 
 namespace Garvanex.Shell.Views.TableViews
 {

@@ -26,7 +26,7 @@ namespace Garvanex.Shell.Views.TableViews
     /// command and a delete flow that gathers dependants, asks for confirmation and detaches
     /// channels.
     /// </summary>
-    public abstract class MixedTableViewModelBase<T> : TableViewModel<T> where T : class, IDataObjectTableItem
+    public abstract class MixedTableViewModelBase<T> : BaseTableViewModel<T> where T : class, IDataObjectTableItem
     {
         private readonly ICommand _editCommand;
         private readonly string _typeId;

@@ -53,5 +53,18 @@ namespace Garvanex.Shell.Views
             var texts = Enumerable.Range(0, rowReader.SearchableColumnsInfo.Length).Select(column => rowReader.GetText(row, column) ?? string.Empty).ToArray();
             return searchCriteria.All(word => texts.Any(text => text.IndexOf(word, StringComparison.CurrentCultureIgnoreCase) >= 0));
         }
+
+        /// <summary>
+        ///     A text (for example one shown on a dialog page) matches when it holds every word, ignoring case.
+        /// </summary>
+        public static bool CalculateVisibility(string text, string[] searchCriteria)
+        {
+            if (searchCriteria == null || searchCriteria.Length == 0)
+            {
+                return true;
+            }
+
+            return searchCriteria.All(word => (text ?? string.Empty).IndexOf(word, StringComparison.CurrentCultureIgnoreCase) >= 0);
+        }
     }
 }

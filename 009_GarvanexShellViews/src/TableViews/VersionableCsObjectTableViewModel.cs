@@ -11,8 +11,6 @@ using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Bindings.Commands.Generic;
-using Garvanex.Infrastructure.Bindings.Interfaces;
-using Garvanex.Infrastructure.DisplayableValues;
 using Garvanex.Infrastructure.Exceptions;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Shell.Data;
@@ -20,7 +18,6 @@ using static Garvanex.Shell.Events;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews;
-using Garvanex.Resources;
 using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.TableViews
@@ -29,7 +26,7 @@ namespace Garvanex.Shell.Views.TableViews
   /// Base table for versioned objects: adds "created" and "updated" filters, and provides create,
   /// edit and delete actions with a dependency check before delete.
   /// </summary>
-  public abstract class VersionableCsObjectTableViewModel<T> : TableViewModel<T> where T : class, IVersionableCsObjectTableItem
+  public abstract class VersionableCsObjectTableViewModel<T> : BaseTableViewModel<T> where T : class, IVersionableCsObjectTableItem
   {
     #region Private Fields
 

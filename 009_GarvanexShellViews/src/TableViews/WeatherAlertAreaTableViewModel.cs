@@ -6,7 +6,7 @@ namespace Garvanex.Shell.Views.TableViews
 	/// Base for table screens over central-server objects; items expose the object, its id and
 	/// whether the current session created or updated it.
 	/// </summary>
-	public abstract class BaseCsObjectTableViewModel<T> : TableViewModel<T>, Garvanex.Infrastructure.Bindings.IDeleteItems where T : class, IBaseCsObjectTableItem
+	public abstract class BaseCsObjectTableViewModel<T> : BaseTableViewModel<T>, Garvanex.Infrastructure.Bindings.IDeleteItems where T : class, IBaseCsObjectTableItem
 	{
 		private readonly Garvanex.Infrastructure.Bindings.Commands.ICommand _editCommand;
 		private readonly string _typeId;
@@ -431,52 +431,4 @@ namespace Garvanex.Shell.Views.TableViews
 			deleted(this, e);
 		}
     }
-	/// <summary>
-	/// Base row for a central-server object; CsObject casts the data object, so it must implement
-	/// ICSObject.
-	/// </summary>
-	public abstract class BaseCsObjectTableItem : DataObjectTableItem, IBaseCsObjectTableItem, IDataObjectTableItem, ITableItem
-	{
-		public CentralServer.CSObjectTypes ObjectType
-		{
-			get
-			{
-				return this.CsObject.ObjectType;
-			}
-		}
-		public CentralServer.ICSObject CsObject
-		{
-			get
-			{
-				return (CentralServer.ICSObject)base.DataObject;
-			}
-		}
-		public bool IsCreated
-		{
-            get;
-		}
-		public bool IsUpdated
-		{
-            get;
-		}
-		public int Id
-		{
-			get
-			{
-				return this.CsObject.Id;
-			}
-		}
-		protected BaseCsObjectTableItem(CentralServer.ICSObject csObject) : base(csObject)
-		{
-			// Record state is read once from the current session; later session changes are not
-			// reflected until items are rebuilt.
-			Garvanex.Data.RecordState objectRecordState = Globals.CurrentSession.GetObjectRecordState(csObject);
-			this.IsCreated = objectRecordState.HasFlag(Garvanex.Data.RecordState.IsCreated);
-			this.IsUpdated = objectRecordState.HasFlag(Garvanex.Data.RecordState.IsUpdated);
-		}
-		public override string ToString()
-		{
-			return string.Format(Garvanex.Shell.Properties.Resources.VersionableCsObjectTableItem_ToString_Format, this.CsObject.ObjectType, this.CsObject.Id);
-		}
-	}
 }

@@ -41,8 +41,14 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Device)]
-    public class Device : Resource
+    public class Device : Resource, IEnableable
     {
+        bool IEnableable.IsEnabled
+        {
+            get => Enabled;
+            set => Enabled = value;
+        }
+
         public Device() : base(ResourceType.Device)
         {
         }
@@ -71,13 +77,29 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DeviceChannel)]
-    public class DeviceChannel : Resource
+    public class DeviceChannel : Resource, IEnableable
     {
+        bool IEnableable.IsEnabled
+        {
+            get => Enabled;
+            set => Enabled = value;
+        }
+
         public DeviceChannel() : base(ResourceType.Channel)
         {
         }
 
         public int ChannelNumber { get; set; }
+
+        /// <summary>
+        /// Zero-based channel of the device, as the driver counts them.
+        /// </summary>
+        public int Index { get; set; }
+
+        /// <summary>
+        /// What the driver needs to address the channel besides its index.
+        /// </summary>
+        public string IndexData { get; set; }
 
         public int ReplicationChannelId { get; set; }
 
@@ -108,7 +130,62 @@ namespace CentralServer
 
         public Guid SourceGuid { get; set; }
 
-        public bool VideoAnalyticsEnabled { get; set; }
+        /// <summary>
+        /// Which video analytics run on the channel; None when none does.
+        /// </summary>
+        public VideoAnalyticsFlags VideoAnalyticsEnabled { get; set; }
+
+        /// <summary>
+        /// The analytics engines chosen, a subset of the engine flags of <see cref="VideoAnalyticsFlags"/>.
+        /// </summary>
+        public VideoAnalyticsFlags SelectedVideoAnalyticsEngines { get; set; }
+
+        /// <summary>
+        /// Video analytics settings, as JSON.
+        /// </summary>
+        public string VideoAnalyticsConfig { get; set; }
+
+        public ChannelFlag ChannelFlags { get; set; }
+
+        /// <summary>
+        /// Streams recorded to the substream storage.
+        /// </summary>
+        public RecordingStreamTypes SubStreamStorageStreamTypes { get; set; }
+
+        /// <summary>
+        /// Seconds without video before the channel counts as lost.
+        /// </summary>
+        public int VideoLostTime { get; set; }
+
+        /// <summary>
+        /// Model of the channel's device, kept by the server.
+        /// </summary>
+        public int DeviceModelId { get; set; }
+
+        [Flags]
+        public enum ChannelFlag
+        {
+            None = 0,
+            /// <summary>The recording server connects to the device only when asked to.</summary>
+            PassiveMode = 1,
+            AvailableInPassiveMode = PassiveMode,
+            /// <summary>In passive mode the service connection is kept open.</summary>
+            KeepServiceConnection = 2,
+            PreserveConnectionInactive = KeepServiceConnection,
+        }
+
+        [Flags]
+        public enum VideoAnalyticsFlags
+        {
+            None = 0,
+            AnalyzeColor = 1,
+            AnalyzeGrayscale = 2,
+            UseHardwareInsighter = 4,
+            AnyEngine = AnalyzeColor | AnalyzeGrayscale | UseHardwareInsighter,
+            CameraMetadata = 8,
+            ExternalMetadata = 16,
+            OPMSMetadata = 32,
+        }
 
         public MotionDetectorModes MDMode { get; set; }
     }
@@ -152,8 +229,14 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.User)]
-    public class User : Resource
+    public class User : Resource, IEnableable
     {
+        bool IEnableable.IsEnabled
+        {
+            get => Enabled;
+            set => Enabled = value;
+        }
+
         public User() : base(ResourceType.User)
         {
         }
@@ -196,6 +279,11 @@ namespace CentralServer
         public Organization() : base(ResourceType.Organization)
         {
         }
+
+        /// <summary>
+        /// The organization this one belongs to, 0 for a top-level one.
+        /// </summary>
+        public int OrganizationId { get; set; }
     }
 
     [Serializable]

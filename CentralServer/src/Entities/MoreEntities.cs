@@ -211,6 +211,12 @@ namespace CentralServer
         /// CyberSecuritySettings).
         /// </summary>
         public System.Collections.Generic.List<string> CyberSecurityItems { get; set; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// System-wide switches (read and written through PoliciesExtensions.Get/SetSystemPolicies); null when
+        /// the policy object holds none.
+        /// </summary>
+        public SystemPolicies SystemPolicies { get; set; }
     }
 
     [Serializable]
@@ -224,17 +230,85 @@ namespace CentralServer
         public int SourceId { get; set; }
 
         public bool UseSubstream { get; set; }
+
+        /// <summary>
+        /// Where the channel is streamed to; set by the Set...Config methods.
+        /// </summary>
+        public SharedChannelTypes SharingType { get; set; }
+
+        /// <summary>
+        /// The streaming settings of <see cref="SharingType"/>, as JSON.
+        /// </summary>
+        public string SharingConfig { get; set; }
+
+        /// <summary>
+        /// The kind of sharing (hides the resource type, which is always a component).
+        /// </summary>
+        public new SharedChannelTypes Type => SharingType;
+
+        public GenericRtmpConfig GetConfigAsYoutube() => GetConfig(SharedChannelTypes.YouTube);
+
+        public GenericRtmpConfig GetConfigAsWowza() => GetConfig(SharedChannelTypes.Wowza);
+
+        public GenericRtmpConfig GetConfigAsGenericRtmp() => GetConfig(SharedChannelTypes.Generic);
+
+        public void SetYoutubeConfig(GenericRtmpConfig config) => SetConfig(SharedChannelTypes.YouTube, config);
+
+        public void SetWowzaConfig(GenericRtmpConfig config) => SetConfig(SharedChannelTypes.Wowza, config);
+
+        public void SetGenericRtmpConfig(GenericRtmpConfig config) => SetConfig(SharedChannelTypes.Generic, config);
+
+        /// <summary>
+        /// The stored settings when they are of the kind asked for; otherwise empty settings.
+        /// </summary>
+        private GenericRtmpConfig GetConfig(SharedChannelTypes type)
+        {
+            if (SharingType != type || string.IsNullOrEmpty(SharingConfig))
+                return new GenericRtmpConfig();
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<GenericRtmpConfig>(SharingConfig) ?? new GenericRtmpConfig();
+        }
+
+        private void SetConfig(SharedChannelTypes type, GenericRtmpConfig config)
+        {
+            SharingType = type;
+            SharingConfig = Newtonsoft.Json.JsonConvert.SerializeObject(config ?? new GenericRtmpConfig());
+        }
+    }
+
+    public enum SharedChannelTypes
+    {
+        None = 0,
+        Generic = 1,
+        YouTube = 2,
+        Wowza = 3,
+    }
+
+    /// <summary>
+    /// Where and how a shared channel is pushed over RTMP.
+    /// </summary>
+    [Serializable]
+    public class GenericRtmpConfig
+    {
+        public string Url { get; set; }
+
+        public bool EnableAudio { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ExternalService)]
-    public class ExternalService : Resource
+    public class ExternalService : Resource, IParameterData
     {
         public ExternalService() : base(ResourceType.ExternalService)
         {
         }
 
         public int ServerId { get; set; }
+
+        public string ParameterData { get; set; }
     }
 
     [Serializable]
@@ -248,7 +322,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DataSource)]
-    public class DataSource : Resource
+    public class DataSource : Resource, IEnableable
     {
         public DataSource() : base(ResourceType.DataSource)
         {
@@ -317,7 +391,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ReportConfig)]
-    public class ReportConfig : Resource
+    public class ReportConfig : Resource, IParameterData
     {
         public ReportConfig() : base(ResourceType.Component)
         {
@@ -328,6 +402,21 @@ namespace CentralServer
         public string Email { get; set; }
 
         public bool Auto { get; set; }
+
+        /// <summary>
+        /// The period the report covers.
+        /// </summary>
+        public ReportDateRanges DateRange { get; set; }
+
+        /// <summary>
+        /// How often an automatic report is made and sent.
+        /// </summary>
+        public ReportDateRanges ExecutionInterval { get; set; }
+
+        /// <summary>
+        /// The report's settings (a CounterReportConfig), written by ParameterHelper.
+        /// </summary>
+        public string ParameterData { get; set; }
     }
 
     [Serializable]
@@ -360,22 +449,32 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Event)]
-    public class Event : Resource
+    public class Event : Resource, IParameterData
     {
         public Event() : base(ResourceType.Component)
         {
         }
 
+        public EventTypes EventType { get; set; }
+
         public int ResourceParameterId { get; set; }
+
+        public string ParameterData { get; set; }
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Action)]
-    public class Action : Resource
+    public class Action : Resource, IParameterData
     {
         public Action() : base(ResourceType.Component)
         {
         }
+
+        public ActionTypes ActionType { get; set; }
+
+        public int ResourceParameterId { get; set; }
+
+        public string ParameterData { get; set; }
     }
 
     [Serializable]
@@ -465,7 +564,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.OpcClientConfig)]
-    public class OpcClientConfig : Resource
+    public class OpcClientConfig : Resource, IEnableable
     {
         public OpcClientConfig() : base(ResourceType.Component)
         {
@@ -533,7 +632,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TimeSeriesDatabase)]
-    public class TimeSeriesDatabase : Resource
+    public class TimeSeriesDatabase : Resource, IEnableable
     {
         public TimeSeriesDatabase() : base(ResourceType.TimeSeriesDatabase)
         {
@@ -555,11 +654,48 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.BookmarkEscalationRule)]
-    public class BookmarkEscalationRule : Resource
+    public class BookmarkEscalationRule : Resource, IEnableable
     {
         public BookmarkEscalationRule() : base(ResourceType.BookmarkEscalationRule)
         {
         }
+
+        public bool IsEnabled { get; set; }
+
+        /// <summary>
+        /// When the rule takes effect, in server time.
+        /// </summary>
+        public DateTime BeginTime { get; set; }
+
+        /// <summary>
+        /// How long a bookmark matching the filters stays unhandled before the rule acts.
+        /// </summary>
+        public int TimeoutSeconds { get; set; }
+
+        /// <summary>
+        /// Bookmarks of this severity only; null for any.
+        /// </summary>
+        public Severity? FilterSeverity { get; set; }
+
+        /// <summary>
+        /// Bookmarks in this state only; null for any.
+        /// </summary>
+        public BookmarkState? FilterState { get; set; }
+
+        /// <summary>
+        /// The severity the rule sets; null leaves it.
+        /// </summary>
+        public Severity? ActionSeverity { get; set; }
+
+        /// <summary>
+        /// The state the rule sets; null leaves it.
+        /// </summary>
+        public BookmarkState? ActionState { get; set; }
+
+        /// <summary>
+        /// A comment the rule adds; null adds none.
+        /// </summary>
+        public string ActionComment { get; set; }
     }
 
     [Serializable]
@@ -791,4 +927,15 @@ namespace CentralServer
         }
     }
 
+    /// <summary>
+    /// A rule that runs actions when its events occur.
+    /// </summary>
+    [Serializable]
+    [CsObjectType(CSObjectTypes.EventActionRule)]
+    public class EventActionRule : Resource
+    {
+        public EventActionRule() : base(ResourceType.Component)
+        {
+        }
+    }
 }

@@ -105,6 +105,16 @@ namespace CentralServer
     {
         public int UserId { get; set; }
 
+        /// <summary>
+        /// The user or user group the folder is shown to: the same value as <see cref="UserId"/>.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int UserOrGroupId
+        {
+            get => UserId;
+            set => UserId = value;
+        }
+
         public int FolderId { get; set; }
     }
 

@@ -32,7 +32,7 @@ namespace Garvanex.Controls.NavBar
 
         bool IsNotificationVisible { get; set; }
 
-        string Notification { get; set; }
+        Notification Notification { get; set; }
 
         Color ForeColor { get; set; }
     }
@@ -75,7 +75,7 @@ namespace Garvanex.Controls.NavBar
         private bool _isVisible = true;
         private bool _isEnabled = true;
         private bool _isNotificationVisible;
-        private string _notification;
+        private Notification _notification;
         private Color _foreColor = Color.Empty;
 
         public object Value { get => _value; set => Set(ref _value, value); }
@@ -95,7 +95,10 @@ namespace Garvanex.Controls.NavBar
         /// </summary>
         public bool IsNotificationVisible { get => _isNotificationVisible; set => Set(ref _isNotificationVisible, value); }
 
-        public string Notification { get => _notification; set => Set(ref _notification, value); }
+        /// <summary>
+        /// Critical and warning counts shown next to the text while IsNotificationVisible.
+        /// </summary>
+        public Notification Notification { get => _notification; set => Set(ref _notification, value); }
 
         public Color ForeColor { get => _foreColor; set => Set(ref _foreColor, value); }
 

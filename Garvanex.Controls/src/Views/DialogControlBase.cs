@@ -3,7 +3,8 @@ using System.Windows.Forms;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
 
-namespace Garvanex.Views
+// In namespace Garvanex: the administration client's dialogs derive from it without importing Garvanex.Views.
+namespace Garvanex
 {
     /// <summary>
     /// Base of dialog views: the content goes into <see cref="Panel"/>; below it a footer with a panel for

@@ -62,6 +62,11 @@ namespace Garvanex.Views
         }
 
         /// <summary>
+        /// Raised before the pages are loaded (for example to show or hide navigation items first).
+        /// </summary>
+        public event EventHandler Loading;
+
+        /// <summary>
         /// Raised after the pages were loaded.
         /// </summary>
         public event EventHandler Loaded;
@@ -83,6 +88,8 @@ namespace Garvanex.Views
 
         public virtual void Load()
         {
+            Loading?.Invoke(this, EventArgs.Empty);
+
             foreach (var page in Pages)
                 page.Load();
 

@@ -124,6 +124,25 @@ namespace Garvanex.Tests.Data
         }
 
         [Fact]
+        public void A_connection_closes_when_its_last_reference_is_given_back_but_a_sessions_connection_stays_open()
+        {
+            using (var session = Login())
+            {
+                var jobConnection = GarvanexConnection.CreateConnection(_host.Args("admin", "admin"));
+                using (jobConnection.UseRef())
+                {
+                    Assert.True(jobConnection.IsConnected);
+                }
+                Assert.False(jobConnection.IsConnected);
+
+                using (session.Connection.UseRef())
+                {
+                }
+                Assert.True(session.Connection.IsConnected);
+            }
+        }
+
+        [Fact]
         public void A_deleted_object_leaves_the_cache_of_another_session()
         {
             using (var writer = Login())

@@ -1,3 +1,4 @@
+using DraroDex.Plugins.OSS.Common;
 using System;
 using System.Reflection;
 using System.Windows;

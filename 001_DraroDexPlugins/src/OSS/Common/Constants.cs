@@ -80,7 +80,7 @@ namespace DraroDex.Plugins.OSS.Common
         public enum PluginWorkspaceType
         {
             RecordingSearch, EventMonitor, PeopleLibrary, VehicleLibrary, PeopleAuditTrial,
-            VehicleAuditTrial, PhotoGalleryPanelView, OCRWatchlistMenu
+            VehicleAuditTrial, PhotoGalleryPanelView, OCRWatchlistMenu, LPRWatchlistMenu
         }
 
         public enum SortType { Ascending, Descending, Relevance, Similarity }

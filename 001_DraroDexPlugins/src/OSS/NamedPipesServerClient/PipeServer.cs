@@ -73,20 +73,14 @@ namespace DraroDex.Plugins.OSS.NamedPipesServerClient.Server
 
         private void Listen()
         {
-            while (!_Stopping)
+            // The instance for the next client is created as soon as the current client is
+            // connected, so a client that connects while the current one is still being read
+            // waits for that instance and is served next, in order.
+            var next = CreateStream();
+            while (!_Stopping && next != null)
             {
-                NamedPipeServerStream stream;
-                try
-                {
-                    stream = new NamedPipeServerStream(_PipeName, PipeDirection.In, 1, PipeTransmissionMode.Byte);
-                }
-                catch (IOException ex)
-                {
-                    // The name is still held by an instance being closed: try again shortly.
-                    Trace.WriteLine($"PipeServer {_PipeName}: {ex.Message}");
-                    Thread.Sleep(100);
-                    continue;
-                }
+                var stream = next;
+                next = null;
                 lock (_Lock)
                 {
                     if (_Stopping)
@@ -99,8 +93,11 @@ namespace DraroDex.Plugins.OSS.NamedPipesServerClient.Server
                 try
                 {
                     stream.WaitForConnection();
+                    next = CreateStream();
                     var reader = new StreamString(stream);
-                    while (!_Stopping && stream.IsConnected)
+                    // Reads until the client has closed its end (end of stream), so messages it sent
+                    // just before closing are not lost.
+                    while (!_Stopping)
                     {
                         var message = reader.ReadStringFromCpp();
                         if (message == null)
@@ -121,12 +118,31 @@ namespace DraroDex.Plugins.OSS.NamedPipesServerClient.Server
                     {
                         if (_Stream == stream)
                         {
-                            _Stream = null;
+                            _Stream = next;
                         }
                     }
                     stream.Dispose();
                 }
             }
+            next?.Dispose();
+        }
+
+        private NamedPipeServerStream CreateStream()
+        {
+            for (var attempt = 0; attempt < 50 && !_Stopping; attempt++)
+            {
+                try
+                {
+                    return new NamedPipeServerStream(_PipeName, PipeDirection.In, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte);
+                }
+                catch (IOException ex)
+                {
+                    // The name is still held by an instance being closed: try again shortly.
+                    Trace.WriteLine($"PipeServer {_PipeName}: {ex.Message}");
+                    Thread.Sleep(100);
+                }
+            }
+            return null;
         }
     }
 }

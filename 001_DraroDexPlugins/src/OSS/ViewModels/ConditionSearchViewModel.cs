@@ -33,6 +33,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         private bool _HasWatchlistResult;
         private bool _IsEditMode;
         private bool _IsShowTotalWatchlist;
+        private bool _IsShowThreshold;
         private bool _IsShowWatchlistDefault = true;
         private int _ZoomValue;
 
@@ -151,6 +152,13 @@ namespace DraroDex.Plugins.OSS.ViewModels
         {
             get => _IsShowTotalWatchlist;
             set { _IsShowTotalWatchlist = value; OnPropertyChanged(); }
+        }
+
+        /// <summary>Whether the similarity threshold of the watchlist search is shown.</summary>
+        public bool IsShowThreshold
+        {
+            get => _IsShowThreshold;
+            set { _IsShowThreshold = value; OnPropertyChanged(); }
         }
 
         public bool IsShowWatchlistDefault

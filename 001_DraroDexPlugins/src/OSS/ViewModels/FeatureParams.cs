@@ -1,6 +1,7 @@
 using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Models;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {
@@ -126,6 +127,85 @@ namespace DraroDex.Plugins.OSS.ViewModels
         public virtual void PeopleWatchlistItemSelectionChanged()
         {
             OnHandlePeopleWatchlistItemChanged?.Invoke(this);
+        }
+
+        /// <summary>
+        /// Adds the filter entries of a colour list (the same rules the bottoms colours follow):
+        /// chosen colours (IsSelect true) and colours marked similar (IsSelect null); with
+        /// "include similar" on, only the colour named by currentTag stays chosen and its similar
+        /// colours are marked; with it off, the similar marks are cleared. The similar option is
+        /// offered only for exactly one chosen colour, exclusion only while not all are chosen.
+        /// </summary>
+        protected void AddColorFilterItems<T>(IList<T> colors, string currentTag, Constants.FeatureCategory category, List<FilterDataItem> items)
+            where T : FeatureItem.FeatureItem
+        {
+            if (colors == null)
+            {
+                return;
+            }
+            void Add(T item, bool similar)
+            {
+                if (!items.Any(a => a.ValueText == item.ValueRequest))
+                {
+                    items.Add(new FilterDataItem { DisplayText = item.DisplayStr, ValueText = item.ValueRequest, Category = category, IncludeSimilarColor = similar });
+                }
+            }
+            void Reset(T item)
+            {
+                item.IsSelect = false;
+                item.IsSelectSimilarColor = false;
+                items.RemoveAll(a => a.ValueText == item.ValueRequest);
+            }
+            foreach (T item in colors.Where(a => a.IsSelect != false))
+            {
+                Add(item, item.IsSelect == null);
+            }
+            Utilities.IsResetColor = true;
+            if (IsIncludedSimilar && colors.Any(a => a.IsSelect == true))
+            {
+                T baseColor = null;
+                foreach (T item in colors)
+                {
+                    if (item.ValueRequest.Equals(currentTag))
+                    {
+                        ColorIncludedValue = item.ValueRequest;
+                        baseColor = item;
+                    }
+                    else
+                    {
+                        Reset(item);
+                    }
+                }
+                if (baseColor != null && similarColor.TryGetValue(baseColor.ValueRequest.ToLower(), out List<string> similarNames))
+                {
+                    foreach (T item in colors.Where(a => similarNames.Any(n => n.ToLower() == a.ValueRequest) && a != baseColor))
+                    {
+                        item.IsSelect = null;
+                        item.IsSelectSimilarColor = true;
+                        Add(item, true);
+                    }
+                }
+            }
+            else
+            {
+                // Without "include similar" (or with nothing chosen) the similar marks go.
+                foreach (T item in colors.Where(a => a.IsSelect == null || (IsIncludedSimilar && a.IsSelect == true)).ToList())
+                {
+                    Reset(item);
+                }
+            }
+            Utilities.IsResetColor = false;
+            int countSelected = colors.Count(a => a.IsSelect == true);
+            IsEnabledSimilar = countSelected == 1;
+            if (countSelected == colors.Count && IsExcluded && IsFlagNotChangeExcluded)
+            {
+                IsExcluded = false;
+            }
+            IsEnabledExcluded = countSelected != colors.Count;
+            if (IsExcluded)
+            {
+                items.Add(new FilterDataItem { DisplayText = Properties.Resources.ExcludeSelectedColor, ValueText = "yes", Category = category });
+            }
         }
 
         protected void DataItemSelectionChanged(List<FilterDataItem> listItemChanged)

@@ -335,7 +335,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 containerCodeListViewModels.IsContainerListScreen = true;
                 // The AI server list handed in only holds servers with a camera that has the
                 // container capability.
-                ContainerCodeEditWindow containerCodeEditWindow = new(containerCodeListViewModels, isAdd: true);
+                ContainerCodeEditWindow containerCodeEditWindow = new(containerCodeListViewModels, isNewRegistration: true);
                 containerCodeEditWindow.ShowDialog();
             }
             catch (Exception ex)
@@ -367,7 +367,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 ocrCodeListViewModel.AIServerSelectedItem = ocrThumbnail.CameraInfo.AIServerName;
                 ocrCodeListViewModel.IsNotPopup = false;
                 ocrCodeListViewModel.IsOCRCodeListScreen = true;
-                OCRCodeEditWindow ocrCodeEditWindow = new(ocrCodeListViewModel, isAdd: true);
+                OCRCodeEditWindow ocrCodeEditWindow = new(ocrCodeListViewModel, isNewRegistration: true);
                 ocrCodeEditWindow.ShowDialog();
 
             }
@@ -416,7 +416,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 licensePlateListViewModel.AIServerSelectedItem = lprThumbnail.CameraInfo.AIServerName;
                 licensePlateListViewModel.IsNotPopup = false;
                 licensePlateListViewModel.IsLicensePlateListScreen = true;
-                LicensePlateEditWindow licensePlateEditWindow = new(licensePlateListViewModel, isAdd: true);
+                LicensePlateEditWindow licensePlateEditWindow = new(licensePlateListViewModel, isNewRegistration: true);
                 Utilities.ShowDialog(licensePlateEditWindow);
             }
             catch (Exception ex)

@@ -700,6 +700,9 @@ namespace DraroDex.Plugins.OSS.ViewModels
         #endregion
 
         #region Constructor
+        /// <summary>The app type of the codes this list reads and writes on the licence-plate routes.</summary>
+        protected virtual SystemType CodeAppType => SystemType.Genesis;
+
         public OCRCodeListViewModel(List<string> serverList)
         {
             if (_LicensePlateItems == null)
@@ -877,7 +880,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             CameraOCRWatchlistModel.IsExpandMapContainer = false;
             CameraOCRWatchlistModel.CameraBorderthickness = FilterBorderThicknessStyle.Both;
 
-            CameraOCRWatchlistModel.CreateCameraSupportedList(PluginWorkspaceType.OCRWatchlistMenu, SystemType.Genesis, serverName);
+            CameraOCRWatchlistModel.CreateCameraSupportedList(PluginWorkspaceType.OCRWatchlistMenu, CodeAppType, serverName);
             // The selection count starts from 0 for each server.
             CameraOCRWatchlistModel.TotalCameraSelected = 0;
 
@@ -955,11 +958,11 @@ namespace DraroDex.Plugins.OSS.ViewModels
         /// The request always carries the lower-cased app type. Plate number, expiry and group are
         /// added only when the user set them.
         /// </summary>
-        private GetLicensePlateRequest GetLicensePlateRequest()
+        protected virtual GetLicensePlateRequest GetLicensePlateRequest()
         {
             GetLicensePlateRequest licensePlateRequest = new GetLicensePlateRequest();
 
-            licensePlateRequest.AppType = SystemType.Genesis.ToString().ToLower();
+            licensePlateRequest.AppType = CodeAppType.ToString().ToLower();
 
             if (!String.IsNullOrWhiteSpace(FilterLicensePlateVM.LicensePlateNumber))
             {
@@ -1090,6 +1093,15 @@ namespace DraroDex.Plugins.OSS.ViewModels
                         plateItem.IsExpiredDateItem = (plateItem.ExpireDate != null);
                         plateItem.DeleteType = watchList.DeleteType;
                         plateItem.MultiAIServerName = AIServerSelectedItem;
+                        // The plate and container lists share this route and carry their own fields.
+                        plateItem.Country = watchList.Country;
+                        plateItem.IssuingEntity = watchList.IssuingEntity;
+                        plateItem.OwnerFirstName = watchList.OwnerFirstName;
+                        plateItem.OwnerLastName = watchList.OwnerLastName;
+                        plateItem.Image = watchList.Image;
+                        plateItem.SizeCode = watchList.SizeCode;
+                        plateItem.OwnerCity = watchList.OwnerCity;
+                        plateItem.OwnerCompany = watchList.OwnerCompany;
 
                         Application.Current.Dispatcher.Invoke((Action)(() =>
                         {
@@ -1301,6 +1313,14 @@ namespace DraroDex.Plugins.OSS.ViewModels
                             plateItem.IsExpiredDateItem = (plateItem.ExpireDate != null);
                             plateItem.DeleteType = watchList.DeleteType;
                             plateItem.MultiAIServerName = AIServerSelectedItem;
+                            plateItem.Country = watchList.Country;
+                            plateItem.IssuingEntity = watchList.IssuingEntity;
+                            plateItem.OwnerFirstName = watchList.OwnerFirstName;
+                            plateItem.OwnerLastName = watchList.OwnerLastName;
+                            plateItem.Image = watchList.Image;
+                            plateItem.SizeCode = watchList.SizeCode;
+                            plateItem.OwnerCity = watchList.OwnerCity;
+                            plateItem.OwnerCompany = watchList.OwnerCompany;
 
                             // The grid is bound to LicensePlateItems, so items are added and
                             // counted on the dispatcher thread. The collection is never changed
@@ -1539,7 +1559,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         }
 
         #endregion
-        private SetLicensePlateRequest CreateBodyContentRequest(LicensePlateItem item, string csvFile=null)
+        protected virtual SetLicensePlateRequest CreateBodyContentRequest(LicensePlateItem item, string csvFile=null)
         {
             SetLicensePlateRequest setLicensePlateRequest = null;
 
@@ -1746,7 +1766,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                         this.OCRCodeItemSelected.Remarks = this.OCRCodeItemSelected.Remarks.Trim();
                     }
 
-                    this.OCRCodeItemSelected.AppType = SystemType.Genesis.ToString();
+                    this.OCRCodeItemSelected.AppType = CodeAppType.ToString();
                     SetLicensePlateRequest setLicensePlateRequest = this.CreateBodyContentRequest(OCRCodeItemSelected);
                     if (setLicensePlateRequest != null)
                     {
@@ -2028,7 +2048,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         {
             DataItem preGroupSelected = this.SelectedGroupFilter;
             //create viewmodel to get groups from server
-            LPRGroupManageVM = new LPRGroupViewModel(serverName, SystemType.Genesis.ToString(), false);
+            LPRGroupManageVM = new LPRGroupViewModel(serverName, CodeAppType.ToString(), false);
             this.FilterLicensePlateVM.Groups.Clear();
             string preGroupName = string.Empty;
             if (OCRCodeItemSelected != null)

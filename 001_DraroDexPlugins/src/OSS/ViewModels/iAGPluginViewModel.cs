@@ -145,6 +145,16 @@ namespace DraroDex.Plugins.OSS.ViewModels
 		{
 			Utilities.SetPluginLanguage();
 			Utilities.LoadLibs();
+			// The container owner lists (country, city, company) feed the container filter,
+			// the container registration and the CSV import; a missing map file is only logged.
+			try
+			{
+				ContainerMapHelper.LoadContainerMapInformation();
+			}
+			catch (Exception ex)
+			{
+				Utilities.WriteLogException(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
+			}
 			// The event filter is scoped to the current user's name.
 			this.EventViewModel = new DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.PastEventFilterSectionViewModel(DraroDexFactory.CurrentUser.UserName);
 			this.EventView = new DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls.PastEventFilterSectionView

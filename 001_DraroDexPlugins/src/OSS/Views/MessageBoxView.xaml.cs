@@ -52,7 +52,7 @@ namespace DraroDex.Plugins.OSS.Views
         /// the plugin name.
         /// </summary>
         public MessageBoxView(string message1, string strTitle, Constants.MessageLayoutType layoutType = Constants.MessageLayoutType.OKLayout
-            , string message2 = null, bool warning = true, string message3 = null, bool isWarning = false)
+            , string message2 = null, bool warning = true, string message3 = null, bool isWarning = false, bool hasHideTopRow = false)
         {
             InitializeComponent();
             txtMessageContentOne.Text = message1;
@@ -91,6 +91,10 @@ namespace DraroDex.Plugins.OSS.Views
             if (isWarning)
             {
                 InvalidIcon.Fill = (Brush)new BrushConverter().ConvertFrom("#fad06b");
+            }
+            if (hasHideTopRow)
+            {
+                HeaderRow.Visibility = System.Windows.Visibility.Collapsed;
             }
             // Keeps this message box above other windows. Only this constructor sets it.
             Topmost = true;

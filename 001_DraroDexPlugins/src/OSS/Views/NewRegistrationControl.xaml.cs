@@ -1,3 +1,4 @@
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.ViewModels;
 using System;

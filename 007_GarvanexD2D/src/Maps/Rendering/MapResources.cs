@@ -173,7 +173,7 @@ namespace Garvanex.D2D.Maps
         /// </summary>
         private static System.Drawing.Bitmap GetLibraryIcon(string iconId)
         {
-            Garvanex.Controls.ImageType type;
+            Garvanex.ImageType type;
             if (!Enum.TryParse(iconId, out type))
             {
                 return null;

@@ -1,4 +1,3 @@
-using Garvanex.Shell.Controls.BulkEdit;
 
 namespace Garvanex.Shell.Views.BulkEdit.Channel
 {

@@ -3,22 +3,13 @@ using System.Drawing;
 using System.Windows.Forms;
 using Garvanex.Shell.Properties;
 using Garvanex.Controls;
-using Garvanex.Controls.BaseControls;
 using Garvanex.Controls.BaseUserControls;
 using Garvanex.Controls.Controls;
-using Garvanex.Controls.EditDropDowns;
 using Garvanex.Controls.Helpers;
-using Garvanex.Controls.Images;
 using Garvanex.Controls.Layouts;
-using Garvanex.Controls.ScaleManager;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Commands;
-using Garvanex.Infrastructure.Common;
-using Garvanex.Infrastructure.Configuration;
-using Garvanex.Infrastructure.Security;
 using Garvanex.Infrastructure.Validation;
-using Garvanex.Maps.Common;
 
 namespace Garvanex.Shell.Views.BulkEdit.Device;
 

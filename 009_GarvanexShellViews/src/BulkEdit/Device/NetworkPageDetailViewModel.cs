@@ -1,7 +1,6 @@
 using System.Linq;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
-using Garvanex.Communication.CentralServerClient;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Views;

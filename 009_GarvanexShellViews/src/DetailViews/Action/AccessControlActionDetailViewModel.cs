@@ -7,14 +7,11 @@ using System.Windows.Forms;
 using CentralServer;
 
 using Garvanex.Controls.Grids.Helpers;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Extensions.Ui;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Validation;
-using Garvanex.Shell.Models;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Views;

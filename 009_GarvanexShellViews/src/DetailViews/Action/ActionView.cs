@@ -1,5 +1,4 @@
 using System;
-using Garvanex.CentralServerModelTypes;
 using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;

@@ -5,13 +5,11 @@ using System.Linq;
 using System.Threading;
 using CentralServer;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;
-using Garvanex.Shell.Views.MaintenanceViews.ServerMaintenanceViews.ServerViewModels;
 
 namespace Garvanex.Shell.Views.DetailViews.Action
 {

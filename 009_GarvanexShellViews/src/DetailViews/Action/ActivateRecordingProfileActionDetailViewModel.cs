@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Linq.Expressions;
 using CentralServer;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;

@@ -6,8 +6,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
-using Garvanex.Data.Validation.PropertyExpressions;
 
 namespace Garvanex.Shell.Views.DetailViews.Action
 {

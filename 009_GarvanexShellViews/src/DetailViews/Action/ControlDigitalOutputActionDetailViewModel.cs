@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using CentralServer;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;

@@ -5,7 +5,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Data;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using CentralServer;
 
 namespace Garvanex.Shell.Views.DetailViews.Action

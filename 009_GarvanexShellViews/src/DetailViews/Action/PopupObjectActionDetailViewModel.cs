@@ -3,7 +3,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using CentralServer;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;

@@ -4,7 +4,6 @@ using CentralServer;
 using CentralServer.Intents.Integration;
 using CentralServerViews.ViewModels.Action;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;

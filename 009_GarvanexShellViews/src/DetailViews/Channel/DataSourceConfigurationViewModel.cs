@@ -11,7 +11,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
-using Garvanex.Shell.Helpers.Rendering;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell.Models;
 using Garvanex.Shell.Properties;
 using VMSManagedDevices.Serialization;
 using VMSManagedDevices.Serialization.Data;

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Garvanex.Resources;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 

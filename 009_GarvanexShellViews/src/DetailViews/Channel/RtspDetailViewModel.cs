@@ -7,6 +7,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using VMSManagedDevices.Serialization;
 using VMSManagedDevices.Serialization.Data;
+using CentralServer;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;

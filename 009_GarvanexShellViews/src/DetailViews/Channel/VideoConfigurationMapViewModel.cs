@@ -1,6 +1,4 @@
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Helpers;
-using Garvanex.Infrastructure.Requests;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;
 using CentralServer;

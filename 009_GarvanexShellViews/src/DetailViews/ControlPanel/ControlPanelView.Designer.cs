@@ -1,14 +1,10 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
-using Garvanex.Drawing.D2d;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews.Users;
-using Garvanex.Shell.Windows;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Windows.Forms;
 using CentralServer;
-using Garvanex.AvaloniaIntegration;
 using Garvanex.Views;
 using ViewWrapper = Garvanex.Views.ViewWrapper;
 

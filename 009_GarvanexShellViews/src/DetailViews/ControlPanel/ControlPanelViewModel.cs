@@ -7,26 +7,16 @@ using CentralServer.BaseTypes.Serialization;
 using CentralServer.Serialization.Internal;
 using ControlPanels;
 using ControlPanels.Managed;
-using Garvanex.ActionCenter.Managed.Serialization;
-using Garvanex.Core.Data.Processes;
 using Garvanex.D2D;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Properties;
-using Garvanex.Scheduling;
 using Garvanex.Shell.Views.DetailViews.AnalyticsDefinitions.Analytics.Meta;
 using Garvanex.Shell.Helpers;
-using Garvanex.Shell.Renderers;
-using Garvanex.Shell.Views.Windows;
-using Garvanex.SystemReports.Serialization.Internal;
 using Garvanex.Views;
-using Garvanex.Windows.Forms;
 using ManagedUtilities;
 using Managed.WebUtilities;
 using Newtonsoft.Json;
 using CentralServer.RemoteAccess;
-using Garvanex.Data.CentralServerIntegration;
-using Garvanex.VmsDataServer.Serialization.Internal;
 
 namespace Garvanex.Shell.Views.DetailViews.ControlPanel
 {

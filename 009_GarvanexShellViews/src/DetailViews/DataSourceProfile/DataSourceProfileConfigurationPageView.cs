@@ -10,7 +10,6 @@ using Garvanex.Controls.Layouts;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Tools;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Bindings;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;

@@ -1,12 +1,8 @@
 using System;
 using System.Windows.Forms;
-using Garvanex.Controls.Common;
-using Garvanex.Shell.Models;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Controls.Controls;
 using Garvanex.Shell.Views.DetailViews;
-using Garvanex.Controls.Collections;
-using Garvanex.Controls.Gallery;
 using DevExpress.XtraGrid.Views.Layout;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;

@@ -8,7 +8,6 @@ using Garvanex.Controls.Helpers;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Resources;
 using Garvanex.Views;
 
 using VMSManagedDevices.Serialization.Data;

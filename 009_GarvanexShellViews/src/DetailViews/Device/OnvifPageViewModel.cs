@@ -5,7 +5,6 @@ using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Validation;
-using Garvanex.Resources.Properties;
 using CentralServer;
 using VMSManagedDevices.Serialization;
 using VMSManagedDevices.Serialization.Data;

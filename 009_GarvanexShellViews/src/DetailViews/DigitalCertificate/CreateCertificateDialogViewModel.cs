@@ -3,7 +3,6 @@ using System.Linq.Expressions;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Properties;
 using Garvanex.Infrastructure.Validation;
 using ICommand = Garvanex.Infrastructure.Bindings.Commands.ICommand;
 using Resources = Garvanex.Shell.Properties.Resources;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Properties;
 using Garvanex.Infrastructure.Validation;
 using ICommand = Garvanex.Infrastructure.Bindings.Commands.ICommand;
 

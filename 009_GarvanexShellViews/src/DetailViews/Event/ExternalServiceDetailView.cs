@@ -1,7 +1,6 @@
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Editors.CustomIconTextEdit;
 using Garvanex.Controls.Helpers;
-using Garvanex.Controls.Helpers.LookupHelpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
 using Garvanex.Shell.Helpers;

@@ -3,7 +3,6 @@ using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.ViewModels.DetailViewModels.Event;
 using Garvanex.Shell.Helpers;
 using CentralServer;
 using System;

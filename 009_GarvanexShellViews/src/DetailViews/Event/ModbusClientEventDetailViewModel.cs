@@ -9,7 +9,6 @@ using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
-using Garvanex.Data.Localization;
 using Modbus.Managed;
 
 namespace Garvanex.Shell.Views.DetailViews.Event

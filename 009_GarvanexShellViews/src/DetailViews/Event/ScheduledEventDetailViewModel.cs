@@ -4,7 +4,6 @@ using System.Linq;
 using CentralServer;
 using Garvanex.Controls.UserControls;
 using Garvanex.Data;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;

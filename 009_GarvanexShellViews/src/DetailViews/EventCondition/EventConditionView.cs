@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Resources;
 using Garvanex.Shell.Properties;
 using Garvanex.Views;
 

@@ -4,7 +4,6 @@ using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Helpers;
 using Garvanex.Views.Grids;
-using Garvanex.Views.Helpers;
 using Garvanex.Data;
 
 namespace Garvanex.Shell.Views.DetailViews.EventSchedule

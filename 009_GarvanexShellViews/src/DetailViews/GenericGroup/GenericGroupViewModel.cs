@@ -2,7 +2,6 @@ using CentralServer;
 using CentralServerClient;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Models;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.DetailViews.Shared.Groups;

@@ -19,7 +19,7 @@ namespace Garvanex.Shell.Views.DetailViews.LayoutTemplate
 			ViewInfos.Add(PageViewType.Details, new ViewInfo
 			{
 				Text = Resources.LayoutTemplateView_Text,
-				ImageType = Garvanex.Controls.ImageType.Edit,
+				ImageType = Garvanex.ImageType.Edit,
 				ViewGenerator = vm =>
 				{
 					layoutTemplateDetailView.ViewModel = vm;

@@ -7,7 +7,6 @@ using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Exceptions;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Data.Utils;
 
 namespace Garvanex.Shell.Views.DetailViews.Map
 {

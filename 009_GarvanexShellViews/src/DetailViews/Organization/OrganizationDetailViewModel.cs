@@ -1,4 +1,3 @@
-using Garvanex.Infrastructure.Props;
 using Garvanex.Infrastructure.Validation;
 using CentralServer;
 using CentralServer.BrokerMessages;

@@ -10,7 +10,6 @@ using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Data;
 using Garvanex.Controls.Helpers;
 using Garvanex.Shell.Helpers;
-using Garvanex.Shell.Providers;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Properties;
 

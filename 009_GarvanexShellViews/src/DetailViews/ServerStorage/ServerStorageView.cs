@@ -1,9 +1,7 @@
 using BindingFoundation;
 using CentralServer;
-using Garvanex.Client;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Views;
-using Garvanex.Tools;
 using Garvanex.Shell.Views.Common;
 
 namespace Garvanex.Shell.Views.DetailViews.ServerStorage

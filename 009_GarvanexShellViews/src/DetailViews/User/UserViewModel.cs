@@ -5,7 +5,6 @@ using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Views.DetailViews.Shared.Contacts;
 using Garvanex.Shell.Views.DetailViews.Shared.Groups;
-using Garvanex.Shell.Views.ListViews;
 using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.DetailViews.User

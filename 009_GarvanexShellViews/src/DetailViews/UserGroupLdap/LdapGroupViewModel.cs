@@ -1,4 +1,3 @@
-using Garvanex.Client;
 using Garvanex.Data;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews.Shared;

@@ -11,7 +11,6 @@ using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Tools;
-using Garvanex.Resources;
 
 namespace Garvanex.Shell.Views.DetailViews.WebPage
 {

@@ -1,15 +1,5 @@
 using System.Drawing;
-using Garvanex.Infrastructure.Bindings.Converters;
-using Garvanex.Infrastructure.Bindings.Reflection;
-using Garvanex.Infrastructure.Bindings.Validation;
-using Garvanex.Shell.Services.RestClientService.Core.Response;
-using Garvanex.Shell.Services.RestClientService.Configuration.Resources;
-using Garvanex.Infrastructure.SimpleValidation;
-using Garvanex.Shell.Services.RestClientService.Core.Client;
-using Garvanex.Shell.Services.RestClientService.Configuration.Requests;
-using Garvanex.Controls.UiGlobals;
 using Garvanex.Shell.Properties;
-using DraroDex.Centralserver.Datastructures.Backup;
 
 namespace Garvanex.Shell.Views.MainView.AutomatedBackupConfiguration
 {

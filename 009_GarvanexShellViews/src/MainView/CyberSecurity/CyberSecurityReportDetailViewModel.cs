@@ -10,7 +10,6 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
 
     using Garvanex.Infrastructure.Extensions;
     using Garvanex.Shell.Helpers;
-    using Garvanex.Shell.Views.Common.Actions;
     using Garvanex.Shell.Views.TableViews;
 
     /// <summary>

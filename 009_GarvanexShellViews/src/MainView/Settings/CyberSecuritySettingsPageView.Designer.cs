@@ -83,7 +83,7 @@ namespace Garvanex.Shell.Views.MainView.Settings
             // 
             // _showSyberSecurityWarnings
             // 
-            _showSyberSecurityWarnings.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.GarvanexCheckEditAlternative;
+            _showSyberSecurityWarnings.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.GarvanexCheckEditAlternative;
             _showSyberSecurityWarnings.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.SX10;
             resources.ApplyResources(_showSyberSecurityWarnings, "_showSyberSecurityWarnings");
             ((System.Windows.Forms.Control)_showSyberSecurityWarnings).Name = "_showSyberSecurityWarnings";
@@ -94,7 +94,7 @@ namespace Garvanex.Shell.Views.MainView.Settings
             // _showMonitoringWarningsLabel
             // 
             resources.ApplyResources(_showMonitoringWarningsLabel, "_showMonitoringWarningsLabel");
-            _showMonitoringWarningsLabel.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.GarvanexRichLabelStyle;
+            _showMonitoringWarningsLabel.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.GarvanexRichLabelStyle;
             _showMonitoringWarningsLabel.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.LX19;
             this._showMonitoringWarningsLabel.Name = "_showMonitoringWarningsLabel";
             // 

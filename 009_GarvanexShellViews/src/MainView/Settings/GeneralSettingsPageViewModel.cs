@@ -208,7 +208,7 @@ namespace Garvanex.Shell.Views.MainView.Settings
             // Yields false when there is no server policy object or no system policies.
             // SingleOrDefault throws if more than one policy object exists.
             return Globals.CurrentSession.DataReader
-                .GetData(CSObjectTypes.PolicyTypeServer)
+                .GetData(new List<CSObjectTypes> { CSObjectTypes.Policies })
                 .GetReadOnlyEntityMap<Policies>()
                 .Values
                 .SingleOrDefault()
@@ -232,7 +232,7 @@ namespace Garvanex.Shell.Views.MainView.Settings
         private UpdateResult WriteEnableFolders(bool value, bool handleFolderAccessError)
         {
             var policies = Globals.CurrentSession.DataReader
-                .GetData(CSObjectTypes.PolicyTypeServer)
+                .GetData(new List<CSObjectTypes> { CSObjectTypes.Policies })
                 .GetReadOnlyEntityMap<Policies>()
                 .Values
                 .SingleOrDefault()
@@ -247,12 +247,12 @@ namespace Garvanex.Shell.Views.MainView.Settings
             systemPolicies.SystemConfigurationFlags = systemPolicies.SystemConfigurationFlags.SetFlag(SystemConfigurationFlags.EnableFolders, value);
             policies.SetSystemPolicies(systemPolicies);
 
-            return Utils.UpdateObjects(
+            return Common.Utils.UpdateObjects(
                 new UpdateRequest
                 {
                     UpdateRequestObjects = { policies.ToUpdateRequestObject() },
                 },
-                handleFolderAccessError: !handleFolderAccessError
+                isErrorHandled: !handleFolderAccessError
                     ? null
                     : (_, response) => SystemFolderAccessRecoveryHelper.IsFoldersCannotBeDisabledError(response));
         }
@@ -367,7 +367,7 @@ namespace Garvanex.Shell.Views.MainView.Settings
                 return true;
             }
 
-            var response = Utils.UpdateObjects(request);
+            var response = Common.Utils.UpdateObjects(request);
             return response is { ErrorCode: 0 };
         }
     }

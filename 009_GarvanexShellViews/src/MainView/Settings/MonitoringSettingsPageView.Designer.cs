@@ -104,13 +104,13 @@ namespace Garvanex.Shell.Views.MainView.Settings
             // _resetMonitoringWarnigns
             // 
             resources.ApplyResources(_resetMonitoringWarnigns, "_resetMonitoringWarnigns");
-            _resetMonitoringWarnigns.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.GarvanexRedSimpleButtonAlternative0;
+            _resetMonitoringWarnigns.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.GarvanexRedSimpleButtonAlternative0;
             _resetMonitoringWarnigns.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.SX26;
             this._resetMonitoringWarnigns.Name = "_resetMonitoringWarnigns";
             // 
             // _showMonitoringWarnings
             // 
-            _showMonitoringWarnings.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.GarvanexCheckEditAlternative;
+            _showMonitoringWarnings.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.GarvanexCheckEditAlternative;
             _showMonitoringWarnings.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.SX10;
             resources.ApplyResources(_showMonitoringWarnings, "_showMonitoringWarnings");
             ((System.Windows.Forms.Control)_showMonitoringWarnings).Name = "_showMonitoringWarnings";
@@ -121,7 +121,7 @@ namespace Garvanex.Shell.Views.MainView.Settings
             // _showMonitoringWarningsLabel
             // 
             resources.ApplyResources(_showMonitoringWarningsLabel, "_showMonitoringWarningsLabel");
-            _showMonitoringWarningsLabel.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.GarvanexRichLabelStyle;
+            _showMonitoringWarningsLabel.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.GarvanexRichLabelStyle;
             _showMonitoringWarningsLabel.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.LX19;
             this._showMonitoringWarningsLabel.Name = "_showMonitoringWarningsLabel";
             // 

@@ -1,8 +1,6 @@
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
-using Garvanex.Controls.Splitters;
-using Garvanex.Resources;
 
 namespace Garvanex.Shell.Views.MainView.Settings
 {

@@ -1,12 +1,10 @@
 using Garvanex.Controls.NavBar;
-using Garvanex.Infrastructure.Threading;
-using Garvanex.Resources.Translating;
 using Garvanex.Views;
 using static Garvanex.Shell.Events;
-using Garvanex.Presentation;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Data;
+using CentralServer;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Properties;
 

@@ -4,6 +4,11 @@ namespace Garvanex.Shell.Views.TableViews.Configuration
 {
   public abstract class ConfigurationResourceTableViewModel<T> : ResourceTableViewModel<T> where T : ResourceTableItem
   {
+    protected ConfigurationResourceTableViewModel(bool isFolderFilterSupported = false, bool supportsNotification = false)
+      : base(isFolderFilterSupported, supportsNotification)
+    {
+    }
+
     /// <summary>
     /// Maps each resource type to the view that lists it; unmapped types return None, which means
     /// the edit dialog opens instead.

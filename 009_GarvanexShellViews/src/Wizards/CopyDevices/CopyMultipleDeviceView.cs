@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Garvanex.Controls.NavBar;
 using Garvanex.Controls.NavBar.NavigationTree;
-using Garvanex.Controls.UserControls.GarvanexViewHeaderControl;
+using static Garvanex.Controls.UserControls.GarvanexViewHeaderControl;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Helpers;
@@ -247,7 +247,7 @@ namespace Garvanex.Shell.Views.Wizards.CopyDevices
             // View may be null if CreateView produced none. The handler then sets e.ViewModel to
             // null.
             var curView = _gridViewInfos[e.ViewType].View;
-            ViewCollection2.SelectedControl = curView;
+            ViewCollection2.SelectedControl = (Control) curView;
             // The chosen view's model is passed back through the event args to the view model
             // raising it.
             e.ViewModel = curView?.ViewModel;
@@ -257,7 +257,7 @@ namespace Garvanex.Shell.Views.Wizards.CopyDevices
         private void ViewModel_ActiveViewChanged(object sender, ViewChangedEventArgs<MultipleDeviceViewType> e)
         {
             var curView = _viewInfos[e.ViewType].View;
-            ViewCollection1.SelectedControl = curView;
+            ViewCollection1.SelectedControl = (Control) curView;
             // This passes the shown page's view model back, or null when the page has no view.
             e.ViewModel = curView?.ViewModel;
         }
@@ -268,7 +268,7 @@ namespace Garvanex.Shell.Views.Wizards.CopyDevices
             {
                 var viewInfo = _gridViewInfos[viewType];
                 viewInfo.CreateView();
-                ViewCollection2.Controls.Add(viewInfo.View);
+                ViewCollection2.Controls.Add((Control) viewInfo.View);
                 // Grid view models must implement IValidatableGridViewModel, or this cast throws.
                 // The indexer overwrites any earlier entry for the same type.
                 ViewModel.GridViewModelMap[viewType] = (IValidatableGridViewModel) viewInfo.View.ViewModel;
@@ -278,7 +278,7 @@ namespace Garvanex.Shell.Views.Wizards.CopyDevices
             {
                 var viewInfo = _viewInfos[viewType];
                 viewInfo.CreateView();
-                ViewCollection1.Controls.Add(viewInfo.View);
+                ViewCollection1.Controls.Add((Control) viewInfo.View);
                 // Page view models must derive from MultipleDevicesPageViewModel, or this cast
                 // throws.
                 ViewModel.ViewModelMap[viewType] = (MultipleDevicesPageViewModel) viewInfo.View.ViewModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Garvanex.Controls.NavBar;
-using Garvanex.Drawing;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Shell.Helpers;

@@ -3,7 +3,6 @@ using Garvanex.Controls.NavBar.NavigationTree;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities.Controls;
-using Garvanex.Localization;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews;

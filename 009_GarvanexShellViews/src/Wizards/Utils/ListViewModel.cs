@@ -4,6 +4,7 @@ namespace Garvanex.Shell.Views.Wizards.Utils
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using Garvanex.Infrastructure.Bindings;
+	using Garvanex.Shell.Views.TableViews;
 
 	/// <summary>
 	/// List view model whose Current setter raises CurrentChanged only when the value actually

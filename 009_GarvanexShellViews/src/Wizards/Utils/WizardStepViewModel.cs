@@ -170,7 +170,7 @@ namespace Garvanex.Shell.Views.Wizards.Utils
 			}
 			
             // The properties are set directly, so change events are raised here in one batch.
-            this.NotifyProperties();
+            this.NotifyProperties(true);
 
 			// True means the wizard may go to the next step. Failed, Cancelled and Unknown return
 			// false unless forced.
@@ -185,7 +185,7 @@ namespace Garvanex.Shell.Views.Wizards.Utils
 			// Brings the step back to its state before any run, so it can be run again.
 			Description = DefaultDescription;
 			State = WizardStepState.Unknown;
-			this.NotifyProperties();
+			this.NotifyProperties(true);
         }
 	}
 }

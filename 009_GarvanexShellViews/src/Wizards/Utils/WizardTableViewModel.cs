@@ -4,12 +4,9 @@ namespace Garvanex.Shell.Views.Wizards.Utils
 	using System.Collections.Generic;
 	using System.ComponentModel;
 	using Garvanex.Controls;
-	using Garvanex.Controls.Skins;
 	using Garvanex.Infrastructure.Bindings;
 	using Garvanex.Infrastructure.Bindings.Commands;
 	using Garvanex.Shell.Properties;
-	using Garvanex.Shell.Views.Groups;
-	using Garvanex.Shell.Views.Map;
 	using Garvanex.Views.Grids;
 
 	/// <summary>

@@ -12,6 +12,27 @@ namespace Garvanex.Controls.Grids.CustomTreeList
     public class TreeListViewBase : GarvanexXtraView
     {
         /// <summary>
+        /// The tree the view shows its items in (filling the view); derived views set up its columns.
+        /// </summary>
+        protected readonly GarvanexTreeList2 _tree;
+
+        public TreeListViewBase()
+        {
+            _tree = new GarvanexTreeList2 { Dock = System.Windows.Forms.DockStyle.Fill, Name = "_tree" };
+            Controls.Add(_tree);
+        }
+
+        /// <summary>
+        /// A view that brings its own tree shows that one in place of <see cref="_tree"/>.
+        /// </summary>
+        protected override void OnControlAdded(System.Windows.Forms.ControlEventArgs e)
+        {
+            base.OnControlAdded(e);
+            if (e.Control is TreeList && !ReferenceEquals(e.Control, _tree) && Controls.Contains(_tree))
+                Controls.Remove(_tree);
+        }
+
+        /// <summary>
         /// Expands every node once the data is shown.
         /// </summary>
         public bool AutoExpand { get; set; }

@@ -18,6 +18,7 @@ namespace Garvanex.Controls.Grids.Helpers
         private IFormatProvider _formatter;
         private string _format;
         private bool _isAllowed = true;
+        private readonly List<Action<GridColumnBinder>> _visibleConfigurations = new List<Action<GridColumnBinder>>();
 
         internal GridColumnBinder(GridViewBinder owner, GridColumn column, GridColumnType type)
         {
@@ -105,6 +106,15 @@ namespace Garvanex.Controls.Grids.Helpers
         }
 
         /// <summary>
+        /// Whether the user can sort the grid by this column.
+        /// </summary>
+        public GridColumnBinder Sort(bool sortable)
+        {
+            GridColumn.OptionsColumn.AllowSort = sortable ? DefaultBoolean.True : DefaultBoolean.False;
+            return this;
+        }
+
+        /// <summary>
         /// Searches the column's values as this formatter turns them into text.
         /// </summary>
         public GridColumnBinder SearchWith(IFormatProvider formatter)
@@ -151,6 +161,24 @@ namespace Garvanex.Controls.Grids.Helpers
         {
             action(this);
             return this;
+        }
+
+        /// <summary>
+        /// Settings applied once the column is placed in the grid (after the binder has shown it), for example to keep
+        /// a bound column hidden.
+        /// </summary>
+        public GridColumnBinder AddVisibleConfiguration(Action<GridColumnBinder> configure)
+        {
+            _visibleConfigurations.Add(configure);
+            if (GridColumn.View != null)
+                configure(this);
+            return this;
+        }
+
+        internal void ApplyVisibleConfigurations()
+        {
+            foreach (var configure in _visibleConfigurations)
+                configure(this);
         }
 
         public GridColumnBinder GetGridColumn(out GridColumn column)

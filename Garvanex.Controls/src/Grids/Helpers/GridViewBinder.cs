@@ -99,6 +99,14 @@ namespace Garvanex.Controls.Grids.Helpers
             return binder;
         }
 
+        /// <summary>
+        /// A column of an integer field of the rows (an id, a count), captioned with the field's name.
+        /// </summary>
+        public GridColumnBinder NewIntegerColumn<TItem>(Expression<Func<TItem, int>> selector)
+        {
+            return NewColumn(GridColumnType.Text, GetPath(selector), 75, selector);
+        }
+
         public GridColumnBinder NewTextColumn<TItem, TValue>(string caption, int width, Expression<Func<TItem, TValue>> selector)
         {
             return NewColumn(GridColumnType.Text, caption, width, selector);
@@ -141,6 +149,7 @@ namespace Garvanex.Controls.Grids.Helpers
                 _view.Columns.Add(column.GridColumn);
                 if (column.IsAllowed)
                     column.GridColumn.VisibleIndex = _view.Columns.Count(c => c.Visible) - 1;
+                column.ApplyVisibleConfigurations();
             }
 
             return this;
@@ -156,8 +165,15 @@ namespace Garvanex.Controls.Grids.Helpers
         /// </summary>
         public GridColumn GetColumn<TItem, TValue>(Expression<Func<TItem, TValue>> selector)
         {
-            var path = GetPath(selector);
-            return _view.Columns.Cast<GridColumn>().FirstOrDefault(c => c.FieldName == path);
+            return GetColumn(GetPath(selector));
+        }
+
+        /// <summary>
+        /// The column bound to the field (property path), null when the grid has none.
+        /// </summary>
+        public GridColumn GetColumn(string fieldName)
+        {
+            return _view.Columns.Cast<GridColumn>().FirstOrDefault(c => c.FieldName == fieldName);
         }
 
         /// <summary>

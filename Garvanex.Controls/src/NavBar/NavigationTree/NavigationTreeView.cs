@@ -112,11 +112,14 @@ namespace Garvanex.Controls.NavBar.NavigationTree
 
         private TreeNode CreateItemNode(INavBarItem item)
         {
-            var text = item.IsNotificationVisible && !string.IsNullOrEmpty(item.Notification) ? item.Text + " (" + item.Notification + ")" : item.Text;
+            var notification = item.IsNotificationVisible ? item.Notification?.CriticalText ?? item.Notification?.WarningText : null;
+            var text = string.IsNullOrEmpty(notification) ? item.Text : item.Text + " (" + notification + ")";
             var node = new TreeNode(text ?? string.Empty) { Tag = item, ImageKey = item.ImageType.ToString(), SelectedImageKey = item.ImageType.ToString() };
 
             if (!item.IsEnabled)
                 node.ForeColor = UiGlobals.DisabledTextColor;
+            else if (item.IsNotificationVisible && !string.IsNullOrEmpty(item.Notification?.CriticalText))
+                node.ForeColor = Color.Firebrick;
             else if (item.ForeColor != Color.Empty)
                 node.ForeColor = item.ForeColor;
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
+using DevExpress.XtraEditors.DXErrorProvider;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 
@@ -23,7 +24,7 @@ namespace Garvanex.Views.Grids
     /// errors are read per property through <see cref="IDataErrorInfo"/>. Without a validator the row is
     /// always valid.
     /// </summary>
-    public class ValidatableGridItem : ViewModel, IValidatableGridItem
+    public class ValidatableGridItem : ViewModel, IValidatableGridItem, IDXDataErrorInfo
     {
         private readonly IValidator _validator;
         private ValidationResult _validationResult;
@@ -45,6 +46,37 @@ namespace Garvanex.Views.Grids
 
         string IDataErrorInfo.this[string columnName] =>
             string.Join(Environment.NewLine, ValidationResult.ValidationErrors.Where(x => x.PropertyName == columnName).Select(x => x.Message));
+
+        /// <summary>
+        /// What the grid shows on a cell: the first error of the property, or else its warnings.
+        /// </summary>
+        public virtual void GetPropertyError(string propertyName, ErrorInfo info)
+        {
+            Describe(ValidationResult.ValidationErrors.Where(x => x.PropertyName == propertyName).ToList(), info);
+        }
+
+        /// <summary>
+        /// What the grid shows on the row: the first error, or else the warnings.
+        /// </summary>
+        public virtual void GetError(ErrorInfo info)
+        {
+            Describe(ValidationResult.ValidationErrors.ToList(), info);
+        }
+
+        private static void Describe(System.Collections.Generic.IList<ValidationError> errors, ErrorInfo info)
+        {
+            var error = errors.FirstOrDefault(x => x.IsError);
+            if (error != null)
+            {
+                info.ErrorText = error.Message;
+                info.ErrorType = ErrorType.Critical;
+            }
+            else if (errors.Count > 0)
+            {
+                info.ErrorText = string.Join(Environment.NewLine, errors.Select(x => x.Message));
+                info.ErrorType = ErrorType.Warning;
+            }
+        }
 
         protected override void OnUpdating()
         {

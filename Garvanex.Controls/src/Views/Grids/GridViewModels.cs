@@ -120,9 +120,20 @@ namespace Garvanex.Views.Grids
     }
 
     /// <summary>
+    /// A grid view model whose rows validate themselves, whatever their type (wizards keep their grids by this).
+    /// </summary>
+    public interface IValidatableGridViewModel : IBaseGridViewModel
+    {
+        /// <summary>
+        /// Whether every row is valid.
+        /// </summary>
+        bool IsValid { get; }
+    }
+
+    /// <summary>
     /// Grid view model over validated rows: valid when every row is valid.
     /// </summary>
-    public class GridViewModel<T> : BaseGridViewModel<T> where T : IValidatableGridItem
+    public class GridViewModel<T> : BaseGridViewModel<T>, IValidatableGridViewModel where T : IValidatableGridItem
     {
         public GridViewModel() : this(null)
         {

@@ -108,7 +108,7 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
             return true;
         }
 
-        private static bool TestAndUpdateServerConnection(ServerConnectionModel serverItem)
+        public static bool TestAndUpdateServerConnection(ServerConnectionModel serverItem)
         {
             var url = new StringBuilder();           
 

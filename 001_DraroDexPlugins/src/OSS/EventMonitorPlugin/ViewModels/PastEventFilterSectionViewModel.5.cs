@@ -302,6 +302,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
         private void GetCameraByCameraID(ref AICameraInfo aiCameraInfo, string cameraId)
         {
+            aiCameraInfo = ConvertToCameraInfo(cameraId, null);
         }
 
         private void DisplayAlertWorkspace(bool isSuccessfully, string message)

@@ -562,8 +562,8 @@ namespace DraroDex.Plugins.OSS.ViewModels.FaceSearch
         /// </summary>
         public void InitFaceSearchImage()
         {
-            WatchlistImage = BitmapToImageSource(DraroDex.Plugins.OSS.Properties.Resources.gender_unknown_2);
-            PhotoUpload = BitmapToImageSource(DraroDex.Plugins.OSS.Properties.Resources.gender_unknown_2);
+            WatchlistImage = BaseViewModel.BitmapToImageSource(DraroDex.Plugins.OSS.Properties.Resources.gender_unknown_2);
+            PhotoUpload = BaseViewModel.BitmapToImageSource(DraroDex.Plugins.OSS.Properties.Resources.gender_unknown_2);
             PhotoBase64String = null;
             IsWatchlistEmpty = true;
             IsPhotoUploadEmpty = true;
@@ -591,7 +591,7 @@ namespace DraroDex.Plugins.OSS.ViewModels.FaceSearch
             {
                 SelectedWatchlistId = faceRegisteredItem.MatchingListId;
                 WatchlistBase64String = faceRegisteredItem.Base64FaceImage;
-                WatchlistImage = (BitmapImage)Base64ToImage(faceRegisteredItem.Base64FaceImage);
+                WatchlistImage = (BitmapImage)BaseViewModel.Base64ToImage(faceRegisteredItem.Base64FaceImage);
                 SelectedTab = 0;
                 IsWatchlistEmpty = false;
             }
@@ -729,7 +729,7 @@ namespace DraroDex.Plugins.OSS.ViewModels.FaceSearch
                         {
                             SelectedWatchlistId = presetData.FacePreset.MatchingListId;
                             WatchlistBase64String = presetData.FacePreset.SearchThumbnail;
-                            WatchlistImage = (BitmapImage)Base64ToImage(presetData.FacePreset.SearchThumbnail);
+                            WatchlistImage = (BitmapImage)BaseViewModel.Base64ToImage(presetData.FacePreset.SearchThumbnail);
                             IsWatchlistEmpty = false;
                         }
                         else
@@ -753,7 +753,7 @@ namespace DraroDex.Plugins.OSS.ViewModels.FaceSearch
                         if (presetData.FacePreset.SearchThumbnail != null)
                         {
                             PhotoBase64String = presetData.FacePreset.SearchThumbnail;
-                            PhotoUpload = (BitmapImage)Base64ToImage(presetData.FacePreset.SearchThumbnail);
+                            PhotoUpload = (BitmapImage)BaseViewModel.Base64ToImage(presetData.FacePreset.SearchThumbnail);
 
                             // Coordinates are copied unconditionally. A preset saved without a
                             // region carries zeros, which keeps the region off.

@@ -1,3 +1,4 @@
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Common.CSVHelper;
 using DraroDex.Plugins.OSS.Common.Helper;
 using DraroDex.Plugins.OSS.Domain.Request.Common;
@@ -550,7 +551,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         }
                         GC.Collect();
                         GC.SuppressFinalize(this);
-                        Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess());
+                        Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess(), -1, -1);
                     }));
 
                     InitializeSearchLicensePlate(_CancelTokenSource);
@@ -589,7 +590,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                     _ViewModel.IsLoaded = true;
                     GC.Collect();
                     GC.SuppressFinalize(this);
-                    Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess());
+                    Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess(), -1, -1);
                 }));
             }
         }
@@ -792,7 +793,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         }
                         GC.Collect();
                         GC.SuppressFinalize(this);
-                        Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess());
+                        Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess(), -1, -1);
                     }));
 
                     DataGridColumn column = e.Column;
@@ -915,7 +916,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
             Dispose(true);
             GC.Collect();
             GC.SuppressFinalize(this);
-            Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess());
+            Utilities.SetProcessWorkingSetSize(Utilities.GetCurrentProcess(), -1, -1);
         }
         #endregion
 

@@ -6,7 +6,6 @@ using CentralServer;
 using CentralServerClient;
 using CentralServerClient.Data.Specialized;
 using Garvanex.Data;
-using Garvanex.Data.Metadata.Builder.Reflection;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;

@@ -1,5 +1,4 @@
 using Garvanex.Controls.BaseUserControls;
-using Garvanex.Controls.Bindings;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;

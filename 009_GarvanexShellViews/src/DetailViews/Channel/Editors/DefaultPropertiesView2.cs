@@ -9,7 +9,6 @@ using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Data;
 using Garvanex.Shell.Properties;
 using DevExpress.Skins;
 using DevExpress.Utils;

@@ -13,11 +13,9 @@ using VecSharpDX = SharpDX.Vector2;
 using D2DImage = SharpDX.Direct2D1.Bitmap;
 using GdiImage = System.Drawing.Image;
 using CentralServer;
-using Garvanex.Shell.Logs;
 using System.Collections.Generic;
 using System.Linq;
 using Garvanex.Data;
-using Garvanex.Shell.Views.Resources;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors {
     /// <summary>

@@ -10,8 +10,6 @@ using Garvanex.Shell.Properties;
 using System.Xml.Serialization;
 using System.IO;
 using System.Xml.Xsl;
-using Garvanex.Resources;
-using Garvanex.Data.Localization;
 using Garvanex.Infrastructure.Utililities;
 using Newtonsoft.Json.Converters;
 using System.Linq;

@@ -11,7 +11,6 @@ using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Serialization;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.PageHandlers.DetailViewHandlers;
 using CSDraroDexSerialization::DraroDex.Serialization;
 using CentralServer;
 using ICSClientLib;

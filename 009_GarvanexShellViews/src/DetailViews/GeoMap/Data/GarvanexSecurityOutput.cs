@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Garvanex.Data.Serialization.Converters;
 using Garvanex.Controls.Grids.CustomPropertyGrid;
 using Garvanex.Controls.CustomRepositoryItem.Generic;
 using Garvanex.D2D.Maps;

@@ -5,7 +5,6 @@ using Garvanex.Infrastructure.Ui;
 using Garvanex.Maps;
 using Garvanex.D2D;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Views.Common.Editors;
 using System.Windows;
 using Garvanex.Controls.Grids.CustomPropertyGrid;
 using Garvanex.Shell.Views.DetailViews.Map.Editors;

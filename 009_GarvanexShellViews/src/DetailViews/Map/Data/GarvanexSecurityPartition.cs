@@ -4,7 +4,6 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps;
 using Garvanex.D2D;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Views.Common.Editors;
 using Garvanex.Controls.Grids.CustomPropertyGrid;
 using Garvanex.Controls.CustomRepositoryItem.Generic;
 using Garvanex.Shell.Views.DetailViews.Map.Editors.ResourceIdEditor;

@@ -4,7 +4,6 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Maps;
 using Garvanex.D2D;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Views.Common.Editors;
 using System.Windows;
 using Garvanex.Controls.Grids.CustomPropertyGrid;
 using Garvanex.Shell.Views.DetailViews.Map.Editors;

@@ -1,17 +1,14 @@
 using System;
 using CentralServer;
-using Garvanex.Controls.Editors.CustomFileList;
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.ViewModels.DetailViews.Map;
 using Garvanex.Shell.Views.Common;
 using CentralServer.Serialization;
 using CentralServer.Serialization.Primitives;
 using Garvanex.Controls.CustomRepositoryItem;
-using Garvanex.Resources;
 using Garvanex.Data;
 
  

@@ -1,7 +1,4 @@
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Reporting;
-using Garvanex.Infrastructure.Reporting.Report;
-using Garvanex.Resources;
 using Garvanex.Shell.Properties;
 using Garvanex.Views;
 using System.ComponentModel;

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Garvanex.Properties;
 using Garvanex.Controls.Controls;
 using Garvanex.Views;
 using Garvanex.Infrastructure.Bindings;
@@ -10,15 +9,11 @@ using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Helpers;
 using CentralServer;
 using Garvanex.Infrastructure.Tools;
-using Garvanex.Controls.UiGlobals;
-using Garvanex.Infrastructure.Bindings.Documents;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Controls;
 using System.Drawing;
 using Garvanex.Controls.Grids;
 using DevExpress.XtraGrid.Columns;
-using Garvanex.Properties.Resources;
-using Garvanex.Infrastructure.Bindings.Commands.DX;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace Garvanex.Shell.Views.DetailViews.Server.BookmarkPolicy

@@ -7,17 +7,13 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Views.Grids;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Infrastructure.Utililities.Global;
-using Garvanex.Infrastructure.Bindings.Commands.DX;
 using CentralServer;
 using System.Drawing;
-using Garvanex.Infrastructure.Bindings.Documents;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Controls.Grids;
 using Garvanex.Infrastructure.Tools;
 using DevExpress.XtraGrid.Columns;
 using Garvanex.Views;
-using Garvanex.Properties.Resources;
 using DevExpress.XtraEditors;
 
 namespace Garvanex.Shell.Views.DetailViews.Server.BookmarkPolicy

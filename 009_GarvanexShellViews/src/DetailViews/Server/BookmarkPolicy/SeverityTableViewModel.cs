@@ -1,10 +1,7 @@
 using System.ComponentModel;
 using System.Linq.Expressions;
-using Garvanex.Infrastructure.Bindings.Commands.DX;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Views.Grids;
-using Garvanex.Infrastructure.Validation.Validators;
-using Garvanex.Infrastructure.Bindings.Documents;
 
 
 namespace Garvanex.Shell.Views.DetailViews.Server.BookmarkPolicy

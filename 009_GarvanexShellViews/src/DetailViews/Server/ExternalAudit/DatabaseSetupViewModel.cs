@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using System.Windows.Forms;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Helpers;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 

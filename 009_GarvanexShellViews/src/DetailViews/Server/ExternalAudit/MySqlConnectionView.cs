@@ -57,7 +57,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
                 viewModel,
                 x => x.Port,
                 x => x,
-                x => Helpers.ParseInt(x, -1));
+                x => Garvanex.Infrastructure.Bindings.Helpers.ParseInt(x, -1));
 
             ControlBindings.AddBinding(
                 _username.TextEdit,

@@ -2,7 +2,6 @@ using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Validation;
-using Garvanex.Resources;
 using Garvanex.Shell.Properties;
 using Newtonsoft.Json;
 using System;

@@ -1,14 +1,11 @@
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Security;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.ViewModels.DetailViews.Shared.GroupDetail;
 using ManagedDataLibrary;
 using System;
 using System.ComponentModel;
 using CentralServer;
 using CentralServer.Serialization;
-using Garvanex.Controls.Editors.CustomVideoNavigatorButtons;
 using Garvanex.Shell.Helpers;
 using Garvanex.Infrastructure.Utililities;
 using DevExpress.XtraEditors;

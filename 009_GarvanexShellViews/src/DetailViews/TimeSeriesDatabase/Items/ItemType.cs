@@ -1,4 +1,3 @@
-using Garvanex.Shell.Themes;
 
 namespace Garvanex.Shell.Views.DetailViews.TimeSeriesDatabase.Items
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Resources;
 using Garvanex.Shell.InteractionService.ClientModelExtensions;
 using CentralServer;
 

@@ -7,9 +7,8 @@ using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Globals;
+using static Garvanex.Shell.Globals;
 using Garvanex.Shell.Properties;
-using DevExpress.Utils.Controls;
 
 namespace Garvanex.Shell.Helpers;
 

@@ -2,7 +2,7 @@ using System.Linq;
 using Garvanex.Controls.Binding;
 using Garvanex.Controls.Binding.Core;
 using Garvanex.Controls.Grids.Helpers;
-using Garvanex.Controls.UiGlobals;
+using static Garvanex.Controls.UiGlobals;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;

@@ -1,6 +1,5 @@
 using Garvanex.Controls;
 using Garvanex.Controls.NavBar;
-using Garvanex.Data.Local;
 using Garvanex.Infrastructure.Bindings;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.EventsActions

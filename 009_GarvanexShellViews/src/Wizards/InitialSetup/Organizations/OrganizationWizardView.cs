@@ -1,4 +1,3 @@
-using Garvanex.Data.Local;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations

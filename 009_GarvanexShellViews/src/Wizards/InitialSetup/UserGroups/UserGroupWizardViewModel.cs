@@ -2,12 +2,9 @@ using System.ComponentModel;
 using Garvanex.Controls.NavBar;
 using Garvanex.Data.Local;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Resources;
 using CentralServer;
 using System.Net.NetworkInformation;
 using Garvanex.Views;
-using Garvanex.Shell.Documents;
-using Garvanex.Shell.Interfaces.Settings;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.UserGroups
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Bindings.Tree;
 using Garvanex.Shell.Properties;
 using Garvanex.Views.Grids;
 

@@ -1,7 +1,6 @@
 using Garvanex.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.CompilerServices;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Controls.Controls;

@@ -11,7 +11,6 @@ using Garvanex.Infrastructure.Tools;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.ViewModels.DetailViewModels.AccessControlConfig.Definitions.Editors;
 using CentralServer;
 using DxHtmlTools = Garvanex.Infrastructure.Tools.DxHtmlTools;
 using Orientation = Garvanex.Controls.Editors.Orientation;

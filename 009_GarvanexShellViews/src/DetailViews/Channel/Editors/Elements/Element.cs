@@ -4,7 +4,6 @@ using Garvanex.D2D;
 using Garvanex.D2D.VideoOverlay;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Tools;
-using Garvanex.Resources;
 using Garvanex.Shell.Helpers;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements

@@ -5,27 +5,18 @@ using System.Windows.Forms;
 using CentralServer;
 using CentralServer.Compression;
 using Garvanex.Controls;
-using Garvanex.Controls.Buttons;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Editors;
-using Garvanex.Controls.Extensions;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.Shapes;
 using Garvanex.Controls.UserControls;
 using Garvanex.D2D.VideoOverlay;
-using Garvanex.D2D.VideoOverlay.CctvSystemObjects;
-using Garvanex.Dialogs;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Model;
 using Garvanex.Infrastructure.Tools;
-using Garvanex.Infrastructure.Tools.Json;
-using Garvanex.Resources;
-using Garvanex.Shell.Dialogs;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors.D2D;
-using Garvanex.Threading;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements
 {

@@ -9,7 +9,6 @@ using Garvanex.Controls.Editors.GlyphSkinnedTextEdit;
 using Garvanex.Controls.Grids.CustomTreeList;
 using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Resources;
 using Garvanex.Views.Grids;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Columns;

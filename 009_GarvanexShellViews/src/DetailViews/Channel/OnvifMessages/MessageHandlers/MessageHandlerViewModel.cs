@@ -1,4 +1,3 @@
-using Garvanex.Controls.Client_Values;
 using Garvanex.Controls.NavBar;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;

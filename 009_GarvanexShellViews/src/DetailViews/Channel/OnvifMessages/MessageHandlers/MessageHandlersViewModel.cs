@@ -11,7 +11,6 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Bindings.Commands.Generic;
 using Garvanex.Infrastructure.Serialization;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Services;
 using Garvanex.Shell.Views.DetailViews.Channel.OnvifMessages.Messages;
 using Garvanex.Shell.Views.DetailViews.Channel.OnvifMessages.MessageHandlers.ImportExport;
 using Garvanex.Shell.Views.TableViews;

@@ -9,7 +9,6 @@ using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.AggregatedProperties;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Bindings.Helpers;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;

@@ -132,5 +132,6 @@ namespace Garvanex
         WizardSheetEdited = 124,
         Zone = 125,
         agt_update = 126,
+        OpcClientConfigDetails = 127,
     }
 }

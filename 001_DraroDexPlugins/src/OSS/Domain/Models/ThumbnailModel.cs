@@ -1,6 +1,0 @@
-namespace DraroDex.Plugins.OSS.Domain.Models
-{
-    public class ThumbnailModel
-    {
-    }
-}

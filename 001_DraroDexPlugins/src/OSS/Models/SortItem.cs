@@ -1,6 +1,0 @@
-namespace DraroDex.Plugins.OSS.Models
-{
-    public class SortItem
-    {
-    }
-}

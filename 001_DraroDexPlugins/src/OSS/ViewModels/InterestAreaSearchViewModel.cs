@@ -1,6 +1,0 @@
-namespace DraroDex.Plugins.OSS.ViewModels
-{
-    public class InterestAreaSearchViewModel : ViewModelBase
-    {
-    }
-}

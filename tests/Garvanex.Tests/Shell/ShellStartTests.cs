@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Garvanex.Controls.NavBar.NavigationTree;
+using Garvanex.Shell;
+using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.MainView;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell
+{
+    /// <summary>
+    /// The start of the administration client against the central-server stand-in: the login dialog, the main
+    /// window it opens, and the way back to the login.
+    /// </summary>
+    public class ShellStartTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public ShellStartTests(CentralServerHostFixture host)
+        {
+            _host = host;
+            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
+            var settings = Globals.ConsoleApplication.Settings;
+            settings.Host = "127.0.0.1";
+            settings.Port = _host.Port;
+            settings.UserName = "admin";
+        }
+
+        private static LoginView LogIn(string password)
+        {
+            var login = new LoginView(Globals.ConsoleApplication.Settings);
+            login.Controls.Find("Password", true).Single().Text = password;
+            login.LogIn();
+            return login;
+        }
+
+        [Fact]
+        public void The_seed_user_opens_the_main_window_and_logging_out_asks_for_the_login_again()
+        {
+            using (var login = LogIn("admin"))
+            {
+                Assert.Equal(DialogResult.OK, login.DialogResult);
+                var form = Program.CreateMainForm(login.Session);
+                try
+                {
+                    form.Show();
+                    Application.DoEvents();
+
+                    Assert.Same(form, Application.OpenForms["MainFormView"]);
+                    Assert.Single(form.Controls.Find("_navigationTreeView", true).OfType<NavigationTreeView>());
+                    var mainViewModel = Globals.GetMainView().MainViewModel;
+                    Assert.Equal("Administrator", mainViewModel.UserDisplayName);
+                    Assert.NotEmpty(mainViewModel.NavBarGroups);
+
+                    Globals.CloseCurrentSession();
+
+                    Assert.True(form.IsDisposed);
+                    Assert.True(Globals.ShowLogin);
+                }
+                finally
+                {
+                    form.Dispose();
+                    Globals.Reset();
+                }
+            }
+        }
+
+        [Fact]
+        public void A_wrong_password_shows_the_error_and_stays_on_the_login()
+        {
+            using (var login = LogIn("wrong"))
+            {
+                Assert.Equal(DialogResult.None, login.DialogResult);
+                Assert.Null(login.Session);
+                Assert.False(string.IsNullOrEmpty(login.Controls.Find("Error", true).Single().Text));
+            }
+        }
+    }
+}
