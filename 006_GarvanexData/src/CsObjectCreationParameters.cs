@@ -6,61 +6,65 @@ using Garvanex.Infrastructure.Bindings.Commands;
 namespace Garvanex.Data
 {
     /// <summary>
-    /// One way of creating an object of a kind: the caption of its create command, the view that
-    /// creates it and what the command depends on.
+    /// One way of creating an object of a kind: the dialog that creates it, the captions of the
+    /// create and copy commands, which existing objects it matches, and hooks run on the context
+    /// before the dialog opens and after the object is created.
     /// </summary>
     public class CsObjectCreationParameters
     {
-        public CsObjectCreationParameters(CSObjectTypes csObjectType, Type viewType, string text)
+        public CsObjectCreationParameters(CSObjectTypes csObjectType, Type viewType)
         {
             CsObjectType = csObjectType;
             ViewType = viewType;
-            Text = text;
+            Text = "New " + csObjectType;
+            CopyText = "Copy " + csObjectType;
         }
 
         public CSObjectTypes CsObjectType { get; }
 
-        /// <summary>
-        /// The view that creates the object; its view model provides the object editor.
-        /// </summary>
         public Type ViewType { get; }
 
-        public string Text { get; }
+        public string Text { get; set; }
+
+        public string CopyText { get; set; }
 
         public BindingOptions BindingOption { get; set; } = BindingOptions.Default;
 
         public IList<IRestriction> Restrictions { get; } = new List<IRestriction>();
 
         /// <summary>
-        /// Called with the object once it is saved.
-        /// </summary>
-        public Action<ICSObject> AfterCreate { get; set; }
-
-        /// <summary>
-        /// Fills the context the object is created in.
+        /// Fills the context of the create dialog further; may be null.
         /// </summary>
         public Action<ResourceContext> ContextAction { get; set; }
 
         /// <summary>
-        /// Whether an existing object is one these parameters create: an object of the kind.
+        /// Run with the created object once the create dialog has saved it; may be null.
         /// </summary>
+        public Action<ICSObject> AfterCreate { get; set; }
+
+        /// <summary>
+        /// Narrows the objects this set matches beyond their kind; null matches every object of the kind.
+        /// </summary>
+        public Func<ICSObject, bool> Predicate { get; set; }
+
         public bool CheckObject(ICSObject csObject)
         {
-            return csObject != null && csObject.ObjectType == CsObjectType;
+            return csObject != null && csObject.ObjectType == CsObjectType && (Predicate == null || Predicate(csObject));
         }
     }
 
     public static class CsObjectCreationParametersExtensions
     {
         /// <summary>
-        /// The one default way to create objects of the kind: its default view with the kind's new
-        /// item caption; none when the kind cannot be created here.
+        /// The plain way of creating an object of the kind, with the kind's default view; none when
+        /// the kind has no view.
         /// </summary>
         public static IEnumerable<CsObjectCreationParameters> CreateDefaultCsObjectCreationParameters(this CSObjectTypes csObjectType)
         {
-            if (!ServerDataExtensions.CsObjectInfoMapByCsObjectTypes.TryGetValue(csObjectType, out var info) || !info.IsNewAllowed)
-                yield break;
-            yield return new CsObjectCreationParameters(csObjectType, info.DefaultViewType, info.NewItemCommandTitle);
+            if (ServerDataExtensions.CsObjectInfoMapByCsObjectTypes.TryGetValue(csObjectType, out var info) && info.DefaultViewType != null)
+            {
+                yield return new CsObjectCreationParameters(csObjectType, info.DefaultViewType);
+            }
         }
     }
 }

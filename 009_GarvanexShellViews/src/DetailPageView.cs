@@ -62,7 +62,20 @@ namespace Garvanex.Shell.Views
         private void InitializeComponent()
         {
             this.Header = new Garvanex.Controls.UserControls.GarvanexViewHeaderControl();
+            this.ScrollableControl = new DevExpress.XtraEditors.XtraScrollableControl();
+            this.Panel = new Garvanex.Controls.Controls.GarvanexPanel();
+            ((System.ComponentModel.ISupportInitialize)(this.Panel)).BeginInit();
+            this.ScrollableControl.SuspendLayout();
             this.SuspendLayout();
+            // The page's fields sit on Panel, which grows with them inside the scrollable area
+            // below the header.
+            this.Panel.AutoSize = true;
+            this.Panel.Dock = System.Windows.Forms.DockStyle.Top;
+            this.Panel.Name = "Panel";
+            this.ScrollableControl.AutoScroll = true;
+            this.ScrollableControl.Controls.Add(this.Panel);
+            this.ScrollableControl.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.ScrollableControl.Name = "ScrollableControl";
             // 
             // Header
             // 
@@ -93,9 +106,13 @@ namespace Garvanex.Shell.Views
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.ScrollableControl);
             this.Controls.Add(this.Header);
             this.Name = "PageView1";
             this.Size = new System.Drawing.Size(497, 371);
+            ((System.ComponentModel.ISupportInitialize)(this.Panel)).EndInit();
+            this.ScrollableControl.ResumeLayout(false);
+            this.ScrollableControl.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -104,6 +121,10 @@ namespace Garvanex.Shell.Views
         ///  Control that contains page caption and other control components such as Font, Action Links, Iteraction buttons.
         /// </summary>
         public GarvanexViewHeaderControl Header;
+
+        public DevExpress.XtraEditors.XtraScrollableControl ScrollableControl;
+
+        public GarvanexPanel Panel;
 
         #region private members
         /// <summary>

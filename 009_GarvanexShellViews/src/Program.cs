@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using Garvanex.Data;
+using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.MainView;
 
@@ -19,6 +20,8 @@ namespace Garvanex.Shell
         [STAThread]
         private static void Main()
         {
+            // The language chosen in the settings takes effect from the next start on.
+            Thread.CurrentThread.CurrentUICulture = CultureInfoConfiguration.GetUserPreferredCultureInfo();
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             // Globals captures the UI context when it is first touched, so the context is installed before that.

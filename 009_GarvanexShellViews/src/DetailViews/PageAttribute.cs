@@ -14,6 +14,14 @@ namespace Garvanex.Shell.Views.DetailViews
             Name = name;
         }
 
+        /// <summary>
+        /// Puts the property on the page of that type, named after the type.
+        /// </summary>
+        public PageAttribute(PageViewType page)
+            : this(page.ToString())
+        {
+        }
+
         public string Name { get; }
     }
 }

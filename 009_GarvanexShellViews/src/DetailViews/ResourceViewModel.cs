@@ -32,7 +32,7 @@ namespace Garvanex.Shell.Views.DetailViews
         PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.Members));
       }
 
-      if (ServerModelHelpers.GetVerbs(info.CsObjectType, ResourceType.Any).Any())
+      if (ServerModelHelpers.GetVerbs(info.ResourceType, ResourceType.Any).Any())
       {
         PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.UserResources)
         {
@@ -40,7 +40,7 @@ namespace Garvanex.Shell.Views.DetailViews
         });
       }
 
-      if (ServerModelHelpers.GetVerbs(ResourceType.Any, info.CsObjectType).Any())
+      if (ServerModelHelpers.GetVerbs(ResourceType.Any, info.ResourceType).Any())
       {
         PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ResourceUsers));
       }

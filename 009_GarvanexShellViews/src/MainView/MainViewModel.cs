@@ -70,6 +70,11 @@ namespace Garvanex.Shell.Views.MainView
             Globals.CurrentSession.Disconnected += (sender, e) => Globals.PostOnUi(() => TopWarning = Resources.ConnectionState_Disconnected);
             Globals.CurrentSession.Connected += (sender, e) => Globals.PostOnUi(() => TopWarning = null);
             Globals.Events.ViewChanged += Events_ViewChanged;
+            if (Globals.CurrentSession.IsFoldersAllowed)
+            {
+                FolderFilterViewModel.FolderItemsTable.Initialize();
+                FolderFilterViewModel.FolderItemsTable.SelectedItemsChanged += (sender, e) => ApplyFolderFilter();
+            }
         }
 
         public IDictionary<CategoryType, NavBarGroup> NavBarGroups { get; } = new Dictionary<CategoryType, NavBarGroup>();
@@ -101,7 +106,8 @@ namespace Garvanex.Shell.Views.MainView
                 if (SetField(ref _activeViewType, value))
                 {
                     RaisePropertyChanged(nameof(NavigationViewType));
-                    IsFolderFilterVisible = ActiveTableModel is IFolderFilter && Globals.CurrentSession.IsFoldersAllowed;
+                    IsFolderFilterVisible = ActiveFolderFilter != null && Globals.CurrentSession.IsFoldersAllowed;
+                    ApplyFolderFilter();
                     UpdatePath();
                 }
             }
@@ -149,6 +155,11 @@ namespace Garvanex.Shell.Views.MainView
         private ITableViewModel ActiveTableModel => _tableModels.TryGetValue(_activeViewType, out var model) ? model : null;
 
         /// <summary>
+        ///     The folder filter the active table offers, if any.
+        /// </summary>
+        private IFolderFilter ActiveFolderFilter => ActiveTableModel?.GetService(typeof(IFolderFilter)) as IFolderFilter;
+
+        /// <summary>
         ///     Registers the view model of a created table view; null removes it.
         /// </summary>
         public void RegisterTableModel(ViewType viewType, ITableViewModel tableViewModel)
@@ -181,7 +192,7 @@ namespace Garvanex.Shell.Views.MainView
 
         /// <summary>
         ///     Loads the active table, then reloads it every <see cref="Properties.Settings.AutoRefreshInterval" />
-        ///     seconds (0 turns that off) until the token is cancelled.
+        ///     milliseconds (0 turns that off) until the token is cancelled.
         /// </summary>
         public async void StarProcessing(CancellationToken cancellationToken)
         {
@@ -190,7 +201,7 @@ namespace Garvanex.Shell.Views.MainView
                 await RefreshActiveViewAsync(cancellationToken);
                 while (Properties.Settings.Default.AutoRefreshInterval > 0)
                 {
-                    await Task.Delay(TimeSpan.FromSeconds(Properties.Settings.Default.AutoRefreshInterval), cancellationToken);
+                    await Task.Delay(TimeSpan.FromMilliseconds(Properties.Settings.Default.AutoRefreshInterval), cancellationToken);
                     await RefreshActiveViewAsync(cancellationToken);
                 }
             }
@@ -233,6 +244,17 @@ namespace Garvanex.Shell.Views.MainView
 
             NavigationViewType = e.ViewType;
             RefreshActiveViewAsync(CancellationToken.None);
+        }
+
+        /// <summary>
+        ///     The active table shows the items of the folders selected in the folder tree (all when none is chosen).
+        /// </summary>
+        private void ApplyFolderFilter()
+        {
+            if (IsFolderFilterVisible)
+            {
+                ActiveFolderFilter.SetFolders(FolderFilterViewModel.FolderItemsTable.GetSelectedFolders(), true);
+            }
         }
 
         private void UpdatePath()

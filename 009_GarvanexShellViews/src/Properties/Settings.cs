@@ -30,7 +30,7 @@ namespace Garvanex.Shell.Properties
             set => this[nameof(EnableServerSwitch)] = value;
         }
 
-        [UserScopedSetting, DefaultSettingValue("30")]
+        [UserScopedSetting, DefaultSettingValue("30000")]
         public int AutoRefreshInterval
         {
             get => (int)this[nameof(AutoRefreshInterval)];

@@ -493,6 +493,21 @@ namespace CentralServer
         public EventCondition() : base(ResourceType.Component)
         {
         }
+
+        /// <summary>
+        /// The server that evaluates the condition.
+        /// </summary>
+        public int ServerId { get; set; }
+
+        /// <summary>
+        /// The state the condition has before any event sets it.
+        /// </summary>
+        public bool DefaultState { get; set; }
+
+        /// <summary>
+        /// Whether the server keeps the state across its restarts.
+        /// </summary>
+        public bool SaveState { get; set; }
     }
 
     [Serializable]
@@ -759,6 +774,11 @@ namespace CentralServer
     {
         public int ResourceId { get; set; }
 
+        /// <summary>
+        /// Start of the entry, in seconds from the start of the (UTC) week.
+        /// </summary>
+        public int Time { get; set; }
+
         public int RecordingProfileResourceId { get; set; }
 
         public override int GetParentResourceId()
@@ -809,6 +829,13 @@ namespace CentralServer
         public int ResourceId { get; set; }
 
         public string Title { get; set; }
+
+        /// <summary>
+        /// Start and end of the entry, in seconds from the start of the (UTC) week.
+        /// </summary>
+        public int TimeFrom { get; set; }
+
+        public int TimeTo { get; set; }
 
         public override int GetParentResourceId()
         {

@@ -102,6 +102,7 @@ namespace Garvanex.Controls.Controls
         public GarvanexScrollableControl()
         {
             GarvanexControlProperties = new GarvanexControlProperties(this);
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             AutoScroll = true;
             Panel = new Panel { Dock = DockStyle.Top, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Name = "Panel" };
             Controls.Add(Panel);

@@ -53,14 +53,14 @@ namespace Garvanex.Controls.CustomRepositoryItem
 
     public class GarvanexRepositoryItemCheckEdit : RepositoryItemCheckEdit, IChangedBackColorProperties
     {
-        private bool _centerCaption;
+        private DevExpress.Utils.DefaultBoolean _centerCaption;
 
         public bool UseChangedBackColor { get; set; } = true;
 
         /// <summary>
         /// Centres the caption (and the check box with it) in the editor.
         /// </summary>
-        public bool CenterCaption
+        public DevExpress.Utils.DefaultBoolean CenterCaption
         {
             get => _centerCaption;
             set { _centerCaption = value; OnPropertiesChanged(); }

@@ -219,6 +219,14 @@ namespace DraroDex.Plugins.OSS.Properties
 
         public static string Dismissed => ResourceManager.GetString("Dismissed", resourceCulture);
 
+        public static string SortNewest => ResourceManager.GetString("SortNewest", resourceCulture);
+
+        public static string SortOldest => ResourceManager.GetString("SortOldest", resourceCulture);
+
+        public static string SortRelevance => ResourceManager.GetString("SortRelevance", resourceCulture);
+
+        public static string SortSimilarity => ResourceManager.GetString("SortSimilarity", resourceCulture);
+
         public static string DisplayItemList => ResourceManager.GetString("DisplayItemList", resourceCulture);
 
         public static string DisplayItemTimeline => ResourceManager.GetString("DisplayItemTimeline", resourceCulture);

@@ -78,6 +78,9 @@ namespace DraroDex.Plugins.OSS.ViewModels
             set { _CameraSearchModel = value; OnPropertyChanged(); }
         }
 
+        /// <summary>The detection sections (system/info bestshot types) the AI servers report.</summary>
+        public List<BestShotType> BestShotTypes { get; set; } = new List<BestShotType>();
+
         /// <summary>The alarm types (per section) the AI servers report.</summary>
         public List<AlarmType> AlarmTypes
         {
@@ -104,6 +107,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 var customAlarms = new List<string>();
                 var servers = new List<ServerViewModel>();
                 var applications = new List<string>();
+                var bestShotTypes = new List<BestShotType>();
                 var hasNewer = false;
 
                 foreach (var connection in AIServerHelper.AIServerConnections)
@@ -146,6 +150,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                             }
                         }
                         applications.AddRange((body.BestshotTypes ?? new List<BestShotType>()).Select(b => b.Section?.ToLower()).Where(s => s != null));
+                        bestShotTypes.AddRange((body.BestshotTypes ?? new List<BestShotType>()).Where(b => b.Section != null && !bestShotTypes.Any(k => b.Section.Equals(k.Section, StringComparison.OrdinalIgnoreCase))));
                         hasNewer |= (body.WebAPIVersion ?? new List<string>()).Any(v => AIServerHelper.SupportVersion.All(s => Utilities.IsNewerVersion(s, v)));
                     }
 
@@ -170,7 +175,8 @@ namespace DraroDex.Plugins.OSS.ViewModels
                                 CameraModel = camera.CameraModel,
                                 Capability = camera.AICapability ?? new List<string>(),
                                 LocationInfo = camera.AILocationInfo ?? new List<string>(),
-                                PhotoSupportedMatching = camera.ImageMatching ?? new List<string>()
+                                PhotoSupportedMatching = camera.ImageMatching ?? new List<string>(),
+                                FreeTextMatching = camera.FreeTextMatching
                             });
                         }
                     }
@@ -180,6 +186,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 AlarmTypes = alarmTypes;
                 CustomAlarmType = customAlarms;
                 HasNewerDraroDexServer = hasNewer;
+                BestShotTypes = bestShotTypes;
                 IsFaceAppSupported = applications.Contains(Constants.SystemType.Face.ToString().ToLower());
                 IsPeopleAppSupported = applications.Contains(Constants.SystemType.People.ToString().ToLower());
                 IsVehicleAppSupported = applications.Contains(Constants.SystemType.Vehicle.ToString().ToLower());

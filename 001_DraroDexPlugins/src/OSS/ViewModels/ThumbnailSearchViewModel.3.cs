@@ -1,3 +1,4 @@
+using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Request;

@@ -1,4 +1,5 @@
 using System;
+using static DraroDex.Plugins.OSS.Common.Constants;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

@@ -4,6 +4,7 @@ using DraroDex.Plugins.OSS.Domain.Request.Common;
 using DraroDex.Plugins.OSS.Domain.Request.Models;
 using DraroDex.Plugins.OSS.Domain.Request.ThumbnailRequest;
 using System;
+using static DraroDex.Plugins.OSS.Common.Constants;
 using System.Linq;
 using DraroDex.Plugins.OSS.Models.Class.SearchInterest;
 using System.Collections.Generic;

@@ -6,6 +6,7 @@ using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
 using DraroDex.Plugins.OSS.ViewModels.Container;
 using System;
+using static DraroDex.Plugins.OSS.Common.Constants;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;

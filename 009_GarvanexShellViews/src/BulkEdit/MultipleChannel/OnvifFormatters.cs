@@ -2,7 +2,7 @@ using System.Windows;
 using Garvanex.Infrastructure.Tools.Formatters;
 using Garvanex.Infrastructure.Utililities;
 using VMSManagedDevices.Serialization.Data;
-using Globals = Garvanex.Shell.Properties.Globals;
+using Globals = Garvanex.Shell.Globals;
 
 namespace Garvanex.Shell.Views.BulkEdit.MultipleChannel;
 

@@ -1,4 +1,5 @@
 using System;
+using Garvanex.Data.Localization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -160,7 +161,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 
 		#region Select action command
 
-		private class AccessControlActionGridSelectorView : GridSelectorViewBase
+		private class AccessControlActionGridSelectorView : GridSelectorViewBase<TitleIdPair>
 		{
 			public AccessControlActionGridSelectorView()
 			{

@@ -1,4 +1,5 @@
 using System.Drawing;
+using Garvanex.Data.Localization;
 using System.Linq.Expressions;
 using CentralServer;
 using Garvanex.Data;

@@ -1,4 +1,5 @@
 using System;
+using Garvanex.Data.Localization;
 using System.Drawing;
 using System.Linq.Expressions;
 using CentralServer;

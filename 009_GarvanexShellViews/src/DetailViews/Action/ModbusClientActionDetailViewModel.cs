@@ -1,4 +1,5 @@
 using System;
+using Garvanex.Data.Localization;
 using System.ComponentModel;
 using System.Globalization;
 using CentralServer;

@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using CentralServer;
-using CentralServerViews.ViewModels;
-using CentralServerViews.ViewModels.Action;
 using Garvanex.Controls.BaseUserControls;
 using Garvanex.Controls.Editors.CustomIconTextEdit;
 using Garvanex.Controls.Helpers;
@@ -16,7 +14,7 @@ using Garvanex.Shell.Properties;
 using Garvanex.Views;
 using DevExpress.XtraEditors.Repository;
 using static Garvanex.Controls.Helpers.LookupHelpers;
-using Globals = Garvanex.Shell.Helpers.Globals;
+using Globals = Garvanex.Shell.Globals;
 
 namespace Garvanex.Shell.Views.DetailViews.Action;
 

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using Garvanex.Data.Localization;
 using System.Linq;
 using System.Linq.Expressions;
 using CentralServer;

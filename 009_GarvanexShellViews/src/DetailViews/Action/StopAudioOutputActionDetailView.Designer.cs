@@ -3,9 +3,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
     using Controls.Helpers;
     using Garvanex.Controls.Controls;
     using Garvanex.Controls.Editors.CustomIconTextEdit;
-    using Garvanex.Controls.Infrastructure;
     using Garvanex.Controls.Layouts;
-    using Garvanex.Controls.Navigation;
     using Garvanex.Controls.UserControls;
     using Garvanex.Shell.Helpers;
 

@@ -1,14 +1,13 @@
 using System;
+using Garvanex.Data.Localization;
 using System.Linq.Expressions;
 using CentralServer;
-using CentralServer.Intents.Integration;
-using CentralServerViews.ViewModels.Action;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
-using Globals = Garvanex.Shell.Helpers.Globals;
+using Globals = Garvanex.Shell.Globals;
 
 namespace Garvanex.Shell.Views.DetailViews.Action;
 

@@ -13,6 +13,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Infrastructure.Utililities;
+using static Garvanex.Controls.Helpers.LookupHelpers;
 
 namespace Garvanex.Shell.Views.DetailViews.Event
 {

@@ -3,7 +3,7 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace Garvanex.Shell.Views.DetailViews.Event
 {
-    public class VcaRuleSelectorView : Common.GridSelectorViewBase
+    public class VcaRuleSelectorView : Garvanex.Shell.Views.Common.GridSelectorViewBase<VcaRule>
     {
         public VcaRuleSelectorView()
         {

@@ -15,6 +15,7 @@ using Garvanex.Infrastructure.Validation;
 using CentralServer;
 using Garvanex.Shell.Properties;
 using SharpDX;
+using Viewport = Garvanex.D2D.LayoutTemplate.Viewport;
 
 namespace Garvanex.Shell.Views.DetailViews.LayoutTemplate
 {

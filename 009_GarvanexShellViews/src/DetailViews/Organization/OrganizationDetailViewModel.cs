@@ -1,6 +1,5 @@
 using Garvanex.Infrastructure.Validation;
 using CentralServer;
-using CentralServer.BrokerMessages;
 using Garvanex.Infrastructure.Annotations;
 
 namespace Garvanex.Shell.Views.DetailViews.Organization

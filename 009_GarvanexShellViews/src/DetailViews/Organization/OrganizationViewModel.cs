@@ -1,5 +1,4 @@
 using CentralServer;
-using CentralServer.BrokerMessages;
 
 namespace Garvanex.Shell.Views.DetailViews.Organization
 {

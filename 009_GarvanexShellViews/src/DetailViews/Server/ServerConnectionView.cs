@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using CentralServer.Server;
 using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities.Controls;

@@ -3,6 +3,7 @@ using Garvanex.Controls;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Helpers;
 using Garvanex.Data;
+using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Views.TableViews;
 

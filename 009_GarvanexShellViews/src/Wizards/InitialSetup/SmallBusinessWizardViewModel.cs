@@ -12,6 +12,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup
 	using Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery;
 	using Garvanex.Shell.Views.Wizards.InitialSetup.EventsActions;
 	using Garvanex.Shell.Views.Wizards.InitialSetup.UserGroups;
+	using Garvanex.Shell.Views.Wizards.InitialSetup.Users;
 	using Garvanex.Shell.Views.Wizards.Utils;
 
 	/// <summary>

@@ -27,7 +27,7 @@ namespace Garvanex.Views.Passwords
             RegisterSubModel(() => Pass2);
             RegisterSubModel(() => Hint);
 
-            Pass2.AddValidationRule(() => Pass2.Value, () => this, x => (x.Pass2.ValueT ?? string.Empty) == (x.Pass1.ValueT ?? string.Empty),
+            Pass2.AddValidationRule(() => Pass2.Value, () => Pass2, x => (x.ValueT ?? string.Empty) == (Pass1.ValueT ?? string.Empty),
                 x => "The passwords do not match.");
             // The confirmation is checked again whenever the new password changes.
             Pass1.PropertyChanged += (s, e) => Pass2.Validate();

@@ -5,11 +5,6 @@ namespace DraroDex.Plugins.OSS.Domain.Models
     /// <summary>A face hit: the face box comes with it, as text, as the server sent it.</summary>
     public class FaceThumbnail : BaseThumbnail, Interface.IThumbnail
     {
-        public string FaceCoordinateXStr { get; set; }
-        public string FaceCoordinateYStr { get; set; }
-        public string FaceWidthStr { get; set; }
-        public string FaceHeightStr { get; set; }
-
         /// <summary>obj must be a ThumbnailItemResult, otherwise the cast throws.</summary>
         public void ConvertObjectToModel(object obj, string base64Thumbnail)
         {

@@ -33,6 +33,12 @@ namespace DraroDex.Plugins.OSS.ViewModels.CameraSearch
         public List<string> LocationInfo { get; set; } = new List<string>();
         public List<string> PhotoSupportedMatching { get; set; } = new List<string>();
 
+        /// <summary>The camera's free-text (vlm) detection target as the server reports it; "off" when it has none.</summary>
+        public string FreeTextMatching { get; set; }
+
+        /// <summary>True when the camera can be searched by free text.</summary>
+        public bool HasFreeTextMatchingFunction => !string.IsNullOrEmpty(FreeTextMatching) && !"off".Equals(FreeTextMatching, System.StringComparison.OrdinalIgnoreCase);
+
         /// <summary>The AI applications of the camera in lower case.</summary>
         public List<string> SupportedApps => Capability.ConvertAll(c => c.ToLower());
 

@@ -45,17 +45,12 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                 item.FaceCoordinateYStr = people.FaceCoordinateYStr;
                 item.FaceWidthStr = people.FaceWidthStr;
                 item.FaceHeightStr = people.FaceHeightStr;
-                item.UpperBodyCoordinateX = ToInt(people.UpperbodyCoordinateX);
-                item.UpperBodyCoordinateY = ToInt(people.UpperbodyCoordinateY);
-                item.UpperBodyWidth = ToInt(people.UpperbodyWidth);
-                item.UpperBodyHeight = ToInt(people.UpperbodyHeight);
+                item.UpperBodyCoordinateX = people.UpperbodyCoordinateX;
+                item.UpperBodyCoordinateY = people.UpperbodyCoordinateY;
+                item.UpperBodyWidth = people.UpperbodyWidth;
+                item.UpperBodyHeight = people.UpperbodyHeight;
             }
             return item;
-        }
-
-        private static int? ToInt(string value)
-        {
-            return int.TryParse(value, out var number) ? number : (int?)null;
         }
 
         private void WindowHeader_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

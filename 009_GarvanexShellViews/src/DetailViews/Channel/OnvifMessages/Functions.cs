@@ -1,4 +1,5 @@
 using System.Linq.Expressions;
+using Garvanex.Data.Localization;
 using System.Xml;
 using System.Xml.XPath;
 using CentralServer.OnvifMessages;

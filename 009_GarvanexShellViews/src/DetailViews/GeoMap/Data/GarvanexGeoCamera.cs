@@ -17,6 +17,7 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
 
     using CentralServer;
 
+    using MapItem = CentralServer.MapItem;
     using DevExpress.Utils;
     using DevExpress.XtraEditors.Repository;
 

@@ -11,6 +11,7 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
 
     using CentralServer;
 
+    using MapItem = CentralServer.MapItem;
     using Color = System.Drawing.Color;
     using Point = System.Windows.Point;
     using Vector = System.Windows.Vector;

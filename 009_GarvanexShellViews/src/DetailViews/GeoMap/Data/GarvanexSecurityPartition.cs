@@ -11,7 +11,6 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews.Common;
 using Garvanex.Shell.Views.DetailViews.Map.Editors.ResourceIdEditor;
-using Garvanex.Shell.Views.DetailViews.Map.Editors.UiProperties;
 using DisplayAttribute = System.ComponentModel.DataAnnotations.DisplayAttribute;
 using System.ComponentModel;
 

@@ -6,8 +6,6 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
-using CentralServer.Serialization;
-using CentralServer.Serialization.Primitives;
 using Garvanex.Controls.CustomRepositoryItem;
 using Garvanex.Data;
 

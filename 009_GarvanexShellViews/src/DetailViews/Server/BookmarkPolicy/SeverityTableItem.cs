@@ -17,7 +17,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server.BookmarkPolicy
 		{
 			// Builds the swatch from the default Color, so HtmlIcon is set before Color is ever
 			// assigned.
-			HtmlIcon = DxHtmlTools.Color(DxHtmlTools.CreateImageTag(Garvanex.Controls.UiGlobals.ImageType.ColorBox), Color);
+			HtmlIcon = DxHtmlTools.Color(DxHtmlTools.CreateImageTag(Garvanex.ImageType.ColorBox), Color);
 		}
 		
 		public Color Color
@@ -28,7 +28,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server.BookmarkPolicy
 				// SetField is true only on a real change, so the icon is rebuilt only then.
 				if (SetField(ref _color, value))
 				{
-					HtmlIcon = DxHtmlTools.Color(DxHtmlTools.CreateImageTag(Garvanex.Controls.UiGlobals.ImageType.ColorBox), Color);
+					HtmlIcon = DxHtmlTools.Color(DxHtmlTools.CreateImageTag(Garvanex.ImageType.ColorBox), Color);
 					Update();
 				}
 			}

@@ -1,4 +1,5 @@
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Validation;
 
 namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
 {

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.ViewModels.DetailViews.Server.ExternalAudit;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.ViewModels.DetailViews.Server.ExternalAudit;
 using Garvanex.Infrastructure.Utililities;
 
 namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit

@@ -32,7 +32,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
 			ControlBindings.AddBinding( _host.TextEdit, x => x.EditValue, viewModel, x => x.Server, DataSourceUpdateMode.OnPropertyChanged );
 			// Port is an int? in the model, so edited text goes back through Helpers.ParseInt with
 			// -1 as its second argument.
-			ControlBindings.AddBinding( _port.TextEdit, x => x.EditValue, viewModel, x => x.Port, x => x, x => Helpers.ParseInt( x, -1 ), DataSourceUpdateMode.OnPropertyChanged );
+			ControlBindings.AddBinding( _port.TextEdit, x => x.EditValue, viewModel, x => x.Port, x => x, x => Garvanex.Infrastructure.Bindings.Helpers.ParseInt( x, -1 ), DataSourceUpdateMode.OnPropertyChanged );
 			ControlBindings.AddBinding( _username.TextEdit, x => x.EditValue, viewModel, x => x.Username, DataSourceUpdateMode.OnPropertyChanged );
 			ControlBindings.AddBinding( _password.TextEdit, x => x.EditValue, viewModel, x => x.Password, DataSourceUpdateMode.OnPropertyChanged );
 			ControlBindings.AddBinding( _database.TextEdit, x => x.EditValue, viewModel, x => x.Database, DataSourceUpdateMode.OnPropertyChanged );

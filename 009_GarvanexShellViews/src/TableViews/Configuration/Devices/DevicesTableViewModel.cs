@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
+using Garvanex.Controls.Avalonia.Data;
 using Garvanex.Data;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Annotations;

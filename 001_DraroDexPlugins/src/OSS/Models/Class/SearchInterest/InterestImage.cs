@@ -22,6 +22,7 @@ namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
         /// </summary>
         private List<DrawArea> _Areas = new List<DrawArea>();
         private ImageCaptureMode _RatiosType;
+        private bool? _IsChecked = false;
 
         public Canvas CanvasImage
         {
@@ -80,5 +81,19 @@ namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
         /// changes.
         /// </summary>
         public string DragAreaActiveCell { get; set; }
+
+        /// <summary>True while the camera is chosen in the search; its areas then narrow the search.</summary>
+        public bool? IsChecked
+        {
+            get => _IsChecked;
+            set
+            {
+                _IsChecked = value;
+                OnPropertyChanged(nameof(IsChecked));
+            }
+        }
+
+        /// <summary>The camera's name as the camera list shows it.</summary>
+        public string CameraName { get; set; }
     }
 }

@@ -1,0 +1,61 @@
+using System;
+using System.ComponentModel;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Bindings.Commands;
+
+namespace Garvanex.Shell.Views.Common
+{
+    /// <summary>
+    /// View model of a grid selector dialog (GridSelectorViewBase): the rows, the current row, and
+    /// OK/Cancel. OK closes the dialog with the current row chosen; Edit and Delete stay null (their
+    /// buttons are hidden) unless a subclass sets them.
+    /// </summary>
+    public class GridSelectorViewModelBase<T> : DialogViewModel, ICurrent
+    {
+        private T _current;
+
+        public GridSelectorViewModelBase()
+        {
+            Items = new BindingList<T>();
+            OkCommand = new HardCommand(() => Close(true), CanExecuteOkCommand);
+            CancelCommand = new HardCommand(() => Close(false));
+        }
+
+        public event EventHandler CurrentChanged;
+
+        public BindingList<T> Items { get; }
+
+        public bool IsMultiSelect { get; protected set; }
+
+        public T Current
+        {
+            get => _current;
+            set
+            {
+                if (!SetField(ref _current, value))
+                    return;
+                CurrentChanged?.Invoke(this, EventArgs.Empty);
+                NotifyCommands();
+            }
+        }
+
+        object ICurrent.Current
+        {
+            get => Current;
+            set => Current = value is T item ? item : default;
+        }
+
+        public ICommand OkCommand { get; }
+
+        public ICommand CancelCommand { get; }
+
+        public ICommand EditCommand { get; protected set; }
+
+        public ICommand DeleteCommand { get; protected set; }
+
+        protected virtual bool CanExecuteOkCommand()
+        {
+            return Current != null;
+        }
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CentralServer;
+using Garvanex.D2D.Maps;
+using Garvanex.Data;
+using Garvanex.Maps;
+using MapItem = CentralServer.MapItem;
+using SceneMapItem = Garvanex.D2D.Maps.MapItem;
+
+namespace Garvanex.Shell.Views.DetailViews.Map
+{
+    /// <summary>
+    /// The marking page of a map: builds the scene data from the map's server items, tracks the
+    /// editor's changes and writes the items back (new, moved or removed) when the map is saved.
+    /// </summary>
+    public abstract class MapMarkingDetailViewModelBase : GarvanexPageViewModel, ICSObjectPageViewModel
+    {
+        private readonly IMapDataFactory _factory;
+        private readonly List<MapItem> _loadedItems = new List<MapItem>();
+        private bool _isTouched;
+
+        protected MapMarkingDetailViewModelBase(IMapDataFactory factory)
+        {
+            _factory = factory;
+            MapData = factory.CreateMapData();
+            RegisterGetIsChangedDelegate(() => _isTouched);
+        }
+
+        /// <summary>
+        /// The scene the editor works on; replaced on every load.
+        /// </summary>
+        public MapData MapData { get; private set; }
+
+        /// <summary>
+        /// Raised after a load replaced MapData.
+        /// </summary>
+        public event EventHandler MapDataChanged;
+
+        /// <summary>
+        /// Called by the view when the editor changed the scene (moved, added or removed items).
+        /// </summary>
+        public void Touch()
+        {
+            if (_isTouched)
+            {
+                return;
+            }
+            _isTouched = true;
+            Update();
+        }
+
+        public override void FillObjectRequest(ObjectRequestEx request)
+        {
+            base.FillObjectRequest(request);
+            request.ObjectTypes.Add(CSObjectTypes.MapItem);
+        }
+
+        public void Load(ICSObject resource, ObjectResult response)
+        {
+            _isTouched = false;
+            _loadedItems.Clear();
+
+            var data = _factory.CreateMapData();
+            InitializeMapData(data, resource);
+
+            var resources = Globals.CurrentSession.DataReader.GetCache<Resource>().Values.ToDictionary(x => x.Id, x => (IResource)x);
+            var mapItems = response?.GetCsObjects<MapItem>().Where(x => x.ResourceId == resource.Id) ?? Enumerable.Empty<MapItem>();
+            foreach (var mapItem in mapItems)
+            {
+                // The scene edits a copy, so the cached server object stays as it was loaded.
+                var copy = mapItem.CloneEx();
+                var item = _factory.CreateMapItem(data, (MapItemType)copy.Type);
+                if (item == null || !InitializeItem(data, item, copy, resources))
+                {
+                    continue;
+                }
+                data.Items.Add(item);
+                _loadedItems.Add(copy);
+            }
+
+            MapData = data;
+            MapDataChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void Save(ICSObject resource, UpdateRequest request)
+        {
+            var kept = new HashSet<MapItem>();
+            foreach (var item in MapData.Items)
+            {
+                var mapItem = GetServerItem(item);
+                if (mapItem == null)
+                {
+                    continue;
+                }
+                kept.Add(mapItem);
+                if (!UpdateServerItem(item))
+                {
+                    continue;
+                }
+                mapItem.ResourceId = resource.Id;
+                request.UpdateRequestObjects.Add(new UpdateRequestObject(mapItem.IsNew() ? RequestOperationType.New : RequestOperationType.Modify, mapItem));
+            }
+
+            foreach (var removed in _loadedItems.Where(x => !kept.Contains(x)))
+            {
+                request.UpdateRequestObjects.Add(new UpdateRequestObject(RequestOperationType.Delete, removed));
+            }
+        }
+
+        /// <summary>
+        /// Reads the map's own settings (size, home position ...) into the new scene.
+        /// </summary>
+        protected abstract void InitializeMapData(MapData data, ICSObject resource);
+
+        /// <summary>
+        /// Binds a new scene item to its server item; false drops the item from the scene.
+        /// </summary>
+        protected virtual bool InitializeItem(MapData data, SceneMapItem item, MapItem mapItem, IDictionary<int, IResource> resources)
+        {
+            switch (item)
+            {
+                case IGarvanexMapObject mapObject:
+                    mapObject.Initialize(data, mapItem);
+                    return true;
+                case IInitializableMapItem initializable:
+                    return initializable.Initialize(data, mapItem, resources);
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// The server item a scene item stands for, or null.
+        /// </summary>
+        protected virtual MapItem GetServerItem(SceneMapItem item)
+        {
+            switch (item)
+            {
+                case IGarvanexMapObject mapObject:
+                    return mapObject.CSObject as MapItem;
+                case ICsMapItem csMapItem:
+                    return csMapItem.MapItem;
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Writes the scene state of an item into its server item; false when the item kind
+        /// cannot write it back (it is then kept as loaded).
+        /// </summary>
+        protected virtual bool UpdateServerItem(SceneMapItem item)
+        {
+            if (item is IGarvanexMapObject mapObject)
+            {
+                mapObject.UpdateCSObject(MapData);
+                return true;
+            }
+            return false;
+        }
+    }
+}
