@@ -1,81 +1,15 @@
-using System;
-using System.Reflection;
-using System.Windows.Forms;
-
 namespace Garvanex.Infrastructure.Bindings
 {
     /// <summary>
-    /// One link between a control (or any target object) and a view model, made by
-    /// <see cref="ControlBindings"/>. Disposing it detaches it.
+    /// A binding made by <see cref="ControlBindings"/> that detaches itself in its own way.
     /// </summary>
-    public abstract class BindingBase : IDisposable
+    public abstract class BindingBase : ControlBinding
     {
         protected BindingBase(object target, object source)
+            : base(target, source)
         {
-            Target = target;
-            Source = source;
         }
 
-        /// <summary>
-        /// The control side.
-        /// </summary>
-        public object Target { get; }
-
-        /// <summary>
-        /// The view model side.
-        /// </summary>
-        public object Source { get; }
-
-        /// <summary>
-        /// Name of the bound control property, when there is one.
-        /// </summary>
-        public virtual string TargetProperty => null;
-
-        /// <summary>
-        /// Name of the bound view model property, when there is one.
-        /// </summary>
-        public virtual string SourceProperty => null;
-
-        public bool IsDisposed { get; private set; }
-
-        public void Dispose()
-        {
-            if (IsDisposed)
-                return;
-
-            IsDisposed = true;
-            Detach();
-        }
-
-        protected abstract void Detach();
-
-        /// <summary>
-        /// Runs the action on the thread of the target control; inline when the target is not a
-        /// control or its handle is not created yet.
-        /// </summary>
-        protected void OnTargetThread(Action action)
-        {
-            if (Target is Control control && control.IsHandleCreated && control.InvokeRequired)
-            {
-                control.BeginInvoke(new MethodInvoker(() =>
-                {
-                    if (!IsDisposed)
-                        action();
-                }));
-                return;
-            }
-
-            action();
-        }
-
-        /// <summary>
-        /// Sets a property of the target by name when it has one (Enabled, Visible ...).
-        /// </summary>
-        protected static void SetTargetProperty(object target, string name, object value)
-        {
-            var property = target.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
-            if (property != null && property.CanWrite)
-                property.SetValue(target, value);
-        }
+        protected abstract override void Detach();
     }
 }

@@ -18,6 +18,7 @@ namespace Garvanex.Infrastructure.Bindings
             new ConcurrentDictionary<Tuple<Type, bool>, string[]>();
 
         private readonly List<string> _registered = new List<string>();
+        private readonly List<string> _registeredUnnotified = new List<string>();
 
         /// <summary>
         /// Raises PropertyChanged for every public readable property whose group flag equals
@@ -26,7 +27,7 @@ namespace Garvanex.Infrastructure.Bindings
         /// </summary>
         protected void NotifyProperties(bool notify)
         {
-            foreach (var name in notify ? GetGroup(GetType(), true).Union(_registered) : GetGroup(GetType(), false))
+            foreach (var name in notify ? GetGroup(GetType(), true).Union(_registered) : GetGroup(GetType(), false).Union(_registeredUnnotified))
                 OnPropertyChanged(name);
         }
 
@@ -38,6 +39,17 @@ namespace Garvanex.Infrastructure.Bindings
             var name = ReflectionHelpers.GetPropertyName(property);
             if (!_registered.Contains(name))
                 _registered.Add(name);
+        }
+
+        /// <summary>
+        /// Adds a property to the bulk notification of the given group.
+        /// </summary>
+        protected void RegisterProperty<TViewModel, TProperty>(Expression<Func<TViewModel, TProperty>> property, bool notify)
+        {
+            var list = notify ? _registered : _registeredUnnotified;
+            var name = ReflectionHelpers.GetPropertyName(property);
+            if (!list.Contains(name))
+                list.Add(name);
         }
 
         internal static string[] GetGroup(Type type, bool notify)

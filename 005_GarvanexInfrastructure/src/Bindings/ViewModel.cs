@@ -142,6 +142,16 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
+        /// The same as <see cref="SetProperty{T}(Func{T},Action{T},T,string)"/>, under the name some
+        /// view models use.
+        /// </summary>
+        protected bool SetProperty2<T>(Func<T> getter, Action<T> setter, T value,
+            [CallerMemberName] string propertyName = null)
+        {
+            return SetProperty(getter, setter, value, propertyName);
+        }
+
+        /// <summary>
         /// Recomputes the state of the view model and refreshes it.
         /// </summary>
         public virtual void UpdateState()

@@ -40,6 +40,16 @@ namespace Garvanex.Infrastructure.Validation
             AddRule(ReflectionHelpers.GetPropertyName(property), source, isValid, message, severity);
         }
 
+        /// <summary>
+        /// Adds a rule on the object as a whole (no property): while <paramref name="isValid"/>
+        /// returns false, the object carries the message.
+        /// </summary>
+        public void AddValidationRule<TSource>(Func<TSource> source, Func<TSource, bool> isValid,
+            Func<TSource, string> message, ValidationSeverity severity = ValidationSeverity.Error)
+        {
+            AddRule(null, source, isValid, message, severity);
+        }
+
         private void AddRule<TSource>(string propertyName, Func<TSource> source, Func<TSource, bool> isValid,
             Func<TSource, string> message, ValidationSeverity severity)
         {

@@ -414,7 +414,7 @@ namespace Garvanex.Shell.Views.Common
 		}
 
 
-		public static CsObjectViewDialogResult CreateResource<T>(ResourceContext context) where T : ICSObject
+		public static CsObjectViewDialogResult CreateResource<T>(ResourceContext context = null) where T : ICSObject
 		{
 			return CreateCSObject(typeof(T), context);
 		}

@@ -7,7 +7,6 @@ using Garvanex.Controls;
 using Garvanex.Data;
 using Garvanex.Data.Local;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Views.Common;
 
 namespace Garvanex.Shell.Views.TableViews
 {
@@ -141,17 +140,23 @@ namespace Garvanex.Shell.Views.TableViews
         }
 
         private IEnumerable<Relation> GetGroupRelations(T item) =>
-            _relationsByChildId[item.Id].Where(x => Globals.CurrentSession.DataReader.GetCachedItem<Resource>(x.ParentId) is IResource parent && parent.Type.GetCsObjectInfo().IsGroup);
+            _relationsByChildId[item.Id].Where(x => GetResource(x.ParentId) is IResource parent && parent.Type.GetCsObjectInfo().IsGroup);
 
         private IEnumerable<IResource> GetGroups(T item, ResourceType groupType) =>
             _relationsByChildId[item.Id]
-                .Select(x => Globals.CurrentSession.DataReader.GetCachedItem<Resource>(x.ParentId))
+                .Select(x => GetResource(x.ParentId))
                 .Where(x => x != null && x.Type == groupType);
+
+        /// <summary>
+        ///     A resource of any type from the session's resource cache; null when unknown.
+        /// </summary>
+        private static IResource GetResource(int id) =>
+            Globals.CurrentSession.DataReader.GetUiResources().TryGetValue(id, out var resource) ? resource.Resource : null;
 
         private async void ExecuteAssignGroupCommand(ResourceType memberType)
         {
             var members = GetSelectedItems().Where(x => x.ItemType == memberType).Select(x => x.Resource).ToList();
-            if (Utils.AssignGroup(memberType.ToCSObjectTypes(), members))
+            if (Common.Utils.AssignGroup(memberType.ToCSObjectTypes(), members))
             {
                 await RefreshAsync();
             }
@@ -165,7 +170,7 @@ namespace Garvanex.Shell.Views.TableViews
                 request.UpdateRequestObjects.Add(relation.ToDeleteRequestObject());
             }
 
-            await Utils.UpdateObjectsAsync(request);
+            await Common.Utils.UpdateObjectsAsync(request);
             await RefreshAsync();
         }
 

@@ -217,6 +217,12 @@ namespace CentralServer
         /// the policy object holds none.
         /// </summary>
         public SystemPolicies SystemPolicies { get; set; }
+
+        /// <summary>
+        /// Bookmark severity colours (read and written through BookmarkPolicyExtensions.Get/SetBookmarkPolicy);
+        /// null when the policy object holds none.
+        /// </summary>
+        public ServerBookmarkPolicy BookmarkPolicy { get; set; }
     }
 
     [Serializable]

@@ -123,6 +123,21 @@ namespace DraroDex.Plugins.OSS.ViewModels
         public double ZoomValue { get => _ZoomValue; set { _ZoomValue = value; OnPropertyChanged(); } }
         public double ZoomImage { get => _ZoomImage; set { _ZoomImage = value; OnPropertyChanged(); } }
 
+        /// <summary>
+        /// Keeps the chosen sort only while the filters allow it: relevance and similarity fall
+        /// back to newest when the filter they need is gone.
+        /// </summary>
+        public void SetAvailableSorts(bool isRelevanceAllowed, bool isSimilarityAllowed)
+        {
+            var selectedType = SortItemSelected?.SortType;
+            if (selectedType == null
+                || (selectedType == Constants.SortType.Relevance && !isRelevanceAllowed)
+                || (selectedType == Constants.SortType.Similarity && !isSimilarityAllowed))
+            {
+                SortItemSelected = ListSortItems[0];
+            }
+        }
+
         /// <summary>Empties the results before a new search; sort, mode and zoom stay as chosen.</summary>
         public void ResetValue()
         {

@@ -175,6 +175,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             AddHandlerForFilterControl();
             _DateSearch.OnHandleFilterItemSelectionChanged += RecordingSearchSizeChanged;
             IsCheckEnableSearchButton();
+            IsInitializeModel = true;
         }
 
         #endregion
@@ -286,6 +287,16 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 ResetSearchState();
                 _IsChangedDisplayModeSearch = isChangeDisplayModeSearch;
                 DateSearch.ApplyFilterSearch();
+                // The filters of this search are kept as the re-search preset or as the user's
+                // "latest search condition"; the export header is written from that preset.
+                if (IsResearch)
+                {
+                    FilterSearchModel.SetPresetForResearch();
+                }
+                else if (!isChangeSortSearch && !isChangeDisplayModeSearch)
+                {
+                    _ = FilterSearchModel.SaveLastestConditionSearch();
+                }
                 CreateExportFilter();
                 GetCameraSearchByTimeLine();
                 DisplaySearchButtonCenterScreen(false);
@@ -378,6 +389,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
             ResultSearch.TotalDataResult = ResultSearch.AIThumbnailResultCount;
             FillThumbnailFromSearchResult(token, results);
+            Application.Current.Dispatcher.Invoke(ResultSearch.BuildTimeline);
             if (!DraroDexFactory.IsLocalMode && _SessionIDByAIServer.Count > 0 && ResultSearch.ResultCount < ResultSearch.TotalDataResult)
             {
                 StartReadAhead();
@@ -457,6 +469,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             {
                 FillThumbnailFromCache(token);
                 _LocalCacheThumbnails.Clear();
+                Application.Current.Dispatcher.Invoke(ResultSearch.BuildTimeline);
                 if (!token.IsCancellationRequested && ResultSearch.ResultCount < ResultSearch.TotalDataResult)
                 {
                     StartReadAhead();
@@ -526,14 +539,21 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
         }
 
-        /// <summary>Re-sorts by the chosen sort: the shown hits are re-read from the servers in that order.</summary>
+        /// <summary>
+        /// Keeps the sort to what the filters allow: relevance needs a face photo or a free-text
+        /// filter, similarity a face or photo filter; otherwise the sort goes back to newest.
+        /// </summary>
         private void DisplaySortData()
         {
-            if (!IsChangeSort || ResultSearch == null || ResultSearch.ResultCount == 0)
+            if (ResultSearch == null)
             {
                 return;
             }
-            SearchRecording(true);
+            bool isFreeText = (PeopleSearchModel != null && PeopleSearchModel.IsOnFilterItem && PeopleSearchModel.SelectedTab == SelectedTabPeopleSearch.FreeText)
+                || (VehicleSearchModel != null && VehicleSearchModel.IsOnFilterItem && VehicleSearchModel.SelectedTab == SelectedTabVehicleSearch.FreeText);
+            IsChangeSort = false;
+            ResultSearch.SetAvailableSorts(isFreeText || IsFaceRelevanceSelected(), IsFaceSimilaritySelected());
+            IsChangeSort = true;
         }
 
         #endregion

@@ -1,16 +1,11 @@
 namespace Garvanex.Shell.Views.BulkEdit.Channel
 {
-    using Bindings;
     using Controls.BaseUserControls;
     using Controls.Controls;
     using Controls.Helpers;
     using Controls.Layouts;
     using Controls.UserControls;
     using Garvanex.Infrastructure.Bindings;
-    using Garvanex.Infrastructure.Bindings.Directions;
-    using Garvanex.Infrastructure.Localization;
-    using Garvanex.Shell.Bindings;
-    using Garvanex.Shell.Helpers.Formatters;
     using Data;
     using DevExpress.XtraEditors.Controls;
     using System;

@@ -13,6 +13,7 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Validation;
+using Garvanex.Data;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Views;
@@ -27,7 +28,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		public AccessControlActionDetailViewModel()
 			: base(ActionTypes.AccessControl, UseOption.Hide)
 		{
-			Validation = ValidationType.FullTracking;
+			Validation = ValidationType.SetDataError;
 
 			// First rule: an action must be chosen. Second rule: a chosen id must appear in the
 			// loaded list, but is skipped while the list is null or empty so a pending reload does
@@ -94,7 +95,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		protected override string GenerateTitle()
 		{
 			var targetTitle = GetTarget()?.Title;
-			var typeTitle = Utils.GetDisplayName(MyActionType);
+			var typeTitle = MyActionType.GetDisplayName();
 
 			string actionTitle = null;
 

@@ -108,11 +108,11 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         {
             var model = new SingleItemSelectorViewModel<IResource>(GetTargetCandidates().ToList())
             {
-                Caption = Resources.ActionView_Str_Details
+                Caption = Resources.Utils_SelectResource_Caption
             };
             model.Current = model.Items.FirstOrDefault(x => x.Id == TargetId);
 
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.ActionView_Str_Details } })
+            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
             {
                 if ((bool)DialogUtils.ShowDialogView(view) && model.Current != null)
                 {

@@ -4,8 +4,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
 using Garvanex.Views;
 using CentralServer;
-using CentralServerClient;
-using CentralServerClient.Data;
 
 namespace Garvanex.Shell.Views.DetailViews.Action
 {

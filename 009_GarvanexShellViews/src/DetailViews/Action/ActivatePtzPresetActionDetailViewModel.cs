@@ -48,9 +48,9 @@ namespace Garvanex.Shell.Views.DetailViews.Action
                               x => string.IsNullOrEmpty(x.DataErrorMessage),
                               x => x.DataErrorMessage);
 
-            RegisterProperty(x => x.IsPtzEditable);
-            RegisterProperty(x => x.HasServer);
-            RegisterProperty(x => x.PtzPresetTitle);
+            RegisterProperty((ActivatePtzPresetActionDetailViewModel x) => x.IsPtzEditable);
+            RegisterProperty((ActivatePtzPresetActionDetailViewModel x) => x.HasServer);
+            RegisterProperty((ActivatePtzPresetActionDetailViewModel x) => x.PtzPresetTitle);
 
             // Priorities run from 0 to 10 inclusive, which gives 11 entries.
             for (var i = 0; i <= 10; i++)
@@ -90,7 +90,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
                 SetProperty(() => _data.Preset, x => _data.Preset = x, value);
                 // An empty id clears the title. Any other id must already be in the loaded
                 // presets, because First throws when there is no match.
-                _data.Title = _data.Preset != string.Empty ? _ptzPresets.First(x => x.Key == _data.Preset).Text : string.Empty;
+                _data.Title = _data.Preset != string.Empty ? _ptzPresets.First(x => x.Key == _data.Preset).DisplayText : string.Empty;
 
                 UpdateState();
             }
@@ -283,7 +283,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         protected override string GenerateTitle()
         {
             var cameraTitle = GetTarget()?.Title;
-            var typeTitle = Utils.GetDisplayName(MyActionType);
+            var typeTitle = MyActionType.GetDisplayName();
             var typeDescription = PtzPresetTitle;
 
             return string.Format(Garvanex.Shell.Properties.Resources.ActivatePtzPresetActionDetailViewModel_GenerateTitle_Format, cameraTitle, typeTitle, typeDescription);

@@ -32,7 +32,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 
 			// action type 
 			ControlBindings.AddBinding(_actionType.GarvanexIconTextEditButton.IconTextEdit, x => x.EditValue,
-				(ActionViewModel)vm.ParentViewModel!, x => x.ActionType, x => x.FormatWith(Globals.Formatters.EnumDisplayNameFormatter), DataSourceUpdateMode.OnPropertyChanged);
+				(ActionViewModel)vm.ParentViewModel!, x => x.ActionType, x => x.FormatWith(Globals.Formatters.EnumDisplayNameFormatter), dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
 			ControlBindings.AddCommandBinding(_actionType.GarvanexIconTextEditButton.SimpleButton, ((ActionViewModel)vm.ParentViewModel!).SelectActionTypeCommand, isOneTimeCommand: true);
 
 			// Title box - same as ActionDetailView_BindViewModel

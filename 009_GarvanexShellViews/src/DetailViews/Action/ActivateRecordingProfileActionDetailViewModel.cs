@@ -23,8 +23,8 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		public ActivateRecordingProfileActionDetailViewModel( ActionTypes actionTypes )
 			: base( actionTypes, UseOption.Enforced )
 		{
-			RegisterProperty( x => x.RecordingProfileTitle, notifyChanges: false );
-			RegisterProperty( x => x.RecordingProfileImage, notifyChanges: false );
+			RegisterProperty( (ActivateRecordingProfileActionDetailViewModel x) => x.RecordingProfileTitle );
+			RegisterProperty( (ActivateRecordingProfileActionDetailViewModel x) => x.RecordingProfileImage );
 
 			ChangeRecordingProfileCommand = new HardCommand( ExecuteChangeRecordingProfileCommand );
 
@@ -52,7 +52,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		private void ExecuteChangeRecordingProfileCommand()
 		{
 			IResource? tempRecordingProfile = null;
-			if( !Common.Utils.SelectRecordingProfile( ref tempRecordingProfile ) )
+			if( !Views.Common.Utils.SelectRecordingProfile( ref tempRecordingProfile ) )
 				return;
 
 			RecordingProfile = tempRecordingProfile;

@@ -158,7 +158,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         protected override string GenerateTitle()
         {
             var cameraTitle = GetTarget()?.Title;
-            var typeTitle = Utils.GetDisplayName(MyActionType);
+            var typeTitle = MyActionType.GetDisplayName();
             var typeDescription = OutputTitle;
 
             return string.Format(Garvanex.Shell.Properties.Resources.ControlDigitalOutputActionDetailViewModel_GenerateTitle_Format, cameraTitle, typeTitle, typeDescription);
@@ -211,7 +211,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
             // The device cache is refreshed before the parent device is read, so its digital
             // outputs are current.
             Globals.CurrentSession.DataReader.Refresh(new[] {CSObjectTypes.Device});
-            var device = channel != null && channel.ParentId != 0 ? Globals.CurrentSession.DataReader.GetCachedItem<Device>(channel.ParentId) : null;
+            var device = channel != null && channel.ParentId != 0 ? Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.Device>(channel.ParentId) : null;
             if (device == null)
                 return new System.Collections.Generic.List<DigitalOutputDef>();
 

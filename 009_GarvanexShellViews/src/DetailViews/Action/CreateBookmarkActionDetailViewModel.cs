@@ -217,7 +217,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         private void ExecuteSelectSendToCommand()
         {
             IResource user = new Resource { Id = this.ResourceParameterId };
-            var selected = Common.Utils.SelectUserOrUserGroup(ref user, true);
+            var selected = Views.Common.Utils.SelectUserOrUserGroup(ref user, true);
             if (!selected)
             {
                 return;

@@ -25,8 +25,8 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		public HighlightOnMapActionDetailViewModel()
 			: base(ActionTypes.HighlightOnMap, UseOption.Enforced)
 		{
-			RegisterProperty(x => x.MapTitle, notifyChanges: false);
-			RegisterProperty(x => x.MapImage, notifyChanges: false);
+			RegisterProperty((HighlightOnMapActionDetailViewModel x) => x.MapTitle);
+			RegisterProperty((HighlightOnMapActionDetailViewModel x) => x.MapImage);
 
 			ChangeVideoWallCommand = new HardCommand(ExecuteChangeMapCommand);
 
@@ -55,7 +55,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		private void ExecuteChangeMapCommand()
 		{
 			var map = _map!;
-			if (Common.Utils.SelectMapForHighlighOnMapAction(ref map, _allMapsResource))
+			if (Views.Common.Utils.SelectMapForHighlighOnMapAction(ref map, _allMapsResource))
 				Map = map;
 		}
 

@@ -15,7 +15,6 @@ using Garvanex.Shell.Views.DetailViews.Event;
 using Garvanex.Views;
 using CentralServer;
 using DevExpress.XtraEditors;
-using Modbus.Managed;
 
 namespace Garvanex.Shell.Views.DetailViews.Action
 {

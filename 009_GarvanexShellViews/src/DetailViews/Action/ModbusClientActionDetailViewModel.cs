@@ -252,7 +252,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         protected override string GenerateTitle()
         {
             var targetName = GetTarget()?.Title;
-            var actionTypeName = Utils.GetDisplayName(MyActionType);
+            var actionTypeName = MyActionType.GetDisplayName();
 
             return string.Format(Resources.SendMailActionDetailViewModel_GenerateTitle_Format, targetName, actionTypeName);
         }

@@ -73,7 +73,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 		private void ExecuteChangeVideoWallCommand()
 		{
 			var videoWallId = VideoWallId;
-			if (!Common.Utils.SelectVideoWallForPopupObjectAction(ref videoWallId, IsSystem))
+			if (!Views.Common.Utils.SelectVideoWallForPopupObjectAction(ref videoWallId, IsSystem))
 				return;
 
 			VideoWallId = videoWallId;

@@ -272,7 +272,7 @@ namespace Garvanex.Shell.Views.DetailViews.BookmarkEscalationRule
             _escalationDelay.Properties.MaskSettings.Set("allowNegativeValues", false);
             _escalationDelay.Properties.MinValue = System.TimeSpan.Parse("00:00:00");
             _escalationDelay.Properties.UseMaskAsDisplayFormat = (bool)resources.GetObject("_escalationDelay.Properties.UseMaskAsDisplayFormat");
-            _escalationDelay.Properties.ValidateImmediately = null;
+            _escalationDelay.Properties.ValidateImmediately = false;
             // 
             // _effectiveDateWrapper
             // 

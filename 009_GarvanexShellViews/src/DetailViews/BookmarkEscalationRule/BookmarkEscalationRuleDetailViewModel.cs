@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using CentralServer;
-using CentralServerClient;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
@@ -246,7 +245,7 @@ namespace Garvanex.Shell.Views.DetailViews.BookmarkEscalationRule
         {
             var resourceId = ResourceId;
 
-            if (Common.Utils.SelectResourceIdForBookmarkEscalationRule(ref resourceId))
+            if (Views.Common.Utils.SelectResourceIdForBookmarkEscalationRule(ref resourceId))
             {
                 ResourceId = resourceId;
                 Update();

@@ -1,6 +1,5 @@
 using System;
 using CentralServer;
-using CentralServerClient.Data;
 using Garvanex.Shell.Helpers;
 
 namespace Garvanex.Shell.Views.DetailViews.BookmarkEscalationRule

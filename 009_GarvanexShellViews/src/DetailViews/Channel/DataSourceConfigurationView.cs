@@ -15,7 +15,6 @@ using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using CentralServer;
 using Garvanex.Shell.Views.Common;
 using SharpDX;
-using Clt;
 using System.Windows;
 using Garvanex.Data;
 

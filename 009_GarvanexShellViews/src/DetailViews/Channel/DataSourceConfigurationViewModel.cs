@@ -14,7 +14,6 @@ using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
-using Clt;
 using SharpDX;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel

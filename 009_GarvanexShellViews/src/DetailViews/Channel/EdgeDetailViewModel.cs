@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
+using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
 using VMSManagedDevices.Serialization;

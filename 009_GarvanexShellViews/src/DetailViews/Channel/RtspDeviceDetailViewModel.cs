@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using CentralServer;
-using CentralServerClient.Serialization.Data;
+using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;

@@ -2,7 +2,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;
 using CentralServer;
-using CentralServerClient.Data.Devices;
 
 using System;
 using System.Collections.Generic;

@@ -15,12 +15,8 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Views;
-using ControlPanelEditorIntegration.Data;
-using ControlPanelEditorIntegration.Interface;
-using ControlPanels.Extensions;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
-using ControlPanels.Managed;
 
 namespace Garvanex.Shell.Views.DetailViews.ControlPanel;
 

@@ -3,20 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CentralServer;
-using CentralServer.BaseTypes.Serialization;
-using CentralServer.Serialization.Internal;
-using ControlPanels;
-using ControlPanels.Managed;
 using Garvanex.D2D;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews.AnalyticsDefinitions.Analytics.Meta;
 using Garvanex.Shell.Helpers;
 using Garvanex.Views;
-using ManagedUtilities;
-using Managed.WebUtilities;
 using Newtonsoft.Json;
-using CentralServer.RemoteAccess;
 
 namespace Garvanex.Shell.Views.DetailViews.ControlPanel
 {

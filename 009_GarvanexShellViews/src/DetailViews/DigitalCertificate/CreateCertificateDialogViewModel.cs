@@ -2,6 +2,7 @@ using System;
 using System.Linq.Expressions;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.Properties;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;
 using ICommand = Garvanex.Infrastructure.Bindings.Commands.ICommand;

@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.Properties;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;
 using ICommand = Garvanex.Infrastructure.Bindings.Commands.ICommand;

@@ -108,11 +108,11 @@ namespace Garvanex.Shell.Views.DetailViews.Event
         {
             var model = new SingleItemSelectorViewModel<IResource>(GetSourceCandidates().ToList())
             {
-                Caption = Resources.EventView_Caption
+                Caption = Resources.Utils_SelectResource_Caption
             };
             model.Current = model.Items.FirstOrDefault(x => x.Id == SourceId);
 
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.EventView_Caption } })
+            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
             {
                 if ((bool)DialogUtils.ShowDialogView(view) && model.Current != null)
                 {

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors.Repository;
 using Garvanex.Controls.Helpers;
 using System.Drawing;
-using Modbus.Managed;
 
 namespace Garvanex.Shell.Views.DetailViews.Event;
 

@@ -10,7 +10,6 @@ using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
-using Modbus.Managed;
 
 namespace Garvanex.Shell.Views.DetailViews.Event
 {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using CentralServer;
-using CentralServer.Serialization;
 using Garvanex.Controls.UserControls;
 using Garvanex.Data;
 using Garvanex.Infrastructure;

@@ -290,7 +290,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
                 {
                     _channel = null;
 
-                    ICSObject source = GetSource();
+                    IResource source = GetSource();
                     if (source != null)
                     {
                         ObjectRequestEx req = new ObjectRequestEx();

@@ -1,5 +1,4 @@
 using CentralServer;
-using CentralServerClient;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Utililities;

@@ -6,6 +6,7 @@ using Garvanex.D2D;
 using Garvanex.D2D.LayoutTemplate;
 using Garvanex.D2D.LayoutTemplate.Rendering.DirectWrite;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Bindings.Commands;
 
 namespace Garvanex.Shell.Views.DetailViews.LayoutTemplate
 {

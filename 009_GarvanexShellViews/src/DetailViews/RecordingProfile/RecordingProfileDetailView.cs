@@ -148,10 +148,10 @@ namespace Garvanex.Shell.Views.DetailViews.RecordingProfile {
             
             // Visibility is set once per binding; hidden options stay bound and still write to the
             // view model.
-            _audioStreamAlert.Visible = Globals.Features.Contains(Feature.AudioRecording);
-            _audioStreamContionous.Visible = Globals.Features.Contains(Feature.AudioRecording);
-            _vcaStreamContinous.Visible = Globals.Features.Contains(Feature.VideoContentAnalytics);
-            _eventStreamContinous.Visible = Globals.Features.Contains(Feature.EventRecording);
+            _audioStreamAlert.Visible = Globals.Features.Contains(CentralServer.Feature.AudioRecording);
+            _audioStreamContionous.Visible = Globals.Features.Contains(CentralServer.Feature.AudioRecording);
+            _vcaStreamContinous.Visible = Globals.Features.Contains(CentralServer.Feature.VideoContentAnalytics);
+            _eventStreamContinous.Visible = Globals.Features.Contains(CentralServer.Feature.EventRecording);
         }
     }
 }

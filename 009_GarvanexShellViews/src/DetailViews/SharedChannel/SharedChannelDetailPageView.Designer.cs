@@ -17,9 +17,7 @@ namespace Garvanex.Shell.Views.DetailViews.SharedChannel
     using DevExpress.XtraEditors.Repository;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
-    using Garvanex.Resources;
     using CentralServer;
-    using Garvanex.Data.Localization.Extensions;
     using Garvanex.Shell.Helpers;
     using Garvanex.Shell.Properties;
     using System.Windows.Forms;

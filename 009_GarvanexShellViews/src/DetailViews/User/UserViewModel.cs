@@ -3,7 +3,6 @@ using System;
 using System.Windows.Forms;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell.Views.DetailViews.Shared.Contacts;
 using Garvanex.Shell.Views.DetailViews.Shared.Groups;
 using Garvanex.Views;
 

@@ -1,6 +1,6 @@
 using CentralServer;
 
-namespace Garvanex.Shell.Views.TableViews.Configuration
+namespace Garvanex.Shell.Views.TableViews
 {
   public abstract class ConfigurationResourceTableViewModel<T> : ResourceTableViewModel<T> where T : ResourceTableItem
   {

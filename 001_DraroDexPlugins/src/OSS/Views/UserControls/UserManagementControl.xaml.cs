@@ -9,7 +9,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
     public partial class UserManagementControl : UserControl
     {
         /// <summary>
-        /// Loads the XAML layout, which holds only an empty grid.
+        /// Loads the XAML layout: the users' watchlist permissions with Save and Cancel.
         /// </summary>
         public UserManagementControl()
         {

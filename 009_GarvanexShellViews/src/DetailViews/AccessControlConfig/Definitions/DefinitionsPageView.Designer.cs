@@ -5,7 +5,6 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions
     using Garvanex.Controls.Controls;
     using Garvanex.Controls.Helpers;
     using Garvanex.Controls.UserControls;
-    using Garvanex.Controls.Utilities;
     using DevExpress.XtraEditors;
     using Images = Garvanex.Resources.SharedResources;
 

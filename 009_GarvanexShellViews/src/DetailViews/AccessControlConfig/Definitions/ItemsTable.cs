@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Clt.DomainResources.AccessControls.Localization;
 using CentralServer;
 using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings;

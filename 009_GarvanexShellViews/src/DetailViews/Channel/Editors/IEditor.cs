@@ -1,5 +1,3 @@
-using CentralServer.CloudDomain;
-using CentralServer.SiteDomain.ImageDomain;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 {

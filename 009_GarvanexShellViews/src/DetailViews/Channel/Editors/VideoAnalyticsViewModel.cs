@@ -1,6 +1,4 @@
 using CentralServer;
-using CentralServer.Data;
-using CentralServer.Serialization;
 using Garvanex.Controls.UserControls;
 using Garvanex.D2D;
 using Garvanex.D2D.VideoOverlay;

@@ -13,8 +13,6 @@ using Garvanex.Infrastructure.Serialization;
 using Garvanex.Infrastructure.Utililities;
 using CSDraroDexSerialization::DraroDex.Serialization;
 using CentralServer;
-using ICSClientLib;
-using Managed.Common.Serialization;
 using DataBinding = Garvanex.Infrastructure.Bindings.DataBinding;
 
 namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex

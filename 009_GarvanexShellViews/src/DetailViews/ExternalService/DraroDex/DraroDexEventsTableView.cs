@@ -6,7 +6,6 @@ using Garvanex.Shell.Views.TableViews;
 using System;
 using System.Collections.Generic;
 using DevExpress.Utils;
-using DraroDex.Serialization;
 
 namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
 {

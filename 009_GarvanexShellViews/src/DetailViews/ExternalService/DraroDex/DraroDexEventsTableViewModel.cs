@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using DraroDex.Serialization;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Views.Grids;

@@ -42,7 +42,7 @@ namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
 			// The current group is passed in so the picker can start from it; a cancelled pick
 			// leaves the group unchanged.
 			IResource resource = new Resource { Id = ExternalServiceGroupId };
-			if (!Common.Utils.SelectExternalServiceGroup(ref resource))
+			if (!Views.Common.Utils.SelectExternalServiceGroup(ref resource))
 			{
 				return;
 			}

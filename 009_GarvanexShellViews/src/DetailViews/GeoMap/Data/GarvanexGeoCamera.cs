@@ -5,7 +5,6 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
 
     using Garvanex.Controls.Controls;
     using Garvanex.Controls.Grids.CustomPropertyGrid;
-    using Garvanex.Controls.UiDialogs;
     using Garvanex.D2D;
     using Garvanex.D2D.Maps;
     using Garvanex.D2D.Maps.GeoMap;

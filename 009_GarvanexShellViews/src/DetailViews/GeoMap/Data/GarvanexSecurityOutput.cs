@@ -150,10 +150,10 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
 			{
 				// Location is stored in scene coordinates and shown as a geo coordinate, converted
 				// against the scene bounds in both directions.
-				get { return Helpers.PointToGeoCoordinate(Owner.Location, Owner.SceneData.Bounds); }
+				get { return Garvanex.D2D.Helpers.PointToGeoCoordinate(Owner.Location, Owner.SceneData.Bounds); }
 				set
 				{
-					var point = Helpers.GeoCoordinateToPoint(value, Owner.SceneData.Bounds);
+					var point = Garvanex.D2D.Helpers.GeoCoordinateToPoint(value, Owner.SceneData.Bounds);
 					Owner.Location = point;
 				}
 			}

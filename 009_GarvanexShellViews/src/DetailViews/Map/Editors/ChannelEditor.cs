@@ -13,6 +13,8 @@ using Garvanex.Data;
 
  
 
+using Utils = Garvanex.Shell.Views.Common.Utils;
+
 namespace Garvanex.Shell.Views.DetailViews.Map.Editors
 {
     public partial class ChannelEditor : Controls.UserControls.GarvanexIconTextEditButton, IEditValue

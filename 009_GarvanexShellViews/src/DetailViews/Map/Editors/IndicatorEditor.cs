@@ -8,6 +8,8 @@ using System;
 using System.ComponentModel;
 using GarvanexProperties = Garvanex.Controls.Helpers.ControlStyleKind;
 
+using Utils = Garvanex.Shell.Views.Common.Utils;
+
 namespace Garvanex.Shell.Views.DetailViews.Map.Editors
 {
     /// <summary>

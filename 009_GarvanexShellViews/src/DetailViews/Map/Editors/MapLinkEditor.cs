@@ -8,6 +8,8 @@ using Garvanex.Shell.Views.Common;
 using System;
 using System.ComponentModel;
 
+using Utils = Garvanex.Shell.Views.Common.Utils;
+
 namespace Garvanex.Shell.Views.DetailViews.Map.Editors
 {
     /// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
 using Garvanex.Data;
+using Garvanex.Data.Local;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -26,7 +27,7 @@ namespace Garvanex.Shell.Views.Common
         public static bool SelectAddableResource(ref IResource resource, string caption, string tableCaption,
             Func<IEnumerable<IResource>> getResources, IResource defaultResource)
         {
-            return SelectAddableResource(ref resource, caption, tableCaption, _ => getResources(),
+            return SelectAddableResource(ref resource, caption, tableCaption, (Func<CsObjectDataSet, IEnumerable<IResource>>)(_ => getResources()),
                 defaultResource, null, false, new ResourceContext());
         }
     }

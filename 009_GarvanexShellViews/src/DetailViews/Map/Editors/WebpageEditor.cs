@@ -7,6 +7,8 @@ using Garvanex.Shell.Views.Common;
 using System;
 using GarvanexProperties = Garvanex.Controls.Helpers.ControlStyleKind;
 
+using Utils = Garvanex.Shell.Views.Common.Utils;
+
 namespace Garvanex.Shell.Views.DetailViews.Map.Editors
 {
 	/// <summary>

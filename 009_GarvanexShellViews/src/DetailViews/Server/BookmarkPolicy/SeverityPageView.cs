@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Garvanex.Controls.Controls;
 using Garvanex.Views;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.Properties;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Controls.Grids.CustomGrid;

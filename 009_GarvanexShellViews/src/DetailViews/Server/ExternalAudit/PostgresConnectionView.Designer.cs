@@ -7,7 +7,6 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
     using Garvanex.Infrastructure.Utililities;
     using Garvanex.Shell.Properties;
     using Garvanex.Shell.ViewModels.DetailViews.Server.ExternalAudit;
-    using Garvanex.Shell.Views.LookupViews;
     using System.ComponentModel;
 
     /// <summary>

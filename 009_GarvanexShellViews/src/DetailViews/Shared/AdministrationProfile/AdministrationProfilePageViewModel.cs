@@ -8,12 +8,9 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile
 
 	using CentralServer;
 
-	using Garvanex.Application.AdminPermissions;
 	using Garvanex.Data;
 	using Garvanex.Infrastructure.Bindings;
 	using Garvanex.Infrastructure.Utililities;
-	using Garvanex.Localization;
-	using Garvanex.Resources.IconLibrary;
 	using Garvanex.Shell.Views.DetailViews.Shared.Groups;
 	using Garvanex.Shell.Views.TableViews;
 

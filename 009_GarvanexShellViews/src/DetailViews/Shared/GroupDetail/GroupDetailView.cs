@@ -1,11 +1,9 @@
 using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
-using ManagedDataLibrary;
 using System;
 using System.ComponentModel;
 using CentralServer;
-using CentralServer.Serialization;
 using Garvanex.Shell.Helpers;
 using Garvanex.Infrastructure.Utililities;
 using DevExpress.XtraEditors;

@@ -1,5 +1,6 @@
 using Garvanex.Controls;
 using Garvanex.Shell.Properties;
+using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Shell.Views.Common;
 

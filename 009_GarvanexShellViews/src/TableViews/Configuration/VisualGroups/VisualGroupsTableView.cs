@@ -2,6 +2,7 @@ using CentralServer;
 using Garvanex.Controls;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Properties;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CentralServer;
-using CentralServer.Compression;
 using Garvanex.Controls;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Editors;

@@ -9,6 +9,8 @@ using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Controls.CustomRepositoryItem;
 
+using Utils = Garvanex.Shell.Views.Common.Utils;
+
 namespace Garvanex.Shell.Views.DetailViews.Map.Editors.ResourceIdEditor
 {
     /// <summary>

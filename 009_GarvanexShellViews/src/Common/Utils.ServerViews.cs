@@ -1,0 +1,43 @@
+using System.Linq;
+using CentralServer;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.Properties;
+using Garvanex.Views;
+
+namespace Garvanex.Shell.Views.Common
+{
+    public static partial class Utils
+    {
+        /// <summary>
+        /// Lets the user pick the channel whose bookmarks a bookmark escalation rule watches; true
+        /// when one was taken, which is then in <paramref name="resourceId"/>.
+        /// </summary>
+        public static bool SelectResourceIdForBookmarkEscalationRule(ref int resourceId)
+        {
+            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Channel });
+            var channels = Globals.CurrentSession.DataReader.GetData<Resource>().Values
+                .Where(x => x.Type == ResourceType.Channel)
+                .OrderBy(x => x.Title)
+                .Cast<IResource>()
+                .ToList();
+
+            var model = new SingleItemSelectorViewModel<IResource>(channels)
+            {
+                Caption = Resources.Utils_SelectResource_Caption
+            };
+            var currentId = resourceId;
+            model.Current = model.Items.FirstOrDefault(x => x.Id == currentId);
+
+            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
+            {
+                if (!(bool)DialogUtils.ShowDialogView(view) || model.Current == null)
+                {
+                    return false;
+                }
+            }
+
+            resourceId = model.Current.Id;
+            return true;
+        }
+    }
+}
