@@ -465,7 +465,7 @@ namespace CentralServerHost
         /// </summary>
         private static License StandInLicense()
         {
-            return new License { Type = LicenseTypes.Standard };
+            return new License { Type = LicenseTypes.None };
         }
 
         /// <summary>

@@ -254,15 +254,6 @@ namespace DevExpress.XtraGrid.Views.Base
     }
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
-    public class CellValueChangedEventArgs : EventArgs
-    {
-        public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value) { RowHandle = rowHandle; Column = column; Value = value; }
-        public int RowHandle { get; }
-        public GridColumn Column { get; }
-        public object Value { get; }
-    }
-    public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
-
 
     public class ColumnView : BaseView
     {
@@ -301,7 +292,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event FocusedRowChangedEventHandler FocusedRowChanged;
         public event EventHandler SelectionChanged;
-        public event CellValueChangedEventHandler CellValueChanged;
         public event RowStyleEventHandler RowStyle;
         public event EventHandler ColumnFilterChanged;
 
@@ -354,7 +344,6 @@ namespace DevExpress.XtraGrid.Views.Base
             var row = _list[index];
             if (column.IsUnbound) CustomUnboundColumnData?.Invoke(this, new CustomColumnDataEventArgs(column, index, row, false, value));
             else if (!DataHelper.SetValue(row, column.FieldName, value)) return;
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
             Grid?.InvalidateRow(_entries.FindIndex(e => e.Handle == rowHandle));
         }
 

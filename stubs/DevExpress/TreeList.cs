@@ -69,7 +69,6 @@ namespace DevExpress.XtraTreeList
     {
         public bool MultiSelect { get; set; }
         public bool EnableAppearanceFocusedCell { get; set; } = true;
-        public bool EnableAppearanceFocusedRow { get; set; } = true;
     }
 
     public class TreeListOptionsFilter

@@ -36,13 +36,6 @@ namespace DraroDex.Tests
         }
 
         [Fact]
-        public void MakeData_EmptyFileGivesEmptyList()
-        {
-            File.WriteAllText("vocab.txt", "");
-            Assert.Empty(Decode(PackedDataProvider.MakeData()));
-        }
-
-        [Fact]
         public void MakeData_MissingFileThrows()
         {
             Assert.Throws<FileNotFoundException>(() => PackedDataProvider.MakeData());

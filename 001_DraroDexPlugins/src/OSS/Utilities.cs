@@ -4225,9 +4225,9 @@ namespace DraroDex.Plugins.OSS
                 // The response's text form is deserialized as JSON into T.
                 result = JsonConvert.DeserializeObject<T>(messageWaiting.Response.ToString());
 
-                message = null;
-
                 DraroDexFactory.DraroDexMessage.Remove(message);
+
+                message = null;
             }
             return result;
         }

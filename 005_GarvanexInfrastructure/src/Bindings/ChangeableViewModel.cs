@@ -139,6 +139,22 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
+        /// Stores <paramref name="subModel"/> in the owner's property (a private setter will do) and
+        /// registers it under the property's name as a sub-model.
+        /// </summary>
+        protected void AssignSubmodel<TViewModel, TProperty>(TViewModel owner, Expression<Func<TViewModel, TProperty>> property,
+            TProperty subModel)
+        {
+            var name = ReflectionHelpers.GetPropertyName(property);
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var info = typeof(TViewModel).GetProperty(name, flags);
+            var setter = info?.DeclaringType?.GetProperty(name, flags)?.GetSetMethod(true)
+                         ?? throw new ArgumentException($"The property '{name}' cannot be set.", nameof(property));
+            setter.Invoke(owner, new object[] { subModel });
+            RegisterSubModel(name, subModel);
+        }
+
+        /// <summary>
         /// Replaces a sub-model held in a field: the old one is let go, the new one is followed;
         /// returns whether the instance changed.
         /// </summary>
@@ -182,7 +198,7 @@ namespace Garvanex.Infrastructure.Bindings
         protected override IEnumerable<IErrorSource> GetValidationSources()
         {
             return base.GetValidationSources()
-                .Concat(GetTrackedMembers().Select(x => x.GetValue(this)).OfType<IErrorSource>())
+                .Concat(GetTrackedMembers().Where(x => x.ReadOnRegistration).Select(x => x.GetValue(this)).OfType<IErrorSource>())
                 .Concat(_subModels.Values.Select(x => x()).OfType<IErrorSource>())
                 .Distinct();
         }
@@ -216,7 +232,7 @@ namespace Garvanex.Infrastructure.Bindings
         private void SubscribeSubModels()
         {
             var current = GetTrackedMembers()
-                .Where(x => x.IsSubModel || x.ProblemsOnly)
+                .Where(x => (x.IsSubModel || x.ProblemsOnly) && x.ReadOnRegistration)
                 .Select(x => x.GetValue(this))
                 .Concat(_subModels.Values.Select(x => x()))
                 .OfType<INotifyPropertyChanged>()
@@ -253,6 +269,7 @@ namespace Garvanex.Infrastructure.Bindings
                 Equality = (attribute.Options & TrackChangesDetectionOptions.Equality) != 0;
                 IsSubModel = (attribute.Options & TrackChangesDetectionOptions.TrackSubModelChanges) != 0;
                 ProblemsOnly = (attribute.Options & TrackChangesDetectionOptions.ProblemsOnly) != 0;
+                ReadOnRegistration = attribute.ReadOnRegistration;
                 if (attribute.ComparerType != null)
                     _comparer = Activator.CreateInstance(attribute.ComparerType, true);
                 IsSequence = _comparer == null && valueType != typeof(string) && typeof(IEnumerable).IsAssignableFrom(valueType);
@@ -263,6 +280,7 @@ namespace Garvanex.Infrastructure.Bindings
             public bool Equality { get; }
             public bool IsSubModel { get; }
             public bool ProblemsOnly { get; }
+            public bool ReadOnRegistration { get; }
             private bool IsSequence { get; }
 
             public object GetValue(object owner)

@@ -76,5 +76,12 @@ namespace Garvanex.Infrastructure.Bindings
         /// Group of the member for <see cref="ChangeableViewModel.GetHasChanges"/>.
         /// </summary>
         public string Category { get; set; }
+
+        /// <summary>
+        /// False keeps the value from being read when the view model gathers its sub-models and
+        /// validation sources (for a computed value that is neither); it is then read only to
+        /// compare it for changes.
+        /// </summary>
+        public bool ReadOnRegistration { get; set; } = true;
     }
 }

@@ -9,6 +9,9 @@ namespace Garvanex.Infrastructure.Bindings
         OnRaise,
 
         /// <summary>As soon as they exist, through IDataErrorInfo.</summary>
-        SetDataError
+        SetDataError,
+
+        /// <summary>The plain way: like <see cref="OnRaise"/>, after the first attempt to apply.</summary>
+        Simple = OnRaise
     }
 }

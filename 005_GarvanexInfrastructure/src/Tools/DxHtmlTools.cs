@@ -30,7 +30,7 @@ namespace Garvanex.Infrastructure.Tools
         /// <summary>
         /// Escapes the characters the markup gives a meaning, so the text is drawn as it is.
         /// </summary>
-        public static string EscapeHtmlTags(string text)
+        public static string EscapeHtmlTags(this string text)
         {
             if (string.IsNullOrEmpty(text))
                 return text ?? string.Empty;

@@ -105,6 +105,7 @@ namespace Garvanex.Data.Properties
         public static string DefaultResourceSortOrder => ResourceManager.GetString("DefaultResourceSortOrder", Culture);
 
         public static string Plurals_Folders => ResourceManager.GetString("Plurals_Folders", Culture);
+        public static string Plurals_UserCalendars => ResourceManager.GetString("Plurals_UserCalendars", Culture);
 
         public static string Remove => ResourceManager.GetString("Remove", Culture);
 

@@ -93,15 +93,10 @@ namespace Garvanex.Maps.GeoMap
                 var mapItem = factory.CreateMapItem(mapData, mapItemType);
 
                 var initialize = mapItem as ICsMapItemInitialize;
-
                 if (initialize != null)
-
                 {
-
                     // A linked resource missing from the list leaves that link empty.
-
                     initialize.Initialize(mapData, item, resourceTable);
-
                 }
 
                 // The factory may return null for an unknown type; such items are skipped, and the

@@ -88,15 +88,10 @@ namespace Garvanex.Maps.ImageMap
                 var mapItem = factory.CreateMapItem(mapData, mapItemType);
 
                 var initialize = mapItem as ICsMapItemInitialize;
-
                 if (initialize != null)
-
                 {
-
                     // A linked resource missing from the list leaves that link empty.
-
                     initialize.Initialize(mapData, item, resourceTable);
-
                 }
 
                 // Items the factory cannot create come back null and are left out.

@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Helpers;
-using Garvanex.Infrastructure.Providers;
 using DevExpress.Data;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;

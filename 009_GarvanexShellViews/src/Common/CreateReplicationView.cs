@@ -5,7 +5,6 @@ using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Properties;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Datamodel;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using System;

@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using CentralServer.Entities;
-using CentralServer.Json;
 using Garvanex.Controls;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Grids;

@@ -2,7 +2,7 @@ using CentralServer;
 using Garvanex.Controls;
 using Garvanex.Controls.Grids;
 using Garvanex.Controls.Grids.CustomGrid;
-using Garvanex.Controls.Grids.Heplers;
+using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Data;
 using Garvanex.Shell.Properties;
 using DevExpress.XtraGrid;

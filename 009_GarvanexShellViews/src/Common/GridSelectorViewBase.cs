@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Garvanex.Controls.Grids;
-using Garvanex.Controls.Grids.Heplers;
+using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;

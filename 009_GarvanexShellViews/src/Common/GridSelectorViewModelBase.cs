@@ -17,7 +17,7 @@ namespace Garvanex.Shell.Views.Common
         public GridSelectorViewModelBase()
         {
             Items = new BindingList<T>();
-            OkCommand = new HardCommand(() => Close(true), CanExecuteOkCommand);
+            OkCommand = new HardCommand(ExecuteOkCommand, CanExecuteOkCommand);
             CancelCommand = new HardCommand(() => Close(false));
         }
 
@@ -52,6 +52,11 @@ namespace Garvanex.Shell.Views.Common
         public ICommand EditCommand { get; protected set; }
 
         public ICommand DeleteCommand { get; protected set; }
+
+        public virtual void ExecuteOkCommand()
+        {
+            Close(true);
+        }
 
         protected virtual bool CanExecuteOkCommand()
         {

@@ -1,5 +1,5 @@
 using CentralServer;
-using Garvanex.Controls.UiGlobals.PropertyGrid;
+using static Garvanex.Controls.UiGlobals.PropertyGrid;
 using Garvanex.Data;
 using Garvanex.Shell.Helpers;
 using System;

@@ -8,13 +8,11 @@ using CentralServer;
 using Garvanex.Controls.UserControls;
 using Garvanex.Data;
 using Garvanex.Data.Local;
-using Garvanex.Data.Serialization;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Exceptions;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Helpers;
-using Garvanex.Shell.Helpers.Rendering;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.MainView.About;
@@ -23,7 +21,6 @@ using Garvanex.Views;
 using Garvanex.Views.Common;
 using Garvanex.Views.Common.MultipleEditConfirmation;
 using Garvanex.Views.VideoDialog;
-using Garvanex.Views.VideoPopup;
 
 #pragma warning disable ABP
 
@@ -524,7 +521,7 @@ public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request,
                     editor.Context = context;
                     editor.CreateObject();
 
-                    return (CsObjectViewDialogResult)DialogUtils.ShowDialogView((Control)view);
+                    return (CsObjectViewDialogResult)DialogUtils.ShowDialogView(view);
                 }
             }
 

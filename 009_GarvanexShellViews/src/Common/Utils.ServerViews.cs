@@ -14,6 +14,11 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public static bool SelectResourceIdForBookmarkEscalationRule(ref int resourceId)
         {
+            return SelectChannelId(ref resourceId);
+        }
+
+        private static bool SelectChannelId(ref int resourceId)
+        {
             Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Channel });
             var channels = Globals.CurrentSession.DataReader.GetData<Resource>().Values
                 .Where(x => x.Type == ResourceType.Channel)
@@ -38,6 +43,22 @@ namespace Garvanex.Shell.Views.Common
 
             resourceId = model.Current.Id;
             return true;
+        }
+
+        /// <summary>
+        /// Lets the user pick a channel; true when one was taken, which is then in
+        /// <paramref name="channel"/>.
+        /// </summary>
+        public static bool SelectChannel(ref IResource channel)
+        {
+            var resourceId = channel?.Id ?? 0;
+            if (!SelectChannelId(ref resourceId))
+            {
+                return false;
+            }
+
+            channel = Globals.CurrentSession.DataReader.GetData<Resource>().Values.FirstOrDefault(x => x.Id == resourceId);
+            return channel != null;
         }
     }
 }

@@ -9,34 +9,24 @@ using Garvanex.Data;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Manageable;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Data;
-using Garvanex.Shell.Data.Actions.AddToGroup;
-using Garvanex.Shell.Data.Actions.CreateDeviceReplicationChannels;
-using Garvanex.Shell.Dependencies;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews;
-using Garvanex.Shell.Views.DetailViews.Layout;
 using Garvanex.Shell.Views.DetailViews.Server;
-using Garvanex.Shell.Views.DetailViews.Server.Storages;
 using Garvanex.Shell.Views.TableViews.Audit;
 using Garvanex.Shell.Views.TableViews.Audit.Filter;
-using Garvanex.Shell.Views.TableViews.Audit.Filter.ChannelInfo;
 using Garvanex.Shell.Views.Wizards.CopyDevices;
-using Garvanex.Shell.Views.Wizards.CopyDevices.Page;
 using Garvanex.Shell.Views.Wizards.MultipleDevices;
 using Garvanex.Views;
-using Ralsavel.Diagnostics;
 using System.Threading.Tasks;
 using System.Threading;
-using Garvanex.Shell.Views.DetailViews.Server.Storages.EditMultipleStorageDirs;
-using Garvanex.Shell.Clients.CC;
 using CentralServer;
 using DevExpress.XtraEditors;
 using Garvanex.Maps;
-using Trace = Ralsavel.Diagnostics.Trace;
+using Trace = System.Diagnostics.Trace;
 using UpdateRequest = CentralServer.UpdateRequest;
+using DatabaseType = CentralServer.DatabaseType;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -47,7 +37,7 @@ namespace Garvanex.Shell.Views.Common
 		/// type, queues a clone titled with a fresh GUID in TempUpdateRequestObjects, so a swap or
 		/// rename of titles can pass through a state where no two items share a title.
 		/// </summary>
-		public static void AddTempTitles(this Garvanex.Shell.Views.DetailViews.UpdateRequest request, IReadOnlyEntitySet entitySet)
+		public static void AddTempTitles(this UpdateRequest request, IReadOnlyEntitySet entitySet)
 		{
 			var requestObjects = request.UpdateRequestObjects;
 			var titleLookups = new Dictionary<object, ILookup<string, int>>();

@@ -81,6 +81,15 @@ namespace Garvanex.Shell.Views.DetailViews
             }
 
             ResetCancellationTokenSource();
+            // Every page reads the object again, so none keeps the state it had before.
+            foreach (var info in PageViewModelInfos.Values)
+            {
+                if (info.ViewModel is ICSObjectPageViewModel page)
+                {
+                    page.IsLoaded = false;
+                }
+            }
+
             Load(CsObject);
             Update();
         }

@@ -115,6 +115,7 @@ namespace Garvanex.Shell.Properties
         public static string DevicesTableViewModel_Actions_DeviceAutodiscovery_Text => ResourceManager.GetString("DevicesTableViewModel_Actions_DeviceAutodiscovery_Text", Culture);
         public static string DevicesTableViewModel_Actions_NavigateToChannels_Text => ResourceManager.GetString("DevicesTableViewModel_Actions_NavigateToChannels_Text", Culture);
         public static string DevicesTableViewModel_Device_Unknown => ResourceManager.GetString("DevicesTableViewModel_Device_Unknown", Culture);
+        public static string DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices => ResourceManager.GetString("DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices", Culture);
         public static string DevicesTableViewModel_Filters_DeviceGroup_Format => ResourceManager.GetString("DevicesTableViewModel_Filters_DeviceGroup_Format", Culture);
         public static string DevicesTableViewModel_Filters_DeviceNoParentId_Format => ResourceManager.GetString("DevicesTableViewModel_Filters_DeviceNoParentId_Format", Culture);
         public static string DevicesTableViewModel_Filters_Device_Format => ResourceManager.GetString("DevicesTableViewModel_Filters_Device_Format", Culture);

@@ -3,19 +3,11 @@ using Garvanex.Controls;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
-using Garvanex.Infrastructure.Bindings.Converters;
 using Garvanex.Infrastructure.Exceptions;
-using Garvanex.Infrastructure.Model.Common;
-using Garvanex.Infrastructure.Observables;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Core.Model;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Services;
 using Garvanex.Shell.Views.Common.Folders;
-using Garvanex.Shell.Views.Cs3Object;
-using Garvanex.Shell.Views.Configuration;
 using DevExpress.Utils.Menu;
-using Garvanex.Shell.Views.Configuration.Licenses;
 
 namespace Garvanex.Shell.Views.TableViews
 {

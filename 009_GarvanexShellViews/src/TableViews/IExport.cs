@@ -1,5 +1,4 @@
 using System.IO;
-using Garvanex.Shell.Interfaces;
 
 namespace Garvanex.Shell.Views.TableViews
 {

@@ -11,8 +11,6 @@ using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Bindings.Commands.Generic;
-using Garvanex.Infrastructure.Bindings.Interfaces;
-using Garvanex.Infrastructure.DisplayableValues;
 using Garvanex.Infrastructure.Exceptions;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Shell.Data;
@@ -20,7 +18,6 @@ using static Garvanex.Shell.Events;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews;
-using Garvanex.Resources;
 using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.TableViews

@@ -21,6 +21,46 @@ namespace CentralServer
         public string Key { get; set; }
 
         public Guid VideoSharingGuid { get; set; }
+
+        // Storage settings of a recording server (the administration client's storage pages).
+
+        /// <summary>
+        /// How long the main storage may be unreachable before recording moves to the fallback
+        /// storage, in milliseconds.
+        /// </summary>
+        public int FallbackStorageActivationTimeout { get; set; } = 120000;
+
+        /// <summary>
+        /// Whether old recordings are erased only inside the daily window below.
+        /// </summary>
+        public bool IsEraserTimeIntervalAvailable { get; set; }
+
+        /// <summary>
+        /// Start of the daily erase window, as the time-of-day part of an OLE date (0.75 = 18:00).
+        /// </summary>
+        public double EraserTimeIntervalFromTime { get; set; }
+
+        /// <summary>
+        /// End of the daily erase window, as the time-of-day part of an OLE date.
+        /// </summary>
+        public double EraserTimeIntervalToTime { get; set; }
+
+        // External audit database of the server (the administration client's external audit page).
+
+        /// <summary>
+        /// Kind of the database the server copies its audit journal to; None when it copies nowhere.
+        /// </summary>
+        public VMSManagedDatabases.Serialization.DatabaseType ExternalAuditDatabaseType { get; set; }
+
+        /// <summary>
+        /// The connection fields as entered (JSON), kept so the page can show them again.
+        /// </summary>
+        public string ExternalAuditConnectionData { get; set; }
+
+        /// <summary>
+        /// The connection string the server connects with.
+        /// </summary>
+        public string ExternalAuditConnectionString { get; set; }
     }
 
     [Serializable]

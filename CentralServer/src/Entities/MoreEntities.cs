@@ -86,6 +86,12 @@ namespace CentralServer
         public int ColumnCount { get; set; }
 
         public int RowCount { get; set; }
+
+        /// <summary>
+        /// The template's viewports as fractions of the screen, one "x,y,width,height" group per
+        /// viewport (invariant culture), groups separated by ';'.
+        /// </summary>
+        public string Screens { get; set; }
     }
 
     [Serializable]

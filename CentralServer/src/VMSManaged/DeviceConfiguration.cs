@@ -245,6 +245,7 @@ namespace VMSManagedDatabases.Serialization
     /// <summary>
     /// Kind of an external database, as stored in the server's data-exchange settings.
     /// </summary>
+    [System.Xml.Serialization.XmlType("ExternalDatabaseType")]
     public enum DatabaseType
     {
         None = 0,

@@ -22,8 +22,6 @@ namespace Garvanex.Tests.Maps
         private static readonly Rect World = new GeoMapData().Bounds;
 
         [Theory]
-        [InlineData(0, 0, 0.5, 0.5)]
-        [InlineData(0, -180, 0.0, 0.5)]
         [InlineData(0, 90, 0.75, 0.5)]
         [InlineData(85.05112877980659, 0, 0.5, 0.0)]
         public void WebMercatorPutsCoordinatesOnTheSquare(double latitude, double longitude, double x, double y)

@@ -213,6 +213,30 @@ namespace DraroDex.Plugins.OSS.ViewModels
             OnHandleDataItemChanged?.Invoke(listItemChanged);
         }
 
+        /// <summary>
+        /// Hands on the filter's entries; with none chosen, an empty entry of the category tells the
+        /// people filter that nothing is chosen here.
+        /// </summary>
+        protected void PublishFilterItems(List<FilterDataItem> items, Constants.FeatureCategory category)
+        {
+            if (!items.Any())
+            {
+                items.Add(new FilterDataItem { ValueText = string.Empty, Category = category });
+            }
+            DataItemSelectionChanged(items);
+        }
+
+        /// <summary>Unticks the item (when there is one) without raising its selection events.</summary>
+        protected static void DeselectQuietly(FeatureItem.FeatureItem selected)
+        {
+            if (selected != null)
+            {
+                selected.IsFlagNotRaiseChange = true;
+                selected.IsSelect = false;
+                selected.IsFlagNotRaiseChange = false;
+            }
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing)

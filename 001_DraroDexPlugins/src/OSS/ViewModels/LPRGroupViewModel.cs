@@ -1,14 +1,9 @@
-using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Request.Common;
 using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest.SetMatchingRequest;
+using DraroDex.Plugins.OSS.Domain.Response.Common;
 using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
 using DraroDex.Plugins.OSS.Models.Class;
-using DraroDex.Plugins.OSS.Properties;
-using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Linq;
-using System.Reflection;
 
 namespace DraroDex.Plugins.OSS.ViewModels
 {
@@ -17,19 +12,8 @@ namespace DraroDex.Plugins.OSS.ViewModels
     /// the group window: additions, renames and removals are kept locally until SaveLPRGroup
     /// sends them to the server.
     /// </summary>
-    public class LPRGroupViewModel : ViewModelBase
+    public class LPRGroupViewModel : GroupViewModelBase<LPRGroupItem>
     {
-        /// <summary>Longest group name the server accepts.</summary>
-        public const int GroupNameMaxLength = 64;
-
-        private readonly string _ServerName;
-        private readonly bool _IsAllApplications;
-        private ObservableCollection<LPRGroupItem> _LPRGroupItems = new ObservableCollection<LPRGroupItem>();
-        private LPRGroupItem _LPRGroupItemSelected;
-        private string _GroupName;
-        private bool _IsChangedData;
-        private bool _IsSelectToUpdateRemove;
-
         public delegate void LPRGroupsChangedEventHandler(ObservableCollection<LPRGroupItem> data, string serverName);
 
         /// <summary>Raised when the window closes, with the server's groups as saved.</summary>
@@ -39,156 +23,29 @@ namespace DraroDex.Plugins.OSS.ViewModels
         /// <param name="appType">Application of the groups (e.g. "LPR", "Genesis").</param>
         /// <param name="isAllApplications">True to list the groups of every application.</param>
         public LPRGroupViewModel(string serverName, string appType, bool isAllApplications)
+            : base(serverName, appType, isAllApplications, nameof(LPRGroupItems), nameof(LPRGroupItemSelected))
         {
-            _ServerName = serverName;
-            _IsAllApplications = isAllApplications;
-            AppType = appType;
-            LoadGroups();
         }
-
-        public string AppType { get; set; }
 
         public ObservableCollection<LPRGroupItem> LPRGroupItems
         {
-            get => _LPRGroupItems;
-            set { _LPRGroupItems = value; OnPropertyChanged(); }
+            get => GroupItems;
+            set => GroupItems = value;
         }
 
         public LPRGroupItem LPRGroupItemSelected
         {
-            get => _LPRGroupItemSelected;
-            set
-            {
-                _LPRGroupItemSelected = value;
-                IsSelectToUpdateRemove = value != null;
-                GroupName = value?.LPRGroupName ?? string.Empty;
-                OnPropertyChanged();
-            }
+            get => GroupItemSelected;
+            set => GroupItemSelected = value;
         }
 
-        public string GroupName
-        {
-            get => _GroupName;
-            set { _GroupName = value; OnPropertyChanged(); }
-        }
+        public bool AddOrCopyLPRGroup(string groupName, string appType) => AddOrCopyGroup(groupName, appType);
 
-        public bool IsChangedData
-        {
-            get => _IsChangedData;
-            set { _IsChangedData = value; OnPropertyChanged(); }
-        }
+        public bool UpdateLPRGroup(string groupName) => UpdateGroup(groupName);
 
-        public bool IsSelectToUpdateRemove
-        {
-            get => _IsSelectToUpdateRemove;
-            set { _IsSelectToUpdateRemove = value; OnPropertyChanged(); }
-        }
+        public void RemoveLPRGroup() => RemoveGroup();
 
-        /// <summary>Adds a new group (kept locally until saved); false when the name is empty or taken.</summary>
-        public bool AddOrCopyLPRGroup(string groupName, string appType)
-        {
-            var name = groupName?.Trim();
-            if (!IsNewName(name, null))
-            {
-                return false;
-            }
-            LPRGroupItems.Add(new LPRGroupItem
-            {
-                LPRGroupName = name,
-                LPRGroupAppType = appType ?? AppType,
-                ModifiedTextType = Constants.ModifiedType.AddNew
-            });
-            IsChangedData = true;
-            return true;
-        }
-
-        /// <summary>Renames the selected group; false when nothing is selected or the name is empty or taken.</summary>
-        public bool UpdateLPRGroup(string groupName)
-        {
-            var name = groupName?.Trim();
-            if (LPRGroupItemSelected == null || !IsNewName(name, LPRGroupItemSelected))
-            {
-                return false;
-            }
-            LPRGroupItemSelected.LPRGroupName = name;
-            if (LPRGroupItemSelected.ModifiedTextType != Constants.ModifiedType.AddNew)
-            {
-                LPRGroupItemSelected.ModifiedTextType = Constants.ModifiedType.Edit;
-            }
-            LPRGroupItemSelected = null;
-            IsChangedData = true;
-            return true;
-        }
-
-        /// <summary>Removes the selected group (a group not yet saved simply goes away).</summary>
-        public void RemoveLPRGroup()
-        {
-            var item = LPRGroupItemSelected;
-            if (item == null)
-            {
-                return;
-            }
-            if (item.ModifiedTextType == Constants.ModifiedType.AddNew)
-            {
-                LPRGroupItems.Remove(item);
-            }
-            else
-            {
-                item.IsVisibled = false;
-            }
-            LPRGroupItemSelected = null;
-            IsChangedData = true;
-        }
-
-        /// <summary>Blocks input that would make the name longer than the server accepts.</summary>
-        public void ValidationGroupName(string text, ref bool isValid)
-        {
-            isValid = (text ?? string.Empty).Length < GroupNameMaxLength;
-        }
-
-        /// <summary>Sends the local changes to the server, then reads the groups again.</summary>
-        public void SaveLPRGroup()
-        {
-            var failures = 0;
-            foreach (var item in LPRGroupItems.ToList())
-            {
-                try
-                {
-                    var request = new LPRGroupSetRequest { GroupName = item.LPRGroupName, AppType = item.LPRGroupAppType ?? AppType };
-                    if (!item.IsVisibled && !string.IsNullOrEmpty(item.LPRGroupID))
-                    {
-                        failures += IsOk(RequestApi.GetInstance().DeleteLPRGroup(item.LPRGroupID, _ServerName)) ? 0 : 1;
-                    }
-                    else if (item.ModifiedTextType == Constants.ModifiedType.AddNew)
-                    {
-                        failures += IsOk(RequestApi.GetInstance().SetLPRGroup(request, _ServerName)) ? 0 : 1;
-                    }
-                    else if (item.ModifiedTextType == Constants.ModifiedType.Edit)
-                    {
-                        failures += IsOk(RequestApi.GetInstance().UpdateLPRGroup(request, item.LPRGroupID, _ServerName)) ? 0 : 1;
-                    }
-                }
-                catch (Exception ex)
-                {
-                    failures++;
-                    Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
-                }
-            }
-            LoadGroups();
-            IsChangedData = false;
-            IsSelectToUpdateRemove = false;
-            if (failures > 0)
-            {
-                Utilities.ShowMessageBox(new Views.MessageBoxView(string.Format(Resources.UpdateItemsFailureMessage, failures), Resources.ManageGroupTitle, Constants.MessageLayoutType.OKLayout));
-            }
-        }
-
-        /// <summary>Drops the local changes.</summary>
-        public void CancelChanges()
-        {
-            LoadGroups();
-            LPRGroupItemSelected = null;
-        }
+        public void SaveLPRGroup() => SaveGroups();
 
         /// <summary>Hands the groups to the screens that list them.</summary>
         public void NotifyGroupChanged()
@@ -196,40 +53,24 @@ namespace DraroDex.Plugins.OSS.ViewModels
             LPRGroupsChanged?.Invoke(LPRGroupItems, _ServerName);
         }
 
-        private bool IsNewName(string name, LPRGroupItem except)
+        protected override LPRGroupGetResponse GetGroups(string appType)
         {
-            return !string.IsNullOrEmpty(name) && name.Length <= GroupNameMaxLength
-                   && !LPRGroupItems.Any(g => g != except && g.IsVisibled && string.Equals(g.LPRGroupName, name, StringComparison.OrdinalIgnoreCase));
+            return RequestApi.GetInstance().GetLPRGroup(appType, _ServerName);
         }
 
-        private static bool IsOk(Domain.Response.Common.BaseResponse response)
+        protected override BaseResponse DeleteGroup(string groupId)
         {
-            return response?.StatusBody != null && "true".Equals(response.StatusBody.Status);
+            return RequestApi.GetInstance().DeleteLPRGroup(groupId, _ServerName);
         }
 
-        private void LoadGroups()
+        protected override BaseResponse SetGroup(string groupName, string appType)
         {
-            var items = new ObservableCollection<LPRGroupItem>();
-            try
-            {
-                var response = RequestApi.GetInstance().GetLPRGroup(_IsAllApplications ? null : AppType, _ServerName);
-                foreach (var group in response?.ResultBody?.LPRGroups ?? new List<LPRGroupItemResponse>())
-                {
-                    var item = new LPRGroupItem
-                    {
-                        LPRGroupID = group.GroupID,
-                        LPRGroupName = group.GroupName,
-                        LPRGroupAppType = group.AppType
-                    };
-                    item.ModifiedTextType = Constants.ModifiedType.None;
-                    items.Add(item);
-                }
-            }
-            catch (Exception ex)
-            {
-                Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
-            }
-            LPRGroupItems = items;
+            return RequestApi.GetInstance().SetLPRGroup(new LPRGroupSetRequest { GroupName = groupName, AppType = appType }, _ServerName);
+        }
+
+        protected override BaseResponse UpdateGroup(string groupName, string appType, string groupId)
+        {
+            return RequestApi.GetInstance().UpdateLPRGroup(new LPRGroupSetRequest { GroupName = groupName, AppType = appType }, groupId, _ServerName);
         }
     }
 }

@@ -198,22 +198,12 @@ namespace DraroDex.Plugins.OSS.ViewModels
             SectionLPRGetResponse result = null;
             if (Utilities.GetNetworkCommunicationMode() == 2)
             {
-                var message = new iAGMessage
+                result = Utilities.CreateAndSendMessageTo3rdServer<SectionLPRGetResponse>(new iAGMessage
                 {
-                    MessageId = Guid.NewGuid(),
                     ApiName = "GetLPRWatchlist",
                     Request = matchingRequest,
                     ServerName = serverName
-                };
-                DraroDexFactory.DraroDexMessage.Add(message);
-                DraroDexFactory.SendRequestTo3rdServerCB(message);
-                Utilities.WaitForReceiveRespone(message, 30);
-                var responseMessage = Utilities.GetProgressingMessage(message.MessageId);
-                if (responseMessage != null && responseMessage.Response != null)
-                {
-                    result = JsonConvert.DeserializeObject<SectionLPRGetResponse>(responseMessage.Response.ToString());
-                    DraroDexFactory.DraroDexMessage.Remove(message);
-                }
+                });
             }
             else
             {
@@ -325,22 +315,12 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 LPRGroupGetResponse result = null;
                 if (Utilities.GetNetworkCommunicationMode() == 2)
                 {
-                    var message = new iAGMessage
+                    result = Utilities.CreateAndSendMessageTo3rdServer<LPRGroupGetResponse>(new iAGMessage
                     {
-                        MessageId = Guid.NewGuid(),
                         ApiName = "GetLPRGroup",
                         ServerName = AIServerSelectedItem,
                         AppType = SystemType.LPR.ToString()
-                    };
-                    DraroDexFactory.DraroDexMessage.Add(message);
-                    DraroDexFactory.SendRequestTo3rdServerCB(message);
-                    Utilities.WaitForReceiveRespone(message, 30);
-                    var responseMessage = Utilities.GetProgressingMessage(message.MessageId);
-                    if (responseMessage != null && responseMessage.Response != null)
-                    {
-                        result = JsonConvert.DeserializeObject<LPRGroupGetResponse>(responseMessage.Response.ToString());
-                        DraroDexFactory.DraroDexMessage.Remove(message);
-                    }
+                    });
                 }
                 else
                 {

@@ -57,11 +57,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     FilterDataItemList.Add(new FilterDataItem { DisplayText = item.DisplayStr, ValueText = item.ValueRequest, Category = Constants.FeatureCategory.FaceMask });
                 }
             }
-            if (!FilterDataItemList.Any())
-            {
-                FilterDataItemList.Add(new FilterDataItem { ValueText = string.Empty, Category = Constants.FeatureCategory.FaceMask });
-            }
-            DataItemSelectionChanged(FilterDataItemList);
+            PublishFilterItems(FilterDataItemList, Constants.FeatureCategory.FaceMask);
         }
 
         public override void PeopleWatchlistItemSelectionChanged()
@@ -75,13 +71,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         {
             if (ItemControlType == Constants.ControlParmeterType.PeopleWatchlist)
             {
-                MaskItem selected = Masklist.FirstOrDefault(a => a.IsSelect == true);
-                if (selected != null)
-                {
-                    selected.IsFlagNotRaiseChange = true;
-                    selected.IsSelect = false;
-                    selected.IsFlagNotRaiseChange = false;
-                }
+                DeselectQuietly(Masklist.FirstOrDefault(a => a.IsSelect == true));
             }
         }
 

@@ -1093,15 +1093,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                         plateItem.IsExpiredDateItem = (plateItem.ExpireDate != null);
                         plateItem.DeleteType = watchList.DeleteType;
                         plateItem.MultiAIServerName = AIServerSelectedItem;
-                        // The plate and container lists share this route and carry their own fields.
-                        plateItem.Country = watchList.Country;
-                        plateItem.IssuingEntity = watchList.IssuingEntity;
-                        plateItem.OwnerFirstName = watchList.OwnerFirstName;
-                        plateItem.OwnerLastName = watchList.OwnerLastName;
-                        plateItem.Image = watchList.Image;
-                        plateItem.SizeCode = watchList.SizeCode;
-                        plateItem.OwnerCity = watchList.OwnerCity;
-                        plateItem.OwnerCompany = watchList.OwnerCompany;
+                        CopyPlateListFields(watchList, plateItem);
 
                         Application.Current.Dispatcher.Invoke((Action)(() =>
                         {
@@ -1259,6 +1251,22 @@ namespace DraroDex.Plugins.OSS.ViewModels
 
         }
 
+        /// <summary>
+        /// The plate and container lists share this route and carry their own fields: the plate's
+        /// country, issuing entity and owner, the container's size code and owner.
+        /// </summary>
+        private static void CopyPlateListFields(LicensePlateDetailResponse watchList, LicensePlateItem plateItem)
+        {
+            plateItem.Country = watchList.Country;
+            plateItem.IssuingEntity = watchList.IssuingEntity;
+            plateItem.OwnerFirstName = watchList.OwnerFirstName;
+            plateItem.OwnerLastName = watchList.OwnerLastName;
+            plateItem.Image = watchList.Image;
+            plateItem.SizeCode = watchList.SizeCode;
+            plateItem.OwnerCity = watchList.OwnerCity;
+            plateItem.OwnerCompany = watchList.OwnerCompany;
+        }
+
         private void FillDataToList(List<LicensePlateDetailResponse> licensePlates, CancellationToken cancellationToken, DoWorkEventArgs e)
         {
             try
@@ -1313,14 +1321,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                             plateItem.IsExpiredDateItem = (plateItem.ExpireDate != null);
                             plateItem.DeleteType = watchList.DeleteType;
                             plateItem.MultiAIServerName = AIServerSelectedItem;
-                            plateItem.Country = watchList.Country;
-                            plateItem.IssuingEntity = watchList.IssuingEntity;
-                            plateItem.OwnerFirstName = watchList.OwnerFirstName;
-                            plateItem.OwnerLastName = watchList.OwnerLastName;
-                            plateItem.Image = watchList.Image;
-                            plateItem.SizeCode = watchList.SizeCode;
-                            plateItem.OwnerCity = watchList.OwnerCity;
-                            plateItem.OwnerCompany = watchList.OwnerCompany;
+                            CopyPlateListFields(watchList, plateItem);
 
                             // The grid is bound to LicensePlateItems, so items are added and
                             // counted on the dispatcher thread. The collection is never changed

@@ -51,11 +51,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
             FilterDataItemList.Clear();
             AddColorFilterItems(_ShoesColorList, Utilities.CurrentTagShoes, Constants.FeatureCategory.Shoes, FilterDataItemList);
-            if (!FilterDataItemList.Any())
-            {
-                FilterDataItemList.Add(new FilterDataItem { ValueText = string.Empty, Category = Constants.FeatureCategory.Shoes });
-            }
-            DataItemSelectionChanged(FilterDataItemList);
+            PublishFilterItems(FilterDataItemList, Constants.FeatureCategory.Shoes);
         }
 
         public override void PeopleWatchlistItemSelectionChanged()

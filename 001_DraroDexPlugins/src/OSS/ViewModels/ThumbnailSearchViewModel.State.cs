@@ -402,22 +402,12 @@ namespace DraroDex.Plugins.OSS.ViewModels
             ThumbnailSearchResponse response = null;
             if (Utilities.GetNetworkCommunicationMode() == NetworkCommunicationMode.Server)
             {
-                var message = new iAGMessage
+                response = Utilities.CreateAndSendMessageTo3rdServer<ThumbnailSearchResponse>(new iAGMessage
                 {
-                    MessageId = Guid.NewGuid(),
                     ApiName = nameof(RequestApi.GetThumbnailSearchSession),
                     Request = request,
                     ServerName = serverName
-                };
-                DraroDexFactory.DraroDexMessage.Add(message);
-                DraroDexFactory.SendRequestTo3rdServerCB(message);
-                Utilities.WaitForReceiveRespone(message, 30);
-                var reply = Utilities.GetProgressingMessage(message.MessageId);
-                if (reply?.Response != null)
-                {
-                    response = JsonConvert.DeserializeObject<ThumbnailSearchResponse>(reply.Response.ToString());
-                    DraroDexFactory.DraroDexMessage.Remove(message);
-                }
+                });
             }
             else
             {
@@ -551,8 +541,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
             bool isFreeText = (PeopleSearchModel != null && PeopleSearchModel.IsOnFilterItem && PeopleSearchModel.SelectedTab == SelectedTabPeopleSearch.FreeText)
                 || (VehicleSearchModel != null && VehicleSearchModel.IsOnFilterItem && VehicleSearchModel.SelectedTab == SelectedTabVehicleSearch.FreeText);
+            bool isFace = FaceSearchModel != null && FaceSearchModel.IsOnFilterItem;
+            bool isPeoplePhoto = PeopleSearchModel != null && PeopleSearchModel.IsOnFilterItem && PeopleSearchModel.SelectedTab == SelectedTabPeopleSearch.PeoplePhoto;
             IsChangeSort = false;
-            ResultSearch.SetAvailableSorts(isFreeText || IsFaceRelevanceSelected(), IsFaceSimilaritySelected());
+            ResultSearch.SetAvailableSorts(isFreeText || isFace, isFace || isPeoplePhoto);
             IsChangeSort = true;
         }
 

@@ -126,12 +126,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 FilterDataItemList.Add(new FilterDataItem { DisplayText = item.DisplayStr, ValueText = item.ValueRequest, Category = Constants.FeatureCategory.Top });
             }
             AddColorFilterItems(_UpperColorList, Utilities.CurrentTagUpper, Constants.FeatureCategory.Top, FilterDataItemList);
-            if (!FilterDataItemList.Any())
-            {
-                // An empty Top entry tells the people filter that nothing is chosen here.
-                FilterDataItemList.Add(new FilterDataItem { ValueText = string.Empty, Category = Constants.FeatureCategory.Top });
-            }
-            DataItemSelectionChanged(FilterDataItemList);
+            PublishFilterItems(FilterDataItemList, Constants.FeatureCategory.Top);
         }
 
         /// <summary>The watchlist takes the first chosen sleeve length and colour.</summary>
@@ -148,13 +143,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         {
             if (ItemControlType == Constants.ControlParmeterType.PeopleWatchlist && featureItemType == Constants.FeatureItemType.Style)
             {
-                UpperTypeItem selected = UpperTypeList.FirstOrDefault(a => a.IsSelect == true);
-                if (selected != null)
-                {
-                    selected.IsFlagNotRaiseChange = true;
-                    selected.IsSelect = false;
-                    selected.IsFlagNotRaiseChange = false;
-                }
+                DeselectQuietly(UpperTypeList.FirstOrDefault(a => a.IsSelect == true));
             }
         }
 

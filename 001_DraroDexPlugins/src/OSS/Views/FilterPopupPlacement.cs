@@ -15,8 +15,22 @@ namespace DraroDex.Plugins.OSS.Views
     {
         public static void Place(Border row, Popup popup, Border marker, double popupHeight)
         {
-            row.UpdateLayout();
             popup.Height = popupHeight;
+            popup.Placement = PlacementMode.AbsolutePoint;
+            Place(row, popup, marker);
+        }
+
+        /// <summary>
+        /// Places the popup at the height it already has (its XAML sets it and the absolute
+        /// placement), after bringing the row's layout up to date.
+        /// </summary>
+        public static void Place(FrameworkElement row, Popup popup, FrameworkElement marker)
+        {
+            row.InvalidateMeasure();
+            row.InvalidateArrange();
+            row.InvalidateVisual();
+            row.UpdateLayout();
+            double popupHeight = popup.Height;
             var screens = new List<CustomScreen>();
             CustomScreen screen = Utilities.GetCurrenScreen(ref screens);
             Rect rowPosition = Utilities.GetAbsolutePlacement(row, true);
@@ -30,7 +44,6 @@ namespace DraroDex.Plugins.OSS.Views
             {
                 top = screenHeight - popupHeight;
             }
-            popup.Placement = PlacementMode.AbsolutePoint;
             popup.VerticalOffset = top;
             popup.HorizontalOffset = rowPosition.Right - 1;
             const int gap = 2;

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
+using System.Windows.Controls.Primitives;
 
 namespace DraroDex.Plugins.OSS.Views
 {
@@ -8,7 +8,7 @@ namespace DraroDex.Plugins.OSS.Views
     /// The licence-plate section of the forensic filter column: a row with the on/off switch, and a
     /// popup beside it holding the section's filter.
     /// </summary>
-    public partial class SearchLPRControl : UserControl
+    public partial class SearchLPRControl : FilterSectionControl
     {
 
         public SearchLPRControl()
@@ -17,30 +17,11 @@ namespace DraroDex.Plugins.OSS.Views
 
         }
 
-        /// <summary>Places the popup beside the row (also called while the filter column scrolls).</summary>
-        public void DrawingRectangleBorder()
-        {
-            FilterPopupPlacement.Place(BorderLPRSearch, LPRFilterPopup, BorderCommon, 500);
-        }
+        protected override Border SectionRow => BorderLPRSearch;
 
-        private void OpenPopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            DrawingRectangleBorder();
-            LPRFilterPopup.IsOpen = true;
-        }
+        protected override Popup SectionPopup => LPRFilterPopup;
 
-        private void ClosePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            LPRFilterPopup.IsOpen = false;
-        }
-
-        private void Popup_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                LPRFilterPopup.IsOpen = false;
-            }
-        }
+        protected override Border PopupMarker => BorderCommon;
 
     }
 }

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
+using System.Windows.Controls.Primitives;
 using DraroDex.Plugins.OSS.ViewModels;
 
 namespace DraroDex.Plugins.OSS.Views
@@ -9,7 +9,7 @@ namespace DraroDex.Plugins.OSS.Views
     /// The vehicle section of the forensic filter column: a row with the on/off switch, and a
     /// popup beside it holding the section's filter.
     /// </summary>
-    public partial class SearchVehicleView : UserControl
+    public partial class SearchVehicleView : FilterSectionControl
     {
 
         public SearchVehicleView()
@@ -18,30 +18,11 @@ namespace DraroDex.Plugins.OSS.Views
 
         }
 
-        /// <summary>Places the popup beside the row (also called while the filter column scrolls).</summary>
-        public void DrawingRectangleBorder()
-        {
-            FilterPopupPlacement.Place(BorderVehicleSearch, VehiclePopup, BorderCommon, 500);
-        }
+        protected override Border SectionRow => BorderVehicleSearch;
 
-        private void OpenPopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            DrawingRectangleBorder();
-            VehiclePopup.IsOpen = true;
-        }
+        protected override Popup SectionPopup => VehiclePopup;
 
-        private void ClosePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            VehiclePopup.IsOpen = false;
-        }
-
-        private void Popup_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                VehiclePopup.IsOpen = false;
-            }
-        }
+        protected override Border PopupMarker => BorderCommon;
 
         /// <summary>The tab chosen (0 filter, 1 free text) is the vehicle model's search mode.</summary>
         private void VehicleTabs_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -9,7 +9,6 @@ using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.BulkEdit;
 using Garvanex.Shell.Views.BulkEdit.Device;
 using Garvanex.Shell.Views.Common;
-using Validator = Garvanex.Infrastructure.Validation.Validator;
 
 namespace Garvanex.Shell.Views.BulkEdit.Device;
 

@@ -6,7 +6,6 @@ namespace Garvanex.Shell.Views.Common.Folders
   using Garvanex.Data;
   using Garvanex.Infrastructure.Bindings;
   using Garvanex.Infrastructure.Utililities;
-  using Garvanex.Resources;
   using Garvanex.Shell.Helpers;
   using Garvanex.Views;
   using Garvanex.Views.Grids;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Resources;
 using Garvanex.Data;
 using CentralServer.Action.Actions.Parameters;
 

@@ -3,7 +3,6 @@ using Garvanex.Controls.Editors.GlyphSkinnedMemoEdit;
 using Garvanex.Controls.Editors.GlyphSkinnedTextEdit;
 using Garvanex.Controls.Grids.CustomTreeList;
 using Garvanex.Controls.Layouts;
-using Garvanex.Controls.Resources;
 using Garvanex.Controls.UserControls;
 
 namespace Garvanex.Shell.Views.Common.JsonTree

@@ -69,7 +69,10 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         {
             var action = (CentralServer.Action)resource;
 
-            TargetId = action.ParentId;
+            // The stored target is taken over without OnTargetChanged: that runs for changes the user
+            // makes, and each page loads what depends on the target itself.
+            _targetId = action.ParentId;
+            OnPropertyChanged(nameof(TargetId));
 
             // A stored title is kept as it is; a new action takes the title generated from its
             // target and parameters until the user types one.
@@ -98,6 +101,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         /// </summary>
         protected virtual IEnumerable<IResource> GetTargetCandidates()
         {
+            Globals.CurrentSession.DataReader.Refresh(CSObjectTypes.Resource);
             return Globals.CurrentSession.DataReader.GetData<Resource>().Values
                 .Where(x => x.Type != ResourceType.Component && x.Type != ResourceType.VCASecondaryMappings)
                 .OrderBy(x => x.Title)

@@ -14,6 +14,7 @@ using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 using VMSManagedDevices.Serialization;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel

@@ -13,6 +13,7 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using SharpDX;
 

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using VMSManagedDevices.Serialization;
 using VMSManagedDevices.Serialization.Data;
 using CentralServer;
+using Garvanex.Data;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;

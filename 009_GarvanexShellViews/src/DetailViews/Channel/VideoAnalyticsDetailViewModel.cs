@@ -21,6 +21,7 @@ using Garvanex.Shell.Data.VideoAnalytics;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 using Garvanex.Shell.Views.Common.GenericEditor;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using Newtonsoft.Json;

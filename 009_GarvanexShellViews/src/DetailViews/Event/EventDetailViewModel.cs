@@ -69,7 +69,10 @@ namespace Garvanex.Shell.Views.DetailViews.Event
         {
             var @event = (CentralServer.Event)resource;
 
-            SourceId = @event.ParentId;
+            // The stored source is taken over without OnSourceChanged: that runs for changes the user
+            // makes, and each page loads what depends on the source itself.
+            _sourceId = @event.ParentId;
+            OnPropertyChanged(nameof(SourceId));
 
             // A stored title is kept as it is; a new event takes the title generated from its
             // target and parameters until the user types one.
@@ -98,6 +101,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
         /// </summary>
         protected virtual IEnumerable<IResource> GetSourceCandidates()
         {
+            Globals.CurrentSession.DataReader.Refresh(CSObjectTypes.Resource);
             return Globals.CurrentSession.DataReader.GetData<Resource>().Values
                 .Where(x => x.Type != ResourceType.Component && x.Type != ResourceType.VCASecondaryMappings)
                 .OrderBy(x => x.Title)

@@ -120,7 +120,7 @@ namespace Garvanex.Shell.Views.DetailViews.ScheduledPermission
 		{
 			IResource resource = new CentralServer.Resource(ResourceType.SecurityDescriptor) { Id = RecipientId };
 			// If the picker is cancelled, the current recipient is kept.
-			if (!Common.Utils.SelectUserOrUserGroup(ref resource, false))
+			if (!Views.Common.Utils.SelectUserOrUserGroup(ref resource, false))
 				return;
 			RecipientId = resource.Id;
 			Recipient = resource;
@@ -132,7 +132,7 @@ namespace Garvanex.Shell.Views.DetailViews.ScheduledPermission
 			// recipient, the verbs of the default ResourceType are used.
 			var types = (Recipient?.Type ?? default(ResourceType)).GetVerbs().Select(x => x.To).ToHashSet();
 			IResource resource = new CentralServer.Resource(ResourceType.NoDevice) { Id = ResourceId };
-			if (!Common.Utils.SelectAddableResource(ref resource, Resources.Utils_AssignResource_Caption, Resources.Utils_TableCaption_AvailableResources, x => types.Contains(x.Type)))
+			if (!Views.Common.Utils.SelectAddableResource(ref resource, Resources.Utils_AssignResource_Caption, Resources.Utils_TableCaption_AvailableResources, x => types.Contains(x.Type)))
 				return;
 			ResourceId = resource.Id;
 			Resource = resource;

@@ -157,7 +157,7 @@ namespace Garvanex.Shell.Views.DetailViews.SharedChannel
             // The current id is passed in, and SourceChannelId changes only when SelectChannel
             // returns true. Update runs either way.
             IResource device = new Resource { Id = SourceChannelId };
-            if (Common.Utils.SelectChannel(ref device))
+            if (Views.Common.Utils.SelectChannel(ref device))
                 SourceChannelId = device.Id;
             Update();
         }

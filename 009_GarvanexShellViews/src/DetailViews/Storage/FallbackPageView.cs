@@ -1,5 +1,3 @@
-using DevExpress.Utils.MVVM;
-
 namespace Garvanex.Shell.Views.DetailViews.Storage
 {
     using Garvanex.Controls.Controls;

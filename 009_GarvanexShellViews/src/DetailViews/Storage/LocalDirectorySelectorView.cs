@@ -9,7 +9,7 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
     /// <summary>
     /// View for selecting a local directory.
     /// </summary>
-    public class LocalDirectorySelectorView : GridSelectorViewBase
+    public class LocalDirectorySelectorView : GridSelectorViewBase<LocalDirectoryInfo>
     {
         #region Constructors
 

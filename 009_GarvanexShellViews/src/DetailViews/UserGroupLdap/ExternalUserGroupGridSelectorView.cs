@@ -9,7 +9,7 @@ namespace Garvanex.Shell.Views.DetailViews.UserGroupLdap
     /// <summary>
     /// View for selecting an available LDAP group.
     /// </summary>
-    public class ExternalUserGroupGridSelectorView : GridSelectorViewBase
+    public class ExternalUserGroupGridSelectorView : GridSelectorViewBase<ExternalUserGroup>
     {
         #region Constructors
 

@@ -153,24 +153,15 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                     .Select(c => new CameraItemSelectPreset { ServerID = c.ServerId, ServerName = c.ServerName, CameraID = c.CameraId, CameraName = c.CameraName })
                     .ToList();
             }
-            FillSectionPreset(preset.FaceAlarmPreset, FacePastEventModel);
-            FacePastEventModel?.AddNewPresetAlarmFaceSearch(preset);
-            FillSectionPreset(preset.PeopleAlarmPreset, PeoplePastEventModel);
-            PeoplePastEventModel?.AddNewPresetAlarmPeopleSearch(preset);
-            FillSectionPreset(preset.VehicleAlarmPreset, VehiclePastEventModel);
-            VehiclePastEventModel?.AddNewPresetRegisteredVehicleSearch(preset);
-            FillSectionPreset(preset.LPRAlarmPreset, LPRPastEventModel);
-            LPRPastEventModel?.AddNewPresetRegisteredLPRSearch(preset);
-            FillSectionPreset(preset.OCRAlarmPreset, OCRPastEventModel);
-            OCRPastEventModel?.AddNewPresetRegisteredOCRSearch(preset);
-            FillSectionPreset(preset.ContainerAlarmPreset, ContainerPastEventModel);
-            ContainerPastEventModel?.AddNewPresetRegisteredContainerSearch(preset);
-            FillSectionPreset(preset.SoundAlarmPreset, SoundPastEventModel);
-            SoundPastEventModel?.AddNewPresetAlarmSoundSearch(preset);
-            FillSectionPreset(preset.CustomAlarmPreset, CustomPastEventModel);
-            CustomPastEventModel?.AddNewPresetRegisteredCustomSearch(preset);
-            FillSectionPreset(preset.AIVMDAlarmPreset, AIVMDPastEventModel);
-            AIVMDPastEventModel?.AddNewPresetAlarmAIVMDSearch(preset);
+            FillSectionPreset(preset.FaceAlarmPreset, FacePastEventModel, section => section.AddNewPresetAlarmFaceSearch(preset));
+            FillSectionPreset(preset.PeopleAlarmPreset, PeoplePastEventModel, section => section.AddNewPresetAlarmPeopleSearch(preset));
+            FillSectionPreset(preset.VehicleAlarmPreset, VehiclePastEventModel, section => section.AddNewPresetRegisteredVehicleSearch(preset));
+            FillSectionPreset(preset.LPRAlarmPreset, LPRPastEventModel, section => section.AddNewPresetRegisteredLPRSearch(preset));
+            FillSectionPreset(preset.OCRAlarmPreset, OCRPastEventModel, section => section.AddNewPresetRegisteredOCRSearch(preset));
+            FillSectionPreset(preset.ContainerAlarmPreset, ContainerPastEventModel, section => section.AddNewPresetRegisteredContainerSearch(preset));
+            FillSectionPreset(preset.SoundAlarmPreset, SoundPastEventModel, section => section.AddNewPresetAlarmSoundSearch(preset));
+            FillSectionPreset(preset.CustomAlarmPreset, CustomPastEventModel, section => section.AddNewPresetRegisteredCustomSearch(preset));
+            FillSectionPreset(preset.AIVMDAlarmPreset, AIVMDPastEventModel, section => section.AddNewPresetAlarmAIVMDSearch(preset));
             FillSectionPreset(preset.AnomalyAlarmPreset, AnomalyPastEventModel);
             FillSectionPreset(preset.OccupancyAlarmPreset, OccupancyPastEventModel);
             if (VCAEventSearchModel != null)
@@ -186,6 +177,17 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
         {
             sectionPreset.IsFilterControlVisible = section != null;
             sectionPreset.IsFilterControlTurnOn = section?.IsOnFilter ?? false;
+        }
+
+        /// <summary>Fills the section's switch, then lets the section add its own choice to the preset.</summary>
+        private static void FillSectionPreset<TSection>(AlarmItemPresetBase sectionPreset, TSection section, Action<TSection> addChoice)
+            where TSection : SectionAlarmViewModels.SectionAlarmEvent
+        {
+            FillSectionPreset(sectionPreset, section);
+            if (section != null)
+            {
+                addChoice(section);
+            }
         }
 
         /// <summary>True when the current filter differs from what the preset holds.</summary>

@@ -10,7 +10,7 @@ namespace DraroDex.Plugins.OSS.Models.Class
     /// name actually changes.
     /// </summary>
     [Serializable()]
-    public class LPRGroupItem : IDisposable, INotifyPropertyChanged
+    public partial class LPRGroupItem : IDisposable, INotifyPropertyChanged
     {
         private string _LPRGroupID;
 

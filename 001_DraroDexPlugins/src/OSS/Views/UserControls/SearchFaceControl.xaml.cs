@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
+using System.Windows.Controls.Primitives;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.ViewModels.FaceSearch;
@@ -12,7 +12,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
     /// The face section of the forensic filter column: a row with the on/off switch, and a
     /// popup beside it holding the section's filter.
     /// </summary>
-    public partial class SearchFaceControl : UserControl
+    public partial class SearchFaceControl : FilterSectionControl
     {
         /// <summary>The photo upload window of the face search (a face photo to search by); a new one replaces a closed one.</summary>
         public UploadPictureControl PhotoFillterControl { get; private set; }
@@ -25,30 +25,11 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
             PhotoFillterControl = CreatePhotoControl();
         }
 
-        /// <summary>Places the popup beside the row (also called while the filter column scrolls).</summary>
-        public void DrawingRectangleBorder()
-        {
-            FilterPopupPlacement.Place(BorderFaceSearch, FaceSearchPopup, BorderCommon, 500);
-        }
+        protected override Border SectionRow => BorderFaceSearch;
 
-        private void OpenPopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            DrawingRectangleBorder();
-            FaceSearchPopup.IsOpen = true;
-        }
+        protected override Popup SectionPopup => FaceSearchPopup;
 
-        private void ClosePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            FaceSearchPopup.IsOpen = false;
-        }
-
-        private void Popup_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                FaceSearchPopup.IsOpen = false;
-            }
-        }
+        protected override Border PopupMarker => BorderCommon;
 
 
         /// <summary>

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Input;
+using System.Windows.Controls.Primitives;
 
 namespace DraroDex.Plugins.OSS.Views.UserControls
 {
@@ -8,7 +8,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
     /// The people section of the forensic filter column: a row with the on/off switch, and a
     /// popup beside it holding the section's filter.
     /// </summary>
-    public partial class SearchPeopleControl : UserControl
+    public partial class SearchPeopleControl : FilterSectionControl
     {
         public delegate void OnHandleGetRenderPositionScreenEventHandler(ref Rect rect);
 
@@ -21,32 +21,13 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
 
         }
 
-        /// <summary>Places the popup beside the row (also called while the filter column scrolls).</summary>
-        public void DrawingRectangleBorder()
-        {
-            FilterPopupPlacement.Place(BorderPeopleSearch, PeoplePopup, BorderCommon, PopupHeight());
-        }
+        protected override Border SectionRow => BorderPeopleSearch;
 
-        private void OpenPopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            DrawingRectangleBorder();
-            PeoplePopup.IsOpen = true;
-        }
+        protected override Popup SectionPopup => PeoplePopup;
 
-        private void ClosePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            PeoplePopup.IsOpen = false;
-        }
+        protected override Border PopupMarker => BorderCommon;
 
-        private void Popup_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                PeoplePopup.IsOpen = false;
-            }
-        }
-
-        private double PopupHeight()
+        protected override double PopupHeight()
         {
             var area = Rect.Empty;
             OnHandleGetRenderPositionScreen?.Invoke(ref area);

@@ -6,6 +6,7 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Ui;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 using SharpDX;
 using Color = SharpDX.Color;
 using Size2F = SharpDX.Size2F;

@@ -4,6 +4,7 @@ using Garvanex.Controls.CustomRepositoryItem;
 using Garvanex.Data;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 using CentralServer;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors

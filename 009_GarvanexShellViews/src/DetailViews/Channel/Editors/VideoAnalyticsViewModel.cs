@@ -11,6 +11,7 @@ using Garvanex.Shell.Data.VideoAnalytics;
 using Garvanex.Shell.Data.VideoAnalytics.ZoneCounters;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements;
 using Newtonsoft.Json;
 using System;

@@ -4,6 +4,7 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
     using System.Linq;
 
     using Garvanex.Controls.Controls;
+    using Garvanex.Controls.CustomRepositoryItem;
     using Garvanex.Controls.Grids.CustomPropertyGrid;
     using Garvanex.D2D;
     using Garvanex.D2D.Maps;

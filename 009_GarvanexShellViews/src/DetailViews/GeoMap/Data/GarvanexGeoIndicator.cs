@@ -12,6 +12,7 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
     using CentralServer;
 
     using MapItem = CentralServer.MapItem;
+    using Indicator = Garvanex.D2D.Maps.Indicator;
     using Color = System.Drawing.Color;
     using Point = System.Windows.Point;
     using Vector = System.Windows.Vector;

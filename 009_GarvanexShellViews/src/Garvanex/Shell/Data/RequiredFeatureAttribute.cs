@@ -8,7 +8,7 @@ namespace Garvanex.Shell.Data
     /// <summary>
     ///     Marks a member that is available only when the session's licence grants all the given features.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, AllowMultiple = true)]
     public class RequiredFeatureAttribute : Attribute
     {
         public RequiredFeatureAttribute(params Feature[] features)

@@ -9,7 +9,6 @@ using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
 using static Garvanex.Shell.Globals;
 using Garvanex.Shell.Properties;
-using DevExpress.Utils.Controls;
 
 namespace Garvanex.Shell.Helpers;
 

@@ -1,6 +1,4 @@
 using System.Linq;
-using Garvanex.Controls.Binding;
-using Garvanex.Controls.Binding.Core;
 using Garvanex.Controls.Grids.Helpers;
 using static Garvanex.Controls.UiGlobals;
 using Garvanex.Data;

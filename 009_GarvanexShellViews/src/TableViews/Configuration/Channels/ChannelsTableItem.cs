@@ -4,23 +4,14 @@ using Garvanex.Data;
 using Garvanex.Shell.Helpers;
 using CentralServer;
 using DevExpress.XtraGrid.Columns;
-using Garvanex.Shell.Data.Services;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Data.ServerApi;
-using Garvanex.Controls.Extensions;
 using System.Diagnostics.Contracts;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Shell.Views.Common;
-using Garvanex.Shell.Views.Common.Forms.Events;
-using Garvanex.Shell.Views.Common.Forms.StorageManagement;
-using Garvanex.Shell.Views.ExportImport;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
-using Garvanex.Shell.Views.BaseViews._3DViews;
 using DevExpress.XtraGrid.Views.Grid;
-using Garvanex.Shell.Views.Permissions;
-using Garvanex.Shell.Data.ServerApi.GeneralOperations;
 using System.Collections.Generic;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Channels

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
-using Garvanex.Controls.Avalonia.Data;
 using Garvanex.Data;
 using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Annotations;
@@ -17,6 +16,7 @@ using Garvanex.Shell.Views.BulkEdit.Device;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Device;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
 {
@@ -233,7 +233,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
             // warning when none are left.
             if (!await ValidateCanAddDevicesAsync())
             {
-                DialogUtils.ShowWarning(Garvanex.Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
+                DialogUtils.ShowWarning(Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
                 return;
             }
 
@@ -246,7 +246,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
         {
             if (!await ValidateCanAddDevicesAsync())
             {
-                DialogUtils.ShowWarning(Garvanex.Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
+                DialogUtils.ShowWarning(Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
                 return;
             }
 
@@ -258,7 +258,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
         {
             if (!await ValidateCanAddDevicesAsync())
             {
-                DialogUtils.ShowWarning(Garvanex.Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
+                DialogUtils.ShowWarning(Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
                 return;
             }
 
@@ -322,7 +322,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
         {
             if (!await ValidateCanAddDevicesAsync())
             {
-                DialogUtils.ShowWarning(Garvanex.Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
+                DialogUtils.ShowWarning(Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
                 return;
             }
 
@@ -344,7 +344,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
         {
             if (!await ValidateCanAddDevicesAsync())
             {
-                DialogUtils.ShowWarning(Garvanex.Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
+                DialogUtils.ShowWarning(Properties.Resources.DevicesTableViewModel_ExecuteCreateDeviceCommand_TooManyDevices);
                 return;
             }
 

@@ -1,7 +1,6 @@
 using System;
 using CentralServer;
 using Garvanex.Controls.Grids.Helpers;
-using Garvanex.Shell.Data.Services;
 using Garvanex.Shell.Helpers;
 
 namespace Garvanex.Shell.Views.TableViews.EventsActions.BookmarkEscalationRules

@@ -1,10 +1,8 @@
 using CentralServer;
 using Garvanex.Controls;
-using Garvanex.Controls.Tables;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities.Controls;
-using Garvanex.Shell.Data.Services;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 

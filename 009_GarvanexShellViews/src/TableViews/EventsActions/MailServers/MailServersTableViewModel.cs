@@ -9,7 +9,6 @@ using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Extensions;
-using Garvanex.Infrastructure.Server;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Helpers;

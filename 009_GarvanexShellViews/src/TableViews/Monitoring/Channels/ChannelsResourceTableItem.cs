@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows;
 using CentralServer;
 using Garvanex.Data;
-using Garvanex.Data.Helpers;
-using Garvanex.Data.MediaConversion;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;

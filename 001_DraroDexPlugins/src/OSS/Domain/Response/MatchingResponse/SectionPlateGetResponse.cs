@@ -6,14 +6,11 @@ using Newtonsoft.Json;
 namespace DraroDex.Plugins.OSS.Domain.Response.MatchingResponse
 {
     /// <summary>
-    /// One plate-list rule of the LPR matching lists: the plate groups it watches, on which cameras,
-    /// and whether registered or unregistered plates raise the alarm.
+    /// A rule of the plate, code and container matching lists: its type and rule, the groups it
+    /// watches, and on which cameras.
     /// </summary>
-    public class SectionLPRGetResponseItem : SectionGetResponse
+    public class SectionRuleGetResponse : SectionGetResponse
     {
-        [JsonProperty(PropertyName = "matching_list_name")]
-        public string MatchingName { get; set; }
-
         [JsonProperty(PropertyName = "matching_type")]
         public string MatchingType { get; set; }
 
@@ -25,6 +22,16 @@ namespace DraroDex.Plugins.OSS.Domain.Response.MatchingResponse
 
         [JsonProperty(PropertyName = "cameras")]
         public List<CameraSectionItem> Cameras { get; set; }
+    }
+
+    /// <summary>
+    /// One plate-list rule of the LPR matching lists: the plate groups it watches, on which cameras,
+    /// and whether registered or unregistered plates raise the alarm.
+    /// </summary>
+    public class SectionLPRGetResponseItem : SectionRuleGetResponse
+    {
+        [JsonProperty(PropertyName = "matching_list_name")]
+        public string MatchingName { get; set; }
 
         [JsonProperty(PropertyName = "country_code")]
         public string CountryCode { get; set; }
@@ -65,37 +72,18 @@ namespace DraroDex.Plugins.OSS.Domain.Response.MatchingResponse
     /// A container-code rule: which code groups raise an alarm on which cameras, with the owner and
     /// size filters.
     /// </summary>
-    public class SectionContainerResponseItem
+    public class SectionContainerResponseItem : SectionRuleGetResponse
     {
-        [JsonProperty(PropertyName = "matching_list_id")]
-        public string MatchingListId { get; set; }
+        /// <summary>The entry's id (matching_list_id) under the name the container screens use.</summary>
+        [JsonIgnore]
+        public string MatchingListId
+        {
+            get { return matchingListId; }
+            set { matchingListId = value; }
+        }
 
         [JsonProperty(PropertyName = "matching_list_name")]
         public string MatchingListName { get; set; }
-
-        [JsonProperty(PropertyName = "matching_status")]
-        public string MatchingStatus { get; set; }
-
-        [JsonProperty(PropertyName = "matching_type")]
-        public string MatchingType { get; set; }
-
-        [JsonProperty(PropertyName = "matching_rule")]
-        public string MatchingRule { get; set; }
-
-        [JsonProperty(PropertyName = "target_group_list")]
-        public List<string> TargetGroups { get; set; }
-
-        [JsonProperty(PropertyName = "cameras")]
-        public List<CameraSectionItem> Cameras { get; set; }
-
-        [JsonProperty(PropertyName = "remarks")]
-        public string Remarks { get; set; }
-
-        [JsonProperty(PropertyName = "expire_date")]
-        public string ExpireDate { get; set; }
-
-        [JsonProperty(PropertyName = "delete_type")]
-        public string DeleteType { get; set; }
 
         [JsonProperty(PropertyName = "size_code")]
         public string SizeCode { get; set; }

@@ -22,7 +22,17 @@ namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
         public string TwoWheels { get; set; }
     }
 
-    public class VehicleColorThumbnailResponse
+    // The two values of an attribute that is either there or not (hat, bag, glasses, mask, beard).
+    public class YesNoneThumbnailResponse
+    {
+        [JsonProperty(PropertyName = "yes")]
+        public string Yes { get; set; }
+        [JsonProperty(PropertyName = "none")]
+        public string None { get; set; }
+    }
+
+    // The colours every coloured attribute (vehicle, garments, bag, shoes) reports.
+    public class ColorThumbnailResponse
     {
         [JsonProperty(PropertyName = "black")]
         public string Black { get; set; }
@@ -30,20 +40,24 @@ namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
         public string Blue { get; set; }
         [JsonProperty(PropertyName = "brown")]
         public string Brown { get; set; }
-        [JsonProperty(PropertyName = "gray")]
-        public string Gray { get; set; }
         [JsonProperty(PropertyName = "green")]
         public string Green { get; set; }
-        [JsonProperty(PropertyName = "pink")]
-        public string Pink { get; set; }
-        [JsonProperty(PropertyName = "purple")]
-        public string Purple { get; set; }
         [JsonProperty(PropertyName = "red")]
         public string Red { get; set; }
         [JsonProperty(PropertyName = "white")]
         public string White { get; set; }
         [JsonProperty(PropertyName = "yellow")]
         public string Yellow { get; set; }
+    }
+
+    public class VehicleColorThumbnailResponse : ColorThumbnailResponse
+    {
+        [JsonProperty(PropertyName = "gray")]
+        public string Gray { get; set; }
+        [JsonProperty(PropertyName = "pink")]
+        public string Pink { get; set; }
+        [JsonProperty(PropertyName = "purple")]
+        public string Purple { get; set; }
     }
 
     public class AgeThumbnailResponse
@@ -88,13 +102,7 @@ namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
         public string White { get; set; }
     }
 
-    public class HatTypeThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "yes")]
-        public string Yes { get; set; }
-        [JsonProperty(PropertyName = "none")]
-        public string None { get; set; }
-    }
+    public class HatTypeThumbnailResponse : YesNoneThumbnailResponse { }
 
     public class UpperGarmentThumbnailResponse
     {
@@ -104,31 +112,7 @@ namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
         public string ShortSleeves { get; set; }
     }
 
-    public class UpperColorThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "black")]
-        public string Black { get; set; }
-        [JsonProperty(PropertyName = "blue")]
-        public string Blue { get; set; }
-        [JsonProperty(PropertyName = "brown")]
-        public string Brown { get; set; }
-        [JsonProperty(PropertyName = "gray")]
-        public string Gray { get; set; }
-        [JsonProperty(PropertyName = "green")]
-        public string Green { get; set; }
-        [JsonProperty(PropertyName = "orange")]
-        public string Orange { get; set; }
-        [JsonProperty(PropertyName = "pink")]
-        public string Pink { get; set; }
-        [JsonProperty(PropertyName = "purple")]
-        public string Purple { get; set; }
-        [JsonProperty(PropertyName = "red")]
-        public string Red { get; set; }
-        [JsonProperty(PropertyName = "white")]
-        public string White { get; set; }
-        [JsonProperty(PropertyName = "yellow")]
-        public string Yellow { get; set; }
-    }
+    public class UpperColorThumbnailResponse : GarmentColorThumbnailResponse { }
 
     public class LowerGarmentThumbnailResponse
     {
@@ -138,103 +122,32 @@ namespace DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse
         public string ShortGarment { get; set; }
     }
 
-    public class LowerColorThumbnailResponse
+    public class LowerColorThumbnailResponse : GarmentColorThumbnailResponse { }
+
+    public class BagThumbnailResponse : YesNoneThumbnailResponse { }
+
+    public class BagColorThumbnailResponse : ColorThumbnailResponse
     {
-        [JsonProperty(PropertyName = "black")]
-        public string Black { get; set; }
-        [JsonProperty(PropertyName = "blue")]
-        public string Blue { get; set; }
-        [JsonProperty(PropertyName = "brown")]
-        public string Brown { get; set; }
+        [JsonProperty(PropertyName = "orange")]
+        public string Orange { get; set; }
+        [JsonProperty(PropertyName = "pink")]
+        public string Pink { get; set; }
+        [JsonProperty(PropertyName = "purple")]
+        public string Purple { get; set; }
+    }
+
+    // The colours of the upper and the lower garment: the bag's and gray.
+    public class GarmentColorThumbnailResponse : BagColorThumbnailResponse
+    {
         [JsonProperty(PropertyName = "gray")]
         public string Gray { get; set; }
-        [JsonProperty(PropertyName = "green")]
-        public string Green { get; set; }
-        [JsonProperty(PropertyName = "orange")]
-        public string Orange { get; set; }
-        [JsonProperty(PropertyName = "pink")]
-        public string Pink { get; set; }
-        [JsonProperty(PropertyName = "purple")]
-        public string Purple { get; set; }
-        [JsonProperty(PropertyName = "red")]
-        public string Red { get; set; }
-        [JsonProperty(PropertyName = "white")]
-        public string White { get; set; }
-        [JsonProperty(PropertyName = "yellow")]
-        public string Yellow { get; set; }
     }
 
-    public class BagThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "yes")]
-        public string Yes { get; set; }
-        [JsonProperty(PropertyName = "none")]
-        public string None { get; set; }
-    }
+    public class ShoesColorThumbnailResponse : ColorThumbnailResponse { }
 
-    public class BagColorThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "black")]
-        public string Black { get; set; }
-        [JsonProperty(PropertyName = "blue")]
-        public string Blue { get; set; }
-        [JsonProperty(PropertyName = "brown")]
-        public string Brown { get; set; }
-        [JsonProperty(PropertyName = "green")]
-        public string Green { get; set; }
-        [JsonProperty(PropertyName = "orange")]
-        public string Orange { get; set; }
-        [JsonProperty(PropertyName = "pink")]
-        public string Pink { get; set; }
-        [JsonProperty(PropertyName = "purple")]
-        public string Purple { get; set; }
-        [JsonProperty(PropertyName = "red")]
-        public string Red { get; set; }
-        [JsonProperty(PropertyName = "white")]
-        public string White { get; set; }
-        [JsonProperty(PropertyName = "yellow")]
-        public string Yellow { get; set; }
-    }
+    public class SunglassesThumbnailResponse : YesNoneThumbnailResponse { }
 
-    public class ShoesColorThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "black")]
-        public string Black { get; set; }
-        [JsonProperty(PropertyName = "blue")]
-        public string Blue { get; set; }
-        [JsonProperty(PropertyName = "brown")]
-        public string Brown { get; set; }
-        [JsonProperty(PropertyName = "green")]
-        public string Green { get; set; }
-        [JsonProperty(PropertyName = "red")]
-        public string Red { get; set; }
-        [JsonProperty(PropertyName = "white")]
-        public string White { get; set; }
-        [JsonProperty(PropertyName = "yellow")]
-        public string Yellow { get; set; }
-    }
+    public class FaceMasksThumbnailResponse : YesNoneThumbnailResponse { }
 
-    public class SunglassesThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "yes")]
-        public string Yes { get; set; }
-        [JsonProperty(PropertyName = "none")]
-        public string None { get; set; }
-    }
-
-    public class FaceMasksThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "yes")]
-        public string Yes { get; set; }
-        [JsonProperty(PropertyName = "none")]
-        public string None { get; set; }
-    }
-
-    public class BeardThumbnailResponse
-    {
-        [JsonProperty(PropertyName = "yes")]
-        public string Yes { get; set; }
-        [JsonProperty(PropertyName = "none")]
-        public string None { get; set; }
-    }
+    public class BeardThumbnailResponse : YesNoneThumbnailResponse { }
 }

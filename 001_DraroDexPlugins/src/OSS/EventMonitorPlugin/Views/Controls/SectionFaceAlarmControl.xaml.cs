@@ -1,20 +1,9 @@
 using System.Collections.Generic;
-using System.CodeDom.Compiler;
-using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using System.Windows.Automation;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
-using System.Windows.Media.Effects;
-using System.Windows.Markup;
-using System.Runtime.CompilerServices;
-using DraroDex.Plugins.OSS.Models;
-
-using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
+using DraroDex.Plugins.OSS.Views;
 using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
@@ -29,9 +18,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
         /// Raised with true when the panel opens and false when the pointer leaves it, so the owner
         /// can highlight this section's border.
         /// </summary>
-        public delegate void OnHandleUpdateBorderBrushColorEventHandler(bool isOpenPopup, Constants.FilterSearchItemType filterControl);
-
-        public event OnHandleUpdateBorderBrushColorEventHandler OnHandleUpdateBorderBrushColor;
+        public event CameraSearchView.OnHandleUpdateBorderBrushColorEventHandler OnHandleUpdateBorderBrushColor;
 
         /// <summary>
         /// Asks the owner for the AI servers that run the given application, so the face
@@ -41,129 +28,27 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
 
         public event OnHandleGetAIServersByTypeEventHandler OnHandleGetAIServersByType;
 
+        private readonly SectionAlarmPopup<SectionFaceAlarmViewModel> _Popup;
+
         public SectionFaceAlarmControl()
         {
             InitializeComponent();
+            _Popup = new SectionAlarmPopup<SectionFaceAlarmViewModel>(this, BorderFaceAlarmEventParent, FaceDetectionPopup, BorderCommon, FaceAlarmButtonPopup, ltbFace,
+                Constants.FilterSearchItemType.FaceSearch, (isOpen, type) => OnHandleUpdateBorderBrushColor?.Invoke(isOpen, type), (section, item) => section.RemoveFilterDataItem(item));
         }
 
-        private void FacePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            if (this.DataContext != null && this.DataContext.GetType() == typeof(ViewModels.SectionAlarmViewModels.SectionFaceAlarmViewModel))
-            {
-                ViewModels.SectionAlarmViewModels.SectionFaceAlarmViewModel sectionFace = (ViewModels.SectionAlarmViewModels.SectionFaceAlarmViewModel)this.DataContext;
-                if (!sectionFace.IsOnFilter)
-                {
-                    sectionFace.IsOnFilter = true;
-                }
-            }
-            // Position is computed before IsOpen is set so the panel opens at the correct place
-            // rather than jumping.
-            DrawingRectangleBorder();
-            OnHandleUpdateBorderBrushColor?.Invoke(true, Constants.FilterSearchItemType.FaceSearch);
-            FaceDetectionPopup.IsOpen = true;
-            ltbFace.Focus();
-        }
+        public void RefreshFilterBorder() => _Popup.Place();
 
-        public void RefreshFilterBorder()
-        {
-            DrawingRectangleBorder();
-        }
+        private void FacePopupButton_Click(object sender, RoutedEventArgs e) => _Popup.Open();
 
-        public void DrawingRectangleBorder()
-        {
-            BorderFaceAlarmEventParent.InvalidateMeasure();
-            BorderFaceAlarmEventParent.InvalidateArrange();
-            BorderFaceAlarmEventParent.InvalidateVisual();
-            BorderFaceAlarmEventParent.UpdateLayout();
+        private void ClosePopupButton_Click(object sender, RoutedEventArgs e) => _Popup.Close();
 
-            List<CustomScreen> allScreens = new List<CustomScreen>();
-            var currenScreen = Utilities.GetCurrenScreen(ref allScreens);
+        private void FacePopup_KeyDown(object sender, KeyEventArgs e) => _Popup.CloseOnEscape(e);
 
-            Rect locationFromScreen = Utilities.GetAbsolutePlacement(BorderFaceAlarmEventParent, true);
+        private void CloseItemSelectButton_Click(object sender, RoutedEventArgs e) => _Popup.RemoveItem(sender);
 
-            // The panel is lifted by half its own height from the section's bottom edge. Example:
-            // top 200, MinHeight 40, height 400 gives 200 + 40 - 200 = 40.
-            double topLocation = locationFromScreen.Top + BorderFaceAlarmEventParent.MinHeight - FaceDetectionPopup.Height / 2;
+        private void FacePopup_MouseLeave(object sender, MouseEventArgs e) => _Popup.Leave();
 
-            // A negative top is clamped to 0 only on a single screen or the primary screen;
-            // elsewhere a negative offset can reach a monitor above.
-            if (topLocation < 0)
-            {
-                if (allScreens.Count == 1 || currenScreen.Primary)
-                {
-                    topLocation = 0;
-                }
-            }
-            // The screen height is converted to device-independent units so it matches the popup
-            // offsets. Example: 1080 px at scale 1.25 gives 864.
-            var virtualScreenHeight = currenScreen.RealResolution.Height / (double)currenScreen.DpiScale.DpiScaleY;
-
-            // If the panel would overflow the bottom, it is pulled up to fit. This check runs
-            // last, so it overrides the top clamp.
-            if (virtualScreenHeight < topLocation + FaceDetectionPopup.Height)
-            {
-                topLocation = virtualScreenHeight - FaceDetectionPopup.Height;
-            }
-            FaceDetectionPopup.VerticalOffset = topLocation;
-            // A one-pixel overlap keeps the panel flush against the section.
-            FaceDetectionPopup.HorizontalOffset = locationFromScreen.Right - 1;
-
-
-            int borderThickness = 2;
-
-            // The section's screen top is converted into popup coordinates, since BorderCommon
-            // lives inside the popup.
-            var marginTop = locationFromScreen.Top - FaceDetectionPopup.VerticalOffset + borderThickness;
-            BorderCommon.Margin = new Thickness(0, marginTop, 0, 0);
-            // A 2-pixel inset at each end keeps the strip within the section's border.
-            BorderCommon.Height = locationFromScreen.Height - borderThickness * 2;
-        }
-
-        private void ClosePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            FaceDetectionPopup.IsOpen = false;
-            FaceAlarmButtonPopup.Focus();
-        }
-
-        private void FacePopup_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                FaceDetectionPopup.IsOpen = false;
-                FaceAlarmButtonPopup.Focus();
-            }
-        }
-
-        private void CloseItemSelectButton_Click(object sender, RoutedEventArgs e)
-        {
-            if (this.DataContext != null && this.DataContext.GetType() == typeof(ViewModels.SectionAlarmViewModels.SectionFaceAlarmViewModel))
-            {
-                Button btn = (Button)sender;
-                if (btn != null)
-                {
-                    FilterDataItem filterItem = (FilterDataItem)btn.DataContext;
-                    if (filterItem != null)
-                    {
-                        var dconText = this.DataContext as ViewModels.SectionAlarmViewModels.SectionFaceAlarmViewModel;
-                        dconText.RemoveFilterDataItem(filterItem);
-
-                        // After the last item is removed, focus returns to the section button.
-                        if (dconText.FilterDataAlarmList == null || dconText.FilterDataAlarmList.Count == 0)
-                            FaceAlarmButtonPopup.Focus();
-                    }
-                }
-            }
-        }
-
-        private void FacePopup_MouseLeave(object sender, MouseEventArgs e)
-        {
-            OnHandleUpdateBorderBrushColor?.Invoke(false, Constants.FilterSearchItemType.FaceSearch);
-        }
-
-        private void SectionFace_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            // Clicking the label behaves the same as clicking the arrow button.
-            FaceAlarmButtonPopup.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-        }
+        private void SectionFace_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e) => _Popup.ClickSectionButton();
     }
 }

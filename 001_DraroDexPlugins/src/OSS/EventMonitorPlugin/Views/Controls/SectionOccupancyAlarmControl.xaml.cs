@@ -1,20 +1,8 @@
-using System.Collections.Generic;
-using System.CodeDom.Compiler;
-using System.Diagnostics.CodeAnalysis;
 using System.Windows;
-using System.Windows.Automation;
 using System.Windows.Controls;
-using System.Windows.Controls.Primitives;
-using System.Windows.Documents;
-using System.Windows.Ink;
 using System.Windows.Input;
-using System.Windows.Media.Animation;
-using System.Windows.Media.Effects;
-using System.Windows.Markup;
-using System.Runtime.CompilerServices;
-using DraroDex.Plugins.OSS.Models;
-
-using DraroDex.Plugins.OSS.Models.Class;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
+using DraroDex.Plugins.OSS.Views;
 using DraroDex.Plugins.OSS.Common;
 
 namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
@@ -29,133 +17,29 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
         /// Raised with true when the panel opens and false when the pointer leaves it, so the owner
         /// can highlight this section's border.
         /// </summary>
-        public delegate void OnHandleUpdateBorderBrushColorEventHandler(bool isOpenPopup, Constants.FilterSearchItemType filterControl);
+        public event CameraSearchView.OnHandleUpdateBorderBrushColorEventHandler OnHandleUpdateBorderBrushColor;
 
-        public event OnHandleUpdateBorderBrushColorEventHandler OnHandleUpdateBorderBrushColor;
+        private readonly SectionAlarmPopup<SectionOccupancyAlarmViewModel> _Popup;
 
         public SectionOccupancyAlarmControl()
         {
             InitializeComponent();
+            _Popup = new SectionAlarmPopup<SectionOccupancyAlarmViewModel>(this, BorderOccupancyAlarmEventParent, OccupancyDetectionPopup, BorderCommon, OccupancyAlarmButtonPopup, ltbOccupancy,
+                Constants.FilterSearchItemType.OccupancyEvent, (isOpen, type) => OnHandleUpdateBorderBrushColor?.Invoke(isOpen, type), (section, item) => section.ClearFilterDataItem(item));
         }
 
-        private void OccupancyPopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            if (this.DataContext != null && this.DataContext.GetType() == typeof(ViewModels.SectionAlarmViewModels.SectionOccupancyAlarmViewModel))
-            {
-                ViewModels.SectionAlarmViewModels.SectionOccupancyAlarmViewModel sectionOccupancy = (ViewModels.SectionAlarmViewModels.SectionOccupancyAlarmViewModel)this.DataContext;
-                if (!sectionOccupancy.IsOnFilter)
-                {
-                    sectionOccupancy.IsOnFilter = true;
-                }
-            }
-            // Position is computed before IsOpen is set so the panel opens at the correct place
-            // rather than jumping.
-            DrawingRectangleBorder();
-            OnHandleUpdateBorderBrushColor?.Invoke(true, Constants.FilterSearchItemType.OccupancyEvent);
-            OccupancyDetectionPopup.IsOpen = true;
-            ltbOccupancy.Focus();
-        }
+        public void RefreshFilterBorder() => _Popup.Place();
 
-        public void RefreshFilterBorder()
-        {
-            DrawingRectangleBorder();
-        }
+        private void OccupancyPopupButton_Click(object sender, RoutedEventArgs e) => _Popup.Open();
 
-        public void DrawingRectangleBorder()
-        {
-            BorderOccupancyAlarmEventParent.InvalidateMeasure();
-            BorderOccupancyAlarmEventParent.InvalidateArrange();
-            BorderOccupancyAlarmEventParent.InvalidateVisual();
-            BorderOccupancyAlarmEventParent.UpdateLayout();
+        private void ClosePopupButton_Click(object sender, RoutedEventArgs e) => _Popup.Close();
 
-            List<CustomScreen> allScreens = new List<CustomScreen>();
-            var currenScreen = Utilities.GetCurrenScreen(ref allScreens);
+        private void OccupancyPopup_KeyDown(object sender, KeyEventArgs e) => _Popup.CloseOnEscape(e);
 
-            Rect locationFromScreen = Utilities.GetAbsolutePlacement(BorderOccupancyAlarmEventParent, true);
+        private void CloseItemSelectButton_Click(object sender, RoutedEventArgs e) => _Popup.RemoveItem(sender);
 
-            // The panel is lifted by half its own height from the section's bottom edge. Example:
-            // top 200, MinHeight 40, height 400 gives 200 + 40 - 200 = 40.
-            double topLocation = locationFromScreen.Top + BorderOccupancyAlarmEventParent.MinHeight - OccupancyDetectionPopup.Height / 2;
+        private void OccupancyPopup_MouseLeave(object sender, MouseEventArgs e) => _Popup.Leave();
 
-            // A negative top is clamped to 0 only on a single screen or the primary screen;
-            // elsewhere a negative offset can reach a monitor above.
-            if (topLocation < 0)
-            {
-                if (allScreens.Count == 1 || currenScreen.Primary)
-                {
-                    topLocation = 0;
-                }
-            }
-            // The screen height is converted to device-independent units so it matches the popup
-            // offsets. Example: 1080 px at scale 1.25 gives 864.
-            var virtualScreenHeight = currenScreen.RealResolution.Height / (double)currenScreen.DpiScale.DpiScaleY;
-
-            // If the panel would overflow the bottom, it is pulled up to fit. This check runs
-            // last, so it overrides the top clamp.
-            if (virtualScreenHeight < topLocation + OccupancyDetectionPopup.Height)
-            {
-                topLocation = virtualScreenHeight - OccupancyDetectionPopup.Height;
-            }
-            OccupancyDetectionPopup.VerticalOffset = topLocation;
-            // A one-pixel overlap keeps the panel flush against the section.
-            OccupancyDetectionPopup.HorizontalOffset = locationFromScreen.Right - 1;
-
-
-            int borderThickness = 2;
-
-            // The section's screen top is converted into popup coordinates, since BorderCommon
-            // lives inside the popup.
-            var marginTop = locationFromScreen.Top - OccupancyDetectionPopup.VerticalOffset + borderThickness;
-            BorderCommon.Margin = new Thickness(0, marginTop, 0, 0);
-            // A 2-pixel inset at each end keeps the strip within the section's border.
-            BorderCommon.Height = locationFromScreen.Height - borderThickness * 2;
-        }
-
-        private void ClosePopupButton_Click(object sender, RoutedEventArgs e)
-        {
-            OccupancyDetectionPopup.IsOpen = false;
-            OccupancyAlarmButtonPopup.Focus();
-        }
-
-        private void OccupancyPopup_KeyDown(object sender, KeyEventArgs e)
-        {
-            if (e.Key == Key.Escape)
-            {
-                OccupancyDetectionPopup.IsOpen = false;
-                OccupancyAlarmButtonPopup.Focus();
-            }
-        }
-
-        private void CloseItemSelectButton_Click(object sender, RoutedEventArgs e)
-        {
-            if (this.DataContext != null && this.DataContext.GetType() == typeof(ViewModels.SectionAlarmViewModels.SectionOccupancyAlarmViewModel))
-            {
-                Button btn = (Button)sender;
-                if (btn != null)
-                {
-                    FilterDataItem filterItem = (FilterDataItem)btn.DataContext;
-                    if (filterItem != null)
-                    {
-                        var dconText = this.DataContext as ViewModels.SectionAlarmViewModels.SectionOccupancyAlarmViewModel;
-                        dconText.ClearFilterDataItem(filterItem);
-
-                        // After the last item is removed, focus returns to the section button.
-                        if (dconText.FilterDataAlarmList == null || dconText.FilterDataAlarmList.Count == 0)
-                            OccupancyAlarmButtonPopup.Focus();
-                    }
-                }
-            }
-        }
-
-        private void OccupancyPopup_MouseLeave(object sender, MouseEventArgs e)
-        {
-            OnHandleUpdateBorderBrushColor?.Invoke(false, Constants.FilterSearchItemType.OccupancyEvent);
-        }
-
-        private void SectionOccupancy_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
-        {
-            // Clicking the label behaves the same as clicking the arrow button.
-            OccupancyAlarmButtonPopup.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-        }
+        private void SectionOccupancy_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e) => _Popup.ClickSectionButton();
     }
 }

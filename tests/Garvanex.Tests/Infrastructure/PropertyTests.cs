@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Windows.Forms;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.AggregatedProperties;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace Garvanex.Tests.Infrastructure
 {
-    public class AggregatedPropertyTests
+    public class PropertyTests
     {
         private sealed class Item
         {
@@ -54,6 +55,45 @@ namespace Garvanex.Tests.Infrastructure
             Assert.True(port.IsChanged);
             port.Save(item);
             Assert.Equal(8080, item.Port);
+        }
+
+        private sealed class OwnerViewModel : ChangeableViewModel
+        {
+            public OwnerViewModel()
+            {
+                AssignSubmodel(this, x => x.ServerId, new BaseProperty<int>());
+            }
+
+            public BaseProperty<int> ServerId { get; private set; }
+        }
+
+        [Fact]
+        public void AssignSubmodel_StoresThePropertyAndCountsItsChanges()
+        {
+            var vm = new OwnerViewModel();
+            Assert.NotNull(vm.ServerId);
+            Assert.False(vm.IsChanged);
+
+            vm.ServerId.ValueT = 5;
+            Assert.True(vm.IsChanged);
+        }
+
+        [Fact]
+        public void BindingListWrapper_MirrorsTheListAndReportsTheRemovedItem()
+        {
+            var source = new BindingList<string> { "a", "b" };
+            var wrapper = new BindingListWrapper<string>(source);
+            var changes = new List<BindingListChangedEventArgs<string>>();
+            wrapper.TargetListChanged += (s, e) => changes.Add(e);
+
+            source.Add("c");
+            source.RemoveAt(0);
+
+            Assert.Equal(new[] { "b", "c" }, wrapper);
+            Assert.Equal(ListChangedType.ItemAdded, changes[0].ListChangedType);
+            Assert.Equal("c", changes[0].Item);
+            Assert.Equal(ListChangedType.ItemDeleted, changes[1].ListChangedType);
+            Assert.Equal("a", changes[1].Item);
         }
 
         [Fact]
