@@ -236,6 +236,19 @@ namespace Garvanex.Data
             return set;
         }
 
+        /// <summary>
+        /// An empty entity set with a map for each of the given kinds.
+        /// </summary>
+        public static EntitySet CreateEntitySet(IEnumerable<CSObjectTypes> objectTypes)
+        {
+            var set = new EntitySet();
+            foreach (var objectType in objectTypes)
+            {
+                var unused = set[objectType];
+            }
+            return set;
+        }
+
         public static T CloneEx<T>(this T csObject) where T : ICSObject
         {
             return (T)csObject.Clone();

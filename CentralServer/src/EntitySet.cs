@@ -173,6 +173,8 @@ namespace CentralServer
 
         public IEnumerable<Type> Types => _maps.Keys;
 
+        public IEnumerable<IEntityMap> Values => _maps.Values;
+
         public bool Contains(Type type) => _maps.ContainsKey(type);
 
         public EntityMap<T> GetEntityMap<T>() where T : ICSObject => (EntityMap<T>)this[typeof(T)];

@@ -302,6 +302,45 @@ namespace Garvanex.Data
             return Copy(databaseType, x => (ICSObject)x.Clone());
         }
 
+        /// <summary>
+        /// A copy of the cache maps of the given kinds only (each present, empty when not loaded),
+        /// with the same objects.
+        /// </summary>
+        public EntitySet CopyCache(IEnumerable<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)
+        {
+            return Copy(databaseType, x => x, objectTypes);
+        }
+
+        /// <summary>
+        /// A copy of the cache maps of the given kinds only (each present, empty when not loaded),
+        /// whose objects are clones.
+        /// </summary>
+        public EntitySet DeepCopyCache(IEnumerable<CSObjectTypes> objectTypes, DatabaseType databaseType = DatabaseType.Main)
+        {
+            return Copy(databaseType, x => (ICSObject)x.Clone(), objectTypes);
+        }
+
+        private EntitySet Copy(DatabaseType databaseType, Func<ICSObject, ICSObject> copy, IEnumerable<CSObjectTypes> objectTypes)
+        {
+            var state = GetState(databaseType);
+            var set = new EntitySet();
+            lock (state.Lock)
+            {
+                foreach (var objectType in objectTypes)
+                {
+                    var target = set[objectType];
+                    var type = target.ItemType;
+                    if (!state.Set.Contains(type))
+                        continue;
+                    var source = state.Set[type];
+                    foreach (var item in source.Objects)
+                        target.AddObject(item.Id, copy(item));
+                    target.Version = source.Version;
+                }
+            }
+            return set;
+        }
+
         private EntitySet Copy(DatabaseType databaseType, Func<ICSObject, ICSObject> copy)
         {
             var state = GetState(databaseType);

@@ -84,7 +84,21 @@ namespace Garvanex.Shell.Views.Common
                 Resources.Utils_SelectUserOrUserGroup_Caption, Resources.Utils_SelectUserOrUserGroup_TableCaption,
                 x => x.Type is ResourceType.User or ResourceType.UserGroup,
                 allowNone ? new DefaultResource(CSObjectTypes.User, ResourceType.User, Resources.None) : null,
-                new List<ResourceType> { ResourceType.User, ResourceType.UserGroup }, true, null, null);
+                new List<ResourceType> { ResourceType.User, ResourceType.UserGroup }, true, null);
+        }
+
+        /// <summary>
+        /// Picks the server a device goes to; <paramref name="isNewAvailable"/> offers creating a
+        /// server, <paramref name="allowNone"/> puts a "none" entry (id 0) first.
+        /// </summary>
+        public static bool SelectServerForDevice(ref IResource server, bool isNewAvailable = false, bool allowNone = false)
+        {
+            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
+            return SelectAddableResource(ref server,
+                Resources.Utils_SelectResource_Caption, Resources.Utils_SelectResource_TableCaption,
+                () => Globals.CurrentSession.DataReader.GetCache<Server>().Values.OrderBy(x => x.Title).Cast<IResource>().ToList(),
+                allowNone ? new DefaultResource(CSObjectTypes.Server, ResourceType.Server, Resources.None) : null,
+                new List<ResourceType> { ResourceType.Server }, isNewAvailable, null);
         }
 
         public static bool SelectVideoWallForPopupObjectAction(ref int resourceId, bool allowNone)
@@ -93,7 +107,7 @@ namespace Garvanex.Shell.Views.Common
                 Resources.Utils_SelectVideoWallForPopupObjectAction_Select_videowall, Resources.Utils_SelectVideoWallForPopupObjectAction_Available_videowalls,
                 x => x.Type == ResourceType.VideoWall,
                 allowNone ? new DefaultResource(CSObjectTypes.VideoWall, ResourceType.SystemObjectAction, Resources.None) : null,
-                new List<ResourceType> { ResourceType.VideoWall }, true, null, null);
+                new List<ResourceType> { ResourceType.VideoWall }, true, null);
         }
 
         public static bool SelectVideoWallItem(ref IResource resource, IResource defauResource)
@@ -484,11 +498,23 @@ namespace Garvanex.Shell.Views.Common
             // already been shown to the user.
             return null;
         }
+        /// <summary>
+        /// <see cref="UpdateObjects(List{UpdateRequest}, DatabaseType, Func{UpdateRequest, UpdateResult, bool})"/>
+        /// after the caller's first await; the requests go out on the caller's (UI) thread, which the
+        /// error dialogs need. Null when the server call failed.
+        /// </summary>
+        public static async Task<List<UpdateResult>> UpdateObjectsAsync(List<UpdateRequest> requests, DatabaseType databaseType, CancellationToken cancellationToken = default)
+        {
+            await Task.Yield();
+            cancellationToken.ThrowIfCancellationRequested();
+            return UpdateObjects(requests, databaseType);
+        }
+
 public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request, DatabaseType databaseType, CancellationToken cancellationToken = default) {
             return (await UpdateObjectsAsync(new List<UpdateRequest>
             {
                 request
-            }, databaseType, cancellationToken))[0];
+            }, databaseType, cancellationToken))?.FirstOrDefault();
         }
 
         public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request, CancellationToken cancellationToken = default)
@@ -544,6 +570,47 @@ public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request,
             }
         }
 
+        /// <summary>
+        /// Picks one resource of the session cache that passes the filter.
+        /// </summary>
+        private static bool SelectAddableResource(ref IResource resource,
+            string caption, string tableCaption,
+            Func<IResource, bool> filter,
+            IResource defaultResource, List<ResourceType> newResourceTypes, bool isNewAvailable, ResourceContext context)
+        {
+            var databaseType = context?.DatabaseType ?? DatabaseType.Main;
+            return SelectAddableResource(ref resource, caption, tableCaption,
+                () => Globals.CurrentSession.DataReader.GetCache<Resource>(databaseType).Values.Cast<IResource>().Where(filter).ToList(),
+                defaultResource, newResourceTypes, isNewAvailable, context);
+        }
+
+        /// <summary>
+        /// Id form of the filtered pick: 0 stands for no resource.
+        /// </summary>
+        private static bool SelectAddableResource(ref int resourceId,
+            string caption, string tableCaption,
+            Func<IResource, bool> filter,
+            IResource defaultResource, List<ResourceType> newResourceTypes, bool isNewAvailable, ResourceContext context)
+        {
+            var id = resourceId;
+            IResource resource = id == 0 ? defaultResource : Globals.CurrentSession.DataReader.GetCachedItem<Resource>(id, context?.DatabaseType ?? DatabaseType.Main);
+            if (!SelectAddableResource(ref resource, caption, tableCaption, filter, defaultResource, newResourceTypes, isNewAvailable, context))
+            {
+                return false;
+            }
+
+            resourceId = resource?.Id ?? 0;
+            return true;
+        }
+
+        private static bool SelectAddableResource(ref IResource resource,
+            string caption, string tableCaption,
+            Func<IEnumerable<IResource>> getResources,
+            IResource defaultResource, List<ResourceType> newResourceTypes, bool isNewAvailable, ResourceContext context)
+        {
+            return SelectAddableResource(ref resource, caption, tableCaption, _ => getResources(), defaultResource, newResourceTypes, isNewAvailable, context);
+        }
+
         private static bool SelectAddableResource(ref IResource resource,
             string caption, string tableCaption,
             Func<CsObjectDataSet, IEnumerable<IResource>> getResourcesDelegate,
@@ -551,7 +618,7 @@ public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request,
         {
             // When a default resource is given (for example "None"), it is placed first in the
             // list, ahead of the resources read from the context's data set.
-            var viewModel = new SelectSingleResourceSelectorViewModel(() => defaultResource != null ? defaultResource.AsEnumerable().Concat(getResourcesDelegate(context.DataSet)) : getResourcesDelegate(context.DataSet))
+            var viewModel = new SelectSingleResourceSelectorViewModel(() => defaultResource != null ? new[] { defaultResource }.Concat(getResourcesDelegate(context?.DataSet)) : getResourcesDelegate(context?.DataSet))
             {
                 Caption = caption
             };
@@ -584,9 +651,12 @@ public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request,
                     var createResult = CreateCSObject(objectType, context);
                     if (createResult)
                     {
-                        // The created object is read back from the context's data set by the id
-                        // the editor returned. First throws if it is missing.
-                        resource = context.DataSet.GetCollection<ICsObjectRow<IResource>>().First(x => x.CsObject.Id == createResult.Id).CsObject;
+                        // The created object is read back by the id the editor returned: from the
+                        // context's data set in a wizard (First throws if it is missing there),
+                        // else from the session cache.
+                        resource = context?.DataSet == null
+                            ? Globals.CurrentSession.DataReader.GetCachedItem<Resource>(createResult.Id)
+                            : context.DataSet.GetCollection<ICsObjectRow<IResource>>().First(x => x.CsObject.Id == createResult.Id).CsObject;
                         return true;
                     }
 

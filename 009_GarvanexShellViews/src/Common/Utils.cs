@@ -76,7 +76,7 @@ namespace Garvanex.Shell.Views.Common
 
 				// The title lookup is built once per entity map and cached for the rest of the
 				// pass, so it reflects the entity set before this request's edits.
-				var ids = titleLookups.GetOrCreate(entityMap, () => entityMap.Values.OfType<IResource>().ToLookup(x => x.Title, x => x.Id))[resource.Title].ToArray();
+				var ids = titleLookups.GetOrCreate(entityMap, () => entityMap.Objects.OfType<IResource>().ToLookup(x => x.Title, x => x.Id))[resource.Title].ToArray();
 				// A temp title is needed only when the new title is taken by some other id; if the
 				// resource itself already holds that title, or nobody does, it is skipped.
 				if (ids.Length != 0 && !ids.Contains(resource.Id))
@@ -189,6 +189,53 @@ namespace Garvanex.Shell.Views.Common
 		public static bool CheckIfRecordingConfigIsApplicable(this DeviceChannel channel, StreamType streamType)
 		{
 			return channel.DeviceModelId != BuiltInDeviceModels.FileBasedReplication;
+		}
+
+		/// <summary>
+		/// Checks the recording configs of the channels (the main-stream one and/or the substream one)
+		/// against the channels' motion detection: when a config alerts on motion but its channel
+		/// detects none, the user is asked whether to go on. True when nothing clashes or the user
+		/// agrees.
+		/// </summary>
+		public static bool CheckMotionDetection(IList<DeviceChannel> channels, IReadOnlyEntityMap<Device> devices, bool checkMainStream, bool checkSubstream)
+		{
+			var cache = Globals.CurrentSession.DataReader.CopyCache();
+			var clashing = new List<string>();
+			foreach (var channel in channels)
+			{
+				if (channel.MDMode != MotionDetectorModes.Off)
+				{
+					continue;
+				}
+
+				var configIds = new List<int>();
+				if (checkMainStream)
+				{
+					configIds.Add(channel.RecordingGroupId);
+				}
+
+				if (checkSubstream)
+				{
+					configIds.Add(channel.SubstreamRecordingGroupId);
+				}
+
+				if (configIds.Where(x => x != 0).Select(x => cache.GetItemOrDefault<RecordingConfig>(x)).Any(x => x != null && CheckMotionDetection(x, cache)))
+				{
+					clashing.Add(devices.TryGetValue(channel.ParentId, out var device) ? device.Title + " / " + channel.Title : channel.Title);
+				}
+			}
+
+			if (clashing.Count == 0)
+			{
+				return true;
+			}
+
+			return DialogUtils.ShowConfirmation(
+				string.Format(Resources.Utils_CheckMotionDetection_Question_Format, string.Join("\n", clashing)),
+				null,
+				Resources.Utils_CheckMotionDetection_Caption,
+				MessageBoxIcon.Question,
+				null) == DialogResult.Yes;
 		}
 
 		/// <summary>
@@ -310,6 +357,70 @@ namespace Garvanex.Shell.Views.Common
 
 			return request;
 
+		}
+
+		/// <summary>
+		/// Puts a delete of every object into the request; with <paramref name="checkDependencies"/>
+		/// the server is asked for the objects that depend on the resources among them, and those
+		/// (other than plain resources) are deleted too, which <paramref name="dependenciesAdded"/>
+		/// tells. False when the server could not be asked.
+		/// </summary>
+		public static bool FillDeleteRequest(IList<ICSObject> objects, UpdateRequest request, DatabaseType databaseType, bool checkDependencies, out bool dependenciesAdded)
+		{
+			dependenciesAdded = false;
+			var allItems = new List<ICSObject>();
+			var seen = new HashSet<ICSObject>(CSObjectComparer.Default);
+			foreach (var item in objects)
+			{
+				if (seen.Add(item))
+				{
+					allItems.Add(item);
+				}
+			}
+
+			var resources = objects.OfType<IResource>().ToList();
+			if (checkDependencies && resources.Count > 0)
+			{
+				var dependantsRequest = new ObjectRequestEx { RequestType = ObjectRequestEx.Type.DependantObjectRequest, DatabaseType = databaseType };
+				dependantsRequest.Resources.AddRange(resources);
+
+				ObjectResult dependants;
+				try
+				{
+					dependants = Globals.CurrentSession.DataManager.GetObjects(dependantsRequest);
+				}
+				catch (Garvanex.Infrastructure.Exceptions.GarvanexException ex)
+				{
+					DialogUtils.ShowError(ex.Message, Resources.Resources_ResourceTableViewModel_DeleteSelected_RequestFailed, Resources.ResourceTableViewModel_DeleteSelected_Question_Title);
+					return false;
+				}
+
+				var entitySet = ServerDataExtensions.CreateEntitySet(false);
+				entitySet.Synchronize(dependants, true);
+				foreach (var pair in entitySet)
+				{
+					if (pair.Key == typeof(Resource))
+					{
+						continue;
+					}
+
+					foreach (var csObject in pair.Value.Objects)
+					{
+						if (seen.Add(csObject))
+						{
+							allItems.Add(csObject);
+							dependenciesAdded = true;
+						}
+					}
+				}
+			}
+
+			foreach (var csObject in allItems)
+			{
+				request.UpdateRequestObjects.Add(csObject.ToDeleteRequestObject());
+			}
+
+			return true;
 		}
 
 		public static ViewDialogResult CreateMultipleIpDevices()

@@ -643,5 +643,9 @@ namespace Garvanex.Shell.Properties
         public static string WriteToAuditLogActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("WriteToAuditLogActionDetailViewModel_GenerateTitle_Format", Culture);
         public static string WriteToAuditLogActionDetailViewModel_LogMessageField_Error => ResourceManager.GetString("WriteToAuditLogActionDetailViewModel_LogMessageField_Error", Culture);
         public static string resx => ResourceManager.GetString("resx", Culture);
+        public static string ServerHelpers_GetNotEnoughLicensesMessage_Format => ResourceManager.GetString("ServerHelpers_GetNotEnoughLicensesMessage_Format", Culture);
+        public static string Utils_CheckMotionDetection_Caption => ResourceManager.GetString("Utils_CheckMotionDetection_Caption", Culture);
+        public static string Utils_CheckMotionDetection_Question_Format => ResourceManager.GetString("Utils_CheckMotionDetection_Question_Format", Culture);
+        public static string Utils_GetExceedingLicensesMessage_Format => ResourceManager.GetString("Utils_GetExceedingLicensesMessage_Format", Culture);
     }
 }

@@ -22,6 +22,11 @@ namespace CentralServer
 
         public Guid VideoSharingGuid { get; set; }
 
+        /// <summary>
+        /// Id of the failover cluster the server belongs to; 0 when it belongs to none.
+        /// </summary>
+        public int FailoverClusterId { get; set; }
+
         // Storage settings of a recording server (the administration client's storage pages).
 
         /// <summary>

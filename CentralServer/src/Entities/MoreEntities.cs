@@ -64,6 +64,11 @@ namespace CentralServer
         public RecordingProfile() : base(ResourceType.Component)
         {
         }
+
+        /// <summary>
+        /// Whether recording with this profile raises alerts on motion.
+        /// </summary>
+        public bool AlertOnMotion { get; set; }
     }
 
     [Serializable]

@@ -23,6 +23,11 @@ namespace CentralServer
 
         public ResourceType Type { get; set; }
 
+        /// <summary>
+        /// Whether the type is one this client knows (not Unknown nor a value it has no name for).
+        /// </summary>
+        public bool IsRecognized => Type != ResourceType.Unknown && Enum.IsDefined(typeof(ResourceType), Type);
+
         public string Description { get; set; }
 
         /// <summary>

@@ -14,7 +14,6 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraRichEdit.Menu;
-using DevExpress.XtraRichEdit.Services;
 
 namespace Garvanex.Shell.Views.DetailViews.DataSourceProfile;
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Controls.Controls;
 using Garvanex.Shell.Views.DetailViews;
-using DevExpress.XtraGrid.Views.Layout;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
 

@@ -10,7 +10,6 @@ using Garvanex.Controls.Layouts;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Properties;
-using DevExpress.Skins;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
 

@@ -25,5 +25,13 @@ namespace Garvanex.Shell.Helpers
                 return await connection.DataManager.DoAsync(call, cancellationToken);
             }
         }
+
+        /// <summary>
+        /// Text telling that the licence has no more channel slots of the kind, with the slots it has.
+        /// </summary>
+        public static string GetNotEnoughLicensesMessage(License license, ModelLicenses modelLicense)
+        {
+            return string.Format(Garvanex.Shell.Properties.Resources.ServerHelpers_GetNotEnoughLicensesMessage_Format, modelLicense, license?.GetChannelSlots(modelLicense) ?? 0);
+        }
     }
 }
