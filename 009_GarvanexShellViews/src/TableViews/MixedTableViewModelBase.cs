@@ -15,7 +15,6 @@ using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using CentralServer;
-using Res = Garvanex.Resources.Properties.Resources;
 
 namespace Garvanex.Shell.Views.TableViews
 {

@@ -6,7 +6,7 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions
     using Garvanex.Controls.Helpers;
     using Garvanex.Controls.UserControls;
     using DevExpress.XtraEditors;
-    using Images = Garvanex.Resources.SharedResources;
+    using Images = Garvanex.Shell.Images;
 
     public partial class DefinitionsPageView : GarvanexXtraView
     {

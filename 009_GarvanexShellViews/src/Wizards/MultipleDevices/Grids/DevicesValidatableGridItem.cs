@@ -8,8 +8,6 @@ using Garvanex.Shell.Helpers;
 using Garvanex.Views.Grids;
 using Garvanex.Data;
 using Garvanex.Data;
-using NameValidator = Garvanex.Views.Validation.NameValidator;
-using TitleValidator = Garvanex.Views.Validation.TitleValidator;
 
 namespace Garvanex.Shell.Views.Wizards.MultipleDevices.Grids
 {
