@@ -36,6 +36,13 @@ namespace DraroDex.Tests
         }
 
         [Fact]
+        public void MakeData_EmptyFileGivesEmptyList()
+        {
+            File.WriteAllText("vocab.txt", "");
+            Assert.Empty(Decode(PackedDataProvider.MakeData()));
+        }
+
+        [Fact]
         public void MakeData_MissingFileThrows()
         {
             Assert.Throws<FileNotFoundException>(() => PackedDataProvider.MakeData());

@@ -1,12 +1,8 @@
-using System.Collections.Generic;
-using System.Linq;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Views.Common;
-using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.DetailViews.Action
 {
@@ -15,17 +11,14 @@ namespace Garvanex.Shell.Views.DetailViews.Action
     /// works on, kept as the action's parent) and the type; the pages add the action's parameters.
     /// A page only loads an action of its own type or a new one.
     /// </summary>
-    public abstract class ActionDetailViewModel : TitleProviderResourcePageViewModel, ICSObjectPageViewModel
+    public abstract class ActionDetailViewModel : TypedResourceDetailViewModel<CentralServer.Action, ActionTypes>
     {
-        private int _targetId;
-
         protected ActionDetailViewModel(ActionTypes actionType, UseOption targetUse = UseOption.Required)
+            : base(actionType, nameof(TargetId), (x, type) => x.ActionType = type)
         {
-            MyActionType = actionType;
             TargetUse = targetUse;
-            IsAutoTitle = true;
 
-            ChangeTargetCommand = new HardCommand(ExecuteChangeTargetCommand);
+            ChangeTargetCommand = new HardCommand(ExecuteChangeParentResourceCommand);
 
             if (targetUse == UseOption.Required)
             {
@@ -34,7 +27,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
             }
         }
 
-        public ActionTypes MyActionType { get; }
+        public ActionTypes MyActionType => MyType;
 
         public UseOption TargetUse { get; }
 
@@ -50,79 +43,19 @@ namespace Garvanex.Shell.Views.DetailViews.Action
         [NotifyPropertyChanged(false)]
         public int TargetId
         {
-            get => _targetId;
-            set
-            {
-                if (!SetField(ref _targetId, value))
-                    return;
-                OnTargetChanged();
-                Update();
-            }
+            get => ParentResourceId;
+            set => ParentResourceId = value;
         }
 
-        public IResource GetTarget()
-        {
-            return TargetId == 0 ? null : Globals.CurrentSession.DataReader.GetCachedItem<Resource>(TargetId);
-        }
+        public IResource GetTarget() => GetParentResource();
 
-        public virtual void Load(ICSObject resource, ObjectResult response)
-        {
-            var action = (CentralServer.Action)resource;
-
-            // The stored target is taken over without OnTargetChanged: that runs for changes the user
-            // makes, and each page loads what depends on the target itself.
-            _targetId = action.ParentId;
-            OnPropertyChanged(nameof(TargetId));
-
-            // A stored title is kept as it is; a new action takes the title generated from its
-            // target and parameters until the user types one.
-            IsAutoTitle = string.IsNullOrEmpty(action.Title);
-            ViewTitle = action.Title;
-        }
-
-        public virtual void Save(ICSObject resource, UpdateRequest request)
-        {
-            var action = (CentralServer.Action)resource;
-
-            action.ActionType = MyActionType;
-            action.ParentId = TargetId;
-            action.Title = Title;
-        }
+        protected sealed override void OnParentResourceChanged() => OnTargetChanged();
 
         /// <summary>
         /// Runs when the user (or a load) points the action at another resource.
         /// </summary>
         protected virtual void OnTargetChanged()
         {
-        }
-
-        /// <summary>
-        /// Resources the action can be pointed at.
-        /// </summary>
-        protected virtual IEnumerable<IResource> GetTargetCandidates()
-        {
-            Globals.CurrentSession.DataReader.Refresh(CSObjectTypes.Resource);
-            return Globals.CurrentSession.DataReader.GetData<Resource>().Values
-                .Where(x => x.Type != ResourceType.Component && x.Type != ResourceType.VCASecondaryMappings)
-                .OrderBy(x => x.Title)
-                .Cast<IResource>();
-        }
-
-        private void ExecuteChangeTargetCommand()
-        {
-            var model = new SingleItemSelectorViewModel<IResource>(GetTargetCandidates().ToList())
-            {
-                Caption = Resources.Utils_SelectResource_Caption
-            };
-            model.Current = model.Items.FirstOrDefault(x => x.Id == TargetId);
-
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
-            {
-                if ((bool)DialogUtils.ShowDialogView(view) && model.Current != null)
-                {
-                    TargetId = model.Current.Id;
-                }
-            }
         }
     }
 }

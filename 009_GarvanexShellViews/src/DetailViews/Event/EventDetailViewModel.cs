@@ -1,12 +1,8 @@
-using System.Collections.Generic;
-using System.Linq;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Views.Common;
-using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.DetailViews.Event
 {
@@ -15,17 +11,14 @@ namespace Garvanex.Shell.Views.DetailViews.Event
     /// comes from, kept as the event's parent) and the type; the pages add the event's parameters.
     /// A page only loads an event of its own type or a new one.
     /// </summary>
-    public abstract class EventDetailViewModel : TitleProviderResourcePageViewModel, ICSObjectPageViewModel
+    public abstract class EventDetailViewModel : TypedResourceDetailViewModel<CentralServer.Event, EventTypes>
     {
-        private int _sourceId;
-
         protected EventDetailViewModel(EventTypes eventType, UseOption sourceUse = UseOption.Required)
+            : base(eventType, nameof(SourceId), (x, type) => x.EventType = type)
         {
-            MyEventType = eventType;
             SourceUse = sourceUse;
-            IsAutoTitle = true;
 
-            ChangeSourceCommand = new HardCommand(ExecuteChangeSourceCommand);
+            ChangeSourceCommand = new HardCommand(ExecuteChangeParentResourceCommand);
 
             if (sourceUse == UseOption.Required)
             {
@@ -34,7 +27,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
             }
         }
 
-        public EventTypes MyEventType { get; }
+        public EventTypes MyEventType => MyType;
 
         public UseOption SourceUse { get; }
 
@@ -50,79 +43,19 @@ namespace Garvanex.Shell.Views.DetailViews.Event
         [NotifyPropertyChanged(false)]
         public int SourceId
         {
-            get => _sourceId;
-            set
-            {
-                if (!SetField(ref _sourceId, value))
-                    return;
-                OnSourceChanged();
-                Update();
-            }
+            get => ParentResourceId;
+            set => ParentResourceId = value;
         }
 
-        public IResource GetSource()
-        {
-            return SourceId == 0 ? null : Globals.CurrentSession.DataReader.GetCachedItem<Resource>(SourceId);
-        }
+        public IResource GetSource() => GetParentResource();
 
-        public virtual void Load(ICSObject resource, ObjectResult response)
-        {
-            var @event = (CentralServer.Event)resource;
-
-            // The stored source is taken over without OnSourceChanged: that runs for changes the user
-            // makes, and each page loads what depends on the source itself.
-            _sourceId = @event.ParentId;
-            OnPropertyChanged(nameof(SourceId));
-
-            // A stored title is kept as it is; a new event takes the title generated from its
-            // target and parameters until the user types one.
-            IsAutoTitle = string.IsNullOrEmpty(@event.Title);
-            ViewTitle = @event.Title;
-        }
-
-        public virtual void Save(ICSObject resource, UpdateRequest request)
-        {
-            var @event = (CentralServer.Event)resource;
-
-            @event.EventType = MyEventType;
-            @event.ParentId = SourceId;
-            @event.Title = Title;
-        }
+        protected sealed override void OnParentResourceChanged() => OnSourceChanged();
 
         /// <summary>
         /// Runs when the user (or a load) points the event at another resource.
         /// </summary>
         protected virtual void OnSourceChanged()
         {
-        }
-
-        /// <summary>
-        /// Resources the event can come from.
-        /// </summary>
-        protected virtual IEnumerable<IResource> GetSourceCandidates()
-        {
-            Globals.CurrentSession.DataReader.Refresh(CSObjectTypes.Resource);
-            return Globals.CurrentSession.DataReader.GetData<Resource>().Values
-                .Where(x => x.Type != ResourceType.Component && x.Type != ResourceType.VCASecondaryMappings)
-                .OrderBy(x => x.Title)
-                .Cast<IResource>();
-        }
-
-        private void ExecuteChangeSourceCommand()
-        {
-            var model = new SingleItemSelectorViewModel<IResource>(GetSourceCandidates().ToList())
-            {
-                Caption = Resources.Utils_SelectResource_Caption
-            };
-            model.Current = model.Items.FirstOrDefault(x => x.Id == SourceId);
-
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
-            {
-                if ((bool)DialogUtils.ShowDialogView(view) && model.Current != null)
-                {
-                    SourceId = model.Current.Id;
-                }
-            }
         }
     }
 }
