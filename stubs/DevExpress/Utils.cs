@@ -122,3 +122,20 @@ namespace DevExpress.Utils
         public List<string> Items { get; } = new List<string>();
     }
 }
+
+namespace DevExpress.Utils.Controls
+{
+    public static class ControlBase
+    {
+        /// <summary>
+        /// Clears the flag WinForms keeps on a control whose Validating was cancelled, so that focus can leave it again.
+        /// A WinForms without that internal flag keeps no such state, and there is nothing to clear.
+        /// </summary>
+        public static void ResetValidationCanceled(System.Windows.Forms.Control control)
+        {
+            typeof(System.Windows.Forms.Control)
+                .GetProperty("ValidationCancelled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                ?.SetValue(control, false);
+        }
+    }
+}

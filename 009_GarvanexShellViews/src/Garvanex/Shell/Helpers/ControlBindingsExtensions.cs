@@ -9,6 +9,7 @@ using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
 using static Garvanex.Shell.Globals;
 using Garvanex.Shell.Properties;
+using DevExpress.Utils.Controls;
 
 namespace Garvanex.Shell.Helpers;
 
@@ -502,7 +503,7 @@ public static class ControlBindingsExtensions
     {
         if (validatedControl.FindForm()
                             ?.FindFocusedControl() is { } activeControl
-            && !Utils.IsChildControl(activeControl, validatedControl)
+            && !activeControl.IsChildControl(validatedControl)
         )
         {
             // Posted rather than run directly, so the reset happens after the current validation
