@@ -28,5 +28,30 @@ namespace Garvanex.Data
         public static readonly string DevicePlugins = "Device_Plugins";
         public static readonly string DeviceMobotixVaxAlprOnvifPlugin = "Device_MobotixVaxAlprOnvifPlugin";
         public static readonly string DevicePanasonicAiRelayMapping = "Device_PanasonicAiRelayMapping";
+
+        /// <summary>
+        /// The model names a device model stands for, separated by ';'; a model without it stands
+        /// for any model name its driver reports.
+        /// </summary>
+        public static readonly string DeviceModelNames = "Device_ModelNames";
+
+        /// <summary>
+        /// Whether a model name that device discovery reported fits the model with this data
+        /// dictionary: any name when the dictionary lists no <see cref="DeviceModelNames"/>, else
+        /// one of them (case ignored).
+        /// </summary>
+        public static bool CheckDeviceModelFilter(string modelName, System.Collections.Generic.IReadOnlyDictionary<string, string> dataDictionary)
+        {
+            if (!dataDictionary.TryGetValue(DeviceModelNames, out var names) || string.IsNullOrWhiteSpace(names))
+                return true;
+
+            foreach (var name in names.Split(';'))
+            {
+                if (string.Equals(name.Trim(), modelName, System.StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+
+            return false;
+        }
     }
 }

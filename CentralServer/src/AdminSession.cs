@@ -128,5 +128,17 @@ namespace CentralServer
         /// Address of the cloud service the server is linked to, null when it is not linked.
         /// </summary>
         string GetCloudServiceUrl();
+
+        /// <summary>
+        /// Has the recording server <paramref name="serverId"/> search its network for devices;
+        /// what it found, each with the drivers that recognised it.
+        /// </summary>
+        List<NetworkDevicesSearchDevice> SearchNetworkDevices(int serverId);
+
+        /// <summary>
+        /// The records of server <paramref name="serverId"/>'s audit journal (current or archive)
+        /// that the filter lets through, in its order and up to its limit.
+        /// </summary>
+        AuditData.AuditRecordsResult GetAuditRecords(AuditData.SourceDatabase database, int serverId, AuditData.AuditRecordsFilter filter);
     }
 }

@@ -173,6 +173,25 @@ namespace CentralServerHost
             return _store.GetVcaRules(channel);
         }
 
+        /// <summary>
+        /// This stand-in has no recording server that could search a network: the search is
+        /// refused as not supported.
+        /// </summary>
+        public List<NetworkDevicesSearchDevice> SearchNetworkDevices(int serverId)
+        {
+            CheckSession();
+            throw new CSException(CSException.NotSupported);
+        }
+
+        /// <summary>
+        /// This stand-in keeps no audit journal: reading one is refused as not supported.
+        /// </summary>
+        public AuditData.AuditRecordsResult GetAuditRecords(AuditData.SourceDatabase database, int serverId, AuditData.AuditRecordsFilter filter)
+        {
+            CheckSession();
+            throw new CSException(CSException.NotSupported);
+        }
+
         public List<TitleIdPair> GetPTZPresets(DeviceChannel channel)
         {
             CheckSession();

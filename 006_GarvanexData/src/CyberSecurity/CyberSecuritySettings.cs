@@ -13,7 +13,12 @@ namespace Garvanex.Data.CyberSecurity
         /// <summary>
         /// Recording directories must be fully encrypted.
         /// </summary>
-        DirectoryFullEncryption
+        DirectoryFullEncryption,
+
+        /// <summary>
+        /// Device passwords must be strong: long enough and mixing letters and digits.
+        /// </summary>
+        StrongDevicePasswords
     }
 
     /// <summary>

@@ -122,7 +122,8 @@ namespace Garvanex.Data
             var set = new EntitySet();
             lock (state.Lock)
             {
-                foreach (var csObjectType in objectTypes)
+                // Types the contract has no class for are skipped, as Refresh skips them.
+                foreach (var csObjectType in objectTypes.Where(x => x.GetObjectType() != null))
                 {
                     var type = csObjectType.GetObjectType();
                     var target = set[type];

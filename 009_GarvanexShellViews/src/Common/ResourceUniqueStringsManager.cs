@@ -22,6 +22,16 @@ namespace Garvanex.Shell.Views.Common
             return sets.Where(x => x != null).SelectMany(x => x.GetCsObjects<T>()).Count(x => comparer.Equals(selector(x), value));
         }
 
+        /// <summary>
+        /// How many objects of kind <typeparamref name="T"/> in the sets hold the value in the named
+        /// property.
+        /// </summary>
+        public int ValueCount<T>(IEnumerable<IReadOnlyEntitySet> sets, string propertyName, object value) where T : ICSObject
+        {
+            var property = typeof(T).GetProperty(propertyName) ?? throw new ArgumentException(propertyName, nameof(propertyName));
+            return ValueCount<T, object>(sets, x => property.GetValue(x), value);
+        }
+
         public TValue GetUniqueValue<T, TValue>(IEnumerable<IReadOnlyEntitySet> sets, Func<T, TValue> selector, TValue value, IUniqueValueStrategy<TValue> strategy) where T : ICSObject
         {
             var taken = new HashSet<TValue>(sets.Where(x => x != null).SelectMany(x => x.GetCsObjects<T>()).Select(selector));

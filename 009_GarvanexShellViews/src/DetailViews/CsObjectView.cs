@@ -27,7 +27,6 @@ using Garvanex.Shell.Views.DetailViews.Shared.TimeBasedAccess;
 using Garvanex.Shell.Views.DetailViews.UserCalendar;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Views;
-using Garvanex.Views.Base;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
@@ -93,7 +92,7 @@ namespace Garvanex.Shell.Views.DetailViews
                     PageViewType.Details, null
                 },
 
-                { PageViewType.Resources,
+                { PageViewType.UserResources,
                     new ViewInfo
                         {
                             ViewGenerator = vm => new ViewWrapper { View = new PermissionsView { ViewModel = vm, LeftHeadingText = Resources.GarvanexObjectView_GetDefaultViewInfo_SelectedResources, RightHeadingText = Resources.GarvanexObjectView_GetDefaultViewInfo_AvailableResources }, Caption = Resources.GarvanexObjectView_GetDefaultViewInfo_Resources },
@@ -103,7 +102,7 @@ namespace Garvanex.Shell.Views.DetailViews
                }
                 },
 
-                { PageViewType.Permissions,
+                { PageViewType.ResourceUsers,
                     new ViewInfo
                         {
                             ViewGenerator = vm => new ViewWrapper { View = new PermissionsView { ViewModel = vm, LeftHeadingText = Resources.GarvanexObjectView_GetDefaultViewInfo_SelectedUsers, RightHeadingText = Resources.GarvanexObjectView_GetDefaultViewInfo_AvailableUsers }, Caption = Resources.GarvanexObjectView_GetDefaultViewInfo_Permissions },
@@ -552,7 +551,7 @@ namespace Garvanex.Shell.Views.DetailViews
                                     // created, not a new one.
                                     var temp = MapMarkingDetailView;
                                     temp.ViewModel = vm;
-                                    return new ViewWrapper { View = (IView)temp, Caption = Resources.GarvanexObjectView_GetDefaultViewInfo_Marking};
+                                    return new ViewWrapper { View = temp, Caption = Resources.GarvanexObjectView_GetDefaultViewInfo_Marking};
                                 },
                             ViewModelGenerator = () =>
                                 {

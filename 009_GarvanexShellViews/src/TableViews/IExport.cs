@@ -1,4 +1,5 @@
 using System.IO;
+using Garvanex.Shell.PropertyForms;
 
 namespace Garvanex.Shell.Views.TableViews
 {

@@ -10,123 +10,123 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Task)]
-    public class TaskResource : Resource
+    public partial class TaskResource : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DefaultGraphic)]
-    public class DefaultGraphic : Resource
+    public partial class DefaultGraphic : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.SoundFile)]
-    public class SoundFile : Resource
+    public partial class SoundFile : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.VideoFile)]
-    public class VideoFile : Resource
+    public partial class VideoFile : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.FaceList)]
-    public class FaceList : Resource
+    public partial class FaceList : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Firmware)]
-    public class Firmware : Resource
+    public partial class Firmware : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Font)]
-    public class FontResource : Resource
+    public partial class FontResource : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Role)]
-    public class Role : Resource
+    public partial class Role : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Holiday)]
-    public class Holiday : Resource
+    public partial class Holiday : Resource
     {
         public DateTime Date { get; set; }
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.HolidayGroup)]
-    public class HolidayGroup : Resource
+    public partial class HolidayGroup : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Template)]
-    public class Template : Resource
+    public partial class Template : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateGroup)]
-    public class TemplateGroup : Resource
+    public partial class TemplateGroup : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateCategory)]
-    public class TemplateCategory : Resource
+    public partial class TemplateCategory : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateFont)]
-    public class TemplateFont : Resource
+    public partial class TemplateFont : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateResource)]
-    public class TemplateResource : Resource
+    public partial class TemplateResource : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateVariable)]
-    public class TemplateVariable : Resource
+    public partial class TemplateVariable : Resource
     {
         public string Value { get; set; }
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateSchedule)]
-    public class TemplateSchedule : Resource
+    public partial class TemplateSchedule : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateAssignmentGroup)]
-    public class TemplateAssignmentGroup : Resource
+    public partial class TemplateAssignmentGroup : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Campaign)]
-    public class Campaign : Resource
+    public partial class Campaign : Resource
     {
     }
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Playlist)]
-    public class Playlist : Resource
+    public partial class Playlist : Resource
     {
     }
 
@@ -135,7 +135,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.DeviceGroupAssignment)]
-    public class DeviceGroupAssignment : CsObject
+    public partial class DeviceGroupAssignment : CsObject
     {
         public int DeviceGroupId { get; set; }
 
@@ -152,7 +152,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.Setting)]
-    public class Setting : CsObject
+    public partial class Setting : CsObject
     {
         public string Name { get; set; }
 
@@ -164,7 +164,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateAssignment)]
-    public class TemplateAssignment : CsObject
+    public partial class TemplateAssignment : CsObject
     {
         public int TemplateId { get; set; }
 
@@ -181,7 +181,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.TemplateItem)]
-    public class TemplateItem : CsObject
+    public partial class TemplateItem : CsObject
     {
         public int TemplateId { get; set; }
 
@@ -200,7 +200,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.CampaignItem)]
-    public class CampaignItem : CsObject
+    public partial class CampaignItem : CsObject
     {
         public int CampaignId { get; set; }
 
@@ -219,7 +219,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.PlaylistItem)]
-    public class PlaylistItem : CsObject
+    public partial class PlaylistItem : CsObject
     {
         public int PlaylistId { get; set; }
 

@@ -5,7 +5,7 @@ namespace CentralServer
 {
     [Serializable]
     [CsObjectType(CSObjectTypes.Server)]
-    public class Server : Resource
+    public partial class Server : Resource
     {
         public Server() : base(ResourceType.Server)
         {
@@ -70,7 +70,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ServerStorage)]
-    public class ServerStorage : CsObject
+    public partial class ServerStorage : CsObject
     {
         public int ServerId { get; set; }
 
@@ -86,7 +86,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Device)]
-    public class Device : Resource, IEnableable
+    public partial class Device : Resource, IEnableable
     {
         bool IEnableable.IsEnabled
         {
@@ -122,7 +122,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DeviceChannel)]
-    public class DeviceChannel : Resource, IEnableable
+    public partial class DeviceChannel : Resource, IEnableable
     {
         bool IEnableable.IsEnabled
         {
@@ -237,7 +237,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DeviceGroup)]
-    public class DeviceGroup : Resource
+    public partial class DeviceGroup : Resource
     {
         public DeviceGroup() : base(ResourceType.DeviceGroup)
         {
@@ -249,7 +249,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.DeviceModel)]
-    public class DeviceModel : CsObject
+    public partial class DeviceModel : CsObject
     {
         public string Title { get; set; }
 
@@ -274,7 +274,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.User)]
-    public class User : Resource, IEnableable
+    public partial class User : Resource, IEnableable
     {
         bool IEnableable.IsEnabled
         {
@@ -299,7 +299,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.UserGroup)]
-    public class UserGroup : Resource
+    public partial class UserGroup : Resource
     {
         public UserGroup() : base(ResourceType.UserGroup)
         {
@@ -310,7 +310,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Folder)]
-    public class Folder : Resource
+    public partial class Folder : Resource
     {
         public Folder() : base(ResourceType.Folder)
         {
@@ -319,7 +319,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Organization)]
-    public class Organization : Resource
+    public partial class Organization : Resource
     {
         public Organization() : base(ResourceType.Organization)
         {
@@ -333,7 +333,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.BinaryData)]
-    public class BinaryData : CsObject
+    public partial class BinaryData : CsObject
     {
         public int ResourceId { get; set; }
 
@@ -349,7 +349,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.MailServer)]
-    public class MailServer : Resource
+    public partial class MailServer : Resource
     {
         public MailServer() : base(ResourceType.MailServer)
         {
@@ -364,7 +364,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Map)]
-    public class Map : Resource
+    public partial class Map : Resource
     {
         public Map() : base(ResourceType.Map)
         {
@@ -375,7 +375,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.MapItem)]
-    public class MapItem : CsObject
+    public partial class MapItem : CsObject
     {
         /// <summary>
         /// The map the item is placed on.

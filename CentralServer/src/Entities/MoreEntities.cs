@@ -4,7 +4,7 @@ namespace CentralServer
 {
     [Serializable]
     [CsObjectType(CSObjectTypes.GeoMap)]
-    public class GeoMap : Resource
+    public partial class GeoMap : Resource
     {
         public GeoMap() : base(ResourceType.Map)
         {
@@ -15,7 +15,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.MapGroup)]
-    public class MapGroup : Resource
+    public partial class MapGroup : Resource
     {
         public MapGroup() : base(ResourceType.VisualGroup)
         {
@@ -24,7 +24,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ControlPanel)]
-    public class ControlPanel : Resource
+    public partial class ControlPanel : Resource
     {
         public ControlPanel() : base(ResourceType.Component)
         {
@@ -37,7 +37,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ControlPanelGroup)]
-    public class ControlPanelGroup : Resource
+    public partial class ControlPanelGroup : Resource
     {
         public ControlPanelGroup() : base(ResourceType.VisualGroup)
         {
@@ -46,7 +46,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.RecordingConfig)]
-    public class RecordingConfig : Resource
+    public partial class RecordingConfig : Resource
     {
         public RecordingConfig() : base(ResourceType.Component)
         {
@@ -59,7 +59,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.RecordingProfile)]
-    public class RecordingProfile : Resource
+    public partial class RecordingProfile : Resource
     {
         public RecordingProfile() : base(ResourceType.Component)
         {
@@ -73,7 +73,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.RecordingSchedule)]
-    public class RecordingSchedule : Resource
+    public partial class RecordingSchedule : Resource
     {
         public RecordingSchedule() : base(ResourceType.Component)
         {
@@ -82,7 +82,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.LayoutTemplate)]
-    public class LayoutTemplate : Resource
+    public partial class LayoutTemplate : Resource
     {
         public LayoutTemplate() : base(ResourceType.Layout)
         {
@@ -101,7 +101,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Layout)]
-    public class Layout : Resource
+    public partial class Layout : Resource
     {
         public Layout() : base(ResourceType.Layout)
         {
@@ -110,7 +110,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.LayoutGroup)]
-    public class LayoutGroup : Resource
+    public partial class LayoutGroup : Resource
     {
         public LayoutGroup() : base(ResourceType.VisualGroup)
         {
@@ -119,7 +119,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.SharedLayout)]
-    public class SharedLayout : Resource
+    public partial class SharedLayout : Resource
     {
         public SharedLayout() : base(ResourceType.SharedLayout)
         {
@@ -128,7 +128,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.VideoWall)]
-    public class VideoWall : Resource
+    public partial class VideoWall : Resource
     {
         public VideoWall() : base(ResourceType.VideoWall)
         {
@@ -137,7 +137,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.VideoWallGroup)]
-    public class VideoWallGroup : Resource
+    public partial class VideoWallGroup : Resource
     {
         public VideoWallGroup() : base(ResourceType.VisualGroup)
         {
@@ -146,7 +146,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.UserButton)]
-    public class UserButton : Resource
+    public partial class UserButton : Resource
     {
         public UserButton() : base(ResourceType.UserButton)
         {
@@ -155,7 +155,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.UserButtonGroup)]
-    public class UserButtonGroup : Resource
+    public partial class UserButtonGroup : Resource
     {
         public UserButtonGroup() : base(ResourceType.VisualGroup)
         {
@@ -164,7 +164,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.VisualGroup)]
-    public class VisualGroup : Resource
+    public partial class VisualGroup : Resource
     {
         public VisualGroup() : base(ResourceType.VisualGroup)
         {
@@ -173,7 +173,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ClientUnit)]
-    public class ClientUnit : Resource
+    public partial class ClientUnit : Resource
     {
         public ClientUnit() : base(ResourceType.Workstation)
         {
@@ -184,7 +184,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ClientUnitGroup)]
-    public class ClientUnitGroup : Resource
+    public partial class ClientUnitGroup : Resource
     {
         public ClientUnitGroup() : base(ResourceType.VisualGroup)
         {
@@ -193,7 +193,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.FailoverCluster)]
-    public class FailoverCluster : Resource
+    public partial class FailoverCluster : Resource
     {
         public FailoverCluster() : base(ResourceType.Component)
         {
@@ -202,7 +202,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ServerGroup)]
-    public class ServerGroup : Resource
+    public partial class ServerGroup : Resource
     {
         public ServerGroup() : base(ResourceType.VisualGroup)
         {
@@ -211,7 +211,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Policies)]
-    public class Policies : Resource
+    public partial class Policies : Resource
     {
         public Policies() : base(ResourceType.Component)
         {
@@ -238,7 +238,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.SharedChannel)]
-    public class SharedChannel : Resource
+    public partial class SharedChannel : Resource
     {
         public SharedChannel() : base(ResourceType.Component)
         {
@@ -317,7 +317,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ExternalService)]
-    public class ExternalService : Resource, IParameterData
+    public partial class ExternalService : Resource, IParameterData
     {
         public ExternalService() : base(ResourceType.ExternalService)
         {
@@ -330,7 +330,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ExternalServiceGroup)]
-    public class ExternalServiceGroup : Resource
+    public partial class ExternalServiceGroup : Resource
     {
         public ExternalServiceGroup() : base(ResourceType.VisualGroup)
         {
@@ -339,7 +339,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DataSource)]
-    public class DataSource : Resource, IEnableable
+    public partial class DataSource : Resource, IEnableable
     {
         public DataSource() : base(ResourceType.DataSource)
         {
@@ -350,7 +350,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DataSourceProfile)]
-    public class DataSourceProfile : Resource
+    public partial class DataSourceProfile : Resource
     {
         public DataSourceProfile() : base(ResourceType.DataSourceProfile)
         {
@@ -361,7 +361,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DataChannel)]
-    public class DataChannel : Resource
+    public partial class DataChannel : Resource
     {
         public DataChannel() : base(ResourceType.DataChannel)
         {
@@ -372,7 +372,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.DataChannelGroup)]
-    public class DataChannelGroup : Resource
+    public partial class DataChannelGroup : Resource
     {
         public DataChannelGroup() : base(ResourceType.VisualGroup)
         {
@@ -381,7 +381,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.GsmModem)]
-    public class GsmModem : Resource
+    public partial class GsmModem : Resource
     {
         public GsmModem() : base(ResourceType.Component)
         {
@@ -390,7 +390,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ModbusClient)]
-    public class ModbusClient : Resource
+    public partial class ModbusClient : Resource
     {
         public ModbusClient() : base(ResourceType.Component)
         {
@@ -399,7 +399,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.MqttClient)]
-    public class MqttClient : Resource
+    public partial class MqttClient : Resource
     {
         public MqttClient() : base(ResourceType.Component)
         {
@@ -408,7 +408,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ReportConfig)]
-    public class ReportConfig : Resource, IParameterData
+    public partial class ReportConfig : Resource, IParameterData
     {
         public ReportConfig() : base(ResourceType.Component)
         {
@@ -438,7 +438,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.EventSchedule)]
-    public class EventSchedule : Resource
+    public partial class EventSchedule : Resource
     {
         public EventSchedule() : base(ResourceType.Component)
         {
@@ -447,7 +447,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.ScheduledPermission)]
-    public class ScheduledPermission : Resource
+    public partial class ScheduledPermission : Resource
     {
         public ScheduledPermission() : base(ResourceType.Component)
         {
@@ -466,7 +466,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Event)]
-    public class Event : Resource, IParameterData
+    public partial class Event : Resource, IParameterData
     {
         public Event() : base(ResourceType.Component)
         {
@@ -481,7 +481,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Action)]
-    public class Action : Resource, IParameterData
+    public partial class Action : Resource, IParameterData
     {
         public Action() : base(ResourceType.Component)
         {
@@ -496,7 +496,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.GlobalEvent)]
-    public class GlobalEvent : Resource
+    public partial class GlobalEvent : Resource
     {
         public GlobalEvent() : base(ResourceType.Component)
         {
@@ -505,7 +505,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.EventCondition)]
-    public class EventCondition : Resource
+    public partial class EventCondition : Resource
     {
         public EventCondition() : base(ResourceType.Component)
         {
@@ -529,7 +529,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Indicator)]
-    public class Indicator : Resource
+    public partial class Indicator : Resource
     {
         public Indicator() : base(ResourceType.Indicator)
         {
@@ -538,7 +538,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Webpage)]
-    public class Webpage : Resource
+    public partial class Webpage : Resource
     {
         public Webpage() : base(ResourceType.Webpage)
         {
@@ -549,7 +549,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Door)]
-    public class Door : Resource
+    public partial class Door : Resource
     {
         public Door() : base(ResourceType.Door)
         {
@@ -558,7 +558,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.MapLink)]
-    public class MapLink : Resource
+    public partial class MapLink : Resource
     {
         public MapLink() : base(ResourceType.MapLink)
         {
@@ -569,7 +569,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.PortalLinked)]
-    public class PortalLinked : Resource
+    public partial class PortalLinked : Resource
     {
         public PortalLinked() : base(ResourceType.PortalLinked)
         {
@@ -578,7 +578,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.SoftwareCounter)]
-    public class SoftwareCounter : Resource
+    public partial class SoftwareCounter : Resource
     {
         public SoftwareCounter() : base(ResourceType.Component)
         {
@@ -587,7 +587,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.VCACounter)]
-    public class VcaCounter : Resource
+    public partial class VcaCounter : Resource
     {
         public VcaCounter() : base(ResourceType.Component)
         {
@@ -596,7 +596,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.OpcClientConfig)]
-    public class OpcClientConfig : Resource, IEnableable
+    public partial class OpcClientConfig : Resource, IEnableable
     {
         public OpcClientConfig() : base(ResourceType.Component)
         {
@@ -619,7 +619,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Variable)]
-    public class Variable : Resource
+    public partial class Variable : Resource
     {
         public Variable() : base(ResourceType.Component)
         {
@@ -628,7 +628,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Tag)]
-    public class Tag : Resource
+    public partial class Tag : Resource
     {
         public Tag() : base(ResourceType.Component)
         {
@@ -637,7 +637,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.SubjectFr)]
-    public class SubjectFr : Resource
+    public partial class SubjectFr : Resource
     {
         public SubjectFr() : base(ResourceType.Component)
         {
@@ -646,7 +646,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.SubjectLpr)]
-    public class SubjectLpr : Resource
+    public partial class SubjectLpr : Resource
     {
         public SubjectLpr() : base(ResourceType.Component)
         {
@@ -655,7 +655,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.Network)]
-    public class Network : Resource
+    public partial class Network : Resource
     {
         public Network() : base(ResourceType.Component)
         {
@@ -664,7 +664,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.TimeSeriesDatabase)]
-    public class TimeSeriesDatabase : Resource, IEnableable
+    public partial class TimeSeriesDatabase : Resource, IEnableable
     {
         public TimeSeriesDatabase() : base(ResourceType.TimeSeriesDatabase)
         {
@@ -677,7 +677,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.OnvifServer)]
-    public class OnvifServer : Resource
+    public partial class OnvifServer : Resource
     {
         public OnvifServer() : base(ResourceType.Component)
         {
@@ -686,7 +686,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.BookmarkEscalationRule)]
-    public class BookmarkEscalationRule : Resource, IEnableable
+    public partial class BookmarkEscalationRule : Resource, IEnableable
     {
         public BookmarkEscalationRule() : base(ResourceType.BookmarkEscalationRule)
         {
@@ -732,7 +732,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.UserCalendar)]
-    public class UserCalendar : Resource
+    public partial class UserCalendar : Resource
     {
         public UserCalendar() : base(ResourceType.Component)
         {
@@ -743,7 +743,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.UserGroupLdap)]
-    public class UserGroupLdap : Resource
+    public partial class UserGroupLdap : Resource
     {
         public UserGroupLdap() : base(ResourceType.UserGroup)
         {
@@ -752,7 +752,7 @@ namespace CentralServer
 
     [Serializable]
     [CsObjectType(CSObjectTypes.AccessControlConfig)]
-    public class AccessControlConfig : Resource
+    public partial class AccessControlConfig : Resource
     {
         public AccessControlConfig() : base(ResourceType.Component)
         {
@@ -764,7 +764,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.ControlPanelItem)]
-    public class ControlPanelItem : CsObject
+    public partial class ControlPanelItem : CsObject
     {
         public int ControlPanelId { get; set; }
 
@@ -787,7 +787,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.RecordingScheduleItem)]
-    public class RecordingScheduleItem : CsObject
+    public partial class RecordingScheduleItem : CsObject
     {
         public int ResourceId { get; set; }
 
@@ -809,7 +809,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.ResourceIcon)]
-    public class ResourceIcon : CsObject
+    public partial class ResourceIcon : CsObject
     {
         public int ResourceId { get; set; }
 
@@ -826,7 +826,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.UserProfile)]
-    public class UserProfile : CsObject
+    public partial class UserProfile : CsObject
     {
         public int ResourceId { get; set; }
 
@@ -841,7 +841,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.EventScheduleItem)]
-    public class EventScheduleItem : CsObject
+    public partial class EventScheduleItem : CsObject
     {
         public int ResourceId { get; set; }
 
@@ -865,7 +865,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.Connection)]
-    public class Connection : CsObject
+    public partial class Connection : CsObject
     {
         public int ResourceId { get; set; }
 
@@ -880,7 +880,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.OnvifServerChannel)]
-    public class OnvifServerChannel : CsObject
+    public partial class OnvifServerChannel : CsObject
     {
         public int ParentId { get; set; }
 
@@ -895,7 +895,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.DoorConfig)]
-    public class DoorConfig : CsObject
+    public partial class DoorConfig : CsObject
     {
         public int AccessControlId { get; set; }
 
@@ -910,7 +910,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.SecurityZoneConfig)]
-    public class SecurityZoneConfig : CsObject
+    public partial class SecurityZoneConfig : CsObject
     {
         public int AccessControlId { get; set; }
 
@@ -925,7 +925,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.SecurityOutputConfig)]
-    public class SecurityOutputConfig : CsObject
+    public partial class SecurityOutputConfig : CsObject
     {
         public int AccessControlId { get; set; }
 
@@ -940,7 +940,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.SecurityPartitionConfig)]
-    public class SecurityPartitionConfig : CsObject
+    public partial class SecurityPartitionConfig : CsObject
     {
         public int AccessControlId { get; set; }
 
@@ -955,7 +955,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.StorageDirectory)]
-    public class StorageDirectory : CsObject
+    public partial class StorageDirectory : CsObject
     {
         public int StorageId { get; set; }
 
@@ -976,7 +976,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.EventActionRule)]
-    public class EventActionRule : Resource
+    public partial class EventActionRule : Resource
     {
         public EventActionRule() : base(ResourceType.Component)
         {

@@ -87,7 +87,7 @@ namespace CentralServer
     /// </summary>
     [Serializable]
     [CsObjectType(CSObjectTypes.Permission)]
-    public class Permission : CsObject
+    public partial class Permission : CsObject
     {
         public int RecipientId { get; set; }
 

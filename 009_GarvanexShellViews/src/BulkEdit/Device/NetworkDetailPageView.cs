@@ -22,6 +22,9 @@ public partial class NetworkDetailPageView : DetailPageView
     public NetworkDetailPageView()
     {
         InitializeComponent();
+        // The page brings its own scrollable container, so the base page's empty one is hidden
+        // rather than left covering it.
+        ScrollableControl.Visible = false;
 
         ViewModelType = typeof(NetworkPageDetailViewModel);
         ViewModelBinding += NetworkPageDetailView_ViewModelBinding;

@@ -18,7 +18,6 @@ using Garvanex.Views.Grids;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTreeList.Nodes;
 using GarvanexViewHeaderControl = Garvanex.Controls.UserControls.GarvanexViewHeaderControl;
-using VmsMessageBoxIcon = Garvanex.Controls.Enums.VmsMessageBoxIcon;
 
 namespace Garvanex.Shell.Views.BulkEdit.MultipleChannel;
 

@@ -48,7 +48,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
 
             // The 2 to 300 second range applies to every model except file-based replication,
             // which skips this check entirely.
-            AddValidationRule(() => VideoLostTimeSeconds, x => this,
+            AddValidationRule(() => VideoLostTimeSeconds, () => this,
                               x => ModelId == BuiltInDeviceModels.FileBasedReplication ||
                                    ValidationHelpers.IsInRange(x.VideoLostTimeSeconds, 2, 300),
                               x => string.Format(Resources.Validation_FieldValueMustBeInRangeFormat, 2, 300),
@@ -56,7 +56,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
 
             // Replication needs at least one video stream, but the rule only bites for the
             // file-based replication model; every other model reports the selection as valid.
-            AddValidationRule(() => IsReplicationStreamsSelectionValid, x => this,
+            AddValidationRule(() => IsReplicationStreamsSelectionValid, () => this,
                               x => x.IsReplicationStreamsSelectionValid,
                               x => Resources.GenericValidation_AtLeastOneVideoStreamMustBeSelectedForReplication_ErrorFormat,
                               ValidationSeverity.Resume);
@@ -123,9 +123,10 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             }
             set
             {
-                // SetFlag reports whether the bit changed; when it did not, the linked flag and
-                // the view are left alone.
-                if (!_channelFlags.SetFlag(DeviceChannel.ChannelFlag.PassiveMode, value)) return;
+                // When the bit does not change, the linked flag and the view are left alone.
+                var flags = _channelFlags.SetFlag(DeviceChannel.ChannelFlag.PassiveMode, value);
+                if (flags == _channelFlags) return;
+                _channelFlags = flags;
                 // Turning passive mode on also turns on the service connection, and turning it off
                 // clears it. KeepServiceConnection can still be changed on its own afterwards.
                 KeepServiceConnection = PassiveMode;
@@ -140,7 +141,9 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             get => _channelFlags.HasFlag(DeviceChannel.ChannelFlag.KeepServiceConnection);
             set
             {
-                if (!_channelFlags.SetFlag(DeviceChannel.ChannelFlag.KeepServiceConnection, value)) return;
+                var flags = _channelFlags.SetFlag(DeviceChannel.ChannelFlag.KeepServiceConnection, value);
+                if (flags == _channelFlags) return;
+                _channelFlags = flags;
                 Update();
             }
         }
@@ -275,7 +278,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             _channelFlags = channel.ChannelFlags;
 
             // Storage pickers are scoped to this channel's server through this context.
-            _resourceContext.Server = new Server { Id = channel.ServerId };
+            _resourceContext.Server = new CentralServer.Server { Id = channel.ServerId };
 
             // Titles of replicated devices cannot be edited. A channel with no device can always
             // be edited.
@@ -477,15 +480,12 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
                     // The channel is removed from the copied cache so its own current title is not
                     // treated as taken; otherwise the suggestion could never equal the title it
                     // already has.
-                    entities.RemoveItem(channel);
-                    // The copied cache is reindexed after the removal so the uniqueness lookup no
-                    // longer finds the removed channel.
-                    entities.Reindex();
+                    entities.GetEntityMap<DeviceChannel>().Remove(channel.Id);
                     // Index is zero-based while the title number is one-based, so channel index 2
                     // yields number 3. The last argument is true for any channel after the first,
                     // or when the model has more than one channel; only the first channel of a
                     // single-channel model gets false.
-                    var resourceTitle = resourceUniqueStringsManager.GetUniqueValue<DeviceChannel, string>(new[] { entities }, nameof(IDeviceChannel.Title), CsObjectHelpers.ComposeDeviceChannelTitle(devicemodelTitle, deviceTitle, channel.Index + 1, channel.Index > 0 || count > 1),
+                    var resourceTitle = resourceUniqueStringsManager.GetUniqueValue<DeviceChannel, string>(new[] { entities }, nameof(DeviceChannel.Title), CsObjectHelpers.ComposeDeviceChannelTitle(devicemodelTitle, deviceTitle, channel.Index + 1, channel.Index > 0 || count > 1),
                                                                                                            resourceUniqueStringsManager.ResourceTitleUniquenssStrategy);
                     return resourceTitle;
                 });

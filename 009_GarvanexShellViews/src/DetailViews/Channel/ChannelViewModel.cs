@@ -56,6 +56,14 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             RegisterFeaturePage(PageViewType.ChannelVideFileConfiguration, DeviceModelFeature.ChannelVideoFile);
             RegisterFeaturePage(PageViewType.ChannelWebPageConfiguration, DeviceModelFeature.ChannelWebPage);
             RegisterFeaturePage(PageViewType.ChannelVncPageConfiguration, DeviceModelFeature.ChannelVnc);
+            // Pages every channel has, whatever the model.
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelConfiguration));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.MotionDetector));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelAudio));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelInputs));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelOutputs));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.VideoOverlays));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.DewarpConfiguration));
         }
 
         /// <summary>

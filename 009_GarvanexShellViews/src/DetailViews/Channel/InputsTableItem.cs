@@ -18,6 +18,11 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
 
         public ChannelDigitalInput Input { get; private set; }
 
+        /// <summary>
+        /// The input's name, for the title column of the inputs table.
+        /// </summary>
+        public string Title => Input.Title;
+
         public bool IsEnabled
         {
             get => Input.IsEnabled;

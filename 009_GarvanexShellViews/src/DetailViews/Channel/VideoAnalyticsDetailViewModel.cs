@@ -956,13 +956,13 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
         /// </summary>
         private class VcaEventWrapper
         {
-            public VcaEventWrapper(Event @event)
+            public VcaEventWrapper(CentralServer.Event @event)
             {
                 Event = @event;
                 VcaRuleData = ParameterHelper.DecodeAsVcaRuleData(@event);
             }
 
-            public Event Event { get; }
+            public CentralServer.Event Event { get; }
 
             public VcaRuleData VcaRuleData { get; }
 

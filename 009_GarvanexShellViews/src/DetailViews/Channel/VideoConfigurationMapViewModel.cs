@@ -171,7 +171,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
 				// Drops the result of a cancelled read even if the task itself completed.
 				cancellationToken.ThrowIfCancellationRequested();
 
-				var onvifConfigurationOptions = ConfigSerializer.Default.GetElement<VMSManagedDevices.Serialization.Data.OnvifConfigurationOptions>(resource?.Configuration, VMSManagedDevices.Serialization.DeviceModelFeature.ChannelOnvif);
+				var onvifConfigurationOptions = ConfigSerializer.Default.GetElement<VMSManagedDevices.Serialization.Data.OnvifConfigurationOptions>(resource?.Configuration, Garvanex.Data.DeviceModelFeature.ChannelOnvif);
 				// If no options come back, this is null and IsDataReceived stays false.
 				OnvifConfigurationOptions = onvifConfigurationOptions;
 				LoadConfigurationOptions(onvifConfigurationOptions);

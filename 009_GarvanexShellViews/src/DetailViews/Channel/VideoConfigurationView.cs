@@ -182,7 +182,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             this._warningLabel.Appearance.Options.UseImageAlign = true;
             resources.ApplyResources(this._warningLabel, "_warningLabel");
             _warningLabel.GarvanexControlProperties.ControlStyle = ControlStyleKind.KnowledgeBase;
-            _warningLabel.GarvanexControlProperties.UiStyleConrtollerStyle = StyleControllers.Style.WarningTextAppearance;
+            _warningLabel.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.WarningTextAppearance;
             this._warningLabel.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
             this._warningLabel.Name = "_warningLabel";
             // 

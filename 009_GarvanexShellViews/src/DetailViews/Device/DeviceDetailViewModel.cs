@@ -15,6 +15,7 @@ using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.DetailViews.Device
 {

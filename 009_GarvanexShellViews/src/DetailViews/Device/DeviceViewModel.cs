@@ -19,6 +19,7 @@ using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews.Server;
 using Garvanex.Shell.Views.TableViews;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.DetailViews.Device
 {
@@ -27,7 +28,7 @@ namespace Garvanex.Shell.Views.DetailViews.Device
         private const int DefaultDevicePort = 80;
 
         public DeviceViewModel()
-            : base(DatabaseType.Default)
+            : base(CentralServer.DatabaseType.Default)
         {
             // Details is registered first and unconditionally, because the delegates below read
             // DeviceDetailViewModel from it.
@@ -238,7 +239,7 @@ namespace Garvanex.Shell.Views.DetailViews.Device
 
         protected override void BeforeLoad()
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Device, CSObjectTypes.DeviceChannel }, DatabaseType.Default);
+            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Device, CSObjectTypes.DeviceChannel }, CentralServer.DatabaseType.Default);
         }
 
         protected override void BeginSave(CentralServer.Device resource, UpdateRequest request)
@@ -287,7 +288,7 @@ namespace Garvanex.Shell.Views.DetailViews.Device
             // A new device yields an empty list.
             if (_device.IsNew() == false)
             {
-                var cache = Globals.CurrentSession.DataReader.GetCache<DeviceChannel>(DatabaseType.Default);
+                var cache = Globals.CurrentSession.DataReader.GetCache<DeviceChannel>(CentralServer.DatabaseType.Default);
                 // A lookup returns an empty sequence for a missing key, so a device without
                 // channels adds nothing.
                 foreach (var item in cache.Values.ToLookup(x => x.ParentId)[device.Id])
@@ -303,6 +304,28 @@ namespace Garvanex.Shell.Views.DetailViews.Device
                 .ToList();
 
             return channels;
+        }
+
+        /// <summary>
+        /// A related-items entry that opens the channel's editor.
+        /// </summary>
+        private UserAction CreateEditRelatedObjectAction(DeviceChannel channel)
+        {
+            return new UserAction(() => Utils.EditCSObject(channel))
+            {
+                Text = channel.Title
+            };
+        }
+
+        /// <summary>
+        /// The disabled related-items entry shown when the device has no channels.
+        /// </summary>
+        private UserAction CreateNoRelatedObjectAction()
+        {
+            return new UserAction(ReloadObject, () => false)
+            {
+                Text = Resources.DeviceViewModel_NoRelatedObjects_Text
+            };
         }
 
         #endregion
@@ -352,12 +375,12 @@ namespace Garvanex.Shell.Views.DetailViews.Device
         {
             var data = new Dictionary<string, object>
             {
-                [VMSManagedDevices.Serialization.DeviceModelFeature.ChannelRstpDevice] = new RstpDeviceConfiguration
+                [Garvanex.Data.DeviceModelFeature.ChannelRstpDevice] = new RstpDeviceConfiguration
                 {
                     Path = RequestTarget,
                     SubstreamPath = substreamUrl?.RequestTarget
                 },
-                [VMSManagedDevices.Serialization.DeviceModelFeature.ChannelRtsp] = new RtspConfiguration
+                [Garvanex.Data.DeviceModelFeature.ChannelRtsp] = new RtspConfiguration
                 {
                     Port = Port,
                     RtspStreamType = VMSManagedDevices.Serialization.Data.RtspStreamType.Tcp,

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Extensions;
+using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Utililities.Controls;
 using Garvanex.Data;
 using Garvanex.Controls.Helpers;
@@ -19,6 +20,9 @@ namespace Garvanex.Shell.Views.DetailViews.Server
         public ServerConnectionView()
         {
             InitializeComponent();
+            // The server and internet columns, whose widths the binding handler sets.
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50f));
             _encryption.LookUpEdit.Properties.DefaultUi();
             _encryption.LookUpEdit.Properties.FormatForLookupEntry();
             _mDnsDiscovery.LookUpEdit.Properties.DefaultUi();

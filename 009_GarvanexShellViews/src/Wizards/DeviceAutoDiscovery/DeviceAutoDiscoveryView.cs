@@ -50,7 +50,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery
                             new ViewWrapper {
                                 View = new FoundDevicesGridView((FoundDevicesGridViewModel)vm),
                                 Caption = Properties.Resources.DeviceAutoDiscoveryView_DiscoveredDevices_Caption,
-                                ViewHeaderControlMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.Complete,
+                                ViewHeaderControlMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.Complete,
                                 IsFormWrapper = false,
                             },
                         ViewModelGenerator = () => {
@@ -68,7 +68,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery
                             new ViewWrapper {
                                 View = new ChannelsGridView((ChannelsGridViewModel)vm),
                                 Caption = Properties.Resources.DeviceAutoDiscoveryView_Channels_Caption,
-                                ViewHeaderControlMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.Complete,
+                                ViewHeaderControlMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.Complete,
                                 IsFormWrapper = false,
                             },
                         ViewModelGenerator = () => {
@@ -87,7 +87,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery
                             new ViewWrapper {
                                 View = new DeviceParametersView((DeviceParametersViewModel)vm),
                                 Caption = Properties.Resources.DeviceAutoDiscoveryView_DeviceParameters_Caption,
-                                ViewHeaderControlMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.ControlPanel,
+                                ViewHeaderControlMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.ControlPanel,
                                 IsFormWrapper = false,
                             },
                         ImageType = ImageHelper.GetImageType(ResourceType.Workstation),
@@ -100,7 +100,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery
                             new ViewWrapper {
                                 View = new ChannelsView((ChannelsViewModel)vm),
                                 Caption = Properties.Resources.DeviceAutoDiscoveryView_ChannelSettings_Caption,
-                                ViewHeaderControlMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.ControlPanel,
+                                ViewHeaderControlMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.ControlPanel,
                                 IsFormWrapper = false,
                             },
                         ViewModelGenerator = () => { return new ChannelsViewModel(ViewModel); },
@@ -223,7 +223,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery
                 (v, vm) => {
                     // Repainting is held off until both panels have been swapped, so the switch
                     // does not flicker.
-                    using (Extensions.NoRedraw(this)) {
+                    using (this.NoRedraw()) {
                         _startButtonTableLayout.Visible = !vm.IsSearching;
                         _progressTableLayout.Visible = vm.IsSearching;
                         // Switching AutoSize off and on again makes the panel re-measure after its

@@ -235,7 +235,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile
 		private void AddGroups(IEnumerable<IResource> groups)
 		{
 			// The update scope batches the per-group UpdateState calls into one update.
-			using (new UpdateScope(this, UpdateScope.Mode.Single))
+			using (new UpdateScope(this, UpdateScope.Mode.Grouped))
 			{
 				var lookupData = Globals.CurrentSession.DataReader.GetLookupData(DatabaseType.Access);
 
@@ -251,7 +251,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile
 
 		private void RemoveGroups(IEnumerable<IResource> groups)
 		{
-			using (new UpdateScope(this, UpdateScope.Mode.Single))
+			using (new UpdateScope(this, UpdateScope.Mode.Grouped))
 			{
 				foreach (var group in groups)
 				{

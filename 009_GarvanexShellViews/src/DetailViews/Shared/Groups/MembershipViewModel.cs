@@ -15,7 +15,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.Groups
     /// relation whose parent is the group and whose child is the resource. Saving adds the
     /// relations of newly chosen groups and deletes those of groups taken away.
     /// </summary>
-    public class MembershipViewModel : GarvanexPageViewModel, ICSObjectPageViewModel, ISelector
+    public class MembershipViewModel : GarvanexPageViewModel, ICSObjectPageViewModel, ISelector, Garvanex.Shell.Views.Common.IResourceSelectorViewModel
     {
         private readonly Func<IResource, bool> _isGroup;
         private readonly List<Relation> _relations = new List<Relation>();
@@ -168,5 +168,57 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.Groups
         {
             return new HashSet<int>(SelectedResources.Select(x => x.Id));
         }
+            #region IResourceSelectorViewModel (the two-list ResourceSelectorView page)
+
+        private BindingList<IResource> _selectorResources;
+
+        /// <summary>
+        /// The chosen groups followed by the available ones, rebuilt whenever the choice changes.
+        /// </summary>
+        BindingList<IResource> Garvanex.Shell.Views.Common.IResourceSelectorViewModel.Resources
+        {
+            get
+            {
+                if (_selectorResources == null)
+                {
+                    _selectorResources = new BindingList<IResource>();
+                    SelectedResources.ListChanged += (s, e) => FillSelectorResources();
+                    FillSelectorResources();
+                }
+
+                return _selectorResources;
+            }
+        }
+
+        bool Garvanex.Shell.Views.Common.IResourceSelectorViewModel.GetIsAvailable(int index) => !SelectedResources.Contains(_selectorResources[index]);
+
+        bool Garvanex.Shell.Views.Common.IResourceSelectorViewModel.GetIsSelected(int index) => SelectedResources.Contains(_selectorResources[index]);
+
+        void Garvanex.Shell.Views.Common.IResourceSelectorViewModel.SelectLeft(IList<int> indexes)
+        {
+            CurrentSelected = indexes.Count > 0 ? _selectorResources[indexes[0]] : null;
+            UpdateState();
+        }
+
+        void Garvanex.Shell.Views.Common.IResourceSelectorViewModel.SelectRight(IList<int> indexes)
+        {
+            CurrentAvailable = indexes.Count > 0 ? _selectorResources[indexes[0]] : null;
+            UpdateState();
+        }
+
+        private void FillSelectorResources()
+        {
+            _selectorResources.RaiseListChangedEvents = false;
+            _selectorResources.Clear();
+            foreach (var resource in SelectedResources.Concat(AvailableResources))
+            {
+                _selectorResources.Add(resource);
+            }
+
+            _selectorResources.RaiseListChangedEvents = true;
+            _selectorResources.ResetBindings();
+        }
+
+        #endregion
     }
 }

@@ -13,8 +13,16 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.Permissions
 	/// <summary>
 	/// Abstract page view model for handling user and role permissions
 	/// </summary>
-	public abstract class PermissionsViewModel : BasePermissionsViewModel, ICSObjectPageViewModel
+	public abstract class PermissionsViewModel : BasePermissionsViewModel, ICSObjectPageViewModel, IPermissionsViewModel
 	{
+		/// <summary>
+		/// The key getter picks the other end of each permission (resource or recipient id).
+		/// </summary>
+		protected PermissionsViewModel(Func<PermissionBinding, int> keyGetter)
+			: base(keyGetter)
+		{
+		}
+
 		#region ICSObjectPageViewModel
 
 		/// <summary>
@@ -46,7 +54,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.Permissions
 				}
 			}
 
-			Helpers.Reset(Resources, GetResources());
+			Garvanex.Infrastructure.Bindings.Helpers.Reset(Resources, GetResources());
 			ResetChanges();
 
 			UpdateState();
@@ -125,98 +133,5 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.Permissions
 		}
 
 		#endregion
-	}
-
-	/// <summary>
-	/// Maps a key chosen by the key getter to the set of bindings under it, so the same binding
-	/// type can be grouped by recipient or by resource.
-	/// </summary>
-	public class PermissionMap : Dictionary<int, ISet<PermissionBinding>>
-	{
-		private readonly Func<PermissionBinding, int> _keyGetter;
-		private readonly SetComparer<PermissionBinding> _comparer = new SetComparer<PermissionBinding>();
-
-		public PermissionMap(Func<PermissionBinding, int> keyGetter)
-		{
-			_keyGetter = keyGetter;
-		}
-
-		public bool AddPermission(PermissionBinding permission)
-		{
-			ISet<PermissionBinding> set;
-			var key = _keyGetter(permission);
-
-			if (!TryGetValue(key, out set))
-			{
-				// Sets use UserPermissionComparer, so a duplicate binding under that comparer is
-				// not stored twice and AddPermission returns false.
-				set = new HashSet<PermissionBinding>(UserPermissionComparer.Default);
-				Add(key, set);
-			}
-
-			return set.Add(permission);
-		}
-
-		public bool ContainsPermission(PermissionBinding permission)
-		{
-			var key = _keyGetter(permission);
-			ISet<PermissionBinding> perms;
-			return TryGetValue(key, out perms) && perms.Contains(permission);
-		}
-
-		public bool RemovePermission(PermissionBinding permission)
-		{
-			var key = _keyGetter(permission);
-			if (!TryGetValue(key, out var set))
-				return false;
-
-			var result = set.Remove(permission);
-
-			// Empty sets are dropped so a map with no bindings equals a freshly created one in
-			// SequenceEqual.
-			if (set.Count == 0)
-				Remove(key);
-
-			return result;
-		}
-
-		public bool SequenceEqual(PermissionMap map2)
-		{
-			return CollectionsExtensions.DictionaryEqual(this, map2, _comparer);
-		}
-
-		public PermissionMap CreateEmptyCopy()
-		{
-			return new PermissionMap(_keyGetter);
-		}
-	}
-
-	/// <summary>
-	/// Helper class for renderers
-	/// </summary>
-	public class ResourceGroup
-	{
-		public ResourceGroup(IResource group, IEnumerable<Relation> relations, IEnumerable<PermissionBinding> permissions)
-		{
-			Group = group;
-			Parents = new SortedSet<Relation>(RelationComparer.Default);
-
-			if (relations != null)
-			{
-				foreach (Relation relation in relations)
-				{
-					// Keeps only relations whose child is this group, which makes them the group's
-					// parents.
-					if (relation.ChildId == group.Id)
-						Parents.Add(relation);
-				}
-			}
-
-			Permissions = new SortedSet<PermissionBinding>(permissions, UserPermissionComparer.Default);
-		}
-
-		public IResource Group { get; private set; }
-		public ISet<Relation> Parents { get; }
-		public ISet<PermissionBinding> Permissions { get; private set; }
 	}
 }

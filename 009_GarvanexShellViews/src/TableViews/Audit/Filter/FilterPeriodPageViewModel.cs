@@ -1,4 +1,5 @@
 using System;
+using CentralServer;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Garvanex.Controls.NavBar;
 using static Garvanex.Controls.UiGlobals;
+using CentralServer;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
@@ -26,13 +27,13 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
         {
             Groups.Add(new NavBarGroup
             {
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexFilter,
+                ImageType = ImageType.Filter,
                 Text = Resources.FilterViewModel_Filter,
             });
             Items.Add(new NavBarItem()
             {
                 Text = Resources.FilterView_FilterSetPeriod_Text,
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexFilter,
+                ImageType = ImageType.Filter,
                 Group = Groups[0],
                 Value = 0
             });
@@ -43,7 +44,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             Items.Add(new NavBarItem
             {
                 Text = Resources.FilterView_FilterSelectEvents_Text,
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexEvent,
+                ImageType = ImageType.Event_32x32,
                 Group = Groups[0],
                 Value = 1
             });
@@ -52,7 +53,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             Items.Add(new NavBarItem
             {
                 Text = Resources.FilterView_FilterSelectServers_Text,
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexServer,
+                ImageType = ImageType.ServerType1,
                 Group = Groups[0],
                 Value = 2
             });
@@ -61,7 +62,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             Items.Add(new NavBarItem
             {
                 Text = Resources.FilterView_FilterSelectUsers_Text,
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexUser,
+                ImageType = ImageType.User,
                 Group = Groups[0],
                 Value = 3
             });
@@ -70,7 +71,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             Items.Add(new NavBarItem
             {
                 Text = Resources.FilterView_FilterSelectResources_Text,
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexResource,
+                ImageType = ImageType.FolderResource_32x32,
                 Group = Groups[0],
                 Value = 4
             });
@@ -79,7 +80,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             Items.Add(new NavBarItem
             {
                 Text = Resources.FilterView_FilterSelectSource_Text,
-                ImageType = Views.UiGlobals.Images.NavBarImageIndexFilterSelectSource,
+                ImageType = ImageType.DatabaseConnection,
                 Group = Groups[0],
                 Value = 5
             });
@@ -182,7 +183,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
                 var firstRecord = result.AuditRecords?.FirstOrDefault();
 
                 // Null when the journal has no records.
-                return firstRecord?.Timestamp.FromAODate();
+                return firstRecord?.Time;
             }
             catch
             {

@@ -280,7 +280,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Devices
 
                 using (var deviceView = new DetailViews.Device.DeviceView())
                 {
-                    var deviceViewModel = (DeviceViewModel)deviceView.ViewModel;
+                    var deviceViewModel = (DetailViews.Device.DeviceViewModel)deviceView.ViewModel;
                     deviceViewModel.Context = new ResourceContext { ParentGroup = Context.ParentGroup };
                     deviceViewModel.CreateObject();
                     // The device object is created before it is filled from the parsed stream

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
-using CentralServer.Data;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
@@ -88,7 +87,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
             Models = new List<CategorizedDeviceModel>();
             Host = networkDevicesSearchDevice.Address;
             _serverHost = ParentViewModel.ActiveConnection != null
-                              ? ParentViewModel.ActiveConnection.ConnectedHost
+                              ? ParentViewModel.ActiveConnection.Host
                               : Properties.Resources.DeviceGridItem_ActiveConnection_UnknownHost;
             // Autodetected models come from every discovered driver. A cached model matches when
             // its ModelName is empty, acting as a wildcard, or equal to the reported one, and it
@@ -105,8 +104,8 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
                 .OrderByDescending(x => x.Priority)
                 .Where(x => !x.Capabilities.HasAnyFlag(DeviceModelCapabilities.ExcludedFromWizard))
                 .ToList();
-            foreach (DeviceModelWrapper autodetectedModel in autodetectedModels) {
-                Models.Add(new CategorizedDeviceModel(autodetectedModel, CategorizedDeviceModel.Categories.Autodetected));
+            foreach (DeviceModelWrapper detectedModel in autodetectedModels) {
+                Models.Add(new CategorizedDeviceModel(detectedModel, CategorizedDeviceModel.Categories.Autodetected));
             }
             // Models.Add is applied across three tiers, so the same model can appear as
             // Autodetected, Vendors and None at once. Only the vendor and None tiers leave out
@@ -234,7 +233,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
                                 foreach (NetworkDevicesSearchDeviceChannel channel in FoundModel.Channels.OrderBy(x => x.Index)) {
                                     var dc = new DeviceChannel {
                                         Id = Globals.CurrentSession.IdGenerator.GetNextId(),
-                                        Title = _deviceModel.Title.ComposeDeviceChannelTitle(Device.Title, channel.Index + 1,
+                                        Title = CsObjectHelpers.ComposeDeviceChannelTitle(_deviceModel.Title, Device.Title, channel.Index + 1,
                                                                                              FoundModel.Channels.Count > 1),
                                         Index = channel.Index,
                                         IndexData = channel.IndexData,
@@ -253,7 +252,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
                             for (int j = 0; j < _deviceModel.ChannelCount; j++) {
                                 var dc = new DeviceChannel {
                                     Id = Globals.CurrentSession.IdGenerator.GetNextId(),
-                                    Title = _deviceModel.Title.ComposeDeviceChannelTitle(Device.Title, j + 1, _deviceModel.ChannelCount > 1),
+                                    Title = CsObjectHelpers.ComposeDeviceChannelTitle(_deviceModel.Title, Device.Title, j + 1, _deviceModel.ChannelCount > 1),
                                     Index = j,
                                     IndexData = string.Empty,
                                     ParentId = Device.Id,
@@ -305,9 +304,9 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
         }
 
         public string Username {
-            get { return Device.Username; }
+            get { return Device.LoginName; }
             [UsedImplicitly]
-            set { SetProperty(() => Device.Username, x => Device.Username = x, value, Property.Username); }
+            set { SetProperty(() => Device.LoginName, x => Device.LoginName = x, value, Property.Username); }
         }
 
         public string Password {
@@ -373,7 +372,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
                         // This dereferences _deviceModel without a null check, so it relies on
                         // channels only existing while a model is set. ModelId = 0 clears Channels
                         // for that reason.
-                        channel.ChannelName = _deviceModel.Title.ComposeDeviceChannelTitle(Device.Title, channel.DeviceChannel.Index + 1,
+                        channel.ChannelName = CsObjectHelpers.ComposeDeviceChannelTitle(_deviceModel.Title, Device.Title, channel.DeviceChannel.Index + 1,
                                                                                            Channels.Count > 1);
                     }
                     OnPropertyChanged("DeviceTitle");

@@ -15,7 +15,7 @@ namespace Garvanex.Shell.Views.Wizards.MultipleDevices.Grids
     /// Editable row of the multiple-devices wizard; setters write through to the wrapped Device and
     /// raise change notifications via SetProperty.
     /// </summary>
-    public class DevicesValidatableGridItem : ValidatableGridItem
+    public class DevicesValidatableGridItem : ValidatableGridItem, IDeviceConnectionItem
     {
         private readonly MultipleDeviceViewModel ParentViewModel;
 
@@ -84,10 +84,10 @@ namespace Garvanex.Shell.Views.Wizards.MultipleDevices.Grids
 
         public string Username
         {
-            get { return Device.Username; }
+            get { return Device.LoginName; }
 
             [UsedImplicitly]
-            set { SetProperty(() => Device.Username, x => Device.Username = x, value); }
+            set { SetProperty(() => Device.LoginName, x => Device.LoginName = x, value); }
         }
 
         public string Password
@@ -149,9 +149,9 @@ namespace Garvanex.Shell.Views.Wizards.MultipleDevices.Grids
                 }
                 // ModelDisplayTitle and ChannelCount also depend on DeviceModel, but only these
                 // three properties are raised here.
-                OnPropertyChanged(() => DeviceModel);
-                OnPropertyChanged(() => Vendor);
-                OnPropertyChanged(() => Model);
+                OnPropertyChanged(nameof(DeviceModel));
+                OnPropertyChanged(nameof(Vendor));
+                OnPropertyChanged(nameof(Model));
             }
         }
 

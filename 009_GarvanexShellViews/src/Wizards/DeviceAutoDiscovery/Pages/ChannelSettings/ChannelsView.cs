@@ -11,7 +11,7 @@ using DevExpress.XtraEditors;
 
 namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.ChannelSettings
 {
-    public partial class ChannelsView : Controls.Controls.GarvanexXtraUserControl, Infrastructure.Bindings.IView
+    public partial class ChannelsView : Garvanex.Controls.Controls.GarvanexXtraView, Infrastructure.Bindings.IView
     {
 
         public ChannelsView()

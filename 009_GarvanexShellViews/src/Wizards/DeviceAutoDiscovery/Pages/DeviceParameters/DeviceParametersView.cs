@@ -11,6 +11,7 @@ using Garvanex.Controls.Editors.CustomIconTextEdit;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Shapes;
 using Garvanex.Controls.UserControls;
+using CentralServer;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Helpers;

@@ -80,8 +80,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.DeviceParameter
                         null )
                 {
                     DisplayName =
-                        Properties.Resources
-                                  .DeviceParametersViewModel_SecureConnection_DisplayName
+                        Properties.Resources.DeviceParametersViewModel_SecureConnection_DisplayName
                 } );
             this.AggregatedProperties.Add(
                 this.UsernameProperty = new SimpleAggregatedProperty<string>(
@@ -274,7 +273,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.DeviceParameter
 
         private static string GetServerTitle( int serverId )
         {
-            return CsObjectHelpers.GetDisplayTitle( Globals.CurrentSession.DataReader.GetCachedItem<Resource>( serverId ), serverId, null, null );
+            return serverId == 0 ? Resources.None : CsObjectHelpers.GetDisplayTitle( Globals.CurrentSession.DataReader.GetCachedItem<Server>( serverId ) );
         }
 
         /// <summary>
@@ -302,7 +301,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.DeviceParameter
                 Id = this.ServerProperty.Value
             };
 
-            bool ret = Utils.SelectServerForDevice( ref server, true, false );
+            bool ret = Common.Utils.SelectServerForDevice( ref server, true, false );
             if ( ret )
             {
                 this.ServerProperty.Value = server.Id;
@@ -321,7 +320,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.DeviceParameter
             DeviceGridItem deviceGridItem = this.Items.Single();
 
             var newCategorizedModel = new DeviceModelWrapper(this.ModelProperty.Value);
-            bool result = Utils.SelectCategorizedModel(deviceGridItem.Models, ref newCategorizedModel);
+            bool result = Common.Utils.SelectCategorizedModel(deviceGridItem.Models, ref newCategorizedModel);
             if ( result )
             {
                 DeviceModelDerivedValues deviceModelDerivedValues = deviceGridItem.GetModelDerivedValues( newCategorizedModel );
@@ -379,7 +378,7 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.DeviceParameter
                 string caption = string.Format(Resources.DeviceParametersViewModel_Apply_Message_Format, this.Items.Count);
                 IEnumerable<string> valueNames = updatedProperties.Select(x => x.DisplayName);
 
-                if ( Utils.ShowMultipleEditConfirmationDialog( caption, valueNames, "{7AE98A31-E56C-42D3-9A4C-22C4C09AC862}" ) != System.Windows.Forms.DialogResult.OK)
+                if ( Common.Utils.ShowMultipleEditConfirmationDialog( caption, valueNames, "{7AE98A31-E56C-42D3-9A4C-22C4C09AC862}" ) != System.Windows.Forms.DialogResult.OK)
                 {
                     return;
                 }

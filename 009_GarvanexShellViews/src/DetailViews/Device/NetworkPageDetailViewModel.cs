@@ -1,0 +1,119 @@
+using CentralServer;
+using Garvanex.Data;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Validation;
+using Garvanex.Shell.Properties;
+
+namespace Garvanex.Shell.Views.DetailViews.Device
+{
+    /// <summary>
+    /// Network page of the device dialog for models reached by IP: host, port, login name and a
+    /// new password. The stored password is never shown; it is written only while IsSetPassword is
+    /// on, which is always the case for a new device.
+    /// </summary>
+    public class NetworkPageDetailViewModel : GarvanexPageViewModel, ICSObjectPageViewModel
+    {
+        private string _host;
+        private int _port;
+        private string _username;
+        private bool _isSetPassword;
+        private string _password;
+        private string _password2;
+        private bool _isNew;
+
+        public NetworkPageDetailViewModel()
+        {
+            AddValidationRule(() => Host, () => this, x => !string.IsNullOrWhiteSpace(x.Host),
+                x => Resources.GenericValidation_FieldCannotBeEmptyOrSpaces_ErrorFormat);
+            AddValidationRule(() => Port, () => this, x => ValidationHelpers.IsValidPort(x.Port),
+                x => Resources.GenericValidation_Field_NotValidPort_ErrorFormat);
+            // Password2 is compared only while the view lets the user enter it twice; the network
+            // view asks once and the RTSP import fills both.
+            AddValidationRule(() => Password2, () => this, x => !x.IsSetPassword || x.Password2 == null || x.Password == x.Password2,
+                x => Resources.GenericValidation_Field_NotValid_ErrorFormat);
+        }
+
+        [NotifyPropertyChanged(false)]
+        [TrackChanges]
+        public string Host
+        {
+            get => _host;
+            set => SetField2(ref _host, value);
+        }
+
+        [NotifyPropertyChanged(false)]
+        [TrackChanges]
+        public int Port
+        {
+            get => _port;
+            set => SetField2(ref _port, value);
+        }
+
+        [NotifyPropertyChanged(false)]
+        [TrackChanges]
+        public string Username
+        {
+            get => _username;
+            set => SetField2(ref _username, value);
+        }
+
+        /// <summary>
+        /// A new password is to be stored; always on for a new device.
+        /// </summary>
+        [NotifyPropertyChanged(false)]
+        [TrackChanges]
+        public bool IsSetPassword
+        {
+            get => _isSetPassword;
+            set => SetField2(ref _isSetPassword, value || _isNew);
+        }
+
+        [NotifyPropertyChanged(false)]
+        [TrackChanges]
+        public string Password
+        {
+            get => _password;
+            set => SetField2(ref _password, value);
+        }
+
+        [NotifyPropertyChanged(false)]
+        [TrackChanges]
+        public string Password2
+        {
+            get => _password2;
+            set => SetField2(ref _password2, value);
+        }
+
+        /// <summary>
+        /// The device is not stored yet.
+        /// </summary>
+        public bool IsNew => _isNew;
+
+        public void Load(ICSObject resource, ObjectResult response)
+        {
+            var device = (CentralServer.Device)resource;
+            _isNew = device.IsNew();
+            Host = device.Host;
+            Port = device.Port;
+            Username = device.LoginName;
+            IsSetPassword = _isNew;
+            Password = null;
+            Password2 = null;
+            // Loaded values are the baseline, not user edits.
+            ResetChanges();
+            UpdateState();
+        }
+
+        public void Save(ICSObject resource, UpdateRequest request)
+        {
+            var device = (CentralServer.Device)resource;
+            device.Host = Host?.Trim();
+            device.Port = Port;
+            device.LoginName = Username;
+            if (IsSetPassword)
+            {
+                device.Password = Password;
+            }
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System.Drawing;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Controls.Controls;
+using Garvanex.Controls.Grids.CustomGrid;
+using Garvanex.Controls.Grids.Helpers;
+using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.DetailViews.Storage;
+
+namespace Garvanex.Shell.Views.DetailViews.Server
+{
+	/// <summary>
+	/// Shows a <see cref="StorageViewModel"/>: the server's storages in a grid (title and path),
+	/// then the erase window and the fallback timeout pages.
+	/// </summary>
+	public class StorageView : GarvanexXtraView
+	{
+		private readonly GarvanexGridControl _grid;
+		private readonly GarvanexGridView _gridView;
+		private readonly RetentionQuotaPageView _retentionQuota;
+		private readonly FallbackPageView _fallback;
+
+		public StorageView()
+		{
+			_gridView = new GarvanexGridView { Name = "_gridView" };
+			_grid = new GarvanexGridControl { Name = "_grid", Dock = DockStyle.Fill, MainView = _gridView };
+			_grid.ViewCollection.Add(_gridView);
+			_gridView.GridControl = _grid;
+			_gridView.DefaultUi();
+			new GridViewBinder(_gridView)
+				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.ResourceView_TitleColumn_Caption, 200, x => x.Title))
+				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.StorageView_PathColumn_Caption, 300, x => x.Path));
+			_gridView.SingleSelect().Readonly();
+
+			_retentionQuota = new RetentionQuotaPageView { Name = "_retentionQuota", Dock = DockStyle.Bottom, Height = 120 };
+			_fallback = new FallbackPageView { Name = "_fallback", Dock = DockStyle.Bottom, Height = 160 };
+
+			Controls.Add(_grid);
+			Controls.Add(_retentionQuota);
+			Controls.Add(_fallback);
+			Name = "StorageView";
+			Size = new Size(520, 480);
+			ViewModelType = typeof(StorageViewModel);
+		}
+
+		protected override void BindViewModel()
+		{
+			var viewModel = (StorageViewModel)ViewModel;
+			_grid.DataSource = viewModel.Storages.Items;
+			_retentionQuota.ViewModel = viewModel.RetentionQuota;
+			_fallback.ViewModel = viewModel.Fallback;
+		}
+
+		protected override void UnbindViewModel()
+		{
+			_grid.DataSource = null;
+			_retentionQuota.ViewModel = null;
+			_fallback.ViewModel = null;
+		}
+	}
+}
