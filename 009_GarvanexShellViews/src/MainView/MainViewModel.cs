@@ -61,7 +61,10 @@ namespace Garvanex.Shell.Views.MainView
             RefreshCommand = new HardCommand(() => RefreshActiveViewAsync(CancellationToken.None));
             GoBackCommand = new HardCommand(() => Navigate(_back, _forward), () => _back.Count > 0);
             GoForwardCommand = new HardCommand(() => Navigate(_forward, _back), () => _forward.Count > 0);
-            ApplicationCommands = new List<UiCommand>();
+            ApplicationCommands = new List<UiCommand>
+            {
+                new UiCommand(() => DialogUtils.ShowDialogView(new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = new Settings.SettingsViewModel() } })) { Text = Resources.SettingsViewModel_Caption }
+            };
             UserCommands = new List<UiCommand>
             {
                 new UiCommand(Globals.CloseCurrentSession) { Text = Resources.MainViewModel_Logout }

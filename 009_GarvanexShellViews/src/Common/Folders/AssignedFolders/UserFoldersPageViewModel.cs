@@ -7,15 +7,47 @@ namespace Garvanex.Shell.Views.Common.Folders.AssignedFolders
 {
     /// <summary>
     /// Folder access page of a user or user group: the folders shown to it, one
-    /// <see cref="UserFolderRelation"/> each.
+    /// <see cref="UserFolderRelation"/> each. A folder shown to a group the resource belongs to
+    /// (directly or through other groups) is inherited.
     /// </summary>
-    public class UserFoldersPageViewModel : ResourceSelectorViewModel
+    public class UserFoldersPageViewModel : ResourceSelectorViewModel, IInheritedSelector
     {
         private readonly List<UserFolderRelation> _relations = new List<UserFolderRelation>();
+        private readonly InheritedFolders _inheritedFolders = new InheritedFolders();
 
         public override void FillObjectRequest(ObjectRequestEx request)
         {
             request.RequestObjectType(CSObjectTypes.UserFolderRelation);
+        }
+
+        public IEnumerable<int> GetInheritedFrom(int id)
+        {
+            return _inheritedFolders.GetInheritedFrom(id);
+        }
+
+        public bool GetIsInherited(int id)
+        {
+            return _inheritedFolders.Contains(id);
+        }
+
+        public bool GetIsSelected(int id)
+        {
+            var index = IndexOf(id);
+            return index >= 0 && GetIsSelected(index);
+        }
+
+        public void SetIsSelected(int id, bool value)
+        {
+            var index = IndexOf(id);
+            if (index < 0 || GetIsSelected(index) == value)
+                return;
+
+            if (value)
+                SelectRight(new[] { index });
+            else
+                SelectLeft(new[] { index });
+
+            (value ? AddCommand : RemoveCommand).Execute(null);
         }
 
         protected override IEnumerable<IResource> GetCandidates(ICSObject resource)
@@ -25,9 +57,11 @@ namespace Garvanex.Shell.Views.Common.Folders.AssignedFolders
 
         protected override IEnumerable<int> ReadSelectedIds(ICSObject resource, ObjectResult response)
         {
+            var allRelations = Globals.CurrentSession.DataReader.GetData<UserFolderRelation>().Values;
+            ReadInheritedFolders(resource, allRelations);
+
             _relations.Clear();
-            var relations = response?.GetCsObjects<UserFolderRelation>()
-                            ?? Globals.CurrentSession.DataReader.GetData<UserFolderRelation>().Values;
+            var relations = response?.GetCsObjects<UserFolderRelation>() ?? allRelations;
             _relations.AddRange(relations.Where(x => x.UserOrGroupId == resource.Id));
             return _relations.Select(x => x.FolderId);
         }
@@ -49,6 +83,51 @@ namespace Garvanex.Shell.Views.Common.Folders.AssignedFolders
                 };
                 request.UpdateRequestObjects.Add(relation.ToUpdateRequestObject());
             }
+        }
+
+        /// <summary>
+        /// Walks up the group relations from the resource; every folder shown to a group met on
+        /// the way is inherited through the group directly above the resource (the root).
+        /// </summary>
+        private void ReadInheritedFolders(ICSObject resource, IEnumerable<UserFolderRelation> allRelations)
+        {
+            _inheritedFolders.Clear();
+            var foldersByGroup = allRelations.ToLookup(x => x.UserOrGroupId, x => x.FolderId);
+            var groupsByMember = Globals.CurrentSession.DataReader.GetData<Relation>().Values.ToLookup(x => x.ChildId);
+
+            foreach (var rootRelation in groupsByMember[resource.Id])
+            {
+                var visited = new HashSet<int> { resource.Id };
+                var queue = new Queue<Relation>();
+                queue.Enqueue(rootRelation);
+                while (queue.Count > 0)
+                {
+                    var relation = queue.Dequeue();
+                    if (!visited.Add(relation.ParentId))
+                        continue;
+
+                    foreach (var folderId in foldersByGroup[relation.ParentId])
+                    {
+                        _inheritedFolders.AddObject(folderId, relation, rootRelation.ParentId);
+                    }
+
+                    foreach (var parent in groupsByMember[relation.ParentId])
+                    {
+                        queue.Enqueue(parent);
+                    }
+                }
+            }
+        }
+
+        private int IndexOf(int id)
+        {
+            for (var i = 0; i < Resources.Count; i++)
+            {
+                if (Resources[i].Id == id)
+                    return i;
+            }
+
+            return -1;
         }
     }
 }

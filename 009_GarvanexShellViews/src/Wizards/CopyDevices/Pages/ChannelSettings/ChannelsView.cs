@@ -1,0 +1,12 @@
+namespace Garvanex.Shell.Views.Wizards.CopyDevices.Pages.ChannelSettings
+{
+    /// <summary>
+    /// Page view of <see cref="ChannelsViewModel"/>.
+    /// </summary>
+    public class ChannelsView : ChannelsPageView
+    {
+        public ChannelsView(ChannelsViewModel viewModel) : base(viewModel)
+        {
+        }
+    }
+}
