@@ -25,6 +25,7 @@ using Garvanex.Shell.Views.DetailViews.Shared.Permissions;
 using Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile;
 using Garvanex.Shell.Views.DetailViews.Shared.TimeBasedAccess;
 using Garvanex.Shell.Views.DetailViews.UserCalendar;
+using Garvanex.Shell.Views.DetailViews.WebPage;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Views;
 using DevExpress.LookAndFeel;

@@ -55,6 +55,7 @@ namespace Garvanex.Shell.Properties
         public static string BookmarkEscalationRulesTableView_TableViewBanner_Limitiation_Content => ResourceManager.GetString("BookmarkEscalationRulesTableView_TableViewBanner_Limitiation_Content", Culture);
         public static string Bool_Disabled => ResourceManager.GetString("Bool_Disabled", Culture);
         public static string Bool_Enabled => ResourceManager.GetString("Bool_Enabled", Culture);
+        public static string BulkEditDeviceViewModel_Group_Text => ResourceManager.GetString("BulkEditDeviceViewModel_Group_Text", Culture);
         public static string Caption_Details => ResourceManager.GetString("Caption_Details", Culture);
         public static string Caption_Edit => ResourceManager.GetString("Caption_Edit", Culture);
         public static string Caption_Import_access_control_items => ResourceManager.GetString("Caption_Import_access_control_items", Culture);
@@ -140,6 +141,12 @@ namespace Garvanex.Shell.Properties
         public static string DeviceAutoDiscoveryView_SelectedColumn => ResourceManager.GetString("DeviceAutoDiscoveryView_SelectedColumn", Culture);
         public static string DeviceAutoDiscoveryView_ServerColumn => ResourceManager.GetString("DeviceAutoDiscoveryView_ServerColumn", Culture);
         public static string DeviceAutoDiscoveryView_TitleColumn => ResourceManager.GetString("DeviceAutoDiscoveryView_TitleColumn", Culture);
+        public static string DeviceDetailView_ExternalSourceCode_Caption => ResourceManager.GetString("DeviceDetailView_ExternalSourceCode_Caption", Culture);
+        public static string DeviceDetailView_ExternalSourceCode_Generate => ResourceManager.GetString("DeviceDetailView_ExternalSourceCode_Generate", Culture);
+        public static string DeviceDetailView_HardwareId_Caption => ResourceManager.GetString("DeviceDetailView_HardwareId_Caption", Culture);
+        public static string DeviceDetailView_Model_Caption => ResourceManager.GetString("DeviceDetailView_Model_Caption", Culture);
+        public static string DeviceDetailView_Server_Caption => ResourceManager.GetString("DeviceDetailView_Server_Caption", Culture);
+        public static string DeviceDetailView_Title_Caption => ResourceManager.GetString("DeviceDetailView_Title_Caption", Culture);
         public static string DeviceGridItem_ActiveConnection_UnknownHost => ResourceManager.GetString("DeviceGridItem_ActiveConnection_UnknownHost", Culture);
         public static string DeviceGridItem_CannelsCountField_Error => ResourceManager.GetString("DeviceGridItem_CannelsCountField_Error", Culture);
         public static string DeviceGridItem_ComposeDeviceTitle_Network_Format => ResourceManager.GetString("DeviceGridItem_ComposeDeviceTitle_Network_Format", Culture);
@@ -163,6 +170,7 @@ namespace Garvanex.Shell.Properties
         public static string DeviceTitle_DisplayName => ResourceManager.GetString("DeviceTitle_DisplayName", Culture);
         public static string DeviceViewModel_NoRelatedObjects_Text => ResourceManager.GetString("DeviceViewModel_NoRelatedObjects_Text", Culture);
         public static string DeviceView_DeviceView_Details => ResourceManager.GetString("DeviceView_DeviceView_Details", Culture);
+        public static string DevicesDialogViewModel_Caption => ResourceManager.GetString("DevicesDialogViewModel_Caption", Culture);
         public static string DevicesTableItem_Not_connected_Format => ResourceManager.GetString("DevicesTableItem_Not_connected_Format", Culture);
         public static string DevicesTableViewModel_Actions_CreateCopyDevice_Text => ResourceManager.GetString("DevicesTableViewModel_Actions_CreateCopyDevice_Text", Culture);
         public static string DevicesTableViewModel_Actions_CreateFromUrl_Text => ResourceManager.GetString("DevicesTableViewModel_Actions_CreateFromUrl_Text", Culture);

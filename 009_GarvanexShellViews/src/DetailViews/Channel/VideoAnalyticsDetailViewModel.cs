@@ -22,6 +22,7 @@ using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Utils = Garvanex.Shell.Views.Common.Utils;
+using Roi = Garvanex.Shell.Data.VideoAnalytics.Roi;
 using Garvanex.Shell.Views.Common.GenericEditor;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using Newtonsoft.Json;
@@ -587,7 +588,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
                 }
             }
 
-            var concat = NoneLookupEntry.AsEnumerable().Concat(AvailableDetectors.EmptyIfNull().Select(x => new LookupEntry<string>(x.DetectorName, !string.IsNullOrWhiteSpace(x.DetectorTitle) ? x.DetectorTitle : x.DetectorName)));
+            var concat = new[] { NoneLookupEntry }.Concat(AvailableDetectors.EmptyIfNull().Select(x => new LookupEntry<string>(x.DetectorName, !string.IsNullOrWhiteSpace(x.DetectorTitle) ? x.DetectorTitle : x.DetectorName)));
             using (Detectors.SuspendListChangedEvents(true))
             {
                 Detectors.Reset(concat);

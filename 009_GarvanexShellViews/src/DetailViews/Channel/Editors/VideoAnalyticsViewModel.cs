@@ -26,6 +26,7 @@ using MessageBoxIcon = System.Windows.Forms.MessageBoxIcon;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 using Zone = Garvanex.Shell.Data.VideoAnalytics.Zone;
+using Roi = Garvanex.Shell.Data.VideoAnalytics.Roi;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 {
@@ -464,7 +465,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
         {
             // List-change events are suspended while the commands are rebuilt, so the bound list
             // gets one notification instead of one for each add.
-            using (Helpers.SuspendListChangedEvents(ListCommands))
+            using (ListCommands.SuspendListChangedEvents())
             {
                 ListCommands.Clear();
                 // Which commands are offered depends on the visual element: rules for lines and
@@ -884,8 +885,8 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
                             SceneData = videoAnalyticViewModel.VideoOverlayData,
                             RelativePoints = points,
                             ShapeType = shapeType,
-                            BackColor = Color.FromArgb(channelItem.DataOverlay.ArgbColorBackground).ToColor(),
-                            ForeColor = Color.FromArgb(channelItem.DataOverlay.ArgbColorForeground).ToColor(),
+                            BackColor = (SharpDX.Color)Color.FromArgb(channelItem.DataOverlay.ArgbColorBackground).ToColor(),
+                            ForeColor = (SharpDX.Color)Color.FromArgb(channelItem.DataOverlay.ArgbColorForeground).ToColor(),
                             Id = channelItem.Id,
                             LinkedResourceId = channelItem.LinkedResourceId,
                             FontSize = channelItem.DataOverlay.FontSize,
@@ -906,7 +907,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
                                 (float)channelItem.DataOverlay.Position.Y),
                             RelativeSize = new SharpDX.Size2F((float)channelItem.DataOverlay.Position.Width,
                                 (float)channelItem.DataOverlay.Position.Height),
-                            ForeColor = Color.FromArgb(channelItem.DataOverlay.ArgbColorForeground).ToColor(),
+                            ForeColor = (SharpDX.Color)Color.FromArgb(channelItem.DataOverlay.ArgbColorForeground).ToColor(),
                             Id = channelItem.Id,
                             LinkedResourceId = channelItem.LinkedResourceId,
                             FontSize = channelItem.DataOverlay.FontSize,
@@ -945,7 +946,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
                         // overlay color.
                         if (vcaConfiguration.UiCache.ArgbColor != null)
                         {
-                            roi.OverlayColor = Color.FromArgb(vcaConfiguration.UiCache.ArgbColor.Value).ToColor();
+                            roi.OverlayColor = (SharpDX.Color)Color.FromArgb(vcaConfiguration.UiCache.ArgbColor.Value).ToColor();
                         }
                         var roiProperties = new GarvanexRoiUiProperties(roi, vaVm);
                         roi.SetUiProperties(roiProperties);

@@ -15,7 +15,7 @@ namespace Garvanex.Shell.Helpers
         /// Runs an admin call on the server with the given id and returns its answer; the connection
         /// is taken for the call and given back after it.
         /// </summary>
-        public static async Task<T> ExecuteAsync<T>(int serverId, Func<AdminSession, T> call, CancellationToken cancellationToken = default)
+        public static async Task<T> ExecuteAsync<T>(this int serverId, Func<AdminSession, T> call, CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
             var connection = await Globals.GetConnectionAsync(serverId);

@@ -18,7 +18,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements
 		private readonly Func<bool> _checkLinkedResourcesFunction;
 		private readonly Func<ImageType> _getImageType;
 		private readonly Func<string> _getTitle;
-		private readonly Action _onDelete;
+		private readonly System.Action _onDelete;
 
 		private bool _isVisible = true;
 
@@ -212,6 +212,25 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements
 			_getImageType = () => ImageType.Roi;
 		}
 
+		/// <summary>
+		/// A resource related to a zone (a counter that counts in it), listed under the zone; it is
+		/// not drawn and cannot be deleted here.
+		/// </summary>
+		public Element(IResource resource, Element parent)
+		{
+			Id = Guid.NewGuid().ToString();
+			ParentId = parent.Id;
+			Parent = parent;
+			ItemType = ItemType.Resource;
+			Object = resource;
+			_canDelete = () => false;
+			IsCloneable = false;
+			IsVisual = false;
+
+			_getTitle = () => resource.Title == null ? null : DxHtmlTools.EscapeHtmlTags(resource.Title);
+			_getImageType = () => ImageType.Counter;
+		}
+
 		public string Id { get; set; }
 
 		public ImageType ImageType => _getImageType();
@@ -263,7 +282,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements
 
 		public VideoOverlayItemType VideoOverlayItemType { get; }
 
-		private ISceneDataItem Item => Object as ISceneDataItem;
+		private VideoOverlayItem Item => Object as VideoOverlayItem;
 
 		public void OnDelete()
 		{

@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Shell;
+using Garvanex.Shell.Views;
+using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.TableViews.Configuration.Devices;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell
+{
+    /// <summary>
+    /// The Devices table of the administration client, logged in to the central-server stand-in.
+    /// </summary>
+    public class DevicesTableTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public DevicesTableTests(CentralServerHostFixture host)
+        {
+            _host = host;
+            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
+            var settings = Globals.ConsoleApplication.Settings;
+            settings.Host = "127.0.0.1";
+            settings.Port = _host.Port;
+            settings.UserName = "admin";
+        }
+
+        private static T FindControl<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T found)
+                    return found;
+                var inner = FindControl<T>(child);
+                if (inner != null)
+                    return inner;
+            }
+
+            return null;
+        }
+
+        [Fact]
+        public void The_navigation_tree_offers_the_devices_table_and_it_lists_the_seed_devices()
+        {
+            using (var login = new LoginView(Globals.ConsoleApplication.Settings))
+            {
+                login.Controls.Find("Password", true).Single().Text = "admin";
+                login.LogIn();
+                var form = Program.CreateMainForm(login.Session);
+                try
+                {
+                    form.Show();
+                    Application.DoEvents();
+
+                    Assert.True(Globals.GetMainView().MainViewModel.NavBarItems.ContainsKey(ViewType.Devices));
+                    var viewModel = (DevicesTableViewModel)FindControl<DevicesTableView>(form).ViewModel;
+                    var refresh = viewModel.RefreshAsync();
+                    while (!refresh.IsCompleted)
+                        Application.DoEvents();
+
+                    Assert.True(refresh.Result);
+                    Assert.Equal(new[] { "Gate camera", "Parking encoder" },
+                        viewModel.Items.Where(x => x.ItemType == ResourceType.Device).Select(x => x.Title).OrderBy(x => x));
+                }
+                finally
+                {
+                    Globals.CloseCurrentSession();
+                    form.Dispose();
+                    Globals.Reset();
+                }
+            }
+        }
+    }
+}
