@@ -32,6 +32,21 @@ namespace Garvanex.Data
         public DatabaseType DatabaseType { get; set; } = DatabaseType.Main;
 
         /// <summary>
+        /// The channel a counter is created for; null when the dialog was not opened from a channel.
+        /// </summary>
+        public int? DeviceChannelId { get; set; }
+
+        /// <summary>
+        /// Whether the created counter counts a zone of the channel's video analytics.
+        /// </summary>
+        public bool IsZoneCounter { get; set; }
+
+        /// <summary>
+        /// The zone's counters in the channel's analytics configuration that the created counter can link to.
+        /// </summary>
+        public System.Collections.Generic.List<ChannelVcaCounter> ChannelVcaCounters { get; set; }
+
+        /// <summary>
         /// Raised by the create dialog with the object it has just saved.
         /// </summary>
         public event Action<ICSObject> AfterCreate;

@@ -5,7 +5,7 @@ namespace Garvanex.Shell.Views
     /// <summary>
     ///     The table views of the main window. A member with a [View] is shown in the navigation tree under its
     ///     [ViewCategory]; <see cref="None" /> means no table (an item is edited in a dialog instead).
-    ///     The [View] of Devices (TableViews.Configuration.Devices.DevicesTableView), Organizations (OrganizationsTableView),
+    ///     The [View] of Organizations (OrganizationsTableView),
     ///     VisualGroups (VisualGroupsTableView) and BookmarkEscalationRules (BookmarkEscalationRulesTableView) is set
     ///     once that view builds.
     /// </summary>
@@ -14,6 +14,7 @@ namespace Garvanex.Shell.Views
         None,
 
         [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Devices.DevicesTableView))]
         Devices,
 
         Channels,

@@ -140,5 +140,11 @@ namespace CentralServer
         /// that the filter lets through, in its order and up to its limit.
         /// </summary>
         AuditData.AuditRecordsResult GetAuditRecords(AuditData.SourceDatabase database, int serverId, AuditData.AuditRecordsFilter filter);
+
+        /// <summary>
+        /// The zone counters (JSON {"Zones":[{"Id","Counters":[{"Id","Name","ClassId","ClassName"}]}]}) that a
+        /// video-analytics configuration (JSON) gives: one counter per zone and detected class.
+        /// </summary>
+        string GetZoneDataFromAnalyticsConfiguration(string json);
     }
 }

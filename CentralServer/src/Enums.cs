@@ -154,6 +154,7 @@ namespace CentralServer
         SecurityPartitionConfig = 245,
         StorageDirectory = 246,
         OAuth2AuthProvider = 247,
+        altresourceable = 9998,
     }
 
     /// <summary>
@@ -207,6 +208,9 @@ namespace CentralServer
         ServerStorage = 11,
         MailServer = 80,
         TimeSeriesDatabase = 83,
+        resty_vcacounter_109 = 109,
+        resty_softwarecounter_118 = 118,
+        resty_altresourceable_9998 = 9998,
     }
 
     /// <summary>

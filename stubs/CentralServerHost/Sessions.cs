@@ -192,6 +192,33 @@ namespace CentralServerHost
             throw new CSException(CSException.NotSupported);
         }
 
+        public string GetZoneDataFromAnalyticsConfiguration(string json)
+        {
+            CheckSession();
+            var config = Newtonsoft.Json.Linq.JObject.Parse(json);
+            var classes = config["Classes"] as Newtonsoft.Json.Linq.JArray ?? new Newtonsoft.Json.Linq.JArray();
+            var zones = config["ZoneCounterConfig"]?["Zones"] as Newtonsoft.Json.Linq.JArray ?? new Newtonsoft.Json.Linq.JArray();
+            var result = new Newtonsoft.Json.Linq.JArray();
+            foreach (var zone in zones)
+            {
+                var counters = new Newtonsoft.Json.Linq.JArray();
+                foreach (var cls in classes)
+                {
+                    counters.Add(new Newtonsoft.Json.Linq.JObject
+                    {
+                        ["Id"] = (string)zone["Id"] + ":" + (string)cls["Id"],
+                        ["Name"] = (string)zone["Title"] + " - " + (string)cls["Title"],
+                        ["ClassId"] = cls["Id"],
+                        ["ClassName"] = cls["Title"],
+                    });
+                }
+
+                result.Add(new Newtonsoft.Json.Linq.JObject { ["Id"] = zone["Id"], ["Counters"] = counters, ["Events"] = new Newtonsoft.Json.Linq.JArray() });
+            }
+
+            return new Newtonsoft.Json.Linq.JObject { ["Zones"] = result }.ToString();
+        }
+
         public List<TitleIdPair> GetPTZPresets(DeviceChannel channel)
         {
             CheckSession();

@@ -603,7 +603,7 @@ public static async Task<UpdateResult> UpdateObjectsAsync(UpdateRequest request,
             return true;
         }
 
-        private static bool SelectAddableResource(ref IResource resource,
+        public static bool SelectAddableResource(ref IResource resource,
             string caption, string tableCaption,
             Func<IEnumerable<IResource>> getResources,
             IResource defaultResource, List<ResourceType> newResourceTypes, bool isNewAvailable, ResourceContext context)

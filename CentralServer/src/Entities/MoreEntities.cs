@@ -580,7 +580,7 @@ namespace CentralServer
     [CsObjectType(CSObjectTypes.SoftwareCounter)]
     public partial class SoftwareCounter : Resource
     {
-        public SoftwareCounter() : base(ResourceType.Component)
+        public SoftwareCounter() : base(ResourceType.resty_softwarecounter_118)
         {
         }
     }
@@ -589,7 +589,7 @@ namespace CentralServer
     [CsObjectType(CSObjectTypes.VCACounter)]
     public partial class VcaCounter : Resource
     {
-        public VcaCounter() : base(ResourceType.Component)
+        public VcaCounter() : base(ResourceType.resty_vcacounter_109)
         {
         }
     }

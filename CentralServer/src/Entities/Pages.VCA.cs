@@ -14,3 +14,27 @@ namespace CentralServer
         public string PosOverlayConfig { get; set; }
     }
 }
+
+namespace CentralServer
+{
+    public partial class VcaCounter
+    {
+        /// <summary>
+        /// Id of the counter in the channel's analytics configuration (a zone's counter) that this
+        /// resource shows.
+        /// </summary>
+        public string VcaCounterToken { get; set; }
+    }
+
+    /// <summary>
+    /// A counter the analytics configuration of a channel offers for one of its zones; a
+    /// VcaCounter resource is created for it.
+    /// </summary>
+    [System.Serializable]
+    public class ChannelVcaCounter
+    {
+        public string Id { get; set; }
+
+        public string Title { get; set; }
+    }
+}

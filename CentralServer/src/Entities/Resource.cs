@@ -14,7 +14,7 @@ namespace CentralServer
         {
         }
 
-        protected Resource(ResourceType type)
+        public Resource(ResourceType type)
         {
             Type = type;
         }

@@ -706,7 +706,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
                 // the editor never changes the loaded VcaConfiguration.
                 var config = VcaConfiguration.DeepClone();
                 UpdateVcaConfiguration(config);
-                var zones = AdminSession.GetZoneDataFromAnalyticsConfiguration(JsonConvert.SerializeObject(config));
+                var zones = Globals.CurrentSession.DataManager.AdminSession.GetZoneDataFromAnalyticsConfiguration(JsonConvert.SerializeObject(config));
                 // Any failure in serialization, the session call or deserialization gives null,
                 // which callers treat as "no counters for this zone".
                 return JsonConvert.DeserializeObject<ZoneCounters>(zones).Zones.FirstOrDefault(x => x.Id == polygon.Id);
