@@ -5,9 +5,6 @@ namespace Garvanex.Shell.Views
     /// <summary>
     ///     The table views of the main window. A member with a [View] is shown in the navigation tree under its
     ///     [ViewCategory]; <see cref="None" /> means no table (an item is edited in a dialog instead).
-    ///     The [View] of Organizations (OrganizationsTableView),
-    ///     VisualGroups (VisualGroupsTableView) and BookmarkEscalationRules (BookmarkEscalationRulesTableView) is set
-    ///     once that view builds.
     /// </summary>
     public enum ViewType
     {
@@ -24,9 +21,11 @@ namespace Garvanex.Shell.Views
         Users,
 
         [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Organizations.OrganizationsTableView))]
         Organizations,
 
         [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.VisualGroups.VisualGroupsTableView))]
         VisualGroups,
 
         VideoWalls,
@@ -42,6 +41,7 @@ namespace Garvanex.Shell.Views
         DataChannels,
 
         [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
         BookmarkEscalationRules
     }
 }
