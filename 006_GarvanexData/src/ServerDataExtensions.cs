@@ -17,6 +17,11 @@ namespace Garvanex.Data
         /// </summary>
         private const string DefaultViewTypeName = "Garvanex.Shell.Views.DetailViews.CsObjectView, Garvanex.Shell";
 
+        /// <summary>
+        /// A kind's own detail view in the administration client (DetailViews.Device.DeviceView for Device).
+        /// </summary>
+        private const string OwnViewTypeNameFormat = "Garvanex.Shell.Views.DetailViews.{0}.{0}View, Garvanex.Shell";
+
         private Type _defaultViewType;
         private bool _defaultViewTypeResolved;
 
@@ -49,8 +54,8 @@ namespace Garvanex.Data
         public Func<IResource, bool> MemberPredicate { get; set; }
 
         /// <summary>
-        /// The view that creates and edits objects of this kind; null when only resources have one
-        /// or the client is not loaded.
+        /// The view that creates and edits objects of this kind: its own detail view, else the generic one;
+        /// null when only resources have one or the client is not loaded.
         /// </summary>
         public Type DefaultViewType
         {
@@ -58,7 +63,7 @@ namespace Garvanex.Data
             {
                 if (!_defaultViewTypeResolved)
                 {
-                    _defaultViewType = ResourceType != ResourceType.Unknown ? Type.GetType(DefaultViewTypeName, false) : null;
+                    _defaultViewType = ResourceType != ResourceType.Unknown ? Type.GetType(string.Format(OwnViewTypeNameFormat, Name), false) ?? Type.GetType(DefaultViewTypeName, false) : null;
                     _defaultViewTypeResolved = true;
                 }
                 return _defaultViewType;

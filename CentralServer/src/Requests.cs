@@ -37,7 +37,7 @@ namespace CentralServer
     {
         public enum Type
         {
-            /// <summary>Objects of <see cref="ObjectTypes"/> that belong to the resources.</summary>
+            /// <summary>The resources' typed objects and the objects of <see cref="ObjectTypes"/> that belong to them.</summary>
             Default = 0,
             /// <summary>The resources, their typed objects and objects that belong to them.</summary>
             Resource = 1,

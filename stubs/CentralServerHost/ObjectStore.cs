@@ -319,7 +319,8 @@ namespace CentralServerHost
                             .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Contains(x.Id) || ids.Contains(x.GetParentResourceId()))));
                         break;
                     default:
-                        found = All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || ids.Contains(x.GetParentResourceId())));
+                        found = Resources.Where(x => ids.Contains(x.Id)).Cast<CsObject>()
+                            .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || ids.Contains(x.GetParentResourceId()))));
                         break;
                 }
 

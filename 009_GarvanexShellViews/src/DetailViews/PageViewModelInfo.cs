@@ -59,6 +59,7 @@ namespace Garvanex.Shell.Views.DetailViews
       private set { SetProperty(ref _isSaveable, value); }
     }
 
+    [NotifyPropertyChanged(false)]
     public bool IsLoadable
     {
       get { return _isLoadable; }

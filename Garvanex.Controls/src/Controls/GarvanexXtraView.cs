@@ -8,13 +8,15 @@ namespace Garvanex.Controls.Controls
 {
     /// <summary>
     /// Base of the views: holds a view model and the bindings of its controls to it. Setting
-    /// <see cref="ViewModel"/> unbinds the previous view model and binds the new one; binding raises
+    /// <see cref="ViewModel"/> unbinds the previous view model and binds the new one once the view is loaded
+    /// (a view model set before that is bound when the view loads, so it can be filled first); binding raises
     /// <see cref="ViewModelBinding"/> (from <see cref="BindViewModel"/>), unbinding raises
     /// <see cref="ViewModelUnbinding"/> (from <see cref="UnbindViewModel"/>) and then <see cref="ViewModelUnbound"/>.
     /// </summary>
     public class GarvanexXtraView : XtraUserControl, IView
     {
         private object _viewModel;
+        private bool _isLoaded;
 
         public GarvanexXtraView()
         {
@@ -79,7 +81,8 @@ namespace Garvanex.Controls.Controls
                 _viewModel = value;
                 ViewModelChanged?.Invoke(this, EventArgs.Empty);
 
-                Bind();
+                if (_isLoaded)
+                    Bind();
             }
         }
 
@@ -125,6 +128,13 @@ namespace Garvanex.Controls.Controls
             UnbindViewModel();
             IsBound = false;
             ViewModelUnbound?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            _isLoaded = true;
+            Bind();
         }
 
         protected override void Dispose(bool disposing)

@@ -41,11 +41,14 @@ namespace Garvanex.Tests.Maps
                 items.Add(new MapItem { Id = 902, ResourceId = 900, Type = (int)MapItemType.Door });
                 items.Add(new MapItem { Id = 903, ResourceId = 777, Type = (int)MapItemType.Door });
 
+                using (var form = new System.Windows.Forms.Form())
                 using (var view = new MapMarkingDetailView())
                 {
                     var page = new MapMarkingDetailViewModel(view.GarvanexImageMapDataFactory);
                     view.ViewModel = page;
                     page.Load(map, response);
+                    form.Controls.Add(view);
+                    form.Show();
                     Assert.Same(page.MapData, view.Controller.GetData());
 
                     Assert.Equal(2, page.MapData.Items.Count);

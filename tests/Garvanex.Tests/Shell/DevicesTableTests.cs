@@ -5,7 +5,9 @@ using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
+using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.DetailViews.Device;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -65,6 +67,21 @@ namespace Garvanex.Tests.Shell
                     Assert.True(refresh.Result);
                     Assert.Equal(new[] { "Gate camera", "Parking encoder" },
                         viewModel.Items.Where(x => x.ItemType == ResourceType.Device).Select(x => x.Title).OrderBy(x => x));
+
+                    // Editing a device: its own dialog, filled from the server before it is shown.
+                    var device = viewModel.Items.First(x => x.Title == "Gate camera").Resource;
+                    var viewType = ServerModelHelpers.GetCsObjectInfo(device.GetType()).GetEditViewType(device);
+                    using (var dialog = new Form())
+                    using (var view = (DeviceView)Activator.CreateInstance(viewType))
+                    {
+                        var deviceViewModel = (DeviceViewModel)view.ViewModel;
+                        deviceViewModel.CsObjectEditor.LoadObject(device);
+                        dialog.Controls.Add(view);
+                        dialog.Show();
+                        Application.DoEvents();
+                        Assert.True(view.IsBound);
+                        Assert.Equal("Gate camera", deviceViewModel.DeviceDetailViewModel.Title);
+                    }
                 }
                 finally
                 {
