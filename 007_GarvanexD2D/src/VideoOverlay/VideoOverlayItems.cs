@@ -97,6 +97,15 @@ namespace Garvanex.D2D.VideoOverlay
             return new VideoOverlaySceneItem((VideoOverlayItem)Clone());
         }
 
+        protected static void CopyLabel(IOverlayLabel source, IOverlayLabel target)
+        {
+            target.ForeColor = source.ForeColor;
+            target.FontSize = source.FontSize;
+            target.FontName = source.FontName;
+            target.Label = source.Label;
+            target.IsLabelSet = source.IsLabelSet;
+        }
+
         protected static Point Rescale(Point point, Rect oldBounds, Rect newBounds)
         {
             return new Point(
@@ -548,11 +557,7 @@ namespace Garvanex.D2D.VideoOverlay
         public OverlayCounter(OverlayCounter other)
             : base(other)
         {
-            ForeColor = other.ForeColor;
-            FontSize = other.FontSize;
-            FontName = other.FontName;
-            Label = other.Label;
-            IsLabelSet = other.IsLabelSet;
+            CopyLabel(other, this);
         }
 
         public Color ForeColor { get; set; }
@@ -587,11 +592,7 @@ namespace Garvanex.D2D.VideoOverlay
             : base(other)
         {
             BackColor = other.BackColor;
-            ForeColor = other.ForeColor;
-            FontSize = other.FontSize;
-            FontName = other.FontName;
-            Label = other.Label;
-            IsLabelSet = other.IsLabelSet;
+            CopyLabel(other, this);
         }
 
         public Color BackColor { get; set; }

@@ -3,7 +3,6 @@ using System.Linq;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
-using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -51,23 +50,8 @@ namespace Garvanex.Shell.Views.Common
 
         private static bool SelectOneResource(ref IResource resource, IEnumerable<IResource> items)
         {
-            var model = new SingleItemSelectorViewModel<IResource>(items.ToList())
-            {
-                Caption = Resources.Utils_SelectResource_Caption
-            };
-            var currentId = resource?.Id;
-            model.Current = model.Items.FirstOrDefault(x => x.Id == currentId);
-
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
-            {
-                if (!(bool)DialogUtils.ShowDialogView(view) || model.Current == null)
-                {
-                    return false;
-                }
-            }
-
-            resource = model.Current;
-            return true;
+            return SelectAddableResource(ref resource, Resources.Utils_SelectResource_Caption, Resources.Utils_SelectResource_TableCaption,
+                () => items, null);
         }
     }
 }

@@ -1,8 +1,5 @@
 using System.Linq;
 using CentralServer;
-using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell.Properties;
-using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -26,22 +23,14 @@ namespace Garvanex.Shell.Views.Common
                 .Cast<IResource>()
                 .ToList();
 
-            var model = new SingleItemSelectorViewModel<IResource>(channels)
-            {
-                Caption = Resources.Utils_SelectResource_Caption
-            };
             var currentId = resourceId;
-            model.Current = model.Items.FirstOrDefault(x => x.Id == currentId);
-
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = Resources.Utils_SelectResource_TableCaption } })
+            var channel = channels.FirstOrDefault(x => x.Id == currentId);
+            if (!SelectOneResource(ref channel, channels))
             {
-                if (!(bool)DialogUtils.ShowDialogView(view) || model.Current == null)
-                {
-                    return false;
-                }
+                return false;
             }
 
-            resourceId = model.Current.Id;
+            resourceId = channel.Id;
             return true;
         }
 

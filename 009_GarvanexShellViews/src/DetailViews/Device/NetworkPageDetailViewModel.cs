@@ -11,15 +11,10 @@ namespace Garvanex.Shell.Views.DetailViews.Device
     /// new password. The stored password is never shown; it is written only while IsSetPassword is
     /// on, which is always the case for a new device.
     /// </summary>
-    public class NetworkPageDetailViewModel : GarvanexPageViewModel, ICSObjectPageViewModel
+    public class NetworkPageDetailViewModel : DeviceCredentialsPageViewModel, ICSObjectPageViewModel
     {
         private string _host;
         private int _port;
-        private string _username;
-        private bool _isSetPassword;
-        private string _password;
-        private string _password2;
-        private bool _isNew;
 
         public NetworkPageDetailViewModel()
         {
@@ -29,8 +24,7 @@ namespace Garvanex.Shell.Views.DetailViews.Device
                 x => Resources.GenericValidation_Field_NotValidPort_ErrorFormat);
             // Password2 is compared only while the view lets the user enter it twice; the network
             // view asks once and the RTSP import fills both.
-            AddValidationRule(() => Password2, () => this, x => !x.IsSetPassword || x.Password2 == null || x.Password == x.Password2,
-                x => Resources.GenericValidation_Field_NotValid_ErrorFormat);
+            AddPassword2ValidationRule();
         }
 
         [NotifyPropertyChanged(false)]
@@ -47,6 +41,42 @@ namespace Garvanex.Shell.Views.DetailViews.Device
         {
             get => _port;
             set => SetField2(ref _port, value);
+        }
+
+        public void Load(ICSObject resource, ObjectResult response)
+        {
+            var device = (CentralServer.Device)resource;
+            Host = device.Host;
+            Port = device.Port;
+            LoadCredentials(device);
+        }
+
+        public void Save(ICSObject resource, UpdateRequest request)
+        {
+            var device = (CentralServer.Device)resource;
+            device.Host = Host?.Trim();
+            device.Port = Port;
+            SaveCredentials(device);
+        }
+    }
+
+    /// <summary>
+    /// Login name and new password shared by the network and address pages of the device dialog.
+    /// The stored password is never shown; it is written only while IsSetPassword is on, which is
+    /// always the case for a new device.
+    /// </summary>
+    public abstract class DeviceCredentialsPageViewModel : GarvanexPageViewModel
+    {
+        private string _username;
+        private bool _isSetPassword;
+        private string _password;
+        private string _password2;
+        private bool _isNew;
+
+        protected void AddPassword2ValidationRule()
+        {
+            AddValidationRule(() => Password2, () => this, x => !x.IsSetPassword || x.Password2 == null || x.Password == x.Password2,
+                x => Resources.GenericValidation_Field_NotValid_ErrorFormat);
         }
 
         [NotifyPropertyChanged(false)]
@@ -89,12 +119,9 @@ namespace Garvanex.Shell.Views.DetailViews.Device
         /// </summary>
         public bool IsNew => _isNew;
 
-        public void Load(ICSObject resource, ObjectResult response)
+        protected void LoadCredentials(CentralServer.Device device)
         {
-            var device = (CentralServer.Device)resource;
             _isNew = device.IsNew();
-            Host = device.Host;
-            Port = device.Port;
             Username = device.LoginName;
             IsSetPassword = _isNew;
             Password = null;
@@ -104,11 +131,8 @@ namespace Garvanex.Shell.Views.DetailViews.Device
             UpdateState();
         }
 
-        public void Save(ICSObject resource, UpdateRequest request)
+        protected void SaveCredentials(CentralServer.Device device)
         {
-            var device = (CentralServer.Device)resource;
-            device.Host = Host?.Trim();
-            device.Port = Port;
             device.LoginName = Username;
             if (IsSetPassword)
             {

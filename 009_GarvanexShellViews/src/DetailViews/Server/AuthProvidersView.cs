@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using System.Windows.Input;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Helpers;
@@ -14,50 +15,25 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 	/// Shows an <see cref="AuthProvidersViewModel"/>: the providers in a grid (title, kind and
 	/// whether they are on) with Enable/Disable and Remove buttons above it.
 	/// </summary>
-	public class AuthProvidersView : GarvanexXtraView
+	public class AuthProvidersView : CommandGridView
 	{
-		private readonly GarvanexGridControl _grid;
-		private readonly GarvanexGridView _gridView;
-		private readonly GridViewHandler _gridViewHandler;
 		private readonly GarvanexSimpleButton _toggleEnabled;
 		private readonly GarvanexSimpleButton _remove;
 
 		public AuthProvidersView()
-		{
-			_gridView = new GarvanexGridView { Name = "_gridView" };
-			_grid = new GarvanexGridControl { Name = "_grid", Dock = DockStyle.Fill, MainView = _gridView };
-			_grid.ViewCollection.Add(_gridView);
-			_gridView.GridControl = _grid;
-			_gridView.DefaultUi();
-			new GridViewBinder(_gridView)
+			: base(b => b
 				.AddColumn(c => c.NewTextColumn<AuthProviderItem, string>(Resources.ResourceView_TitleColumn_Caption, 300, x => x.Title))
 				.AddColumn(c => c.NewColumn<AuthProviderItem, OAuth2AuthProvider.ProviderTypes>(Resources.AuthProvidersView_ProviderTypeColumn_Caption, 150, x => x.ProviderType)
 					.FormatWith(Globals.Formatters.EnumDisplayNameFormatter))
-				.AddColumn(c => c.NewTextColumn<AuthProviderItem, string>(Resources.AuthProvidersView_EnabledColumn_Caption, 80, x => x.State));
-			_gridView.SingleSelect().Readonly();
-			_gridViewHandler = new GridViewHandler(_gridView);
-
-			_toggleEnabled = new GarvanexSimpleButton { AutoSize = true, Name = "_toggleEnabled", Text = Resources.AuthProvidersView_EnableDisable };
-			_remove = new GarvanexSimpleButton { AutoSize = true, Name = "_remove", Text = Resources.AuthProvidersView_Remove };
-			var buttons = new FlowLayoutPanel { Name = "_buttons", Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(6) };
-			buttons.Controls.Add(_toggleEnabled);
-			buttons.Controls.Add(_remove);
-
-			Controls.Add(_grid);
-			Controls.Add(buttons);
-			Name = "AuthProvidersView";
-			Size = new Size(520, 320);
-			ViewModelType = typeof(AuthProvidersViewModel);
-
-			_gridView.DoubleClick += GridView_DoubleClick;
-		}
-
-		private void GridView_DoubleClick(object sender, EventArgs e)
+				.AddColumn(c => c.NewTextColumn<AuthProviderItem, string>(Resources.AuthProvidersView_EnabledColumn_Caption, 80, x => x.State)))
 		{
-			var viewModel = (AuthProvidersViewModel)ViewModel;
-			if (viewModel != null && viewModel.ToggleEnabledCommand.CanExecute(null))
-				viewModel.ToggleEnabledCommand.Execute(null);
+			_toggleEnabled = AddButton("_toggleEnabled", Resources.AuthProvidersView_EnableDisable);
+			_remove = AddButton("_remove", Resources.AuthProvidersView_Remove);
+			Name = "AuthProvidersView";
+			ViewModelType = typeof(AuthProvidersViewModel);
 		}
+
+		protected override ICommand DoubleClickCommand => ((AuthProvidersViewModel)ViewModel).ToggleEnabledCommand;
 
 		protected override void BindViewModel()
 		{
@@ -66,6 +42,56 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 			_grid.DataSource = viewModel.Providers.Items;
 			ControlBindings.AddCommandBinding(_toggleEnabled, viewModel.ToggleEnabledCommand);
 			ControlBindings.AddCommandBinding(_remove, viewModel.RemoveCommand);
+		}
+	}
+
+	/// <summary>
+	/// A read-only, single-select grid filling the view with a row of command buttons above it;
+	/// a double click on a row runs <see cref="DoubleClickCommand"/>.
+	/// </summary>
+	public abstract class CommandGridView : GarvanexXtraView
+	{
+		protected readonly GarvanexGridControl _grid;
+		private readonly GarvanexGridView _gridView;
+		protected readonly GridViewHandler _gridViewHandler;
+		private readonly FlowLayoutPanel _buttons;
+
+		protected CommandGridView(Action<GridViewBinder> addColumns)
+		{
+			_gridView = new GarvanexGridView { Name = "_gridView" };
+			_grid = new GarvanexGridControl { Name = "_grid", Dock = DockStyle.Fill, MainView = _gridView };
+			_grid.ViewCollection.Add(_gridView);
+			_gridView.GridControl = _grid;
+			_gridView.DefaultUi();
+			addColumns(new GridViewBinder(_gridView));
+			_gridView.SingleSelect().Readonly();
+			_gridViewHandler = new GridViewHandler(_gridView);
+
+			_buttons = new FlowLayoutPanel { Name = "_buttons", Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(6) };
+
+			Controls.Add(_grid);
+			Controls.Add(_buttons);
+			Size = new Size(520, 320);
+
+			_gridView.DoubleClick += GridView_DoubleClick;
+		}
+
+		/// <summary>
+		/// The command of the bound view model that a double click on a row runs.
+		/// </summary>
+		protected abstract ICommand DoubleClickCommand { get; }
+
+		protected GarvanexSimpleButton AddButton(string name, string text)
+		{
+			var button = new GarvanexSimpleButton { AutoSize = true, Name = name, Text = text };
+			_buttons.Controls.Add(button);
+			return button;
+		}
+
+		private void GridView_DoubleClick(object sender, EventArgs e)
+		{
+			if (ViewModel != null && DoubleClickCommand.CanExecute(null))
+				DoubleClickCommand.Execute(null);
 		}
 
 		protected override void UnbindViewModel()

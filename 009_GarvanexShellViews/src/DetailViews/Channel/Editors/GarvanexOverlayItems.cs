@@ -50,8 +50,8 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         public System.Windows.Point[] RelativePoints
         {
-            get => Points.Select(x => x.ToRelative(SceneData.Bounds.Size)).ToArray();
-            set => Points = value.Select(x => x.ToAbsolute(SceneData.Bounds.Size)).ToArray();
+            get => this.GetRelativePoints();
+            set => this.SetRelativePoints(value);
         }
 
         public IUiProperties GetUiProperties() => _uiProperties;
@@ -87,8 +87,8 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         public System.Windows.Point[] RelativePoints
         {
-            get => Points.Select(x => x.ToRelative(SceneData.Bounds.Size)).ToArray();
-            set => Points = value.Select(x => x.ToAbsolute(SceneData.Bounds.Size)).ToArray();
+            get => this.GetRelativePoints();
+            set => this.SetRelativePoints(value);
         }
 
         public IUiProperties GetUiProperties() => _uiProperties;
@@ -124,14 +124,14 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         public SD.Vector2 RelativeLocation
         {
-            get => Location.ToRelative(SceneData.Bounds.Size).ToVector2();
-            set => Location = value.ToPoint().ToAbsolute(SceneData.Bounds.Size);
+            get => this.GetRelativeLocation();
+            set => this.SetRelativeLocation(value);
         }
 
         public SD.Size2F RelativeSize
         {
-            get => Size.ToRelative(SceneData.Bounds.Size).ToSize2F();
-            set => Size = new System.Windows.Size(value.Width, value.Height).ToAbsolute(SceneData.Bounds.Size);
+            get => this.GetRelativeSize();
+            set => this.SetRelativeSize(value);
         }
 
         public IUiProperties GetUiProperties() => _uiProperties;
@@ -169,8 +169,8 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         public System.Windows.Point[] RelativePoints
         {
-            get => Points.Select(x => x.ToRelative(SceneData.Bounds.Size)).ToArray();
-            set => Points = value.Select(x => x.ToAbsolute(SceneData.Bounds.Size)).ToArray();
+            get => this.GetRelativePoints();
+            set => this.SetRelativePoints(value);
         }
 
         public SD.Vector2 RelativeLocation => Location.ToRelative(SceneData.Bounds.Size).ToVector2();
@@ -185,9 +185,59 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
     }
 
     /// <summary>
+    /// Frame-relative (0..1) views of the geometry of the overlay items.
+    /// </summary>
+    internal static class GarvanexRelativeGeometry
+    {
+        public static System.Windows.Point[] GetRelativePoints(this VideoOverlayShapeItem item) =>
+            item.Points.Select(x => x.ToRelative(item.SceneData.Bounds.Size)).ToArray();
+
+        public static void SetRelativePoints(this VideoOverlayShapeItem item, System.Windows.Point[] value) =>
+            item.Points = value.Select(x => x.ToAbsolute(item.SceneData.Bounds.Size)).ToArray();
+
+        public static SD.Vector2 GetRelativeLocation(this VideoOverlayRectangleItem item) =>
+            item.Location.ToRelative(item.SceneData.Bounds.Size).ToVector2();
+
+        public static void SetRelativeLocation(this VideoOverlayRectangleItem item, SD.Vector2 value) =>
+            item.Location = value.ToPoint().ToAbsolute(item.SceneData.Bounds.Size);
+
+        public static SD.Size2F GetRelativeSize(this VideoOverlayRectangleItem item) =>
+            item.Size.ToRelative(item.SceneData.Bounds.Size).ToSize2F();
+
+        public static void SetRelativeSize(this VideoOverlayRectangleItem item, SD.Size2F value) =>
+            item.Size = new System.Windows.Size(value.Width, value.Height).ToAbsolute(item.SceneData.Bounds.Size);
+    }
+
+    /// <summary>
+    /// A box over the video whose place and size are also given relative to the frame.
+    /// </summary>
+    internal abstract class GarvanexRelativeRectangle : OverlayRectangle
+    {
+        protected GarvanexRelativeRectangle()
+        {
+        }
+
+        protected GarvanexRelativeRectangle(GarvanexRelativeRectangle other) : base(other)
+        {
+        }
+
+        public SD.Vector2 RelativeLocation
+        {
+            get => this.GetRelativeLocation();
+            set => this.SetRelativeLocation(value);
+        }
+
+        public SD.Size2F RelativeSize
+        {
+            get => this.GetRelativeSize();
+            set => this.SetRelativeSize(value);
+        }
+    }
+
+    /// <summary>
     /// The box in which the lines of a data source (a POS terminal) are shown over the video.
     /// </summary>
-    internal class GarvanexPosOutput : OverlayRectangle, IUiPropertiesProvider
+    internal class GarvanexPosOutput : GarvanexRelativeRectangle, IUiPropertiesProvider
     {
         private IUiProperties _uiProperties;
 
@@ -215,18 +265,6 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         public System.Drawing.Color TextColor { get; set; } = System.Drawing.Color.White;
 
-        public SD.Vector2 RelativeLocation
-        {
-            get => Location.ToRelative(SceneData.Bounds.Size).ToVector2();
-            set => Location = value.ToPoint().ToAbsolute(SceneData.Bounds.Size);
-        }
-
-        public SD.Size2F RelativeSize
-        {
-            get => Size.ToRelative(SceneData.Bounds.Size).ToSize2F();
-            set => Size = new System.Windows.Size(value.Width, value.Height).ToAbsolute(SceneData.Bounds.Size);
-        }
-
         public IUiProperties GetUiProperties() => _uiProperties;
 
         public void SetUiProperties(IUiProperties properties) => _uiProperties = properties;
@@ -237,7 +275,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
     /// <summary>
     /// The largest object the detector follows, drawn as a box over the video.
     /// </summary>
-    internal class GarvanexMaximumObjectSizeRectangle : OverlayRectangle
+    internal class GarvanexMaximumObjectSizeRectangle : GarvanexRelativeRectangle
     {
         public GarvanexMaximumObjectSizeRectangle()
         {
@@ -245,18 +283,6 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         public GarvanexMaximumObjectSizeRectangle(GarvanexMaximumObjectSizeRectangle other) : base(other)
         {
-        }
-
-        public SD.Vector2 RelativeLocation
-        {
-            get => Location.ToRelative(SceneData.Bounds.Size).ToVector2();
-            set => Location = value.ToPoint().ToAbsolute(SceneData.Bounds.Size);
-        }
-
-        public SD.Size2F RelativeSize
-        {
-            get => Size.ToRelative(SceneData.Bounds.Size).ToSize2F();
-            set => Size = new System.Windows.Size(value.Width, value.Height).ToAbsolute(SceneData.Bounds.Size);
         }
 
         public override object Clone() => new GarvanexMaximumObjectSizeRectangle(this);

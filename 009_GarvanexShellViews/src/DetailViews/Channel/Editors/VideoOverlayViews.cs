@@ -113,10 +113,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
             AddTool("Zone", new HardCommand(() => analytics.AddPolygon(center)));
             AddTool("Line", new HardCommand(() => analytics.AddPolyline(center)));
             AddTool("Delete", analytics.DeleteCommand);
-            foreach (var command in analytics.ListCommands)
-            {
-                AddTool(command.Text, command);
-            }
+            RebuildCommands(analytics);
             analytics.ListCommands.ListChanged += (s, e) => RebuildCommands(analytics);
         }
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
-using Garvanex.Infrastructure.Bindings;
-using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -28,23 +26,15 @@ namespace Garvanex.Shell.Views.Common
         public static bool SelectAddableResource(ref IResource resource, string caption, string tableCaption,
             Func<IEnumerable<IResource>> getResources, IResource defaultResource)
         {
-            var items = defaultResource != null ? new[] { defaultResource }.Concat(getResources()) : getResources();
-            var model = new SingleItemSelectorViewModel<IResource>(items.ToList())
+            // The shared picker writes the viewer's current item back even on cancel; the map
+            // editors keep their value unless a resource was taken.
+            var picked = resource;
+            if (!SelectAddableResource(ref picked, caption, tableCaption, getResources, defaultResource, null, false, null) || picked == null)
             {
-                Caption = caption
-            };
-            var currentId = resource?.Id;
-            model.Current = model.Items.FirstOrDefault(x => x.Id == currentId);
-
-            using (var view = new ViewWrapper { View = new ResourceView { ViewModel = model, TableCaption = tableCaption } })
-            {
-                if (!(bool)DialogUtils.ShowDialogView(view) || model.Current == null)
-                {
-                    return false;
-                }
+                return false;
             }
 
-            resource = model.Current;
+            resource = picked;
             return true;
         }
     }
