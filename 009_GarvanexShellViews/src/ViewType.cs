@@ -36,6 +36,8 @@ namespace Garvanex.Shell.Views
 
         Layouts,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.ExternalServices.ExternalServicesTableView))]
         ExternalServices,
 
         DataChannels,

@@ -27,7 +27,7 @@ namespace DevExpress.XtraGrid
         protected override void InsertItem(int index, BaseView item) { if (!Contains(item)) base.InsertItem(index, item); }
     }
 
-    public class GridControl : Control
+    public class GridControl : Control, System.ComponentModel.ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
         internal readonly DataGridView Grid = new DataGridView
@@ -76,6 +76,9 @@ namespace DevExpress.XtraGrid
         public void RefreshDataSource() => MainView?.RefreshData();
         public void BeginUpdate() => _updateCount++;
         public void EndUpdate() { if (_updateCount > 0 && --_updateCount == 0) MainView?.RefreshData(); }
+        // Designer code brackets the grid's setup with BeginInit/EndInit.
+        public void BeginInit() => BeginUpdate();
+        public void EndInit() => EndUpdate();
         internal bool IsUpdateLocked => _updateCount > 0;
 
         protected override void Dispose(bool disposing)
@@ -129,6 +132,7 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
 
         public bool Visible
         {
@@ -255,7 +259,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
 
-    public class ColumnView : BaseView
+    public class ColumnView : BaseView, System.ComponentModel.ISupportInitialize
     {
         sealed class Entry
         {
@@ -483,6 +487,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate() => EndSort();
         public void BeginUpdate() => BeginSort();
         public void EndUpdate() => EndSort();
+        public void BeginInit() => BeginSort();
+        public void EndInit() => EndSort();
         public void ClearSorting() { BeginSort(); try { foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; } finally { EndSort(); } }
 
         // ---- focus and selection ----------------------------------------------------------------------------
@@ -647,7 +653,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 {
                     var c = (GridColumn)column.Tag;
                     column.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
-                    column.Width = Math.Max(c.Width, 2);
+                    column.Width = Math.Max(c.Width, column.MinimumWidth);
                     column.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
                     column.Resizable = c.OptionsColumn.FixedWidth || !c.OptionsColumn.AllowSize ? DataGridViewTriState.False : DataGridViewTriState.True;
                     column.AutoSizeMode = c.OptionsColumn.FixedWidth ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.NotSet;
@@ -655,6 +661,8 @@ namespace DevExpress.XtraGrid.Views.Base
                     column.HeaderCell.SortGlyphDirection = c.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : c.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                     if (c.AppearanceHeader.Options.UseTextOptions)
                         column.HeaderCell.Style.Alignment = (DataGridViewContentAlignment)c.AppearanceHeader.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
+                    if (c.AppearanceCell.Options.UseTextOptions)
+                        column.DefaultCellStyle.Alignment = (DataGridViewContentAlignment)c.AppearanceCell.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
                 }
                 g.RowCount = _entries.Count;
                 g.Invalidate();

@@ -214,6 +214,8 @@ namespace Garvanex.Shell.Properties
         public static string DoorEditor_DefaultTitle => ResourceManager.GetString("DoorEditor_DefaultTitle", Culture);
         public static string DoorEditor_SelectAddableResource_Caption => ResourceManager.GetString("DoorEditor_SelectAddableResource_Caption", Culture);
         public static string Door_System_Id_ColumnCaption => ResourceManager.GetString("Door_System_Id_ColumnCaption", Culture);
+        public static string DraroDexEventsPageView_Apply => ResourceManager.GetString("DraroDexEventsPageView_Apply", Culture);
+        public static string DraroDexEventsPageView_Cancel => ResourceManager.GetString("DraroDexEventsPageView_Cancel", Culture);
         public static string DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text => ResourceManager.GetString("DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text", Culture);
         public static string EdgeDetailView_AdjustTime => ResourceManager.GetString("EdgeDetailView_AdjustTime", Culture);
         public static string EdgeDetailView_ImmediatePlay => ResourceManager.GetString("EdgeDetailView_ImmediatePlay", Culture);
@@ -248,6 +250,8 @@ namespace Garvanex.Shell.Properties
         public static string ExternalServiceEventsAndActionsPageView_TypeColumn => ResourceManager.GetString("ExternalServiceEventsAndActionsPageView_TypeColumn", Culture);
         public static string ExternalServiceFilterView_Text => ResourceManager.GetString("ExternalServiceFilterView_Text", Culture);
         public static string ExternalServiceTargetsView_Text => ResourceManager.GetString("ExternalServiceTargetsView_Text", Culture);
+        public static string ExternalServiceView_Details => ResourceManager.GetString("ExternalServiceView_Details", Culture);
+        public static string ExternalServiceView_Events => ResourceManager.GetString("ExternalServiceView_Events", Culture);
         public static string FailoverView_FailoverCluster_Caption => ResourceManager.GetString("FailoverView_FailoverCluster_Caption", Culture);
         public static string FieldMenu_InsertField => ResourceManager.GetString("FieldMenu_InsertField", Culture);
         public static string FileOpen_Filter_JSON => ResourceManager.GetString("FileOpen_Filter_JSON", Culture);

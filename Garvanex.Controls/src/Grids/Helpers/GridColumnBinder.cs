@@ -59,6 +59,21 @@ namespace Garvanex.Controls.Grids.Helpers
         }
 
         /// <summary>
+        /// Aligns the column's values, and its caption too when <paramref name="header"/> is set.
+        /// </summary>
+        public GridColumnBinder AlignText(HorzAlignment alignment, bool header = false)
+        {
+            GridColumn.AppearanceCell.Options.UseTextOptions = true;
+            GridColumn.AppearanceCell.TextOptions.HAlignment = alignment;
+            if (header)
+            {
+                GridColumn.AppearanceHeader.Options.UseTextOptions = true;
+                GridColumn.AppearanceHeader.TextOptions.HAlignment = alignment;
+            }
+            return this;
+        }
+
+        /// <summary>
         /// Shows the values as their plain text (no formatter).
         /// </summary>
         public GridColumnBinder FormatAsText()

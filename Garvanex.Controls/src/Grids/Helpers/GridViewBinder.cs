@@ -62,9 +62,9 @@ namespace Garvanex.Controls.Grids.Helpers
         /// <summary>
         /// A column bound to the row property the selector names.
         /// </summary>
-        public GridColumnBinder NewColumn<TItem, TValue>(GridColumnType type, string caption, int width, Expression<Func<TItem, TValue>> selector)
+        public GridColumnBinder NewColumn<TItem, TValue>(GridColumnType type, string caption, int width, Expression<Func<TItem, TValue>> bindingExp)
         {
-            var column = new GridColumn { FieldName = GetPath(selector), Caption = caption ?? string.Empty, Width = width, Visible = true };
+            var column = new GridColumn { FieldName = GetPath(bindingExp), Caption = caption ?? string.Empty, Width = width, Visible = true };
             return CreateBinder(column, type, typeof(TValue));
         }
 
@@ -107,9 +107,15 @@ namespace Garvanex.Controls.Grids.Helpers
             return NewColumn(GridColumnType.Text, GetPath(selector), 75, selector);
         }
 
-        public GridColumnBinder NewTextColumn<TItem, TValue>(string caption, int width, Expression<Func<TItem, TValue>> selector)
+        /// <summary>
+        /// A text column bound to the row property; <paramref name="colName"/> names the column.
+        /// </summary>
+        public GridColumnBinder NewTextColumn<TItem, TValue>(string caption = null, int width = 100, Expression<Func<TItem, TValue>> bindingExp = null, string colName = null)
         {
-            return NewColumn(GridColumnType.Text, caption, width, selector);
+            var binder = NewColumn(GridColumnType.Text, caption, width, bindingExp);
+            if (colName != null)
+                binder.GridColumn.Name = colName;
+            return binder;
         }
 
         public GridColumnBinder NewTextColumn(string caption, int width = 100, UnboundColumnType unboundColumnType = UnboundColumnType.Object)
@@ -120,12 +126,12 @@ namespace Garvanex.Controls.Grids.Helpers
         /// <summary>
         /// An empty column taking the remaining width.
         /// </summary>
-        public GridColumnBinder NewFillerColumn(int width = 0, string name = "_filler")
+        public GridColumnBinder NewFillerColumn(int width = 0, string colName = "_filler")
         {
             var column = new GridColumn
             {
-                FieldName = name,
-                Name = name,
+                FieldName = colName,
+                Name = colName,
                 Caption = string.Empty,
                 Width = width,
                 UnboundType = UnboundColumnType.String,

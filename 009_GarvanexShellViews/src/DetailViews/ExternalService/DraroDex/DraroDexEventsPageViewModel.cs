@@ -13,7 +13,6 @@ using Garvanex.Infrastructure.Serialization;
 using Garvanex.Infrastructure.Utililities;
 using CSDraroDexSerialization::DraroDex.Serialization;
 using CentralServer;
-using DataBinding = Garvanex.Infrastructure.Bindings.DataBinding;
 
 namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
 {

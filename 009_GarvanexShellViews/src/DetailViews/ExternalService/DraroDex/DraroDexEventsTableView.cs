@@ -4,6 +4,7 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Views.TableViews;
 using System;
+using DraroDex.Serialization;
 using System.Collections.Generic;
 using DevExpress.Utils;
 

@@ -1,4 +1,5 @@
 using System;
+using DraroDex.Serialization;
 using System.Linq;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Validation;
