@@ -119,7 +119,7 @@ namespace Garvanex.Data
         public bool Reset { get; }
     }
 
-    public static class Utils
+    internal static class Utils
     {
         private static int _cookie;
 

@@ -44,6 +44,10 @@ namespace Garvanex.Shell.Views
 
         [ViewCategory(CategoryType.EventsActions)]
         [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
-        BookmarkEscalationRules
+        BookmarkEscalationRules,
+
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.DataSources.DataSourcesTableView))]
+        DataSources
     }
 }

@@ -16,6 +16,11 @@ namespace CentralServer
         }
 
         /// <summary>
+        /// Adds the object to the map of its class, replacing one with the same id.
+        /// </summary>
+        public static void AddItem(this EntitySet entitySet, ICSObject item) => entitySet.Add(item);
+
+        /// <summary>
         /// The map of <paramref name="type"/>, or null when the set holds none.
         /// </summary>
         public static IReadOnlyEntityMap GetValueOrDefault(this IReadOnlyEntitySet entitySet, Type type)

@@ -436,6 +436,8 @@ namespace Garvanex.Shell.Properties
         public static string ImportCertificateDialogViewModel_Select_certificate_file => ResourceManager.GetString("ImportCertificateDialogViewModel_Select_certificate_file", Culture);
         public static string ImportCertificateDialogViewModel_Select_private_key_file => ResourceManager.GetString("ImportCertificateDialogViewModel_Select_private_key_file", Culture);
         public static string ImportDigitalCertificateDialogViewModel_Caption => ResourceManager.GetString("ImportDigitalCertificateDialogViewModel_Caption", Culture);
+        public static string ImportExportView_Database_Format => ResourceManager.GetString("ImportExportView_Database_Format", Culture);
+        public static string ImportExportView_DataSourceProfile_Format => ResourceManager.GetString("ImportExportView_DataSourceProfile_Format", Culture);
         public static string IndicatorEditor_SelectAddableResource_Caption => ResourceManager.GetString("IndicatorEditor_SelectAddableResource_Caption", Culture);
         public static string InputsConfigurationView_Enabled_Column => ResourceManager.GetString("InputsConfigurationView_Enabled_Column", Culture);
         public static string InputsConfigurationView_Title_Column => ResourceManager.GetString("InputsConfigurationView_Title_Column", Culture);

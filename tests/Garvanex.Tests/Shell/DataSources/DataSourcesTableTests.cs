@@ -1,0 +1,147 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell;
+using Garvanex.Shell.Views;
+using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.TableViews.Configuration.DataSources;
+using Garvanex.Shell.Views.TableViews.Configuration.DataSources.ImportExport;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell.DataSources
+{
+    /// <summary>
+    /// The Data sources table, logged in to the central-server stand-in. The stand-in's licence has no
+    /// PosData feature, which keeps the table off; the test starts behind that check.
+    /// </summary>
+    public class DataSourcesTableTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public DataSourcesTableTests(CentralServerHostFixture host)
+        {
+            _host = host;
+            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
+            var settings = Globals.ConsoleApplication.Settings;
+            settings.Host = "127.0.0.1";
+            settings.Port = _host.Port;
+            settings.UserName = "admin";
+        }
+
+        private static T FindControl<T>(Control parent) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (child is T found)
+                    return found;
+                var inner = FindControl<T>(child);
+                if (inner != null)
+                    return inner;
+            }
+
+            return null;
+        }
+
+        private static void Refresh(DataSourcesTableViewModel viewModel)
+        {
+            var refresh = viewModel.RefreshAsync();
+            while (!refresh.IsCompleted)
+                Application.DoEvents();
+            Assert.True(refresh.Result);
+        }
+
+        /// <summary>
+        /// Answers the file dialog the client opens (a window of WinForms itself) with the path.
+        /// </summary>
+        private static Timer AnswerFileDialog(string path)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Assembly == typeof(Form).Assembly && x.GetType() != typeof(Form) && x.Visible);
+                var name = form?.Controls.Cast<Control>().SelectMany(Flatten).OfType<ComboBox>().FirstOrDefault(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown);
+                if (name == null)
+                    return;
+                timer.Stop();
+                name.Text = path;
+                ((Button)form.AcceptButton).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static System.Collections.Generic.IEnumerable<Control> Flatten(Control control)
+        {
+            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Flatten));
+        }
+
+        [Fact]
+        public void A_data_source_profile_is_exported_to_a_file_and_imported_back()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "garvanex-data-source-" + Guid.NewGuid().ToString("N") + ".json");
+            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
+            {
+                // Profile and database, both ticked: OK.
+                if (e.Form.Controls.Find("ImportExportView", true).Any())
+                {
+                    e.Cancel = true;
+                    e.Form.DialogResult = DialogResult.OK;
+                }
+            };
+            using (var login = new LoginView(Globals.ConsoleApplication.Settings))
+            {
+                login.Controls.Find("Password", true).Single().Text = "admin";
+                login.LogIn();
+                var form = Program.CreateMainForm(login.Session);
+                DialogUtils.DialogShowing += answer;
+                try
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    var main = Globals.GetMainView().MainViewModel;
+                    Assert.True(main.NavBarItems.ContainsKey(ViewType.DataSources));
+                    main.NavigationViewType = ViewType.DataSources;
+                    Application.DoEvents();
+                    var viewModel = (DataSourcesTableViewModel)FindControl<DataSourcesTableView>(form).ViewModel;
+                    Assert.False(viewModel.IsEnabled);
+                    viewModel.IsEnabled = true;
+                    Refresh(viewModel);
+
+                    viewModel.SetSelectedItems(viewModel.Items.Where(x => x.Title == "POS receipts").ToList());
+                    using (AnswerFileDialog(path))
+                        viewModel.Actions.Single(x => x.Text == "Export").Execute(null);
+                    Assert.True(Garvanex.Shell.Views.TableViews.Configuration.DataSources.Helpers.TryDeserializeConfigurationExport(File.ReadAllText(path), out var exported));
+                    Assert.Equal(new[] { "POS receipts", "POS history" }, exported.Cast<IResource>().Select(x => x.Title));
+                    Assert.Equal("RECEIPT", ((DataSourceProfile)exported[0]).GetConfigAsPos().Rules[0].Text);
+
+                    using (AnswerFileDialog(path))
+                        viewModel.Actions.Single(x => x.Text == "Import").Execute(null);
+                    for (var i = 0; i < 100 && !viewModel.Items.Any(x => x.Title == "POS receipts (2)"); i++)
+                    {
+                        System.Threading.Thread.Sleep(50);
+                        Application.DoEvents();
+                    }
+
+                    var profile = (DataSourceProfile)viewModel.Items.Single(x => x.Title == "POS receipts (2)").Resource;
+                    var database = (TimeSeriesDatabase)viewModel.Items.Single(x => x.Title == "POS history (2)").Resource;
+                    // The copy points at the imported database, which arrives disabled.
+                    Assert.Equal(database.Id, profile.DatabaseId);
+                    Assert.False(database.IsEnabled);
+                    Assert.Equal("TOTAL", profile.GetConfigAsPos().Rules[1].Text);
+                }
+                finally
+                {
+                    DialogUtils.DialogShowing -= answer;
+                    File.Delete(path);
+                    Globals.CloseCurrentSession();
+                    form.Dispose();
+                    Globals.Reset();
+                }
+            }
+        }
+    }
+}
