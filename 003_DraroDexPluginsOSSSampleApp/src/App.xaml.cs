@@ -13,7 +13,10 @@ namespace DraroDex.Plugins.OSS.SampleApp
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
-            var mainWindow = new SampleAppView { DataContext = new SampleAppViewModel() };
+            // The view model first: it hands the sample data to DraroDexFactory, which the setup
+            // view's own view models read while the window is being built.
+            var viewModel = new SampleAppViewModel();
+            var mainWindow = new SampleAppView { DataContext = viewModel };
             MainWindow = mainWindow;
             mainWindow.Show();
         }

@@ -30,6 +30,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
         /// <summary>Section name of the custom (user defined) alarms in system/info.</summary>
         private const string CustomSection = "custom";
 
+        /// <summary>The server that local mode's sample cameras and results belong to.</summary>
+        public const string LocalServerName = "Local Server";
+        public const string LocalServerId = "9999";
+
         public delegate void AIAppDataChangedEventHandler(List<DataItem> data, Constants.LPRDataType type);
 
         /// <summary>Raised when the LPR brand/model list of the AI servers has been read.</summary>
@@ -159,28 +163,26 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     foreach (var serverItem in serverItems)
                     {
                         server.ServerId = serverItem.ServerId;
-                        foreach (var camera in serverItem.Cameras ?? new List<CamerasInfoItem>())
-                        {
-                            if ("false".Equals(camera.IsEnabled, StringComparison.OrdinalIgnoreCase))
-                            {
-                                continue;
-                            }
-                            server.CameraInfo.Add(new CameraViewModel
-                            {
-                                ServerId = serverItem.ServerId,
-                                ServerName = connection.ServerName,
-                                CameraId = camera.CameraId,
-                                CameraName = camera.CameraName,
-                                CameraIP = camera.CameraIP,
-                                CameraModel = camera.CameraModel,
-                                Capability = camera.AICapability ?? new List<string>(),
-                                LocationInfo = camera.AILocationInfo ?? new List<string>(),
-                                PhotoSupportedMatching = camera.ImageMatching ?? new List<string>(),
-                                FreeTextMatching = camera.FreeTextMatching
-                            });
-                        }
+                        AddCameras(server, serverItem.Cameras);
                     }
                     applications.AddRange(server.CameraInfo.SelectMany(c => c.Capability).Select(c => c.ToLower()));
+                }
+
+                // In local mode the host hands over sample cameras (CallBack.SetLocalModeCameras)
+                // instead of AI servers: they form the one connected server the sample results name.
+                if (DraroDexFactory.IsLocalMode)
+                {
+                    var localServer = new ServerViewModel
+                    {
+                        ServerName = LocalServerName,
+                        ServerId = LocalServerId,
+                        IsConnected = true,
+                        ServerType = Constants.ServerType.AIServer,
+                        IsExpanded = true
+                    };
+                    AddCameras(localServer, DraroDexFactory.CamerasInfoItems);
+                    servers.Add(localServer);
+                    applications.AddRange(localServer.CameraInfo.SelectMany(c => c.Capability).Select(c => c.ToLower()));
                 }
 
                 AlarmTypes = alarmTypes;
@@ -201,6 +203,31 @@ namespace DraroDex.Plugins.OSS.ViewModels
             catch (Exception ex)
             {
                 Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
+            }
+        }
+
+        /// <summary>Adds the enabled cameras to the server's tree node.</summary>
+        private static void AddCameras(ServerViewModel server, IEnumerable<CamerasInfoItem> cameras)
+        {
+            foreach (var camera in cameras ?? new List<CamerasInfoItem>())
+            {
+                if ("false".Equals(camera.IsEnabled, StringComparison.OrdinalIgnoreCase))
+                {
+                    continue;
+                }
+                server.CameraInfo.Add(new CameraViewModel
+                {
+                    ServerId = server.ServerId,
+                    ServerName = server.ServerName,
+                    CameraId = camera.CameraId,
+                    CameraName = camera.CameraName,
+                    CameraIP = camera.CameraIP,
+                    CameraModel = camera.CameraModel,
+                    Capability = camera.AICapability ?? new List<string>(),
+                    LocationInfo = camera.AILocationInfo ?? new List<string>(),
+                    PhotoSupportedMatching = camera.ImageMatching ?? new List<string>(),
+                    FreeTextMatching = camera.FreeTextMatching
+                });
             }
         }
 

@@ -168,6 +168,8 @@ namespace DraroDex.Plugins.OSS.ViewModels
             // The sections the servers support are shown, the presets of the user are read, the
             // cameras are loaded and every filter reports its changes to this model.
             OnRequestGetServers(PluginWorkspaceType.RecordingSearch);
+            // The camera popup offers the applications the cameras run, as after Clear.
+            CameraSearchModel?.CreateCameraSupportedList(PluginWorkspaceType.RecordingSearch, SystemType.None, null);
             _InterestAreaSearchModel.CameraSearchModel = CameraSearchModel;
             _InterestAreaSearchModel.CameraVisibleChange();
             AddHandlerFilterSearch();
