@@ -650,11 +650,12 @@ namespace AIServer
 
         /// <summary>
         /// Adds one plate, or every row of the base64 CSV the body carries (header-less, in the
-        /// export's columns). Returns the id of the last plate added.
+        /// export's columns; a CSV sent without app_type belongs to the list its field names).
+        /// Returns the id of the last plate added.
         /// </summary>
         public string AddPlates(JObject body)
         {
-            var appType = AppType(body);
+            var appType = string.IsNullOrEmpty((string)body["app_type"]) ? CsvFields.FirstOrDefault(f => !string.IsNullOrEmpty((string)body[f.Value])).Key ?? AppType(body) : AppType(body);
             var csv = (string)body[CsvFields[appType]];
             var rows = new List<JObject>();
             if (!string.IsNullOrEmpty(csv))

@@ -1,11 +1,13 @@
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Request.Common;
 using DraroDex.Plugins.OSS.Domain.Request.MatchingRequest;
+using DraroDex.Plugins.OSS.Domain.Request.Models;
 using DraroDex.Plugins.OSS.Domain.Response.MatchingResponse;
 using DraroDex.Plugins.OSS.Domain.Response.LicensePlateResponse;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
+using DraroDex.Plugins.OSS.Views;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Concurrent;
@@ -14,6 +16,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using static DraroDex.Plugins.OSS.Common.Constants;
 
 namespace DraroDex.Plugins.OSS.ViewModels
@@ -21,7 +24,9 @@ namespace DraroDex.Plugins.OSS.ViewModels
     /// <summary>
     /// The LPR watchlist (section_lpr matching rules) of the AI servers that have LPR cameras:
     /// the rules of every server are read once, the selected server's rules, cameras and plate
-    /// groups are shown. The OCR watchlist does the same on section_genesis.
+    /// groups are shown. The OCR watchlist does the same on section_genesis. Add New puts a rule
+    /// on the selected server's LPR cameras into the form, Save sends the added and changed rules
+    /// (POST or PUT matchinglist), Cancel goes back to what the server holds.
     /// </summary>
     public class LPRWatchlistViewModel : ViewModelBase
     {
@@ -45,6 +50,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         private bool _IsChangedData;
         private bool _IsDetectVehicleAppearance;
         private bool _IsLPRWatchlistPanel = true;
+        private LPRWatchListItem _LPRWatchListItemSelected;
 
         public LPRWatchlistViewModel(List<string> serverList)
         {
@@ -53,6 +59,32 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 _MultiAIServerList = new ObservableCollection<string>(serverList);
             }
             IsChangedData = false;
+            AddNewCommand = new RelayCommand<object>(param => !string.IsNullOrEmpty(AIServerSelectedItem), param => AddNewWatchListItem());
+            SaveCommand = new RelayCommand<object>(param => true, param => SaveDataChanged());
+            CancelCommand = new RelayCommand<object>(param => true, param => CancelDataChanged());
+        }
+
+        public ICommand AddNewCommand { get; set; }
+        public ICommand SaveCommand { get; set; }
+        public ICommand CancelCommand { get; set; }
+
+        /// <summary>The rule the form edits; an edit marks it changed.</summary>
+        public LPRWatchListItem LPRWatchListItemSelected
+        {
+            get { return _LPRWatchListItemSelected; }
+            set
+            {
+                if (_LPRWatchListItemSelected != null)
+                {
+                    _LPRWatchListItemSelected.PropertyChanged -= SelectedItemChanged;
+                }
+                _LPRWatchListItemSelected = value;
+                if (value != null)
+                {
+                    value.PropertyChanged += SelectedItemChanged;
+                }
+                OnPropertyChanged("LPRWatchListItemSelected");
+            }
         }
 
         public ObservableCollection<LPRWatchListItem> LPRWatchListItems
@@ -304,6 +336,126 @@ namespace DraroDex.Plugins.OSS.ViewModels
             model.AvailableCameraText = string.Format("{0} ({1})", Resources.AvailableCameras, cameraCount);
             model.DisplaySelectedCamera(true);
             CameraLPRWatchlistModel = model;
+        }
+
+        private void SelectedItemChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            var item = (LPRWatchListItem)sender;
+            if (e.PropertyName == "ModifiedTextType")
+            {
+                return;
+            }
+            if (!string.IsNullOrEmpty(item.MatchingListID))
+            {
+                item.ModifiedTextType = ModifiedType.Edit.ToString();
+            }
+            IsChangedData = true;
+        }
+
+        /// <summary>A new rule named after the next free number, on every LPR camera of the server.</summary>
+        public void AddNewWatchListItem()
+        {
+            if (LPRWatchListItems.Count > 11)
+            {
+                Utilities.ShowMessageBox(new MessageBoxView(Resources.PeopleWatchlistItemExceedMessage, Resources.VehicleWatchlistSetupTitle, MessageLayoutType.OKLayout));
+                return;
+            }
+            var name = Utilities.GenerateLPRWatchListName(LPRWatchListItems.Count, 0);
+            var item = new LPRWatchListItem
+            {
+                MatchingListName = Utilities.GenerateLPRWatchListName(LPRWatchListItems.Count, LPRWatchListItems.Count(a => a.MatchingListName.StartsWith(name))),
+                MatchingListID = string.Empty,
+                IsEnableNotification = true,
+                IsDisableMatchingItem = true,
+                IsDetectVehicleAppearance = IsDetectVehicleAppearance,
+                MultiAIServerName = AIServerSelectedItem,
+                ModifiedTextType = ModifiedType.AddNew.ToString()
+            };
+            foreach (var camera in CameraLPRWatchlistModel?.CameraModels.Where(c => c.IsVisible) ?? Enumerable.Empty<CameraViewModel>())
+            {
+                item.GroupRuleCameras.Add(new WatchlistCameraItem { CameraId = camera.CameraId, ServerId = camera.ServerId, MultiAIServerName = AIServerSelectedItem });
+            }
+            LPRWatchListItems.Add(item);
+            LPRWatchListItemSelected = item;
+            IsChangedData = true;
+        }
+
+        /// <summary>Sends every added or changed rule of the server and reports the counts.</summary>
+        public void SaveDataChanged()
+        {
+            var changed = LPRWatchListItems.Where(a => !string.IsNullOrEmpty(a.ModifiedTextType) && a.ModifiedTextType != ModifiedType.None.ToString()).ToList();
+            if (changed.Any(a => string.IsNullOrWhiteSpace(a.MatchingListName)))
+            {
+                Utilities.ShowMessageBox(new MessageBoxView(Resources.WatchlistNameCanNotBeEmpty, Resources.VehicleWatchlistSetupTitle, MessageLayoutType.OKLayout));
+                return;
+            }
+            var noGroup = changed.Where(a => string.IsNullOrEmpty(a.GroupName)).Select(a => a.MatchingListName).ToList();
+            if (noGroup.Count > 0)
+            {
+                Utilities.ShowMessageBox(new MessageBoxView(string.Join(", ", noGroup), string.Empty, MessageLayoutType.OKLayout, Resources.ValidationGroupNameMessage));
+                return;
+            }
+            int added = 0, addFailed = 0, updated = 0, updateFailed = 0;
+            foreach (var item in changed)
+            {
+                var request = new SetMatchingRequests { SectionLPR = CreateSectionRequest(item) };
+                var isNew = string.IsNullOrEmpty(item.MatchingListID);
+                var result = isNew ? RequestApi.GetInstance().SetMatchingList(request, AIServerSelectedItem)
+                                   : RequestApi.GetInstance().UpdateMatchingList(request, item.MatchingListID, AIServerSelectedItem);
+                var ok = result != null && result.StatusBody != null && "true".Equals(result.StatusBody.Status);
+                if (ok)
+                {
+                    if (isNew)
+                    {
+                        item.MatchingListID = result.ResultBody.MatchingListID;
+                    }
+                    item.ModifiedTextType = ModifiedType.None.ToString();
+                }
+                if (isNew) { if (ok) added++; else addFailed++; }
+                else { if (ok) updated++; else updateFailed++; }
+            }
+            var message = string.Empty;
+            if (added > 0) message += string.Format(Resources.AddItemsSuccessMessage, added) + Environment.NewLine;
+            if (addFailed > 0) message += string.Format(Resources.AddItemsFailureMessage, addFailed) + Environment.NewLine;
+            if (updated > 0) message += string.Format(Resources.UpdateItemsSuccessMessage, updated) + Environment.NewLine;
+            if (updateFailed > 0) message += string.Format(Resources.UpdateItemsFailureMessage, updateFailed);
+            if (!string.IsNullOrEmpty(message))
+            {
+                Utilities.ShowMessageBox(new MessageBoxView(message, Resources.VehicleWatchlistSetupTitle, MessageLayoutType.OKLayout));
+            }
+            if (addFailed + updateFailed == 0)
+            {
+                _LPRWatchlistByServer[AIServerSelectedItem] = LPRWatchListItems.Select(x => (LPRWatchListItem)Utilities.DeepCopy(x)).ToList();
+                IsChangedData = false;
+            }
+        }
+
+        /// <summary>Drops the unsaved changes: the server's rules as last read or saved.</summary>
+        public void CancelDataChanged()
+        {
+            IsChangedData = false;
+            LPRWatchListItemSelected = null;
+            OnServerItemSelectionChanged(AIServerSelectedItem);
+        }
+
+        private static SectionLPRSetRequest CreateSectionRequest(LPRWatchListItem item)
+        {
+            var request = new SectionLPRSetRequest
+            {
+                MatchingListName = item.MatchingListName.Trim(),
+                MatchingType = "platelist",
+                MatchingStatus = item.IsEnableNotification ? "enable" : "disable",
+                TargetGroupList = new List<string> { item.GroupName },
+                MatchingRule = item.TriggerLicensePlate ? "registered-plate" : "unregistered-plate",
+                Cameras = item.GroupRuleCameras.Select(c => new CameraSectionItem { CameraId = c.CameraId, ServerId = c.ServerId }).ToList(),
+                Remarks = item.Remarks,
+                DeleteType = item.IsDisableMatchingItem ? "stop-matching" : "physical"
+            };
+            if (item.IsExpiredDateItem && DateTime.TryParseExact(item.ExpireDate, Utilities.GetDefaultDateFormat(), CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime expire))
+            {
+                request.ExpireDate = Utilities.ConvertServerTimeToUTCTime(expire).ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
+            }
+            return request;
         }
 
         /// <summary>Reads the plate groups (LPR app type) of the selected server.</summary>

@@ -931,7 +931,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                 FileName = "license_plate_info.csv"
             };
             LicensePlateListViewModel vm = (LicensePlateListViewModel)DataContext;
-            var obj = CSVExportRequest.LicensePlateRequest;
+            var obj = CSVExportRequest.OCRRequest;
             obj.AppType = Constants.SystemType.LPR.ToString().ToLower();
             obj.GetCSVFile = "on";
             // The data is fetched before the save dialog opens, so an empty result is reported
