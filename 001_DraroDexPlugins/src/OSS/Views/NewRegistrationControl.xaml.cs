@@ -1,7 +1,9 @@
 using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Models;
 using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Views.UserControls;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows;
@@ -49,6 +51,38 @@ namespace DraroDex.Plugins.OSS.Views
             Utilities.CurrentWatchlistTabIndex = 1;
             vm.TrackingImage(filename, imageCanvas, faceRecTangle);
             this.DataContext = vm;
+        }
+
+        /// <summary>
+        /// Registers a face picked in an analysed picture: the picture goes through this window's
+        /// face detection, and the face chosen with OK is registered in the face watchlist of the
+        /// given AI servers through the registration form.
+        /// </summary>
+        public static void RegisterFace(string base64Image, List<string> aiServers)
+        {
+            var filename = Path.Combine(Path.GetTempPath(), "analytic_face.bmp");
+            DetectObject face = null;
+            try
+            {
+                File.WriteAllBytes(filename, Convert.FromBase64String(base64Image));
+                var window = new NewRegistrationControl(filename) { ShowInTaskbar = false };
+                ((NewRegistrationViewModel)window.DataContext).OnHandleInsertDetectImage += item => face = item;
+                Utilities.ShowDialog(window);
+                window.Dispose();
+                window.DeleteFileTemp(filename);
+            }
+            catch (Exception ex)
+            {
+                Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
+            }
+            if (face == null)
+            {
+                return;
+            }
+            var viewModel = new InformationRegistrationViewModel(face);
+            viewModel.CreateCategoryList(AIPluginViewModel.FaceCategories);
+            viewModel.InitializeMultiAIServers(true, aiServers);
+            Utilities.ShowDialog(new InformationRegistrationControl { ShowInTaskbar = false, DataContext = viewModel });
         }
 
         /// <summary>

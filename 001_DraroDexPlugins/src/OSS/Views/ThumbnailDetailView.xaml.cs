@@ -3,6 +3,7 @@ using DraroDex.Plugins.OSS.Common.Logs;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Models;
 using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.ViewModels;
 using DraroDex.Plugins.OSS.ViewModels.CameraSearch;
@@ -458,8 +459,39 @@ namespace DraroDex.Plugins.OSS.Views
             return serverSupportLPR;
         }
 
+        /// <summary>
+        /// Analyses an uploaded picture: a detected face, person or vehicle is searched in the
+        /// recording search, and a face can be registered in the face watchlist.
+        /// </summary>
         private void AnalysisImageButton_Click(object sender, RoutedEventArgs e)
         {
+            try
+            {
+                var servers = new Dictionary<Constants.SystemType, List<string>>();
+                foreach (var type in new[] { Constants.SystemType.Face, Constants.SystemType.People, Constants.SystemType.Vehicle })
+                {
+                    servers[type] = _ViewModel.CameraSearchModel.Servers
+                        .Where(s => s.CameraInfo.Any(c => c.SupportedApps.Contains(type.ToString().ToLower())))
+                        .Select(s => s.ServerName).ToList();
+                }
+                var user = DraroDexFactory.CurrentUser;
+                var watchlistModel = new WatchlistSetupViewModel(user.AllowFaceWatchlist, user.AllowPeopleWatchlist, user.AllowVehicleWatchlist == true,
+                    user.AllowLPRWatchlist == true, user.AllowOCRWatchlist == true, user.AllowContainerWatchlist == true);
+                var analyticControl = ImageAnalyticControl.CreateForUploadedImage(watchlistModel, servers);
+                if (analyticControl == null)
+                {
+                    return;
+                }
+                analyticControl.OnSearchByFaceImage += faceThumbnail => _ViewModel.ResearchFace(faceThumbnail);
+                analyticControl.OnResearchPeopleLessFalseResult += (item, attributes) => _ViewModel.ResearchPeople(attributes, Constants.SystemType.People, false);
+                analyticControl.OnResearchPeopleLessMissingResult += (item, attributes) => _ViewModel.ResearchPeople(attributes, Constants.SystemType.People, true);
+                analyticControl.OnResearchVehicle += (attributes, vehicleAttribute, image, item) => _ViewModel.ResearchVehicle(attributes, Constants.SystemType.Vehicle);
+                Utilities.ShowDialog(analyticControl);
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteException(ex, MethodBase.GetCurrentMethod().Name);
+            }
         }
 
         #endregion Methods

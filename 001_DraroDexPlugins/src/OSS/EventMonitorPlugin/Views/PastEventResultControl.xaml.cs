@@ -558,8 +558,35 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views
             }
         }
 
+        /// <summary>
+        /// Analyses an uploaded picture on the AI servers of the event filter; a face found in it
+        /// can be registered in the face watchlist.
+        /// </summary>
         private void AnalysisImageButton_Click(object sender, RoutedEventArgs e)
         {
+            try
+            {
+                var filterModel = ((PastEventResultViewModel)DataContext)._PastEventFilterSectionViewModel;
+                filterModel.GetUserPermision();
+                var servers = new Dictionary<Constants.SystemType, List<string>>();
+                foreach (var type in new[] { Constants.SystemType.Face, Constants.SystemType.People, Constants.SystemType.Vehicle })
+                {
+                    var list = new List<string>();
+                    filterModel.GetMultiAIServerBySystemType(ref list, type);
+                    servers[type] = list;
+                }
+                var watchlistModel = new WatchlistSetupViewModel(filterModel.HasFacewatchlistPermission, filterModel.HasPeoplewatchlistPermission, filterModel.HasVehiclewatchlistPermission,
+                    filterModel.HasLPRWatchlistPermission, filterModel.HasOCRWatchlistPermission, filterModel.HasContainerWatchlistPermission);
+                _ImageAnalyticControl = ImageAnalyticControl.CreateForUploadedImage(watchlistModel, servers);
+                if (_ImageAnalyticControl != null)
+                {
+                    Utilities.ShowDialog(_ImageAnalyticControl);
+                }
+            }
+            catch (Exception ex)
+            {
+                Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
+            }
         }
 
         private void SearchByFaceImage(FaceThumbnail faceThumbnail)

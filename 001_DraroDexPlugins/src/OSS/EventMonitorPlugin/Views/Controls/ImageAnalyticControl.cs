@@ -6,6 +6,7 @@ using DraroDex.Plugins.OSS.Domain.Response.ThumbnailResponse;
 using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
+using DraroDex.Plugins.OSS.Views;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -78,6 +79,32 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
             _ViewModel.OnOpenPeopleRegistrationWindow += OpenPeopleRegistrationWindow;
             _ViewModel.OnOpenVehicleRegistrationWindow += OpenVehicleRegistrationWindow;
             this.Title = Properties.Resources.DetectObjectTitle;
+        }
+
+        /// <summary>
+        /// Asks for a picture and builds the window that analyses it. A face chosen there for
+        /// registration goes through the face registration on the face servers of the map; the
+        /// caller adds its search handlers and shows the window. Null when no picture is chosen.
+        /// </summary>
+        public static ImageAnalyticControl CreateForUploadedImage(WatchlistSetupViewModel watchlistModel, Dictionary<Constants.SystemType, List<string>> aiServerBySystemType)
+        {
+            var openFileDialog = new OpenFileDialog
+            {
+                RestoreDirectory = true,
+                Filter = @"Image Files (*.bmp;*.jpg;*.jpeg,*.png)|*.BMP;*.JPG;*.JPEG;*.PNG"
+            };
+            if (openFileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            {
+                return null;
+            }
+            var control = new ImageAnalyticControl(openFileDialog.FileName, watchlistModel)
+            {
+                ShowInTaskbar = false,
+                AIServerBySystemType = aiServerBySystemType
+            };
+            control.OnRegisterSelectedFaceImage += (base64Image, faceWidth, faceHeight) =>
+                NewRegistrationControl.RegisterFace(base64Image, aiServerBySystemType.TryGetValue(Constants.SystemType.Face, out var servers) ? servers : new List<string>());
+            return control;
         }
 
         #endregion
