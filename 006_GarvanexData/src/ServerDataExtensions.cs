@@ -12,15 +12,15 @@ namespace Garvanex.Data
     public class CsObjectInfo
     {
         /// <summary>
-        /// The generic detail view of the administration client, found at run time because this
-        /// library sits below it.
-        /// </summary>
-        private const string DefaultViewTypeName = "Garvanex.Shell.Views.DetailViews.CsObjectView, Garvanex.Shell";
-
-        /// <summary>
-        /// A kind's own detail view in the administration client (DetailViews.Device.DeviceView for Device).
+        /// A kind's own detail view in the administration client (DetailViews.Device.DeviceView for Device),
+        /// found at run time because this library sits below it.
         /// </summary>
         private const string OwnViewTypeNameFormat = "Garvanex.Shell.Views.DetailViews.{0}.{0}View, Garvanex.Shell";
+
+        /// <summary>
+        /// The client's editor of groups, made for the group's class.
+        /// </summary>
+        private const string GenericGroupViewTypeName = "Garvanex.Shell.Views.DetailViews.GenericGroup.GenericGroupView`1, Garvanex.Shell";
 
         private Type _defaultViewType;
         private bool _defaultViewTypeResolved;
@@ -54,8 +54,10 @@ namespace Garvanex.Data
         public Func<IResource, bool> MemberPredicate { get; set; }
 
         /// <summary>
-        /// The view that creates and edits objects of this kind: its own detail view, else the generic one;
-        /// null when only resources have one or the client is not loaded.
+        /// The view that creates and edits objects of this kind: its own detail view, named after the kind or
+        /// else after its resource type (DetailViews.Channel.ChannelView for DeviceChannel); for a kind named
+        /// "...Group" without one, the generic group view. Null for other kinds, for kinds that are not
+        /// resources, and when the client is not loaded.
         /// </summary>
         public Type DefaultViewType
         {
@@ -63,7 +65,10 @@ namespace Garvanex.Data
             {
                 if (!_defaultViewTypeResolved)
                 {
-                    _defaultViewType = ResourceType != ResourceType.Unknown ? Type.GetType(string.Format(OwnViewTypeNameFormat, Name), false) ?? Type.GetType(DefaultViewTypeName, false) : null;
+                    _defaultViewType = ResourceType == ResourceType.Unknown ? null
+                        : Type.GetType(string.Format(OwnViewTypeNameFormat, Name), false)
+                          ?? Type.GetType(string.Format(OwnViewTypeNameFormat, ResourceType), false)
+                          ?? (Name.EndsWith("Group") ? Type.GetType(GenericGroupViewTypeName, false)?.MakeGenericType(Type) : null);
                     _defaultViewTypeResolved = true;
                 }
                 return _defaultViewType;

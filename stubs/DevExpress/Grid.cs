@@ -27,7 +27,7 @@ namespace DevExpress.XtraGrid
         protected override void InsertItem(int index, BaseView item) { if (!Contains(item)) base.InsertItem(index, item); }
     }
 
-    public class GridControl : Control
+    public class GridControl : Control, System.ComponentModel.ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
         internal readonly DataGridView Grid = new DataGridView
@@ -76,6 +76,9 @@ namespace DevExpress.XtraGrid
         public void RefreshDataSource() => MainView?.RefreshData();
         public void BeginUpdate() => _updateCount++;
         public void EndUpdate() { if (_updateCount > 0 && --_updateCount == 0) MainView?.RefreshData(); }
+        // Designer code brackets the grid's setup with BeginInit/EndInit.
+        public void BeginInit() => BeginUpdate();
+        public void EndInit() => EndUpdate();
         internal bool IsUpdateLocked => _updateCount > 0;
 
         protected override void Dispose(bool disposing)
@@ -255,7 +258,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
 
-    public class ColumnView : BaseView
+    public class ColumnView : BaseView, System.ComponentModel.ISupportInitialize
     {
         sealed class Entry
         {
@@ -483,6 +486,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate() => EndSort();
         public void BeginUpdate() => BeginSort();
         public void EndUpdate() => EndSort();
+        public void BeginInit() => BeginSort();
+        public void EndInit() => EndSort();
         public void ClearSorting() { BeginSort(); try { foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; } finally { EndSort(); } }
 
         // ---- focus and selection ----------------------------------------------------------------------------

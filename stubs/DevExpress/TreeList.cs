@@ -208,6 +208,7 @@ namespace DevExpress.XtraTreeList
         internal readonly TreeView View = new TreeView { Dock = DockStyle.Fill, HideSelection = false, FullRowSelect = true, BorderStyle = System.Windows.Forms.BorderStyle.None };
         object _dataSource;
         IList _list = new object[0];
+        IBindingList _bindingList;
         TreeListNode _focused;
         object _stateImages;
         BorderStyles _borderStyle;
@@ -294,7 +295,8 @@ namespace DevExpress.XtraTreeList
                 if (ReferenceEquals(_focused, value)) return;
                 var old = _focused;
                 _focused = value;
-                if (!OptionsSelection.MultiSelect || value == null) Selection.Set(value == null ? new TreeListNode[0] : new[] { value });
+                // Focusing a node selects it alone, in multi-select mode too (a Ctrl+click adds to the selection).
+                Selection.Set(value == null ? new TreeListNode[0] : new[] { value });
                 if (value?.ViewNode != null) { _syncing++; try { View.SelectedNode = value.ViewNode; } finally { _syncing--; } }
                 FocusedNodeChanged?.Invoke(this, new FocusedNodeChangedEventArgs(old, value));
                 SelectionChanged?.Invoke(this, EventArgs.Empty);
@@ -323,6 +325,13 @@ namespace DevExpress.XtraTreeList
             var expanded = new HashSet<object>(GetNodeList().Where(n => n.Expanded).Select(n => GetDataRecordByNode(n)).Where(r => r != null));
             Nodes.ClearNodes();
             _list = DataHelper.GetList(_dataSource);
+            // The nodes follow the bound list: a changed row is redrawn, other changes rebuild the nodes.
+            if (!ReferenceEquals(_list, _bindingList))
+            {
+                if (_bindingList != null) _bindingList.ListChanged -= ListChanged;
+                _bindingList = _list as IBindingList;
+                if (_bindingList != null) _bindingList.ListChanged += ListChanged;
+            }
             if (Columns.Count == 0 && OptionsBehavior.AutoPopulateColumns && _list.Count > 0)
                 foreach (PropertyDescriptor p in ListBindingHelper.GetListItemProperties(_list))
                     if (p.Name != KeyFieldName && p.Name != ParentFieldName) Columns.Add(new TreeListColumn { FieldName = p.Name, Caption = p.DisplayName, Visible = true });
@@ -354,6 +363,18 @@ namespace DevExpress.XtraTreeList
             _focused = null;
             FocusedNode = GetNodeList().FirstOrDefault(n => focusedRecord != null && ReferenceEquals(GetDataRecordByNode(n), focusedRecord)) ?? Nodes.FirstOrDefault();
             if (OptionsBehavior.EnableFiltering) FilterNodes(); else SyncView();
+        }
+
+        void ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType != ListChangedType.ItemChanged) RefreshDataSource();
+            else if (_updateCount == 0) foreach (var n in GetNodeList()) if (n.Id == e.NewIndex && n.ViewNode != null) n.ViewNode.Text = GetNodeText(n);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _bindingList != null) _bindingList.ListChanged -= ListChanged;
+            base.Dispose(disposing);
         }
 
         /// <summary>Sets each node's Visible through FilterNode handlers, parents before their children.</summary>

@@ -61,10 +61,7 @@ namespace Garvanex.Shell.Views.MainView
             RefreshCommand = new HardCommand(() => RefreshActiveViewAsync(CancellationToken.None));
             GoBackCommand = new HardCommand(() => Navigate(_back, _forward), () => _back.Count > 0);
             GoForwardCommand = new HardCommand(() => Navigate(_forward, _back), () => _forward.Count > 0);
-            ApplicationCommands = new List<UiCommand>
-            {
-                new UiCommand(() => DialogUtils.ShowDialogView(new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = new Settings.SettingsViewModel() } })) { Text = Resources.SettingsViewModel_Caption }
-            };
+            ApplicationCommands = CreateApplicationCommands();
             UserCommands = new List<UiCommand>
             {
                 new UiCommand(Globals.CloseCurrentSession) { Text = Resources.MainViewModel_Logout }
@@ -210,6 +207,32 @@ namespace Garvanex.Shell.Views.MainView
             }
             catch (OperationCanceledException)
             {
+            }
+        }
+
+        /// <summary>
+        ///     The application (info) menu: the main window's own dialogs. A dialog whose code names a feature or
+        ///     permission is added only when its restriction grants access (<c>new FeatureRestriction(...).CheckAccess()</c>).
+        /// </summary>
+        private static List<UiCommand> CreateApplicationCommands()
+        {
+            return new List<UiCommand>
+            {
+                new UiCommand(ShowSettings) { Text = Resources.SettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowAboutDialog) { Text = Resources.MainViewModel_About }
+            };
+        }
+
+        /// <summary>
+        ///     The settings dialog, its pages loaded from the saved settings.
+        /// </summary>
+        private static void ShowSettings()
+        {
+            var settings = new Settings.SettingsViewModel();
+            settings.Load();
+            using (var view = new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = settings } })
+            {
+                DialogUtils.ShowDialogView(view);
             }
         }
 

@@ -447,6 +447,7 @@ namespace Garvanex.Shell.Properties
         public static string ListChanged => ResourceManager.GetString("ListChanged", Culture);
         public static string Lookups_Off => ResourceManager.GetString("Lookups_Off", Culture);
         public static string Lookups_On => ResourceManager.GetString("Lookups_On", Culture);
+        public static string MainViewModel_About => ResourceManager.GetString("MainViewModel_About", Culture);
         public static string MainViewModel_Logout => ResourceManager.GetString("MainViewModel_Logout", Culture);
         public static string MainViewModel_UpdateItem_Text_Format => ResourceManager.GetString("MainViewModel_UpdateItem_Text_Format", Culture);
         public static string ManageAccessControlDoorActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("ManageAccessControlDoorActionDetailViewModel_GenerateTitle_Format", Culture);

@@ -59,7 +59,8 @@ namespace Garvanex.Shell.Views.TableViews
 
         protected override async Task<GetDataResponse> GetDataAsync(GetDataOptions options, CancellationToken cancellationToken)
         {
-            var relations = await GetServerDataAsync(new List<CSObjectTypes> { CSObjectTypes.Relation }, cancellationToken);
+            // Resources with their relations: the session's resource graph then knows each row's groups.
+            var relations = await GetServerDataAsync(new List<CSObjectTypes> { CSObjectTypes.Resource, CSObjectTypes.Relation }, cancellationToken);
             _relationsByChildId = (relations?.GetCsObjects<Relation>() ?? Enumerable.Empty<Relation>()).ToLookup(x => x.ChildId);
 
             var response = await GetResourceData(options, cancellationToken);

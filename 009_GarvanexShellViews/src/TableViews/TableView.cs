@@ -131,6 +131,8 @@ namespace Garvanex.Shell.Views.TableViews
             {
                 var checkBox = new CheckBox { AutoSize = true, Appearance = System.Windows.Forms.Appearance.Button, Text = filter.Text };
                 checkBox.CheckedChanged += (s, args) => filter.IsActive = checkBox.Checked;
+                // The counts in the filters' texts are computed after a refresh has ended.
+                filter.PropertyChanged += Filter_PropertyChanged;
                 _filterBoxes.Add((filter, checkBox));
                 _filtersPanel.Controls.Add(checkBox);
             }
@@ -153,8 +155,9 @@ namespace Garvanex.Shell.Views.TableViews
                 button.Dispose();
             }
 
-            foreach (var (_, checkBox) in _filterBoxes)
+            foreach (var (filter, checkBox) in _filterBoxes)
             {
+                filter.PropertyChanged -= Filter_PropertyChanged;
                 checkBox.Dispose();
             }
 
@@ -186,6 +189,8 @@ namespace Garvanex.Shell.Views.TableViews
         }
 
         private void ViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e) => UpdateCommands();
+
+        private void Filter_PropertyChanged(object sender, PropertyChangedEventArgs e) => UpdateCommands();
 
         private void UpdateCommands()
         {

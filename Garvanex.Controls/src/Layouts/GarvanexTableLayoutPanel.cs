@@ -25,6 +25,26 @@ namespace Garvanex.Controls.Layouts
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public IGarvanexControlProperties GarvanexControlProperties { get; }
 
+        /// <summary>
+        /// Designer resources give the column and row styles through this property; Mono's base property refuses
+        /// such settings, so their styles are copied here (the designer code places the controls).
+        /// </summary>
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public new TableLayoutSettings LayoutSettings
+        {
+            get => base.LayoutSettings;
+            set
+            {
+                ColumnStyles.Clear();
+                foreach (ColumnStyle style in value.ColumnStyles)
+                    ColumnStyles.Add(new ColumnStyle(style.SizeType, style.Width));
+                RowStyles.Clear();
+                foreach (RowStyle style in value.RowStyles)
+                    RowStyles.Add(new RowStyle(style.SizeType, style.Height));
+            }
+        }
+
         public Color LineColor
         {
             get => _lineColor;

@@ -234,20 +234,30 @@ namespace Garvanex.Controls.UserControls
     }
 
     /// <summary>
-    /// Footer of a view: a panel for its buttons, right to left.
+    /// Footer of a view: a panel for its buttons (the view lays them out in it, docked).
     /// </summary>
     public class GarvanexViewFooterControl : UserControl
     {
         public GarvanexViewFooterControl()
         {
-            Panel = new GarvanexFlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, WrapContents = false, Name = "Panel" };
+            Panel = new Panel { Dock = DockStyle.Fill, Name = "Panel" };
             Panel.BackColor = UiGlobals.FooterBackColor;
             Controls.Add(Panel);
             Height = 44;
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        public GarvanexFlowLayoutPanel Panel { get; }
+        public Panel Panel { get; }
+
+        /// <summary>
+        /// A row of buttons filling the panel, right to left.
+        /// </summary>
+        protected internal void AddButtonRow(params Control[] buttons)
+        {
+            var row = new GarvanexFlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, WrapContents = false, Name = "Buttons" };
+            row.Controls.AddRange(buttons);
+            Panel.Controls.Add(row);
+        }
     }
 
     /// <summary>
@@ -259,8 +269,7 @@ namespace Garvanex.Controls.UserControls
         {
             CancelButton = new GarvanexSimpleButton { Name = "CancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Margin = new Padding(4, 8, 8, 8) };
             OkButton = new GarvanexSimpleButton { Name = "OkButton", Text = "OK", DialogResult = DialogResult.OK, Margin = new Padding(4, 8, 4, 8) };
-            Panel.Controls.Add(CancelButton);
-            Panel.Controls.Add(OkButton);
+            AddButtonRow(CancelButton, OkButton);
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]

@@ -23,8 +23,7 @@ namespace Garvanex
 
             _cancelButton = new GarvanexSimpleButton { Name = "_cancelButton", Text = "Cancel", DialogResult = DialogResult.Cancel, Margin = new Padding(4, 8, 8, 8) };
             _okButton = new GarvanexSimpleButton { Name = "_okButton", Text = "OK", DialogResult = DialogResult.OK, Margin = new Padding(4, 8, 4, 8) };
-            footer.Panel.Controls.Add(_cancelButton);
-            footer.Panel.Controls.Add(_okButton);
+            footer.AddButtonRow(_cancelButton, _okButton);
             footer.Controls.Add(LeftCommandPanel);
 
             Controls.Add(Panel);

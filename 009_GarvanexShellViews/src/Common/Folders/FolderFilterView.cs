@@ -327,7 +327,7 @@ namespace Garvanex.Shell.Views.Common.Folders
         public int[] GetSelectedFolders()
         {
             var ids = GetSelectedItems()?.Select(x => x.Id).ToArray();
-            if (ids == null)
+            if (ids == null || ids.Length == 0)
                 return null;
             
             // Any negative id means the "all folders" entry (id -1) is selected, so null is

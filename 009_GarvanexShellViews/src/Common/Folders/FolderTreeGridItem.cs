@@ -61,4 +61,9 @@ namespace Garvanex.Shell.Views.Common.Folders;
     public int? ParentId { get; private set; }
 
     public string DisplayText => Text;
+
+    /// <summary>
+    /// The folder search looks in this text.
+    /// </summary>
+    public override string ToString() => Text;
   }

@@ -6,7 +6,7 @@ using Garvanex.Shell.Views.DetailViews.Shared.GroupDetail;
 namespace Garvanex.Shell.Views.DetailViews.GenericGroup
 {
   /// <summary>
-  /// Generic group editor whose details tab wraps a GroupDetailPageView for T.
+  /// Generic group editor whose details tab wraps a GroupDetailView for T.
   /// </summary>
   public class GenericGroupView<T> : CsObjectView
     where T : class,IResource,new()
@@ -22,14 +22,14 @@ namespace Garvanex.Shell.Views.DetailViews.GenericGroup
                       {
                         return new Garvanex.Views.ViewWrapper
                         {
-                          View = new GroupDetailPageView<T>
+                          View = new GroupDetailView<T>
                           {
                             ViewModel = vm,
                           },
                           Caption = Properties.Resources.GenericGroupView_Caption,
                         };
                       },
-                      ViewModelGenerator = () => new GroupDetailPageViewModel<T>()
+                      ViewModelGenerator = () => new IcsObjectGroupDetailPageViewModel<T>()
                     });
 
       // Page registration happens in the view model's constructor.

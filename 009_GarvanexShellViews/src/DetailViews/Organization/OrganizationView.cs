@@ -13,20 +13,21 @@ namespace Garvanex.Shell.Views.DetailViews.Organization
 		{
 			InitializeComponent();
 
-			// The Activator is deferred, so each call builds a fresh detail view and view model
-			// rather than one built at construction.
+			// The generators are deferred, so the detail view and its view model are built when the
+			// page is first needed rather than at construction.
 			ViewInfos.Add(PageViewType.Details, new ViewInfo
 			{
 				Text = Garvanex.Shell.Properties.Resources.OrganizationView_Text,
-				Image = Garvanex.Shell.Helpers.ImageHelper.GetImage16(ImageType.Organization),
-				Activator = () => new ViewWrapper
+				ImageType = ImageType.Organization,
+				ViewGenerator = vm => new ViewWrapper
 				{
 					View = new OrganizationDetailView
 					{
-						ViewModel = new OrganizationDetailViewModel()
+						ViewModel = vm
 					},
 					Caption = Garvanex.Shell.Properties.Resources.OrganizationView_Caption
-				}
+				},
+				ViewModelGenerator = () => new OrganizationDetailViewModel()
 			});
 
 			// This registers a Details page, matching the PageViewType.Details key added to

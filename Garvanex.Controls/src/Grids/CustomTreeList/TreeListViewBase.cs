@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using Garvanex.Controls.Controls;
 using Garvanex.Views.Grids;
 using DevExpress.XtraTreeList;
@@ -49,11 +50,33 @@ namespace Garvanex.Controls.Grids.CustomTreeList
         {
             base.BindViewModel();
 
+            foreach (var tree in FindTrees(this))
+            {
+                tree.FilterNode -= Tree_FilterNode;
+                tree.FilterNode += Tree_FilterNode;
+                tree.OptionsBehavior.EnableFiltering = true;
+                tree.FilterNodes();
+            }
+
             if (!AutoExpand)
                 return;
 
             foreach (var tree in FindTrees(this))
                 ExpandAll(tree.Nodes);
+        }
+
+        /// <summary>
+        /// The tree shows the rows the view model shows (a search hides the others) and the parents of those rows.
+        /// </summary>
+        private void Tree_FilterNode(object sender, FilterNodeEventArgs e)
+        {
+            var model = ViewModel;
+            if (model == null)
+                return;
+
+            bool IsShown(DevExpress.XtraTreeList.Nodes.TreeListNode node) => model.GetIsItemVisible(node.Id) || node.Nodes.Any(IsShown);
+            e.Node.Visible = IsShown(e.Node);
+            e.Handled = true;
         }
 
         private static System.Collections.Generic.IEnumerable<TreeList> FindTrees(System.Windows.Forms.Control parent)

@@ -14,6 +14,11 @@ namespace Garvanex.Views.Grids
     public interface IBaseGridViewModel : ISearchable
     {
         BindingSource ItemsSource { get; }
+
+        /// <summary>
+        /// Whether the row at the index of the items source is shown (the search and the model's own rules).
+        /// </summary>
+        bool GetIsItemVisible(int index);
     }
 
     /// <summary>
@@ -89,6 +94,8 @@ namespace Garvanex.Views.Grids
             OnRefreshed();
             Update();
         }
+
+        public bool GetIsItemVisible(int index) => GetIsItemVisible(Items[index]);
 
         /// <summary>
         /// Whether a row is shown: it matches the search words.
