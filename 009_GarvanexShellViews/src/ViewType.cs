@@ -42,6 +42,10 @@ namespace Garvanex.Shell.Views
 
         [ViewCategory(CategoryType.EventsActions)]
         [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
-        BookmarkEscalationRules
+        BookmarkEscalationRules,
+
+        [ViewCategory(CategoryType.Audit)]
+        [View(typeof(TableViews.Audit.AuditJournalProblems.AuditJournalProblemsTableView))]
+        AuditJournalProblems
     }
 }

@@ -237,10 +237,12 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// The installation packages the data file lists.
+        /// The installation packages of the package folder, else those the data file lists.
         /// </summary>
         public Dictionary<InstallationPackages, InstallationPackageData> GetInstallationPackages()
         {
+            if (PackageFolder != null)
+                return ScanPackageFolder();
             lock (_lock)
             {
                 return _installationPackages.ToDictionary(x => x.Key, x => x.Value);
@@ -248,11 +250,14 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// One idle row per server, at the version of this program.
+        /// One idle row per server, at the version of this program; its target is the server
+        /// package when that is another version.
         /// </summary>
         public InstallationStatus GetInstallationStatus()
         {
             var version = typeof(ObjectStore).Assembly.GetName().Version.ToString();
+            GetInstallationPackages().TryGetValue(InstallationPackages.Server, out var serverPackage);
+            var targetVersion = serverPackage != null && serverPackage.Version != version ? serverPackage.Version : null;
             var architecture = Environment.Is64BitProcess ? "x64" : "x86";
             lock (_lock)
             {
@@ -264,6 +269,7 @@ namespace CentralServerHost
                         ObjectId = server.Id,
                         ProductVersion = version,
                         ProductArchitecture = architecture,
+                        TargetVersion = targetVersion,
                         State = InstallationState.Idle,
                     });
                 }

@@ -13,7 +13,7 @@ namespace CentralServerHost
     public static class Program
     {
         /// <summary>
-        /// Usage: CentralServerHost.exe --port N [--data central-server-seed.json] [--exit-on-stdin-close].
+        /// Usage: CentralServerHost.exe --port N [--data central-server-seed.json] [--packages DIR] [--exit-on-stdin-close].
         /// Prints "LISTENING 127.0.0.1:N" once it accepts connections.
         /// </summary>
         public static int Main(string[] args)
@@ -21,6 +21,7 @@ namespace CentralServerHost
             var port = 0;
             var dataFile = "central-server-seed.json";
             var exitOnStdinClose = false;
+            string packageFolder = null;
             for (var i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -30,6 +31,9 @@ namespace CentralServerHost
                         break;
                     case "--data":
                         dataFile = args[++i];
+                        break;
+                    case "--packages":
+                        packageFolder = args[++i];
                         break;
                     case "--exit-on-stdin-close":
                         exitOnStdinClose = true;
@@ -41,11 +45,13 @@ namespace CentralServerHost
             }
             if (port <= 0)
             {
-                Console.Error.WriteLine("usage: CentralServerHost.exe --port N [--data central-server-seed.json] [--exit-on-stdin-close]");
+                Console.Error.WriteLine("usage: CentralServerHost.exe --port N [--data central-server-seed.json] [--packages DIR] [--exit-on-stdin-close]");
                 return 2;
             }
 
             var store = ObjectStore.Load(dataFile);
+            if (packageFolder != null)
+                store.PackageFolder = packageFolder;
 
             IDictionary properties = new Hashtable();
             properties["name"] = "CentralServerHost";

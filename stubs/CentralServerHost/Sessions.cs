@@ -25,7 +25,16 @@ namespace CentralServerHost
 
         public AdminSession Login(string loginName, string password)
         {
-            var userId = _store.CheckLogin(loginName, password);
+            int userId;
+            try
+            {
+                userId = _store.CheckLogin(loginName, password);
+            }
+            catch (CSException)
+            {
+                _store.AuditUnsuccessfulLogin(loginName);
+                throw;
+            }
             return new AdminSessionImpl(_store, userId);
         }
     }
@@ -37,12 +46,15 @@ namespace CentralServerHost
     {
         private readonly ObjectStore _store;
         private readonly int _userId;
+        private readonly long _connectionId;
+        private readonly DateTime _loginTime = DateTime.UtcNow;
         private bool _loggedOut;
 
         public AdminSessionImpl(ObjectStore store, int userId)
         {
             _store = store;
             _userId = userId;
+            _connectionId = store.AuditLogin(userId);
         }
 
         public override object InitializeLifetimeService()
@@ -64,6 +76,8 @@ namespace CentralServerHost
 
         public void Logout()
         {
+            if (!_loggedOut)
+                _store.AuditLogout(_userId, _connectionId, _loginTime);
             _loggedOut = true;
             System.Runtime.Remoting.RemotingServices.Disconnect(this);
         }
@@ -85,7 +99,12 @@ namespace CentralServerHost
             CheckSession();
             var results = new List<UpdateResult>();
             foreach (var request in requests)
-                results.Add(_store.Apply(request));
+            {
+                var result = _store.Apply(request);
+                if (result.ErrorCode == UpdateResult.ResultCode.NoError)
+                    _store.AuditChange(_userId, request, result);
+                results.Add(result);
+            }
             return results;
         }
 
@@ -173,23 +192,16 @@ namespace CentralServerHost
             return _store.GetVcaRules(channel);
         }
 
-        /// <summary>
-        /// This stand-in has no recording server that could search a network: the search is
-        /// refused as not supported.
-        /// </summary>
         public List<NetworkDevicesSearchDevice> SearchNetworkDevices(int serverId)
         {
             CheckSession();
-            throw new CSException(CSException.NotSupported);
+            return _store.SearchNetworkDevices(serverId);
         }
 
-        /// <summary>
-        /// This stand-in keeps no audit journal: reading one is refused as not supported.
-        /// </summary>
         public AuditData.AuditRecordsResult GetAuditRecords(AuditData.SourceDatabase database, int serverId, AuditData.AuditRecordsFilter filter)
         {
             CheckSession();
-            throw new CSException(CSException.NotSupported);
+            return _store.GetAuditRecords(database, serverId, filter);
         }
 
         public string GetZoneDataFromAnalyticsConfiguration(string json)

@@ -72,6 +72,14 @@ namespace Garvanex.Shell.Helpers
             return value == ZeroTime || value == InvalidTime ? (DateTime?)null : value;
         }
 
+        /// <summary>
+        /// Whether the value stands for "no time": the automation date 0 or an invalid value.
+        /// </summary>
+        public static bool IsInvalidOrZero(this DateTime value)
+        {
+            return value.ConvertToNullIfInvalidOrZero() == null;
+        }
+
         public static double GetFractionalPart(double value)
         {
             return value - Math.Floor(value);

@@ -1,6 +1,8 @@
 using System;
 using CentralServer;
 using Garvanex.Data;
+using Garvanex.Infrastructure.Utililities;
+using Garvanex.Shell.Data;
 
 namespace Garvanex.Shell.Helpers
 {
@@ -36,6 +38,35 @@ namespace Garvanex.Shell.Helpers
         public static string GetDisplayTitleWithId(this ICSObject csObject)
         {
             return csObject == null ? string.Empty : ComposeTitleWithId(csObject.Id, csObject.GetDisplayTitle());
+        }
+
+        /// <summary>
+        /// The object with the id, of the kind <paramref name="info"/> names, as its title from the
+        /// cache (its id when the cache does not hold it), optionally with its id and behind the
+        /// image tag of its kind.
+        /// </summary>
+        public static string GetDisplayString(int id, CsObjectInfo info, EntitySet cache, bool withImage, bool withId)
+        {
+            object item = null;
+            cache?.TryGetItem(info.Type, id, out item);
+            var title = item is ICSObject found ? found.GetDisplayTitle() : ComposeTitleWithId(id, info.Name);
+            if (withId && item != null)
+            {
+                title = ComposeTitleWithId(id, title);
+            }
+
+            var imageType = item is ICSObject csObject ? csObject.GetImageType() : info.ImageType;
+            return withImage ? CombineImageTitle(imageType.FormatWith(Globals.Formatters.ImageTypeToHtmlStringFormatter), title) : title;
+        }
+
+        /// <summary>
+        /// The object as the grids show it: the image of its kind and its title as the cache has it now.
+        /// </summary>
+        public static string GetDisplayString(this ICSObject csObject, EntitySet cache)
+        {
+            return ServerModelHelpers.TryGetCsObjectInfo(csObject.GetType(), out var info)
+                ? GetDisplayString(csObject.Id, info, cache, true, false)
+                : CombineImageTitle(csObject.GetImageType().FormatWith(Globals.Formatters.ImageTypeToHtmlStringFormatter), csObject.GetDisplayTitle());
         }
 
         public static string ComposeTitleWithId<TId>(TId id, string title)

@@ -1,4 +1,6 @@
 using System.Linq;
+using CentralServer;
+using Garvanex.Controls.Grids;
 using Garvanex.Controls.Grids.Helpers;
 using static Garvanex.Controls.UiGlobals;
 using Garvanex.Data;
