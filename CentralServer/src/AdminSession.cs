@@ -125,6 +125,11 @@ namespace CentralServer
         InstallationStatus GetInstallationStatus();
 
         /// <summary>
+        /// Starts, stops or clears the upgrade task of the servers; the status after the request.
+        /// </summary>
+        InstallationStatus RequestInstallation(InstallationTaskRequest request);
+
+        /// <summary>
         /// Address of the cloud service the server is linked to, null when it is not linked.
         /// </summary>
         string GetCloudServiceUrl();

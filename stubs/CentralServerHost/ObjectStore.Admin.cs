@@ -264,14 +264,16 @@ namespace CentralServerHost
                 var status = new InstallationStatus();
                 foreach (var server in All.OfType<Server>().OrderBy(x => x.Id))
                 {
-                    status.ServerStatuses.Add(new ServerInstallationStatus
+                    var serverStatus = new ServerInstallationStatus
                     {
                         ObjectId = server.Id,
                         ProductVersion = version,
                         ProductArchitecture = architecture,
                         TargetVersion = targetVersion,
                         State = InstallationState.Idle,
-                    });
+                    };
+                    ApplyInstallationTask(serverStatus);
+                    status.ServerStatuses.Add(serverStatus);
                 }
                 return status;
             }

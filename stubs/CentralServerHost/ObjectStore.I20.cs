@@ -43,6 +43,67 @@ namespace CentralServerHost
         }
 
         /// <summary>
+        /// The upgrade task asked of each server, by server id. The stand-in drives no server's
+        /// installer: a task stays as it was asked until it is cancelled or cleared.
+        /// </summary>
+        private readonly Dictionary<int, ServerInstallationStatus> _installationTasks = new Dictionary<int, ServerInstallationStatus>();
+
+        public InstallationStatus RequestInstallation(InstallationTaskRequest request)
+        {
+            InstallationPackageData package = null;
+            if (request.Action == InstallationTaskAction.Upload || request.Action == InstallationTaskAction.Install)
+            {
+                if (!GetInstallationPackages().TryGetValue(request.Package, out package))
+                    throw new CSException(CSException.ObjectNotFound, "No " + request.Package + " installation package");
+            }
+
+            lock (_lock)
+            {
+                foreach (var serverId in request.ServerIds)
+                {
+                    Require<Server>(serverId);
+                    switch (request.Action)
+                    {
+                        case InstallationTaskAction.Upload:
+                        case InstallationTaskAction.Install:
+                            var kind = request.IsHotFix ? "Hotfix " : "Upgrade ";
+                            _installationTasks[serverId] = new ServerInstallationStatus
+                            {
+                                ObjectId = serverId,
+                                State = InstallationState.Pending,
+                                TargetVersion = package.Version,
+                                Message = kind + package.Version + (request.Action == InstallationTaskAction.Install ? " installation requested" : " upload requested"),
+                            };
+                            break;
+                        case InstallationTaskAction.Cancel:
+                            if (_installationTasks.TryGetValue(serverId, out var task) && (task.State == InstallationState.Pending || task.State == InstallationState.Running))
+                            {
+                                task.State = InstallationState.Idle;
+                                task.Message = "Cancelled";
+                            }
+                            break;
+                        default:
+                            _installationTasks.Remove(serverId);
+                            break;
+                    }
+                }
+            }
+            return GetInstallationStatus();
+        }
+
+        /// <summary>
+        /// The state of the task asked of the server, over its installed version.
+        /// </summary>
+        private void ApplyInstallationTask(ServerInstallationStatus status)
+        {
+            if (!_installationTasks.TryGetValue(status.ObjectId, out var task))
+                return;
+            status.State = task.State;
+            status.TargetVersion = task.TargetVersion;
+            status.Message = task.Message;
+        }
+
+        /// <summary>
         /// The newest package of each kind in the package folder.
         /// </summary>
         private Dictionary<InstallationPackages, InstallationPackageData> ScanPackageFolder()

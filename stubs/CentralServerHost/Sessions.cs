@@ -261,6 +261,12 @@ namespace CentralServerHost
             return _store.GetInstallationStatus();
         }
 
+        public InstallationStatus RequestInstallation(InstallationTaskRequest request)
+        {
+            CheckSession();
+            return _store.RequestInstallation(request);
+        }
+
         public string GetCloudServiceUrl()
         {
             CheckSession();

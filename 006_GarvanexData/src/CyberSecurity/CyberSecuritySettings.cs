@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using CentralServer;
 
@@ -13,11 +14,13 @@ namespace Garvanex.Data.CyberSecurity
         /// <summary>
         /// Recording directories must be fully encrypted.
         /// </summary>
+        [Description("Encrypted recording directories")]
         DirectoryFullEncryption,
 
         /// <summary>
         /// Device passwords must be strong: long enough and mixing letters and digits.
         /// </summary>
+        [Description("Strong device passwords")]
         StrongDevicePasswords
     }
 

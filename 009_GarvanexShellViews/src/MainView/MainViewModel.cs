@@ -63,7 +63,10 @@ namespace Garvanex.Shell.Views.MainView
             GoForwardCommand = new HardCommand(() => Navigate(_forward, _back), () => _forward.Count > 0);
             ApplicationCommands = new List<UiCommand>
             {
-                new UiCommand(() => DialogUtils.ShowDialogView(new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = new Settings.SettingsViewModel() } })) { Text = Resources.SettingsViewModel_Caption }
+                new UiCommand(() => DialogUtils.ShowDialogView(new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = new Settings.SettingsViewModel() } })) { Text = Resources.SettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowCloudConnector) { Text = Resources.CloudConnectorViewModel_Cloud_connector },
+                new UiCommand(Common.Utils.ShowSystemUpgrade) { Text = Resources.UpgradeSettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowCyberSecurityReport) { Text = "Cybersecurity report" }
             };
             UserCommands = new List<UiCommand>
             {

@@ -113,7 +113,7 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
 
         public override bool Apply()
         {         
-            DetailViews.UpdateRequest request = new DetailViews.UpdateRequest();
+            UpdateRequest request = new UpdateRequest();
             // Only the connection page adds objects to the request here.
             ConnectionSettingsPageViewModel.Save(request);
 
@@ -124,7 +124,7 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
             }
 
             // try to save the whole structure in a single command
-            var reqs = request.UpdateRequests;
+            var reqs = new List<UpdateRequest> { request };
 
             List<UpdateResult> results = Common.Utils.UpdateObjects(reqs);
             // Apply fails if there is no result list, if there is not one result per request, or
@@ -181,7 +181,7 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
         private void CloudConnectorViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // The connection is tested again each time the Status page becomes active.
-            if (e.PropertyName == nameof(ActiveItemIndex) && Pages[ActivePageIndex] == CloudStatusPageViewModel)
+            if (e.PropertyName == nameof(ActivePageIndex) && Pages[ActivePageIndex] == CloudStatusPageViewModel)
             {
                 CloudStatusPageViewModel.TestCloudConnectionCommand.Execute(null);
             }

@@ -65,7 +65,7 @@ namespace Garvanex.Shell.Views.MainView.SystemUpgrade
                 .AddColumn(c =>
                     c.NewColumn(Resources.UpgradeTasksTableView_IdColumn, 75, (UpgradeTaskGridItem x) => x.Id)
                         .FormatWith(Globals.Formatters.IdFormatter)
-                        .Do(x => x.GridColumn.Visible = Settings.Default.ShowIds))
+                        .Do(x => x.GridColumn.Visible = Properties.Settings.Default.ShowIds))
                 .AddColumn(c =>
                     c.NewTextColumn(Resources.UpgradeTasksTableView_ConnectionColumn, 100,
                         (UpgradeTaskGridItem x) => x.Connection))
