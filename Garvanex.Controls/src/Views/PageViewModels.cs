@@ -55,6 +55,7 @@ namespace Garvanex.Views
     public class MultiPageViewModel : ChangeableViewModel
     {
         private int _activePageIndex = -1;
+        private int _activeItemIndex = -1;
 
         public MultiPageViewModel()
         {
@@ -83,7 +84,23 @@ namespace Garvanex.Views
         public int ActivePageIndex
         {
             get => _activePageIndex;
-            set => SetProperty(ref _activePageIndex, value, nameof(ActivePageIndex));
+            set
+            {
+                if (SetProperty(ref _activePageIndex, value, nameof(ActivePageIndex)) && value >= 0)
+                    ActiveItemIndex = Items.IndexOf(Pages[value].NavBarItem);
+            }
+        }
+
+        /// <summary>
+        /// Index in <see cref="Items"/> of the navigation item of the shown page. It follows
+        /// <see cref="ActivePageIndex"/> while a page is shown and is left out of the bulk notifications, so
+        /// its change notice always names a shown page.
+        /// </summary>
+        [NotifyPropertyChanged(false)]
+        public int ActiveItemIndex
+        {
+            get => _activeItemIndex;
+            private set => SetProperty(ref _activeItemIndex, value, nameof(ActiveItemIndex));
         }
 
         public virtual void Load()

@@ -181,7 +181,7 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
         private void CloudConnectorViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // The connection is tested again each time the Status page becomes active.
-            if (e.PropertyName == nameof(ActivePageIndex) && Pages[ActivePageIndex] == CloudStatusPageViewModel)
+            if (e.PropertyName == nameof(ActiveItemIndex) && Pages[ActivePageIndex] == CloudStatusPageViewModel)
             {
                 CloudStatusPageViewModel.TestCloudConnectionCommand.Execute(null);
             }

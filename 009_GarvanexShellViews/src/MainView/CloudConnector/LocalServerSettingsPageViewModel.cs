@@ -67,8 +67,16 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
         {
             base.Load();
             ClientToken = null;
+            Parent.ConnectionSettingsPageViewModel.PropertyChanged -= ConnectionSettings_PropertyChanged;
+            Parent.ConnectionSettingsPageViewModel.PropertyChanged += ConnectionSettings_PropertyChanged;
             await Parent.LoadTask();
             UpdateState();
+        }
+
+        private void ConnectionSettings_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(CloudUrl))
+                UpdateState();
         }
 
         private void ExecuteRegisterServerCommand() => SaveCloudUrl(CloudUrl);

@@ -32,6 +32,8 @@ namespace Garvanex.Shell.Views.TableViews.Audit.AuditJournalProblems
             var session = Globals.CurrentSession;
             if (Query.ServerId == 0)
                 Query.ServerId = session.Server?.Id ?? 0;
+            // The records name users, resources and servers by id: the cache gives their titles.
+            await session.DataReader.RefreshAsync(new[] { CSObjectTypes.Resource, CSObjectTypes.Server }, cancellationToken);
             var result = await Query.GetAuditRecordsResultAsync(cancellationToken);
             var servers = session.DataReader.GetCache<Server>();
             var items = result.AuditRecords.Select(x => new AuditJournalTableItem(
