@@ -428,7 +428,7 @@ namespace Garvanex.Shell
         /// </summary>
         static Globals()
         {
-            Formatters = new FormatterCollection();
+            Formatters = new FormatterCollection { DataReaderProvider = () => CurrentSession?.DataReader };
             UiGlobals.FormaterCollection = Formatters;
             Lookups = new Lookups(Formatters);
             Reset();

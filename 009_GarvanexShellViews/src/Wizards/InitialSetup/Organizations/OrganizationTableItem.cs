@@ -1,3 +1,4 @@
+using Garvanex.Shell.Views.TableViews;
 using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Data.Local;
 using Garvanex.Infrastructure.Annotations;

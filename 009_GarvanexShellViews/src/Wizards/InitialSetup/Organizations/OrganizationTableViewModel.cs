@@ -1,3 +1,4 @@
+using Garvanex.Shell.Views.Wizards.Utils;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
 

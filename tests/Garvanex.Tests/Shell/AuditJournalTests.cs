@@ -1,0 +1,77 @@
+using System.Linq;
+using CentralServer;
+using CentralServer.Audit;
+using Garvanex.Shell;
+using Garvanex.Shell.Views.TableViews.Audit.AuditJournalProblems;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell
+{
+    /// <summary>
+    /// The audit journal table of the main window, read from the journal the central-server stand-in keeps.
+    /// </summary>
+    public class AuditJournalTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public AuditJournalTests(CentralServerHostFixture host)
+        {
+            _host = host;
+        }
+
+        private static AuditJournalProblemsTableViewModel Refresh(MainWindowSession session)
+        {
+            var table = (AuditJournalProblemsTableViewModel)MainWindowSession.FindControl<AuditJournalProblemsTableView>(session.Form).ViewModel;
+            var refresh = table.RefreshAsync();
+            MainWindowSession.WaitFor(() => refresh.IsCompleted);
+            Assert.True(refresh.Result);
+            return table;
+        }
+
+        [Fact]
+        public void The_journal_lists_the_login_and_a_device_change_with_their_formatted_fields()
+        {
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var device = (Device)Globals.CurrentSession.DataReader.GetData<Device>().Values.First(x => x.Title == "Parking encoder").Clone();
+                device.Title = "Parking encoder north";
+                var request = new UpdateRequest();
+                request.UpdateRequestObjects.Add(new UpdateRequestObject(RequestOperationType.Update, device));
+                Assert.Equal(0, Garvanex.Shell.Views.Common.Utils.UpdateObjects(request).ErrorCode);
+
+                var items = Refresh(session).Items;
+
+                var login = items.First(x => x.Record.EventType == EventType.UserLogin);
+                Assert.Equal("admin", login.Result);
+                Assert.Contains(": Administration", login.Details);
+                var change = items.First(x => x.Record.EventType == EventType.UserAdministerDevice);
+                Assert.Equal("admin", change.Result);
+                Assert.Contains(": Parking encoder north", change.Details);
+                Assert.Equal("Central server", change.Server);
+                Assert.True(items.IndexOf(change) < items.IndexOf(login), "newest first");
+            }
+        }
+
+        [Fact]
+        public void The_filter_keeps_the_chosen_events_up_to_its_limit_in_its_order()
+        {
+            // An earlier login (and its logout) before the one below.
+            new MainWindowSession(_host.Port).Dispose();
+
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var table = (AuditJournalProblemsTableViewModel)MainWindowSession.FindControl<AuditJournalProblemsTableView>(session.Form).ViewModel;
+                table.AuditJournalFilter.Events.Add((int)EventType.UserLogin);
+                table.AuditJournalFilter.OrderBy = AuditData.AuditRecordsOrder.TimeAsc;
+                table.AuditJournalFilter.RecordLimit = 2;
+
+                var items = Refresh(session).Items;
+
+                Assert.Equal(2, items.Count);
+                Assert.All(items, x => Assert.Equal(EventType.UserLogin, x.Record.EventType));
+                Assert.True(items[0].Id < items[1].Id);
+            }
+        }
+    }
+}

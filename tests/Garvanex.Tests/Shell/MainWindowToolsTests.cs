@@ -1,0 +1,120 @@
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using CentralServer;
+using Garvanex.Shell;
+using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.MainView.CloudConnector;
+using Garvanex.Shell.Views.MainView.CyberSecurity;
+using Garvanex.Shell.Views.MainView.SystemUpgrade;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell
+{
+    /// <summary>
+    /// The tools of the main window's application menu (cloud connector, system upgrade, cyber-security report)
+    /// against the central-server stand-in, through the view models their menu commands open.
+    /// </summary>
+    public class MainWindowToolsTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public MainWindowToolsTests(CentralServerHostFixture host)
+        {
+            _host = host;
+        }
+
+        [Fact]
+        public void The_cyber_security_report_lists_the_seed_devices_without_a_strong_password()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                var commands = Globals.GetMainView().MainViewModel.ApplicationCommands.Select(x => x.Text).ToList();
+                Assert.Equal(new[] { Resources.SettingsViewModel_Caption, Resources.CloudConnectorViewModel_Cloud_connector, Resources.UpgradeSettingsViewModel_Caption, "Cybersecurity report" }, commands.Take(4));
+
+                var report = new CyberSecurityReportDetailViewModel(CyberSecurityTreeItem.CreateReport());
+                MainWindowSession.WaitFor(() => report.Items.Count == 2);
+
+                Assert.Equal(new[] { "Gate camera", "Parking encoder" }, report.Items.Select(x => x.Source));
+                Assert.All(report.Items, x => Assert.Equal(Resources.DevicePasswordValidator_EmptyPassword, x.Problem));
+            }
+        }
+
+        [Fact]
+        public void Under_the_stand_in_licence_the_system_upgrade_shows_only_the_server_packages()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                var upgrade = new SystemUpgradeViewModel();
+                upgrade.Load();
+                MainWindowSession.WaitFor(() => upgrade.FileLocationsPageViewModel.Packages.Count == 2);
+
+                Assert.Equal(new[] { typeof(BaseFileLocationsPageViewModel) }, upgrade.Pages.Select(x => x.GetType()));
+                Assert.Equal(new[] { "Server: 5.2.0 (x64, 55 bytes)", "Client: 5.2.0 (x64, 55 bytes)" }, upgrade.FileLocationsPageViewModel.Packages);
+                Assert.True(upgrade.FileLocationsPageViewModel.EnsureIsValid());
+            }
+        }
+
+        [Fact]
+        public void An_upgrade_task_requested_for_a_server_is_reported_pending_until_it_is_reset()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                // The task pages need a Standard licence: tried here from their own classes.
+                var upgrade = new SystemUpgradeViewModel();
+                var table = new UpgradeTasksPageViewModel(upgrade, UpgradeType.Upgrade).TableViewModel;
+                upgrade.Load();
+                upgrade.RefreshData();
+                MainWindowSession.WaitFor(() => table.Items.Count == 1 && upgrade.FileLocationsPageViewModel.Packages.Count == 2);
+                var server = table.Items.Single();
+                Assert.Equal("Central server", server.Title);
+                Assert.Equal("5.2.0", server.TargetVersion);
+
+                table.SetSelectedItems(new[] { server });
+                table.InstallCommand.Execute(UpgradeType.Upgrade);
+                MainWindowSession.WaitFor(() => server.InstallationTaskRequest == null && server.Status == InstallationState.Pending.ToString());
+                Assert.Equal("Upgrade 5.2.0 installation requested", server.Message);
+
+                table.ResetConfigurationCommand.Execute(null);
+                MainWindowSession.WaitFor(() => server.InstallationTaskRequest == null && server.Status == InstallationState.Idle.ToString());
+                Assert.Null(server.Message);
+            }
+        }
+
+        [Fact]
+        public void The_cloud_connector_registers_the_server_at_the_address_and_reaches_it()
+        {
+            var cloud = new TcpListener(IPAddress.Loopback, 0);
+            cloud.Start();
+            try
+            {
+                using (new MainWindowSession(_host.Port))
+                {
+                    var connector = new CloudConnectorViewModel();
+                    connector.Load();
+                    var local = connector.LocalServerSettingsPageViewModel;
+                    MainWindowSession.WaitFor(() => connector.LoadTask().IsCompleted);
+                    Assert.False(local.IsRegistered);
+
+                    local.CloudUrl = "http://127.0.0.1:" + ((IPEndPoint)cloud.LocalEndpoint).Port + "/";
+                    local.RegisterServerCommand.Execute(null);
+                    Assert.Equal("Registered at " + local.CloudUrl, local.ServerStatus);
+                    Assert.Equal(local.CloudUrl, Globals.CurrentSession.DataManager.Do(x => x.GetCloudServiceUrl()));
+
+                    var status = connector.CloudStatusPageViewModel.TestCloudConnectionAsync();
+                    MainWindowSession.WaitFor(() => status.IsCompleted);
+                    Assert.StartsWith("Connected", status.Result);
+
+                    local.UnRegisterServerCommand.Execute(null);
+                    Assert.False(local.IsRegistered);
+                    Assert.Null(Globals.CurrentSession.DataManager.Do(x => x.GetCloudServiceUrl()));
+                }
+            }
+            finally
+            {
+                cloud.Stop();
+            }
+        }
+    }
+}
