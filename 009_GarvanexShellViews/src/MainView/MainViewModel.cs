@@ -219,7 +219,10 @@ namespace Garvanex.Shell.Views.MainView
             return new List<UiCommand>
             {
                 new UiCommand(ShowSettings) { Text = Resources.SettingsViewModel_Caption },
-                new UiCommand(Common.Utils.ShowAboutDialog) { Text = Resources.MainViewModel_About }
+                new UiCommand(Common.Utils.ShowAboutDialog) { Text = Resources.MainViewModel_About },
+                new UiCommand(Common.Utils.ShowCloudConnector) { Text = Resources.CloudConnectorViewModel_Cloud_connector },
+                new UiCommand(Common.Utils.ShowSystemUpgrade) { Text = Resources.UpgradeSettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowCyberSecurityReport) { Text = "Cybersecurity report" }
             };
         }
 
