@@ -84,6 +84,7 @@ namespace Garvanex.Data
             { ResourceType.Door, ImageType.Security_32x32 },
             { ResourceType.VisualGroup, ImageType.Group },
             { ResourceType.DeviceGroup, ImageType.Group },
+            { ResourceType.DeviceChannelGroup, ImageType.Group },
             { ResourceType.DataSource, ImageType.DatabaseConnection },
             { ResourceType.DataSourceProfile, ImageType.Profile_32x32 },
             { ResourceType.ExternalService, ImageType.ExternalSubmittalTarget },

@@ -149,6 +149,7 @@ namespace Garvanex.Data
             byCsObjectTypes[CSObjectTypes.DeviceModelWrapper] = wrapperInfo;
 
             byCsObjectTypes[CSObjectTypes.DeviceGroup].MemberPredicate = x => x.Type == ResourceType.Device;
+            byCsObjectTypes[CSObjectTypes.DeviceChannelGroup].MemberPredicate = x => x.Type == ResourceType.Channel;
             byCsObjectTypes[CSObjectTypes.UserGroup].MemberPredicate = x => x.Type == ResourceType.User;
 
             CsObjectInfoMapByType = byType;

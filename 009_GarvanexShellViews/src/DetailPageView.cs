@@ -21,6 +21,11 @@ namespace Garvanex.Shell.Views
             ViewModelUnbound += DetailPageView_ViewModelUnbinding;
 
             Header.Visible = true; // visible by default
+
+            // A page that lays out its own controls leaves Panel empty; the scroll area is shown only
+            // once Panel holds a control, so that it does not cover such a page.
+            ScrollableControl.Visible = false;
+            Panel.ControlAdded += (sender, e) => ScrollableControl.Visible = true;
         }
 
         /// <summary>

@@ -14,6 +14,8 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Devices.DevicesTableView))]
         Devices,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Channels.ChannelsTableView))]
         Channels,
 
         Servers,

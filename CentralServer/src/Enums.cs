@@ -154,6 +154,7 @@ namespace CentralServer
         SecurityPartitionConfig = 245,
         StorageDirectory = 246,
         OAuth2AuthProvider = 247,
+        DeviceChannelGroup = 248,
         altresourceable = 9998,
     }
 
@@ -211,6 +212,7 @@ namespace CentralServer
         resty_vcacounter_109 = 109,
         resty_softwarecounter_118 = 118,
         resty_altresourceable_9998 = 9998,
+        DeviceChannelGroup = 248,
     }
 
     /// <summary>

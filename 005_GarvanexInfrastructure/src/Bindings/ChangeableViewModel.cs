@@ -158,7 +158,7 @@ namespace Garvanex.Infrastructure.Bindings
         /// Replaces a sub-model held in a field: the old one is let go, the new one is followed;
         /// returns whether the instance changed.
         /// </summary>
-        protected bool SetSubmodel<T>(ref T field, T value, string propertyName) where T : class
+        protected bool SetSubmodel<T>(ref T field, T value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) where T : class
         {
             if (ReferenceEquals(field, value))
                 return false;

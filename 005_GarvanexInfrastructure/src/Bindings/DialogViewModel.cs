@@ -53,7 +53,7 @@ namespace Garvanex.Infrastructure.Bindings
         public virtual Bitmap IconBitmap
         {
             get => _iconBitmap;
-            protected set => SetProperty(ref _iconBitmap, value);
+            set => SetProperty(ref _iconBitmap, value);
         }
 
         public ViewDialogResult Result { get; protected set; }

@@ -7,7 +7,6 @@ using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Helpers.StyleControllers;
 using static Garvanex.Controls.UiGlobals;
-using Garvanex.Controls.UiGlobals.Menu;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Tools;
@@ -29,7 +28,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using static Garvanex.Controls.UiGlobals.ImageHelperHtmlBase;
 using static Garvanex.Data.ServerDataExtensions;
 
 namespace Garvanex.Shell.Views.Common
@@ -113,7 +111,7 @@ namespace Garvanex.Shell.Views.Common
             
             // Deferred with BeginInvoke so the focused row is scrolled into view after the layout
             // from Load is done.
-            BeginInvoke(new Action(() => _gridView.MakeRowVisible(_gridView.FocusedRowHandle)));
+            BeginInvoke(new System.Action(() => _gridView.MakeRowVisible(_gridView.FocusedRowHandle)));
         }
 
         private void createDropDownButton_ShowDropDownControl(object sender, ShowDropDownControlEventArgs e)

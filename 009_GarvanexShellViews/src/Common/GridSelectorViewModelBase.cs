@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
+using Garvanex.Shell.Views.TableViews;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -52,6 +54,11 @@ namespace Garvanex.Shell.Views.Common
         public ICommand EditCommand { get; protected set; }
 
         public ICommand DeleteCommand { get; protected set; }
+
+        /// <summary>
+        /// Actions the selector offers beside OK and Cancel; those of type Create make the create button.
+        /// </summary>
+        public IList<UserAction> Actions { get; } = new List<UserAction>();
 
         public virtual void ExecuteOkCommand()
         {

@@ -880,6 +880,16 @@ namespace Garvanex.Shell.Views.DetailViews
                                 }
                           }
                   },
+                  {
+                      PageViewType.ChannelDataSourceConfiguration,
+                      new ViewInfo
+                          {
+                              Text = Resources.GarvanexObjectView_GetDefaultViewInfo_DataSource_configuration,
+                              ImageType = ImageType.CS_ONVIF_CHANNEL_32x32,
+                              ViewGenerator = vm => new DataSourceConfigurationView { ViewModel = vm },
+                              ViewModelGenerator = () => new DataSourceConfigurationViewModel { Title = Resources.GarvanexObjectView_GetDefaultViewInfo_DataSource_configuration }
+                          }
+                  },
             };
 
 			// The indexer throws KeyNotFoundException for any PageViewType not listed above.

@@ -36,7 +36,7 @@ namespace Garvanex.Shell.Views.DetailViews
         /// Returns whether the changes were applied; reload asks for the object to be read back
         /// afterwards.
         /// </summary>
-        bool ApplyChanges(bool reload);
+        bool ApplyChanges(bool reload = true);
         event EventHandler ChangesApplied;
         string GetDisplayName();
         /// <summary>

@@ -333,5 +333,6 @@ namespace Garvanex.Shell.Views.DetailViews
         AccessControlGallaherActions,
         FolderLinkedResources,
         TemporaryPermissions,
+        ChannelDataSourceConfiguration,
     }
 }

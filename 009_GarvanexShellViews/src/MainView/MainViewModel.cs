@@ -132,6 +132,12 @@ namespace Garvanex.Shell.Views.MainView
 
                 _back.Push(_activeViewType);
                 _forward.Clear();
+                // A table chosen in the navigation tree shows all its items, not those it was last opened for.
+                if (_tableModels.TryGetValue(value, out var model))
+                {
+                    model.Context = new TableViewContext(null);
+                }
+
                 ActiveViewType = value;
                 NotifyCommands();
             }
@@ -240,12 +246,12 @@ namespace Garvanex.Shell.Views.MainView
         /// </summary>
         private void Events_ViewChanged(object sender, Events.ViewChangedEventArgs e)
         {
+            NavigationViewType = e.ViewType;
             if (_tableModels.TryGetValue(e.ViewType, out var model))
             {
                 model.Context = e.Context;
             }
 
-            NavigationViewType = e.ViewType;
             RefreshActiveViewAsync(CancellationToken.None);
         }
 

@@ -73,10 +73,14 @@ namespace Garvanex.Shell.Properties
         public static string ChannelEditor_DefaultTitle => ResourceManager.GetString("ChannelEditor_DefaultTitle", Culture);
         public static string ChannelEditor_SelectAddableResource_Caption => ResourceManager.GetString("ChannelEditor_SelectAddableResource_Caption", Culture);
         public static string ChannelEditor_SelectAddableResource_TableCaption => ResourceManager.GetString("ChannelEditor_SelectAddableResource_TableCaption", Culture);
+        public static string ChannelView_Details => ResourceManager.GetString("ChannelView_Details", Culture);
         public static string ChannelsGridItem_ChannelName_Error => ResourceManager.GetString("ChannelsGridItem_ChannelName_Error", Culture);
         public static string ChannelsTableItem_Activated => ResourceManager.GetString("ChannelsTableItem_Activated", Culture);
         public static string ChannelsTableItem_Duration_No_video => ResourceManager.GetString("ChannelsTableItem_Duration_No_video", Culture);
         public static string ChannelsTableItem_Not_activated => ResourceManager.GetString("ChannelsTableItem_Not_activated", Culture);
+        public static string ChannelsTableViewModel_Filters_ChannelGroup_Format => ResourceManager.GetString("ChannelsTableViewModel_Filters_ChannelGroup_Format", Culture);
+        public static string ChannelsTableViewModel_Filters_Channel_Format => ResourceManager.GetString("ChannelsTableViewModel_Filters_Channel_Format", Culture);
+        public static string ChannelsTableViewModel_Filters_IsReplication_Format => ResourceManager.GetString("ChannelsTableViewModel_Filters_IsReplication_Format", Culture);
         public static string ChannelsViewModel_RecordingConfig_DisplayName => ResourceManager.GetString("ChannelsViewModel_RecordingConfig_DisplayName", Culture);
         public static string ChannelsView_Apply_Text => ResourceManager.GetString("ChannelsView_Apply_Text", Culture);
         public static string ChannelsView_Cancel_Text => ResourceManager.GetString("ChannelsView_Cancel_Text", Culture);
@@ -321,6 +325,7 @@ namespace Garvanex.Shell.Properties
         public static string GarvanexObjectView_GetDefaultViewInfo_Channels => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Channels", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_Connections => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Connections", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_CrossLink_configuraton => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_CrossLink_configuraton", Culture);
+        public static string GarvanexObjectView_GetDefaultViewInfo_DataSource_configuration => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_DataSource_configuration", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_DeviceOnvif_configuraton => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_DeviceOnvif_configuraton", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_Dewarp_configuration => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Dewarp_configuration", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_Edge_configuraton => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Edge_configuraton", Culture);
@@ -601,6 +606,8 @@ namespace Garvanex.Shell.Properties
         public static string ResourceTableViewModel_Delete_Question_Format => ResourceManager.GetString("ResourceTableViewModel_Delete_Question_Format", Culture);
         public static string ResourceTableViewModel_Filters_RootObjects_Format => ResourceManager.GetString("ResourceTableViewModel_Filters_RootObjects_Format", Culture);
         public static string ResourceView_TitleColumn_Caption => ResourceManager.GetString("ResourceView_TitleColumn_Caption", Culture);
+        public static string ResourceView_UnboundIdColumn_Caption => ResourceManager.GetString("ResourceView_UnboundIdColumn_Caption", Culture);
+        public static string ResourceView_UnboundTypeColumn_Caption => ResourceManager.GetString("ResourceView_UnboundTypeColumn_Caption", Culture);
         public static string Resources_ResourceTableViewModel_DeleteSelected_RequestFailed => ResourceManager.GetString("Resources_ResourceTableViewModel_DeleteSelected_RequestFailed", Culture);
         public static string Resources_ResourceTableViewModel_DeleteSelected_RequestFailedHeading => ResourceManager.GetString("Resources_ResourceTableViewModel_DeleteSelected_RequestFailedHeading", Culture);
         public static string RetentionPageViewModel_Text => ResourceManager.GetString("RetentionPageViewModel_Text", Culture);
@@ -686,6 +693,7 @@ namespace Garvanex.Shell.Properties
         public static string SyslogServerView_Host_Caption => ResourceManager.GetString("SyslogServerView_Host_Caption", Culture);
         public static string SyslogServerView_IsEnabled_Caption => ResourceManager.GetString("SyslogServerView_IsEnabled_Caption", Culture);
         public static string SyslogServerView_Port_Caption => ResourceManager.GetString("SyslogServerView_Port_Caption", Culture);
+        public static string TableColumn_Device => ResourceManager.GetString("TableColumn_Device", Culture);
         public static string TableColumn_EffectiveDate => ResourceManager.GetString("TableColumn_EffectiveDate", Culture);
         public static string TableColumn_Folder => ResourceManager.GetString("TableColumn_Folder", Culture);
         public static string TableColumn_Host => ResourceManager.GetString("TableColumn_Host", Culture);
@@ -764,8 +772,12 @@ namespace Garvanex.Shell.Properties
         public static string Utils_GetExceedingLicensesMessage_Format => ResourceManager.GetString("Utils_GetExceedingLicensesMessage_Format", Culture);
         public static string Utils_SelectAccessControl_Available_items => ResourceManager.GetString("Utils_SelectAccessControl_Available_items", Culture);
         public static string Utils_SelectCategorizedModel_Entry_Format => ResourceManager.GetString("Utils_SelectCategorizedModel_Entry_Format", Culture);
+        public static string Utils_SelectDataSource_Caption => ResourceManager.GetString("Utils_SelectDataSource_Caption", Culture);
+        public static string Utils_SelectDataSource_TableCaption => ResourceManager.GetString("Utils_SelectDataSource_TableCaption", Culture);
         public static string Utils_SelectResource_Caption => ResourceManager.GetString("Utils_SelectResource_Caption", Culture);
         public static string Utils_SelectResource_TableCaption => ResourceManager.GetString("Utils_SelectResource_TableCaption", Culture);
+        public static string Utils_SelectServerStorage_Caption => ResourceManager.GetString("Utils_SelectServerStorage_Caption", Culture);
+        public static string Utils_SelectServerStorage_TableCaption => ResourceManager.GetString("Utils_SelectServerStorage_TableCaption", Culture);
         public static string Utils_SelectUserOrUserGroup_Caption => ResourceManager.GetString("Utils_SelectUserOrUserGroup_Caption", Culture);
         public static string Utils_SelectUserOrUserGroup_TableCaption => ResourceManager.GetString("Utils_SelectUserOrUserGroup_TableCaption", Culture);
         public static string Utils_SelectVideoWallForPopupObjectAction_Available_videowalls => ResourceManager.GetString("Utils_SelectVideoWallForPopupObjectAction_Available_videowalls", Culture);

@@ -64,6 +64,8 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelOutputs));
             PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.VideoOverlays));
             PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.DewarpConfiguration));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelVcaConfiguration));
+            PageViewModelInfos.Register(new PageViewModelInfo(PageViewType.ChannelDataSourceConfiguration));
         }
 
         /// <summary>
@@ -93,7 +95,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
 
         protected override void BeforeLoad()
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Device, CSObjectTypes.DeviceChannel }, DatabaseType.Main);
+            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Device, CSObjectTypes.DeviceChannel, CSObjectTypes.ServerStorage }, DatabaseType.Main);
         }
 
         protected override void Load(DeviceChannel resource, ObjectResult response)

@@ -11,6 +11,7 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
+using Garvanex.Clt;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
 using Utils = Garvanex.Shell.Views.Common.Utils;

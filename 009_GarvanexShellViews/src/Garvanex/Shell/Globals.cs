@@ -430,6 +430,8 @@ namespace Garvanex.Shell
         {
             Formatters = new FormatterCollection();
             UiGlobals.FormaterCollection = Formatters;
+            // The id formatters show the titles the running session has cached.
+            Formatters.DataReaderProvider = () => CurrentSession?.DataReader;
             Lookups = new Lookups(Formatters);
             Reset();
             DialogUtils.DialogShowing += DialogUtils_DialogShowing;

@@ -7,7 +7,6 @@ using Garvanex.Controls.Helpers;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Views.Common;
-using PropertyDescriptor = VMSManagedDevices.Serialization.PropertyDescriptor;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 {
