@@ -16,8 +16,13 @@ namespace Garvanex.Shell.Views
 
         Channels,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Servers.ServersTableView))]
         Servers,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Users.UsersTableView))]
+        [Data.RequiredPermission(CentralServer.AdminPermissions.Management)]
         Users,
 
         [ViewCategory(CategoryType.Configuration)]
@@ -32,8 +37,12 @@ namespace Garvanex.Shell.Views
 
         UserButtons,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Maps.MapsTableView))]
         Maps,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Layouts.LayoutsTableView))]
         Layouts,
 
         ExternalServices,

@@ -164,7 +164,11 @@ namespace CentralServer
     public enum ResourceType
     {
         Unknown = 0,
-        Any = 1001,
+        /// <summary>
+        /// Every kind, where a kind is asked for (the permission verbs between kinds); the same value as
+        /// <see cref="Unknown"/>, which those look-ups take for no restriction.
+        /// </summary>
+        Any = Unknown,
         Server = 10,
         Device = 20,
         Channel = 26,

@@ -165,19 +165,12 @@ namespace CentralServerHost
             }
         }
 
-        private IEnumerable<UserGroup> GetGroupsOfUser(int userId)
-        {
-            var relations = GetTypeStore(CSObjectTypes.Relation).Objects.Values.OfType<Relation>();
-            var groupIds = new HashSet<int>(relations.Where(x => x.ChildId == userId).Select(x => x.ParentId));
-            return All.OfType<UserGroup>().Where(x => groupIds.Contains(x.Id));
-        }
-
         public LoginInfo GetLoginInfo(int userId)
         {
             lock (_lock)
             {
                 var user = Find<User>(userId) ?? throw new CSException(CSException.NotLoggedIn);
-                var adminPermissions = GetGroupsOfUser(userId).SelectMany(x => x.AdminPermissions).Distinct().ToList();
+                var adminPermissions = GetAdminPermissions(userId);
                 var allowedTypes = adminPermissions.Contains(AdminPermissions.Management)
                     ? CsObjectTypeMap.ObjectTypes.ToList()
                     : new List<CSObjectTypes> { CSObjectTypes.Resource, CSObjectTypes.Relation };
@@ -485,6 +478,8 @@ namespace CentralServerHost
                         throw new UpdateFailure(CSException.ParentNotFound, item.Cookie, CSException.GetErrorMessage(CSException.ParentNotFound));
                     return csObject is DeviceChannel ? 1 : 0;
                 case RequestOperationType.Update:
+                    if (csObject is Permission && csObject.Id == 0)
+                        return 0;
                     if (!store.Objects.ContainsKey(csObject.Id))
                         throw new UpdateFailure(CSException.ObjectNotFound, item.Cookie, CSException.GetErrorMessage(CSException.ObjectNotFound));
                     return 0;
@@ -514,6 +509,11 @@ namespace CentralServerHost
             }
 
             csObject.AccessToData(remapper);
+            if (csObject is Permission change && change.Id == 0)
+            {
+                ApplyPermissionChange(change);
+                return;
+            }
             if (csObject is User user)
             {
                 var existing = Find<User>(user.Id);

@@ -134,6 +134,8 @@ namespace Garvanex.Shell.Views.MainView
                 _forward.Clear();
                 ActiveViewType = value;
                 NotifyCommands();
+                // The table chosen in the tree shows its current items at once, not at the next auto refresh.
+                RefreshActiveViewAsync(CancellationToken.None);
             }
         }
 

@@ -413,6 +413,8 @@ namespace Garvanex.Shell.Properties
         public static string GenericValidation_Field_NotValidPath_ErrorFormat => ResourceManager.GetString("GenericValidation_Field_NotValidPath_ErrorFormat", Culture);
         public static string GenericValidation_Field_NotValidPort_ErrorFormat => ResourceManager.GetString("GenericValidation_Field_NotValidPort_ErrorFormat", Culture);
         public static string GenericValidation_Field_NotValid_ErrorFormat => ResourceManager.GetString("GenericValidation_Field_NotValid_ErrorFormat", Culture);
+        public static string GeoMapView_Caption => ResourceManager.GetString("GeoMapView_Caption", Culture);
+        public static string GeoMapView_Text => ResourceManager.GetString("GeoMapView_Text", Culture);
         public static string GridSelectorViewBase_CancelButtonText => ResourceManager.GetString("GridSelectorViewBase_CancelButtonText", Culture);
         public static string GridSelectorViewBase_OkButtonText => ResourceManager.GetString("GridSelectorViewBase_OkButtonText", Culture);
         public static string GroupDetailView_Description => ResourceManager.GetString("GroupDetailView_Description", Culture);
@@ -453,6 +455,7 @@ namespace Garvanex.Shell.Properties
         public static string MapLinkEditor_DefaultTitle => ResourceManager.GetString("MapLinkEditor_DefaultTitle", Culture);
         public static string MapLinkEditor_SelectAddableResource_Caption => ResourceManager.GetString("MapLinkEditor_SelectAddableResource_Caption", Culture);
         public static string MapLinkEditor_SelectAddableResource_TableCaption => ResourceManager.GetString("MapLinkEditor_SelectAddableResource_TableCaption", Culture);
+        public static string MapMarkingDetailView_AddChannel => ResourceManager.GetString("MapMarkingDetailView_AddChannel", Culture);
         public static string MapView_Caption => ResourceManager.GetString("MapView_Caption", Culture);
         public static string MapView_Text => ResourceManager.GetString("MapView_Text", Culture);
         public static string MobotixVaxAlprOnvifPluginPageView_IsEnabled => ResourceManager.GetString("MobotixVaxAlprOnvifPluginPageView_IsEnabled", Culture);
@@ -633,6 +636,8 @@ namespace Garvanex.Shell.Properties
         public static string ServerStorageView_Caption => ResourceManager.GetString("ServerStorageView_Caption", Culture);
         public static string ServerStorageView_Text => ResourceManager.GetString("ServerStorageView_Text", Culture);
         public static string ServerTitle_DisplayName => ResourceManager.GetString("ServerTitle_DisplayName", Culture);
+        public static string ServerView_Caption => ResourceManager.GetString("ServerView_Caption", Culture);
+        public static string ServerView_Text => ResourceManager.GetString("ServerView_Text", Culture);
         public static string SettingsPageViewModel_Text => ResourceManager.GetString("SettingsPageViewModel_Text", Culture);
         public static string SettingsViewModel_Caption => ResourceManager.GetString("SettingsViewModel_Caption", Culture);
         public static string SettingsViewModel_Validate_Application_restart_is_reqired_to_apply_the_changes => ResourceManager.GetString("SettingsViewModel_Validate_Application_restart_is_reqired_to_apply_the_changes", Culture);
@@ -695,6 +700,7 @@ namespace Garvanex.Shell.Properties
         public static string TableColumn_Resource => ResourceManager.GetString("TableColumn_Resource", Culture);
         public static string TableColumn_SeverityFilter => ResourceManager.GetString("TableColumn_SeverityFilter", Culture);
         public static string TableColumn_StateFilter => ResourceManager.GetString("TableColumn_StateFilter", Culture);
+        public static string TableColumn_Status => ResourceManager.GetString("TableColumn_Status", Culture);
         public static string TableColumn_Title => ResourceManager.GetString("TableColumn_Title", Culture);
         public static string TableItemStatus_Critical => ResourceManager.GetString("TableItemStatus_Critical", Culture);
         public static string TableItemStatus_Disabled => ResourceManager.GetString("TableItemStatus_Disabled", Culture);

@@ -304,8 +304,6 @@ namespace CentralServer
         public UserGroup() : base(ResourceType.UserGroup)
         {
         }
-
-        public List<AdminPermissions> AdminPermissions { get; set; } = new List<AdminPermissions>();
     }
 
     [Serializable]

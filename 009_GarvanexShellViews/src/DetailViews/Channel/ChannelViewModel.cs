@@ -53,6 +53,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             RegisterFeaturePage(PageViewType.ChannelEdgeConfiguration, DeviceModelFeature.ChannelEdge);
             RegisterFeaturePage(PageViewType.ChannelEventsConfiguration, DeviceModelFeature.ChannelEvents);
             RegisterFeaturePage(PageViewType.ChannelReplicationConfiguration, DeviceModelFeature.ChannelReplication);
+            RegisterFeaturePage(PageViewType.FileBasedReplicationConfiguration, DeviceModelFeature.ChannelFileBasedReplication);
             RegisterFeaturePage(PageViewType.ChannelVideFileConfiguration, DeviceModelFeature.ChannelVideoFile);
             RegisterFeaturePage(PageViewType.ChannelWebPageConfiguration, DeviceModelFeature.ChannelWebPage);
             RegisterFeaturePage(PageViewType.ChannelVncPageConfiguration, DeviceModelFeature.ChannelVnc);

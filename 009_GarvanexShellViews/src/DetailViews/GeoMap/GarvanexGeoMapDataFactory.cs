@@ -14,7 +14,7 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap
     {
         public override MapData CreateMapData()
         {
-            return new GeoMapData();
+            return new Garvanex.Maps.GeoMap.ClientGeoMapData();
         }
 
         protected override Camera CreateCamera(MapData mapData)

@@ -6,14 +6,19 @@ using Garvanex.Shell.Views.DetailViews.Map.Data;
 namespace Garvanex.Shell.Views.DetailViews.Map
 {
     /// <summary>
-    /// Builds the image-map scene of the marking page: the security items are the page's own
-    /// editable kinds, the other kinds come from the client map factory.
+    /// Builds the image-map scene of the marking page: cameras and the security items are the
+    /// page's own editable kinds, the other kinds come from the client map factory.
     /// </summary>
     public class GarvanexImageMapDataFactory : ClientMapDataFactory
     {
         public override MapData CreateMapData()
         {
             return new ClientImageMapData();
+        }
+
+        protected override Camera CreateCamera(MapData mapData)
+        {
+            return new GarvanexCamera();
         }
 
         protected override SecurityZone CreateSecurityZone(MapData mapData)

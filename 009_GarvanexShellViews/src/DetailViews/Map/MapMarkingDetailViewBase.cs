@@ -1,25 +1,39 @@
 using System;
 using System.Windows.Forms;
+using CentralServer;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.Grids.CustomPropertyGrid;
 using Garvanex.D2D;
 using Garvanex.D2D.Maps;
+using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.Common;
 
 namespace Garvanex.Shell.Views.DetailViews.Map
 {
     /// <summary>
     /// Hosts a map editor (a Direct2D scene with its editor controller) for a marking page view
-    /// model: hands the view model's scene to the controller and reports the editor's changes.
+    /// model: hands the view model's scene to the controller and reports the editor's changes. The
+    /// properties of the active item (of the map when none is) stand beside it, and its menu places
+    /// a channel where it was opened.
     /// </summary>
     public abstract class MapMarkingDetailViewBase : GarvanexXtraView
     {
         private readonly BetterWfHost _host;
+        private readonly GarvanexPropertyGridControl _properties;
         private MapMarkingDetailViewModelBase _viewModel;
+        private object _shown;
+        private System.Drawing.Point _menuPoint;
 
         protected MapMarkingDetailViewBase(IFactory editorFactory)
         {
-            _host = new BetterWfHost { Dock = DockStyle.Fill, Name = "_host" };
+            _properties = new GarvanexPropertyGridControl { Dock = DockStyle.Right, Width = 260, Name = "_properties" }.DefaultUi();
+            Controls.Add(_properties);
+            _host = new BetterWfHost { Dock = DockStyle.Fill, Name = "_host", ContextMenuStrip = new ContextMenuStrip() };
+            _host.ContextMenuStrip.Items.Add(Resources.MapMarkingDetailView_AddChannel, null, AddChannel_Click);
+            _host.ContextMenuStrip.Opening += (sender, e) => _menuPoint = _host.PointToClient(Cursor.Position);
             _host.Initiaize(editorFactory);
             Controls.Add(_host);
+            _host.BringToFront();
 
             ViewModelType = typeof(MapMarkingDetailViewModelBase);
             ViewModelBinding += OnViewModelBinding;
@@ -27,6 +41,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 
             Controller.Touched += Controller_Changed;
             Controller.ItemsCollectionUpdated += Controller_Changed;
+            Controller.Updated += Controller_Updated;
         }
 
         /// <summary>
@@ -68,6 +83,42 @@ namespace Garvanex.Shell.Views.DetailViews.Map
                 Controller.Fit();
                 Controller.RequestUpdate();
             }
+            ShowProperties();
+        }
+
+        /// <summary>
+        /// The grid follows the active item; the editor reports every change of its scene.
+        /// </summary>
+        private void Controller_Updated(object sender, EventArgs e)
+        {
+            if (_viewModel != null && ((object)Controller.GetActiveItem() ?? _viewModel.MapData) != _shown && IsHandleCreated)
+            {
+                BeginInvoke(new System.Action(ShowProperties));
+            }
+        }
+
+        private void ShowProperties()
+        {
+            var item = Controller.GetActiveItem();
+            _shown = (object)item ?? _viewModel?.MapData;
+            _properties.SelectedObjects = item != null ? new object[] { item.GetUiProperties() }
+                : _viewModel != null ? new object[] { _viewModel.MapData.GetUiProperties(null) } : null;
+        }
+
+        private void AddChannel_Click(object sender, EventArgs e)
+        {
+            IResource channel = null;
+            if (_viewModel == null || !Utils.SelectAddableResource(ref channel, Resources.ChannelEditor_SelectAddableResource_Caption,
+                    Resources.ChannelEditor_SelectAddableResource_TableCaption, x => x.Type == ResourceType.Channel, null))
+            {
+                return;
+            }
+
+            var item = _viewModel.CreateItem(MapItemType.Camera, channel.Id);
+            if (item != null)
+            {
+                Controller.AddItem(item, _menuPoint);
+            }
         }
 
         private void Controller_Changed(object sender, EventArgs e)
@@ -81,6 +132,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
             {
                 Controller.Touched -= Controller_Changed;
                 Controller.ItemsCollectionUpdated -= Controller_Changed;
+                Controller.Updated -= Controller_Updated;
                 _host.Terminate();
             }
             base.Dispose(disposing);

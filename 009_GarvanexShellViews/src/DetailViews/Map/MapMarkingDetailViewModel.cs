@@ -14,9 +14,23 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         {
         }
 
+        /// <summary>
+        /// The background is the picture of the map's details page; a map without saved settings
+        /// takes the picture's size.
+        /// </summary>
         protected override void InitializeMapData(MapData data, ICSObject resource)
         {
-            ((ClientImageMapData)data).Initialize((CentralServer.Map)resource);
+            var map = (CentralServer.Map)resource;
+            var imageMap = (ClientImageMapData)data;
+            imageMap.Initialize(map);
+            if (ParentViewModel is MapViewModel parent && parent.Image != null)
+            {
+                imageMap.Background.Image = parent.ImageData;
+                if (string.IsNullOrWhiteSpace(map.UIData))
+                {
+                    imageMap.Size = imageMap.Background.Size = new System.Windows.Size(parent.Image.Width, parent.Image.Height);
+                }
+            }
         }
     }
 }

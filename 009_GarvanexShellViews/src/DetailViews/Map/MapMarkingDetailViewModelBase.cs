@@ -64,7 +64,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
             var data = _factory.CreateMapData();
             InitializeMapData(data, resource);
 
-            var resources = Globals.CurrentSession.DataReader.GetCache<Resource>().Values.ToDictionary(x => x.Id, x => (IResource)x);
+            var resources = GetResources();
             var mapItems = response?.GetCsObjects<MapItem>().Where(x => x.ResourceId == resource.Id) ?? Enumerable.Empty<MapItem>();
             foreach (var mapItem in mapItems)
             {
@@ -81,6 +81,17 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 
             MapData = data;
             MapDataChanged?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A new scene item of the given kind linked to a resource, bound to a new server item that
+        /// the next save creates; null when the kind has no scene item. The editor places it.
+        /// </summary>
+        public SceneMapItem CreateItem(MapItemType type, int linkedResourceId)
+        {
+            var mapItem = new MapItem { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Type = (int)type, LinkedResourceId = linkedResourceId };
+            var item = _factory.CreateMapItem(MapData, type);
+            return item != null && InitializeItem(MapData, item, mapItem, GetResources()) ? item : null;
         }
 
         public void Save(ICSObject resource, UpdateRequest request)
@@ -106,6 +117,11 @@ namespace Garvanex.Shell.Views.DetailViews.Map
             {
                 request.UpdateRequestObjects.Add(new UpdateRequestObject(RequestOperationType.Delete, removed));
             }
+        }
+
+        private static IDictionary<int, IResource> GetResources()
+        {
+            return Globals.CurrentSession.DataReader.GetCache<Resource>().Values.ToDictionary(x => x.Id, x => (IResource)x);
         }
 
         /// <summary>

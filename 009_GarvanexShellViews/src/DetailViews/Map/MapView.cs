@@ -39,10 +39,10 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 
 		private void InitializeComponent()
 		{
-			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(User.UserView));
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MapView));
 			SuspendLayout();
 			resources.ApplyResources(this, "$this");
-			Name = "UserView";
+			Name = "MapView";
 			ResumeLayout(false);
 			PerformLayout();
 		}

@@ -56,8 +56,8 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 			base.FillObjectRequestEx(request);
 			// Without BinaryData in the request, Load would find no background image in the
 			// response.
-			request.ObjectTypes.Add(CSObjectTypes.BinaryData_10013);
-			request.ObjectTypes.Add(CSObjectTypes.Map_10012);
+			request.ObjectTypes.Add(CSObjectTypes.BinaryData);
+			request.ObjectTypes.Add(CSObjectTypes.Map);
 		}
 		protected override void Load(CentralServer.Map resource, ObjectResult response)
 		{

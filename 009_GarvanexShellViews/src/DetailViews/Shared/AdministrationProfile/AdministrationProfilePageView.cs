@@ -17,6 +17,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile
         public AdministrationProfilePageView()
         {
             InitializeComponent();
+            _permissions.DisplayMember = nameof(AdministrationPermissionViewModel.Text);
             ViewModelType = typeof(IAdministrationProfilePageViewModel);
             ViewModelBinding += OnViewModelBinding;
             ViewModelUnbinding += OnViewModelUnbinding;

@@ -84,7 +84,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.Permissions
                     if (_model.GetIsSelected(resource) || _model.GetIsInherited(resource))
                         _leftList.Items.Add(new ResourceRow(resource, _model.GetIsSelected(resource)));
                     else
-                        _rightList.Items.Add(new ResourceRow(resource, false));
+                        _rightList.Items.Add(new ResourceRow(resource, true));
                 }
 
                 // The chosen resource stays chosen in whichever list it now is.
