@@ -18,8 +18,13 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Channels.ChannelsTableView))]
         Channels,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Servers.ServersTableView))]
         Servers,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Users.UsersTableView))]
+        [Data.RequiredPermission(CentralServer.AdminPermissions.Management)]
         Users,
 
         [ViewCategory(CategoryType.Configuration)]
@@ -34,8 +39,12 @@ namespace Garvanex.Shell.Views
 
         UserButtons,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Maps.MapsTableView))]
         Maps,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Layouts.LayoutsTableView))]
         Layouts,
 
         ExternalServices,

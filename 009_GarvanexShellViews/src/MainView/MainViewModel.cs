@@ -137,6 +137,8 @@ namespace Garvanex.Shell.Views.MainView
 
                 ActiveViewType = value;
                 NotifyCommands();
+                // The table chosen in the tree shows its current items at once, not at the next auto refresh.
+                RefreshActiveViewAsync(CancellationToken.None);
             }
         }
 
