@@ -9,7 +9,7 @@ namespace Garvanex.Data
     /// What the client knows about one kind of server object: its class, its resource type, whether
     /// it groups other resources, and the view that edits it.
     /// </summary>
-    public class CsObjectInfo
+    public partial class CsObjectInfo
     {
         /// <summary>
         /// The generic detail view of the administration client, found at run time because this

@@ -141,17 +141,15 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// The actions stored under the access control configuration.
+        /// The actions the access control system last reported for the configuration (none before
+        /// it reported any), by token.
         /// </summary>
         public List<TitleIdPair> GetAccessControlActions(int accessControlConfigId)
         {
             lock (_lock)
             {
-                Require<AccessControlConfig>(accessControlConfigId);
-                return All.OfType<CentralServer.Action>()
-                    .Where(x => x.ParentId == accessControlConfigId)
-                    .OrderBy(x => x.Id)
-                    .Select(x => new TitleIdPair { Id = x.Id.ToString(), Title = x.Title })
+                return (Require<AccessControlConfig>(accessControlConfigId).ActionDefinitions ?? new List<SecurityAction>())
+                    .Select(x => new TitleIdPair { Id = x.Token, Title = x.Title })
                     .ToList();
             }
         }

@@ -49,7 +49,7 @@ namespace Garvanex.Infrastructure.Bindings
             foreach (var member in GetTrackedMembers())
             {
                 var value = member.GetValue(this);
-                _snapshot[member.Name] = member.Snapshot(value);
+                _snapshot[member.Name] = member.HasDefaultValue ? member.DefaultValue : member.Snapshot(value);
                 if (member.IsSubModel || value is IChangeable)
                     (value as ChangeableViewModel)?.ResetChanges();
             }
@@ -270,6 +270,8 @@ namespace Garvanex.Infrastructure.Bindings
                 IsSubModel = (attribute.Options & TrackChangesDetectionOptions.TrackSubModelChanges) != 0;
                 ProblemsOnly = (attribute.Options & TrackChangesDetectionOptions.ProblemsOnly) != 0;
                 ReadOnRegistration = attribute.ReadOnRegistration;
+                HasDefaultValue = attribute.DefaultValue != null;
+                DefaultValue = attribute.DefaultValue;
                 if (attribute.ComparerType != null)
                     _comparer = Activator.CreateInstance(attribute.ComparerType, true);
                 IsSequence = _comparer == null && valueType != typeof(string) && typeof(IEnumerable).IsAssignableFrom(valueType);
@@ -281,6 +283,8 @@ namespace Garvanex.Infrastructure.Bindings
             public bool IsSubModel { get; }
             public bool ProblemsOnly { get; }
             public bool ReadOnRegistration { get; }
+            public bool HasDefaultValue { get; }
+            public object DefaultValue { get; }
             private bool IsSequence { get; }
 
             public object GetValue(object owner)

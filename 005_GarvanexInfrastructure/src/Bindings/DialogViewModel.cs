@@ -25,7 +25,7 @@ namespace Garvanex.Infrastructure.Bindings
         /// <summary>
         /// Raised once the dialog is to go away; the host closes its window.
         /// </summary>
-        event EventHandler Closed;
+        event EventHandler<ClosedEventArgs> Closed;
 
         bool Close(bool result);
     }
@@ -42,7 +42,7 @@ namespace Garvanex.Infrastructure.Bindings
 
         public event EventHandler<ClosingEventArgs> Closing;
 
-        public event EventHandler Closed;
+        public event EventHandler<ClosedEventArgs> Closed;
 
         public string Caption
         {
@@ -94,7 +94,7 @@ namespace Garvanex.Infrastructure.Bindings
                 Result.Reset();
 
             IsClosed = true;
-            Closed?.Invoke(this, EventArgs.Empty);
+            Closed?.Invoke(this, new ClosedEventArgs(result));
             return true;
         }
     }
@@ -105,6 +105,19 @@ namespace Garvanex.Infrastructure.Bindings
     public class ClosingEventArgs : CancelEventArgs
     {
         public ClosingEventArgs(bool isAccepted)
+        {
+            IsAccepted = isAccepted;
+        }
+
+        public bool IsAccepted { get; }
+    }
+
+    /// <summary>
+    /// A dialog went away; IsAccepted tells whether it closed with OK.
+    /// </summary>
+    public class ClosedEventArgs : EventArgs
+    {
+        public ClosedEventArgs(bool isAccepted)
         {
             IsAccepted = isAccepted;
         }

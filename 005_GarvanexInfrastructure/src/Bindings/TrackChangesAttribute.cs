@@ -83,5 +83,11 @@ namespace Garvanex.Infrastructure.Bindings
         /// compare it for changes.
         /// </summary>
         public bool ReadOnRegistration { get; set; } = true;
+
+        /// <summary>
+        /// When set, the member counts as changed whenever its value differs from this one, whatever
+        /// it was at the last reset (for a flag the view model computes against its own baseline).
+        /// </summary>
+        public object DefaultValue { get; set; }
     }
 }

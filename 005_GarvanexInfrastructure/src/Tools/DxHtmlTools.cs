@@ -48,7 +48,7 @@ namespace Garvanex.Infrastructure.Tools
             return "<i>" + text + "</i>";
         }
 
-        public static string Color(string text, Color color)
+        public static string Color(this string text, Color color)
         {
             return string.Format(CultureInfo.InvariantCulture, "<color={0},{1},{2}>{3}</color>", color.R, color.G, color.B, text);
         }
@@ -64,7 +64,7 @@ namespace Garvanex.Infrastructure.Tools
         /// <summary>
         /// Tag that draws the image registered under the name of the image type member.
         /// </summary>
-        public static string CreateImageTag(Enum imageType, ImageVerticalAlignment alignment = ImageVerticalAlignment.Default)
+        public static string CreateImageTag(this Enum imageType, ImageVerticalAlignment alignment = ImageVerticalAlignment.Default)
         {
             var tag = "<image=" + imageType;
             if (alignment != ImageVerticalAlignment.Default)

@@ -104,12 +104,16 @@ namespace Garvanex.Data.Properties
 
         public static string DefaultResourceSortOrder => ResourceManager.GetString("DefaultResourceSortOrder", Culture);
 
+        public static string Plurals_ControlPanel_items => ResourceManager.GetString("Plurals_ControlPanel_items", Culture);
+
         public static string Plurals_Folders => ResourceManager.GetString("Plurals_Folders", Culture);
         public static string Plurals_UserCalendars => ResourceManager.GetString("Plurals_UserCalendars", Culture);
 
         public static string Remove => ResourceManager.GetString("Remove", Culture);
 
         public static string Select => ResourceManager.GetString("Select", Culture);
+
+        public static string Select_1_ControlPanel_item => ResourceManager.GetString("Select_1_ControlPanel_item", Culture);
 
         public static string ToDictionary => ResourceManager.GetString("ToDictionary", Culture);
 

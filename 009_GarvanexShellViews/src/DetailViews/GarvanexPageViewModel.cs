@@ -13,7 +13,7 @@ namespace Garvanex.Shell.Views.DetailViews
     /// Base for one page of an object dialog; the parent is set through SetParent before Initialize
     /// is called.
     /// </summary>
-    public abstract class GarvanexPageViewModel : ChangeableViewModel, IGarvanexPageViewModel
+    public abstract partial class GarvanexPageViewModel : ChangeableViewModel, IGarvanexPageViewModel
     {
         public IGarvanexObjectViewModel ParentViewModel { get; private set; }
         public bool IsLoaded { get; set; }
@@ -90,6 +90,14 @@ namespace Garvanex.Shell.Views.DetailViews
         private readonly List<PropertyInfo> _pageProperties;
 
         private readonly IViewModelCategorySource _source;
+
+        /// <summary>
+        /// The page named after its type.
+        /// </summary>
+        public GarvanexPageViewModelCategoryWrapper(IViewModelCategorySource source, PageViewType page)
+            : this(source, page.ToString())
+        {
+        }
 
         /// <summary>
         /// Source must not be null: the event subscriptions below dereference it before any null

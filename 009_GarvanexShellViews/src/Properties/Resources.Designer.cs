@@ -13,9 +13,13 @@ namespace Garvanex.Shell.Properties
 
         public static CultureInfo Culture { get; set; }
 
+        public static string AccessControlConfigDetailView_SystemType_Caption => ResourceManager.GetString("AccessControlConfigDetailView_SystemType_Caption", Culture);
         public static string AccessControlConfigurationView_DescriptionColumn_Caption => ResourceManager.GetString("AccessControlConfigurationView_DescriptionColumn_Caption", Culture);
         public static string AccessControlConfigurationView_Remove => ResourceManager.GetString("AccessControlConfigurationView_Remove", Culture);
+        public static string AccessControlConfigView_Definitions => ResourceManager.GetString("AccessControlConfigView_Definitions", Culture);
+        public static string AccessControlConfigView_GallagherActions => ResourceManager.GetString("AccessControlConfigView_GallagherActions", Culture);
         public static string ActionDetailView_BindViewModel_NullValuePrompt => ResourceManager.GetString("ActionDetailView_BindViewModel_NullValuePrompt", Culture);
+        public static string ActionsPageViewModel_ReadFailed => ResourceManager.GetString("ActionsPageViewModel_ReadFailed", Culture);
         public static string ActionView_Str_Details => ResourceManager.GetString("ActionView_Str_Details", Culture);
         public static string ActivatePtzPresetActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("ActivatePtzPresetActionDetailViewModel_GenerateTitle_Format", Culture);
         public static string ActivateRecordingProfileActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("ActivateRecordingProfileActionDetailViewModel_GenerateTitle_Format", Culture);
@@ -120,6 +124,11 @@ namespace Garvanex.Shell.Properties
         public static string DayPageView_Add => ResourceManager.GetString("DayPageView_Add", Culture);
         public static string DayPageView_Remove => ResourceManager.GetString("DayPageView_Remove", Culture);
         public static string DefaultDetailPageViewModel_TitleField_Error => ResourceManager.GetString("DefaultDetailPageViewModel_TitleField_Error", Culture);
+        public static string DefinitionsPageViewModel_Actions => ResourceManager.GetString("DefinitionsPageViewModel_Actions", Culture);
+        public static string DefinitionsPageViewModel_ConfigurationNotSaved => ResourceManager.GetString("DefinitionsPageViewModel_ConfigurationNotSaved", Culture);
+        public static string DefinitionsPageViewModel_DefinitionsNotReceived => ResourceManager.GetString("DefinitionsPageViewModel_DefinitionsNotReceived", Culture);
+        public static string DefinitionsPageViewModel_Parameters => ResourceManager.GetString("DefinitionsPageViewModel_Parameters", Culture);
+        public static string DefinitionsPageViewModel_Statuses => ResourceManager.GetString("DefinitionsPageViewModel_Statuses", Culture);
         public static string DeleteRequest => ResourceManager.GetString("DeleteRequest", Culture);
         public static string DeviceAutoDiscoveryViewModel_Cancelled => ResourceManager.GetString("DeviceAutoDiscoveryViewModel_Cancelled", Culture);
         public static string DeviceAutoDiscoveryViewModel_Caption => ResourceManager.GetString("DeviceAutoDiscoveryViewModel_Caption", Culture);
@@ -522,6 +531,11 @@ namespace Garvanex.Shell.Properties
         public static string OnvifPageView_ServiceMode_Version2 => ResourceManager.GetString("OnvifPageView_ServiceMode_Version2", Culture);
         public static string OpcClientActionDetailViewModel_Operator_Value => ResourceManager.GetString("OpcClientActionDetailViewModel_Operator_Value", Culture);
         public static string OpcClientActionDetailViewModel_Operator_ValueDescription => ResourceManager.GetString("OpcClientActionDetailViewModel_Operator_ValueDescription", Culture);
+        public static string OpcClientConfigDetailPageView_Host_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Host_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_Password_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Password_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_ProgId_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_ProgId_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_Server_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Server_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_Username_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Username_Caption", Culture);
         public static string OpcClientConfigView_Text => ResourceManager.GetString("OpcClientConfigView_Text", Culture);
         public static string OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedCaption => ResourceManager.GetString("OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedCaption", Culture);
         public static string OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedText => ResourceManager.GetString("OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedText", Culture);

@@ -7,6 +7,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using CentralServer;
+using Garvanex.AvaloniaIntegration;
+using static Garvanex.Controls.UserControls.GarvanexViewHeaderControl;
 using Garvanex.Controls;
 using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Data;
@@ -15,8 +17,11 @@ using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Views;
+using ControlPanelEditorIntegration.Data;
+using ControlPanelEditorIntegration.Interface;
 using DevExpress.Utils;
 using DevExpress.XtraGrid.Columns;
+using ControlPanels.Managed;
 
 namespace Garvanex.Shell.Views.DetailViews.ControlPanel;
 
@@ -32,6 +37,20 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
     private CentralServer.ControlPanel _resource;
     private List<CentralServer.ControlPanelItem> _savedItems;
     private string _itemsValidationMessage;
+
+    public ControlPanelItemsPageViewModel2(ControlPanelViewModel parent)
+    {
+        _parent = parent;
+        // Items are matched by their server id.
+        _itemIdComparer = new EqualityComparer();
+        _itemIdComparer.AddProperty<CentralServer.ControlPanelItem, int>(x => x.Id);
+        ControlPanelControlViewModel = new ControlPanelControlViewModel(new ExternalAppImpl(parent));
+        ControlPanelControlViewModel.Changed += ControlPanelControlViewModel_Changed;
+        _parent.Closed += Parent_Closed;
+
+        // A critical problem of the edited panel keeps the page from being saved.
+        AddValidationRule(() => IsConfigurationChanged, () => this, x => x._itemsValidationMessage == null, x => x._itemsValidationMessage);
+    }
 
     private string ValidateItems(bool critical)
     {
@@ -253,20 +272,20 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
             ControlPanelItemsSingleSelectorViewModel viewModel = new ControlPanelItemsSingleSelectorViewModel(controlPanelItems.Values)
             {
                 Current = current, 
-                Caption = Data.Properties.Resources.Select_1_ControlPanel_item
+                Caption = Garvanex.Data.Properties.Resources.Select_1_ControlPanel_item
             };
             
             using ViewWrapper viewWrapper = new ViewWrapper();
             viewWrapper.View = new ControlPanelItemSelectorView
             {
                 ViewModel = viewModel, 
-                TableCaption = Data.Properties.Resources.Plurals_ControlPanel_items
+                TableCaption = Garvanex.Data.Properties.Resources.Plurals_ControlPanel_items
             };
             
             viewWrapper.ViewHeaderControlMode = ViewHeaderControlMode.NoClose;
             
             // Null is returned when the dialog is not confirmed or nothing is selected.
-            if (DialogUtils.ShowDialogView(viewWrapper) is true
+            if (DialogUtils.ShowDialogView(viewWrapper) == true
                 && viewModel.Current != null)
             {
                 return viewModel.Current;
@@ -283,20 +302,20 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
             ControlPanelItemsMultipleSelectorViewModel viewModel = new ControlPanelItemsMultipleSelectorViewModel(controlPanelItems.Values)
             {
                 Current = current, 
-                Caption = Data.Properties.Resources.Select_1_ControlPanel_item
+                Caption = Garvanex.Data.Properties.Resources.Select_1_ControlPanel_item
             };
            
             using ViewWrapper viewWrapper = new ViewWrapper();
             viewWrapper.View = new ControlPanelItemSelectorView
             {
                 ViewModel = viewModel, 
-                TableCaption = Data.Properties.Resources.Plurals_ControlPanel_items
+                TableCaption = Garvanex.Data.Properties.Resources.Plurals_ControlPanel_items
             };
             viewWrapper.ViewHeaderControlMode = ViewHeaderControlMode.NoClose;
             
             // The selection is returned only when the dialog is confirmed and at least one item is
             // selected; otherwise the result is null, never an empty array.
-            if (DialogUtils.ShowDialogView(viewWrapper) is true 
+            if (DialogUtils.ShowDialogView(viewWrapper) == true 
                 && viewModel.GetSelectedItems() != null 
                 && viewModel.GetSelectedItems().Count != 0)
             {
@@ -320,18 +339,18 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
             ControlPanelItemsSingleSelectorViewModel viewModel = new ControlPanelItemsSingleSelectorViewModel(controlPanelItems.Values)
             {
                 Current = current, 
-                Caption = Data.Properties.Resources.Select_1_ControlPanel_item
+                Caption = Garvanex.Data.Properties.Resources.Select_1_ControlPanel_item
             };
             
             using ViewWrapper viewWrapper = new ViewWrapper();
             viewWrapper.View = new ControlPanelItemSelectorView
             {
                 ViewModel = viewModel, 
-                TableCaption = Data.Properties.Resources.Plurals_ControlPanel_items
+                TableCaption = Garvanex.Data.Properties.Resources.Plurals_ControlPanel_items
             };
             viewWrapper.ViewHeaderControlMode = ViewHeaderControlMode.NoClose;
             
-            if (DialogUtils.ShowDialogView(viewWrapper) is true
+            if (DialogUtils.ShowDialogView(viewWrapper) == true
                 && viewModel.Current != null)
             {
                 return viewModel.Current;
@@ -352,18 +371,18 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
             ControlPanelItemsMultipleSelectorViewModel viewModel = new ControlPanelItemsMultipleSelectorViewModel(controlPanelItems.Values)
             {
                 Current = current, 
-                Caption = Data.Properties.Resources.Select_1_ControlPanel_item
+                Caption = Garvanex.Data.Properties.Resources.Select_1_ControlPanel_item
             };
            
             using ViewWrapper viewWrapper = new ViewWrapper();
             viewWrapper.View = new ControlPanelItemSelectorView
             {
                 ViewModel = viewModel, 
-                TableCaption = Data.Properties.Resources.Plurals_ControlPanel_items
+                TableCaption = Garvanex.Data.Properties.Resources.Plurals_ControlPanel_items
             };
             viewWrapper.ViewHeaderControlMode = ViewHeaderControlMode.NoClose;
             
-            if (DialogUtils.ShowDialogView(viewWrapper) is true 
+            if (DialogUtils.ShowDialogView(viewWrapper) == true 
                 && viewModel.GetSelectedItems() != null 
                 && viewModel.GetSelectedItems().Count != 0)
             {
@@ -403,7 +422,7 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
         }
     }
     
-    internal class ControlPanelItemSelectorView : GridSelectorViewBase
+    internal class ControlPanelItemSelectorView : GridSelectorViewBase<ControlPanels.Managed.ControlPanelItem>
     {
         public ControlPanelItemSelectorView()
         {

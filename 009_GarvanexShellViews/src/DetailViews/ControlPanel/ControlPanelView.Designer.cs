@@ -2,9 +2,9 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Views.DetailViews.Users;
 using Garvanex.Infrastructure.Bindings;
 using CentralServer;
+using Garvanex.AvaloniaIntegration;
 using Garvanex.Views;
 using ViewWrapper = Garvanex.Views.ViewWrapper;
 

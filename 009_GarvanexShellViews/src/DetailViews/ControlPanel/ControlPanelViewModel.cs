@@ -3,11 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using CentralServer;
+using ControlPanels;
+using ControlPanels.Managed;
 using Garvanex.D2D;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Views.DetailViews.AnalyticsDefinitions.Analytics.Meta;
 using Garvanex.Shell.Helpers;
 using Garvanex.Views;
 using Newtonsoft.Json;
@@ -89,7 +90,7 @@ namespace Garvanex.Shell.Views.DetailViews.ControlPanel
             }
         }
 
-        public async System.Threading.Tasks.Task<Dictionary<string,ControlPanelItem>> GetControlPanelItemsAsync()
+        public async System.Threading.Tasks.Task<Dictionary<string,ControlPanels.Managed.ControlPanelItem>> GetControlPanelItemsAsync()
         {
             return await System.Threading.Tasks.Task.Run(() =>
             {

@@ -8,7 +8,7 @@ namespace Garvanex.Shell.Views.DetailViews.DoorConfig
     /// <summary>
     /// Door selector.
     /// </summary>
-    public class DoorGridSelectorView : GridSelectorViewBase
+    public class DoorGridSelectorView : GridSelectorViewBase<DoorRaw>
     {
         public DoorGridSelectorView()
         {

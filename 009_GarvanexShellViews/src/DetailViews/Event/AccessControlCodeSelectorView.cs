@@ -9,7 +9,7 @@ using CentralServer;
 
 namespace Garvanex.Shell.Views.DetailViews.Event
 {
-	public class AccessControlCodeSelectorView : GridSelectorViewBase
+	public class AccessControlCodeSelectorView : GridSelectorViewBase<AccessControlEventRaw>
 	{
         public AccessControlCodeSelectorView()
         {

@@ -118,7 +118,7 @@ public class AccessControlItemsPageViewModel : GarvanexPageViewModel, ICSObjectP
             _isBusy = true;
             Update();
 
-            var response = await GarvanexClient.ReadReadOnly([Query.From<DoorConfig>(), Query.From<SecurityPartitionConfig>(), Query.From<SecurityZoneConfig>(), Query.From<SecurityOutputConfig>()]);
+            var response = await Globals.CurrentSession.DataManager.DoAsync(x => x.GetObjects(new ObjectRequestEx { Resources = { _accessControl }, ObjectTypes = { CSObjectTypes.DoorConfig, CSObjectTypes.SecurityPartitionConfig, CSObjectTypes.SecurityZoneConfig, CSObjectTypes.SecurityOutputConfig } }));
             // The items table is bound to the UI, so it is rebuilt on the UI thread.
             DxThreadHelper.InvokeSync(() => RecreateItems(response, accessControlId));
         }
@@ -175,7 +175,7 @@ public class AccessControlItemsPageViewModel : GarvanexPageViewModel, ICSObjectP
 
         // The server response holds all configs of each type, so each list is filtered to this
         // controller.
-        var doorConfigs = response.GetReadOnlyEntityMap<DoorConfig>().Values.Where(x => x.AccessControlId == resourceId).ToArray();
+        var doorConfigs = response.GetReadOnlyEntityMap<CentralServer.DoorConfig>().Values.Where(x => x.AccessControlId == resourceId).ToArray();
         var securityOutputConfigs = response.GetReadOnlyEntityMap<SecurityOutputConfig>().Values.Where(x => x.AccessControlId == resourceId).ToArray();
         var securityZoneConfigs = response.GetReadOnlyEntityMap<SecurityZoneConfig>().Values.Where(x => x.AccessControlId == resourceId).ToArray();
         var partitionConfigs = response.GetReadOnlyEntityMap<SecurityPartitionConfig>().Values.Where(x => x.AccessControlId == resourceId).ToArray();

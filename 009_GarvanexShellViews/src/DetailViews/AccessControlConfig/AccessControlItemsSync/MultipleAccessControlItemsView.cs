@@ -139,7 +139,7 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItem
 
                 viewInfo.CreateView();
 
-                _gridViewCollection.Controls.Add(viewInfo.View);
+                _gridViewCollection.Controls.Add((System.Windows.Forms.Control) viewInfo.View);
 
                 ViewModel.GridViewModelMap[gridViewType] = (IValidatableGridViewModel) viewInfo.View.ViewModel;
             }
@@ -152,7 +152,7 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItem
             {
                 var viewInfo = _viewInfos[toolType];
                 viewInfo.CreateView();
-                _actionViewCollection.Controls.Add(viewInfo.View);
+                _actionViewCollection.Controls.Add((System.Windows.Forms.Control) viewInfo.View);
                 // Action view models must derive from ChangeableViewModel or this cast throws.
                 ViewModel.ViewModelMap[toolType] = (ChangeableViewModel) viewInfo.View.ViewModel;
             }
@@ -252,7 +252,7 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItem
         {
             var view = _gridViewInfos[e.ViewType].View;
 
-            _gridViewCollection.SelectedControl = view;
+            _gridViewCollection.SelectedControl = (System.Windows.Forms.Control) view;
             e.ViewModel = view?.ViewModel;
 
             _header.Text = _gridViewInfos[e.ViewType].Text;
@@ -269,7 +269,7 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItem
 
             var view = viewInfo.View;
 
-            _actionViewCollection.SelectedControl = view;
+            _actionViewCollection.SelectedControl = (System.Windows.Forms.Control) view;
 
             e.ViewModel = view?.ViewModel;
         }

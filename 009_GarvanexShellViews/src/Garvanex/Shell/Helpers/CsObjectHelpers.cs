@@ -1,6 +1,7 @@
 using System;
 using CentralServer;
 using Garvanex.Data;
+using Garvanex.Infrastructure.Tools;
 
 namespace Garvanex.Shell.Helpers
 {
@@ -38,6 +39,16 @@ namespace Garvanex.Shell.Helpers
             return csObject == null ? string.Empty : ComposeTitleWithId(csObject.Id, csObject.GetDisplayTitle());
         }
 
+        /// <summary>
+        /// The object's title, with its id when asked; with its kind's image, as grid mark-up with
+        /// the title escaped, when asked.
+        /// </summary>
+        public static string GetDisplayString(this ICSObject csObject, bool withImage, bool withId)
+        {
+            var title = withId ? csObject.GetDisplayTitleWithId() : csObject.GetDisplayTitle();
+            return withImage ? CombineImageTitle(DxHtmlTools.CreateImageTag(csObject.GetImageType()), DxHtmlTools.EscapeHtmlTags(title)) : title;
+        }
+
         public static string ComposeTitleWithId<TId>(TId id, string title)
         {
             return string.Format("{0} ({1})", title, id);
@@ -46,7 +57,7 @@ namespace Garvanex.Shell.Helpers
         /// <summary>
         /// An image tag (HTML mark-up of the grids) followed by the text.
         /// </summary>
-        public static string CombineImageTitle(string imageTag, string title)
+        public static string CombineImageTitle(this string imageTag, string title)
         {
             return string.IsNullOrEmpty(imageTag) ? title : imageTag + " " + title;
         }

@@ -9,7 +9,6 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Data;
-using Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Items;
 using DevExpress.XtraVerticalGrid;
 
 namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Editors;

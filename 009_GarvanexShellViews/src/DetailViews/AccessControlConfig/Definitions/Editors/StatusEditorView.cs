@@ -14,6 +14,8 @@ using Garvanex.Shell.Properties;
 using CentralServer;
 using DxHtmlTools = Garvanex.Infrastructure.Tools.DxHtmlTools;
 using Orientation = Garvanex.Controls.Editors.Orientation;
+using StyleControllers = Garvanex.Controls.Helpers.StyleControllers;
+using Garvanex.Data;
 using Garvanex.Shell.Data;
 using DevExpress.Utils;
 using DevExpress.Utils.Win;
