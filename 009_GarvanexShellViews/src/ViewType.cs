@@ -47,6 +47,8 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Layouts.LayoutsTableView))]
         Layouts,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.ExternalServices.ExternalServicesTableView))]
         ExternalServices,
 
         DataChannels,
@@ -57,6 +59,10 @@ namespace Garvanex.Shell.Views
 
         [ViewCategory(CategoryType.Audit)]
         [View(typeof(TableViews.Audit.AuditJournalProblems.AuditJournalProblemsTableView))]
-        AuditJournalProblems
+        AuditJournalProblems,
+
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.DataSources.DataSourcesTableView))]
+        DataSources
     }
 }

@@ -132,6 +132,7 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
 
         public bool Visible
         {
@@ -652,7 +653,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 {
                     var c = (GridColumn)column.Tag;
                     column.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
-                    column.Width = Math.Max(c.Width, 2);
+                    column.Width = Math.Max(c.Width, column.MinimumWidth);
                     column.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
                     column.Resizable = c.OptionsColumn.FixedWidth || !c.OptionsColumn.AllowSize ? DataGridViewTriState.False : DataGridViewTriState.True;
                     column.AutoSizeMode = c.OptionsColumn.FixedWidth ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.NotSet;
@@ -660,6 +661,8 @@ namespace DevExpress.XtraGrid.Views.Base
                     column.HeaderCell.SortGlyphDirection = c.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : c.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                     if (c.AppearanceHeader.Options.UseTextOptions)
                         column.HeaderCell.Style.Alignment = (DataGridViewContentAlignment)c.AppearanceHeader.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
+                    if (c.AppearanceCell.Options.UseTextOptions)
+                        column.DefaultCellStyle.Alignment = (DataGridViewContentAlignment)c.AppearanceCell.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
                 }
                 g.RowCount = _entries.Count;
                 g.Invalidate();

@@ -227,6 +227,8 @@ namespace Garvanex.Shell.Properties
         public static string DoorEditor_DefaultTitle => ResourceManager.GetString("DoorEditor_DefaultTitle", Culture);
         public static string DoorEditor_SelectAddableResource_Caption => ResourceManager.GetString("DoorEditor_SelectAddableResource_Caption", Culture);
         public static string Door_System_Id_ColumnCaption => ResourceManager.GetString("Door_System_Id_ColumnCaption", Culture);
+        public static string DraroDexEventsPageView_Apply => ResourceManager.GetString("DraroDexEventsPageView_Apply", Culture);
+        public static string DraroDexEventsPageView_Cancel => ResourceManager.GetString("DraroDexEventsPageView_Cancel", Culture);
         public static string DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text => ResourceManager.GetString("DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text", Culture);
         public static string EdgeDetailView_AdjustTime => ResourceManager.GetString("EdgeDetailView_AdjustTime", Culture);
         public static string EdgeDetailView_ImmediatePlay => ResourceManager.GetString("EdgeDetailView_ImmediatePlay", Culture);
@@ -261,6 +263,8 @@ namespace Garvanex.Shell.Properties
         public static string ExternalServiceEventsAndActionsPageView_TypeColumn => ResourceManager.GetString("ExternalServiceEventsAndActionsPageView_TypeColumn", Culture);
         public static string ExternalServiceFilterView_Text => ResourceManager.GetString("ExternalServiceFilterView_Text", Culture);
         public static string ExternalServiceTargetsView_Text => ResourceManager.GetString("ExternalServiceTargetsView_Text", Culture);
+        public static string ExternalServiceView_Details => ResourceManager.GetString("ExternalServiceView_Details", Culture);
+        public static string ExternalServiceView_Events => ResourceManager.GetString("ExternalServiceView_Events", Culture);
         public static string FailoverView_FailoverCluster_Caption => ResourceManager.GetString("FailoverView_FailoverCluster_Caption", Culture);
         public static string FieldMenu_InsertField => ResourceManager.GetString("FieldMenu_InsertField", Culture);
         public static string FileOpen_Filter_JSON => ResourceManager.GetString("FileOpen_Filter_JSON", Culture);
@@ -448,6 +452,8 @@ namespace Garvanex.Shell.Properties
         public static string ImportCertificateDialogViewModel_Select_certificate_file => ResourceManager.GetString("ImportCertificateDialogViewModel_Select_certificate_file", Culture);
         public static string ImportCertificateDialogViewModel_Select_private_key_file => ResourceManager.GetString("ImportCertificateDialogViewModel_Select_private_key_file", Culture);
         public static string ImportDigitalCertificateDialogViewModel_Caption => ResourceManager.GetString("ImportDigitalCertificateDialogViewModel_Caption", Culture);
+        public static string ImportExportView_Database_Format => ResourceManager.GetString("ImportExportView_Database_Format", Culture);
+        public static string ImportExportView_DataSourceProfile_Format => ResourceManager.GetString("ImportExportView_DataSourceProfile_Format", Culture);
         public static string IndicatorEditor_SelectAddableResource_Caption => ResourceManager.GetString("IndicatorEditor_SelectAddableResource_Caption", Culture);
         public static string InputsConfigurationView_Enabled_Column => ResourceManager.GetString("InputsConfigurationView_Enabled_Column", Culture);
         public static string InputsConfigurationView_Title_Column => ResourceManager.GetString("InputsConfigurationView_Title_Column", Culture);
