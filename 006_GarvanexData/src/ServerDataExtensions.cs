@@ -9,7 +9,7 @@ namespace Garvanex.Data
     /// What the client knows about one kind of server object: its class, its resource type, whether
     /// it groups other resources, and the view that edits it.
     /// </summary>
-    public class CsObjectInfo
+    public partial class CsObjectInfo
     {
         /// <summary>
         /// A kind's own detail view in the administration client (DetailViews.Device.DeviceView for Device),
@@ -154,6 +154,7 @@ namespace Garvanex.Data
             byCsObjectTypes[CSObjectTypes.DeviceModelWrapper] = wrapperInfo;
 
             byCsObjectTypes[CSObjectTypes.DeviceGroup].MemberPredicate = x => x.Type == ResourceType.Device;
+            byCsObjectTypes[CSObjectTypes.DeviceChannelGroup].MemberPredicate = x => x.Type == ResourceType.Channel;
             byCsObjectTypes[CSObjectTypes.UserGroup].MemberPredicate = x => x.Type == ResourceType.User;
 
             CsObjectInfoMapByType = byType;

@@ -14,10 +14,17 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Devices.DevicesTableView))]
         Devices,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Channels.ChannelsTableView))]
         Channels,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Servers.ServersTableView))]
         Servers,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Users.UsersTableView))]
+        [Data.RequiredPermission(CentralServer.AdminPermissions.Management)]
         Users,
 
         [ViewCategory(CategoryType.Configuration)]
@@ -32,8 +39,12 @@ namespace Garvanex.Shell.Views
 
         UserButtons,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Maps.MapsTableView))]
         Maps,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Layouts.LayoutsTableView))]
         Layouts,
 
         [ViewCategory(CategoryType.Configuration)]
@@ -45,6 +56,10 @@ namespace Garvanex.Shell.Views
         [ViewCategory(CategoryType.EventsActions)]
         [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
         BookmarkEscalationRules,
+
+        [ViewCategory(CategoryType.Audit)]
+        [View(typeof(TableViews.Audit.AuditJournalProblems.AuditJournalProblemsTableView))]
+        AuditJournalProblems,
 
         [ViewCategory(CategoryType.Configuration)]
         [View(typeof(TableViews.Configuration.DataSources.DataSourcesTableView))]

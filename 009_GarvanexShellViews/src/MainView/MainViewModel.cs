@@ -129,8 +129,16 @@ namespace Garvanex.Shell.Views.MainView
 
                 _back.Push(_activeViewType);
                 _forward.Clear();
+                // A table chosen in the navigation tree shows all its items, not those it was last opened for.
+                if (_tableModels.TryGetValue(value, out var model))
+                {
+                    model.Context = new TableViewContext(null);
+                }
+
                 ActiveViewType = value;
                 NotifyCommands();
+                // The table chosen in the tree shows its current items at once, not at the next auto refresh.
+                RefreshActiveViewAsync(CancellationToken.None);
             }
         }
 
@@ -219,7 +227,10 @@ namespace Garvanex.Shell.Views.MainView
             return new List<UiCommand>
             {
                 new UiCommand(ShowSettings) { Text = Resources.SettingsViewModel_Caption },
-                new UiCommand(Common.Utils.ShowAboutDialog) { Text = Resources.MainViewModel_About }
+                new UiCommand(Common.Utils.ShowAboutDialog) { Text = Resources.MainViewModel_About },
+                new UiCommand(Common.Utils.ShowCloudConnector) { Text = Resources.CloudConnectorViewModel_Cloud_connector },
+                new UiCommand(Common.Utils.ShowSystemUpgrade) { Text = Resources.UpgradeSettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowCyberSecurityReport) { Text = "Cybersecurity report" }
             };
         }
 
@@ -263,12 +274,12 @@ namespace Garvanex.Shell.Views.MainView
         /// </summary>
         private void Events_ViewChanged(object sender, Events.ViewChangedEventArgs e)
         {
+            NavigationViewType = e.ViewType;
             if (_tableModels.TryGetValue(e.ViewType, out var model))
             {
                 model.Context = e.Context;
             }
 
-            NavigationViewType = e.ViewType;
             RefreshActiveViewAsync(CancellationToken.None);
         }
 
