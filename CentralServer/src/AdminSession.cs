@@ -85,7 +85,7 @@ namespace CentralServer
         /// Checks a directory for a new storage location; <paramref name="password"/> opens an
         /// encrypted archive found there.
         /// </summary>
-        DirectoryInfoResult GetDirectoryInfo(string directory, string password);
+        DirectoryInfoResult GetDirectoryInfo(StorageDirectory directory, string password);
 
         TestMailServerResponse TestMailServer(TestMailServerRequest request);
 

@@ -57,11 +57,13 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// Checks a directory on this machine. The stand-in writes no encrypted archives, so no
-        /// directory asks for a password.
+        /// Checks a directory on this machine. A directory the store already records into with
+        /// encryption holds an encrypted archive: it asks for the password of its newest key, which
+        /// is checked against the key's PBKDF2 hash.
         /// </summary>
-        public DirectoryInfoResult GetDirectoryInfo(string directory, string password)
+        public DirectoryInfoResult GetDirectoryInfo(StorageDirectory storageDirectory, string password)
         {
+            var directory = storageDirectory?.Path;
             var result = new DirectoryInfoResult { Path = directory };
             if (string.IsNullOrWhiteSpace(directory) || directory.IndexOfAny(Path.GetInvalidPathChars()) >= 0 || !Path.IsPathRooted(directory))
             {
@@ -76,8 +78,30 @@ namespace CentralServerHost
             catch (UnauthorizedAccessException)
             {
                 result.Result = Result.AccessDenied;
+                return result;
+            }
+            DirectoryKey key;
+            lock (_lock)
+            {
+                key = All.OfType<StorageDirectory>()
+                    .Where(x => x.Id != storageDirectory.Id && x.Path == directory && x.IsEncryptionEnabled)
+                    .Select(x => x.Keys?.LastOrDefault())
+                    .FirstOrDefault(x => x != null);
+            }
+            if (key != null && !IsKeyPassword(key, password))
+            {
+                result.IsPasswordReqired = true;
+                result.Hint = key.Hint;
             }
             return result;
+        }
+
+        private static bool IsKeyPassword(DirectoryKey key, string password)
+        {
+            if (password == null || key.Salt == null || key.PasswordHash == null)
+                return false;
+            using (var derive = new System.Security.Cryptography.Rfc2898DeriveBytes(password, Convert.FromBase64String(key.Salt), 10000))
+                return Convert.ToBase64String(derive.GetBytes(32)) == key.PasswordHash;
         }
 
         /// <summary>

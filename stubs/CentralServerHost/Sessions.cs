@@ -144,7 +144,7 @@ namespace CentralServerHost
             return _store.GetRecordingDiskInformation();
         }
 
-        public DirectoryInfoResult GetDirectoryInfo(string directory, string password)
+        public DirectoryInfoResult GetDirectoryInfo(StorageDirectory directory, string password)
         {
             CheckSession();
             return _store.GetDirectoryInfo(directory, password);

@@ -8,6 +8,14 @@ namespace Garvanex.Infrastructure.Validation
     /// </summary>
     public class ValidationResult
     {
+        /// <summary>
+        /// A result without messages.
+        /// </summary>
+        public ValidationResult()
+            : this(null)
+        {
+        }
+
         public ValidationResult(IEnumerable<ValidationError> errors)
         {
             ValidationErrors = new List<ValidationError>(errors ?? Enumerable.Empty<ValidationError>());

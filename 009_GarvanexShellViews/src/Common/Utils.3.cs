@@ -117,48 +117,6 @@ namespace Garvanex.Shell.Views.Common
             return false;
         }
 
-        public static async Task<bool> ChooseStorageDirectoryAsync(CentralServer.Server server, IList<StorageDirectoryData> dirs)
-        {
-            var connection = await Globals.GetConnectionAsync(server.Id);
-            using (connection.UseRef())
-            {
-                // Storages are reloaded first so the dialog shows what the server holds now.
-                await Globals.CurrentSession.DataReader.RefreshAsync(new[] { CSObjectTypes.ServerStorage }, DatabaseType.Main);
-
-                using (var cancellationSource = new CancellationTokenSource())
-                {
-                    var token = cancellationSource.Token;
-                    try
-                    {
-                        // Reconnection runs under a progress dialog whose cancel button signals
-                        // this token.
-                        await DialogUtils.DoWithUiProgressAsync(connection.EnsureConnectionAsync(token),
-                            Resources.ReconnectingViewModel_Caption, Resources.ReconnectingViewModel_Caption, cancellationSource);
-                    }
-                    catch (OperationCanceledException ex)
-                    {
-                        // Only a cancellation from this token aborts with false. Any other
-                        // cancellation is caught and the dialog still opens.
-                        if (ex.CancellationToken == token)
-                            return false;
-                    }
-                }
-
-                var model = new StorageDialogViewModel
-                {
-                    MultiPageViewModel = new StorageViewModel(connection, new ResourceContext { Server = server }, server, dirs)
-                };
-                model.MultiPageViewModel.Load();
-
-                using (var view = new StorageDialogView())
-                {
-                    view.ViewModel = model;
-                    // The result is true only when the user confirms the storage dialog.
-                    return (bool)DialogUtils.ShowDialogView(view);
-                }
-            }
-        }
-
         /// <summary>
         /// create selector editor
         /// </summary>

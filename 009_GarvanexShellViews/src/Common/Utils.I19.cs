@@ -1,7 +1,13 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using CentralServer;
 using Garvanex.Data;
+using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.DetailViews.Storage;
 
 namespace Garvanex.Shell.Views.Common
 {
@@ -19,6 +25,48 @@ namespace Garvanex.Shell.Views.Common
                 .Cast<IResource>();
             var none = new DefaultResource(CSObjectTypes.ExternalServiceGroup, ResourceType.VisualGroup, Resources.None);
             return SelectOneResource(ref group, new IResource[] { none }.Concat(groups));
+        }
+
+        public static async Task<bool> ChooseStorageDirectoryAsync(CentralServer.Server server, IList<StorageDirectoryData> dirs)
+        {
+            var connection = await Globals.GetConnectionAsync(server.Id);
+            using (connection.UseRef())
+            {
+                // Storages are reloaded first so the dialog shows what the server holds now.
+                await Globals.CurrentSession.DataReader.RefreshAsync(new[] { CSObjectTypes.ServerStorage }, DatabaseType.Main);
+
+                using (var cancellationSource = new CancellationTokenSource())
+                {
+                    var token = cancellationSource.Token;
+                    try
+                    {
+                        // Reconnection runs under a progress dialog whose cancel button signals
+                        // this token.
+                        await DialogUtils.DoWithUiProgressAsync(connection.EnsureConnectionAsync(token),
+                            Resources.ReconnectingViewModel_Caption, Resources.ReconnectingViewModel_Caption, cancellationSource);
+                    }
+                    catch (OperationCanceledException ex)
+                    {
+                        // Only a cancellation from this token aborts with false. Any other
+                        // cancellation is caught and the dialog still opens.
+                        if (ex.CancellationToken == token)
+                            return false;
+                    }
+                }
+
+                var model = new StorageDialogViewModel
+                {
+                    MultiPageViewModel = new StorageViewModel(connection, new ResourceContext { Server = server }, server, dirs)
+                };
+                model.MultiPageViewModel.Load();
+
+                using (var view = new StorageDialogView())
+                {
+                    view.ViewModel = model;
+                    // The result is true only when the user confirms the storage dialog.
+                    return (bool)DialogUtils.ShowDialogView(view);
+                }
+            }
         }
     }
 }

@@ -207,6 +207,15 @@ namespace Garvanex.Shell.Properties
         public static string Dialog_Caption_Confirmation => ResourceManager.GetString("Dialog_Caption_Confirmation", Culture);
         public static string Dialog_Caption_Information => ResourceManager.GetString("Dialog_Caption_Information", Culture);
         public static string Dialog_Caption_Warning => ResourceManager.GetString("Dialog_Caption_Warning", Culture);
+        public static string DirectoriesPageView_CreateLocal => ResourceManager.GetString("DirectoriesPageView_CreateLocal", Culture);
+        public static string DirectoriesPageView_CreateShared => ResourceManager.GetString("DirectoriesPageView_CreateShared", Culture);
+        public static string DirectoriesPageView_Delete => ResourceManager.GetString("DirectoriesPageView_Delete", Culture);
+        public static string DirectoriesPageView_MoveDown => ResourceManager.GetString("DirectoriesPageView_MoveDown", Culture);
+        public static string DirectoriesPageView_MoveUp => ResourceManager.GetString("DirectoriesPageView_MoveUp", Culture);
+        public static string DirectoriesPageView_QuotaColumn_Caption => ResourceManager.GetString("DirectoriesPageView_QuotaColumn_Caption", Culture);
+        public static string DirectoriesPageView_SelectStorage => ResourceManager.GetString("DirectoriesPageView_SelectStorage", Culture);
+        public static string DirectoriesPageView_StorageColumn_Caption => ResourceManager.GetString("DirectoriesPageView_StorageColumn_Caption", Culture);
+        public static string DirectoriesPageView_WritingMode => ResourceManager.GetString("DirectoriesPageView_WritingMode", Culture);
         public static string DirectoriesPageViewModel_Text => ResourceManager.GetString("DirectoriesPageViewModel_Text", Culture);
         public static string DirectoriesTableViewModel_DeleteEncryptedDirectoryDescription => ResourceManager.GetString("DirectoriesTableViewModel_DeleteEncryptedDirectoryDescription", Culture);
         public static string DirectoriesTableViewModel_DeleteEncryptedDirectoryQuestion => ResourceManager.GetString("DirectoriesTableViewModel_DeleteEncryptedDirectoryQuestion", Culture);
@@ -229,6 +238,8 @@ namespace Garvanex.Shell.Properties
         public static string Door_System_Id_ColumnCaption => ResourceManager.GetString("Door_System_Id_ColumnCaption", Culture);
         public static string DraroDexEventsPageView_Apply => ResourceManager.GetString("DraroDexEventsPageView_Apply", Culture);
         public static string DraroDexEventsPageView_Cancel => ResourceManager.GetString("DraroDexEventsPageView_Cancel", Culture);
+        public static string DurationQuotaPageView_Interval => ResourceManager.GetString("DurationQuotaPageView_Interval", Culture);
+        public static string DurationQuotaPageView_Value => ResourceManager.GetString("DurationQuotaPageView_Value", Culture);
         public static string DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text => ResourceManager.GetString("DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text", Culture);
         public static string EdgeDetailView_AdjustTime => ResourceManager.GetString("EdgeDetailView_AdjustTime", Culture);
         public static string EdgeDetailView_ImmediatePlay => ResourceManager.GetString("EdgeDetailView_ImmediatePlay", Culture);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace CentralServer
@@ -111,5 +112,72 @@ namespace CentralServer
         public PosConfigRuleFlags Flags { get; set; }
 
         public string Text { get; set; }
+    }
+}
+
+namespace CentralServer
+{
+    public partial class StorageDirectory
+    {
+        /// <summary>
+        /// Server that records into the directory.
+        /// </summary>
+        public int ServerId { get; set; }
+
+        /// <summary>
+        /// Account for a shared (network) directory.
+        /// </summary>
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+
+        public StorageDirectoryWritingMode WritingMode { get; set; }
+
+        /// <summary>
+        /// Cipher the recordings are encrypted with; Null when they are not.
+        /// </summary>
+        public EncryptionCipher EncryptionCipher { get; set; }
+
+        public bool IsEncryptionEnabled => EncryptionCipher != EncryptionCipher.Null;
+
+        /// <summary>
+        /// The keys the recordings of the directory were encrypted with, the newest last.
+        /// </summary>
+        public List<DirectoryKey> Keys { get; set; } = new List<DirectoryKey>();
+
+        public override object Clone()
+        {
+            var clone = (StorageDirectory)base.Clone();
+            clone.Keys = Keys?.Select(x => (DirectoryKey)x.Clone()).ToList() ?? new List<DirectoryKey>();
+            return clone;
+        }
+    }
+
+    /// <summary>
+    /// A key of an encrypted storage directory: its cipher, and the salt and PBKDF2 hash by which the
+    /// recording server checks the password the key is derived from.
+    /// </summary>
+    [Serializable]
+    public class DirectoryKey : ICloneable
+    {
+        public int Id { get; set; }
+
+        public EncryptionCipher Cipher { get; set; }
+
+        public string Salt { get; set; }
+
+        public string PasswordHash { get; set; }
+
+        public string Hint { get; set; }
+
+        public object Clone() => MemberwiseClone();
+    }
+
+    public partial class Server
+    {
+        /// <summary>
+        /// How long recordings are kept, in minutes; 0 keeps them until the disk quota needs the space.
+        /// </summary>
+        public int RecordingDurationQuota { get; set; }
     }
 }

@@ -10,14 +10,14 @@ using Garvanex.Shell.Views.DetailViews.Storage;
 namespace Garvanex.Shell.Views.DetailViews.Server
 {
 	/// <summary>
-	/// Shows a <see cref="StorageViewModel"/>: the server's storages in a grid (title and path),
-	/// then the erase window and the fallback timeout pages.
+	/// Shows a <see cref="StorageViewModel"/>: the server's storages in a grid (title and path), the
+	/// button that opens the storage dialog, and the fallback timeout page.
 	/// </summary>
 	public class StorageView : GarvanexXtraView
 	{
 		private readonly GarvanexGridControl _grid;
 		private readonly GarvanexGridView _gridView;
-		private readonly RetentionQuotaPageView _retentionQuota;
+		private readonly GarvanexSimpleButton _directories;
 		private readonly FallbackPageView _fallback;
 
 		public StorageView()
@@ -32,11 +32,11 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.StorageView_PathColumn_Caption, 300, x => x.Path));
 			_gridView.SingleSelect().Readonly();
 
-			_retentionQuota = new RetentionQuotaPageView { Name = "_retentionQuota", Dock = DockStyle.Bottom, Height = 120 };
+			_directories = new GarvanexSimpleButton { Name = "_directories", Text = Resources.StorageDialogViewModel_Caption, Dock = DockStyle.Bottom, Height = 28 };
 			_fallback = new FallbackPageView { Name = "_fallback", Dock = DockStyle.Bottom, Height = 160 };
 
 			Controls.Add(_grid);
-			Controls.Add(_retentionQuota);
+			Controls.Add(_directories);
 			Controls.Add(_fallback);
 			Name = "StorageView";
 			Size = new Size(520, 480);
@@ -47,14 +47,14 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 		{
 			var viewModel = (StorageViewModel)ViewModel;
 			_grid.DataSource = viewModel.Storages.Items;
-			_retentionQuota.ViewModel = viewModel.RetentionQuota;
+			ControlBindings.AddCommandBinding(_directories, viewModel.DirectoriesCommand);
 			_fallback.ViewModel = viewModel.Fallback;
 		}
 
 		protected override void UnbindViewModel()
 		{
 			_grid.DataSource = null;
-			_retentionQuota.ViewModel = null;
+			ControlBindings.Clear();
 			_fallback.ViewModel = null;
 		}
 	}

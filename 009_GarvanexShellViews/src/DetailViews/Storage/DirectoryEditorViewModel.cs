@@ -19,6 +19,7 @@ using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews.Server;
 using Garvanex.Views;
 using Garvanex.Views.Passwords;
+using GarvanexMessageBoxViewModel = Garvanex.Views.GarvanexMessageBoxViewModel;
 
 namespace Garvanex.Shell.Views.DetailViews.Storage
 {

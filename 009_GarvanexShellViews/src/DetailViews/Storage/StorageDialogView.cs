@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Garvanex.Shell.Views.DetailViews.Channel.OnvifMessages.MessageHandlers;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.DetailViews.Storage
@@ -32,7 +31,7 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
 
     private void InitializeComponent()
     {
-      ComponentResourceManager resources = new ComponentResourceManager(typeof(MessageHandlerDialogView));
+      ComponentResourceManager resources = new ComponentResourceManager(typeof(StorageDialogView));
       SuspendLayout();
       resources.ApplyResources(LeftCommandPanel, "LeftCommandPanel");
       resources.ApplyResources(this, "$this");

@@ -1,0 +1,12 @@
+namespace Garvanex.Shell.Views.DetailViews.Storage
+{
+    /// <summary>
+    /// Pages of the storage dialog, in their order.
+    /// </summary>
+    public enum StoragePageType
+    {
+        Paths,
+        DurationQuota,
+        RetentionQuota
+    }
+}

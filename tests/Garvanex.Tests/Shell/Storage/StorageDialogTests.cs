@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell;
+using Garvanex.Shell.Data;
+using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.DetailViews.Storage;
+using Garvanex.Tests.Data;
+using Xunit;
+using ServerStoragePage = Garvanex.Shell.Views.DetailViews.Server.StorageViewModel;
+
+namespace Garvanex.Tests.Shell.Storage
+{
+    /// <summary>
+    /// The storage dialog, opened from the storage page of the server's dialog, against the
+    /// central-server stand-in.
+    /// </summary>
+    public class StorageDialogTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public StorageDialogTests(CentralServerHostFixture host)
+        {
+            _host = host;
+            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
+            var settings = Globals.ConsoleApplication.Settings;
+            settings.Host = "127.0.0.1";
+            settings.Port = _host.Port;
+            settings.UserName = "admin";
+        }
+
+        [Fact]
+        public void The_storage_dialog_shows_the_seed_storage_directories_and_saves_a_quota()
+        {
+            string[] shown = null;
+            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
+            {
+                var view = e.Form.Controls.Find("StorageDialogView", true).OfType<StorageDialogView>().SingleOrDefault();
+                if (view == null)
+                    return;
+                e.Cancel = true;
+                var dialog = (StorageDialogViewModel)view.ViewModel;
+                var directories = (DirectoriesPageViewModel)dialog.MultiPageViewModel.Pages[(int)StoragePageType.Paths];
+                shown = directories.TableViewModel.Items.Select(x => x.Path).ToArray();
+                directories.TableViewModel.Current = directories.TableViewModel.Items.Single(x => x.Path == "/var/tmp/garvanex/main-b");
+                directories.EditorViewModel.QuotaGB = 30;
+                directories.EditorViewModel.ApplyCommand.Execute(null);
+                dialog.OkCommand.Execute(null);
+                e.Form.DialogResult = dialog.Result.IsSuccess ? DialogResult.OK : DialogResult.Cancel;
+            };
+
+            using (var login = new LoginView(Globals.ConsoleApplication.Settings))
+            {
+                login.Controls.Find("Password", true).Single().Text = "admin";
+                login.LogIn();
+                Globals.CurrentSession = login.Session;
+            }
+
+            DialogUtils.DialogShowing += answer;
+            try
+            {
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
+                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
+                var viewType = ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType;
+                using (var view = (CsObjectView)Activator.CreateInstance(viewType))
+                {
+                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
+                    serverViewModel.CsObjectEditor.LoadObject(server);
+                    var page = (ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel;
+
+                    page.DirectoriesCommand.Execute(null);
+                    for (var i = 0; i < 500 && (shown == null || !page.IsChanged); i++)
+                    {
+                        System.Threading.Thread.Sleep(20);
+                        Application.DoEvents();
+                    }
+
+                    Assert.Equal(new[] { "/var/tmp/garvanex/main-a", "/var/tmp/garvanex/main-b" }, shown);
+                    Assert.True(page.IsChanged);
+                    Assert.True(serverViewModel.ApplyChanges(false));
+                }
+
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.StorageDirectory });
+                var saved = Globals.CurrentSession.DataReader.GetData<StorageDirectory>().Values.Single(x => x.Path == "/var/tmp/garvanex/main-b");
+                Assert.Equal(30 * 1024, saved.QuotaSpace);
+            }
+            finally
+            {
+                DialogUtils.DialogShowing -= answer;
+                Globals.Reset();
+            }
+        }
+    }
+}
