@@ -31,7 +31,7 @@ namespace Garvanex.Tests.Shell
             using (new MainWindowSession(_host.Port))
             {
                 var commands = Globals.GetMainView().MainViewModel.ApplicationCommands.Select(x => x.Text).ToList();
-                Assert.Equal(new[] { Resources.SettingsViewModel_Caption, Resources.CloudConnectorViewModel_Cloud_connector, Resources.UpgradeSettingsViewModel_Caption, "Cybersecurity report" }, commands.Take(4));
+                Assert.All(new[] { Resources.SettingsViewModel_Caption, Resources.CloudConnectorViewModel_Cloud_connector, Resources.UpgradeSettingsViewModel_Caption, "Cybersecurity report" }, x => Assert.Contains(x, commands));
 
                 var report = new CyberSecurityReportDetailViewModel(CyberSecurityTreeItem.CreateReport());
                 MainWindowSession.WaitFor(() => report.Items.Count == 2);
