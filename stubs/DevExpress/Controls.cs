@@ -317,10 +317,13 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A list box; with AllowHtmlDraw the items' HTML tags are not shown.</summary>
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, System.ComponentModel.ISupportInitialize
     {
         DefaultBoolean _allowHtmlDraw;
         public ListBoxControl() { DrawMode = DrawMode.OwnerDrawFixed; }
+        // Designer code brackets its setup with BeginInit/EndInit (added for the access-control action editor).
+        public void BeginInit() => BeginUpdate();
+        public void EndInit() => EndUpdate();
         public DefaultBoolean AllowHtmlDraw { get => _allowHtmlDraw; set { _allowHtmlDraw = value; Invalidate(); } }
         public ImageCollection HtmlImages { get; set; }
         public bool ShowFocusRect { get; set; } = true;

@@ -534,7 +534,9 @@ namespace Garvanex.Shell.Properties
         public static string OpcClientConfigDetailPageView_Host_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Host_Caption", Culture);
         public static string OpcClientConfigDetailPageView_Password_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Password_Caption", Culture);
         public static string OpcClientConfigDetailPageView_ProgId_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_ProgId_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_SelectServer => ResourceManager.GetString("OpcClientConfigDetailPageView_SelectServer", Culture);
         public static string OpcClientConfigDetailPageView_Server_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Server_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_SetPassword => ResourceManager.GetString("OpcClientConfigDetailPageView_SetPassword", Culture);
         public static string OpcClientConfigDetailPageView_Username_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Username_Caption", Culture);
         public static string OpcClientConfigView_Text => ResourceManager.GetString("OpcClientConfigView_Text", Culture);
         public static string OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedCaption => ResourceManager.GetString("OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedCaption", Culture);

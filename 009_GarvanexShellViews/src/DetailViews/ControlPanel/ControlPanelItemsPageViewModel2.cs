@@ -97,7 +97,7 @@ public class ControlPanelItemsPageViewModel2 : GarvanexPageViewModel, ICSObjectP
         ControlPanelControlViewModel.Dispose();
     }
 
-    public override void FillObjectRequest(ObjectRequestEx request) => request.RequestObjectType(CSObjectTypes.ControlPanel);
+    public override void FillObjectRequest(ObjectRequestEx request) => request.RequestObjectType(CSObjectTypes.ControlPanelItem);
 
     public void Load(ICSObject resource, ObjectResult response)
     {

@@ -28,16 +28,17 @@ namespace Garvanex.Shell.Views.DetailViews.OpcClientConfig
         public OpcClientConfigDetailPageView()
         {
             _table = new TableLayoutPanel { Name = "_table", Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2, Padding = new Padding(12) };
-            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             _table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            _table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             _title = NewTextBox("_title", Resources.ResourceView_TitleColumn_Caption);
             _server = NewTextBox("_server", Resources.OpcClientConfigDetailPageView_Server_Caption);
             _server.Edit.Properties.ReadOnly = true;
-            _selectServer = new GarvanexSimpleButton { Name = "_selectServer", Text = Resources.GridSelectorViewBase_OkButtonText, AutoSize = true, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
+            _selectServer = new GarvanexSimpleButton { Name = "_selectServer", Text = Resources.OpcClientConfigDetailPageView_SelectServer, AutoSize = true, Anchor = AnchorStyles.Bottom | AnchorStyles.Left };
             _host = NewTextBox("_host", Resources.OpcClientConfigDetailPageView_Host_Caption);
             _progId = NewTextBox("_progId", Resources.OpcClientConfigDetailPageView_ProgId_Caption);
             _username = NewTextBox("_username", Resources.OpcClientConfigDetailPageView_Username_Caption);
             _password = new GarvanexCheckedPasswordBox2 { Name = "_password", Caption = Resources.OpcClientConfigDetailPageView_Password_Caption, AutoSize = true, EditMaximumSize = new Size(380, 0), IsReenterPasswordEnabled = false };
+            _password.CheckEditProperties.Caption = Resources.OpcClientConfigDetailPageView_SetPassword;
             _table.Controls.Add(_title, 0, 0);
             _table.Controls.Add(_server, 0, 1);
             _table.Controls.Add(_selectServer, 1, 1);

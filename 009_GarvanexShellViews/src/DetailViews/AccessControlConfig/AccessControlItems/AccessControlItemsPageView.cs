@@ -22,7 +22,7 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItem
 
         public AccessControlItemsPageView()
         {
-            _header = new GarvanexViewHeaderControl { Dock = DockStyle.Top, Name = "_header", Text = Resources.Caption_Items };
+            _header = new GarvanexViewHeaderControl { Dock = DockStyle.Top, Name = "_header", Height = 36, Text = Resources.Caption_Items };
             _refresh = new GarvanexNewHeaderIconButton { Name = "_refresh", Image = Images.icon_16_refresh, Size = new Size(30, 30) };
             _header.ControlPanel.Controls.Add(_refresh);
             _warning = new GarvanexLabel { Dock = DockStyle.Bottom, Name = "_warning", AutoSize = false, Height = 24 };

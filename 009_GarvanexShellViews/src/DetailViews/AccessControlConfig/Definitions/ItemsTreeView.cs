@@ -35,9 +35,8 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions
             _tree.Columns.Add(new TreeListColumn { FieldName = nameof(Item.HtmlInfo), Name = "_info", Visible = true });
             Controls.Add(_tree);
 
-            // Carries the table's state as a value, so the page's error manager can mark it.
-            ItemsErrorHolder = new GarvanexTextEdit { Dock = DockStyle.Bottom, Name = "_itemsErrorHolder", Height = 0, TabStop = false };
-            ItemsErrorHolder.Properties.ReadOnly = true;
+            // Carries the table's state as a value for the page's error manager; it shows nothing itself.
+            ItemsErrorHolder = new GarvanexTextEdit { Dock = DockStyle.Bottom, Name = "_itemsErrorHolder", Visible = false, TabStop = false };
             Controls.Add(ItemsErrorHolder);
 
             _treeListHandler = new TreeListHandler(_tree);

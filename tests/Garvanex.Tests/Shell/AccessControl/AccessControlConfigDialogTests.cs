@@ -1,0 +1,97 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Data;
+using Garvanex.Shell;
+using Garvanex.Shell.Data;
+using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.DetailViews.AccessControlConfig;
+using Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItems;
+using DefinitionItem = Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Item;
+using ItemsPageItem = Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItems.Item;
+using ActionEditorViewModel = Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Editors.ActionEditorViewModel;
+using Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions;
+using Garvanex.Shell.Views.DetailViews.AccessControlConfig.Gallaher;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell.AccessControl
+{
+    /// <summary>
+    /// The access control configuration of the central-server stand-in, opened in the dialog its kind
+    /// opens: its pages list what the server holds, and a changed definition is saved.
+    /// </summary>
+    public class AccessControlConfigDialogTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public AccessControlConfigDialogTests(CentralServerHostFixture host)
+        {
+            _host = host;
+        }
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            var stopwatch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                Assert.True(stopwatch.Elapsed < TimeSpan.FromSeconds(20), "timed out");
+                Application.DoEvents();
+            }
+        }
+
+        [Fact]
+        public void The_dialog_lists_the_seed_doors_and_definitions_and_saves_a_changed_action()
+        {
+            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
+            try
+            {
+                var config = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.AccessControlConfig>(18000, DatabaseType.Config);
+                var viewType = ServerModelHelpers.GetCsObjectInfo(config.GetType()).GetEditViewType(config);
+                using (var form = new Form())
+                using (var view = (AccessControlConfigView)Activator.CreateInstance(viewType))
+                {
+                    var dialog = (AccessControlConfigViewModel)view.ViewModel;
+                    dialog.CsObjectEditor.LoadObject(config);
+                    form.Controls.Add(view);
+                    form.Show();
+
+                    var items = dialog.GetViewModel<AccessControlItemsPageViewModel>(PageViewType.AccessControlItems);
+                    WaitFor(() => items.ItemsTable.Items.OfType<ItemsPageItem.SecurityConfigItem>().Count() == 2);
+                    Assert.Equal(new[] { "Loading dock", "Main entrance" }, items.ItemsTable.Items.OfType<ItemsPageItem.SecurityConfigItem>().Select(x => x.Resource.Title).OrderBy(x => x));
+
+                    var definitions = dialog.GetViewModel<DefinitionsPageViewModel>(PageViewType.AccessControlDefinitions);
+                    WaitFor(() => definitions.IsDataLoaded);
+                    Assert.Null(definitions.Warning);
+                    var lockAction = definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>().Single(x => x.Action.Token == "lock");
+                    Assert.Equal(ItemStatus.New, lockAction.ItemStatus);
+                    Assert.False(definitions.IsActualConfigurationSaved);
+
+                    Assert.True(dialog.PageViewModelInfos[PageViewType.AccessControlGallaherActions].IsVisible);
+                    var actions = dialog.GetViewModel<ActionsPageViewModel>(PageViewType.AccessControlGallaherActions);
+                    actions.Activate();
+                    WaitFor(() => actions.IsConfigurationReceived);
+                    Assert.Equal(new[] { "Lock", "Unlock" }, actions.Table.Items.Select(x => x.Title).OrderBy(x => x));
+
+                    definitions.ItemsTable.Current = definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>().Single(x => x.Action.Token == "unlock");
+                    var editor = (ActionEditorViewModel)definitions.EditorViewModel;
+                    editor.CustomTitle = "Release door";
+                    Assert.True(dialog.IsChanged);
+                    Assert.True(dialog.ApplyChanges(true));
+                }
+
+                var saved = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.AccessControlConfig>(18000, DatabaseType.Config);
+                Assert.Equal("Release door", saved.Actions.Single(x => x.Token == "unlock").CustomTitle);
+                Assert.Equal(new[] { "lock", "unlock" }, saved.Actions.Select(x => x.Token).OrderBy(x => x));
+                Assert.Equal("5", saved.ParameterValues.Single().Value);
+            }
+            finally
+            {
+                Globals.CloseCurrentSession();
+                Globals.Reset();
+            }
+        }
+    }
+}
