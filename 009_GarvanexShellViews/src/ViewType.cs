@@ -14,10 +14,17 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Devices.DevicesTableView))]
         Devices,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Channels.ChannelsTableView))]
         Channels,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Servers.ServersTableView))]
         Servers,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Users.UsersTableView))]
+        [Data.RequiredPermission(CentralServer.AdminPermissions.Management)]
         Users,
 
         [ViewCategory(CategoryType.Configuration)]
@@ -32,16 +39,30 @@ namespace Garvanex.Shell.Views
 
         UserButtons,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Maps.MapsTableView))]
         Maps,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Layouts.LayoutsTableView))]
         Layouts,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.ExternalServices.ExternalServicesTableView))]
         ExternalServices,
 
         DataChannels,
 
         [ViewCategory(CategoryType.EventsActions)]
         [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
-        BookmarkEscalationRules
+        BookmarkEscalationRules,
+
+        [ViewCategory(CategoryType.Audit)]
+        [View(typeof(TableViews.Audit.AuditJournalProblems.AuditJournalProblemsTableView))]
+        AuditJournalProblems,
+
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.DataSources.DataSourcesTableView))]
+        DataSources
     }
 }

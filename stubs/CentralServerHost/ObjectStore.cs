@@ -66,6 +66,7 @@ namespace CentralServerHost
                 store._driverOptions[int.Parse(pair.Key)] = (pair.Value["Device"]?.ToString(Formatting.None), pair.Value["Channel"]?.ToString(Formatting.None));
             foreach (var pair in (JObject)root["installationPackages"] ?? new JObject())
                 store._installationPackages[(InstallationPackages)Enum.Parse(typeof(InstallationPackages), pair.Key)] = pair.Value.ToObject<InstallationPackageData>(serializer);
+            store.LoadDiscoveryAndPackages(root, Path.GetDirectoryName(Path.GetFullPath(path)));
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;
@@ -165,19 +166,12 @@ namespace CentralServerHost
             }
         }
 
-        private IEnumerable<UserGroup> GetGroupsOfUser(int userId)
-        {
-            var relations = GetTypeStore(CSObjectTypes.Relation).Objects.Values.OfType<Relation>();
-            var groupIds = new HashSet<int>(relations.Where(x => x.ChildId == userId).Select(x => x.ParentId));
-            return All.OfType<UserGroup>().Where(x => groupIds.Contains(x.Id));
-        }
-
         public LoginInfo GetLoginInfo(int userId)
         {
             lock (_lock)
             {
                 var user = Find<User>(userId) ?? throw new CSException(CSException.NotLoggedIn);
-                var adminPermissions = GetGroupsOfUser(userId).SelectMany(x => x.AdminPermissions).Distinct().ToList();
+                var adminPermissions = GetAdminPermissions(userId);
                 var allowedTypes = adminPermissions.Contains(AdminPermissions.Management)
                     ? CsObjectTypeMap.ObjectTypes.ToList()
                     : new List<CSObjectTypes> { CSObjectTypes.Resource, CSObjectTypes.Relation };
@@ -485,6 +479,8 @@ namespace CentralServerHost
                         throw new UpdateFailure(CSException.ParentNotFound, item.Cookie, CSException.GetErrorMessage(CSException.ParentNotFound));
                     return csObject is DeviceChannel ? 1 : 0;
                 case RequestOperationType.Update:
+                    if (csObject is Permission && csObject.Id == 0)
+                        return 0;
                     if (!store.Objects.ContainsKey(csObject.Id))
                         throw new UpdateFailure(CSException.ObjectNotFound, item.Cookie, CSException.GetErrorMessage(CSException.ObjectNotFound));
                     return 0;
@@ -514,6 +510,11 @@ namespace CentralServerHost
             }
 
             csObject.AccessToData(remapper);
+            if (csObject is Permission change && change.Id == 0)
+            {
+                ApplyPermissionChange(change);
+                return;
+            }
             if (csObject is User user)
             {
                 var existing = Find<User>(user.Id);
