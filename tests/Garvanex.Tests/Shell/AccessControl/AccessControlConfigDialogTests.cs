@@ -93,5 +93,45 @@ namespace Garvanex.Tests.Shell.AccessControl
                 Globals.Reset();
             }
         }
+        [Fact]
+        public void A_new_configuration_is_created_and_its_definitions_page_tells_that_none_were_received()
+        {
+            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
+            try
+            {
+                using (var form = new Form())
+                using (var view = new AccessControlConfigView())
+                {
+                    var dialog = (AccessControlConfigViewModel)view.ViewModel;
+                    dialog.CsObjectEditor.CreateObject();
+                    form.Controls.Add(view);
+                    form.Show();
+                    Application.DoEvents();
+
+                    var details = dialog.GetViewModel<AccessControlConfigDetailViewModel>(PageViewType.Details);
+                    details.Title = "Warehouse";
+                    details.SystemType = AccessControlSystemType.InnerRangeIntegriti;
+                    ((Garvanex.Shell.Views.DetailViews.AccessControlConfig.InnerRangeIntegriti.InnerRangeIntegritiConfigViewModel)details.ConfigViewModel).Host = "integriti.local";
+                    Assert.False(dialog.PageViewModelInfos[PageViewType.AccessControlGallaherActions].IsVisible);
+                    Assert.True(dialog.ApplyChanges(true));
+
+                    var definitions = dialog.GetViewModel<DefinitionsPageViewModel>(PageViewType.AccessControlDefinitions);
+                    WaitFor(() => definitions.Warning != null);
+                    Assert.False(definitions.IsDataLoaded);
+                    Assert.Empty(definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>());
+                    dialog.Close(false);
+                }
+
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.AccessControlConfig });
+                var created = Globals.CurrentSession.DataReader.GetData<CentralServer.AccessControlConfig>().Values.Single(x => x.Title == "Warehouse");
+                Assert.Equal(1, created.ParentId);
+                Assert.Contains("integriti.local", created.Configuration);
+            }
+            finally
+            {
+                Globals.CloseCurrentSession();
+                Globals.Reset();
+            }
+        }
     }
 }
