@@ -135,6 +135,8 @@ namespace CentralServerHost
             var copy = (CsObject)csObject.Clone();
             if (copy is User user)
                 user.Password = null;
+            if (copy is OpcClientConfig opcClient)
+                opcClient.Password = null;
             if (copy is DeviceChannel channel && Find<Device>(channel.ParentId) is Device device)
                 channel.DeviceModelId = device.ModelId;
             return copy;
@@ -519,6 +521,12 @@ namespace CentralServerHost
             {
                 var existing = Find<User>(user.Id);
                 user.Password = user.Password != null ? Hash(user.Password) : existing?.Password;
+            }
+            if (csObject is OpcClientConfig opcClient)
+            {
+                // No password sent keeps the stored one.
+                opcClient.Password = opcClient.Password ?? Find<OpcClientConfig>(opcClient.Id)?.Password;
+                opcClient.IsPasswordSet = opcClient.Password != null;
             }
             Put(csObject);
 

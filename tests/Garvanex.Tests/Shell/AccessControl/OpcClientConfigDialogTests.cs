@@ -56,7 +56,7 @@ namespace Garvanex.Tests.Shell.AccessControl
                 var saved = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.OpcClientConfig>(18020, DatabaseType.Config);
                 Assert.Equal("opc-host", saved.Host);
                 Assert.Equal("Simulation.OpcServer.2", saved.ProgId);
-                Assert.Equal("secret", saved.Password);
+                Assert.True(saved.IsPasswordSet);
                 Assert.Equal(1, saved.ServerId);
             }
             finally
