@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
@@ -70,20 +69,6 @@ namespace Garvanex.Controls.Grids.CustomGrid
         /// Columns of this view bound to row properties.
         /// </summary>
         public GridViewBinder GridViewBinder => _gridViewBinder ?? (_gridViewBinder = new GridViewBinder(this));
-
-        /// <summary>
-        /// The first binder made for this view becomes its <see cref="GridViewBinder"/>.
-        /// </summary>
-        internal void AttachBinder(GridViewBinder binder)
-        {
-            if (_gridViewBinder == null)
-                _gridViewBinder = binder;
-        }
-
-        /// <summary>
-        /// The texts a search looks in, per searchable column of <see cref="GridViewBinder"/>.
-        /// </summary>
-        public IList<Func<object, string>> GetSearchDelegates() => GridViewBinder.GetSearchDelegates();
 
         /// <summary>
         /// Keeps the focused and selected rows in step with a view model.

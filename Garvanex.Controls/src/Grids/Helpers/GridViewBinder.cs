@@ -47,7 +47,6 @@ namespace Garvanex.Controls.Grids.Helpers
         public GridViewBinder(ColumnView view)
         {
             _view = view;
-            (view as CustomGrid.GarvanexGridView)?.AttachBinder(this);
             _view.CustomRowFilter += OnCustomRowFilter;
             _view.CustomColumnDisplayText += OnCustomColumnDisplayText;
             _view.CustomColumnSort += OnCustomColumnSort;
@@ -224,16 +223,6 @@ namespace Garvanex.Controls.Grids.Helpers
             _searchWords = (text ?? string.Empty).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             _view.RefreshData();
             return this;
-        }
-
-        /// <summary>
-        /// For each shown, bound, searchable column: the text a search finds in it for a row.
-        /// </summary>
-        public IList<Func<object, string>> GetSearchDelegates()
-        {
-            return _binders.Where(b => b.IsSearchable && b.GridColumn.Visible && !b.GridColumn.IsUnbound)
-                .Select(b => (Func<object, string>)(row => Html.ToPlainText(b.FormatForSearch(DataHelper.GetValue(row, b.GridColumn.FieldName)))))
-                .ToList();
         }
 
         private string GetText(GridColumnBinder binder, int listSourceRow)

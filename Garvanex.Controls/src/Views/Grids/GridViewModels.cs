@@ -25,7 +25,6 @@ namespace Garvanex.Views.Grids
         private T _current;
         private IList<T> _selectedItems = new List<T>();
         private string[] _searchWords = new string[0];
-        private IList<Func<object, string>> _searchDelegates;
 
         public BaseGridViewModel(BindingList<T> items)
         {
@@ -87,18 +86,9 @@ namespace Garvanex.Views.Grids
         public void Search(string criteria)
         {
             _searchWords = (criteria ?? string.Empty).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            var searching = new SearchingEventArgs();
-            Searching?.Invoke(this, searching);
-            _searchDelegates = searching.SearchDelegates;
             OnRefreshed();
             Update();
         }
-
-        /// <summary>
-        /// Raised when a search starts: the view hands over the texts of a row to search in (else the
-        /// row's own text is searched).
-        /// </summary>
-        public event EventHandler<SearchingEventArgs> Searching;
 
         /// <summary>
         /// Whether a row is shown: it matches the search words.
@@ -108,10 +98,8 @@ namespace Garvanex.Views.Grids
             if (_searchWords.Length == 0)
                 return true;
 
-            var texts = _searchDelegates != null && item != null
-                ? _searchDelegates.Select(x => x(item) ?? string.Empty).ToList()
-                : new List<string> { item?.ToString() ?? string.Empty };
-            return _searchWords.All(w => texts.Any(text => text.IndexOf(w, StringComparison.CurrentCultureIgnoreCase) >= 0));
+            var text = item?.ToString() ?? string.Empty;
+            return _searchWords.All(w => text.IndexOf(w, StringComparison.CurrentCultureIgnoreCase) >= 0);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Garvanex.Shell.Views.TableViews;
 using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Data.Local;
 using Garvanex.Infrastructure.Annotations;

@@ -1,4 +1,3 @@
-using Garvanex.Shell.Views.Wizards.Utils;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
 
