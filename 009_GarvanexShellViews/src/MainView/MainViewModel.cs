@@ -61,13 +61,7 @@ namespace Garvanex.Shell.Views.MainView
             RefreshCommand = new HardCommand(() => RefreshActiveViewAsync(CancellationToken.None));
             GoBackCommand = new HardCommand(() => Navigate(_back, _forward), () => _back.Count > 0);
             GoForwardCommand = new HardCommand(() => Navigate(_forward, _back), () => _forward.Count > 0);
-            ApplicationCommands = new List<UiCommand>
-            {
-                new UiCommand(() => DialogUtils.ShowDialogView(new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = new Settings.SettingsViewModel() } })) { Text = Resources.SettingsViewModel_Caption },
-                new UiCommand(Common.Utils.ShowCloudConnector) { Text = Resources.CloudConnectorViewModel_Cloud_connector },
-                new UiCommand(Common.Utils.ShowSystemUpgrade) { Text = Resources.UpgradeSettingsViewModel_Caption },
-                new UiCommand(Common.Utils.ShowCyberSecurityReport) { Text = "Cybersecurity report" }
-            };
+            ApplicationCommands = CreateApplicationCommands();
             UserCommands = new List<UiCommand>
             {
                 new UiCommand(Globals.CloseCurrentSession) { Text = Resources.MainViewModel_Logout }
@@ -135,8 +129,16 @@ namespace Garvanex.Shell.Views.MainView
 
                 _back.Push(_activeViewType);
                 _forward.Clear();
+                // A table chosen in the navigation tree shows all its items, not those it was last opened for.
+                if (_tableModels.TryGetValue(value, out var model))
+                {
+                    model.Context = new TableViewContext(null);
+                }
+
                 ActiveViewType = value;
                 NotifyCommands();
+                // The table chosen in the tree shows its current items at once, not at the next auto refresh.
+                RefreshActiveViewAsync(CancellationToken.None);
             }
         }
 
@@ -216,6 +218,35 @@ namespace Garvanex.Shell.Views.MainView
             }
         }
 
+        /// <summary>
+        ///     The application (info) menu: the main window's own dialogs. A dialog whose code names a feature or
+        ///     permission is added only when its restriction grants access (<c>new FeatureRestriction(...).CheckAccess()</c>).
+        /// </summary>
+        private static List<UiCommand> CreateApplicationCommands()
+        {
+            return new List<UiCommand>
+            {
+                new UiCommand(ShowSettings) { Text = Resources.SettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowAboutDialog) { Text = Resources.MainViewModel_About },
+                new UiCommand(Common.Utils.ShowCloudConnector) { Text = Resources.CloudConnectorViewModel_Cloud_connector },
+                new UiCommand(Common.Utils.ShowSystemUpgrade) { Text = Resources.UpgradeSettingsViewModel_Caption },
+                new UiCommand(Common.Utils.ShowCyberSecurityReport) { Text = "Cybersecurity report" }
+            };
+        }
+
+        /// <summary>
+        ///     The settings dialog, its pages loaded from the saved settings.
+        /// </summary>
+        private static void ShowSettings()
+        {
+            var settings = new Settings.SettingsViewModel();
+            settings.Load();
+            using (var view = new Settings.SettingsView { ViewModel = new Settings.SettingsDialogViewModel { MultiPageViewModel = settings } })
+            {
+                DialogUtils.ShowDialogView(view);
+            }
+        }
+
         private async Task RefreshActiveViewAsync(CancellationToken cancellationToken)
         {
             var model = ActiveTableModel;
@@ -243,12 +274,12 @@ namespace Garvanex.Shell.Views.MainView
         /// </summary>
         private void Events_ViewChanged(object sender, Events.ViewChangedEventArgs e)
         {
+            NavigationViewType = e.ViewType;
             if (_tableModels.TryGetValue(e.ViewType, out var model))
             {
                 model.Context = e.Context;
             }
 
-            NavigationViewType = e.ViewType;
             RefreshActiveViewAsync(CancellationToken.None);
         }
 

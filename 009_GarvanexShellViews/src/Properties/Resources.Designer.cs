@@ -13,9 +13,13 @@ namespace Garvanex.Shell.Properties
 
         public static CultureInfo Culture { get; set; }
 
+        public static string AccessControlConfigDetailView_SystemType_Caption => ResourceManager.GetString("AccessControlConfigDetailView_SystemType_Caption", Culture);
         public static string AccessControlConfigurationView_DescriptionColumn_Caption => ResourceManager.GetString("AccessControlConfigurationView_DescriptionColumn_Caption", Culture);
         public static string AccessControlConfigurationView_Remove => ResourceManager.GetString("AccessControlConfigurationView_Remove", Culture);
+        public static string AccessControlConfigView_Definitions => ResourceManager.GetString("AccessControlConfigView_Definitions", Culture);
+        public static string AccessControlConfigView_GallagherActions => ResourceManager.GetString("AccessControlConfigView_GallagherActions", Culture);
         public static string ActionDetailView_BindViewModel_NullValuePrompt => ResourceManager.GetString("ActionDetailView_BindViewModel_NullValuePrompt", Culture);
+        public static string ActionsPageViewModel_ReadFailed => ResourceManager.GetString("ActionsPageViewModel_ReadFailed", Culture);
         public static string ActionView_Str_Details => ResourceManager.GetString("ActionView_Str_Details", Culture);
         public static string ActivatePtzPresetActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("ActivatePtzPresetActionDetailViewModel_GenerateTitle_Format", Culture);
         public static string ActivateRecordingProfileActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("ActivateRecordingProfileActionDetailViewModel_GenerateTitle_Format", Culture);
@@ -73,10 +77,14 @@ namespace Garvanex.Shell.Properties
         public static string ChannelEditor_DefaultTitle => ResourceManager.GetString("ChannelEditor_DefaultTitle", Culture);
         public static string ChannelEditor_SelectAddableResource_Caption => ResourceManager.GetString("ChannelEditor_SelectAddableResource_Caption", Culture);
         public static string ChannelEditor_SelectAddableResource_TableCaption => ResourceManager.GetString("ChannelEditor_SelectAddableResource_TableCaption", Culture);
+        public static string ChannelView_Details => ResourceManager.GetString("ChannelView_Details", Culture);
         public static string ChannelsGridItem_ChannelName_Error => ResourceManager.GetString("ChannelsGridItem_ChannelName_Error", Culture);
         public static string ChannelsTableItem_Activated => ResourceManager.GetString("ChannelsTableItem_Activated", Culture);
         public static string ChannelsTableItem_Duration_No_video => ResourceManager.GetString("ChannelsTableItem_Duration_No_video", Culture);
         public static string ChannelsTableItem_Not_activated => ResourceManager.GetString("ChannelsTableItem_Not_activated", Culture);
+        public static string ChannelsTableViewModel_Filters_ChannelGroup_Format => ResourceManager.GetString("ChannelsTableViewModel_Filters_ChannelGroup_Format", Culture);
+        public static string ChannelsTableViewModel_Filters_Channel_Format => ResourceManager.GetString("ChannelsTableViewModel_Filters_Channel_Format", Culture);
+        public static string ChannelsTableViewModel_Filters_IsReplication_Format => ResourceManager.GetString("ChannelsTableViewModel_Filters_IsReplication_Format", Culture);
         public static string ChannelsViewModel_RecordingConfig_DisplayName => ResourceManager.GetString("ChannelsViewModel_RecordingConfig_DisplayName", Culture);
         public static string ChannelsView_Apply_Text => ResourceManager.GetString("ChannelsView_Apply_Text", Culture);
         public static string ChannelsView_Cancel_Text => ResourceManager.GetString("ChannelsView_Cancel_Text", Culture);
@@ -120,6 +128,11 @@ namespace Garvanex.Shell.Properties
         public static string DayPageView_Add => ResourceManager.GetString("DayPageView_Add", Culture);
         public static string DayPageView_Remove => ResourceManager.GetString("DayPageView_Remove", Culture);
         public static string DefaultDetailPageViewModel_TitleField_Error => ResourceManager.GetString("DefaultDetailPageViewModel_TitleField_Error", Culture);
+        public static string DefinitionsPageViewModel_Actions => ResourceManager.GetString("DefinitionsPageViewModel_Actions", Culture);
+        public static string DefinitionsPageViewModel_ConfigurationNotSaved => ResourceManager.GetString("DefinitionsPageViewModel_ConfigurationNotSaved", Culture);
+        public static string DefinitionsPageViewModel_DefinitionsNotReceived => ResourceManager.GetString("DefinitionsPageViewModel_DefinitionsNotReceived", Culture);
+        public static string DefinitionsPageViewModel_Parameters => ResourceManager.GetString("DefinitionsPageViewModel_Parameters", Culture);
+        public static string DefinitionsPageViewModel_Statuses => ResourceManager.GetString("DefinitionsPageViewModel_Statuses", Culture);
         public static string DeleteRequest => ResourceManager.GetString("DeleteRequest", Culture);
         public static string DeviceAutoDiscoveryViewModel_Cancelled => ResourceManager.GetString("DeviceAutoDiscoveryViewModel_Cancelled", Culture);
         public static string DeviceAutoDiscoveryViewModel_Caption => ResourceManager.GetString("DeviceAutoDiscoveryViewModel_Caption", Culture);
@@ -214,6 +227,8 @@ namespace Garvanex.Shell.Properties
         public static string DoorEditor_DefaultTitle => ResourceManager.GetString("DoorEditor_DefaultTitle", Culture);
         public static string DoorEditor_SelectAddableResource_Caption => ResourceManager.GetString("DoorEditor_SelectAddableResource_Caption", Culture);
         public static string Door_System_Id_ColumnCaption => ResourceManager.GetString("Door_System_Id_ColumnCaption", Culture);
+        public static string DraroDexEventsPageView_Apply => ResourceManager.GetString("DraroDexEventsPageView_Apply", Culture);
+        public static string DraroDexEventsPageView_Cancel => ResourceManager.GetString("DraroDexEventsPageView_Cancel", Culture);
         public static string DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text => ResourceManager.GetString("DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text", Culture);
         public static string EdgeDetailView_AdjustTime => ResourceManager.GetString("EdgeDetailView_AdjustTime", Culture);
         public static string EdgeDetailView_ImmediatePlay => ResourceManager.GetString("EdgeDetailView_ImmediatePlay", Culture);
@@ -248,6 +263,8 @@ namespace Garvanex.Shell.Properties
         public static string ExternalServiceEventsAndActionsPageView_TypeColumn => ResourceManager.GetString("ExternalServiceEventsAndActionsPageView_TypeColumn", Culture);
         public static string ExternalServiceFilterView_Text => ResourceManager.GetString("ExternalServiceFilterView_Text", Culture);
         public static string ExternalServiceTargetsView_Text => ResourceManager.GetString("ExternalServiceTargetsView_Text", Culture);
+        public static string ExternalServiceView_Details => ResourceManager.GetString("ExternalServiceView_Details", Culture);
+        public static string ExternalServiceView_Events => ResourceManager.GetString("ExternalServiceView_Events", Culture);
         public static string FailoverView_FailoverCluster_Caption => ResourceManager.GetString("FailoverView_FailoverCluster_Caption", Culture);
         public static string FieldMenu_InsertField => ResourceManager.GetString("FieldMenu_InsertField", Culture);
         public static string FileOpen_Filter_JSON => ResourceManager.GetString("FileOpen_Filter_JSON", Culture);
@@ -321,6 +338,7 @@ namespace Garvanex.Shell.Properties
         public static string GarvanexObjectView_GetDefaultViewInfo_Channels => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Channels", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_Connections => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Connections", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_CrossLink_configuraton => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_CrossLink_configuraton", Culture);
+        public static string GarvanexObjectView_GetDefaultViewInfo_DataSource_configuration => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_DataSource_configuration", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_DeviceOnvif_configuraton => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_DeviceOnvif_configuraton", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_Dewarp_configuration => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Dewarp_configuration", Culture);
         public static string GarvanexObjectView_GetDefaultViewInfo_Edge_configuraton => ResourceManager.GetString("GarvanexObjectView_GetDefaultViewInfo_Edge_configuraton", Culture);
@@ -413,6 +431,8 @@ namespace Garvanex.Shell.Properties
         public static string GenericValidation_Field_NotValidPath_ErrorFormat => ResourceManager.GetString("GenericValidation_Field_NotValidPath_ErrorFormat", Culture);
         public static string GenericValidation_Field_NotValidPort_ErrorFormat => ResourceManager.GetString("GenericValidation_Field_NotValidPort_ErrorFormat", Culture);
         public static string GenericValidation_Field_NotValid_ErrorFormat => ResourceManager.GetString("GenericValidation_Field_NotValid_ErrorFormat", Culture);
+        public static string GeoMapView_Caption => ResourceManager.GetString("GeoMapView_Caption", Culture);
+        public static string GeoMapView_Text => ResourceManager.GetString("GeoMapView_Text", Culture);
         public static string GridSelectorViewBase_CancelButtonText => ResourceManager.GetString("GridSelectorViewBase_CancelButtonText", Culture);
         public static string GridSelectorViewBase_OkButtonText => ResourceManager.GetString("GridSelectorViewBase_OkButtonText", Culture);
         public static string GroupDetailView_Description => ResourceManager.GetString("GroupDetailView_Description", Culture);
@@ -432,6 +452,8 @@ namespace Garvanex.Shell.Properties
         public static string ImportCertificateDialogViewModel_Select_certificate_file => ResourceManager.GetString("ImportCertificateDialogViewModel_Select_certificate_file", Culture);
         public static string ImportCertificateDialogViewModel_Select_private_key_file => ResourceManager.GetString("ImportCertificateDialogViewModel_Select_private_key_file", Culture);
         public static string ImportDigitalCertificateDialogViewModel_Caption => ResourceManager.GetString("ImportDigitalCertificateDialogViewModel_Caption", Culture);
+        public static string ImportExportView_Database_Format => ResourceManager.GetString("ImportExportView_Database_Format", Culture);
+        public static string ImportExportView_DataSourceProfile_Format => ResourceManager.GetString("ImportExportView_DataSourceProfile_Format", Culture);
         public static string IndicatorEditor_SelectAddableResource_Caption => ResourceManager.GetString("IndicatorEditor_SelectAddableResource_Caption", Culture);
         public static string InputsConfigurationView_Enabled_Column => ResourceManager.GetString("InputsConfigurationView_Enabled_Column", Culture);
         public static string InputsConfigurationView_Title_Column => ResourceManager.GetString("InputsConfigurationView_Title_Column", Culture);
@@ -447,12 +469,14 @@ namespace Garvanex.Shell.Properties
         public static string ListChanged => ResourceManager.GetString("ListChanged", Culture);
         public static string Lookups_Off => ResourceManager.GetString("Lookups_Off", Culture);
         public static string Lookups_On => ResourceManager.GetString("Lookups_On", Culture);
+        public static string MainViewModel_About => ResourceManager.GetString("MainViewModel_About", Culture);
         public static string MainViewModel_Logout => ResourceManager.GetString("MainViewModel_Logout", Culture);
         public static string MainViewModel_UpdateItem_Text_Format => ResourceManager.GetString("MainViewModel_UpdateItem_Text_Format", Culture);
         public static string ManageAccessControlDoorActionDetailViewModel_GenerateTitle_Format => ResourceManager.GetString("ManageAccessControlDoorActionDetailViewModel_GenerateTitle_Format", Culture);
         public static string MapLinkEditor_DefaultTitle => ResourceManager.GetString("MapLinkEditor_DefaultTitle", Culture);
         public static string MapLinkEditor_SelectAddableResource_Caption => ResourceManager.GetString("MapLinkEditor_SelectAddableResource_Caption", Culture);
         public static string MapLinkEditor_SelectAddableResource_TableCaption => ResourceManager.GetString("MapLinkEditor_SelectAddableResource_TableCaption", Culture);
+        public static string MapMarkingDetailView_AddChannel => ResourceManager.GetString("MapMarkingDetailView_AddChannel", Culture);
         public static string MapView_Caption => ResourceManager.GetString("MapView_Caption", Culture);
         public static string MapView_Text => ResourceManager.GetString("MapView_Text", Culture);
         public static string MobotixVaxAlprOnvifPluginPageView_IsEnabled => ResourceManager.GetString("MobotixVaxAlprOnvifPluginPageView_IsEnabled", Culture);
@@ -522,6 +546,11 @@ namespace Garvanex.Shell.Properties
         public static string OnvifPageView_ServiceMode_Version2 => ResourceManager.GetString("OnvifPageView_ServiceMode_Version2", Culture);
         public static string OpcClientActionDetailViewModel_Operator_Value => ResourceManager.GetString("OpcClientActionDetailViewModel_Operator_Value", Culture);
         public static string OpcClientActionDetailViewModel_Operator_ValueDescription => ResourceManager.GetString("OpcClientActionDetailViewModel_Operator_ValueDescription", Culture);
+        public static string OpcClientConfigDetailPageView_Host_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Host_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_Password_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Password_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_ProgId_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_ProgId_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_Server_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Server_Caption", Culture);
+        public static string OpcClientConfigDetailPageView_Username_Caption => ResourceManager.GetString("OpcClientConfigDetailPageView_Username_Caption", Culture);
         public static string OpcClientConfigView_Text => ResourceManager.GetString("OpcClientConfigView_Text", Culture);
         public static string OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedCaption => ResourceManager.GetString("OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedCaption", Culture);
         public static string OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedText => ResourceManager.GetString("OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_ConnectionFailedText", Culture);
@@ -601,6 +630,8 @@ namespace Garvanex.Shell.Properties
         public static string ResourceTableViewModel_Delete_Question_Format => ResourceManager.GetString("ResourceTableViewModel_Delete_Question_Format", Culture);
         public static string ResourceTableViewModel_Filters_RootObjects_Format => ResourceManager.GetString("ResourceTableViewModel_Filters_RootObjects_Format", Culture);
         public static string ResourceView_TitleColumn_Caption => ResourceManager.GetString("ResourceView_TitleColumn_Caption", Culture);
+        public static string ResourceView_UnboundIdColumn_Caption => ResourceManager.GetString("ResourceView_UnboundIdColumn_Caption", Culture);
+        public static string ResourceView_UnboundTypeColumn_Caption => ResourceManager.GetString("ResourceView_UnboundTypeColumn_Caption", Culture);
         public static string Resources_ResourceTableViewModel_DeleteSelected_RequestFailed => ResourceManager.GetString("Resources_ResourceTableViewModel_DeleteSelected_RequestFailed", Culture);
         public static string Resources_ResourceTableViewModel_DeleteSelected_RequestFailedHeading => ResourceManager.GetString("Resources_ResourceTableViewModel_DeleteSelected_RequestFailedHeading", Culture);
         public static string RetentionPageViewModel_Text => ResourceManager.GetString("RetentionPageViewModel_Text", Culture);
@@ -633,6 +664,8 @@ namespace Garvanex.Shell.Properties
         public static string ServerStorageView_Caption => ResourceManager.GetString("ServerStorageView_Caption", Culture);
         public static string ServerStorageView_Text => ResourceManager.GetString("ServerStorageView_Text", Culture);
         public static string ServerTitle_DisplayName => ResourceManager.GetString("ServerTitle_DisplayName", Culture);
+        public static string ServerView_Caption => ResourceManager.GetString("ServerView_Caption", Culture);
+        public static string ServerView_Text => ResourceManager.GetString("ServerView_Text", Culture);
         public static string SettingsPageViewModel_Text => ResourceManager.GetString("SettingsPageViewModel_Text", Culture);
         public static string SettingsViewModel_Caption => ResourceManager.GetString("SettingsViewModel_Caption", Culture);
         public static string SettingsViewModel_Validate_Application_restart_is_reqired_to_apply_the_changes => ResourceManager.GetString("SettingsViewModel_Validate_Application_restart_is_reqired_to_apply_the_changes", Culture);
@@ -686,6 +719,7 @@ namespace Garvanex.Shell.Properties
         public static string SyslogServerView_Host_Caption => ResourceManager.GetString("SyslogServerView_Host_Caption", Culture);
         public static string SyslogServerView_IsEnabled_Caption => ResourceManager.GetString("SyslogServerView_IsEnabled_Caption", Culture);
         public static string SyslogServerView_Port_Caption => ResourceManager.GetString("SyslogServerView_Port_Caption", Culture);
+        public static string TableColumn_Device => ResourceManager.GetString("TableColumn_Device", Culture);
         public static string TableColumn_EffectiveDate => ResourceManager.GetString("TableColumn_EffectiveDate", Culture);
         public static string TableColumn_Folder => ResourceManager.GetString("TableColumn_Folder", Culture);
         public static string TableColumn_Host => ResourceManager.GetString("TableColumn_Host", Culture);
@@ -695,6 +729,7 @@ namespace Garvanex.Shell.Properties
         public static string TableColumn_Resource => ResourceManager.GetString("TableColumn_Resource", Culture);
         public static string TableColumn_SeverityFilter => ResourceManager.GetString("TableColumn_SeverityFilter", Culture);
         public static string TableColumn_StateFilter => ResourceManager.GetString("TableColumn_StateFilter", Culture);
+        public static string TableColumn_Status => ResourceManager.GetString("TableColumn_Status", Culture);
         public static string TableColumn_Title => ResourceManager.GetString("TableColumn_Title", Culture);
         public static string TableItemStatus_Critical => ResourceManager.GetString("TableItemStatus_Critical", Culture);
         public static string TableItemStatus_Disabled => ResourceManager.GetString("TableItemStatus_Disabled", Culture);
@@ -764,8 +799,12 @@ namespace Garvanex.Shell.Properties
         public static string Utils_GetExceedingLicensesMessage_Format => ResourceManager.GetString("Utils_GetExceedingLicensesMessage_Format", Culture);
         public static string Utils_SelectAccessControl_Available_items => ResourceManager.GetString("Utils_SelectAccessControl_Available_items", Culture);
         public static string Utils_SelectCategorizedModel_Entry_Format => ResourceManager.GetString("Utils_SelectCategorizedModel_Entry_Format", Culture);
+        public static string Utils_SelectDataSource_Caption => ResourceManager.GetString("Utils_SelectDataSource_Caption", Culture);
+        public static string Utils_SelectDataSource_TableCaption => ResourceManager.GetString("Utils_SelectDataSource_TableCaption", Culture);
         public static string Utils_SelectResource_Caption => ResourceManager.GetString("Utils_SelectResource_Caption", Culture);
         public static string Utils_SelectResource_TableCaption => ResourceManager.GetString("Utils_SelectResource_TableCaption", Culture);
+        public static string Utils_SelectServerStorage_Caption => ResourceManager.GetString("Utils_SelectServerStorage_Caption", Culture);
+        public static string Utils_SelectServerStorage_TableCaption => ResourceManager.GetString("Utils_SelectServerStorage_TableCaption", Culture);
         public static string Utils_SelectUserOrUserGroup_Caption => ResourceManager.GetString("Utils_SelectUserOrUserGroup_Caption", Culture);
         public static string Utils_SelectUserOrUserGroup_TableCaption => ResourceManager.GetString("Utils_SelectUserOrUserGroup_TableCaption", Culture);
         public static string Utils_SelectVideoWallForPopupObjectAction_Available_videowalls => ResourceManager.GetString("Utils_SelectVideoWallForPopupObjectAction_Available_videowalls", Culture);
