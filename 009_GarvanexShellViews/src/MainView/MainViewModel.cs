@@ -130,16 +130,8 @@ namespace Garvanex.Shell.Views.MainView
                     return;
                 }
 
-                _back.Push(_activeViewType);
-                _forward.Clear();
                 // A table chosen in the navigation tree shows all its items, not those it was last opened for.
-                if (_tableModels.TryGetValue(value, out var model))
-                {
-                    model.Context = new TableViewContext(null);
-                }
-
-                ActiveViewType = value;
-                NotifyCommands();
+                ShowTable(value, new TableViewContext(null));
             }
         }
 
@@ -246,10 +238,25 @@ namespace Garvanex.Shell.Views.MainView
         /// </summary>
         private void Events_ViewChanged(object sender, Events.ViewChangedEventArgs e)
         {
-            NavigationViewType = e.ViewType;
-            if (_tableModels.TryGetValue(e.ViewType, out var model))
+            ShowTable(e.ViewType, e.Context);
+        }
+
+        /// <summary>
+        ///     Shows the table with the context, recording the previous one for <see cref="GoBackCommand" />, and loads it.
+        /// </summary>
+        private void ShowTable(ViewType viewType, TableViewContext context)
+        {
+            if (_tableModels.TryGetValue(viewType, out var model))
             {
-                model.Context = e.Context;
+                model.Context = context;
+            }
+
+            if (viewType != _activeViewType)
+            {
+                _back.Push(_activeViewType);
+                _forward.Clear();
+                ActiveViewType = viewType;
+                NotifyCommands();
             }
 
             RefreshActiveViewAsync(CancellationToken.None);

@@ -28,11 +28,11 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
     public static class PosOverlayConfigExtensions
     {
         /// <summary>
-        /// The channel's data overlay, or null when it has none.
+        /// The channel's data overlay; the default overlay when none was stored.
         /// </summary>
         public static PosOverlayConfig GetPosOverlayConfig(this DeviceChannel channel)
         {
-            return string.IsNullOrEmpty(channel.PosOverlayConfig) ? null : JsonConvert.DeserializeObject<PosOverlayConfig>(channel.PosOverlayConfig);
+            return string.IsNullOrEmpty(channel.PosOverlayConfig) ? new PosOverlayConfig() : JsonConvert.DeserializeObject<PosOverlayConfig>(channel.PosOverlayConfig);
         }
 
         /// <summary>

@@ -24,6 +24,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
         public DataOverlayView()
         {
             Name = "DataOverlayView";
+            Size = new System.Drawing.Size(800, 600);
             _host = new BetterWfHost { Dock = DockStyle.Fill, Name = "_host" };
             _host.Initiaize(new VideoOverlayFactory());
             _ok = new SimpleButton { Name = "_ok", Text = "OK" };
