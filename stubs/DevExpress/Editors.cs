@@ -542,7 +542,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A track bar whose value is EditValue; labels are drawn under their values.</summary>
-    public class TrackBarControl : BaseEdit
+    public class TrackBarControl : BaseEdit, System.ComponentModel.ISupportInitialize
     {
         readonly TrackBar _bar = new TrackBar { Dock = DockStyle.Top };
         readonly ToolTip _valueTip = new ToolTip();
@@ -557,6 +557,9 @@ namespace DevExpress.XtraEditors
         }
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemTrackBar();
         public new RepositoryItemTrackBar Properties => (RepositoryItemTrackBar)base.Properties;
+        // Designer code brackets the control's setup with BeginInit/EndInit, as it does its properties'.
+        public void BeginInit() => Properties.BeginInit();
+        public void EndInit() => Properties.EndInit();
         public int Value { get => _bar.Value; set => EditValue = value; }
 
         protected override void Dispose(bool disposing) { if (disposing) _valueTip.Dispose(); base.Dispose(disposing); }

@@ -498,7 +498,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 _syncing++;
                 try
                 {
-                    Grid.CurrentCell = Grid.Rows[rowIndex].Cells[Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+                    // Moving the current cell selects its row alone, so a row that is current already keeps the selection.
+                    if (Grid.CurrentCell?.RowIndex != rowIndex)
+                        Grid.CurrentCell = Grid.Rows[rowIndex].Cells[Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
                     if (!OptionsSelection.MultiSelect) { Grid.ClearSelection(); Grid.Rows[rowIndex].Selected = true; }
                 }
                 finally { _syncing--; }

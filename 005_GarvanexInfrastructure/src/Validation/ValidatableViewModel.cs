@@ -17,7 +17,7 @@ namespace Garvanex.Infrastructure.Validation
         /// <summary>
         /// Field captions by property name, used in messages and by error views.
         /// </summary>
-        public IDictionary<string, string> FieldNames { get; } = new Dictionary<string, string>();
+        public IDictionary<string, string> FieldNames { get; set; } = new Dictionary<string, string>();
 
         /// <summary>
         /// Adds a rule: while <paramref name="isValid"/> returns false for the object given by

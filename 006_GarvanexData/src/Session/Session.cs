@@ -126,6 +126,11 @@ namespace Garvanex.Data
         public int CurrentOrganizationId => _organizationId ?? _loginInfo.OrganizationId;
 
         /// <summary>
+        /// Whether the session works on behalf of an organization.
+        /// </summary>
+        public bool IsOrganizationMode => CurrentOrganizationId != 0;
+
+        /// <summary>
         /// Works on behalf of another organization from now on and reloads the data.
         /// </summary>
         public async Task OverrideOrganizationId(int organizationId)

@@ -484,6 +484,7 @@ namespace Garvanex.Shell.Properties
         public static string MotionDetectorUpdateMode_SoftwareHighAccuracy => ResourceManager.GetString("MotionDetectorUpdateMode_SoftwareHighAccuracy", Culture);
         public static string MotionDetectorUpdateMode_SoftwareHighPerformance => ResourceManager.GetString("MotionDetectorUpdateMode_SoftwareHighPerformance", Culture);
         public static string MotionExclusionGridDialogViewModel_Caption => ResourceManager.GetString("MotionExclusionGridDialogViewModel_Caption", Culture);
+        public static string MultipleChannelViewModel_Caption => ResourceManager.GetString("MultipleChannelViewModel_Caption", Culture);
         public static string MultipleDeviceViewModel_Caption => ResourceManager.GetString("MultipleDeviceViewModel_Caption", Culture);
         public static string MultipleDeviceViewModel_ChannelNameRequired => ResourceManager.GetString("MultipleDeviceViewModel_ChannelNameRequired", Culture);
         public static string MultipleDeviceViewModel_DeviceNameRequired => ResourceManager.GetString("MultipleDeviceViewModel_DeviceNameRequired", Culture);

@@ -5,6 +5,7 @@ namespace Garvanex.Shell.Views.BulkEdit.Channel
     using Controls.Helpers;
     using Controls.Layouts;
     using Controls.UserControls;
+    using CentralServer;
     using Garvanex.Infrastructure.Bindings;
     using Data;
     using DevExpress.XtraEditors.Controls;
@@ -284,7 +285,7 @@ namespace Garvanex.Shell.Views.BulkEdit.Channel
 
             this.ViewModel.VideoLostTime.FieldNames = new System.Collections.Generic.Dictionary<string, string>() 
             { 
-                { Garvanex.Infrastructure.Utililities.ReflectionHelpers.GetPropertyName<BaseProperty, object>(x => x.Value), Garvanex.Migration.Resources.Constants.Channel_VideoLostTime },
+                { Garvanex.Infrastructure.Utililities.ReflectionHelpers.GetPropertyName<BaseProperty, object>(x => x.Value), this._videoLostTime.Caption },
             };
             
             this.ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = this.ViewModel });

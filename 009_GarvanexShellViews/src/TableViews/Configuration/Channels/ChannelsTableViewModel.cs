@@ -7,6 +7,7 @@ using Garvanex.Data;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Data;
+using Garvanex.Shell.Views.BulkEdit.MultipleChannel;
 using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Channels
@@ -70,6 +71,38 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Channels
             var path = new List<string>(base.GetPath());
             path.AddRange(Context?.Resources?.OfType<Device>().Select(x => x.Title) ?? Enumerable.Empty<string>());
             return path;
+        }
+
+        protected override bool CanExecuteEditSelectedItemCommand()
+        {
+            if (SelectedCount == 0)
+            {
+                return false;
+            }
+            if (SelectedCount == 1)
+            {
+                return base.CanExecuteEditSelectedItemCommand();
+            }
+            // Several rows are edited together only when every one is a channel its own editor allows.
+            return !GetSelectedItems().Any(x => x.DeviceChannel == null || !GetEditCommandForItem(x).CanExecute(x));
+        }
+
+        protected override async void ExecuteEditSelectedItemCommand()
+        {
+            if (SelectedCount == 1)
+            {
+                base.ExecuteEditSelectedItemCommand();
+                return;
+            }
+
+            using (var view = new MultipleChannelView())
+            {
+                view.ViewModel.Load(GetSelectedItems().Select(x => x.DeviceChannel).ToList());
+                if (DialogUtils.ShowDialogView(view).IsSuccess)
+                {
+                    await RefreshAsync();
+                }
+            }
         }
 
         protected override async Task<GetDataResponse> GetResourceData(GetDataOptions options, CancellationToken cancellationToken)
