@@ -104,7 +104,7 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumnFilter
     {
         public bool AllowFilter { get; set; } = true;
-        public DefaultBoolean AllowAutoFilter { get; set; }
+        public bool AllowAutoFilter { get; set; } = true;
     }
 
     public class GridColumn : Component

@@ -30,17 +30,17 @@ namespace Garvanex.Shell.Views.Common
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CreateReplicationView));
-            _header = new Controls.UserControls.GarvanexViewHeaderControl();
-            _footer = new Controls.UserControls.DialogViewFooterControl();
+            _header = new Garvanex.Controls.UserControls.GarvanexViewHeaderControl();
+            _footer = new Garvanex.Controls.UserControls.DialogViewFooterControl();
             _table = new Controls.Layouts.GarvanexTableLayoutPanel();
-            _model = new Controls.UserControls.GarvanexIconEditBox();
-            _folderId = new Controls.UserControls.GarvanexIconEditBox();
+            _model = new Garvanex.Controls.UserControls.GarvanexIconEditBox();
+            _folderId = new Garvanex.Controls.UserControls.GarvanexIconEditBox();
             _warningLabel = new Controls.Controls.GarvanexLabel();
-            _replicationOffsetDays = new Controls.UserControls.GarvanexTextBox();
-            _recordingConfig = new Controls.UserControls.GarvanexIconEditBox();
-            _server = new Controls.UserControls.GarvanexIconEditBox();
-            _mainstreamStorage = new Controls.UserControls.GarvanexIconEditBox();
-            _replicationStreamsWrapper = new Controls.UserControls.GarvanexWrapper();
+            _replicationOffsetDays = new Garvanex.Controls.UserControls.GarvanexTextBox();
+            _recordingConfig = new Garvanex.Controls.UserControls.GarvanexIconEditBox();
+            _server = new Garvanex.Controls.UserControls.GarvanexIconEditBox();
+            _mainstreamStorage = new Garvanex.Controls.UserControls.GarvanexIconEditBox();
+            _replicationStreamsWrapper = new Garvanex.Controls.UserControls.GarvanexWrapper();
             _replicationStreamsFlowPanel = new Controls.Layouts.GarvanexFlowLayoutPanel();
             _replicationStreamsMainStream = new Controls.Controls.GarvanexCheckEdit();
             _replicationStreamsSubStream = new Controls.Controls.GarvanexCheckEdit();
@@ -77,7 +77,7 @@ namespace Garvanex.Shell.Views.Common
             resources.ApplyResources(_header.ControlPanel, "_header.Panel");
             _header.ControlPanel.Name = "Panel";
             _header.DrawLine = true;
-            _header.HeaderMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.View;
+            _header.HeaderMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.View;
             _header.IsFormHeader = true;
             _header.Name = "_header";
             // 
@@ -110,7 +110,7 @@ namespace Garvanex.Shell.Views.Common
             _model.EditMaximumSize = new System.Drawing.Size(380, 0);
             _model.IconTextEditButtonMaximumSize = new System.Drawing.Size(0, 0);
             _model.IconTextEditProperties.Image = null;
-            _model.IconTextEditProperties.ImageHorizontalAlignment = Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
+            _model.IconTextEditProperties.ImageHorizontalAlignment = Garvanex.Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
             _model.IconTextEditProperties.ReadOnly = true;
             _model.IsButtonVisible = true;
             _model.Name = "_model";
@@ -121,7 +121,7 @@ namespace Garvanex.Shell.Views.Common
             _folderId.EditMaximumSize = new System.Drawing.Size(380, 0);
             _folderId.IconTextEditButtonMaximumSize = new System.Drawing.Size(0, 0);
             _folderId.IconTextEditProperties.Image = null;
-            _folderId.IconTextEditProperties.ImageHorizontalAlignment = Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
+            _folderId.IconTextEditProperties.ImageHorizontalAlignment = Garvanex.Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
             _folderId.IconTextEditProperties.ReadOnly = true;
             _folderId.IsButtonVisible = true;
             _folderId.Name = "_folderId";
@@ -131,8 +131,8 @@ namespace Garvanex.Shell.Views.Common
             _warningLabel.Appearance.Image = Images.icon_16_yellow_alert;
             _warningLabel.Appearance.ImageAlign = System.Drawing.ContentAlignment.TopLeft;
             resources.ApplyResources(_warningLabel, "_warningLabel");
-            _warningLabel.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.ParagraphHighlightBackColor;
-            _warningLabel.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.TextLink;
+            _warningLabel.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.ParagraphHighlightBackColor;
+            _warningLabel.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.TextLink;
             _warningLabel.ImageAlignToText = DevExpress.XtraEditors.ImageAlignToText.LeftCenter;
             _warningLabel.Name = "_warningLabel";
             // 
@@ -148,7 +148,7 @@ namespace Garvanex.Shell.Views.Common
             _recordingConfig.EditMaximumSize = new System.Drawing.Size(380, 0);
             _recordingConfig.IconTextEditButtonMaximumSize = new System.Drawing.Size(0, 0);
             _recordingConfig.IconTextEditProperties.Image = null;
-            _recordingConfig.IconTextEditProperties.ImageHorizontalAlignment = Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
+            _recordingConfig.IconTextEditProperties.ImageHorizontalAlignment = Garvanex.Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
             _recordingConfig.IconTextEditProperties.ReadOnly = true;
             _recordingConfig.IsButtonVisible = true;
             _recordingConfig.Name = "_recordingConfig";
@@ -160,7 +160,7 @@ namespace Garvanex.Shell.Views.Common
             _server.EditMaximumSize = new System.Drawing.Size(380, 0);
             _server.IconTextEditButtonMaximumSize = new System.Drawing.Size(0, 0);
             _server.IconTextEditProperties.Image = null;
-            _server.IconTextEditProperties.ImageHorizontalAlignment = Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
+            _server.IconTextEditProperties.ImageHorizontalAlignment = Garvanex.Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
             _server.IconTextEditProperties.ReadOnly = true;
             _server.IsButtonVisible = true;
             _server.Name = "_server";
@@ -172,7 +172,7 @@ namespace Garvanex.Shell.Views.Common
             _mainstreamStorage.EditMaximumSize = new System.Drawing.Size(380, 0);
             _mainstreamStorage.IconTextEditButtonMaximumSize = new System.Drawing.Size(0, 0);
             _mainstreamStorage.IconTextEditProperties.Image = null;
-            _mainstreamStorage.IconTextEditProperties.ImageHorizontalAlignment = Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
+            _mainstreamStorage.IconTextEditProperties.ImageHorizontalAlignment = Garvanex.Controls.Editors.CustomIconTextEdit.ImageHorizontalAlignment.Left;
             _mainstreamStorage.IconTextEditProperties.ReadOnly = true;
             _mainstreamStorage.IsButtonVisible = true;
             _mainstreamStorage.Name = "_mainstreamStorage";
@@ -201,8 +201,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsMainStream
             // 
-            _replicationStreamsMainStream.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsMainStream.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsMainStream.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsMainStream.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsMainStream, "_replicationStreamsMainStream");
             _replicationStreamsMainStream.Name = "_replicationStreamsMainStream";
             _replicationStreamsMainStream.Properties.AutoWidth = true;
@@ -212,8 +212,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsSubStream
             // 
-            _replicationStreamsSubStream.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsSubStream.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsSubStream.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsSubStream.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsSubStream, "_replicationStreamsSubStream");
             _replicationStreamsSubStream.Name = "_replicationStreamsSubStream";
             _replicationStreamsSubStream.Properties.AutoWidth = true;
@@ -223,8 +223,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsEdgeStream
             // 
-            _replicationStreamsEdgeStream.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsEdgeStream.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsEdgeStream.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsEdgeStream.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsEdgeStream, "_replicationStreamsEdgeStream");
             _replicationStreamsEdgeStream.Name = "_replicationStreamsEdgeStream";
             _replicationStreamsEdgeStream.Properties.AutoWidth = true;
@@ -234,8 +234,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsAudio
             // 
-            _replicationStreamsAudio.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsAudio.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsAudio.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsAudio.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsAudio, "_replicationStreamsAudio");
             _replicationStreamsAudio.Name = "_replicationStreamsAudio";
             _replicationStreamsAudio.Properties.AutoWidth = true;
@@ -245,8 +245,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsEdgeAudio
             // 
-            _replicationStreamsEdgeAudio.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsEdgeAudio.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsEdgeAudio.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsEdgeAudio.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsEdgeAudio, "_replicationStreamsEdgeAudio");
             _replicationStreamsEdgeAudio.Name = "_replicationStreamsEdgeAudio";
             _replicationStreamsEdgeAudio.Properties.AutoWidth = true;
@@ -256,8 +256,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsMotion
             // 
-            _replicationStreamsMotion.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsMotion.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsMotion.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsMotion.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsMotion, "_replicationStreamsMotion");
             _replicationStreamsMotion.Name = "_replicationStreamsMotion";
             _replicationStreamsMotion.Properties.AutoWidth = true;
@@ -267,8 +267,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsVca
             // 
-            _replicationStreamsVca.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsVca.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsVca.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsVca.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsVca, "_replicationStreamsVca");
             _replicationStreamsVca.Name = "_replicationStreamsVca";
             _replicationStreamsVca.Properties.AutoWidth = true;
@@ -278,8 +278,8 @@ namespace Garvanex.Shell.Views.Common
             // 
             // _replicationStreamsText
             // 
-            _replicationStreamsText.GarvanexControlProperties.ControlStyle = Controls.Helpers.ControlStyleKind.Edit;
-            _replicationStreamsText.GarvanexControlProperties.UiStyleConrtollerStyle = Controls.Helpers.StyleControllers.Style.Transparent;
+            _replicationStreamsText.GarvanexControlProperties.ControlStyle = Garvanex.Controls.Helpers.ControlStyleKind.Edit;
+            _replicationStreamsText.GarvanexControlProperties.UiStyleConrtollerStyle = Garvanex.Controls.Helpers.StyleControllers.Style.Transparent;
             resources.ApplyResources(_replicationStreamsText, "_replicationStreamsText");
             _replicationStreamsText.Name = "_replicationStreamsText";
             _replicationStreamsText.Properties.AutoWidth = true;
@@ -324,17 +324,17 @@ namespace Garvanex.Shell.Views.Common
 
         #endregion
 
-        Controls.UserControls.GarvanexViewHeaderControl _header;
-        Controls.UserControls.GarvanexIconEditBox _server;
-        Controls.UserControls.GarvanexIconEditBox _recordingConfig;
-        Controls.UserControls.DialogViewFooterControl _footer;
+        Garvanex.Controls.UserControls.GarvanexViewHeaderControl _header;
+        Garvanex.Controls.UserControls.GarvanexIconEditBox _server;
+        Garvanex.Controls.UserControls.GarvanexIconEditBox _recordingConfig;
+        Garvanex.Controls.UserControls.DialogViewFooterControl _footer;
         Controls.Layouts.GarvanexTableLayoutPanel _table;
-        Controls.UserControls.GarvanexTextBox _replicationOffsetDays;
+        Garvanex.Controls.UserControls.GarvanexTextBox _replicationOffsetDays;
         Controls.Controls.GarvanexLabel _warningLabel;
-        Controls.UserControls.GarvanexIconEditBox _folderId;
-        Controls.UserControls.GarvanexIconEditBox _model;
-        Controls.UserControls.GarvanexIconEditBox _mainstreamStorage;
-        Controls.UserControls.GarvanexWrapper _replicationStreamsWrapper;
+        Garvanex.Controls.UserControls.GarvanexIconEditBox _folderId;
+        Garvanex.Controls.UserControls.GarvanexIconEditBox _model;
+        Garvanex.Controls.UserControls.GarvanexIconEditBox _mainstreamStorage;
+        Garvanex.Controls.UserControls.GarvanexWrapper _replicationStreamsWrapper;
         Controls.Layouts.GarvanexFlowLayoutPanel _replicationStreamsFlowPanel;
         Controls.Controls.GarvanexCheckEdit _replicationStreamsMainStream;
         Controls.Controls.GarvanexCheckEdit _replicationStreamsSubStream;

@@ -707,6 +707,7 @@ namespace Garvanex.Shell.Properties
         public static string TableColumn_Title => ResourceManager.GetString("TableColumn_Title", Culture);
         public static string TableItemStatus_Critical => ResourceManager.GetString("TableItemStatus_Critical", Culture);
         public static string TableItemStatus_Disabled => ResourceManager.GetString("TableItemStatus_Disabled", Culture);
+        public static string TableItemStatus_Error => ResourceManager.GetString("TableItemStatus_Error", Culture);
         public static string TableItemStatus_None => ResourceManager.GetString("TableItemStatus_None", Culture);
         public static string TableItemStatus_Success => ResourceManager.GetString("TableItemStatus_Success", Culture);
         public static string TableItemStatus_Unknown => ResourceManager.GetString("TableItemStatus_Unknown", Culture);
@@ -855,6 +856,8 @@ namespace Garvanex.Shell.Properties
         public static string VisualGroupsTableView_TableViewBanner_Limitiation_Content => ResourceManager.GetString("VisualGroupsTableView_TableViewBanner_Limitiation_Content", Culture);
         public static string VncDetailView_Port => ResourceManager.GetString("VncDetailView_Port", Culture);
         public static string VncDetailView_ViewOnly => ResourceManager.GetString("VncDetailView_ViewOnly", Culture);
+        public static string WarningType_GopTooLong => ResourceManager.GetString("WarningType_GopTooLong", Culture);
+        public static string WarningType_SubstreamNoVideo => ResourceManager.GetString("WarningType_SubstreamNoVideo", Culture);
         public static string WatchdogView_IsEnabled_Caption => ResourceManager.GetString("WatchdogView_IsEnabled_Caption", Culture);
         public static string WatchdogView_Timeout_Caption => ResourceManager.GetString("WatchdogView_Timeout_Caption", Culture);
         public static string WatchdogView_Timeout_Description => ResourceManager.GetString("WatchdogView_Timeout_Description", Culture);

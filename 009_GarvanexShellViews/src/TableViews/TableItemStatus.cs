@@ -19,6 +19,8 @@ namespace Garvanex.Shell.Views.TableViews
         Success,
         [Display(ResourceType = typeof(Resources), Name = nameof(Resources.TableItemStatus_Warning))]
         Warning,
+        [Display(ResourceType = typeof(Resources), Name = nameof(Resources.TableItemStatus_Error))]
+        Error,
         [Display(ResourceType = typeof(Resources), Name = nameof(Resources.TableItemStatus_Critical))]
         Critical,
         [Display(ResourceType = typeof(Resources), Name = nameof(Resources.TableItemStatus_Disabled))]

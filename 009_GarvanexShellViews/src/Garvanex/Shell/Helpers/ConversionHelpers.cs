@@ -72,6 +72,11 @@ namespace Garvanex.Shell.Helpers
             return value == ZeroTime || value == InvalidTime ? (DateTime?)null : value;
         }
 
+        public static bool IsInvalidOrZero(this DateTime value)
+        {
+            return value == ZeroTime || value == InvalidTime;
+        }
+
         public static double GetFractionalPart(double value)
         {
             return value - Math.Floor(value);

@@ -15,7 +15,6 @@ using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Tools;
 using Garvanex.Shell.Helpers;
-using Garvanex.Shell.Views.DetailViews.Channel.Editors.D2D;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements
 {
