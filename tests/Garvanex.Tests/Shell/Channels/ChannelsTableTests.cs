@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell;
+using Garvanex.Shell.Views;
+using Garvanex.Shell.Views.BulkEdit.Channel;
+using Garvanex.Shell.Views.BulkEdit.MultipleChannel;
+using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.TableViews;
+using Garvanex.Shell.Views.TableViews.Configuration.Channels;
+using Garvanex.Shell.Views.TableViews.Configuration.Devices;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell.Channels
+{
+    /// <summary>
+    /// The Channels table of the administration client and the channel bulk editor it opens, logged in to the
+    /// central-server stand-in.
+    /// </summary>
+    public class ChannelsTableTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public ChannelsTableTests(CentralServerHostFixture host)
+        {
+            _host = host;
+        }
+
+        internal static Form OpenMainWindow(int port)
+        {
+            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-channel-tests-" + Guid.NewGuid().ToString("N")));
+            var settings = Globals.ConsoleApplication.Settings;
+            settings.Host = "127.0.0.1";
+            settings.Port = port;
+            settings.UserName = "admin";
+            using (var login = new LoginView(settings))
+            {
+                login.Controls.Find("Password", true).Single().Text = "admin";
+                login.LogIn();
+                var form = Program.CreateMainForm(login.Session);
+                form.Show();
+                Application.DoEvents();
+                return form;
+            }
+        }
+
+        internal static void WaitFor(Func<bool> condition)
+        {
+            var until = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        private static TView Find<TView>(Control parent) where TView : Control
+        {
+            return parent.Controls.OfType<TView>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<TView>).FirstOrDefault(x => x != null);
+        }
+
+        private static string[] Titles(ChannelsTableViewModel channels) => channels.Items.Select(x => x.Title).OrderBy(x => x).ToArray();
+
+        [Fact]
+        public void Navigate_to_channels_lists_the_selected_devices_channels_and_the_navigation_tree_lists_all()
+        {
+            var form = OpenMainWindow(_host.Port);
+            try
+            {
+                var mainViewModel = Globals.GetMainView().MainViewModel;
+                var devices = (DevicesTableViewModel)Find<DevicesTableView>(form).ViewModel;
+                var channels = (ChannelsTableViewModel)Find<ChannelsTableView>(form).ViewModel;
+                var refresh = devices.RefreshAsync();
+                WaitFor(() => refresh.IsCompleted);
+                devices.SetSelectedItems(devices.Items.Where(x => x.Title == "Gate camera").ToList());
+
+                devices.Actions.Single(x => x.ActionType == UserActionType.Navigation).Execute(null);
+                WaitFor(() => channels.Items.Count == 1);
+
+                Assert.Equal(ViewType.Channels, mainViewModel.ActiveViewType);
+                Assert.Equal(new[] { "Gate camera 1" }, Titles(channels));
+                Assert.Equal("Gate camera", mainViewModel.PathText);
+
+                // Chosen in the navigation tree, the table is no longer bound to the device.
+                mainViewModel.NavigationViewType = ViewType.Devices;
+                mainViewModel.NavigationViewType = ViewType.Channels;
+                WaitFor(() => channels.Items.Count == 3);
+                Assert.Equal(new[] { "Gate camera 1", "Parking east", "Parking west" }, Titles(channels));
+            }
+            finally
+            {
+                Globals.CloseCurrentSession();
+                form.Dispose();
+                Globals.Reset();
+            }
+        }
+
+        [Fact]
+        public void The_bulk_editor_opened_for_two_channels_writes_a_changed_value_into_both_and_no_other()
+        {
+            var form = OpenMainWindow(_host.Port);
+            MultipleChannelViewModel editor = null;
+            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
+            {
+                e.Cancel = true;
+                editor = Find<MultipleChannelView>(e.Form).ViewModel;
+                var details = (ChannelDetailViewModel)editor.ViewModelMap[MultipleChannelViewType.Details];
+                details.VideoLostTime.Value = 45;
+                editor.OkCommand.Execute(null);
+            };
+            DialogUtils.DialogShowing += answer;
+            try
+            {
+                var table = Find<ChannelsTableView>(form);
+                var channels = (ChannelsTableViewModel)table.ViewModel;
+                var refresh = channels.RefreshAsync();
+                WaitFor(() => refresh.IsCompleted);
+                // The rows are chosen in the grid, as a user does.
+                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(table).MainView;
+                grid.ClearSelection();
+                foreach (var row in Enumerable.Range(0, grid.RowCount).Where(x => ((ChannelsTableItem)grid.GetRow(x)).Title.StartsWith("Parking")).ToList())
+                    grid.SelectRow(row);
+                Assert.Equal(2, channels.SelectedCount);
+                channels.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null);
+                Assert.NotNull(editor);
+
+                Assert.Equal(new[] { "Parking east", "Parking west" }, editor.Channels.Select(x => x.ChannelName).OrderBy(x => x));
+                Assert.True(editor.IsClosed);
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.DeviceChannel });
+                var stored = Globals.CurrentSession.DataReader.GetCache<DeviceChannel>().Values.ToDictionary(x => x.Title, x => x.VideoLostTime);
+                Assert.Equal(45, stored["Parking east"]);
+                Assert.Equal(45, stored["Parking west"]);
+                Assert.NotEqual(45, stored["Gate camera 1"]);
+            }
+            finally
+            {
+                DialogUtils.DialogShowing -= answer;
+                Globals.CloseCurrentSession();
+                form.Dispose();
+                Globals.Reset();
+            }
+        }
+    }
+}
