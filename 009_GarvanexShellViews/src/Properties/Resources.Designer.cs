@@ -503,6 +503,7 @@ namespace Garvanex.Shell.Properties
         public static string MotionDetectorUpdateMode_SoftwareHighAccuracy => ResourceManager.GetString("MotionDetectorUpdateMode_SoftwareHighAccuracy", Culture);
         public static string MotionDetectorUpdateMode_SoftwareHighPerformance => ResourceManager.GetString("MotionDetectorUpdateMode_SoftwareHighPerformance", Culture);
         public static string MotionExclusionGridDialogViewModel_Caption => ResourceManager.GetString("MotionExclusionGridDialogViewModel_Caption", Culture);
+        public static string MultipleChannelViewModel_Caption => ResourceManager.GetString("MultipleChannelViewModel_Caption", Culture);
         public static string MultipleDeviceViewModel_Caption => ResourceManager.GetString("MultipleDeviceViewModel_Caption", Culture);
         public static string MultipleDeviceViewModel_ChannelNameRequired => ResourceManager.GetString("MultipleDeviceViewModel_ChannelNameRequired", Culture);
         public static string MultipleDeviceViewModel_DeviceNameRequired => ResourceManager.GetString("MultipleDeviceViewModel_DeviceNameRequired", Culture);
@@ -735,6 +736,7 @@ namespace Garvanex.Shell.Properties
         public static string TableColumn_Title => ResourceManager.GetString("TableColumn_Title", Culture);
         public static string TableItemStatus_Critical => ResourceManager.GetString("TableItemStatus_Critical", Culture);
         public static string TableItemStatus_Disabled => ResourceManager.GetString("TableItemStatus_Disabled", Culture);
+        public static string TableItemStatus_Error => ResourceManager.GetString("TableItemStatus_Error", Culture);
         public static string TableItemStatus_None => ResourceManager.GetString("TableItemStatus_None", Culture);
         public static string TableItemStatus_Success => ResourceManager.GetString("TableItemStatus_Success", Culture);
         public static string TableItemStatus_Unknown => ResourceManager.GetString("TableItemStatus_Unknown", Culture);
@@ -883,6 +885,8 @@ namespace Garvanex.Shell.Properties
         public static string VisualGroupsTableView_TableViewBanner_Limitiation_Content => ResourceManager.GetString("VisualGroupsTableView_TableViewBanner_Limitiation_Content", Culture);
         public static string VncDetailView_Port => ResourceManager.GetString("VncDetailView_Port", Culture);
         public static string VncDetailView_ViewOnly => ResourceManager.GetString("VncDetailView_ViewOnly", Culture);
+        public static string WarningType_GopTooLong => ResourceManager.GetString("WarningType_GopTooLong", Culture);
+        public static string WarningType_SubstreamNoVideo => ResourceManager.GetString("WarningType_SubstreamNoVideo", Culture);
         public static string WatchdogView_IsEnabled_Caption => ResourceManager.GetString("WatchdogView_IsEnabled_Caption", Culture);
         public static string WatchdogView_Timeout_Caption => ResourceManager.GetString("WatchdogView_Timeout_Caption", Culture);
         public static string WatchdogView_Timeout_Description => ResourceManager.GetString("WatchdogView_Timeout_Description", Culture);
