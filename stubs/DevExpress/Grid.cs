@@ -107,7 +107,7 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumnFilter
     {
         public bool AllowFilter { get; set; } = true;
-        public DefaultBoolean AllowAutoFilter { get; set; }
+        public bool AllowAutoFilter { get; set; } = true;
     }
 
     public class GridColumn : Component
@@ -504,7 +504,9 @@ namespace DevExpress.XtraGrid.Views.Base
                 _syncing++;
                 try
                 {
-                    Grid.CurrentCell = Grid.Rows[rowIndex].Cells[Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+                    // Moving the current cell selects its row alone, so a row that is current already keeps the selection.
+                    if (Grid.CurrentCell?.RowIndex != rowIndex)
+                        Grid.CurrentCell = Grid.Rows[rowIndex].Cells[Grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
                     if (!OptionsSelection.MultiSelect) { Grid.ClearSelection(); Grid.Rows[rowIndex].Selected = true; }
                 }
                 finally { _syncing--; }
