@@ -71,11 +71,12 @@ namespace Garvanex.Data
         }
 
         /// <summary>
-        /// System objects are not edited; others use the default view.
+        /// The view that edits the object: the default view of its kind. System objects (the central server,
+        /// the built-in users and groups) are edited too; their pages keep what must not change.
         /// </summary>
         public Type GetEditViewType(ICSObject csObject)
         {
-            return csObject != null && csObject.IsSystemObject ? null : DefaultViewType;
+            return DefaultViewType;
         }
 
         /// <summary>

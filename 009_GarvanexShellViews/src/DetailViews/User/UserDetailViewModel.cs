@@ -40,7 +40,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public string LoginName
         {
             get => _loginName;
-            set => SetField(ref _loginName, value);
+            set => SetField2(ref _loginName, value);
         }
 
         [TrackChanges]
@@ -48,7 +48,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public string FullName
         {
             get => _fullName;
-            set => SetField(ref _fullName, value);
+            set => SetField2(ref _fullName, value);
         }
 
         [TrackChanges]
@@ -56,7 +56,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public string Email
         {
             get => _email;
-            set => SetField(ref _email, value);
+            set => SetField2(ref _email, value);
         }
 
         [TrackChanges]
@@ -64,7 +64,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public bool Enabled
         {
             get => _enabled;
-            set => SetField(ref _enabled, value);
+            set => SetField2(ref _enabled, value);
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public bool IsSetPassword
         {
             get => _isSetPassword;
-            set => SetField(ref _isSetPassword, value || _isNew);
+            set => SetField2(ref _isSetPassword, value || _isNew);
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public string Password
         {
             get => _password;
-            set => SetField(ref _password, value);
+            set => SetField2(ref _password, value);
         }
 
         [TrackChanges]
@@ -96,7 +96,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         public string Password2
         {
             get => _password2;
-            set => SetField(ref _password2, value);
+            set => SetField2(ref _password2, value);
         }
 
         protected override void Load(IResource resource, ObjectResult response)

@@ -10,8 +10,8 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Servers
         public ServersTableView()
         {
             GridViewBinder.AddResourceColumns<ServersTableItem>()
-                .AddColumn(c => c.NewTextColumn<ServersTableItem, string>(Resources.TableColumn_Host, 150, x => x.Server.Host))
-                .AddColumn(c => c.NewTextColumn<ServersTableItem, int>(Resources.TableColumn_Port, 60, x => x.Server.Port));
+                .AddColumn(c => c.NewTextColumn<ServersTableItem, string>(Resources.TableColumn_Host, 150, x => x.Host))
+                .AddColumn(c => c.NewTextColumn<ServersTableItem, int>(Resources.TableColumn_Port, 60, x => x.Port));
         }
     }
 }

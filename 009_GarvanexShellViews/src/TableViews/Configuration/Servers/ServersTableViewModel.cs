@@ -19,7 +19,9 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Servers
         {
         }
 
-        public CentralServer.Server Server => (CentralServer.Server)Resource;
+        public string Host => ((CentralServer.Server)Resource).Host;
+
+        public int Port => ((CentralServer.Server)Resource).Port;
     }
 
     [Id("{C6CC7A26-62E6-46C5-83D6-9544AE5E92E2}")]

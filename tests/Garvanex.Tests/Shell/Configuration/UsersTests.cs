@@ -1,0 +1,84 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using Garvanex.Data;
+using Garvanex.Shell;
+using Garvanex.Shell.Data;
+using Garvanex.Shell.Views;
+using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile;
+using Garvanex.Shell.Views.DetailViews.Shared.Permissions;
+using Garvanex.Shell.Views.DetailViews.User;
+using Garvanex.Shell.Views.TableViews.Configuration.Users;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell.Configuration
+{
+    /// <summary>
+    /// The Users table and the user dialog, against the central-server stand-in.
+    /// </summary>
+    public class UsersTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public UsersTests(CentralServerHostFixture host)
+        {
+            _host = host;
+        }
+
+        [Fact]
+        public void The_users_table_lists_the_users_and_groups()
+        {
+            using (var client = new ClientSession(_host))
+            {
+                var viewModel = client.ShowTable<UsersTableViewModel>(ViewType.Users);
+                // Users come before groups; a user another test of this class adds may stand among them.
+                Assert.Equal(new[] { "admin", "operator", "Administrators", "Operators" }, viewModel.Items.Select(x => x.Title).Where(x => x != "nina"));
+                Assert.Equal(UserStatus.Enabled, viewModel.Items.Single(x => x.Title == "admin").Status);
+            }
+        }
+
+        [Fact]
+        public void A_new_user_saved_with_a_permission_and_an_administration_right_logs_in_with_them()
+        {
+            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
+            try
+            {
+                using (var form = new Form())
+                using (var view = (UserView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.User)).DefaultViewType))
+                {
+                    var viewModel = (UserViewModel)view.ViewModel;
+                    viewModel.CsObjectEditor.CreateObject();
+                    form.Controls.Add(view);
+                    form.Show();
+                    Application.DoEvents();
+
+                    var details = viewModel.UserDetailViewModel;
+                    details.Title = details.LoginName = "nina";
+                    details.Password = details.Password2 = "nina1";
+                    var resources = viewModel.GetViewModel<UserResourcesViewModel>(PageViewType.UserResources);
+                    resources.SelectedResource = resources.Resources.Single(x => x.Title == "Gate camera");
+                    resources.PermissionGridItems.Single(x => x.Permission == UserPermissions.View).IsSelected = true;
+                    var profile = viewModel.GetViewModel<AdministrationProfilePageViewModel>(PageViewType.AdministrationProfile);
+                    profile.Permissions.Single(x => Equals(x.Permission, AdminPermissions.Management)).IsSet = true;
+
+                    viewModel.OkCommand.Execute(null);
+                    Assert.True(viewModel.Result.IsApplied);
+                }
+
+                using (var session = new Session(GarvanexConnection.CreateConnection(_host.Args("nina", "nina1"))))
+                {
+                    Assert.Equal(new[] { AdminPermissions.Management }, session.AdminPermissions.ToArray());
+                    var permission = session.DataReader.GetData<Permission>().Values.Single(x => x.RecipientId == session.UserId);
+                    Assert.Equal((1020, UserPermissions.View), (permission.ResourceId, permission.Permissions));
+                }
+            }
+            finally
+            {
+                Globals.Reset();
+            }
+        }
+    }
+}
