@@ -22,6 +22,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         private readonly GarvanexPropertyGridControl _properties;
         private MapMarkingDetailViewModelBase _viewModel;
         private object _shown;
+        private bool _showing;
         private System.Drawing.Point _menuPoint;
 
         protected MapMarkingDetailViewBase(IFactory editorFactory)
@@ -77,11 +78,20 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 
         private void ShowMapData()
         {
-            using (Controller.Lock())
+            // Fitting a new scene is no edit of it (the geo editor reports it as one).
+            _showing = true;
+            try
             {
-                SetControllerData(_viewModel.MapData);
-                Controller.Fit();
-                Controller.RequestUpdate();
+                using (Controller.Lock())
+                {
+                    SetControllerData(_viewModel.MapData);
+                    Controller.Fit();
+                    Controller.RequestUpdate();
+                }
+            }
+            finally
+            {
+                _showing = false;
             }
             ShowProperties();
         }
@@ -123,7 +133,10 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 
         private void Controller_Changed(object sender, EventArgs e)
         {
-            _viewModel?.Touch();
+            if (!_showing)
+            {
+                _viewModel?.Touch();
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -428,7 +428,8 @@ namespace Garvanex.Shell
         /// </summary>
         static Globals()
         {
-            Formatters = new FormatterCollection();
+            // The id formatters show the titles the running session has read.
+            Formatters = new FormatterCollection { DataReaderProvider = () => CurrentSession?.DataReader };
             UiGlobals.FormaterCollection = Formatters;
             Lookups = new Lookups(Formatters);
             Reset();
