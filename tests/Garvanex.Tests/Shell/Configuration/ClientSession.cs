@@ -56,11 +56,11 @@ namespace Garvanex.Tests.Shell.Configuration
             return task.Result;
         }
 
-        private static T Find<T>(Control parent, Func<T, bool> predicate) where T : class
+        public static T Find<T>(Control parent, Func<T, bool> predicate = null) where T : class
         {
             foreach (Control child in parent.Controls)
             {
-                if (child is T found && predicate(found))
+                if (child is T found && (predicate == null || predicate(found)))
                     return found;
                 var inner = Find(child, predicate);
                 if (inner != null)
@@ -68,6 +68,19 @@ namespace Garvanex.Tests.Shell.Configuration
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// The object's own dialog, as editing it from its table opens it, loaded and shown.
+        /// </summary>
+        public static TView ShowDialog<TView>(Form form, CentralServer.ICSObject csObject) where TView : Control, IView
+        {
+            var view = (TView)Activator.CreateInstance(Garvanex.Shell.Data.ServerModelHelpers.GetCsObjectInfo(csObject.GetType()).GetEditViewType(csObject));
+            ((Garvanex.Shell.Views.DetailViews.ICsObjectEditorProvider)view.ViewModel).CsObjectEditor.LoadObject(csObject);
+            form.Controls.Add(view);
+            form.Show();
+            Application.DoEvents();
+            return view;
         }
 
         public void Dispose()

@@ -1,0 +1,84 @@
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Garvanex.D2D.Maps;
+using Garvanex.D2D.Maps.ImageMap;
+using Garvanex.Maps.GeoMap;
+using Garvanex.Shell.Views;
+using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.DetailViews.GeoMap;
+using Garvanex.Shell.Views.DetailViews.Map;
+using Garvanex.Shell.Views.DetailViews.Map.Data;
+using Garvanex.Shell.Views.TableViews.Configuration.Maps;
+using Garvanex.Tests.Data;
+using Xunit;
+
+namespace Garvanex.Tests.Shell.Configuration
+{
+    /// <summary>
+    /// The Maps table and the marking pages of the image and the geo map, against the central-server stand-in.
+    /// </summary>
+    public class MapsTests : IClassFixture<CentralServerHostFixture>
+    {
+        private readonly CentralServerHostFixture _host;
+
+        public MapsTests(CentralServerHostFixture host)
+        {
+            _host = host;
+        }
+
+        private static MapsTableItem ShowMaps(ClientSession client, string title)
+        {
+            var maps = client.ShowTable<MapsTableViewModel>(ViewType.Maps);
+            Assert.Equal(new[] { "City overview", "Ground floor" }, maps.Items.Select(x => x.Title));
+            return maps.Items.Single(x => x.Title == title);
+        }
+
+        [Fact]
+        public void A_channel_placed_on_the_image_map_over_its_background_is_there_after_a_new_login()
+        {
+            using (var client = new ClientSession(_host))
+            using (var form = new Form())
+            using (var view = ClientSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
+            {
+                var viewModel = (MapViewModel)view.ViewModel;
+                Assert.True(viewModel.PageViewModelInfos[PageViewType.MapMarking].IsVisible);
+                viewModel.ActiveViewType = PageViewType.MapMarking;
+                Application.DoEvents();
+                var page = viewModel.GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
+                Assert.Equal(new System.Windows.Size(640, 480), ((ImageMapData)page.MapData).Background.Size);
+
+                var camera = page.CreateItem(MapItemType.Camera, 1021);
+                ClientSession.Find<MapMarkingDetailView>(view).Controller.AddItem(camera, new Point(20, 20));
+                viewModel.OkCommand.Execute(null);
+                Assert.True(viewModel.Result.IsApplied);
+            }
+
+            using (var client = new ClientSession(_host))
+            using (var form = new Form())
+            using (var view = ClientSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
+            {
+                var page = ((MapViewModel)view.ViewModel).GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
+                var camera = page.MapData.Items.OfType<GarvanexCamera>().Single();
+                Assert.Equal((1021, "Gate camera 1"), (camera.LinkedResourceId, camera.Title));
+            }
+        }
+
+        [Fact]
+        public void The_geo_map_marking_page_opens_on_a_client_geo_scene_left_unchanged()
+        {
+            using (var client = new ClientSession(_host))
+            using (var form = new Form())
+            using (var view = ClientSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
+            {
+                var viewModel = (GeoMapViewModel)view.ViewModel;
+                viewModel.ActiveViewType = PageViewType.GeoMapMarking;
+                Application.DoEvents();
+                var page = viewModel.GetViewModel<GeoMapMarkingDetailViewModel>(PageViewType.GeoMapMarking);
+                Assert.IsType<ClientGeoMapData>(page.MapData);
+                Assert.Same(page.MapData, ClientSession.Find<GeoMapMarkingDetailView>(view).Controller.GetData());
+                Assert.False(page.IsChanged);
+            }
+        }
+    }
+}
