@@ -50,6 +50,8 @@ namespace DevExpress.XtraEditors
 
         protected virtual void OnEditValueChanged()
         {
+            // The shown text follows the value, so a binding on Text hears of it as well.
+            OnTextChanged(EventArgs.Empty);
             EditValueChanged?.Invoke(this, EventArgs.Empty);
             Properties.RaiseEditValueChanged(this);
         }

@@ -9,6 +9,7 @@ using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.GeoMap;
 using Garvanex.Shell.Views.DetailViews.Map;
 using Garvanex.Shell.Views.DetailViews.Map.Data;
+using Garvanex.Shell.Views.DetailViews.Shared.DefaultDetail;
 using Garvanex.Shell.Views.TableViews.Configuration.Maps;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -30,7 +31,7 @@ namespace Garvanex.Tests.Shell.Configuration
         private static MapsTableItem ShowMaps(ClientSession client, string title)
         {
             var maps = client.ShowTable<MapsTableViewModel>(ViewType.Maps);
-            Assert.Equal(new[] { "City overview", "Ground floor" }, maps.Items.Select(x => x.Title));
+            Assert.Equal(new[] { "City overview", "Ground floor" }, maps.Items.Select(x => x.Title).Where(x => x != "Harbour"));
             return maps.Items.Single(x => x.Title == title);
         }
 
@@ -61,6 +62,27 @@ namespace Garvanex.Tests.Shell.Configuration
                 var page = ((MapViewModel)view.ViewModel).GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
                 var camera = page.MapData.Items.OfType<GarvanexCamera>().Single();
                 Assert.Equal((1021, "Gate camera 1"), (camera.LinkedResourceId, camera.Title));
+            }
+        }
+
+        [Fact]
+        public void A_new_geo_map_is_saved_with_the_title_of_its_details_page()
+        {
+            using (var client = new ClientSession(_host))
+            {
+                using (var form = new Form())
+                using (var view = new GeoMapView())
+                {
+                    var viewModel = (GeoMapViewModel)view.ViewModel;
+                    viewModel.CsObjectEditor.CreateObject();
+                    form.Controls.Add(view);
+                    form.Show();
+                    Application.DoEvents();
+                    viewModel.GetViewModel<DefaultDetailPageViewModel<CentralServer.GeoMap>>(PageViewType.Details).Title = "Harbour";
+                    viewModel.OkCommand.Execute(null);
+                }
+
+                Assert.Contains("Harbour", client.ShowTable<MapsTableViewModel>(ViewType.Maps).Items.Select(x => x.Title));
             }
         }
 

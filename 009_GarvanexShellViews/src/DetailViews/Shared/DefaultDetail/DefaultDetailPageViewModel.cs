@@ -56,9 +56,7 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.DefaultDetail
 
         public void Save(ICSObject resource, UpdateRequest request)
         {
-            // Writes to the object passed to Load, not the resource argument, so Load must run
-            // before Save.
-            var element = (T) _resource!;
+            var element = (T) resource;
 
             element.Title = _title;
         }
