@@ -14,6 +14,8 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Devices.DevicesTableView))]
         Devices,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.Channels.ChannelsTableView))]
         Channels,
 
         [ViewCategory(CategoryType.Configuration)]
@@ -45,12 +47,22 @@ namespace Garvanex.Shell.Views
         [View(typeof(TableViews.Configuration.Layouts.LayoutsTableView))]
         Layouts,
 
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.ExternalServices.ExternalServicesTableView))]
         ExternalServices,
 
         DataChannels,
 
         [ViewCategory(CategoryType.EventsActions)]
         [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
-        BookmarkEscalationRules
+        BookmarkEscalationRules,
+
+        [ViewCategory(CategoryType.Audit)]
+        [View(typeof(TableViews.Audit.AuditJournalProblems.AuditJournalProblemsTableView))]
+        AuditJournalProblems,
+
+        [ViewCategory(CategoryType.Configuration)]
+        [View(typeof(TableViews.Configuration.DataSources.DataSourcesTableView))]
+        DataSources
     }
 }

@@ -66,6 +66,7 @@ namespace CentralServerHost
                 store._driverOptions[int.Parse(pair.Key)] = (pair.Value["Device"]?.ToString(Formatting.None), pair.Value["Channel"]?.ToString(Formatting.None));
             foreach (var pair in (JObject)root["installationPackages"] ?? new JObject())
                 store._installationPackages[(InstallationPackages)Enum.Parse(typeof(InstallationPackages), pair.Key)] = pair.Value.ToObject<InstallationPackageData>(serializer);
+            store.LoadDiscoveryAndPackages(root, Path.GetDirectoryName(Path.GetFullPath(path)));
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;
@@ -134,6 +135,8 @@ namespace CentralServerHost
             var copy = (CsObject)csObject.Clone();
             if (copy is User user)
                 user.Password = null;
+            if (copy is OpcClientConfig opcClient)
+                opcClient.Password = null;
             if (copy is DeviceChannel channel && Find<Device>(channel.ParentId) is Device device)
                 channel.DeviceModelId = device.ModelId;
             return copy;
@@ -518,6 +521,12 @@ namespace CentralServerHost
             {
                 var existing = Find<User>(user.Id);
                 user.Password = user.Password != null ? Hash(user.Password) : existing?.Password;
+            }
+            if (csObject is OpcClientConfig opcClient)
+            {
+                // No password sent keeps the stored one.
+                opcClient.Password = opcClient.Password ?? Find<OpcClientConfig>(opcClient.Id)?.Password;
+                opcClient.IsPasswordSet = opcClient.Password != null;
             }
             Put(csObject);
 
