@@ -32,7 +32,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.StorageView_PathColumn_Caption, 300, x => x.Path));
 			_gridView.SingleSelect().Readonly();
 
-			_directories = new GarvanexSimpleButton { Name = "_directories", Text = Resources.StorageDialogViewModel_Caption, Dock = DockStyle.Bottom, Height = 28 };
+			_directories = new GarvanexSimpleButton { Name = "_directories", Text = Resources.StorageDialogViewModel_Text, Dock = DockStyle.Bottom, Height = 28 };
 			_fallback = new FallbackPageView { Name = "_fallback", Dock = DockStyle.Bottom, Height = 160 };
 
 			Controls.Add(_grid);

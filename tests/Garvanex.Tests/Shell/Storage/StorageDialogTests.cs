@@ -81,7 +81,9 @@ namespace Garvanex.Tests.Shell.Storage
 
                     Assert.Equal(new[] { "/var/tmp/garvanex/main-a", "/var/tmp/garvanex/main-b" }, shown);
                     Assert.True(page.IsChanged);
-                    Assert.True(serverViewModel.ApplyChanges(false));
+                    // OK of the server's dialog writes the directory with the server.
+                    serverViewModel.OkCommand.Execute(null);
+                    Assert.True(serverViewModel.Result.IsApplied);
                 }
 
                 Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.StorageDirectory });
