@@ -42,6 +42,11 @@ namespace CentralServer
         public byte[] Certificate { get; set; }
 
         public byte[] PrivateKey { get; set; }
+
+        /// <summary>
+        /// Password of an encrypted private key, null when it has none.
+        /// </summary>
+        public string Password { get; set; }
     }
 
     /// <summary>

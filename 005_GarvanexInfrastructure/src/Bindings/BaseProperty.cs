@@ -102,5 +102,13 @@ namespace Garvanex.Infrastructure.Bindings
             get => Value is T value ? value : default(T);
             set => Value = value;
         }
+
+        /// <summary>
+        /// The value, or <paramref name="defaultValue"/> when there is none.
+        /// </summary>
+        public new T GetValue(T defaultValue = default(T))
+        {
+            return Value is T value ? value : defaultValue;
+        }
     }
 }
