@@ -27,6 +27,22 @@ namespace Garvanex.Shell.Views.Common
             return SelectOneResource(ref group, new IResource[] { none }.Concat(groups));
         }
 
+        /// <summary>
+        /// Lets the user pick a mail server, with a "none" entry (id 0) first when
+        /// <paramref name="allowNone"/> is set; true when one was taken, which is then in
+        /// <paramref name="mailServer"/>.
+        /// </summary>
+        public static bool SelectMailServer(ref IResource mailServer, bool allowNone)
+        {
+            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.MailServer });
+            var servers = Globals.CurrentSession.DataReader.GetData<MailServer>().Values
+                .OrderBy(x => x.Title)
+                .Cast<IResource>();
+            if (allowNone)
+                servers = new IResource[] { new DefaultResource(CSObjectTypes.MailServer, ResourceType.MailServer, Resources.None) }.Concat(servers);
+            return SelectOneResource(ref mailServer, servers);
+        }
+
         public static async Task<bool> ChooseStorageDirectoryAsync(CentralServer.Server server, IList<StorageDirectoryData> dirs)
         {
             var connection = await Globals.GetConnectionAsync(server.Id);

@@ -181,3 +181,55 @@ namespace CentralServer
         public int RecordingDurationQuota { get; set; }
     }
 }
+
+namespace CentralServer
+{
+    public partial class RecordingProfile
+    {
+        public bool RecordVideoContinuously { get; set; }
+
+        /// <summary>
+        /// Frames per second of continuous video; 0 records every frame.
+        /// </summary>
+        public int ContinuousFrameRateLimit { get; set; }
+
+        public bool RecordAudioContinuously { get; set; }
+
+        public bool RecordMotionContinuously { get; set; }
+
+        public bool RecordEventsContinuously { get; set; }
+
+        public bool RecordVcaContinuously { get; set; }
+
+        public bool RecordVideoOnAlert { get; set; }
+
+        /// <summary>
+        /// Frames per second of video recorded on alert; 0 records every frame.
+        /// </summary>
+        public int AlertFrameRateLimit { get; set; }
+
+        public bool RecordAudioOnAlert { get; set; }
+
+        /// <summary>
+        /// Seconds recorded after an alert ends.
+        /// </summary>
+        public int PostRecordingInterval { get; set; } = 10;
+    }
+}
+
+namespace CentralServer
+{
+    /// <summary>
+    /// What a report shows; its parameters are of the matching kind (a CounterReportConfig for a
+    /// counter chart).
+    /// </summary>
+    public enum ReportTypes
+    {
+        CounterChart = 0,
+    }
+
+    public partial class ReportConfig
+    {
+        public ReportTypes ReportType { get; set; }
+    }
+}
