@@ -315,8 +315,10 @@ namespace CentralServerHost
                             .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Contains(x.Id) || ids.Contains(x.GetParentResourceId()))));
                         break;
                     default:
+                        // A permission is tied to its recipient as well as to its resource.
                         found = Resources.Where(x => ids.Contains(x.Id)).Cast<CsObject>()
-                            .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || ids.Contains(x.GetParentResourceId()))));
+                            .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || ids.Contains(x.GetParentResourceId())
+                                || x is Permission permission && ids.Contains(permission.RecipientId))));
                         break;
                 }
 

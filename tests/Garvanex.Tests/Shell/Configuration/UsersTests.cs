@@ -41,7 +41,7 @@ namespace Garvanex.Tests.Shell.Configuration
         }
 
         [Fact]
-        public void A_new_user_saved_with_a_permission_and_an_administration_right_logs_in_with_them()
+        public void A_new_user_saved_with_a_permission_and_an_administration_right_logs_in_with_them_and_its_permission_changes()
         {
             Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
             try
@@ -68,12 +68,32 @@ namespace Garvanex.Tests.Shell.Configuration
                     Assert.True(viewModel.Result.IsApplied);
                 }
 
+                int userId;
                 using (var session = new Session(GarvanexConnection.CreateConnection(_host.Args("nina", "nina1"))))
                 {
                     Assert.Equal(new[] { AdminPermissions.Management }, session.AdminPermissions.ToArray());
-                    var permission = session.DataReader.GetData<Permission>().Values.Single(x => x.RecipientId == session.UserId);
-                    Assert.Equal((1020, UserPermissions.View), (permission.ResourceId, permission.Permissions));
+                    userId = session.UserId;
                 }
+
+                // Reopened, the user's dialog shows the stored verb; swapping it for another changes the one record.
+                using (var form = new Form())
+                using (var view = new UserView())
+                {
+                    var viewModel = (UserViewModel)view.ViewModel;
+                    viewModel.CsObjectEditor.LoadObject(Globals.CurrentSession.DataReader.GetData<CentralServer.User>().Values.Single(x => x.Id == userId));
+                    form.Controls.Add(view);
+                    form.Show();
+                    Application.DoEvents();
+                    var resources = viewModel.GetViewModel<UserResourcesViewModel>(PageViewType.UserResources);
+                    resources.SelectedResource = resources.Resources.Single(x => x.Title == "Gate camera");
+                    Assert.True(resources.PermissionGridItems.Single(x => x.Permission == UserPermissions.View).IsSelected);
+                    resources.PermissionGridItems.Single(x => x.Permission == UserPermissions.View).IsSelected = false;
+                    resources.PermissionGridItems.Single(x => x.Permission == UserPermissions.Playback).IsSelected = true;
+                    viewModel.OkCommand.Execute(null);
+                }
+
+                var permission = Globals.CurrentSession.DataReader.GetData<Permission>().Values.Single(x => x.RecipientId == userId);
+                Assert.Equal((1020, UserPermissions.Playback), (permission.ResourceId, permission.Permissions));
             }
             finally
             {
