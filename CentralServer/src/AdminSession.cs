@@ -95,6 +95,17 @@ namespace CentralServer
         int TestOpcClient(int opcClientConfigId);
 
         /// <summary>
+        /// The children of a node of the OPC server's namespace; a null item id asks for the root.
+        /// </summary>
+        List<OpcItemInfo> BrowseOpcClient(int opcClientConfigId, string parentItemId);
+
+        /// <summary>
+        /// The outputs among a device's digital outputs that an action can switch, each with the
+        /// modes it can be switched to.
+        /// </summary>
+        List<DigitalOutputDef> GetDigitalOutputs(List<DeviceDigitalOutput> outputs);
+
+        /// <summary>
         /// Runs a JSON command on an external service.
         /// </summary>
         ServiceCommandResponse ExecuteServiceCommand(int externalServiceId, string request);

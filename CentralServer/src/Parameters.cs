@@ -20,6 +20,24 @@ namespace CentralServer
         PopupObject,
         RecorderPTZPresetAction,
         WriteToAuditLog,
+        WriteToApplicationLog,
+        SendMail,
+        SendMailAndSnapshot,
+        SendSms,
+        RunProgram,
+        ActivatePtzTour,
+        SendHttpRequest,
+        SnmpTrap,
+        SendEventToClient,
+        ExternalService,
+        ExportSnapshot,
+        StartAudioOutput,
+        StopAudioOutput,
+        Channel,
+        MqttClient,
+        ManageAccessControlPartition,
+        ManageAccessControlZone,
+        ManageAccessControlOutput,
     }
 
     public enum EventTypes
@@ -29,6 +47,27 @@ namespace CentralServer
         ModbusClientEvent,
         OpcClient,
         VcaRuleTriggered,
+        DigitalInput,
+        DeviceChannel,
+        ExternalService,
+        ChannelCondition,
+        CounterCondition,
+        BolidOrionCamera,
+        BolidOrion,
+        AccessControlDoor,
+        AccessControlSecurityZone,
+        AccessControlSecurityPartition,
+        AccessControlSecurityOutput,
+        AccessControl,
+        External,
+        VideoWall,
+        DataSource,
+        RecordingServerConnection,
+        VariableCondition,
+        TagsMatched,
+        MqttClient,
+        SmsMessageReceived,
+        BookmarkEscalationRule,
     }
 
     /// <summary>
@@ -76,6 +115,12 @@ namespace CentralServer
 
         public static CreateBookmarkData DecodeAsCreateBookmarkData(this Action action) => Decode<CreateBookmarkData>(action);
 
+        public static ModbusClientAction DecodeAsModbusClientAction(this Action action) => Decode<ModbusClientAction>(action);
+
+        public static ModbusClientEvent DecodeAsModbusClientEvent(this Event @event) => Decode<ModbusClientEvent>(@event);
+
+        public static ExternalServiceEventData DecodeAsExternalServiceEventData(this Event @event) => Decode<ExternalServiceEventData>(@event);
+
         public static ScheduledEventData DecodeAsScheduledEventData(this Event @event) => Decode<ScheduledEventData>(@event);
 
         public static ConditionData DecodeAsConditionData(this Event @event) => Decode<ConditionData>(@event);
@@ -86,19 +131,22 @@ namespace CentralServer
     }
 
     /// <summary>
-    /// Value types of OPC variables.
+    /// Value types of OPC variables. The event and action pages name the same types under two
+    /// sets of names: a raw value is of no known type, an Int8 holds a bit (-1, 0 or 1), and a
+    /// Double is a floating-point value.
     /// </summary>
     public enum VariableValueTypes
     {
         Unknown = 0,
-        Raw,
         Bit,
-        Int8,
-        Int,
         Integer,
         Float,
-        Double,
         String,
+
+        Raw = Unknown,
+        Int8 = Bit,
+        Int = Integer,
+        Double = Float,
     }
 
     [Serializable]
@@ -199,6 +247,11 @@ namespace CentralServer
     [Serializable]
     public class CreateBookmarkData
     {
+        /// <summary>
+        /// The longest time, in seconds, a bookmark waits for the operator's description.
+        /// </summary>
+        public const int MaximalTimeout = 3600;
+
         public string Title { get; set; }
 
         public string Description { get; set; }

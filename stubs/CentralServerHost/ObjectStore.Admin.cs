@@ -115,7 +115,8 @@ namespace CentralServerHost
 
         /// <summary>
         /// OPC servers are COM servers of the Windows host they run on, which the stand-in cannot
-        /// reach: a known, enabled configuration is answered with <see cref="CSException.NotSupported"/>.
+        /// reach: a known, enabled configuration succeeds when the data file holds its server's
+        /// namespace, else it is answered with <see cref="CSException.NotSupported"/>.
         /// </summary>
         public int TestOpcClient(int opcClientConfigId)
         {
@@ -124,7 +125,9 @@ namespace CentralServerHost
                 var config = Find<OpcClientConfig>(opcClientConfigId);
                 if (config == null)
                     return CSException.ObjectNotFound;
-                return config.IsEnabled ? CSException.NotSupported : CSException.Failed;
+                if (!config.IsEnabled)
+                    return CSException.Failed;
+                return _opcNamespaces.ContainsKey(opcClientConfigId) ? CSException.NoError : CSException.NotSupported;
             }
         }
 

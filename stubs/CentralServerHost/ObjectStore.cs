@@ -66,6 +66,7 @@ namespace CentralServerHost
                 store._driverOptions[int.Parse(pair.Key)] = (pair.Value["Device"]?.ToString(Formatting.None), pair.Value["Channel"]?.ToString(Formatting.None));
             foreach (var pair in (JObject)root["installationPackages"] ?? new JObject())
                 store._installationPackages[(InstallationPackages)Enum.Parse(typeof(InstallationPackages), pair.Key)] = pair.Value.ToObject<InstallationPackageData>(serializer);
+            store.LoadOpcNamespaces(root, serializer);
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;

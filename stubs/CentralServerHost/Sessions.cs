@@ -143,6 +143,18 @@ namespace CentralServerHost
             return _store.TestOpcClient(opcClientConfigId);
         }
 
+        public List<DigitalOutputDef> GetDigitalOutputs(List<DeviceDigitalOutput> outputs)
+        {
+            CheckSession();
+            return ObjectStore.GetDigitalOutputs(outputs);
+        }
+
+        public List<OpcItemInfo> BrowseOpcClient(int opcClientConfigId, string parentItemId)
+        {
+            CheckSession();
+            return _store.BrowseOpcClient(opcClientConfigId, parentItemId);
+        }
+
         public ServiceCommandResponse ExecuteServiceCommand(int externalServiceId, string request)
         {
             CheckSession();

@@ -27,9 +27,14 @@ namespace DevExpress.XtraGrid
         protected override void InsertItem(int index, BaseView item) { if (!Contains(item)) base.InsertItem(index, item); }
     }
 
-    public class GridControl : Control
+    public class GridControl : Control, System.ComponentModel.ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
+
+        // Designer code brackets its setup with BeginInit/EndInit.
+        public void BeginInit() => SuspendLayout();
+        public void EndInit() => ResumeLayout();
+
         internal readonly DataGridView Grid = new DataGridView
         {
             Dock = DockStyle.Fill, VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
@@ -175,8 +180,19 @@ namespace DevExpress.XtraGrid.Columns
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public abstract class BaseView : Component
+    public abstract class BaseView : Component, System.ComponentModel.ISupportInitialize
     {
+        private int _initCount;
+
+        // The designer brackets its settings with these; the rows are shown again once it is done.
+        public void BeginInit() => _initCount++;
+
+        public void EndInit()
+        {
+            if (--_initCount == 0 && Control != null)
+                RefreshData();
+        }
+
         public GridControl GridControl
         {
             get => Control;
@@ -647,7 +663,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 {
                     var c = (GridColumn)column.Tag;
                     column.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
-                    column.Width = Math.Max(c.Width, 2);
+                    column.Width = Math.Max(c.Width, column.MinimumWidth);
                     column.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
                     column.Resizable = c.OptionsColumn.FixedWidth || !c.OptionsColumn.AllowSize ? DataGridViewTriState.False : DataGridViewTriState.True;
                     column.AutoSizeMode = c.OptionsColumn.FixedWidth ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.NotSet;

@@ -97,20 +97,26 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// Tracks a property like <see cref="TrackChangesAttribute"/> does, for properties that
-        /// carry no attribute.
+        /// Tracks a property or field like <see cref="TrackChangesAttribute"/> does, for members
+        /// that carry no attribute; the member may also belong to an object this one holds
+        /// (<c>() =&gt; _data.Title</c>), which is then read again on every check.
         /// </summary>
         protected void TrackChanges<T>(Expression<Func<T>> property)
         {
             var body = property.Body as MemberExpression;
-            if (!(body?.Member is PropertyInfo info))
-                throw new ArgumentException($"The expression '{property}' does not read a property.", nameof(property));
+            if (!(body?.Member is PropertyInfo) && !(body?.Member is FieldInfo))
+                throw new ArgumentException($"The expression '{property}' does not read a property or field.", nameof(property));
+
+            var path = body.Member.Name;
+            for (var owner = body.Expression as MemberExpression; owner != null; owner = owner.Expression as MemberExpression)
+                path = owner.Member.Name + "." + path;
 
             var members = GetTrackedMembers();
-            if (members.Any(x => x.Name == info.Name))
+            if (members.Any(x => x.Name == path))
                 return;
 
-            _trackedMembers = members.Concat(new[] { TrackedMember.FromProperty(info, new TrackChangesAttribute()) }).ToArray();
+            var getter = property.Compile();
+            _trackedMembers = members.Concat(new[] { TrackedMember.FromGetter(path, typeof(T), _ => getter(), new TrackChangesAttribute()) }).ToArray();
         }
 
         /// <summary>
@@ -262,8 +268,13 @@ namespace Garvanex.Infrastructure.Bindings
             private readonly object _comparer;
 
             private TrackedMember(MemberInfo member, Type valueType, Func<object, object> getter, TrackChangesAttribute attribute)
+                : this(member.Name, valueType, getter, attribute)
             {
-                Name = member.Name;
+            }
+
+            private TrackedMember(string name, Type valueType, Func<object, object> getter, TrackChangesAttribute attribute)
+            {
+                Name = name;
                 _getter = getter;
                 Category = attribute.Category;
                 Equality = (attribute.Options & TrackChangesDetectionOptions.Equality) != 0;
@@ -323,6 +334,11 @@ namespace Garvanex.Infrastructure.Bindings
             public static TrackedMember FromProperty(PropertyInfo property, TrackChangesAttribute attribute)
             {
                 return new TrackedMember(property, property.PropertyType, property.GetValue, attribute);
+            }
+
+            public static TrackedMember FromGetter(string name, Type valueType, Func<object, object> getter, TrackChangesAttribute attribute)
+            {
+                return new TrackedMember(name, valueType, getter, attribute);
             }
 
             public static TrackedMember[] Find(Type type)

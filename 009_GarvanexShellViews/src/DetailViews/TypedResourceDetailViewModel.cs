@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
+using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
@@ -32,6 +33,11 @@ namespace Garvanex.Shell.Views.DetailViews
 
         protected TType MyType { get; }
 
+        /// <summary>
+        /// Whether the loaded resource is one the server does not hold yet.
+        /// </summary>
+        public bool IsNew { get; private set; }
+
         protected int ParentResourceId
         {
             get => _parentResourceId;
@@ -52,6 +58,7 @@ namespace Garvanex.Shell.Views.DetailViews
         public virtual void Load(ICSObject resource, ObjectResult response)
         {
             var typed = (TResource)resource;
+            IsNew = resource.IsNew();
 
             // The stored parent is taken over without OnParentResourceChanged: that runs for changes
             // the user makes, and each page loads what depends on the parent itself.

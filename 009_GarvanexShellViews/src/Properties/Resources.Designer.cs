@@ -4,7 +4,7 @@ namespace Garvanex.Shell.Properties
     using System.Globalization;
     using System.Resources;
 
-    public class Resources
+    public partial class Resources
     {
         private static ResourceManager resourceMan;
 

@@ -36,11 +36,13 @@ namespace Garvanex.Infrastructure.Bindings.Commands
         }
 
         /// <summary>
-        /// Runs the action whatever CanExecute says; callers that honour the state ask first.
+        /// Runs the action unless CanExecute refuses it, so a page may run its own commands (a
+        /// reload on load, a selector after a change) without checking their state first.
         /// </summary>
         public virtual void Execute(object parameter)
         {
-            _execute(parameter);
+            if (CanExecute(parameter))
+                _execute(parameter);
         }
 
         public void RaiseCanExecuteChanged()

@@ -47,6 +47,16 @@ namespace Garvanex.Shell.Views.DetailViews.Action
             set => ParentResourceId = value;
         }
 
+        /// <summary>
+        /// Whether the action takes a target at all.
+        /// </summary>
+        public bool IsTargetAssignable => TargetUse != UseOption.Ignore;
+
+        /// <summary>
+        /// Whether the target is one of the server's own objects rather than a configured one.
+        /// </summary>
+        public bool IsSystem => GetTarget()?.IsSystemObject ?? false;
+
         public IResource GetTarget() => GetParentResource();
 
         protected sealed override void OnParentResourceChanged() => OnTargetChanged();

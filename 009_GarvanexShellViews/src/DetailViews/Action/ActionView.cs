@@ -408,10 +408,10 @@ namespace Garvanex.Shell.Views.DetailViews.Action
                 ViewModelGenerator = () => new ModbusClientActionDetailViewModel()
             });
 
-            // The five access control entries from here on share AccessControlActionDetailView.
-            // They differ only in which nested class of
-            // ManageAccessControlSecurityItemActionDetailViewModel supplies the view model, so
-            // changes to the shared view must suit all five.
+            // The access control entries from here on share AccessControlActionDetailView, but for
+            // the door, which has its own page. The security-item actions take their view models
+            // from ManageAccessControlSecurityItemActionDetailViewModel, so changes to the shared
+            // view must suit all of them.
             ViewInfos.Add(PageViewType.AccessControlAction, new ViewInfo
             {
                 Text = Shell.Properties.Resources.ActionView_Str_Details,
@@ -423,7 +423,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
                     result.Caption = Shell.Properties.Resources.ActionView_Str_Details;
                     return result;
                 },
-                ViewModelGenerator = () => new ManageAccessControlSecurityItemActionDetailViewModel.AccessControlActionDetailViewModel()
+                ViewModelGenerator = () => new AccessControlActionDetailViewModel()
             });
 
             ViewInfos.Add(PageViewType.ManageAccessControlDoorAction, new ViewInfo
@@ -433,11 +433,11 @@ namespace Garvanex.Shell.Views.DetailViews.Action
                 ViewGenerator = (vm) =>
                 {
                     var result = new Garvanex.Views.ViewWrapper();
-                    result.View = new AccessControlActionDetailView { Margin = new System.Windows.Forms.Padding(0), ViewModel = vm };
+                    result.View = new ManageAccessControlDoorActionDetailView { Margin = new System.Windows.Forms.Padding(0), ViewModel = vm };
                     result.Caption = Shell.Properties.Resources.ActionView_Str_Details;
                     return result;
                 },
-                ViewModelGenerator = () => new ManageAccessControlSecurityItemActionDetailViewModel.ManageAccessControlDoorActionDetailViewModel()
+                ViewModelGenerator = () => new ManageAccessControlDoorActionDetailViewModel()
             });
 
             ViewInfos.Add(PageViewType.ManageAccessControlPartitionAction, new ViewInfo

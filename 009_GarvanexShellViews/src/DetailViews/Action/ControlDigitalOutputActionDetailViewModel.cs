@@ -217,7 +217,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 
             // Outputs with no id are dropped. An empty id means "none selected" elsewhere in this
             // class.
-            return AdminSession.GetDigitalOutputs(device.GetDigitalOutputs()).Where(x => !string.IsNullOrEmpty(x.Id)).ToList();
+            return Globals.CurrentSession.DataManager.AdminSession.GetDigitalOutputs(device.GetDigitalOutputs()).Where(x => !string.IsNullOrEmpty(x.Id)).ToList();
         }
 
         #endregion

@@ -9,7 +9,6 @@ using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
-using Garvanex.Shell.Views.DetailViews.Events;
 using Garvanex.Shell.Views.DetailViews.Shared.Opc;
 using Garvanex.Views;
 using CentralServer;
@@ -192,7 +191,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 				return false;
 			if (TargetId == 0)
 				return false;
-			var opcClient = Globals.CurrentSession.DataReader.GetCachedItem<OpcClientConfig>(TargetId, DatabaseType.Live);
+			var opcClient = Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.OpcClientConfig>(TargetId, DatabaseType.Live);
 			if (opcClient == null)
 				return false;
 			if (!opcClient.IsEnabled)
@@ -216,7 +215,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 				Update();
 
 				await Globals.CurrentSession.DataReader.RefreshAsync(new[] { CSObjectTypes.OpcClients }, DatabaseType.Live);
-				var opcClient = Globals.CurrentSession.DataReader.GetCachedItem<OpcClientConfig>(TargetId, DatabaseType.Live);
+				var opcClient = Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.OpcClientConfig>(TargetId, DatabaseType.Live);
 				if (!opcClient.IsEnabled)
 				{
 					DialogUtils.ShowError(Resources.OpcClientEventDetailViewModel_ExecuteSelectVariableIdCommand_DisabledText,

@@ -1,6 +1,7 @@
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Extensions;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Helpers;
@@ -82,7 +83,7 @@ public partial class ModbusClientEventDetailView : GarvanexXtraView
             x => x.Image,
             viewModel,
             x => x.SourceId,
-            x => x != default(int) ? Globals.CurrentSession.DataReader.Cache.GetResourceImageType(x).GetImage16() : null);
+            x => x != default(int) ? ImageHelper.GetImage16(x.GetResourceImageType(Globals.CurrentSession.DataReader.Cache)) : null);
         ControlBindings.AddCommandBinding(_source.GarvanexIconTextEditButton.SimpleButton, viewModel.ChangeSourceCommand, BindingOptions.OnlyBindOnControlEnabled);
 
         ControlBindings.AddBinding(_address.Edit, x => x.EditValue, viewModel, x => x.Address, dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);

@@ -10,6 +10,8 @@ using Garvanex.Infrastructure;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 using Garvanex.Shell.Properties;
+using SwapType = Modbus.Managed.SwapType;
+using ValueType = Modbus.Managed.ValueType;
 
 namespace Garvanex.Shell.Views.DetailViews.Event
 {

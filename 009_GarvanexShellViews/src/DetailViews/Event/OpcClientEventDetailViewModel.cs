@@ -142,7 +142,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
                 // longer offered, the first remaining one is chosen, or the enum default when the
                 // list is empty. That reassignment runs the Operator setter, which updates
                 // parameter visibility.
-                Helpers.Reset(Operators, GetOperators(value));
+                Garvanex.Infrastructure.Bindings.Helpers.Reset(Operators, GetOperators(value));
 
                 if (Operators.Contains(Operator) == false)
                 {
@@ -254,7 +254,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
                 return false;
             }
 
-            if (Globals.CurrentSession.DataReader.GetCachedItem<OpcClientConfig>(SourceId).IsEnabled == false)
+            if (Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.OpcClientConfig>(SourceId).IsEnabled == false)
             {
                 return false;
             }
@@ -278,7 +278,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
                 // be stale. The check is repeated after the refresh.
                 await Globals.CurrentSession.DataReader.RefreshAsync([CSObjectTypes.OpcClientConfig]);
 
-                var config = Globals.CurrentSession.DataReader.GetCachedItem<OpcClientConfig>(SourceId);
+                var config = Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.OpcClientConfig>(SourceId);
 
                 if (!config.IsEnabled)
                 {

@@ -260,7 +260,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
             // A copy is passed by ref so that UserCalendarId changes only when the selection is
             // confirmed.
             int tmp = UserCalendarId;
-            if (Garvanex.Shell.Views.Common.Utils.SelectUserCalendar(ref tmp, null, selectMultiple:true, allowManageEntries:true))
+            if (Garvanex.Shell.Views.Common.Utils.SelectUserCalendar(ref tmp, null, isEditable: true, allowNone: true))
             {
                 UserCalendarId = tmp;
             }
