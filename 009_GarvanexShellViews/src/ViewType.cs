@@ -42,6 +42,26 @@ namespace Garvanex.Shell.Views
 
         [ViewCategory(CategoryType.EventsActions)]
         [View(typeof(TableViews.EventsActions.BookmarkEscalationRules.BookmarkEscalationRulesTableView))]
-        BookmarkEscalationRules
+        BookmarkEscalationRules,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.Events.EventsTableView))]
+        Events,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.Actions.ActionsTableView))]
+        Actions,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.Rules.EventActionRulesTableView))]
+        EventActionRules,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.MailServers.MailServersTableView))]
+        MailServers,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.ScheduledPermissions.ScheduledPermissionsTableView))]
+        ScheduledPermissions
     }
 }

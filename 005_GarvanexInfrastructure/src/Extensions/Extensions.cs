@@ -19,6 +19,16 @@ namespace Garvanex.Infrastructure.Extensions
         }
 
         /// <summary>
+        /// Applies settings to an object inside an expression, such as an initializer, and returns
+        /// the object.
+        /// </summary>
+        public static T Set<T>(this T obj, Action<T> set)
+        {
+            set(obj);
+            return obj;
+        }
+
+        /// <summary>
         /// Attributes of the object's class (null for a null object).
         /// </summary>
         public static IEnumerable<T> GetClassAttributes<T>(this object obj, bool inherit = true) where T : Attribute

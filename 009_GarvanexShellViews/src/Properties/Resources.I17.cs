@@ -27,5 +27,17 @@ namespace Garvanex.Shell.Properties
         public static string ScheduledEventDetailView_DayColumn => ResourceManager.GetString("ScheduledEventDetailView_DayColumn", Culture);
         public static string ScheduledEventDetailView_TimeColumn => ResourceManager.GetString("ScheduledEventDetailView_TimeColumn", Culture);
         public static string ScheduledEventDetailView_Remove_Text => ResourceManager.GetString("ScheduledEventDetailView_Remove_Text", Culture);
+        public static string EventsActionsTableViewModel_Actions_RuleConfigurator_Text => ResourceManager.GetString("EventsActionsTableViewModel_Actions_RuleConfigurator_Text", Culture);
+        public static string EventActionRulesTableView_EventColumn => ResourceManager.GetString("EventActionRulesTableView_EventColumn", Culture);
+        public static string EventActionRulesTableView_ActionColumn => ResourceManager.GetString("EventActionRulesTableView_ActionColumn", Culture);
+        public static string ScheduledPermissionsTableView_RecipientColumn => ResourceManager.GetString("ScheduledPermissionsTableView_RecipientColumn", Culture);
+        public static string ScheduledPermissionsTableView_FromColumn => ResourceManager.GetString("ScheduledPermissionsTableView_FromColumn", Culture);
+        public static string ScheduledPermissionsTableView_ToColumn => ResourceManager.GetString("ScheduledPermissionsTableView_ToColumn", Culture);
+        public static string MailServersTableView_SenderColumn => ResourceManager.GetString("MailServersTableView_SenderColumn", Culture);
+        public static string TestMailServerViewModel_Caption => ResourceManager.GetString("TestMailServerViewModel_Caption", Culture);
+        public static string TestMailServerView_Server_Caption => ResourceManager.GetString("TestMailServerView_Server_Caption", Culture);
+        public static string TestMailServerView_To_Caption => ResourceManager.GetString("TestMailServerView_To_Caption", Culture);
+        public static string TestMailServerView_Subject_Caption => ResourceManager.GetString("TestMailServerView_Subject_Caption", Culture);
+        public static string TestMailServerView_Body_Caption => ResourceManager.GetString("TestMailServerView_Body_Caption", Culture);
     }
 }

@@ -14,6 +14,7 @@ using Garvanex.Shell.Data;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
+using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.EventsActions.MailServers
 {
