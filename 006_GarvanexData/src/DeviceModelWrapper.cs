@@ -94,6 +94,8 @@ namespace Garvanex.Data
 
         public bool IsSystemObject => false;
 
+        public bool IsDeleted => false;
+
         public DatabaseType DatabaseType { get; set; }
 
         public ObjectId ObjectId => new ObjectId(ObjectType, Id);

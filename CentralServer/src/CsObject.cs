@@ -22,6 +22,8 @@ namespace CentralServer
 
         public virtual bool IsSystemObject => Id > 0 && Id <= SystemId.LastSystemObjectId;
 
+        public bool IsDeleted { get; set; }
+
         public ObjectId ObjectId => new ObjectId(ObjectType, Id);
 
         public virtual object Clone()

@@ -15,6 +15,11 @@ namespace CentralServer
 
         bool IsSystemObject { get; }
 
+        /// <summary>
+        /// Whether the object stands for one the server removed.
+        /// </summary>
+        bool IsDeleted { get; }
+
         ObjectId ObjectId { get; }
 
         /// <summary>

@@ -13,11 +13,11 @@ namespace Garvanex.Infrastructure.Bindings
         /// <summary>
         /// Holds the ListChanged events of the list until the returned scope is disposed; nested
         /// calls share one hold, and the last one ends it (with one reset notice when
-        /// <paramref name="update"/> was given to the first).
+        /// <paramref name="isOn"/> was given to the first).
         /// </summary>
-        public static IDisposable SuspendListChangedEvents<T>(this BindingList<T> list, bool update = true)
+        public static IDisposable SuspendListChangedEvents<T>(this BindingList<T> list, bool isOn = true)
         {
-            return BindingListMonitorManager<T>.SuspendListChangedEvents(list, update);
+            return BindingListMonitorManager<T>.SuspendListChangedEvents(list, isOn);
         }
 
         /// <summary>

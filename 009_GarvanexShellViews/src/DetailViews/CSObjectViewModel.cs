@@ -36,7 +36,7 @@ namespace Garvanex.Shell.Views.DetailViews
     public abstract class CSObjectViewModel<T> : BaseObjectViewModel, ICSObjectViewModel
         where T : class, ICSObject, new()
     {
-        protected CSObjectViewModel(DatabaseType databaseType)
+        protected CSObjectViewModel(DatabaseType databaseType = DatabaseType.Main)
         {
             DatabaseType = databaseType;
             CsObjectType = typeof(T).GetCsObjectType();

@@ -39,5 +39,6 @@ namespace Garvanex.Shell.Properties
         public static string TestMailServerView_To_Caption => ResourceManager.GetString("TestMailServerView_To_Caption", Culture);
         public static string TestMailServerView_Subject_Caption => ResourceManager.GetString("TestMailServerView_Subject_Caption", Culture);
         public static string TestMailServerView_Body_Caption => ResourceManager.GetString("TestMailServerView_Body_Caption", Culture);
+        public static string ScheduledPermissionDetailView_AutoDelete_Caption => ResourceManager.GetString("ScheduledPermissionDetailView_AutoDelete_Caption", Culture);
     }
 }

@@ -172,6 +172,14 @@ namespace CentralServer
         public int ActionParameter { get; set; }
     }
 
+    public partial class EventSchedule
+    {
+        /// <summary>
+        /// The user calendar whose days the schedule also covers; 0 for none.
+        /// </summary>
+        public int UserCalendarId { get; set; }
+    }
+
     public partial class ScheduledPermission
     {
         /// <summary>

@@ -153,7 +153,7 @@ public class EventScheduleDetailViewModel : GarvanexPageViewModel, ICSObjectPage
 
     public BindingList<EventScheduleItem> Items { get; }
 
-    public BaseGridViewModel<EventScheduleGridItem> ItemsViewModel { get; }
+    public BaseGridViewModel<EventScheduleGridItemViewModel> ItemsViewModel { get; }
 
     #endregion
 

@@ -12,7 +12,7 @@ namespace Garvanex.Shell.Views.Common
         /// (the "none" entry) heads the list. Used by the map item editors.
         /// </summary>
         public static bool SelectAddableResource(ref IResource resource, string caption, string tableCaption,
-            Func<IResource, bool> filter, IResource defaultResource)
+            Func<IResource, bool> filter, IResource defaultResource = null)
         {
             return SelectAddableResource(ref resource, caption, tableCaption,
                 () => Globals.CurrentSession.DataReader.GetCache<Resource>().Values.Cast<IResource>().Where(filter).ToList(),

@@ -205,6 +205,11 @@ namespace Garvanex.Shell.Data
 		}
 
 		/// <summary>
+		/// The verbs from a resource type to any other.
+		/// </summary>
+		public static IEnumerable<PermissionDefinition> GetVerbs(this ResourceType from) => GetVerbs(from, ResourceType.Unknown);
+
+		/// <summary>
 		/// ResourceType.Unknown acts as a wildcard for either end. The sequence is lazy, so the
 		/// session is read when enumeration starts, and one definition is yielded per permission
 		/// key for each matching type pair.
