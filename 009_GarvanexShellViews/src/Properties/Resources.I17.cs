@@ -40,5 +40,6 @@ namespace Garvanex.Shell.Properties
         public static string TestMailServerView_Subject_Caption => ResourceManager.GetString("TestMailServerView_Subject_Caption", Culture);
         public static string TestMailServerView_Body_Caption => ResourceManager.GetString("TestMailServerView_Body_Caption", Culture);
         public static string ScheduledPermissionDetailView_AutoDelete_Caption => ResourceManager.GetString("ScheduledPermissionDetailView_AutoDelete_Caption", Culture);
+        public static string EventsActionRulesConfiguratorViewModel_Caption => ResourceManager.GetString("EventsActionRulesConfiguratorViewModel_Caption", Culture);
     }
 }

@@ -18,6 +18,11 @@ namespace Garvanex.Shell.Views.TableViews.EventsActions
         protected EventsActionsTableViewModel(bool isFolderFilterSupported = false)
             : base(isFolderFilterSupported, true)
         {
+            Actions.Add(new UserAction(() => Utils.OpenRuleConfigurator(Globals.CurrentSession.Server.Id))
+            {
+                Text = Resources.EventsActionsTableViewModel_Actions_RuleConfigurator_Text,
+                ActionType = UserActionType.Other
+            });
         }
 
         /// <summary>
