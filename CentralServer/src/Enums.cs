@@ -154,6 +154,7 @@ namespace CentralServer
         SecurityPartitionConfig = 245,
         StorageDirectory = 246,
         OAuth2AuthProvider = 247,
+        DeviceChannelGroup = 248,
         altresourceable = 9998,
     }
 
@@ -164,7 +165,11 @@ namespace CentralServer
     public enum ResourceType
     {
         Unknown = 0,
-        Any = 1001,
+        /// <summary>
+        /// Every kind, where a kind is asked for (the permission verbs between kinds); the same value as
+        /// <see cref="Unknown"/>, which those look-ups take for no restriction.
+        /// </summary>
+        Any = Unknown,
         Server = 10,
         Device = 20,
         Channel = 26,
@@ -211,6 +216,7 @@ namespace CentralServer
         resty_vcacounter_109 = 109,
         resty_softwarecounter_118 = 118,
         resty_altresourceable_9998 = 9998,
+        DeviceChannelGroup = 248,
     }
 
     /// <summary>

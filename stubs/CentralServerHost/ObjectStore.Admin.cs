@@ -144,17 +144,15 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// The actions stored under the access control configuration.
+        /// The actions the access control system last reported for the configuration (none before
+        /// it reported any), by token.
         /// </summary>
         public List<TitleIdPair> GetAccessControlActions(int accessControlConfigId)
         {
             lock (_lock)
             {
-                Require<AccessControlConfig>(accessControlConfigId);
-                return All.OfType<CentralServer.Action>()
-                    .Where(x => x.ParentId == accessControlConfigId)
-                    .OrderBy(x => x.Id)
-                    .Select(x => new TitleIdPair { Id = x.Id.ToString(), Title = x.Title })
+                return (Require<AccessControlConfig>(accessControlConfigId).ActionDefinitions ?? new List<SecurityAction>())
+                    .Select(x => new TitleIdPair { Id = x.Token, Title = x.Title })
                     .ToList();
             }
         }
@@ -240,10 +238,12 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// The installation packages the data file lists.
+        /// The installation packages of the package folder, else those the data file lists.
         /// </summary>
         public Dictionary<InstallationPackages, InstallationPackageData> GetInstallationPackages()
         {
+            if (PackageFolder != null)
+                return ScanPackageFolder();
             lock (_lock)
             {
                 return _installationPackages.ToDictionary(x => x.Key, x => x.Value);
@@ -251,24 +251,30 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// One idle row per server, at the version of this program.
+        /// One idle row per server, at the version of this program; its target is the server
+        /// package when that is another version.
         /// </summary>
         public InstallationStatus GetInstallationStatus()
         {
             var version = typeof(ObjectStore).Assembly.GetName().Version.ToString();
+            GetInstallationPackages().TryGetValue(InstallationPackages.Server, out var serverPackage);
+            var targetVersion = serverPackage != null && serverPackage.Version != version ? serverPackage.Version : null;
             var architecture = Environment.Is64BitProcess ? "x64" : "x86";
             lock (_lock)
             {
                 var status = new InstallationStatus();
                 foreach (var server in All.OfType<Server>().OrderBy(x => x.Id))
                 {
-                    status.ServerStatuses.Add(new ServerInstallationStatus
+                    var serverStatus = new ServerInstallationStatus
                     {
                         ObjectId = server.Id,
                         ProductVersion = version,
                         ProductArchitecture = architecture,
+                        TargetVersion = targetVersion,
                         State = InstallationState.Idle,
-                    });
+                    };
+                    ApplyInstallationTask(serverStatus);
+                    status.ServerStatuses.Add(serverStatus);
                 }
                 return status;
             }

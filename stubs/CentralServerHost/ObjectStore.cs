@@ -67,6 +67,7 @@ namespace CentralServerHost
             foreach (var pair in (JObject)root["installationPackages"] ?? new JObject())
                 store._installationPackages[(InstallationPackages)Enum.Parse(typeof(InstallationPackages), pair.Key)] = pair.Value.ToObject<InstallationPackageData>(serializer);
             store.LoadOpcNamespaces(root, serializer);
+            store.LoadDiscoveryAndPackages(root, Path.GetDirectoryName(Path.GetFullPath(path)));
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;
@@ -135,6 +136,8 @@ namespace CentralServerHost
             var copy = (CsObject)csObject.Clone();
             if (copy is User user)
                 user.Password = null;
+            if (copy is OpcClientConfig opcClient)
+                opcClient.Password = null;
             if (copy is DeviceChannel channel && Find<Device>(channel.ParentId) is Device device)
                 channel.DeviceModelId = device.ModelId;
             return copy;
@@ -166,19 +169,12 @@ namespace CentralServerHost
             }
         }
 
-        private IEnumerable<UserGroup> GetGroupsOfUser(int userId)
-        {
-            var relations = GetTypeStore(CSObjectTypes.Relation).Objects.Values.OfType<Relation>();
-            var groupIds = new HashSet<int>(relations.Where(x => x.ChildId == userId).Select(x => x.ParentId));
-            return All.OfType<UserGroup>().Where(x => groupIds.Contains(x.Id));
-        }
-
         public LoginInfo GetLoginInfo(int userId)
         {
             lock (_lock)
             {
                 var user = Find<User>(userId) ?? throw new CSException(CSException.NotLoggedIn);
-                var adminPermissions = GetGroupsOfUser(userId).SelectMany(x => x.AdminPermissions).Distinct().ToList();
+                var adminPermissions = GetAdminPermissions(userId);
                 var allowedTypes = adminPermissions.Contains(AdminPermissions.Management)
                     ? CsObjectTypeMap.ObjectTypes.ToList()
                     : new List<CSObjectTypes> { CSObjectTypes.Resource, CSObjectTypes.Relation };
@@ -486,6 +482,8 @@ namespace CentralServerHost
                         throw new UpdateFailure(CSException.ParentNotFound, item.Cookie, CSException.GetErrorMessage(CSException.ParentNotFound));
                     return csObject is DeviceChannel ? 1 : 0;
                 case RequestOperationType.Update:
+                    if (csObject is Permission && csObject.Id == 0)
+                        return 0;
                     if (!store.Objects.ContainsKey(csObject.Id))
                         throw new UpdateFailure(CSException.ObjectNotFound, item.Cookie, CSException.GetErrorMessage(CSException.ObjectNotFound));
                     return 0;
@@ -515,10 +513,21 @@ namespace CentralServerHost
             }
 
             csObject.AccessToData(remapper);
+            if (csObject is Permission change && change.Id == 0)
+            {
+                ApplyPermissionChange(change);
+                return;
+            }
             if (csObject is User user)
             {
                 var existing = Find<User>(user.Id);
                 user.Password = user.Password != null ? Hash(user.Password) : existing?.Password;
+            }
+            if (csObject is OpcClientConfig opcClient)
+            {
+                // No password sent keeps the stored one.
+                opcClient.Password = opcClient.Password ?? Find<OpcClientConfig>(opcClient.Id)?.Password;
+                opcClient.IsPasswordSet = opcClient.Password != null;
             }
             Put(csObject);
 

@@ -31,10 +31,6 @@ namespace DevExpress.XtraGrid
     {
         public const int InvalidRowHandle = int.MinValue;
 
-        // Designer code brackets its setup with BeginInit/EndInit.
-        public void BeginInit() => SuspendLayout();
-        public void EndInit() => ResumeLayout();
-
         internal readonly DataGridView Grid = new DataGridView
         {
             Dock = DockStyle.Fill, VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
@@ -81,6 +77,9 @@ namespace DevExpress.XtraGrid
         public void RefreshDataSource() => MainView?.RefreshData();
         public void BeginUpdate() => _updateCount++;
         public void EndUpdate() { if (_updateCount > 0 && --_updateCount == 0) MainView?.RefreshData(); }
+        // Designer code brackets the grid's setup with BeginInit/EndInit.
+        public void BeginInit() => BeginUpdate();
+        public void EndInit() => EndUpdate();
         internal bool IsUpdateLocked => _updateCount > 0;
 
         protected override void Dispose(bool disposing)
@@ -134,6 +133,7 @@ namespace DevExpress.XtraGrid.Columns
         public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
         public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
         public AppearanceObject AppearanceHeader { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
 
         public bool Visible
         {
@@ -271,7 +271,7 @@ namespace DevExpress.XtraGrid.Views.Base
     public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
 
 
-    public class ColumnView : BaseView
+    public class ColumnView : BaseView, System.ComponentModel.ISupportInitialize
     {
         sealed class Entry
         {
@@ -499,6 +499,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void EndDataUpdate() => EndSort();
         public void BeginUpdate() => BeginSort();
         public void EndUpdate() => EndSort();
+        public void BeginInit() => BeginSort();
+        public void EndInit() => EndSort();
         public void ClearSorting() { BeginSort(); try { foreach (var c in Columns) c.SortOrder = ColumnSortOrder.None; } finally { EndSort(); } }
 
         // ---- focus and selection ----------------------------------------------------------------------------
@@ -671,6 +673,8 @@ namespace DevExpress.XtraGrid.Views.Base
                     column.HeaderCell.SortGlyphDirection = c.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : c.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                     if (c.AppearanceHeader.Options.UseTextOptions)
                         column.HeaderCell.Style.Alignment = (DataGridViewContentAlignment)c.AppearanceHeader.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
+                    if (c.AppearanceCell.Options.UseTextOptions)
+                        column.DefaultCellStyle.Alignment = (DataGridViewContentAlignment)c.AppearanceCell.TextOptions.ToContentAlignment(ContentAlignment.MiddleLeft);
                 }
                 g.RowCount = _entries.Count;
                 g.Invalidate();

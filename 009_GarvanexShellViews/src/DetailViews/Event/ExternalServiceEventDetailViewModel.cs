@@ -15,8 +15,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
 {
     /// <summary>
     /// Page of an event of an external service: the shared event fields, the service (kept as the
-    /// event's resource parameter) and which of its events it is. The events offered are those the
-    /// server already knows of the chosen service.
+    /// event's resource parameter) and which of the events the service raises it is.
     /// </summary>
     public class ExternalServiceEventDetailViewModel : EventDetailViewModel
     {
@@ -110,17 +109,13 @@ namespace Garvanex.Shell.Views.DetailViews.Event
         }
 
         /// <summary>
-        /// The events stored for the chosen service, each once.
+        /// The events the chosen service raises.
         /// </summary>
         private void FillEvents()
         {
-            var events = Globals.CurrentSession.DataReader.GetCache<CentralServer.Event>().Values
-                .Where(x => x.EventType == EventTypes.ExternalService && x.ResourceParameterId == GroupId && GroupId != 0)
-                .Select(x => x.DecodeAsExternalServiceEventData())
-                .Where(x => !string.IsNullOrEmpty(x.EventId))
-                .GroupBy(x => x.EventId)
-                .Select(x => (ILookupEntry)new LookupEntry<string>(x.Key, x.First().EventTitle ?? x.Key))
-                .OrderBy(x => x.DisplayText);
+            var service = GroupId == 0 ? null : Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.ExternalService>(GroupId);
+            var events = (service?.TargetEvents ?? new System.Collections.Generic.List<TitleIdPair>())
+                .Select(x => (ILookupEntry)new LookupEntry<string>(x.Id, x.Title ?? x.Id));
             Garvanex.Infrastructure.Bindings.Helpers.Reset(Events, events);
         }
 

@@ -428,8 +428,10 @@ namespace Garvanex.Shell
         /// </summary>
         static Globals()
         {
-            Formatters = new FormatterCollection();
+            Formatters = new FormatterCollection { DataReaderProvider = () => CurrentSession?.DataReader };
             UiGlobals.FormaterCollection = Formatters;
+            // The id formatters show the titles the running session has cached.
+            Formatters.DataReaderProvider = () => CurrentSession?.DataReader;
             Lookups = new Lookups(Formatters);
             Reset();
             DialogUtils.DialogShowing += DialogUtils_DialogShowing;

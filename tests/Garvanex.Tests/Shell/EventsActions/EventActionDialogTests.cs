@@ -209,7 +209,7 @@ namespace Garvanex.Tests.Shell.EventsActions
                             opc.Parameter1.Value = "1";
                         if (page is ExternalServiceEventDetailViewModel service)
                         {
-                            // The plate reader's alarm, which the server already holds an event of.
+                            // The plate reader's alarm, one of the events it raises.
                             service.GroupId = 17003;
                             service.EventId = "alarm";
                         }
