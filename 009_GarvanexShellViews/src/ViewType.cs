@@ -63,6 +63,26 @@ namespace Garvanex.Shell.Views
 
         [ViewCategory(CategoryType.Configuration)]
         [View(typeof(TableViews.Configuration.DataSources.DataSourcesTableView))]
-        DataSources
+        DataSources,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.Events.EventsTableView))]
+        Events,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.Actions.ActionsTableView))]
+        Actions,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.Rules.EventActionRulesTableView))]
+        EventActionRules,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.MailServers.MailServersTableView))]
+        MailServers,
+
+        [ViewCategory(CategoryType.EventsActions)]
+        [View(typeof(TableViews.EventsActions.ScheduledPermissions.ScheduledPermissionsTableView))]
+        ScheduledPermissions
     }
 }

@@ -30,6 +30,7 @@ namespace DevExpress.XtraGrid
     public class GridControl : Control, System.ComponentModel.ISupportInitialize
     {
         public const int InvalidRowHandle = int.MinValue;
+
         internal readonly DataGridView Grid = new DataGridView
         {
             Dock = DockStyle.Fill, VirtualMode = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
@@ -179,8 +180,19 @@ namespace DevExpress.XtraGrid.Columns
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-    public abstract class BaseView : Component
+    public abstract class BaseView : Component, System.ComponentModel.ISupportInitialize
     {
+        private int _initCount;
+
+        // The designer brackets its settings with these; the rows are shown again once it is done.
+        public void BeginInit() => _initCount++;
+
+        public void EndInit()
+        {
+            if (--_initCount == 0 && Control != null)
+                RefreshData();
+        }
+
         public GridControl GridControl
         {
             get => Control;
