@@ -652,7 +652,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 {
                     var c = (GridColumn)column.Tag;
                     column.HeaderText = c.OptionsColumn.ShowCaption ? c.Caption : "";
-                    column.Width = Math.Max(c.Width, 2);
+                    column.Width = Math.Max(c.Width, column.MinimumWidth);
                     column.ReadOnly = !c.OptionsColumn.AllowEdit || c.OptionsColumn.ReadOnly;
                     column.Resizable = c.OptionsColumn.FixedWidth || !c.OptionsColumn.AllowSize ? DataGridViewTriState.False : DataGridViewTriState.True;
                     column.AutoSizeMode = c.OptionsColumn.FixedWidth ? DataGridViewAutoSizeColumnMode.None : DataGridViewAutoSizeColumnMode.NotSet;

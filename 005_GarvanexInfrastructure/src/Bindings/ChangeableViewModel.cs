@@ -97,20 +97,26 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// Tracks a property like <see cref="TrackChangesAttribute"/> does, for properties that
-        /// carry no attribute.
+        /// Tracks a member like <see cref="TrackChangesAttribute"/> does, for members that carry no
+        /// attribute: a property or field of this view model, or a member of an object it holds.
+        /// Tracking starts from the member's current value.
         /// </summary>
         protected void TrackChanges<T>(Expression<Func<T>> property)
         {
-            var body = property.Body as MemberExpression;
-            if (!(body?.Member is PropertyInfo info))
-                throw new ArgumentException($"The expression '{property}' does not read a property.", nameof(property));
+            var member = (property.Body as MemberExpression)?.Member;
+            if (member == null)
+                throw new ArgumentException($"The expression '{property}' does not read a property or field.", nameof(property));
 
             var members = GetTrackedMembers();
-            if (members.Any(x => x.Name == info.Name))
-                return;
+            var tracked = members.FirstOrDefault(x => x.Name == member.Name);
+            if (tracked == null)
+            {
+                var getter = property.Compile();
+                tracked = TrackedMember.FromGetter(member, typeof(T), _ => getter(), new TrackChangesAttribute());
+                _trackedMembers = members.Concat(new[] { tracked }).ToArray();
+            }
 
-            _trackedMembers = members.Concat(new[] { TrackedMember.FromProperty(info, new TrackChangesAttribute()) }).ToArray();
+            _snapshot[tracked.Name] = tracked.Snapshot(tracked.GetValue(this));
         }
 
         /// <summary>
@@ -318,6 +324,11 @@ namespace Garvanex.Infrastructure.Bindings
                 }
 
                 return Equals(original, value);
+            }
+
+            public static TrackedMember FromGetter(MemberInfo member, Type valueType, Func<object, object> getter, TrackChangesAttribute attribute)
+            {
+                return new TrackedMember(member, valueType, getter, attribute);
             }
 
             public static TrackedMember FromProperty(PropertyInfo property, TrackChangesAttribute attribute)

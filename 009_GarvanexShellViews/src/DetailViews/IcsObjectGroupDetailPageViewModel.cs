@@ -49,8 +49,8 @@ namespace Garvanex.Shell.Views.DetailViews
 
         public void Save(ICSObject resource, UpdateRequest request)
         {
-            // Writes back to the object given to Load, not to the resource argument passed here.
-            var r = (T)_resource;
+            // The dialog saves a copy of the loaded object, so the title goes into the object passed here.
+            var r = (T)resource;
             r.Title = _title;
         }
     }

@@ -1,0 +1,240 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using CentralServer;
+using DevExpress.XtraTreeList;
+using Garvanex.Data;
+using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell;
+using Garvanex.Shell.Data;
+using Garvanex.Shell.Views.Common.Folders;
+using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.MainView.About;
+using Garvanex.Shell.Views.MainView.Settings;
+using Garvanex.Shell.Views.TableViews.Configuration.Devices;
+using Garvanex.Tests.Data;
+using Xunit;
+using Action = System.Action;
+using Utils = Garvanex.Shell.Views.Common.Utils;
+
+namespace Garvanex.Tests.Shell
+{
+    /// <summary>
+    /// The jobs of the administration client's main window and its dialogs, from the login on, against the
+    /// central-server stand-in. Modal dialogs are answered on their Shown event, as a user would.
+    /// </summary>
+    public class AdministrationJobsTests : IClassFixture<CentralServerHostFixture>, IDisposable
+    {
+        private readonly Form _form;
+
+        public AdministrationJobsTests(CentralServerHostFixture host)
+        {
+            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
+            var settings = Globals.ConsoleApplication.Settings;
+            settings.Host = "127.0.0.1";
+            settings.Port = host.Port;
+            settings.UserName = "admin";
+            using (var login = new LoginView(settings))
+            {
+                login.Controls.Find("Password", true).Single().Text = "admin";
+                login.LogIn();
+                _form = Program.CreateMainForm(login.Session);
+            }
+
+            _form.Show();
+            Application.DoEvents();
+        }
+
+        public void Dispose()
+        {
+            Globals.CloseCurrentSession();
+            _form.Dispose();
+            Globals.Reset();
+        }
+
+        private DevicesTableViewModel Devices => (DevicesTableViewModel)Find<DevicesTableView>(_form).ViewModel;
+
+        private static T Find<T>(Control parent) where T : Control =>
+            parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(10))
+                Application.DoEvents();
+            Assert.True(condition());
+        }
+
+        /// <summary>
+        /// Runs the action with each dialog it opens answered by <paramref name="answer"/> once the dialog is shown.
+        /// </summary>
+        private static void AnswerDialogs(Action action, Action<Form> answer)
+        {
+            Exception failure = null;
+            void OnShowing(object sender, DialogUtils.DialogShowingEventArgs e) => e.Form.Shown += (s, args) =>
+            {
+                try { answer(e.Form); }
+                catch (Exception ex) { failure = failure ?? ex; }
+                finally { if (e.Form.Visible) e.Form.Close(); }
+            };
+
+            DialogUtils.DialogShowing += OnShowing;
+            try { action(); }
+            finally { DialogUtils.DialogShowing -= OnShowing; }
+            if (failure != null)
+                throw failure;
+        }
+
+        /// <summary>
+        /// Clicks the button; the edited controls hand their values on first, as when the focus leaves them.
+        /// </summary>
+        private static void Click(Form form, string buttonName)
+        {
+            form.ValidateChildren();
+            ((Button)form.Controls.Find(buttonName, true).First(x => x.Visible)).PerformClick();
+        }
+
+        private DevicesTableItem Refreshed(string title)
+        {
+            var refresh = Devices.RefreshAsync();
+            WaitFor(() => refresh.IsCompleted);
+            return Devices.Items.FirstOrDefault(x => x.Title == title);
+        }
+
+        /// <summary>
+        /// Selects the row of the device in the grid, as a click does.
+        /// </summary>
+        private void Select(string title)
+        {
+            var grid = (DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(Find<DevicesTableView>(_form)).MainView;
+            var row = grid.GetRowHandle(Devices.Items.IndexOf(Refreshed(title)));
+            grid.ClearSelection();
+            grid.FocusedRowHandle = row;
+            grid.SelectRow(row);
+        }
+
+        [Fact]
+        public void After_login_the_devices_table_lists_the_devices_of_all_folders()
+        {
+            WaitFor(() => Devices.Items.Count(x => x.ItemType == ResourceType.Device && x.IsVisible) == 2);
+        }
+
+        [Fact]
+        public void The_object_dialog_shows_OK_at_its_bottom_right()
+        {
+            Select("Gate camera");
+            AnswerDialogs(() => Devices.Actions.First(x => x.ActionType == Garvanex.Shell.Views.TableViews.UserActionType.Edit).Execute(null), form =>
+            {
+                var ok = form.Controls.Find("_ok", true).Single();
+                var bounds = form.RectangleToClient(ok.RectangleToScreen(ok.ClientRectangle));
+                Assert.True(ok.Visible);
+                Assert.True(form.ClientRectangle.Contains(bounds), $"{bounds} outside {form.ClientRectangle}");
+                Assert.True(bounds.Left > form.ClientSize.Width / 2 && bounds.Top > form.ClientSize.Height * 3 / 4);
+            });
+        }
+
+        [Fact]
+        public void The_device_model_picker_lists_the_models()
+        {
+            DeviceModelWrapper model = null;
+            AnswerDialogs(() => Utils.SelectDeviceModel(x => true, ref model), form =>
+                Assert.NotEqual(0, ((DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(form).MainView).RowCount));
+        }
+
+        [Fact]
+        public void New_device_group_opens_its_dialog_and_saves_the_group()
+        {
+            var command = Devices.Actions.Single(x => x.Text == ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.DeviceGroup).NewItemCommandTitle);
+            AnswerDialogs(() => command.Execute(null), form =>
+            {
+                ((Garvanex.Controls.UserControls.GarvanexTextBox)form.Controls.Find("_titleDetailedTextbox", true).Single()).TextEdit.Text = "Lobby";
+                Click(form, "_ok");
+            });
+
+            Assert.Equal(ResourceType.DeviceGroup, Refreshed("Lobby")?.ItemType);
+        }
+
+        [Fact]
+        public void A_kind_without_a_view_of_its_own_offers_no_dialog_without_a_view_model()
+        {
+            var viewTypes = ServerDataExtensions.CsObjectInfoMapByCsObjectTypes.Values.Select(x => x.DefaultViewType).ToList();
+
+            Assert.DoesNotContain(typeof(Garvanex.Shell.Views.DetailViews.CsObjectView), viewTypes);
+            Assert.Equal(typeof(Garvanex.Shell.Views.DetailViews.GenericGroup.GenericGroupView<VisualGroup>), ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.VisualGroup).DefaultViewType);
+            Assert.Equal(typeof(Garvanex.Shell.Views.DetailViews.Organization.OrganizationView), ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.Organization).DefaultViewType);
+        }
+
+        [Fact]
+        public void Settings_shows_what_was_saved_when_reopened()
+        {
+            var command = Globals.GetMainView().MainViewModel.ApplicationCommands.Single(x => x.Text == Garvanex.Shell.Properties.Resources.SettingsViewModel_Caption);
+            GeneralSettingsPageViewModel General(Form form) => (GeneralSettingsPageViewModel)((SettingsDialogViewModel)Find<SettingsView>(form).ViewModel).MultiPageViewModel.Pages[0];
+            var showIds = Garvanex.Shell.Properties.Settings.Default.ShowIds;
+            try
+            {
+                AnswerDialogs(() => command.Execute(null), form =>
+                {
+                    Assert.NotEqual(0, General(form).Lcid);
+                    General(form).ShowIds = !showIds;
+                    Click(form, "_okButton");
+                });
+                AnswerDialogs(() => command.Execute(null), form => Assert.Equal(!showIds, General(form).ShowIds));
+            }
+            finally
+            {
+                Garvanex.Shell.Properties.Settings.Default.ShowIds = Globals.ShowIds = showIds;
+                Garvanex.Shell.Properties.Settings.Default.Save();
+            }
+        }
+
+        [Fact]
+        public void About_opens_from_the_application_menu()
+        {
+            var command = Globals.GetMainView().MainViewModel.ApplicationCommands.Single(x => x.Text == Garvanex.Shell.Properties.Resources.MainViewModel_About);
+            AnswerDialogs(() => command.Execute(null), form => Assert.NotNull(Find<AboutView>(form)));
+        }
+
+        [Fact]
+        public void Typing_in_the_folder_search_narrows_the_tree()
+        {
+            var folders = Find<FolderFilterView>(_form);
+            var tree = Find<TreeList>(folders);
+            folders.Search("Entr");
+
+            var shown = tree.Nodes.Where(x => x.Visible).SelectMany(x => new[] { x }.Concat(x.Nodes.Where(n => n.Visible)));
+            Assert.Equal(new[] { "Root folder", "Entrance" }, shown.Select(x => ((FolderTreeGridItem)tree.GetDataRecordByNode(x)).Text));
+        }
+
+        [Fact]
+        public void Remove_from_group_takes_a_device_out_of_its_group()
+        {
+            var group = new DeviceGroup { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = "Dock", FolderId = Globals.CurrentSession.DefaultFolderId };
+            Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { group.ToUpdateRequestObject() } });
+            var device = Refreshed("Parking encoder");
+            var assign = new Garvanex.Shell.Views.Common.AddToGroupSelectorViewModel(CSObjectTypes.Device, new IResource[] { device.Resource });
+            assign.SetSelectedItems(assign.Items.Where(x => x.Title == "Dock").ToList());
+            assign.ExecuteOkCommand();
+
+            var remove = Devices.Actions.Single(x => x.Text == Garvanex.Shell.Properties.Resources.ResourceTableViewModel_Actions_RemoveFromGroup_Text);
+            Select("Parking encoder");
+            Assert.True(remove.CanExecute(null));
+            remove.Execute(null);
+            // The command refreshes the table once the server took the change.
+            WaitFor(() => !remove.CanExecute(null) && !Devices.IsUpdating);
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void The_filter_buttons_count_the_rows_of_the_last_refresh()
+        {
+            var view = Find<DevicesTableView>(_form);
+            var deviceFilter = Devices.Filters.Single(x => x.ComposeText(1) == string.Format(Garvanex.Shell.Properties.Resources.DevicesTableViewModel_Filters_Device_Format, 1));
+            WaitFor(() => deviceFilter.Text == deviceFilter.ComposeText(2));
+            Application.DoEvents();
+
+            Assert.Contains(deviceFilter.Text, view.Controls.Find("_filtersPanel", true).Single().Controls.Cast<Control>().Select(x => x.Text));
+        }
+    }
+}
