@@ -124,8 +124,8 @@ namespace Garvanex.Tests.Shell
         [Fact]
         public void The_object_dialog_shows_OK_at_its_bottom_right()
         {
-            Select("Gate camera");
-            AnswerDialogs(() => Devices.Actions.First(x => x.ActionType == Garvanex.Shell.Views.TableViews.UserActionType.Edit).Execute(null), form =>
+            // The table's edit command opens the dialog through this.
+            AnswerDialogs(() => Utils.EditCSObject(Refreshed("Gate camera").Resource), form =>
             {
                 var ok = form.Controls.Find("_ok", true).Single();
                 var bounds = form.RectangleToClient(ok.RectangleToScreen(ok.ClientRectangle));
