@@ -99,7 +99,8 @@ namespace Garvanex.Infrastructure.Bindings
         /// <summary>
         /// Tracks a property or field like <see cref="TrackChangesAttribute"/> does, for members
         /// that carry no attribute; the member may also belong to an object this one holds
-        /// (<c>() =&gt; _data.Title</c>), which is then read again on every check.
+        /// (<c>() =&gt; _data.Title</c>), which is then read again on every check. Tracking starts
+        /// from the member's current value.
         /// </summary>
         protected void TrackChanges<T>(Expression<Func<T>> property)
         {
@@ -112,11 +113,15 @@ namespace Garvanex.Infrastructure.Bindings
                 path = owner.Member.Name + "." + path;
 
             var members = GetTrackedMembers();
-            if (members.Any(x => x.Name == path))
-                return;
+            var tracked = members.FirstOrDefault(x => x.Name == path);
+            if (tracked == null)
+            {
+                var getter = property.Compile();
+                tracked = TrackedMember.FromGetter(path, typeof(T), _ => getter(), new TrackChangesAttribute());
+                _trackedMembers = members.Concat(new[] { tracked }).ToArray();
+            }
 
-            var getter = property.Compile();
-            _trackedMembers = members.Concat(new[] { TrackedMember.FromGetter(path, typeof(T), _ => getter(), new TrackChangesAttribute()) }).ToArray();
+            _snapshot[tracked.Name] = tracked.Snapshot(tracked.GetValue(this));
         }
 
         /// <summary>
