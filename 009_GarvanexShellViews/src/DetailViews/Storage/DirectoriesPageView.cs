@@ -65,6 +65,8 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             _storage.TextEdit.Properties.ReadOnly = true;
             _selectStorage = NewButton("_selectStorage", Resources.DirectoriesPageView_SelectStorage);
             _writingMode = new GarvanexLookupEditBox2 { Name = "_writingMode", Caption = Resources.DirectoriesPageView_WritingMode, EditMaximumSize = new Size(380, 0), Dock = DockStyle.Top, AutoSize = true };
+            _writingMode.LookUpEdit.Properties.DefaultUi();
+            _writingMode.LookUpEdit.Properties.FormatForLookupEntry();
             _username = NewTextBox("_username", Resources.NetworkPageDetailView_Username);
             _apply = NewButton("_apply", Resources.DirectoryEditorView_AddButtonText_IsNotNew);
             _cancel = NewButton("_cancel", Resources.DraroDexEventsPageView_Cancel);

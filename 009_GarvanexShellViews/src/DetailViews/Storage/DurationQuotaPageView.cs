@@ -25,6 +25,8 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             _isEnabled = new GarvanexCheckEdit { Name = "_isEnabled", AutoSize = true, Text = Resources.DurationQuotaPageViewModel_DurationQuotaPageViewModel_Text };
             _value = new GarvanexTextBox { Name = "_value", Caption = Resources.DurationQuotaPageView_Value, EditMaximumSize = new Size(200, 0), Dock = DockStyle.Top, AutoSize = true };
             _interval = new GarvanexLookupEditBox2 { Name = "_interval", Caption = Resources.DurationQuotaPageView_Interval, EditMaximumSize = new Size(200, 0), Dock = DockStyle.Top, AutoSize = true };
+            _interval.LookUpEdit.Properties.DefaultUi();
+            _interval.LookUpEdit.Properties.FormatForLookupEntry();
             _table.Controls.Add(_isEnabled);
             _table.Controls.Add(_value);
             _table.Controls.Add(_interval);

@@ -34,6 +34,8 @@ namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
             _table = new DraroDexEventsTableView { Name = "_table", Dock = DockStyle.Fill };
             _name = new GarvanexTextBox { Name = "_name", Caption = Resources.TitleColumn_Caption, EditMaximumSize = new Size(380, 0), Dock = DockStyle.Top, AutoSize = true };
             _alarmType = new GarvanexLookupEditBox2 { Name = "_alarmType", Caption = "Alarm type", EditMaximumSize = new Size(380, 0), Dock = DockStyle.Top, AutoSize = true };
+            _alarmType.LookUpEdit.Properties.DefaultUi();
+            _alarmType.LookUpEdit.Properties.FormatForLookupEntry();
             _apply = new GarvanexSimpleButton { Name = "_apply", Text = Resources.DraroDexEventsPageView_Apply, AutoSize = true };
             _cancel = new GarvanexSimpleButton { Name = "_cancel", Text = Resources.DraroDexEventsPageView_Cancel, AutoSize = true };
             var buttons = new FlowLayoutPanel { Name = "_buttons", Dock = DockStyle.Top, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
