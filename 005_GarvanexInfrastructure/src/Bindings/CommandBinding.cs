@@ -50,6 +50,10 @@ namespace Garvanex.Infrastructure.Bindings
         {
             _options = options;
             _parameter = parameter;
+            // The command decides whether a dialog closes: a button bound to one does not close its form by
+            // itself (Mono closes a modal form as soon as a button sets its DialogResult, before the command runs).
+            if (target is System.Windows.Forms.Button button)
+                button.DialogResult = System.Windows.Forms.DialogResult.None;
             _clickEvent = target.GetType().GetEvent("Click", BindingFlags.Instance | BindingFlags.Public);
             if (_clickEvent?.EventHandlerType != null)
             {

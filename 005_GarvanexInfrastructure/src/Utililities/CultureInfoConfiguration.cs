@@ -42,7 +42,8 @@ namespace Garvanex.Infrastructure.Utililities
         }
 
         /// <summary>
-        /// The language kept for the user; without one, the language of the system.
+        /// The language kept for the user; without one, the offered language of the system (the same culture
+        /// or its language), else the built-in language.
         /// </summary>
         public static CultureInfo GetUserPreferredCultureInfo()
         {
@@ -56,7 +57,11 @@ namespace Garvanex.Infrastructure.Utililities
                 }
             }
 
-            return CultureInfo.CurrentUICulture;
+            var system = CultureInfo.CurrentUICulture;
+            var available = GetUserAvailableCultureInfos().ToList();
+            return available.FirstOrDefault(x => x.Name == system.Name)
+                ?? available.FirstOrDefault(x => x.Name == system.TwoLetterISOLanguageName)
+                ?? available[0];
         }
 
         /// <summary>

@@ -104,12 +104,14 @@ namespace Garvanex.Tests.Shell
         }
 
         /// <summary>
-        /// Selects the row of the device in the grid, as a click does.
+        /// Selects the row of the device in the table, as a click does.
         /// </summary>
-        private void Select(string title)
+        private void Select(string title) => SelectRow(Find<DevicesTableView>(_form), Devices.Items.IndexOf(Refreshed(title)));
+
+        private static void SelectRow(Control view, int index)
         {
-            var grid = (DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(Find<DevicesTableView>(_form)).MainView;
-            var row = grid.GetRowHandle(Devices.Items.IndexOf(Refreshed(title)));
+            var grid = (DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(view).MainView;
+            var row = grid.GetRowHandle(index);
             grid.ClearSelection();
             grid.FocusedRowHandle = row;
             grid.SelectRow(row);
@@ -176,7 +178,7 @@ namespace Garvanex.Tests.Shell
             {
                 AnswerDialogs(() => command.Execute(null), form =>
                 {
-                    Assert.NotEqual(0, General(form).Lcid);
+                    Assert.Contains((object)General(form).Lcid, General(form).Locales.Select(x => x.Value));
                     General(form).ShowIds = !showIds;
                     Click(form, "_okButton");
                 });
@@ -208,18 +210,22 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
-        public void Remove_from_group_takes_a_device_out_of_its_group()
+        public void Assign_group_puts_a_device_in_a_group_and_remove_from_group_takes_it_out()
         {
             var group = new DeviceGroup { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = "Dock", FolderId = Globals.CurrentSession.DefaultFolderId };
             Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { group.ToUpdateRequestObject() } });
-            var device = Refreshed("Parking encoder");
-            var assign = new Garvanex.Shell.Views.Common.AddToGroupSelectorViewModel(CSObjectTypes.Device, new IResource[] { device.Resource });
-            assign.SetSelectedItems(assign.Items.Where(x => x.Title == "Dock").ToList());
-            assign.ExecuteOkCommand();
+            Select("Parking encoder");
+            var assign = Devices.Actions.Single(x => x.Text == Garvanex.Shell.Properties.Resources.ResourceTableViewModel_Actions_AssignGroup_Text);
+            AnswerDialogs(() => assign.Execute(null), form =>
+            {
+                var picker = Find<Garvanex.Shell.Views.Common.ResourceView>(form);
+                var items = ((Garvanex.Shell.Views.Common.AddToGroupSelectorViewModel)picker.ViewModel).Items;
+                SelectRow(picker, items.IndexOf(items.Single(x => x.Title == "Dock")));
+                Click(form, "_okButton");
+            });
 
             var remove = Devices.Actions.Single(x => x.Text == Garvanex.Shell.Properties.Resources.ResourceTableViewModel_Actions_RemoveFromGroup_Text);
-            Select("Parking encoder");
-            Assert.True(remove.CanExecute(null));
+            WaitFor(() => remove.CanExecute(null) && !Devices.IsUpdating);
             remove.Execute(null);
             // The command refreshes the table once the server took the change.
             WaitFor(() => !remove.CanExecute(null) && !Devices.IsUpdating);
