@@ -183,6 +183,8 @@ namespace DevExpress.XtraEditors
 
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); Box.Focus(); }
 
+        public void Select(int start, int length) => Box.Select(start, length);
+
         /// <summary>The editor's context menu: the text commands, plus what BeforeShowMenu handlers add.</summary>
         protected void ShowMenu(Point location)
         {

@@ -19,7 +19,7 @@ namespace Garvanex.Shell.Views.Common
     /// Lists items grouped by category, with an item count in each group header and items without a
     /// category placed last.
     /// </summary>
-    public class CategorizedItemGridView : GridSelectorViewBase
+    public class CategorizedItemGridView : GridSelectorViewBase<CategorizedItemGridItem>
 	{
 		#region  Constructors
 

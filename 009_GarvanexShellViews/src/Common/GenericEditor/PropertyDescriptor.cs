@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Data;
-using CentralServer.Action.Actions.Parameters;
+using CentralServer;
 
 namespace Garvanex.Shell.Views.Common.GenericEditor
 {
