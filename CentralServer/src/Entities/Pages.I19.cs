@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace CentralServer
@@ -111,5 +112,124 @@ namespace CentralServer
         public PosConfigRuleFlags Flags { get; set; }
 
         public string Text { get; set; }
+    }
+}
+
+namespace CentralServer
+{
+    public partial class StorageDirectory
+    {
+        /// <summary>
+        /// Server that records into the directory.
+        /// </summary>
+        public int ServerId { get; set; }
+
+        /// <summary>
+        /// Account for a shared (network) directory.
+        /// </summary>
+        public string UserName { get; set; }
+
+        public string Password { get; set; }
+
+        public StorageDirectoryWritingMode WritingMode { get; set; }
+
+        /// <summary>
+        /// Cipher the recordings are encrypted with; Null when they are not.
+        /// </summary>
+        public EncryptionCipher EncryptionCipher { get; set; }
+
+        public bool IsEncryptionEnabled => EncryptionCipher != EncryptionCipher.Null;
+
+        /// <summary>
+        /// The keys the recordings of the directory were encrypted with, the newest last.
+        /// </summary>
+        public List<DirectoryKey> Keys { get; set; } = new List<DirectoryKey>();
+
+        public override object Clone()
+        {
+            var clone = (StorageDirectory)base.Clone();
+            clone.Keys = Keys?.Select(x => (DirectoryKey)x.Clone()).ToList() ?? new List<DirectoryKey>();
+            return clone;
+        }
+    }
+
+    /// <summary>
+    /// A key of an encrypted storage directory: its cipher, and the salt and PBKDF2 hash by which the
+    /// recording server checks the password the key is derived from.
+    /// </summary>
+    [Serializable]
+    public class DirectoryKey : ICloneable
+    {
+        public int Id { get; set; }
+
+        public EncryptionCipher Cipher { get; set; }
+
+        public string Salt { get; set; }
+
+        public string PasswordHash { get; set; }
+
+        public string Hint { get; set; }
+
+        public object Clone() => MemberwiseClone();
+    }
+
+    public partial class Server
+    {
+        /// <summary>
+        /// How long recordings are kept, in minutes; 0 keeps them until the disk quota needs the space.
+        /// </summary>
+        public int RecordingDurationQuota { get; set; }
+    }
+}
+
+namespace CentralServer
+{
+    public partial class RecordingProfile
+    {
+        public bool RecordVideoContinuously { get; set; }
+
+        /// <summary>
+        /// Frames per second of continuous video; 0 records every frame.
+        /// </summary>
+        public int ContinuousFrameRateLimit { get; set; }
+
+        public bool RecordAudioContinuously { get; set; }
+
+        public bool RecordMotionContinuously { get; set; }
+
+        public bool RecordEventsContinuously { get; set; }
+
+        public bool RecordVcaContinuously { get; set; }
+
+        public bool RecordVideoOnAlert { get; set; }
+
+        /// <summary>
+        /// Frames per second of video recorded on alert; 0 records every frame.
+        /// </summary>
+        public int AlertFrameRateLimit { get; set; }
+
+        public bool RecordAudioOnAlert { get; set; }
+
+        /// <summary>
+        /// Seconds recorded after an alert ends.
+        /// </summary>
+        public int PostRecordingInterval { get; set; } = 10;
+    }
+}
+
+namespace CentralServer
+{
+    /// <summary>
+    /// What a report shows; its parameters are of the matching kind (a CounterReportConfig for a
+    /// counter chart).
+    /// </summary>
+    public enum ReportTypes
+    {
+        CounterChart = 0,
+    }
+
+    public partial class ReportConfig
+    {
+        public ReportTypes ReportType { get; set; }
     }
 }
