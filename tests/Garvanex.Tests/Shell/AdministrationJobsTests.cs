@@ -1,22 +1,18 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
 using DevExpress.XtraTreeList;
 using Garvanex.Data;
-using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.Common.Folders;
-using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.MainView.About;
 using Garvanex.Shell.Views.MainView.Settings;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
 using Xunit;
-using Action = System.Action;
+using static Garvanex.Tests.Shell.MainWindowSession;
 using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Tests.Shell
@@ -27,65 +23,16 @@ namespace Garvanex.Tests.Shell
     /// </summary>
     public class AdministrationJobsTests : IClassFixture<CentralServerHostFixture>, IDisposable
     {
-        private readonly Form _form;
+        private readonly MainWindowSession _session;
 
         public AdministrationJobsTests(CentralServerHostFixture host)
         {
-            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
-            var settings = Globals.ConsoleApplication.Settings;
-            settings.Host = "127.0.0.1";
-            settings.Port = host.Port;
-            settings.UserName = "admin";
-            using (var login = new LoginView(settings))
-            {
-                login.Controls.Find("Password", true).Single().Text = "admin";
-                login.LogIn();
-                _form = Program.CreateMainForm(login.Session);
-            }
-
-            _form.Show();
-            Application.DoEvents();
+            _session = new MainWindowSession(host.Port);
         }
 
-        public void Dispose()
-        {
-            Globals.CloseCurrentSession();
-            _form.Dispose();
-            Globals.Reset();
-        }
+        public void Dispose() => _session.Dispose();
 
-        private DevicesTableViewModel Devices => (DevicesTableViewModel)Find<DevicesTableView>(_form).ViewModel;
-
-        private static T Find<T>(Control parent) where T : Control =>
-            parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.Elapsed < TimeSpan.FromSeconds(10))
-                Application.DoEvents();
-            Assert.True(condition());
-        }
-
-        /// <summary>
-        /// Runs the action with each dialog it opens answered by <paramref name="answer"/> once the dialog is shown.
-        /// </summary>
-        private static void AnswerDialogs(Action action, Action<Form> answer)
-        {
-            Exception failure = null;
-            void OnShowing(object sender, DialogUtils.DialogShowingEventArgs e) => e.Form.Shown += (s, args) =>
-            {
-                try { answer(e.Form); }
-                catch (Exception ex) { failure = failure ?? ex; }
-                finally { if (e.Form.Visible) e.Form.Close(); }
-            };
-
-            DialogUtils.DialogShowing += OnShowing;
-            try { action(); }
-            finally { DialogUtils.DialogShowing -= OnShowing; }
-            if (failure != null)
-                throw failure;
-        }
+        private DevicesTableViewModel Devices => (DevicesTableViewModel)Find<DevicesTableView>(_session.Form).ViewModel;
 
         /// <summary>
         /// Clicks the button; the edited controls hand their values on first, as when the focus leaves them.
@@ -98,15 +45,14 @@ namespace Garvanex.Tests.Shell
 
         private DevicesTableItem Refreshed(string title)
         {
-            var refresh = Devices.RefreshAsync();
-            WaitFor(() => refresh.IsCompleted);
+            Wait(Devices.RefreshAsync());
             return Devices.Items.FirstOrDefault(x => x.Title == title);
         }
 
         /// <summary>
         /// Selects the row of the device in the table, as a click does.
         /// </summary>
-        private void Select(string title) => SelectRow(Find<DevicesTableView>(_form), Devices.Items.IndexOf(Refreshed(title)));
+        private void Select(string title) => SelectRow(Find<DevicesTableView>(_session.Form), Devices.Items.IndexOf(Refreshed(title)));
 
         private static void SelectRow(Control view, int index)
         {
@@ -201,7 +147,7 @@ namespace Garvanex.Tests.Shell
         [Fact]
         public void Typing_in_the_folder_search_narrows_the_tree()
         {
-            var folders = Find<FolderFilterView>(_form);
+            var folders = Find<FolderFilterView>(_session.Form);
             var tree = Find<TreeList>(folders);
             folders.Search("Entr");
 
@@ -235,7 +181,7 @@ namespace Garvanex.Tests.Shell
         [Fact]
         public void The_filter_buttons_count_the_rows_of_the_last_refresh()
         {
-            var view = Find<DevicesTableView>(_form);
+            var view = Find<DevicesTableView>(_session.Form);
             var deviceFilter = Devices.Filters.Single(x => x.ComposeText(1) == string.Format(Garvanex.Shell.Properties.Resources.DevicesTableViewModel_Filters_Device_Format, 1));
             WaitFor(() => deviceFilter.Text == deviceFilter.ComposeText(2));
             Application.DoEvents();

@@ -22,10 +22,8 @@ namespace Garvanex.Tests.Shell
 
         private static AuditJournalProblemsTableViewModel Refresh(MainWindowSession session)
         {
-            var table = (AuditJournalProblemsTableViewModel)MainWindowSession.FindControl<AuditJournalProblemsTableView>(session.Form).ViewModel;
-            var refresh = table.RefreshAsync();
-            MainWindowSession.WaitFor(() => refresh.IsCompleted);
-            Assert.True(refresh.Result);
+            var table = (AuditJournalProblemsTableViewModel)MainWindowSession.Find<AuditJournalProblemsTableView>(session.Form).ViewModel;
+            Assert.True(MainWindowSession.Wait(table.RefreshAsync()));
             return table;
         }
 
@@ -61,7 +59,7 @@ namespace Garvanex.Tests.Shell
 
             using (var session = new MainWindowSession(_host.Port))
             {
-                var table = (AuditJournalProblemsTableViewModel)MainWindowSession.FindControl<AuditJournalProblemsTableView>(session.Form).ViewModel;
+                var table = (AuditJournalProblemsTableViewModel)MainWindowSession.Find<AuditJournalProblemsTableView>(session.Form).ViewModel;
                 table.AuditJournalFilter.Events.Add((int)EventType.UserLogin);
                 table.AuditJournalFilter.OrderBy = AuditData.AuditRecordsOrder.TimeAsc;
                 table.AuditJournalFilter.RecordLimit = 2;

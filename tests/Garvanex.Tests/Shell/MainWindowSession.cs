@@ -1,37 +1,82 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
+using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.TableViews;
 
 namespace Garvanex.Tests.Shell
 {
     /// <summary>
     /// The client logged in to a central-server stand-in as admin, with its main window shown, as the program
-    /// starts it; disposing logs out.
+    /// starts it (or, without the window, the session only made current); disposing logs out.
     /// </summary>
     internal sealed class MainWindowSession : IDisposable
     {
-        private readonly LoginView _login;
+        private System.Action _endAnswers;
 
-        public MainWindowSession(int port)
+        public MainWindowSession(int port, bool mainWindow = true)
         {
             Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
             var settings = Globals.ConsoleApplication.Settings;
             settings.Host = "127.0.0.1";
             settings.Port = port;
             settings.UserName = "admin";
-            _login = new LoginView(settings);
-            _login.Controls.Find("Password", true).Single().Text = "admin";
-            _login.LogIn();
-            Form = Program.CreateMainForm(_login.Session);
+            using (var login = new LoginView(settings))
+            {
+                login.Controls.Find("Password", true).Single().Text = "admin";
+                login.LogIn();
+                if (!mainWindow)
+                {
+                    Globals.CurrentSession = login.Session;
+                    return;
+                }
+
+                Form = Program.CreateMainForm(login.Session);
+            }
+
             Form.Show();
             Application.DoEvents();
         }
 
         public Form Form { get; }
+
+        /// <summary>
+        /// Answers each dialog the client shows with <paramref name="answer"/> until the session ends.
+        /// </summary>
+        public void Answer(EventHandler<DialogUtils.DialogShowingEventArgs> answer)
+        {
+            DialogUtils.DialogShowing += answer;
+            _endAnswers += () => DialogUtils.DialogShowing -= answer;
+        }
+
+        /// <summary>
+        /// Runs the action with each dialog it opens answered by <paramref name="answer"/> once the dialog is shown,
+        /// as a user would; the dialog is closed after the answer if it is still open.
+        /// </summary>
+        public static void AnswerDialogs(System.Action action, Action<Form> answer)
+        {
+            Exception failure = null;
+            void OnShowing(object sender, DialogUtils.DialogShowingEventArgs e) => e.Form.Shown += (s, args) =>
+            {
+                try { answer(e.Form); }
+                catch (Exception ex) { failure = failure ?? ex; }
+                finally { if (e.Form.Visible) e.Form.Close(); }
+            };
+
+            DialogUtils.DialogShowing += OnShowing;
+            try { action(); }
+            finally { DialogUtils.DialogShowing -= OnShowing; }
+            if (failure != null)
+                throw failure;
+        }
 
         /// <summary>
         /// Runs the UI loop until the condition holds (at most 20 s).
@@ -48,26 +93,56 @@ namespace Garvanex.Tests.Shell
             }
         }
 
-        public static T FindControl<T>(Control parent) where T : Control
+        public static T Wait<T>(Task<T> task)
         {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T found)
-                    return found;
-                var inner = FindControl<T>(child);
-                if (inner != null)
-                    return inner;
-            }
+            WaitFor(() => task.IsCompleted);
+            return task.Result;
+        }
 
-            return null;
+        /// <summary>
+        /// The control and all controls inside it, each before its own children.
+        /// </summary>
+        public static IEnumerable<Control> All(Control control) =>
+            new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
+
+        public static T Find<T>(Control parent, Func<T, bool> predicate = null) where T : class =>
+            All(parent).OfType<T>().FirstOrDefault(x => predicate == null || predicate(x));
+
+        /// <summary>
+        /// Chooses the table in the navigation tree and waits until it has read the server.
+        /// </summary>
+        public TViewModel ShowTable<TViewModel>(ViewType viewType) where TViewModel : class, ITableViewModel
+        {
+            Globals.GetMainView().MainViewModel.NavigationViewType = viewType;
+            var viewModel = (TViewModel)Find<IView>(Form, x => x.ViewModel is TViewModel).ViewModel;
+            Wait(viewModel.RefreshAsync());
+            return viewModel;
+        }
+
+        /// <summary>
+        /// The object's dialog shown in the form with the object loaded, as editing it from its table opens it
+        /// (the view its kind registers unless one is given); with no object, a new one made before it is shown.
+        /// </summary>
+        public static TView ShowDialog<TView>(Form form, CentralServer.ICSObject csObject, TView view = null) where TView : Control, IView
+        {
+            view = view ?? (TView)Activator.CreateInstance(Garvanex.Shell.Data.ServerModelHelpers.GetCsObjectInfo(csObject.GetType()).GetEditViewType(csObject));
+            var editor = ((ICsObjectEditorProvider)view.ViewModel).CsObjectEditor;
+            if (csObject == null)
+                editor.CreateObject();
+            else
+                editor.LoadObject(csObject);
+            form.Controls.Add(view);
+            form.Show();
+            Application.DoEvents();
+            return view;
         }
 
         public void Dispose()
         {
+            _endAnswers?.Invoke();
             Globals.CloseCurrentSession();
-            Form.Dispose();
+            Form?.Dispose();
             Globals.Reset();
-            _login.Dispose();
         }
     }
 }

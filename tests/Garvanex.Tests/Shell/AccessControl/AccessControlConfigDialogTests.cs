@@ -1,11 +1,7 @@
-using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Shell;
-using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItems;
@@ -32,38 +28,23 @@ namespace Garvanex.Tests.Shell.AccessControl
             _host = host;
         }
 
-        private static void WaitFor(Func<bool> condition)
-        {
-            var stopwatch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(stopwatch.Elapsed < TimeSpan.FromSeconds(20), "timed out");
-                Application.DoEvents();
-            }
-        }
-
         [Fact]
         public void The_dialog_lists_the_seed_doors_and_definitions_and_saves_a_changed_action()
         {
-            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var config = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.AccessControlConfig>(18000, DatabaseType.Config);
-                var viewType = ServerModelHelpers.GetCsObjectInfo(config.GetType()).GetEditViewType(config);
                 using (var form = new Form())
-                using (var view = (AccessControlConfigView)Activator.CreateInstance(viewType))
+                using (var view = MainWindowSession.ShowDialog<AccessControlConfigView>(form, config))
                 {
                     var dialog = (AccessControlConfigViewModel)view.ViewModel;
-                    dialog.CsObjectEditor.LoadObject(config);
-                    form.Controls.Add(view);
-                    form.Show();
 
                     var items = dialog.GetViewModel<AccessControlItemsPageViewModel>(PageViewType.AccessControlItems);
-                    WaitFor(() => items.ItemsTable.Items.OfType<ItemsPageItem.SecurityConfigItem>().Count() == 2);
+                    MainWindowSession.WaitFor(() => items.ItemsTable.Items.OfType<ItemsPageItem.SecurityConfigItem>().Count() == 2);
                     Assert.Equal(new[] { "Loading dock", "Main entrance" }, items.ItemsTable.Items.OfType<ItemsPageItem.SecurityConfigItem>().Select(x => x.Resource.Title).OrderBy(x => x));
 
                     var definitions = dialog.GetViewModel<DefinitionsPageViewModel>(PageViewType.AccessControlDefinitions);
-                    WaitFor(() => definitions.IsDataLoaded);
+                    MainWindowSession.WaitFor(() => definitions.IsDataLoaded);
                     Assert.Null(definitions.Warning);
                     var lockAction = definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>().Single(x => x.Action.Token == "lock");
                     Assert.Equal(ItemStatus.New, lockAction.ItemStatus);
@@ -72,7 +53,7 @@ namespace Garvanex.Tests.Shell.AccessControl
                     Assert.True(dialog.PageViewModelInfos[PageViewType.AccessControlGallaherActions].IsVisible);
                     var actions = dialog.GetViewModel<ActionsPageViewModel>(PageViewType.AccessControlGallaherActions);
                     actions.Activate();
-                    WaitFor(() => actions.IsConfigurationReceived);
+                    MainWindowSession.WaitFor(() => actions.IsConfigurationReceived);
                     Assert.Equal(new[] { "Lock", "Unlock" }, actions.Table.Items.Select(x => x.Title).OrderBy(x => x));
 
                     definitions.ItemsTable.Current = definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>().Single(x => x.Action.Token == "unlock");
@@ -87,26 +68,17 @@ namespace Garvanex.Tests.Shell.AccessControl
                 Assert.Equal(new[] { "lock", "unlock" }, saved.Actions.Select(x => x.Token).OrderBy(x => x));
                 Assert.Equal("5", saved.ParameterValues.Single().Value);
             }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
-            }
         }
+
         [Fact]
         public void A_new_configuration_is_created_and_its_definitions_page_tells_that_none_were_received()
         {
-            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 using (var form = new Form())
-                using (var view = new AccessControlConfigView())
+                using (var view = MainWindowSession.ShowDialog(form, null, new AccessControlConfigView()))
                 {
                     var dialog = (AccessControlConfigViewModel)view.ViewModel;
-                    dialog.CsObjectEditor.CreateObject();
-                    form.Controls.Add(view);
-                    form.Show();
-                    Application.DoEvents();
 
                     var details = dialog.GetViewModel<AccessControlConfigDetailViewModel>(PageViewType.Details);
                     details.Title = "Warehouse";
@@ -116,7 +88,7 @@ namespace Garvanex.Tests.Shell.AccessControl
                     Assert.True(dialog.ApplyChanges(true));
 
                     var definitions = dialog.GetViewModel<DefinitionsPageViewModel>(PageViewType.AccessControlDefinitions);
-                    WaitFor(() => definitions.Warning != null);
+                    MainWindowSession.WaitFor(() => definitions.Warning != null);
                     Assert.False(definitions.IsDataLoaded);
                     Assert.Empty(definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>());
                     dialog.Close(false);
@@ -126,11 +98,6 @@ namespace Garvanex.Tests.Shell.AccessControl
                 var created = Globals.CurrentSession.DataReader.GetData<CentralServer.AccessControlConfig>().Values.Single(x => x.Title == "Warehouse");
                 Assert.Equal(1, created.ParentId);
                 Assert.Contains("integriti.local", created.Configuration);
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

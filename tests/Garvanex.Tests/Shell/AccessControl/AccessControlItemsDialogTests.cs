@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItemsSync;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItemsSync.Editors.AccessControlItemEditor;
@@ -26,8 +25,7 @@ namespace Garvanex.Tests.Shell.AccessControl
         [Fact]
         public void A_title_typed_for_a_door_is_written_on_ok()
         {
-            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var request = new ObjectRequest();
                 request.Add(CSObjectTypes.DoorConfig);
@@ -55,11 +53,6 @@ namespace Garvanex.Tests.Shell.AccessControl
 
                 var saved = Globals.CurrentSession.DataManager.GetObjects(request).GetCsObjects<CentralServer.DoorConfig>().Where(x => x.AccessControlId == 18000).OrderBy(x => x.Id);
                 Assert.Equal(new[] { "Main entrance", "Dock gate" }, saved.Select(x => x.Title));
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

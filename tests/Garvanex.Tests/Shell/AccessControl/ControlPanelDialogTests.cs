@@ -1,11 +1,7 @@
-using System;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Shell;
-using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.ControlPanel;
 using Garvanex.Tests.Data;
@@ -29,29 +25,20 @@ namespace Garvanex.Tests.Shell.AccessControl
         [Fact]
         public void An_item_added_from_the_core_is_saved_with_the_panel()
         {
-            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var panel = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.ControlPanel>(18010, DatabaseType.Single);
-                var viewType = ServerModelHelpers.GetCsObjectInfo(panel.GetType()).GetEditViewType(panel);
                 using (var form = new Form())
-                using (var view = (ControlPanelView)Activator.CreateInstance(viewType))
+                using (var view = MainWindowSession.ShowDialog<ControlPanelView>(form, panel))
                 {
                     var dialog = (ControlPanelViewModel)view.ViewModel;
-                    dialog.CsObjectEditor.LoadObject(panel);
-                    form.Controls.Add(view);
-                    form.Show();
-                    Application.DoEvents();
 
                     var items = dialog.GetViewModel<ControlPanelItemsPageViewModel2>(PageViewType.ControlPanelItems2);
                     Assert.Equal(new[] { "Main entrance" }, items.ControlPanelControlViewModel.GetData().Items.Select(x => x.Title));
                     Assert.False(dialog.IsChanged);
 
-                    var offered = dialog.GetControlPanelItemsAsync();
-                    var stopwatch = Stopwatch.StartNew();
-                    while (!offered.IsCompleted && stopwatch.Elapsed < TimeSpan.FromSeconds(20))
-                        Application.DoEvents();
-                    items.ControlPanelControlViewModel.AddItems(offered.Result.Values.Where(x => x.Title == "Loading dock"));
+                    var offered = MainWindowSession.Wait(dialog.GetControlPanelItemsAsync());
+                    items.ControlPanelControlViewModel.AddItems(offered.Values.Where(x => x.Title == "Loading dock"));
                     Assert.True(items.IsConfigurationChanged);
                     Assert.True(dialog.ApplyChanges(false));
                     dialog.Close(false);
@@ -62,11 +49,6 @@ namespace Garvanex.Tests.Shell.AccessControl
                 Assert.Equal(new[] { "Main entrance", "Loading dock" }, saved.Select(x => x.Title));
                 Assert.Equal(18002, saved[1].ItemId);
                 Assert.Equal(ControlPanels.Managed.ItemType.Door, saved[1].Type);
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

@@ -1,9 +1,6 @@
-using System;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Shell;
-using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.DetailViews.OpcClientConfig;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -26,19 +23,13 @@ namespace Garvanex.Tests.Shell.AccessControl
         [Fact]
         public void A_changed_host_and_password_are_saved_and_an_empty_prog_id_is_refused()
         {
-            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var config = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.OpcClientConfig>(18020, DatabaseType.Config);
-                var viewType = ServerModelHelpers.GetCsObjectInfo(config.GetType()).GetEditViewType(config);
                 using (var form = new Form())
-                using (var view = (OpcClientConfigView)Activator.CreateInstance(viewType))
+                using (var view = MainWindowSession.ShowDialog<OpcClientConfigView>(form, config))
                 {
                     var dialog = (OpcClientConfigViewModel)view.ViewModel;
-                    dialog.CsObjectEditor.LoadObject(config);
-                    form.Controls.Add(view);
-                    form.Show();
-                    Application.DoEvents();
                     Assert.Equal("127.0.0.1", ((Garvanex.Controls.UserControls.GarvanexTextBox)form.Controls.Find("_host", true)[0]).Edit.EditValue);
                     Assert.False(dialog.SelectServerIdCommand.CanExecute(null));
 
@@ -58,11 +49,6 @@ namespace Garvanex.Tests.Shell.AccessControl
                 Assert.Equal("Simulation.OpcServer.2", saved.ProgId);
                 Assert.True(saved.IsPasswordSet);
                 Assert.Equal(1, saved.ServerId);
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.D2D.VideoOverlay;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.Common;
@@ -11,6 +10,7 @@ using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using Garvanex.Tests.Data;
 using Xunit;
+using static Garvanex.Tests.Shell.MainWindowSession;
 
 namespace Garvanex.Tests.Shell.Channels
 {
@@ -26,11 +26,6 @@ namespace Garvanex.Tests.Shell.Channels
             _host = host;
         }
 
-        private static T Find<T>(Control parent) where T : Control
-        {
-            return parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<T>).FirstOrDefault(x => x != null);
-        }
-
         private static DeviceChannel ReadChannel(string title)
         {
             Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.DeviceChannel });
@@ -40,33 +35,26 @@ namespace Garvanex.Tests.Shell.Channels
         [Fact]
         public void The_details_page_picks_a_storage_of_the_channels_server_and_a_changed_title_is_saved()
         {
-            var main = ChannelsTableTests.OpenMainWindow(_host.Port);
-            string[] offered = null;
-            // The picker is answered once it is shown, as a user does.
-            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) => e.Form.Shown += (sender, args) =>
-            {
-                var picker = (EditableCsObjectSelectorViewModel<ServerStorage>)Find<ServerStorageSelectorView>(e.Form).ViewModel;
-                offered = picker.Items.Select(x => x.Title).ToArray();
-                picker.Current = picker.Items.First();
-                picker.OkCommand.Execute(null);
-            };
-            try
+            using (new MainWindowSession(_host.Port))
             {
                 using (var dialog = new Form())
-                using (var view = new ChannelView())
+                using (var view = ShowDialog(dialog, ReadChannel("Parking east"), new ChannelView()))
                 {
                     var channelViewModel = (ChannelViewModel)view.ViewModel;
-                    channelViewModel.CsObjectEditor.LoadObject(ReadChannel("Parking east"));
-                    dialog.Controls.Add(view);
-                    dialog.Show();
-                    ChannelsTableTests.WaitFor(() => view.IsBound);
+                    WaitFor(() => view.IsBound);
 
                     Assert.True(channelViewModel.PageViewModelInfos.ContainsKey(PageViewType.ChannelDataSourceConfiguration));
                     Assert.True(channelViewModel.PageViewModelInfos.ContainsKey(PageViewType.ChannelVcaConfiguration));
                     var details = (ChannelDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.Details].ViewModel;
-                    DialogUtils.DialogShowing += answer;
-                    details.SelectSubstreamStorageCommand.Execute(null);
-                    DialogUtils.DialogShowing -= answer;
+                    string[] offered = null;
+                    // The picker is answered once it is shown, as a user does.
+                    AnswerDialogs(() => details.SelectSubstreamStorageCommand.Execute(null), form =>
+                    {
+                        var picker = (EditableCsObjectSelectorViewModel<ServerStorage>)Find<ServerStorageSelectorView>(form).ViewModel;
+                        offered = picker.Items.Select(x => x.Title).ToArray();
+                        picker.Current = picker.Items.First();
+                        picker.OkCommand.Execute(null);
+                    });
 
                     Assert.Equal(new[] { "Main storage" }, offered);
                     Assert.Equal(5, details.SubstreamStorageId);
@@ -77,28 +65,20 @@ namespace Garvanex.Tests.Shell.Channels
                 var stored = ReadChannel("Parking east gate");
                 Assert.Equal(5, stored.SubStreamStorageId);
             }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-                Globals.CloseCurrentSession();
-                main.Dispose();
-                Globals.Reset();
-            }
         }
 
         [Fact]
         public void The_data_source_page_opens_the_data_overlay_with_the_channels_overlay()
         {
-            var main = ChannelsTableTests.OpenMainWindow(_host.Port);
             DataOverlayViewModel overlay = null;
             EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
             {
                 e.Cancel = true;
                 overlay = ((DataOverlayDialogViewModel)Find<DataOverlayView>(e.Form).ViewModel).ViewModel;
             };
-            DialogUtils.DialogShowing += answer;
-            try
+            using (var session = new MainWindowSession(_host.Port))
             {
+                session.Answer(answer);
                 var page = new DataSourceConfigurationViewModel();
                 page.Load(ReadChannel("Gate camera 1"), null);
 
@@ -110,13 +90,6 @@ namespace Garvanex.Tests.Shell.Channels
                 Assert.Equal(defaults.LineCount, text.LineCount);
                 Assert.False(overlay.IsChanged);
                 Assert.Null(page.DataOverlayViewModel);
-            }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-                Globals.CloseCurrentSession();
-                main.Dispose();
-                Globals.Reset();
             }
         }
     }

@@ -1,19 +1,17 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.BulkEdit.Channel;
 using Garvanex.Shell.Views.BulkEdit.MultipleChannel;
-using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Channels;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
 using Xunit;
+using static Garvanex.Tests.Shell.MainWindowSession;
 
 namespace Garvanex.Tests.Shell.Channels
 {
@@ -30,52 +28,17 @@ namespace Garvanex.Tests.Shell.Channels
             _host = host;
         }
 
-        internal static Form OpenMainWindow(int port)
-        {
-            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-channel-tests-" + Guid.NewGuid().ToString("N")));
-            var settings = Globals.ConsoleApplication.Settings;
-            settings.Host = "127.0.0.1";
-            settings.Port = port;
-            settings.UserName = "admin";
-            using (var login = new LoginView(settings))
-            {
-                login.Controls.Find("Password", true).Single().Text = "admin";
-                login.LogIn();
-                var form = Program.CreateMainForm(login.Session);
-                form.Show();
-                Application.DoEvents();
-                return form;
-            }
-        }
-
-        internal static void WaitFor(Func<bool> condition)
-        {
-            var until = DateTime.Now.AddSeconds(10);
-            while (!condition() && DateTime.Now < until)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-        }
-
-        private static TView Find<TView>(Control parent) where TView : Control
-        {
-            return parent.Controls.OfType<TView>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(Find<TView>).FirstOrDefault(x => x != null);
-        }
-
         private static string[] Titles(ChannelsTableViewModel channels) => channels.Items.Select(x => x.Title).OrderBy(x => x).ToArray();
 
         [Fact]
         public void Navigate_to_channels_lists_the_selected_devices_channels_and_the_navigation_tree_lists_all()
         {
-            var form = OpenMainWindow(_host.Port);
-            try
+            using (var session = new MainWindowSession(_host.Port))
             {
                 var mainViewModel = Globals.GetMainView().MainViewModel;
-                var devices = (DevicesTableViewModel)Find<DevicesTableView>(form).ViewModel;
-                var channels = (ChannelsTableViewModel)Find<ChannelsTableView>(form).ViewModel;
-                var refresh = devices.RefreshAsync();
-                WaitFor(() => refresh.IsCompleted);
+                var devices = (DevicesTableViewModel)Find<DevicesTableView>(session.Form).ViewModel;
+                var channels = (ChannelsTableViewModel)Find<ChannelsTableView>(session.Form).ViewModel;
+                Wait(devices.RefreshAsync());
                 devices.SetSelectedItems(devices.Items.Where(x => x.Title == "Gate camera").ToList());
 
                 devices.Actions.Single(x => x.ActionType == UserActionType.Navigation).Execute(null);
@@ -91,18 +54,11 @@ namespace Garvanex.Tests.Shell.Channels
                 WaitFor(() => channels.Items.Count == 3);
                 Assert.Equal(new[] { "Gate camera 1", "Parking east", "Parking west" }, Titles(channels));
             }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                form.Dispose();
-                Globals.Reset();
-            }
         }
 
         [Fact]
         public void The_bulk_editor_opened_for_two_channels_writes_a_changed_value_into_both_and_no_other()
         {
-            var form = OpenMainWindow(_host.Port);
             MultipleChannelViewModel editor = null;
             EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
             {
@@ -112,13 +68,12 @@ namespace Garvanex.Tests.Shell.Channels
                 details.VideoLostTime.Value = 45;
                 editor.OkCommand.Execute(null);
             };
-            DialogUtils.DialogShowing += answer;
-            try
+            using (var session = new MainWindowSession(_host.Port))
             {
-                var table = Find<ChannelsTableView>(form);
+                session.Answer(answer);
+                var table = Find<ChannelsTableView>(session.Form);
                 var channels = (ChannelsTableViewModel)table.ViewModel;
-                var refresh = channels.RefreshAsync();
-                WaitFor(() => refresh.IsCompleted);
+                Wait(channels.RefreshAsync());
                 // The rows are chosen in the grid, as a user does.
                 var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(table).MainView;
                 grid.ClearSelection();
@@ -135,13 +90,6 @@ namespace Garvanex.Tests.Shell.Channels
                 Assert.Equal(45, stored["Parking east"]);
                 Assert.Equal(45, stored["Parking west"]);
                 Assert.NotEqual(45, stored["Gate camera 1"]);
-            }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-                Globals.CloseCurrentSession();
-                form.Dispose();
-                Globals.Reset();
             }
         }
     }

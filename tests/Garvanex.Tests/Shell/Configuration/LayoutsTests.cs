@@ -24,11 +24,11 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void The_layout_template_of_the_table_saves_a_changed_title()
         {
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             {
                 var template = client.ShowTable<LayoutsTableViewModel>(ViewType.Layouts).Items.Single();
                 using (var form = new Form())
-                using (var view = ClientSession.ShowDialog<LayoutTemplateView>(form, template.CsObject))
+                using (var view = MainWindowSession.ShowDialog<LayoutTemplateView>(form, template.CsObject))
                 {
                     var viewModel = (LayoutTemplateViewModel)view.ViewModel;
                     var details = viewModel.GetViewModel<LayoutTemplateDetailViewModel>(PageViewType.Details);

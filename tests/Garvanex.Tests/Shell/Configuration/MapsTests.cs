@@ -28,7 +28,7 @@ namespace Garvanex.Tests.Shell.Configuration
             _host = host;
         }
 
-        private static MapsTableItem ShowMaps(ClientSession client, string title)
+        private static MapsTableItem ShowMaps(MainWindowSession client, string title)
         {
             var maps = client.ShowTable<MapsTableViewModel>(ViewType.Maps);
             Assert.Equal(new[] { "City overview", "Ground floor" }, maps.Items.Select(x => x.Title).Where(x => x != "Harbour"));
@@ -38,9 +38,9 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void A_channel_placed_on_the_image_map_over_its_background_is_there_after_a_new_login()
         {
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             using (var form = new Form())
-            using (var view = ClientSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
+            using (var view = MainWindowSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
             {
                 var viewModel = (MapViewModel)view.ViewModel;
                 Assert.True(viewModel.PageViewModelInfos[PageViewType.MapMarking].IsVisible);
@@ -50,14 +50,14 @@ namespace Garvanex.Tests.Shell.Configuration
                 Assert.Equal(new System.Windows.Size(640, 480), ((ImageMapData)page.MapData).Background.Size);
 
                 var camera = page.CreateItem(MapItemType.Camera, 1021);
-                ClientSession.Find<MapMarkingDetailView>(view).Controller.AddItem(camera, new Point(20, 20));
+                MainWindowSession.Find<MapMarkingDetailView>(view).Controller.AddItem(camera, new Point(20, 20));
                 viewModel.OkCommand.Execute(null);
                 Assert.True(viewModel.Result.IsApplied);
             }
 
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             using (var form = new Form())
-            using (var view = ClientSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
+            using (var view = MainWindowSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
             {
                 var page = ((MapViewModel)view.ViewModel).GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
                 var camera = page.MapData.Items.OfType<GarvanexCamera>().Single();
@@ -68,16 +68,12 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void A_new_geo_map_is_saved_with_the_title_of_its_details_page()
         {
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             {
                 using (var form = new Form())
-                using (var view = new GeoMapView())
+                using (var view = MainWindowSession.ShowDialog(form, null, new GeoMapView()))
                 {
                     var viewModel = (GeoMapViewModel)view.ViewModel;
-                    viewModel.CsObjectEditor.CreateObject();
-                    form.Controls.Add(view);
-                    form.Show();
-                    Application.DoEvents();
                     viewModel.GetViewModel<DefaultDetailPageViewModel<CentralServer.GeoMap>>(PageViewType.Details).Title = "Harbour";
                     viewModel.OkCommand.Execute(null);
                 }
@@ -89,16 +85,16 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void The_geo_map_marking_page_opens_on_a_client_geo_scene_left_unchanged()
         {
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             using (var form = new Form())
-            using (var view = ClientSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
+            using (var view = MainWindowSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
             {
                 var viewModel = (GeoMapViewModel)view.ViewModel;
                 viewModel.ActiveViewType = PageViewType.GeoMapMarking;
                 Application.DoEvents();
                 var page = viewModel.GetViewModel<GeoMapMarkingDetailViewModel>(PageViewType.GeoMapMarking);
                 Assert.IsType<ClientGeoMapData>(page.MapData);
-                Assert.Same(page.MapData, ClientSession.Find<GeoMapMarkingDetailView>(view).Controller.GetData());
+                Assert.Same(page.MapData, MainWindowSession.Find<GeoMapMarkingDetailView>(view).Controller.GetData());
                 Assert.False(page.IsChanged);
             }
         }

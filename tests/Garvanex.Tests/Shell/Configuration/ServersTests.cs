@@ -24,13 +24,13 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void The_servers_table_lists_the_seed_server_whose_dialog_loads_every_server_page()
         {
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             {
                 var item = client.ShowTable<ServersTableViewModel>(ViewType.Servers).Items.Single();
                 Assert.Equal(("Central server", "127.0.0.1"), (item.Title, item.Host));
 
                 using (var form = new Form())
-                using (var view = ClientSession.ShowDialog<ServerView>(form, item.CsObject))
+                using (var view = MainWindowSession.ShowDialog<ServerView>(form, item.CsObject))
                 {
                     var pages = ((ServerViewModel)view.ViewModel).PageViewModelInfos.Values;
                     Assert.Contains(pages, x => x.PageViewType == PageViewType.Storage);

@@ -31,7 +31,7 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void The_users_table_lists_the_users_and_groups()
         {
-            using (var client = new ClientSession(_host))
+            using (var client = new MainWindowSession(_host.Port))
             {
                 var viewModel = client.ShowTable<UsersTableViewModel>(ViewType.Users);
                 // Users come before groups; a user another test of this class adds may stand among them.
@@ -43,18 +43,12 @@ namespace Garvanex.Tests.Shell.Configuration
         [Fact]
         public void A_new_user_saved_with_a_permission_and_an_administration_right_logs_in_with_them_and_its_permission_changes()
         {
-            Globals.CurrentSession = new Session(GarvanexConnection.CreateConnection(_host.Args("admin", "admin")));
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 using (var form = new Form())
-                using (var view = (UserView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.User)).DefaultViewType))
+                using (var view = MainWindowSession.ShowDialog(form, null, (UserView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.User)).DefaultViewType)))
                 {
                     var viewModel = (UserViewModel)view.ViewModel;
-                    viewModel.CsObjectEditor.CreateObject();
-                    form.Controls.Add(view);
-                    form.Show();
-                    Application.DoEvents();
-
                     var details = viewModel.UserDetailViewModel;
                     details.Title = details.LoginName = "nina";
                     details.Password = details.Password2 = "nina1";
@@ -77,13 +71,9 @@ namespace Garvanex.Tests.Shell.Configuration
 
                 // Reopened, the user's dialog shows the stored verb; swapping it for another changes the one record.
                 using (var form = new Form())
-                using (var view = new UserView())
+                using (var view = MainWindowSession.ShowDialog(form, Globals.CurrentSession.DataReader.GetData<CentralServer.User>().Values.Single(x => x.Id == userId), new UserView()))
                 {
                     var viewModel = (UserViewModel)view.ViewModel;
-                    viewModel.CsObjectEditor.LoadObject(Globals.CurrentSession.DataReader.GetData<CentralServer.User>().Values.Single(x => x.Id == userId));
-                    form.Controls.Add(view);
-                    form.Show();
-                    Application.DoEvents();
                     var resources = viewModel.GetViewModel<UserResourcesViewModel>(PageViewType.UserResources);
                     resources.SelectedResource = resources.Resources.Single(x => x.Title == "Gate camera");
                     Assert.True(resources.PermissionGridItems.Single(x => x.Permission == UserPermissions.View).IsSelected);
@@ -94,10 +84,6 @@ namespace Garvanex.Tests.Shell.Configuration
 
                 var permission = Globals.CurrentSession.DataReader.GetData<Permission>().Values.Single(x => x.RecipientId == userId);
                 Assert.Equal((1020, UserPermissions.Playback), (permission.ResourceId, permission.Permissions));
-            }
-            finally
-            {
-                Globals.Reset();
             }
         }
     }

@@ -6,9 +6,7 @@ using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
-using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.TableViews.Configuration.DataSources;
-using Garvanex.Shell.Views.TableViews.Configuration.DataSources.ImportExport;
 using Garvanex.Tests.Data;
 using Xunit;
 
@@ -25,33 +23,6 @@ namespace Garvanex.Tests.Shell.DataSources
         public DataSourcesTableTests(CentralServerHostFixture host)
         {
             _host = host;
-            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
-            var settings = Globals.ConsoleApplication.Settings;
-            settings.Host = "127.0.0.1";
-            settings.Port = _host.Port;
-            settings.UserName = "admin";
-        }
-
-        private static T FindControl<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T found)
-                    return found;
-                var inner = FindControl<T>(child);
-                if (inner != null)
-                    return inner;
-            }
-
-            return null;
-        }
-
-        private static void Refresh(DataSourcesTableViewModel viewModel)
-        {
-            var refresh = viewModel.RefreshAsync();
-            while (!refresh.IsCompleted)
-                Application.DoEvents();
-            Assert.True(refresh.Result);
         }
 
         /// <summary>
@@ -63,7 +34,7 @@ namespace Garvanex.Tests.Shell.DataSources
             timer.Tick += (s, e) =>
             {
                 var form = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Assembly == typeof(Form).Assembly && x.GetType() != typeof(Form) && x.Visible);
-                var name = form?.Controls.Cast<Control>().SelectMany(Flatten).OfType<ComboBox>().FirstOrDefault(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown);
+                var name = form?.Controls.Cast<Control>().SelectMany(MainWindowSession.All).OfType<ComboBox>().FirstOrDefault(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown);
                 if (name == null)
                     return;
                 timer.Stop();
@@ -72,11 +43,6 @@ namespace Garvanex.Tests.Shell.DataSources
             };
             timer.Start();
             return timer;
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Flatten(Control control)
-        {
-            return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(Flatten));
         }
 
         [Fact]
@@ -92,24 +58,19 @@ namespace Garvanex.Tests.Shell.DataSources
                     e.Form.DialogResult = DialogResult.OK;
                 }
             };
-            using (var login = new LoginView(Globals.ConsoleApplication.Settings))
+            using (var session = new MainWindowSession(_host.Port))
             {
-                login.Controls.Find("Password", true).Single().Text = "admin";
-                login.LogIn();
-                var form = Program.CreateMainForm(login.Session);
-                DialogUtils.DialogShowing += answer;
+                session.Answer(answer);
                 try
                 {
-                    form.Show();
-                    Application.DoEvents();
                     var main = Globals.GetMainView().MainViewModel;
                     Assert.True(main.NavBarItems.ContainsKey(ViewType.DataSources));
                     main.NavigationViewType = ViewType.DataSources;
                     Application.DoEvents();
-                    var viewModel = (DataSourcesTableViewModel)FindControl<DataSourcesTableView>(form).ViewModel;
+                    var viewModel = (DataSourcesTableViewModel)MainWindowSession.Find<DataSourcesTableView>(session.Form).ViewModel;
                     Assert.False(viewModel.IsEnabled);
                     viewModel.IsEnabled = true;
-                    Refresh(viewModel);
+                    Assert.True(MainWindowSession.Wait(viewModel.RefreshAsync()));
 
                     viewModel.SetSelectedItems(viewModel.Items.Where(x => x.Title == "POS receipts").ToList());
                     using (AnswerFileDialog(path))
@@ -120,11 +81,7 @@ namespace Garvanex.Tests.Shell.DataSources
 
                     using (AnswerFileDialog(path))
                         viewModel.Actions.Single(x => x.Text == "Import").Execute(null);
-                    for (var i = 0; i < 100 && !viewModel.Items.Any(x => x.Title == "POS receipts (2)"); i++)
-                    {
-                        System.Threading.Thread.Sleep(50);
-                        Application.DoEvents();
-                    }
+                    MainWindowSession.WaitFor(() => viewModel.Items.Any(x => x.Title == "POS receipts (2)"));
 
                     var profile = (DataSourceProfile)viewModel.Items.Single(x => x.Title == "POS receipts (2)").Resource;
                     var database = (TimeSeriesDatabase)viewModel.Items.Single(x => x.Title == "POS history (2)").Resource;
@@ -135,11 +92,7 @@ namespace Garvanex.Tests.Shell.DataSources
                 }
                 finally
                 {
-                    DialogUtils.DialogShowing -= answer;
                     File.Delete(path);
-                    Globals.CloseCurrentSession();
-                    form.Dispose();
-                    Globals.Reset();
                 }
             }
         }

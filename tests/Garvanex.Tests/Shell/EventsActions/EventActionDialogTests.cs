@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Controls;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
-using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Action;
 using Garvanex.Shell.Views.DetailViews.Event;
@@ -46,21 +43,6 @@ namespace Garvanex.Tests.Shell.EventsActions
             _host = host;
         }
 
-        internal static void LogIn(CentralServerHostFixture host)
-        {
-            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-events-tests-" + Guid.NewGuid().ToString("N")));
-            var settings = Globals.ConsoleApplication.Settings;
-            settings.Host = "127.0.0.1";
-            settings.Port = host.Port;
-            settings.UserName = "admin";
-            using (var login = new LoginView(settings))
-            {
-                login.Controls.Find("Password", true).Single().Text = "admin";
-                login.LogIn();
-                Globals.CurrentSession = login.Session;
-            }
-        }
-
         /// <summary>
         /// Walks every type of the dialog (and one type no page knows): the page shown is the
         /// registered one, bound to its view model; each type but none is filled and, when its page
@@ -79,7 +61,7 @@ namespace Garvanex.Tests.Shell.EventsActions
             EventHandler<DialogUtils.DialogShowingEventArgs> refuse = (s, e) =>
             {
                 e.Cancel = true;
-                var selector = FindAll<OpcClientEventVariableSelectorView>(e.Form).FirstOrDefault();
+                var selector = MainWindowSession.Find<OpcClientEventVariableSelectorView>(e.Form);
                 if (selector == null)
                 {
                     dialogs.Add(e.Form.Text);
@@ -143,22 +125,10 @@ namespace Garvanex.Tests.Shell.EventsActions
             return (unsaved, Globals.CurrentSession.DataReader.GetCache<TResource>().Values.ToList());
         }
 
-        private static IEnumerable<T> FindAll<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T found)
-                    yield return found;
-                foreach (var inner in FindAll<T>(child))
-                    yield return inner;
-            }
-        }
-
         [Fact]
         public void Every_action_type_opens_its_page_and_is_saved_with_its_type()
         {
-            LogIn(_host);
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var view = new TestActionView();
                 var viewModel = (ActionViewModel)view.ViewModel;
@@ -187,18 +157,12 @@ namespace Garvanex.Tests.Shell.EventsActions
                 Assert.Equal(Enum.GetValues(typeof(ActionTypes)).Cast<ActionTypes>().Except(new[] { ActionTypes.None, ActionTypes.AccessControl }).OrderBy(x => x),
                     stored.Select(x => x.ActionType).Distinct().OrderBy(x => x));
             }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
-            }
         }
 
         [Fact]
         public void Every_event_type_opens_its_page_and_is_saved_with_its_type()
         {
-            LogIn(_host);
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var view = new TestEventView();
                 var viewModel = (EventViewModel)view.ViewModel;
@@ -219,11 +183,6 @@ namespace Garvanex.Tests.Shell.EventsActions
                 Assert.Empty(unsaved);
                 Assert.Equal(Enum.GetValues(typeof(EventTypes)).Cast<EventTypes>().Where(x => x != EventTypes.None).OrderBy(x => x),
                     stored.Select(x => x.EventType).Distinct().OrderBy(x => x));
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

@@ -24,8 +24,7 @@ namespace Garvanex.Tests.Shell.EventsActions
         [Fact]
         public void The_ranges_of_a_new_schedule_are_stored_as_its_items()
         {
-            EventActionDialogTests.LogIn(_host);
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 using var view = new EventScheduleView();
                 var viewModel = (EventScheduleViewModel)view.ViewModel;
@@ -39,11 +38,6 @@ namespace Garvanex.Tests.Shell.EventsActions
                 var id = viewModel.CsObject.Id;
                 Assert.Equal("Night shift", Globals.CurrentSession.DataReader.GetData<CentralServer.EventSchedule>().Values.Single(x => x.Id == id).Title);
                 Assert.Equal(new[] { 79200, 165600 }, Globals.CurrentSession.DataReader.GetData<EventScheduleItem>().Values.Where(x => x.ResourceId == id).Select(x => x.TimeFrom).OrderBy(x => x));
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

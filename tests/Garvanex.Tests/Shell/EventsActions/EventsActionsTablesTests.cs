@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Windows.Forms;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.MainView;
@@ -26,8 +24,7 @@ namespace Garvanex.Tests.Shell.EventsActions
         [Fact]
         public void The_tables_are_in_the_hidden_category_and_the_events_table_lists_the_stored_events()
         {
-            EventActionDialogTests.LogIn(_host);
-            try
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
                 var main = new MainViewModel();
                 var group = main.NavBarGroups[CategoryType.EventsActions];
@@ -36,16 +33,8 @@ namespace Garvanex.Tests.Shell.EventsActions
                     x => Assert.Same(group, main.NavBarItems[x].Group));
 
                 var table = new EventsTableViewModel();
-                var refresh = table.RefreshAsync();
-                while (!refresh.IsCompleted)
-                    Application.DoEvents();
-                Assert.True(refresh.Result);
+                Assert.True(MainWindowSession.Wait(table.RefreshAsync()));
                 Assert.Contains(table.Items, x => x.Title == "Gate camera plate alarm" && x.EventType == CentralServer.EventTypes.ExternalService && x.SourceId == 1021);
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

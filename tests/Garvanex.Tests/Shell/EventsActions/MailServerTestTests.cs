@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
@@ -28,12 +27,11 @@ namespace Garvanex.Tests.Shell.EventsActions
         [Fact]
         public void The_test_of_a_mail_server_without_a_host_reports_the_servers_refusal()
         {
-            EventActionDialogTests.LogIn(_host);
             var shown = new List<string>();
             EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
             {
                 e.Cancel = true;
-                var view = Controls(e.Form).OfType<TestMailServerView>().FirstOrDefault();
+                var view = MainWindowSession.Find<TestMailServerView>(e.Form);
                 if (view != null)
                 {
                     var model = (TestMailServerViewModel)view.ViewModel;
@@ -43,52 +41,27 @@ namespace Garvanex.Tests.Shell.EventsActions
                     e.Form.DialogResult = model.Result.IsSuccess ? DialogResult.OK : DialogResult.Cancel;
                     return;
                 }
-                shown.Add(string.Join(" ", Texts(e.Form)));
+                shown.Add(string.Join(" ", MainWindowSession.All(e.Form).Select(x => x.Text).Where(x => !string.IsNullOrEmpty(x))));
             };
-            DialogUtils.DialogShowing += answer;
-            try
+            using (var session = new MainWindowSession(_host.Port, mainWindow: false))
+            using (var form = new Form())
             {
-                using (var form = new Form())
-                {
-                    form.Show();
-                    var table = new MailServersTableViewModel();
-                    // The seed's office mail server has no host.
-                    var mailServer = Globals.CurrentSession.DataReader.GetCachedItem<MailServer>(17002);
-                    table.SetSelectedItems(new[] { new MailServersTableItem(mailServer) });
-                    var test = table.Actions.Single(x => x.Text == "Test");
-                    Assert.True(test.CanExecute(null));
+                session.Answer(answer);
+                form.Show();
+                var table = new MailServersTableViewModel();
+                // The seed's office mail server has no host.
+                var mailServer = Globals.CurrentSession.DataReader.GetCachedItem<MailServer>(17002);
+                table.SetSelectedItems(new[] { new MailServersTableItem(mailServer) });
+                var test = table.Actions.Single(x => x.Text == "Test");
+                Assert.True(test.CanExecute(null));
 
-                    test.Execute(null);
-                    for (var i = 0; i < 500 && !(shown.Count > 0 && test.CanExecute(null)); i++)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
-                }
-            }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-                Globals.CloseCurrentSession();
-                Globals.Reset();
+                test.Execute(null);
+                MainWindowSession.WaitFor(() => shown.Count > 0 && test.CanExecute(null));
             }
 
             var message = shown.Last();
             Assert.Contains("Mail server test failed", message);
             Assert.Contains("The mail server host, the sender or the recipient is missing", message);
-        }
-
-        private static IEnumerable<Control> Controls(Control control)
-        {
-            yield return control;
-            foreach (Control child in control.Controls)
-                foreach (var inner in Controls(child))
-                    yield return inner;
-        }
-
-        private static IEnumerable<string> Texts(Control control)
-        {
-            return Controls(control).Select(x => x.Text).Where(x => !string.IsNullOrEmpty(x));
         }
     }
 }

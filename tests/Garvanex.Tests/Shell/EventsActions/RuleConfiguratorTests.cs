@@ -1,9 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews.Action;
@@ -27,36 +23,12 @@ namespace Garvanex.Tests.Shell.EventsActions
             _host = host;
         }
 
-        private static IEnumerable<Control> Controls(Control control)
-        {
-            yield return control;
-            foreach (Control child in control.Controls)
-                foreach (var inner in Controls(child))
-                    yield return inner;
-        }
-
         [Fact]
         public void A_rule_made_in_the_configurator_joins_the_event_to_the_action_and_is_stored()
         {
-            EventActionDialogTests.LogIn(_host);
-            EventsActionRulesConfiguratorViewModel configurator = null;
-            CentralServer.Event @event;
-            CentralServer.Action action;
-            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) => e.Form.Shown += (sender, args) =>
+            using (new MainWindowSession(_host.Port, mainWindow: false))
             {
-                configurator = Controls(e.Form).OfType<EventsActionRulesConfiguratorView>().Single().ViewModel;
-                Assert.False(configurator.AddActionCommand.CanExecute(null));
-                configurator.EventsViewModel.Current = configurator.EventsViewModel.Items.Single(x => x.Title == "Gate input");
-                configurator.AddEventCommand.Execute(null);
-                // A rule without an action is not stored.
-                Assert.False(configurator.OkCommand.CanExecute(null));
-                configurator.ActionsViewModel.Current = configurator.ActionsViewModel.Items.Single(x => x.Title == "Mail the guard");
-                configurator.AddActionCommand.Execute(null);
-                configurator.OkCommand.Execute(null);
-            };
-            DialogUtils.DialogShowing += answer;
-            try
-            {
+                CentralServer.Event @event;
                 using (var eventView = new EventView())
                 {
                     var eventViewModel = (EventViewModel)eventView.ViewModel;
@@ -69,6 +41,7 @@ namespace Garvanex.Tests.Shell.EventsActions
                     @event = eventViewModel.CsObject;
                 }
 
+                CentralServer.Action action;
                 using (var actionView = new ActionView())
                 {
                     var actionViewModel = (ActionViewModel)actionView.ViewModel;
@@ -81,26 +54,25 @@ namespace Garvanex.Tests.Shell.EventsActions
                     action = actionViewModel.CsObject;
                 }
 
-                Assert.True(Utils.OpenRuleConfigurator(1));
-            }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-            }
+                MainWindowSession.AnswerDialogs(() => Assert.True(Utils.OpenRuleConfigurator(1)), form =>
+                {
+                    var configurator = MainWindowSession.All(form).OfType<EventsActionRulesConfiguratorView>().Single().ViewModel;
+                    Assert.False(configurator.AddActionCommand.CanExecute(null));
+                    configurator.EventsViewModel.Current = configurator.EventsViewModel.Items.Single(x => x.Title == "Gate input");
+                    configurator.AddEventCommand.Execute(null);
+                    // A rule without an action is not stored.
+                    Assert.False(configurator.OkCommand.CanExecute(null));
+                    configurator.ActionsViewModel.Current = configurator.ActionsViewModel.Items.Single(x => x.Title == "Mail the guard");
+                    configurator.AddActionCommand.Execute(null);
+                    configurator.OkCommand.Execute(null);
+                });
 
-            try
-            {
                 var rule = Globals.CurrentSession.DataReader.GetData<EventActionRule>().Values.Single(x => x.EventId == @event.Id);
                 Assert.Equal(action.Id, rule.ActionId);
                 Assert.Equal(EventActionDialogTests.ChannelId, rule.SourceId);
                 Assert.Equal(17002, rule.TargetId);
                 Assert.Equal(1, rule.ServerId);
                 Assert.True(rule.Id > 0);
-            }
-            finally
-            {
-                Globals.CloseCurrentSession();
-                Globals.Reset();
             }
         }
     }

@@ -1,9 +1,6 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
-using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews;
@@ -27,63 +24,38 @@ namespace Garvanex.Tests.Shell.EventsActions
             _host = host;
         }
 
-        private static IEnumerable<Control> Controls(Control control)
-        {
-            yield return control;
-            foreach (Control child in control.Controls)
-                foreach (var inner in Controls(child))
-                    yield return inner;
-        }
-
         [Fact]
         public void A_scheduled_permission_is_stored_with_the_verb_chosen_for_the_picked_pair()
         {
-            EventActionDialogTests.LogIn(_host);
-            var pick = 0;
             // The picker is shown; once it is up, the wanted row is taken as the user would.
-            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) => e.Form.Shown += (sender, args) =>
+            void Pick(System.Action open, int id) => MainWindowSession.AnswerDialogs(open, form =>
             {
-                var selector = (GridSelectorViewModelBase<IResource>)Controls(e.Form).OfType<GridSelectorViewBase<IResource>>().Single().ViewModel;
-                selector.Current = selector.Items.Single(x => x.Id == pick);
+                var selector = (GridSelectorViewModelBase<IResource>)MainWindowSession.All(form).OfType<GridSelectorViewBase<IResource>>().Single().ViewModel;
+                selector.Current = selector.Items.Single(x => x.Id == id);
                 selector.OkCommand.Execute(null);
-            };
-            DialogUtils.DialogShowing += answer;
-            try
+            });
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            using (var form = new Form())
             {
-                using (var form = new Form())
-                {
-                    // As the tables do: the object is made before the dialog is shown.
-                    var view = new ScheduledPermissionView();
-                    var viewModel = (ScheduledPermissionViewModel)view.ViewModel;
-                    viewModel.CsObjectEditor.CreateObject();
-                    form.Controls.Add(view);
-                    form.Show();
+                // As the tables do: the object is made before the dialog is shown.
+                var viewModel = (ScheduledPermissionViewModel)MainWindowSession.ShowDialog(form, null, new ScheduledPermissionView()).ViewModel;
 
-                    pick = 1011;
-                    viewModel.Details.SelectRecipientCommand.Execute(null);
-                    pick = 1021;
-                    viewModel.Details.SelectResourceCommand.Execute(null);
-                    Assert.Equal(1011, viewModel.Details.RecipientId);
+                Pick(() => viewModel.Details.SelectRecipientCommand.Execute(null), 1011);
+                Pick(() => viewModel.Details.SelectResourceCommand.Execute(null), 1021);
+                Assert.Equal(1011, viewModel.Details.RecipientId);
 
-                    viewModel.ActiveViewType = PageViewType.TemporaryPermissions;
-                    Application.DoEvents();
-                    var verbs = viewModel.TemporaryPermissions.PermissionGridItems;
-                    Assert.Equal(new[] { UserPermissions.View, UserPermissions.Playback, UserPermissions.Control }.OrderBy(x => x), verbs.Select(x => x.Permission).OrderBy(x => x));
-                    verbs.Single(x => x.Permission == UserPermissions.Playback).IsSelected = true;
+                viewModel.ActiveViewType = PageViewType.TemporaryPermissions;
+                Application.DoEvents();
+                var verbs = viewModel.TemporaryPermissions.PermissionGridItems;
+                Assert.Equal(new[] { UserPermissions.View, UserPermissions.Playback, UserPermissions.Control }.OrderBy(x => x), verbs.Select(x => x.Permission).OrderBy(x => x));
+                verbs.Single(x => x.Permission == UserPermissions.Playback).IsSelected = true;
 
-                    Assert.True(viewModel.ApplyChanges(false));
-                    var stored = Globals.CurrentSession.DataReader.GetData<ScheduledPermission>().Values.Single(x => x.Id == viewModel.CsObject.Id);
-                    Assert.Equal(1011, stored.RecipientId);
-                    Assert.Equal(1021, stored.ResourceId);
-                    Assert.Equal(UserPermissions.Playback, stored.Permissions);
-                    Assert.True(stored.TimeTo > stored.TimeFrom);
-                }
-            }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-                Globals.CloseCurrentSession();
-                Globals.Reset();
+                Assert.True(viewModel.ApplyChanges(false));
+                var stored = Globals.CurrentSession.DataReader.GetData<ScheduledPermission>().Values.Single(x => x.Id == viewModel.CsObject.Id);
+                Assert.Equal(1011, stored.RecipientId);
+                Assert.Equal(1021, stored.ResourceId);
+                Assert.Equal(UserPermissions.Playback, stored.Permissions);
+                Assert.True(stored.TimeTo > stored.TimeFrom);
             }
         }
     }

@@ -1,12 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Data;
-using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Storage;
 using Garvanex.Tests.Data;
@@ -26,11 +24,6 @@ namespace Garvanex.Tests.Shell.Storage
         public StorageDialogTests(CentralServerHostFixture host)
         {
             _host = host;
-            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
-            var settings = Globals.ConsoleApplication.Settings;
-            settings.Host = "127.0.0.1";
-            settings.Port = _host.Port;
-            settings.UserName = "admin";
         }
 
         [Fact]
@@ -53,16 +46,9 @@ namespace Garvanex.Tests.Shell.Storage
                 e.Form.DialogResult = dialog.Result.IsSuccess ? DialogResult.OK : DialogResult.Cancel;
             };
 
-            using (var login = new LoginView(Globals.ConsoleApplication.Settings))
+            using (var session = new MainWindowSession(_host.Port, mainWindow: false))
             {
-                login.Controls.Find("Password", true).Single().Text = "admin";
-                login.LogIn();
-                Globals.CurrentSession = login.Session;
-            }
-
-            DialogUtils.DialogShowing += answer;
-            try
-            {
+                session.Answer(answer);
                 Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
                 var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
                 var viewType = ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType;
@@ -73,11 +59,7 @@ namespace Garvanex.Tests.Shell.Storage
                     var page = (ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel;
 
                     page.DirectoriesCommand.Execute(null);
-                    for (var i = 0; i < 500 && (shown == null || !page.IsChanged); i++)
-                    {
-                        System.Threading.Thread.Sleep(20);
-                        Application.DoEvents();
-                    }
+                    MainWindowSession.WaitFor(() => shown != null && page.IsChanged);
 
                     Assert.Equal(new[] { "/var/tmp/garvanex/main-a", "/var/tmp/garvanex/main-b" }, shown);
                     Assert.True(page.IsChanged);
@@ -89,11 +71,6 @@ namespace Garvanex.Tests.Shell.Storage
                 Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.StorageDirectory });
                 var saved = Globals.CurrentSession.DataReader.GetData<StorageDirectory>().Values.Single(x => x.Path == "/var/tmp/garvanex/main-b");
                 Assert.Equal(30 * 1024, saved.QuotaSpace);
-            }
-            finally
-            {
-                DialogUtils.DialogShowing -= answer;
-                Globals.Reset();
             }
         }
     }
