@@ -48,7 +48,7 @@ namespace CentralServer
     /// <summary>
     /// The administration calls of a logged-in session.
     /// </summary>
-    public interface AdminSession
+    public partial interface AdminSession
     {
         LoginInfo GetLoginInfo();
 

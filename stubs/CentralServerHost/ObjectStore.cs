@@ -68,6 +68,7 @@ namespace CentralServerHost
                 store._installationPackages[(InstallationPackages)Enum.Parse(typeof(InstallationPackages), pair.Key)] = pair.Value.ToObject<InstallationPackageData>(serializer);
             store.LoadOpcNamespaces(root, serializer);
             store.LoadDiscoveryAndPackages(root, Path.GetDirectoryName(Path.GetFullPath(path)));
+            store.LoadDataSourceProfileData(root);
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;

@@ -42,7 +42,7 @@ namespace CentralServerHost
     /// <summary>
     /// One logged-in user's calls; every answer is computed from the store.
     /// </summary>
-    public class AdminSessionImpl : MarshalByRefObject, AdminSession
+    public partial class AdminSessionImpl : MarshalByRefObject, AdminSession
     {
         private readonly ObjectStore _store;
         private readonly int _userId;

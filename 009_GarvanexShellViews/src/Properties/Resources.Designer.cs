@@ -121,6 +121,9 @@ namespace Garvanex.Shell.Properties
         public static string DataSourcesTableViewModel_Filters_Database_Format => ResourceManager.GetString("DataSourcesTableViewModel_Filters_Database_Format", Culture);
         public static string DataSourcesTableViewModel_Filters_IsDisabled_Format => ResourceManager.GetString("DataSourcesTableViewModel_Filters_IsDisabled_Format", Culture);
         public static string DataSourcesTableViewModel_Filters_IsEnabled_Format => ResourceManager.GetString("DataSourcesTableViewModel_Filters_IsEnabled_Format", Culture);
+        public static string DataSourceProfileConfigurationViewModel_Test_Format => ResourceManager.GetString("DataSourceProfileConfigurationViewModel_Test_Format", Culture);
+        public static string DataSourceProfileView_Configuration => ResourceManager.GetString("DataSourceProfileView_Configuration", Culture);
+        public static string DataSourceProfileView_Details => ResourceManager.GetString("DataSourceProfileView_Details", Culture);
         public static string DatabaseSetupViewModel_DatabaseSetupViewModel_Database_connection => ResourceManager.GetString("DatabaseSetupViewModel_DatabaseSetupViewModel_Database_connection", Culture);
         public static string DateInterval_Days => ResourceManager.GetString("DateInterval_Days", Culture);
         public static string DateInterval_Hours => ResourceManager.GetString("DateInterval_Hours", Culture);
