@@ -194,6 +194,8 @@ namespace Garvanex.Shell.Views.TableViews
 
         private void UpdateCommands()
         {
+            // A table its view model switches off (a licence feature it needs is missing) offers neither rows nor actions.
+            Enabled = TableViewModel.IsEnabled;
             foreach (var (action, button) in _actionButtons)
             {
                 button.Text = action.Text;

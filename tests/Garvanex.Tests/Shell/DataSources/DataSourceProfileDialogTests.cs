@@ -95,7 +95,10 @@ namespace Garvanex.Tests.Shell.DataSources
                     var main = Globals.GetMainView().MainViewModel;
                     main.NavigationViewType = ViewType.DataSources;
                     Application.DoEvents();
-                    var table = (DataSourcesTableViewModel)FindControl<DataSourcesTableView>(form).ViewModel;
+                    var tableView = FindControl<DataSourcesTableView>(form);
+                    var table = (DataSourcesTableViewModel)tableView.ViewModel;
+                    // Without the PosData feature the table, with its New and Edit actions, is off.
+                    Assert.False(tableView.Enabled);
                     table.IsEnabled = true;
                     var refresh = table.RefreshAsync();
                     WaitFor(() => refresh.IsCompleted);
