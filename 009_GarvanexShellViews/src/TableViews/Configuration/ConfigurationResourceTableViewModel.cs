@@ -1,4 +1,6 @@
 using CentralServer;
+using Garvanex.Data;
+using Garvanex.Shell.Data;
 
 namespace Garvanex.Shell.Views.TableViews
 {
@@ -7,6 +9,22 @@ namespace Garvanex.Shell.Views.TableViews
     protected ConfigurationResourceTableViewModel(bool isFolderFilterSupported = false, bool supportsNotification = false)
       : base(isFolderFilterSupported, supportsNotification)
     {
+    }
+
+    /// <summary>
+    /// Adds the action that creates an object of the given kind in the table's group.
+    /// </summary>
+    protected UserAction AddCreateAction<TObject>(CSObjectTypes objectType, bool isDefault) where TObject : ICSObject
+    {
+      var action = new UserAction(() => ProcessResult(Common.Utils.CreateResource<TObject>(new ResourceContext { ParentGroup = Context.ParentGroup })))
+      {
+        Text = ServerModelHelpers.GetCsObjectInfo(objectType).NewItemCommandTitle,
+        ActionType = UserActionType.Create,
+        IsDefault = isDefault,
+        Restrictions = { new ObjectTypesRestriction(objectType) }
+      };
+      Actions.Add(action);
+      return action;
     }
 
     /// <summary>

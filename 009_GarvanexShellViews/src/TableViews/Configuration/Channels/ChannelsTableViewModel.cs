@@ -3,12 +3,9 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.BulkEdit.MultipleChannel;
-using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Channels
 {
@@ -47,7 +44,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Channels
             });
             AddRootObjectsFilter(ResourceType.DeviceChannelGroup);
 
-            Actions.Add(new UserAction(ExecuteCreateGroupCommand) { Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.DeviceChannelGroup).NewItemCommandTitle, ActionType = UserActionType.Create, IsDefault = true, Restrictions = { new ObjectTypesRestriction(CSObjectTypes.DeviceChannelGroup) } });
+            AddCreateAction<DeviceChannelGroup>(CSObjectTypes.DeviceChannelGroup, true);
             // The edit action is kept so its caption can follow the selection size.
             _editAction = AddDefaultEditAction();
             AddAssignGroupAction(ResourceType.Channel);
@@ -136,12 +133,5 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Channels
             _lastResult = new ItemsSnapshot(data, result);
             _lastContext = Context;
             return new GetDataResponse(result) { IsSorted = true };
-        }
-
-        private void ExecuteCreateGroupCommand()
-        {
-            var result = Utils.CreateResource<DeviceChannelGroup>(new ResourceContext { ParentGroup = Context.ParentGroup });
-            ProcessResult(result);
-        }
-    }
+        }    }
 }

@@ -3,8 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
-using Garvanex.Data;
-using Garvanex.Shell.Data;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.ExternalServices
 {
@@ -15,13 +13,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.ExternalServices
     {
         public ExternalServicesTableViewModel() : base(true, true)
         {
-            Actions.Add(new UserAction(ExecuteCreateExternalServiceCommand)
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.ExternalService).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                IsDefault = true,
-                Restrictions = { new ObjectTypesRestriction(CSObjectTypes.ExternalService) }
-            });
+            AddCreateAction<ExternalService>(CSObjectTypes.ExternalService, true);
             AddDefaultCopyAction();
             AddDefaultEditAction();
             AddDefaultDeleteAction();
@@ -37,12 +29,5 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.ExternalServices
                 .Concat(data.GetReadOnlyEntityMap<ExternalServiceGroup>().Select(x => new ExternalServicesTableItem(x.Value)))
                 .ToList();
             return new GetDataResponse(items);
-        }
-
-        private void ExecuteCreateExternalServiceCommand()
-        {
-            var result = Common.Utils.CreateResource<ExternalService>(new ResourceContext { ParentGroup = Context.ParentGroup });
-            ProcessResult(result);
-        }
-    }
+        }    }
 }

@@ -4,8 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Data;
-using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Layouts
 {
@@ -25,13 +23,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Layouts
     {
         public LayoutsTableViewModel()
         {
-            Actions.Add(new UserAction(() => ProcessResult(Utils.CreateResource<CentralServer.LayoutTemplate>()))
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.LayoutTemplate).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                IsDefault = true,
-                Restrictions = { new ObjectTypesRestriction(CSObjectTypes.LayoutTemplate) }
-            });
+            AddCreateAction<CentralServer.LayoutTemplate>(CSObjectTypes.LayoutTemplate, true);
             AddDefaultEditAction();
             AddDefaultDeleteAction();
         }

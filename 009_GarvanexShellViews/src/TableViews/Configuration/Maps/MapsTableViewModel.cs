@@ -3,10 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Data;
-using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Maps
 {
@@ -46,17 +43,6 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Maps
             var result = data.GetReadOnlyEntityMap<CentralServer.Map>().Select(x => new MapsTableItem(x.Value)).ToList();
             result.AddRange(data.GetReadOnlyEntityMap<CentralServer.GeoMap>().Select(x => new MapsTableItem(x.Value)));
             return new GetDataResponse(result);
-        }
-
-        private void AddCreateAction<T>(CSObjectTypes objectType, bool isDefault) where T : ICSObject
-        {
-            Actions.Add(new UserAction(() => ProcessResult(Utils.CreateResource<T>(new ResourceContext { ParentGroup = Context.ParentGroup })))
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(objectType).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                IsDefault = isDefault,
-                Restrictions = { new ObjectTypesRestriction(objectType) }
-            });
         }
     }
 }

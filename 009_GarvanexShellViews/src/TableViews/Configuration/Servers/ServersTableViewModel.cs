@@ -4,8 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Data;
-using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Servers
 {
@@ -29,13 +27,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Servers
     {
         public ServersTableViewModel()
         {
-            Actions.Add(new UserAction(() => ProcessResult(Utils.CreateResource<CentralServer.Server>()))
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.Server).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                IsDefault = true,
-                Restrictions = { new ObjectTypesRestriction(CSObjectTypes.Server) }
-            });
+            AddCreateAction<CentralServer.Server>(CSObjectTypes.Server, true);
             AddDefaultEditAction();
             AddDefaultDeleteAction();
         }

@@ -3,10 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
-using Garvanex.Data;
 using Garvanex.Infrastructure.Annotations;
-using Garvanex.Shell.Data;
-using Utils = Garvanex.Shell.Views.Common.Utils;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.Users
 {
@@ -36,19 +33,8 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.Users
     {
         public UsersTableViewModel()
         {
-            Actions.Add(new UserAction(() => ProcessResult(Utils.CreateResource<CentralServer.User>(new ResourceContext { ParentGroup = Context.ParentGroup })))
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.User).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                IsDefault = true,
-                Restrictions = { new ObjectTypesRestriction(CSObjectTypes.User), new UserPermissionsRestriction(AdminPermissions.UserCreation) }
-            });
-            Actions.Add(new UserAction(() => ProcessResult(Utils.CreateResource<UserGroup>()))
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.UserGroup).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                Restrictions = { new ObjectTypesRestriction(CSObjectTypes.UserGroup) }
-            });
+            AddCreateAction<CentralServer.User>(CSObjectTypes.User, true).Restrictions.Add(new UserPermissionsRestriction(AdminPermissions.UserCreation));
+            AddCreateAction<UserGroup>(CSObjectTypes.UserGroup, false);
             AddDefaultCopyAction();
             AddDefaultEditAction();
             AddDefaultDeleteAction();

@@ -3,9 +3,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
-using Garvanex.Data;
-using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell.Data;
 
 namespace Garvanex.Shell.Views.TableViews.Configuration.VisualGroups
 {
@@ -16,13 +13,7 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.VisualGroups
     {
         public VisualGroupsTableViewModel() : base(true, true)
         {
-            Actions.Add(new UserAction(ExecuteCreateVisualGroupCommand)
-            {
-                Text = ServerModelHelpers.GetCsObjectInfo(CSObjectTypes.VisualGroup).NewItemCommandTitle,
-                ActionType = UserActionType.Create,
-                IsDefault = true,
-                Restrictions = { new ObjectTypesRestriction(CSObjectTypes.VisualGroup) }
-            });
+            AddCreateAction<VisualGroup>(CSObjectTypes.VisualGroup, true);
             AddDefaultCopyAction();
             AddDefaultEditAction();
             AddDefaultDeleteAction();
@@ -36,12 +27,5 @@ namespace Garvanex.Shell.Views.TableViews.Configuration.VisualGroups
 
             var groups = data.GetReadOnlyEntityMap<VisualGroup>();
             return new GetDataResponse(groups.Select(x => new VisualGroupsTableItem(x.Value)).ToList());
-        }
-
-        private void ExecuteCreateVisualGroupCommand()
-        {
-            var result = Common.Utils.CreateResource<VisualGroup>(new ResourceContext { ParentGroup = Context.ParentGroup });
-            ProcessResult(result);
-        }
-    }
+        }    }
 }
