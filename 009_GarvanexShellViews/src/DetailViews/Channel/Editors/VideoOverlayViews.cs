@@ -10,19 +10,18 @@ using Garvanex.Infrastructure.Bindings.Commands;
 namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 {
     /// <summary>
-    /// The overlay scene over the video with OK, Cancel and Apply. Binding hands the scene
-    /// controller to the overlay editor model.
+    /// The overlay scene (Direct2D) of a dialog with OK, Cancel and Apply over the editor model the
+    /// dialog wraps; derived views show the model in the scene when it is bound.
     /// </summary>
-    public class VideoOverlaySimpleView : GarvanexXtraView
+    public abstract class OverlaySceneView<T> : GarvanexXtraView where T : ChangeableViewModel, IApplyChanges
     {
         private readonly BetterWfHost _host;
         private readonly SimpleButton _ok;
         private readonly SimpleButton _cancel;
         private readonly SimpleButton _apply;
 
-        public VideoOverlaySimpleView()
+        protected OverlaySceneView()
         {
-            Name = "VideoOverlaySimpleView";
             _host = new BetterWfHost { Dock = DockStyle.Fill, Name = "_host" };
             _host.Initiaize(new VideoOverlayFactory());
             _ok = new SimpleButton { Name = "_ok", Text = "OK" };
@@ -33,7 +32,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
             Controls.Add(_host);
             Controls.Add(Buttons);
 
-            ViewModelType = typeof(WrappedDialogViewModel<VideoOverlayViewModel>);
+            ViewModelType = typeof(WrappedDialogViewModel<T>);
             ViewModelBinding += OnViewModelBinding;
             ViewModelUnbinding += OnViewModelUnbinding;
             Controller.Touched += Controller_Touched;
@@ -43,16 +42,13 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
 
         protected FlowLayoutPanel Buttons { get; }
 
-        protected VideoOverlayViewModel OverlayViewModel { get; private set; }
+        protected T OverlayViewModel { get; private set; }
 
-        protected virtual void OnBound(VideoOverlayViewModel viewModel)
-        {
-            viewModel.Attach(Controller);
-        }
+        protected abstract void OnBound(T viewModel);
 
         private void OnViewModelBinding(object sender, EventArgs e)
         {
-            var dialog = (WrappedDialogViewModel<VideoOverlayViewModel>)ViewModel;
+            var dialog = (WrappedDialogViewModel<T>)ViewModel;
             OverlayViewModel = dialog.ViewModel;
             OnBound(OverlayViewModel);
             ControlBindings.AddCommandBinding(_ok, dialog.OkCommand, BindingOptions.AttachCommandEnabledEvents);
@@ -82,6 +78,23 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors
                 _host.Terminate();
             }
             base.Dispose(disposing);
+        }
+    }
+
+    /// <summary>
+    /// The overlay scene over the video with OK, Cancel and Apply. Binding hands the scene
+    /// controller to the overlay editor model.
+    /// </summary>
+    public class VideoOverlaySimpleView : OverlaySceneView<VideoOverlayViewModel>
+    {
+        public VideoOverlaySimpleView()
+        {
+            Name = "VideoOverlaySimpleView";
+        }
+
+        protected override void OnBound(VideoOverlayViewModel viewModel)
+        {
+            viewModel.Attach(Controller);
         }
     }
 
