@@ -40,14 +40,7 @@ namespace Garvanex.Shell.Views.Common
 
         private async void ExecuteDeleteCommand()
         {
-            var request = await Utils.CreateDeleteRequestWithDependenciesAsync(new List<ICSObject> { Current }, DatabaseType.Main, true, _ => null);
-            if (request == null)
-            {
-                return;
-            }
-
-            var result = Utils.UpdateObjects(request);
-            if (result != null && result.ErrorCode == UpdateResult.ResultCode.NoError)
+            if (await Utils.DeleteWithDependenciesAsync(Current))
             {
                 Reload(0);
             }

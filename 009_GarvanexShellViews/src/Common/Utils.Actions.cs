@@ -14,11 +14,7 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public static bool SelectRecordingProfile(ref IResource recordingProfile)
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.RecordingProfile });
-            var profiles = Globals.CurrentSession.DataReader.GetData<RecordingProfile>().Values
-                .OrderBy(x => x.Title)
-                .Cast<IResource>();
-            return SelectOneResource(ref recordingProfile, profiles);
+            return SelectOneOf<RecordingProfile>(ref recordingProfile, CSObjectTypes.RecordingProfile);
         }
 
         /// <summary>
@@ -41,11 +37,20 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public static bool SelectServerNoNone(this ViewModel viewModel, ref IResource server)
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
-            var servers = Globals.CurrentSession.DataReader.GetData<Server>().Values
+            return SelectOneOf<Server>(ref server, CSObjectTypes.Server);
+        }
+
+        /// <summary>
+        /// Lets the user pick one of the objects of a kind, read again and ordered by title, after
+        /// the <paramref name="first"/> entries.
+        /// </summary>
+        private static bool SelectOneOf<T>(ref IResource resource, CSObjectTypes objectType, params IResource[] first) where T : IResource
+        {
+            Globals.CurrentSession.DataReader.Refresh(new[] { objectType });
+            var items = Globals.CurrentSession.DataReader.GetData<T>().Values
                 .OrderBy(x => x.Title)
                 .Cast<IResource>();
-            return SelectOneResource(ref server, servers);
+            return SelectOneResource(ref resource, first.Concat(items));
         }
 
         private static bool SelectOneResource(ref IResource resource, IEnumerable<IResource> items)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
@@ -19,12 +18,8 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public static bool SelectExternalServiceGroup(ref IResource group)
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.ExternalServiceGroup });
-            var groups = Globals.CurrentSession.DataReader.GetData<ExternalServiceGroup>().Values
-                .OrderBy(x => x.Title)
-                .Cast<IResource>();
-            var none = new DefaultResource(CSObjectTypes.ExternalServiceGroup, ResourceType.VisualGroup, Resources.None);
-            return SelectOneResource(ref group, new IResource[] { none }.Concat(groups));
+            return SelectOneOf<ExternalServiceGroup>(ref group, CSObjectTypes.ExternalServiceGroup,
+                new DefaultResource(CSObjectTypes.ExternalServiceGroup, ResourceType.VisualGroup, Resources.None));
         }
 
         /// <summary>
@@ -34,13 +29,8 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public static bool SelectMailServer(ref IResource mailServer, bool allowNone)
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.MailServer });
-            var servers = Globals.CurrentSession.DataReader.GetData<MailServer>().Values
-                .OrderBy(x => x.Title)
-                .Cast<IResource>();
-            if (allowNone)
-                servers = new IResource[] { new DefaultResource(CSObjectTypes.MailServer, ResourceType.MailServer, Resources.None) }.Concat(servers);
-            return SelectOneResource(ref mailServer, servers);
+            return SelectOneOf<MailServer>(ref mailServer, CSObjectTypes.MailServer,
+                allowNone ? new IResource[] { new DefaultResource(CSObjectTypes.MailServer, ResourceType.MailServer, Resources.None) } : new IResource[0]);
         }
 
         public static async Task<bool> ChooseStorageDirectoryAsync(CentralServer.Server server, IList<StorageDirectoryData> dirs)

@@ -1,4 +1,3 @@
-using System.Linq;
 using CentralServer;
 
 namespace Garvanex.Shell.Views.Common
@@ -11,11 +10,7 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public static bool SelectRecordingConfig(ref IResource recordingConfig)
         {
-            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.RecordingConfig });
-            var configs = Globals.CurrentSession.DataReader.GetData<RecordingConfig>().Values
-                .OrderBy(x => x.Title)
-                .Cast<IResource>();
-            return SelectOneResource(ref recordingConfig, configs);
+            return SelectOneOf<RecordingConfig>(ref recordingConfig, CSObjectTypes.RecordingConfig);
         }
     }
 }

@@ -360,6 +360,17 @@ namespace Garvanex.Shell.Views.Common
 		}
 
 		/// <summary>
+		/// Deletes one object of the main database, and the objects that depend on it once the user
+		/// agrees; true when the server deleted them.
+		/// </summary>
+		public static async Task<bool> DeleteWithDependenciesAsync(ICSObject csObject)
+		{
+			var request = await CreateDeleteRequestWithDependenciesAsync(new List<ICSObject> { csObject }, DatabaseType.Main, true, _ => null);
+			var result = request == null ? null : UpdateObjects(request);
+			return result != null && result.ErrorCode == UpdateResult.ResultCode.NoError;
+		}
+
+		/// <summary>
 		/// Puts a delete of every object into the request; with <paramref name="checkDependencies"/>
 		/// the server is asked for the objects that depend on the resources among them, and those
 		/// (other than plain resources) are deleted too, which <paramref name="dependenciesAdded"/>
