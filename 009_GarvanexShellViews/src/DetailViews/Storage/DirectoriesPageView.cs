@@ -7,7 +7,7 @@ using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
-using Garvanex.Infrastructure.Utililities;
+using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.DetailViews.Storage
@@ -117,8 +117,7 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             ControlBindings.AddCommandBinding(_moveUp, table.MoveUpCommand);
             ControlBindings.AddCommandBinding(_moveDown, table.MoveDownCommand);
 
-            _writingMode.LookUpEdit.Properties.DataSource = editor.WritingModes.ToLookupEntryList(Globals.Formatters.EnumDisplayNameFormatter);
-            editor.WritingModes.ListChanged += WritingModes_ListChanged;
+            ControlBindings.BindLookupValues(_writingMode.LookUpEdit, editor.WritingModes, () => editor.WritingMode);
             ControlBindings.AddBinding(_path.TextEdit, x => x.EditValue, editor, x => x.Path, DataSourceUpdateMode.OnPropertyChanged);
             ControlBindings.AddOneWayBinding(_path.TextEdit, x => x.Enabled, editor, x => x.IsPathEditable);
             ControlBindings.AddBinding(_quota.TextEdit, x => x.EditValue, editor, x => x.QuotaGB, DataSourceUpdateMode.OnPropertyChanged);
@@ -140,16 +139,8 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = editor });
         }
 
-        private void WritingModes_ListChanged(object sender, System.ComponentModel.ListChangedEventArgs e)
-        {
-            var editor = ((DirectoriesPageViewModel)ViewModel).EditorViewModel;
-            _writingMode.LookUpEdit.Properties.DataSource = editor.WritingModes.ToLookupEntryList(Globals.Formatters.EnumDisplayNameFormatter);
-            _writingMode.LookUpEdit.EditValue = editor.WritingMode;
-        }
-
         protected override void UnbindViewModel()
         {
-            ((DirectoriesPageViewModel)ViewModel).EditorViewModel.WritingModes.ListChanged -= WritingModes_ListChanged;
             _gridView.GridViewHandler.DataSource = null;
             _grid.DataSource = null;
             ControlBindings.Clear();

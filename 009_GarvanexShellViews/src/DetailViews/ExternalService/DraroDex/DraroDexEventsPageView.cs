@@ -7,7 +7,7 @@ using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Utililities;
+using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Views;
 
@@ -63,27 +63,18 @@ namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
             ControlBindings.AddOneWayBinding(_error, x => x.Text, viewModel, x => x.DataErrorMessage);
             ControlBindings.AddOneWayBinding(_error, x => x.Visible, viewModel, x => x.DataErrorMessage, x => !string.IsNullOrEmpty(x));
 
-            _alarmType.LookUpEdit.Properties.DataSource = editor.AlarmTypes.ToLookupEntryList(Globals.Formatters.EnumDisplayNameFormatter);
+            ControlBindings.BindLookupValues(_alarmType.LookUpEdit, editor.AlarmTypes, () => editor.AlarmType);
             ControlBindings.AddBinding(_name.TextEdit, x => x.EditValue, editor, x => x.Name, dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
             ControlBindings.AddBinding(_alarmType.LookUpEdit, x => x.EditValue, editor, x => x.AlarmType, dataSourceUpdateMode: DataSourceUpdateMode.OnPropertyChanged);
             ControlBindings.AddOneWayBinding(_editor, x => x.Enabled, editor, x => x.HasItem);
             ControlBindings.AddCommandBinding(_apply, editor.ApplyCommand);
             ControlBindings.AddCommandBinding(_cancel, editor.CancelCommand);
-            editor.AlarmTypes.ListChanged += AlarmTypes_ListChanged;
             editor.FieldNames[nameof(DraroDexEventsEditorViewModel.Name)] = _name.Caption;
             ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = editor });
         }
 
-        private void AlarmTypes_ListChanged(object sender, System.ComponentModel.ListChangedEventArgs e)
-        {
-            var editor = ((DraroDexEventsPageViewModel)ViewModel).EditorViewModel;
-            _alarmType.LookUpEdit.Properties.DataSource = editor.AlarmTypes.ToLookupEntryList(Globals.Formatters.EnumDisplayNameFormatter);
-            _alarmType.LookUpEdit.EditValue = editor.AlarmType;
-        }
-
         private void OnViewModelUnbinding(object sender, EventArgs e)
         {
-            ((DraroDexEventsPageViewModel)ViewModel).EditorViewModel.AlarmTypes.ListChanged -= AlarmTypes_ListChanged;
             _table.ViewModel = null;
             ControlBindings.Clear();
         }

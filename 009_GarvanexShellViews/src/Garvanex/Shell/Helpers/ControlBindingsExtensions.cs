@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using CentralServer;
@@ -493,6 +494,24 @@ public static class ControlBindingsExtensions
             viewModelPropertySelector,
             p => vm.IsPropertyChanged(propertyName)
         );
+    }
+
+    /// <summary>
+    /// Offers the values of the list in the lookup by their display names, again after each change of
+    /// the list, when the edit value is read again from <paramref name="getValue"/>; the list is let
+    /// go when the bindings are cleared.
+    /// </summary>
+    public static void BindLookupValues<T>(this ControlBindings controlBindings, DevExpress.XtraEditors.LookUpEdit lookUpEdit, BindingList<T> values, Func<T> getValue)
+    {
+        void Fill() => lookUpEdit.Properties.DataSource = values.ToLookupEntryList(Formatters.EnumDisplayNameFormatter);
+        ListChangedEventHandler refill = (sender, e) =>
+        {
+            Fill();
+            lookUpEdit.EditValue = getValue();
+        };
+        Fill();
+        values.ListChanged += refill;
+        controlBindings.Register(new DisposeAction(() => values.ListChanged -= refill));
     }
 
     /// <summary>
