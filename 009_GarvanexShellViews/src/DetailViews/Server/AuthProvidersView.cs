@@ -46,17 +46,16 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 	}
 
 	/// <summary>
-	/// A read-only, single-select grid filling the view with a row of command buttons above it;
-	/// a double click on a row runs <see cref="DoubleClickCommand"/>.
+	/// A read-only, single-select grid filling the view; unbinding empties the grid and clears the
+	/// bindings.
 	/// </summary>
-	public abstract class CommandGridView : GarvanexXtraView
+	public abstract class ReadOnlyGridView : GarvanexXtraView
 	{
 		protected readonly GarvanexGridControl _grid;
-		private readonly GarvanexGridView _gridView;
+		protected readonly GarvanexGridView _gridView;
 		protected readonly GridViewHandler _gridViewHandler;
-		private readonly FlowLayoutPanel _buttons;
 
-		protected CommandGridView(Action<GridViewBinder> addColumns)
+		protected ReadOnlyGridView(Action<GridViewBinder> addColumns)
 		{
 			_gridView = new GarvanexGridView { Name = "_gridView" };
 			_grid = new GarvanexGridControl { Name = "_grid", Dock = DockStyle.Fill, MainView = _gridView };
@@ -66,10 +65,30 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 			addColumns(new GridViewBinder(_gridView));
 			_gridView.SingleSelect().Readonly();
 			_gridViewHandler = new GridViewHandler(_gridView);
+			Controls.Add(_grid);
+		}
 
+		protected override void UnbindViewModel()
+		{
+			_gridViewHandler.DataSource = null;
+			_grid.DataSource = null;
+			ControlBindings.Clear();
+		}
+	}
+
+	/// <summary>
+	/// A read-only grid with a row of command buttons above it; a double click on a row runs
+	/// <see cref="DoubleClickCommand"/>.
+	/// </summary>
+	public abstract class CommandGridView : ReadOnlyGridView
+	{
+		private readonly FlowLayoutPanel _buttons;
+
+		protected CommandGridView(Action<GridViewBinder> addColumns)
+			: base(addColumns)
+		{
 			_buttons = new FlowLayoutPanel { Name = "_buttons", Dock = DockStyle.Top, AutoSize = true, Padding = new Padding(6) };
 
-			Controls.Add(_grid);
 			Controls.Add(_buttons);
 			Size = new Size(520, 320);
 
@@ -77,9 +96,9 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 		}
 
 		/// <summary>
-		/// The command of the bound view model that a double click on a row runs.
+		/// The command of the bound view model that a double click on a row runs; none by default.
 		/// </summary>
-		protected abstract ICommand DoubleClickCommand { get; }
+		protected virtual ICommand DoubleClickCommand => null;
 
 		protected GarvanexSimpleButton AddButton(string name, string text)
 		{
@@ -90,15 +109,8 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 
 		private void GridView_DoubleClick(object sender, EventArgs e)
 		{
-			if (ViewModel != null && DoubleClickCommand.CanExecute(null))
+			if (ViewModel != null && DoubleClickCommand?.CanExecute(null) == true)
 				DoubleClickCommand.Execute(null);
-		}
-
-		protected override void UnbindViewModel()
-		{
-			_gridViewHandler.DataSource = null;
-			_grid.DataSource = null;
-			ControlBindings.Clear();
 		}
 	}
 }

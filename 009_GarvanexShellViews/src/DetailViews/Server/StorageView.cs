@@ -1,9 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using CentralServer;
 using Garvanex.Controls.Controls;
-using Garvanex.Controls.Grids.CustomGrid;
-using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews.Storage;
 
@@ -13,29 +10,19 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 	/// Shows a <see cref="StorageViewModel"/>: the server's storages in a grid (title and path), the
 	/// button that opens the storage dialog, and the fallback timeout page.
 	/// </summary>
-	public class StorageView : GarvanexXtraView
+	public class StorageView : ReadOnlyGridView
 	{
-		private readonly GarvanexGridControl _grid;
-		private readonly GarvanexGridView _gridView;
 		private readonly GarvanexSimpleButton _directories;
 		private readonly FallbackPageView _fallback;
 
 		public StorageView()
-		{
-			_gridView = new GarvanexGridView { Name = "_gridView" };
-			_grid = new GarvanexGridControl { Name = "_grid", Dock = DockStyle.Fill, MainView = _gridView };
-			_grid.ViewCollection.Add(_gridView);
-			_gridView.GridControl = _grid;
-			_gridView.DefaultUi();
-			new GridViewBinder(_gridView)
+			: base(b => b
 				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.ResourceView_TitleColumn_Caption, 200, x => x.Title))
-				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.StorageView_PathColumn_Caption, 300, x => x.Path));
-			_gridView.SingleSelect().Readonly();
-
+				.AddColumn(c => c.NewTextColumn<CentralServer.ServerStorage, string>(Resources.StorageView_PathColumn_Caption, 300, x => x.Path)))
+		{
 			_directories = new GarvanexSimpleButton { Name = "_directories", Text = Resources.StorageDialogViewModel_Text, Dock = DockStyle.Bottom, Height = 28 };
 			_fallback = new FallbackPageView { Name = "_fallback", Dock = DockStyle.Bottom, Height = 160 };
 
-			Controls.Add(_grid);
 			Controls.Add(_directories);
 			Controls.Add(_fallback);
 			Name = "StorageView";
@@ -53,8 +40,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 
 		protected override void UnbindViewModel()
 		{
-			_grid.DataSource = null;
-			ControlBindings.Clear();
+			base.UnbindViewModel();
 			_fallback.ViewModel = null;
 		}
 	}

@@ -1,14 +1,12 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
-using Garvanex.Controls.Grids.CustomGrid;
-using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
 using Garvanex.Shell.Helpers;
 using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.DetailViews.Server;
 
 namespace Garvanex.Shell.Views.DetailViews.Storage
 {
@@ -16,10 +14,8 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
     /// Shows a <see cref="DirectoriesPageViewModel"/>: the directories table with its commands, and
     /// below it the editor of the selected or new directory.
     /// </summary>
-    public class DirectoriesPageView : GarvanexXtraView
+    public class DirectoriesPageView : ReadOnlyGridView
     {
-        private readonly GarvanexGridControl _grid;
-        private readonly GarvanexGridView _gridView;
         private readonly FlowLayoutPanel _commands;
         private readonly GarvanexSimpleButton _createLocal;
         private readonly GarvanexSimpleButton _createShared;
@@ -38,18 +34,11 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
         private readonly GarvanexSimpleButton _cancel;
 
         public DirectoriesPageView()
-        {
-            _gridView = new GarvanexGridView { Name = "_gridView" };
-            _grid = new GarvanexGridControl { Name = "_grid", Dock = DockStyle.Fill, MainView = _gridView };
-            _grid.ViewCollection.Add(_gridView);
-            _gridView.GridControl = _grid;
-            _gridView.DefaultUi();
-            new GridViewBinder(_gridView)
+            : base(b => b
                 .AddColumn(c => c.NewTextColumn<DirectoriesTableItem, string>(Resources.DirectoriesTableView_PathColumn_Caption, 220, x => x.Path))
                 .AddColumn(c => c.NewTextColumn<DirectoriesTableItem, double>(Resources.DirectoriesPageView_QuotaColumn_Caption, 90, x => x.QuotaGB))
-                .AddColumn(c => c.NewTextColumn<DirectoriesTableItem, string>(Resources.DirectoriesPageView_StorageColumn_Caption, 140, x => x.StorageTitle));
-            _gridView.SingleSelect().Readonly();
-
+                .AddColumn(c => c.NewTextColumn<DirectoriesTableItem, string>(Resources.DirectoriesPageView_StorageColumn_Caption, 140, x => x.StorageTitle)))
+        {
             _createLocal = NewButton("_createLocal", Resources.DirectoriesPageView_CreateLocal);
             _createShared = NewButton("_createShared", Resources.DirectoriesPageView_CreateShared);
             _delete = NewButton("_delete", Resources.DirectoriesPageView_Delete);
@@ -86,7 +75,6 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             _editor.Controls.Add(buttons, 0, 5);
             _editor.SetColumnSpan(buttons, 2);
 
-            Controls.Add(_grid);
             Controls.Add(_commands);
             Controls.Add(_editor);
             Name = "DirectoriesPageView";
@@ -109,7 +97,7 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             var viewModel = (DirectoriesPageViewModel)ViewModel;
             var table = viewModel.TableViewModel;
             var editor = viewModel.EditorViewModel;
-            _gridView.GridViewHandler.DataSource = table;
+            _gridViewHandler.DataSource = table;
             _grid.DataSource = table.Items;
             ControlBindings.AddCommandBinding(_createLocal, table.CreateLocalDirectoryCommand);
             ControlBindings.AddCommandBinding(_createShared, table.CreateSharedDirectoryCommand);
@@ -137,13 +125,6 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             editor.FieldNames[nameof(DirectoryEditorViewModel.Path)] = _path.Caption;
             editor.FieldNames[nameof(DirectoryEditorViewModel.QuotaGB)] = _quota.Caption;
             ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = editor });
-        }
-
-        protected override void UnbindViewModel()
-        {
-            _gridView.GridViewHandler.DataSource = null;
-            _grid.DataSource = null;
-            ControlBindings.Clear();
         }
     }
 }
