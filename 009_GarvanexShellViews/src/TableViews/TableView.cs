@@ -138,6 +138,7 @@ namespace Garvanex.Shell.Views.TableViews
             }
 
             viewModel.Searching += ViewModel_Searching;
+            viewModel.ExportToCsv += ViewModel_ExportToCsv;
             viewModel.EndUpdate += ViewModel_EndUpdate;
             viewModel.PropertyChanged += ViewModel_PropertyChanged;
             UpdateCommands();
@@ -147,6 +148,7 @@ namespace Garvanex.Shell.Views.TableViews
         {
             var viewModel = TableViewModel;
             viewModel.Searching -= ViewModel_Searching;
+            viewModel.ExportToCsv -= ViewModel_ExportToCsv;
             viewModel.EndUpdate -= ViewModel_EndUpdate;
             viewModel.PropertyChanged -= ViewModel_PropertyChanged;
             _grid.DataSource = null;
@@ -165,6 +167,11 @@ namespace Garvanex.Shell.Views.TableViews
             _filterBoxes.Clear();
             _banner?.Dispose();
             _banner = null;
+        }
+
+        private void ViewModel_ExportToCsv(object sender, ExportToCsvEventArgs e)
+        {
+            GridCsvExport.Write(_gridView, e.Path);
         }
 
         /// <summary>

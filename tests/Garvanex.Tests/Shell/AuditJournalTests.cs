@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using CentralServer;
 using CentralServer.Audit;
@@ -69,6 +71,29 @@ namespace Garvanex.Tests.Shell
                 Assert.Equal(2, items.Count);
                 Assert.All(items, x => Assert.Equal(EventType.UserLogin, x.Record.EventType));
                 Assert.True(items[0].Id < items[1].Id);
+            }
+        }
+
+        [Fact]
+        public void Export_to_CSV_writes_the_rows_the_table_shows()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "garvanex-audit-" + Guid.NewGuid().ToString("N") + ".csv");
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var table = Refresh(session);
+                try
+                {
+                    using (MainWindowSession.AnswerFileDialog(path))
+                        table.Actions.Single(x => Equals(x.Tag, "Export")).Execute(null);
+
+                    var lines = File.ReadAllLines(path);
+                    Assert.Equal(table.Items.Count + 1, lines.Length);
+                    Assert.Contains(lines, x => x.Contains("\"UserLogin\"") && x.Contains("\"admin\""));
+                }
+                finally
+                {
+                    File.Delete(path);
+                }
             }
         }
     }

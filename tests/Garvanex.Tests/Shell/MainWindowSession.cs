@@ -79,6 +79,26 @@ namespace Garvanex.Tests.Shell
         }
 
         /// <summary>
+        /// Answers the file dialog the client opens (a window of WinForms itself) with the path.
+        /// </summary>
+        public static System.Windows.Forms.Timer AnswerFileDialog(string path)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Assembly == typeof(Form).Assembly && x.GetType() != typeof(Form) && x.Visible);
+                var name = form?.Controls.Cast<Control>().SelectMany(All).OfType<ComboBox>().FirstOrDefault(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown);
+                if (name == null)
+                    return;
+                timer.Stop();
+                name.Text = path;
+                ((Button)form.AcceptButton).PerformClick();
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>
         /// Runs the UI loop until the condition holds (at most 20 s).
         /// </summary>
         public static void WaitFor(Func<bool> condition)

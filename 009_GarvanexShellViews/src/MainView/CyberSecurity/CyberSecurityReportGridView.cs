@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
-using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using Garvanex.Controls;
@@ -101,17 +99,7 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
 
         private void ViewModel_ExportToCsv(object sender, ExportToCsvEventArgs e)
         {
-            var columns = _gridView.Columns.Cast<GridColumn>().Where(x => x.Visible).OrderBy(x => x.VisibleIndex).ToList();
-            var csv = new StringBuilder();
-            csv.AppendLine(string.Join(",", columns.Select(x => Quote(x.Caption))));
-            for (var row = 0; row < _gridView.DataRowCount; row++)
-            {
-                csv.AppendLine(string.Join(",", columns.Select(x => Quote(Globals.Formatters.HtmlToPlainTextFormatter.Format(null, _gridView.GetRowCellDisplayText(row, x), null)))));
-            }
-
-            File.WriteAllText(e.Path, csv.ToString(), Encoding.UTF8);
+            GridCsvExport.Write(_gridView, e.Path);
         }
-
-        private static string Quote(string text) => "\"" + (text ?? string.Empty).Replace("\"", "\"\"") + "\"";
     }
 }

@@ -25,26 +25,6 @@ namespace Garvanex.Tests.Shell.DataSources
             _host = host;
         }
 
-        /// <summary>
-        /// Answers the file dialog the client opens (a window of WinForms itself) with the path.
-        /// </summary>
-        private static Timer AnswerFileDialog(string path)
-        {
-            var timer = new Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                var form = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.GetType().Assembly == typeof(Form).Assembly && x.GetType() != typeof(Form) && x.Visible);
-                var name = form?.Controls.Cast<Control>().SelectMany(MainWindowSession.All).OfType<ComboBox>().FirstOrDefault(x => x.GetType() == typeof(ComboBox) && x.DropDownStyle == ComboBoxStyle.DropDown);
-                if (name == null)
-                    return;
-                timer.Stop();
-                name.Text = path;
-                ((Button)form.AcceptButton).PerformClick();
-            };
-            timer.Start();
-            return timer;
-        }
-
         [Fact]
         public void A_data_source_profile_is_exported_to_a_file_and_imported_back()
         {
@@ -73,13 +53,13 @@ namespace Garvanex.Tests.Shell.DataSources
                     Assert.True(MainWindowSession.Wait(viewModel.RefreshAsync()));
 
                     viewModel.SetSelectedItems(viewModel.Items.Where(x => x.Title == "POS receipts").ToList());
-                    using (AnswerFileDialog(path))
+                    using (MainWindowSession.AnswerFileDialog(path))
                         viewModel.Actions.Single(x => x.Text == "Export").Execute(null);
                     Assert.True(Garvanex.Shell.Views.TableViews.Configuration.DataSources.Helpers.TryDeserializeConfigurationExport(File.ReadAllText(path), out var exported));
                     Assert.Equal(new[] { "POS receipts", "POS history" }, exported.Cast<IResource>().Select(x => x.Title));
                     Assert.Equal("RECEIPT", ((DataSourceProfile)exported[0]).GetConfigAsPos().Rules[0].Text);
 
-                    using (AnswerFileDialog(path))
+                    using (MainWindowSession.AnswerFileDialog(path))
                         viewModel.Actions.Single(x => x.Text == "Import").Execute(null);
                     MainWindowSession.WaitFor(() => viewModel.Items.Any(x => x.Title == "POS receipts (2)"));
 
