@@ -1,11 +1,13 @@
+using System.Windows.Input;
 using Garvanex.Controls.Controls;
+using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.DetailViews.Server
 {
 	/// <summary>
 	/// Shows an <see cref="AccessControlConfigurationViewModel"/>: the server's access control
-	/// configurations in a grid with a Remove button above it.
+	/// configurations in a grid with a Remove button above it; a double-click edits one.
 	/// </summary>
 	public class AccessControlConfigurationView : CommandGridView
 	{
@@ -20,6 +22,8 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 			Name = "AccessControlConfigurationView";
 			ViewModelType = typeof(AccessControlConfigurationViewModel);
 		}
+
+		protected override ICommand DoubleClickCommand => ((AccessControlConfigurationViewModel)ViewModel).EditCommand;
 
 		protected override void BindViewModel()
 		{

@@ -12,7 +12,8 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 	/// <summary>
 	/// Server page of the access control configurations the server runs (the access control
 	/// systems it is joined to). Load lists those kept under the server in the session cache;
-	/// Save adds a deletion for every configuration removed on the page.
+	/// Edit opens a configuration's own dialog; Save adds a deletion for every configuration
+	/// removed on the page.
 	/// </summary>
 	[View(typeof(AccessControlConfigurationView))]
 	public class AccessControlConfigurationViewModel : GarvanexPageViewModel, ICSObjectPageViewModel
@@ -25,6 +26,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 			Configurations.CurrentChanged += (sender, args) => Update();
 
 			RemoveCommand = new HardCommand(ExecuteRemoveCommand, () => Configurations.Current != null);
+			EditCommand = new HardCommand(ExecuteEditCommand, () => Configurations.Current != null);
 
 			RegisterGetIsChangedDelegate(() => _removed.Count > 0);
 		}
@@ -32,6 +34,8 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 		public BaseGridViewModel<CentralServer.AccessControlConfig> Configurations { get; }
 
 		public ICommand RemoveCommand { get; }
+
+		public ICommand EditCommand { get; }
 
 		public void Load(ICSObject resource, ObjectResult response)
 		{
@@ -52,6 +56,18 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 		{
 			foreach (var configuration in _removed)
 				request.UpdateRequestObjects.Add(configuration.ToDeleteRequestObject());
+		}
+
+		private void ExecuteEditCommand()
+		{
+			var configuration = Configurations.Current;
+			if (!Views.Common.Utils.EditCSObject(configuration).IsSuccess)
+				return;
+
+			// The dialog saved the configuration itself; the row shows what the server holds now.
+			Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.AccessControlConfig });
+			if (Globals.CurrentSession.DataReader.GetData<CentralServer.AccessControlConfig>().TryGetValue(configuration.Id, out var saved))
+				Configurations.Items[Configurations.Items.IndexOf(configuration)] = saved;
 		}
 
 		private void ExecuteRemoveCommand()

@@ -71,6 +71,22 @@ namespace Garvanex.Tests.Shell.AccessControl
         }
 
         [Fact]
+        public void The_servers_access_control_page_lists_the_configuration_and_opens_its_dialog()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                var page = new Garvanex.Shell.Views.DetailViews.Server.AccessControlConfigurationViewModel();
+                page.Load(Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.Server>(1, DatabaseType.Config), null);
+                Assert.Equal("Main building access", page.Configurations.Current.Title);
+
+                var opened = false;
+                MainWindowSession.AnswerDialogs(() => page.EditCommand.Execute(null),
+                    form => opened = MainWindowSession.Find<AccessControlConfigView>(form) != null);
+                Assert.True(opened);
+            }
+        }
+
+        [Fact]
         public void A_new_configuration_is_created_and_its_definitions_page_tells_that_none_were_received()
         {
             using (new MainWindowSession(_host.Port, mainWindow: false))
