@@ -314,6 +314,8 @@ namespace Garvanex.Shell.Views.MainView
             // The saved tree layout is reapplied before the views are rebuilt.
             _navBarManager.SetConfiguration(Globals.ConsoleApplication.Settings.NavigationTreeConfiguration);
             RefreshView(e.Reset);
+            // The shown table, rebuilt or not, reads the server again.
+            MainViewModel.RefreshCommand.Execute(null);
         }
 
         private void NavigationView_SelectedItemChanging(object sender, NavBarItemChangingEventArgs e)

@@ -129,6 +129,8 @@ namespace Garvanex.Tests.Shell
                     Click(form, "_okButton");
                 });
                 AnswerDialogs(() => command.Execute(null), form => Assert.Equal(!showIds, General(form).ShowIds));
+                // The views rebuilt for the saved settings: the shown table reads the server again.
+                WaitFor(() => Devices.Items.Count == 2);
             }
             finally
             {
