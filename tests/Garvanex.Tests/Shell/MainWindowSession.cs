@@ -134,6 +134,7 @@ namespace Garvanex.Tests.Shell
         public TViewModel ShowTable<TViewModel>(ViewType viewType) where TViewModel : class, ITableViewModel
         {
             Globals.GetMainView().MainViewModel.NavigationViewType = viewType;
+            WaitFor(() => Find<IView>(Form, x => x.ViewModel is TViewModel) != null);
             var viewModel = (TViewModel)Find<IView>(Form, x => x.ViewModel is TViewModel).ViewModel;
             Wait(viewModel.RefreshAsync());
             return viewModel;

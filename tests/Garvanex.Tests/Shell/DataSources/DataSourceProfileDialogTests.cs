@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -8,7 +7,6 @@ using Garvanex.Controls.Controls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
-using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.DataSourceProfile;
 using Garvanex.Shell.Views.TableViews;
@@ -30,25 +28,6 @@ namespace Garvanex.Tests.Shell.DataSources
         public DataSourceProfileDialogTests(CentralServerHostFixture host)
         {
             _host = host;
-            Globals.ConsoleApplication = ConsoleApplication.Load(Path.Combine(Path.GetTempPath(), "garvanex-shell-tests-" + Guid.NewGuid().ToString("N")));
-            var settings = Globals.ConsoleApplication.Settings;
-            settings.Host = "127.0.0.1";
-            settings.Port = _host.Port;
-            settings.UserName = "admin";
-        }
-
-        private static T FindControl<T>(Control parent) where T : Control
-        {
-            return parent.Controls.OfType<T>().FirstOrDefault() ?? parent.Controls.Cast<Control>().Select(FindControl<T>).FirstOrDefault(x => x != null);
-        }
-
-        private static void WaitFor(Func<bool> condition)
-        {
-            for (var i = 0; i < 250 && !condition(); i++)
-            {
-                System.Threading.Thread.Sleep(20);
-                Application.DoEvents();
-            }
         }
 
         [Fact]
@@ -69,10 +48,10 @@ namespace Garvanex.Tests.Shell.DataSources
                 var page = (DataSourceProfileConfigurationViewModel)dialog.PageViewModelInfos[PageViewType.DataSourceProfileConfiguration].ViewModel;
 
                 page.LoadFromDataProfileCommand.Execute(null);
-                WaitFor(() => page.DataProfileEditor.HasData);
+                MainWindowSession.WaitFor(() => page.DataProfileEditor.HasData);
                 page.StopCommand.Execute(null);
-                WaitFor(() => !page.IsReceivingData);
-                preview = FindControl<GarvanexRichEditViewerControl>(view)?.Text;
+                MainWindowSession.WaitFor(() => !page.IsReceivingData);
+                preview = MainWindowSession.Find<GarvanexRichEditViewerControl>(view)?.Text;
 
                 page.DataProfileEditor.SelectionText = "Coffee";
                 page.DataProfileEditor.SetRuleTextCommand.Execute(PosConfigRuleFlags.BeginDetail);
@@ -82,45 +61,25 @@ namespace Garvanex.Tests.Shell.DataSources
                 e.Form.Close();
             };
 
-            using (var login = new LoginView(Globals.ConsoleApplication.Settings))
+            using (var session = new MainWindowSession(_host.Port))
             {
-                login.Controls.Find("Password", true).Single().Text = "admin";
-                login.LogIn();
-                var form = Program.CreateMainForm(login.Session);
-                DialogUtils.DialogShowing += answer;
-                try
-                {
-                    form.Show();
-                    Application.DoEvents();
-                    var main = Globals.GetMainView().MainViewModel;
-                    main.NavigationViewType = ViewType.DataSources;
-                    Application.DoEvents();
-                    var tableView = FindControl<DataSourcesTableView>(form);
-                    var table = (DataSourcesTableViewModel)tableView.ViewModel;
-                    // Without the PosData feature the table, with its New and Edit actions, is off.
-                    Assert.False(tableView.Enabled);
-                    table.IsEnabled = true;
-                    var refresh = table.RefreshAsync();
-                    WaitFor(() => refresh.IsCompleted);
+                session.Answer(answer);
+                var table = session.ShowTable<DataSourcesTableViewModel>(ViewType.DataSources);
+                // Without the PosData feature the table, with its New and Edit actions, is off.
+                Assert.False(MainWindowSession.Find<DataSourcesTableView>(session.Form).Enabled);
+                table.IsEnabled = true;
+                MainWindowSession.Wait(table.RefreshAsync());
 
-                    table.SetSelectedItems(table.Items.Where(x => x.Title == "POS receipts").ToList());
-                    table.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null);
+                table.SetSelectedItems(table.Items.Where(x => x.Title == "POS receipts").ToList());
+                table.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null);
 
-                    Assert.Equal("RECEIPT 0001\nCoffee      2.50\nBagel       1.80\nTOTAL       4.30\nRECEIPT 0002", string.Join("\n", preview.Split('\n').Take(5)));
-                    Assert.True(applied);
-                    Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.DataSourceProfile });
-                    var config = Globals.CurrentSession.DataReader.GetData<DataSourceProfile>().Values.Single(x => x.Title == "POS receipts").GetConfigAsPos();
-                    Assert.Equal(1252, config.CodePage);
-                    Assert.Equal(new[] { (PosConfigRuleFlags.BeginTransaction, "RECEIPT"), (PosConfigRuleFlags.BeginDetail, "Coffee"), (PosConfigRuleFlags.EndTransaction, "TOTAL") },
-                        config.Rules.Select(x => (x.Flags, x.Text)));
-                }
-                finally
-                {
-                    DialogUtils.DialogShowing -= answer;
-                    Globals.CloseCurrentSession();
-                    form.Dispose();
-                    Globals.Reset();
-                }
+                Assert.Equal("RECEIPT 0001\nCoffee      2.50\nBagel       1.80\nTOTAL       4.30\nRECEIPT 0002", string.Join("\n", preview.Split('\n').Take(5)));
+                Assert.True(applied);
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.DataSourceProfile });
+                var config = Globals.CurrentSession.DataReader.GetData<DataSourceProfile>().Values.Single(x => x.Title == "POS receipts").GetConfigAsPos();
+                Assert.Equal(1252, config.CodePage);
+                Assert.Equal(new[] { (PosConfigRuleFlags.BeginTransaction, "RECEIPT"), (PosConfigRuleFlags.BeginDetail, "Coffee"), (PosConfigRuleFlags.EndTransaction, "TOTAL") },
+                    config.Rules.Select(x => (x.Flags, x.Text)));
             }
         }
 

@@ -46,7 +46,7 @@ namespace Garvanex.Tests.Shell.DataSources
                     var main = Globals.GetMainView().MainViewModel;
                     Assert.True(main.NavBarItems.ContainsKey(ViewType.DataSources));
                     main.NavigationViewType = ViewType.DataSources;
-                    Application.DoEvents();
+                    MainWindowSession.WaitFor(() => MainWindowSession.Find<DataSourcesTableView>(session.Form) != null);
                     var viewModel = (DataSourcesTableViewModel)MainWindowSession.Find<DataSourcesTableView>(session.Form).ViewModel;
                     Assert.False(viewModel.IsEnabled);
                     viewModel.IsEnabled = true;

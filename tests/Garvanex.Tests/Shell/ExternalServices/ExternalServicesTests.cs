@@ -31,7 +31,7 @@ namespace Garvanex.Tests.Shell.ExternalServices
                 var main = Globals.GetMainView().MainViewModel;
                 Assert.True(main.NavBarItems.ContainsKey(ViewType.ExternalServices));
                 main.NavigationViewType = ViewType.ExternalServices;
-                Application.DoEvents();
+                MainWindowSession.WaitFor(() => MainWindowSession.Find<ExternalServicesTableView>(session.Form) != null);
 
                 var viewModel = (ExternalServicesTableViewModel)MainWindowSession.Find<ExternalServicesTableView>(session.Form).ViewModel;
                 Assert.True(MainWindowSession.Wait(viewModel.RefreshAsync()));
