@@ -25,7 +25,7 @@ namespace Garvanex.Infrastructure.Bindings
         /// <paramref name="notify"/> (a property without the attribute belongs to the <c>true</c>
         /// group), and, for the <c>true</c> group, for every property registered with <see cref="RegisterProperty{TViewModel,TProperty}"/>.
         /// </summary>
-        protected void NotifyProperties(bool notify)
+        protected void NotifyProperties(bool notify = true)
         {
             foreach (var name in notify ? GetGroup(GetType(), true).Union(_registered) : GetGroup(GetType(), false).Union(_registeredUnnotified))
                 OnPropertyChanged(name);

@@ -79,7 +79,7 @@ namespace Garvanex.Shell.Views.Wizards.ServerAutoDiscovery
                         {
                             View = new FoundServersGridView((FoundServersGridViewModel)vm),
                             Caption = Resources.ServerAutoDiscoveryView_FoundServers_Caption,
-                            ViewHeaderControlMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.HeaderAndButtons,
+                            ViewHeaderControlMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.HeaderAndButtons,
                             IsFormWrapper = false,
                         },
                         ViewModelGenerator = () =>
@@ -106,7 +106,7 @@ namespace Garvanex.Shell.Views.Wizards.ServerAutoDiscovery
                         {
                             View = new FoundServerParametersView { ViewModel = vm },
                             Caption = Resources.ServerAutoDiscoveryView_ServerParameters_Caption,
-                            ViewHeaderControlMode = Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.Header,
+                            ViewHeaderControlMode = Garvanex.Controls.UserControls.GarvanexViewHeaderControl.ViewHeaderControlMode.Header,
                             IsFormWrapper = false
                         },
                         ViewModelGenerator = () =>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Linq;
@@ -49,6 +50,7 @@ namespace Garvanex.Controls.Grids.CustomGrid
     public class GarvanexGridView : GridView
     {
         private GridViewBinder _gridViewBinder;
+        private readonly List<GridViewBinder> _binders = new List<GridViewBinder>();
         private GridViewHandler _gridViewHandler;
         private DataGridView _grid;
         private int _hotRow = -1;
@@ -74,6 +76,20 @@ namespace Garvanex.Controls.Grids.CustomGrid
         /// Keeps the focused and selected rows in step with a view model.
         /// </summary>
         public GridViewHandler GridViewHandler => _gridViewHandler ?? (_gridViewHandler = new GridViewHandler(this));
+
+        /// <summary>
+        /// The texts a search looks in: for each searchable, shown, bound column of the binders of this view, the
+        /// text the column gives a row.
+        /// </summary>
+        public List<Func<object, string>> GetSearchDelegates()
+        {
+            return _binders.SelectMany(x => x.Columns)
+                .Where(x => x.IsSearchable && x.GridColumn.Visible && !x.GridColumn.IsUnbound)
+                .Select(x => (Func<object, string>)(row => Html.ToPlainText(x.FormatForSearch(DataHelper.GetValue(row, x.GridColumn.FieldName)) ?? string.Empty)))
+                .ToList();
+        }
+
+        internal void AddBinder(GridViewBinder binder) => _binders.Add(binder);
 
         public bool DrawGroupLines { get; set; }
 

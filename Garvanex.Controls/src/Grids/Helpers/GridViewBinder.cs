@@ -47,6 +47,7 @@ namespace Garvanex.Controls.Grids.Helpers
         public GridViewBinder(ColumnView view)
         {
             _view = view;
+            (view as CustomGrid.GarvanexGridView)?.AddBinder(this);
             _view.CustomRowFilter += OnCustomRowFilter;
             _view.CustomColumnDisplayText += OnCustomColumnDisplayText;
             _view.CustomColumnSort += OnCustomColumnSort;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Garvanex.Controls;
 using Garvanex.Infrastructure.Bindings;
 
 namespace Garvanex.Views.Grids
@@ -30,6 +31,7 @@ namespace Garvanex.Views.Grids
         private T _current;
         private IList<T> _selectedItems = new List<T>();
         private string[] _searchWords = new string[0];
+        private IList<Func<object, string>> _searchDelegates;
 
         public BaseGridViewModel(BindingList<T> items)
         {
@@ -40,6 +42,11 @@ namespace Garvanex.Views.Grids
         public event EventHandler SelectedItemsChanged;
 
         public event EventHandler CurrentChanged;
+
+        /// <summary>
+        /// Raised when a search starts, for the view to hand over the texts its columns show.
+        /// </summary>
+        public event EventHandler<SearchingEventArgs> Searching;
 
         /// <summary>
         /// The rows.
@@ -91,6 +98,10 @@ namespace Garvanex.Views.Grids
         public void Search(string criteria)
         {
             _searchWords = (criteria ?? string.Empty).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            var e = new SearchingEventArgs();
+            if (_searchWords.Length > 0)
+                Searching?.Invoke(this, e);
+            _searchDelegates = e.SearchDelegates;
             OnRefreshed();
             Update();
         }
@@ -98,15 +109,16 @@ namespace Garvanex.Views.Grids
         public bool GetIsItemVisible(int index) => GetIsItemVisible(Items[index]);
 
         /// <summary>
-        /// Whether a row is shown: it matches the search words.
+        /// Whether a row is shown: every search word is in the text of one of its searched columns (the texts the
+        /// view handed over, or else the row's own text).
         /// </summary>
         protected virtual bool GetIsItemVisible(T item)
         {
             if (_searchWords.Length == 0)
                 return true;
 
-            var text = item?.ToString() ?? string.Empty;
-            return _searchWords.All(w => text.IndexOf(w, StringComparison.CurrentCultureIgnoreCase) >= 0);
+            var texts = _searchDelegates?.Count > 0 ? _searchDelegates.Select(x => x(item) ?? string.Empty).ToList() : new List<string> { item?.ToString() ?? string.Empty };
+            return _searchWords.All(w => texts.Any(text => text.IndexOf(w, StringComparison.CurrentCultureIgnoreCase) >= 0));
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Data.Local;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Validation;
+using Garvanex.Shell.Views.TableViews;
 using Garvanex.Views.Grids;
 using Organization = CentralServer.Organization;
 using ICSObject = CentralServer.ICSObject;
@@ -12,7 +13,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations
     /// Grid row wrapping a CentralServer Organization; the title is read from and written to that
     /// object, with no local copy.
     /// </summary>
-    public class OrganizationTableItem : ValidatableGridItem, ICsObjectRow<Organization>, IResourceTableItem
+    public partial class OrganizationTableItem : ValidatableGridItem, ICsObjectRow<Organization>, IResourceTableItem
     {
         private readonly Organization _organization;
 

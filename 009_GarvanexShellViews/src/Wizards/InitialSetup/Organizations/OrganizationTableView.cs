@@ -87,6 +87,14 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations
             e.SearchDelegates = _gridView.GetSearchDelegates();
         }
 
+        protected override void BindViewModel()
+        {
+            OrganizationTableViewModel.Searching += OrganizationTableViewModel_Searching;
+            _grid.DataSource = OrganizationTableViewModel.ItemsSource;
+            GridViewHandler.DataSource = OrganizationTableViewModel;
+            ControlBindings.AddCommandBinding(_delete, OrganizationTableViewModel.DeleteCommand);
+        }
+
         protected override void UnbindViewModel()
         {
             // The grid and handler are detached from the data source before the Searching handler
@@ -161,7 +169,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations
             // 
             // _delete
             // 
-            _delete.Image = Shared.Images.icon_16_delete;
+            _delete.Image = Images.icon_16_delete;
             _delete.GarvanexControlProperties.ControlStyle = ControlStyleKind.SimpleButton;
             _delete.GarvanexControlProperties.UiStyleConrtollerStyle = Style.Normal;
             _delete.DialogResult = System.Windows.Forms.DialogResult.None;
@@ -184,7 +192,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations
             resources.ApplyResources(_create, "_create");
             _create.GarvanexControlProperties.ControlStyle = ControlStyleKind.SimpleButton;
             _create.GarvanexControlProperties.UiStyleConrtollerStyle = Style.Caption;
-            _create.Image = Shared.Images.icon_16_add;
+            _create.Image = Images.icon_16_add;
             _create.ImageLocation = DevExpress.XtraEditors.ImageLocation.MiddleCenter;
             _create.Name = "_create";
             // 

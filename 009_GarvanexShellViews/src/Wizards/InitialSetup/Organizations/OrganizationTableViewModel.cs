@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Shell.Views.Wizards.Utils;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations
 {

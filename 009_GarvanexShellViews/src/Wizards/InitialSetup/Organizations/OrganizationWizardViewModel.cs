@@ -25,17 +25,17 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Organizations
       // Keeps Organizations in step with DataSet.Organizations; the synchronizer is not kept in a
       // field after Start.
       new ObservableCollectionBindingListSynchronizer<ICsObjectRow<Organization>, OrganizationTableItem>(DataSet.Organizations, Organizations).Start();
-      Groups.Add(new NavBarGroupViewModel
+      Groups.Add(new NavBarGroup
       {
-        Image = ImageHelper.GetImage16(ImageType.Organizations),
+        ImageType = ImageType.Organizations,
         Text = Resources.OrganizationWizardViewModel_Caption
       });
       // Value 0 and Groups[0] tie this single item to the one group added above; Pages[0] relies
       // on Items[0].
-      Items.Add(new NavBarItemViewModel
+      Items.Add(new NavBarItem
       {
         Text = Resources.OrganizationDetailPageViewModel_Text,
-        Image = UiGlobals.ImageStore16[ImageType.Organization],
+        ImageType = ImageType.Organization,
         Group = Groups[0],
         Value = 0
       });

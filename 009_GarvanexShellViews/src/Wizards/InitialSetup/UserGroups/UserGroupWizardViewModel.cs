@@ -8,7 +8,7 @@ using Garvanex.Views;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.UserGroups
 {
-    public class UserGroupWizardViewModel : MultiPageViewModel
+    public partial class UserGroupWizardViewModel : MultiPageViewModel
     {
         #region Constructors
 
