@@ -10,6 +10,7 @@ namespace Garvanex.Shell.Views.Wizards.ServerAutoDiscovery.Pages.ServerParameter
     {
         public FoundServerParametersViewModel(ServerAutoDiscoveryViewModel parentViewModel) : base(parentViewModel)
         {
+            // The view makes the grids' view models before the pages', so the grid is there to follow.
             parentViewModel.FoundDevicesGridViewModel.CurrentChanged += (s, e) => Update();
         }
 
