@@ -14,6 +14,7 @@ namespace CentralServerHost
     public partial class ObjectStore
     {
         private readonly List<NetworkDevicesSearchDevice> _discoverableDevices = new List<NetworkDevicesSearchDevice>();
+        private readonly List<NetworkServersSearchServer> _discoverableServers = new List<NetworkServersSearchServer>();
 
         /// <summary>
         /// Folder of the installation packages, each file named Kind-Version-Architecture.ext
@@ -25,6 +26,8 @@ namespace CentralServerHost
         {
             foreach (JObject item in (JArray)root["discoverableDevices"] ?? new JArray())
                 _discoverableDevices.Add(item.ToObject<NetworkDevicesSearchDevice>(JsonSerializer.CreateDefault()));
+            foreach (JObject item in (JArray)root["discoverableServers"] ?? new JArray())
+                _discoverableServers.Add(item.ToObject<NetworkServersSearchServer>(JsonSerializer.CreateDefault()));
             var packageFolder = (string)root["packageFolder"];
             if (packageFolder != null)
                 PackageFolder = Path.Combine(dataFolder, packageFolder);

@@ -3,21 +3,11 @@
 using System.Collections.Generic;
 using System.Linq;
 using CentralServer;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 
 namespace CentralServerHost
 {
     public partial class ObjectStore
     {
-        private readonly List<NetworkServersSearchServer> _discoverableServers = new List<NetworkServersSearchServer>();
-
-        private void LoadDiscoverableServers(JObject root)
-        {
-            foreach (JObject item in (JArray)root["discoverableServers"] ?? new JArray())
-                _discoverableServers.Add(item.ToObject<NetworkServersSearchServer>(JsonSerializer.CreateDefault()));
-        }
-
         /// <summary>
         /// The servers the network search finds.
         /// </summary>

@@ -69,7 +69,6 @@ namespace CentralServerHost
             store.LoadOpcNamespaces(root, serializer);
             store.LoadDiscoveryAndPackages(root, Path.GetDirectoryName(Path.GetFullPath(path)));
             store.LoadDataSourceProfileData(root);
-            store.LoadDiscoverableServers(root);
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;

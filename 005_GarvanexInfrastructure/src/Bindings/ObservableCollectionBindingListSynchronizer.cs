@@ -13,7 +13,7 @@ namespace Garvanex.Infrastructure.Bindings
     /// it by the target type's constructor that takes the source row. Rows added to or removed from either side are
     /// added to or removed from the other.
     /// </summary>
-    public class ObservableCollectionBindingListSynchronizer<TSource, TTarget> : IDisposable
+    public class ObservableCollectionBindingListSynchronizer<TSource, TTarget>
         where TTarget : TSource
     {
         private readonly ObservableCollection<TSource> _source;
@@ -22,7 +22,6 @@ namespace Garvanex.Infrastructure.Bindings
         private readonly List<TTarget> _targetRows = new List<TTarget>();
         private readonly Dictionary<object, TTarget> _targetsBySource = new Dictionary<object, TTarget>();
         private bool _isSynchronizing;
-        private bool _started;
 
         public ObservableCollectionBindingListSynchronizer(ObservableCollection<TSource> source, BindingList<TTarget> target)
         {
@@ -35,27 +34,14 @@ namespace Garvanex.Infrastructure.Bindings
         /// </summary>
         public void Start()
         {
-            if (_started)
-                return;
-
-            _started = true;
             Synchronize(() =>
             {
                 _target.Clear();
-                _targetRows.Clear();
-                _targetsBySource.Clear();
                 foreach (var row in _source)
                     AddTarget(row);
             });
             _source.CollectionChanged += Source_CollectionChanged;
             _target.ListChanged += Target_ListChanged;
-        }
-
-        public void Dispose()
-        {
-            _source.CollectionChanged -= Source_CollectionChanged;
-            _target.ListChanged -= Target_ListChanged;
-            _started = false;
         }
 
         private void AddTarget(TSource row)

@@ -1,10 +1,14 @@
+using System;
 using System.Windows.Forms;
+using CentralServer;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.Wizards.Utils;
+using Garvanex.Views;
 using Garvanex.Views.Grids;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup
@@ -20,6 +24,52 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup
         ICommand CreateCommand { get; }
 
         ICommand DeleteCommand { get; }
+    }
+
+    /// <summary>
+    /// An <see cref="IWizardRowsPageViewModel"/> over the rows of <see cref="Rows"/>: Add makes a row for a new object
+    /// in the session's default folder and chooses it, Delete takes the chosen row out, and the page saves only when
+    /// it is valid.
+    /// </summary>
+    public abstract class WizardRowsPageViewModel<TItem, TObject> : PageViewModel, IWizardRowsPageViewModel
+        where TItem : IValidatableGridItem
+        where TObject : Resource, new()
+    {
+        protected WizardRowsPageViewModel(WizardTableViewModel<TItem> rows, Func<TObject, TItem> newRow)
+        {
+            Rows = rows;
+            CreateCommand = new HardCommand(() =>
+            {
+                var item = newRow(new TObject
+                {
+                    Id = Globals.CurrentSession.IdGenerator.GetNextId(),
+                    FolderId = Globals.CurrentSession.DefaultFolderId,
+                });
+                rows.Items.Add(item);
+                rows.Current = item;
+            });
+            rows.Deleted += (s, e) =>
+            {
+                foreach (TItem item in e.Items)
+                {
+                    rows.Items.Remove(item);
+                }
+            };
+            rows.Items.ListChanged += (s, e) => Update();
+        }
+
+        protected WizardTableViewModel<TItem> Rows { get; }
+
+        public IBaseGridViewModel Table => Rows;
+
+        public ICommand CreateCommand { get; }
+
+        public ICommand DeleteCommand => Rows.DeleteCommand;
+
+        public override bool RequestSave()
+        {
+            return Validate();
+        }
     }
 
     /// <summary>

@@ -1,10 +1,7 @@
 using System.Linq;
 using CentralServer;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Shell.Properties;
-using Garvanex.Views;
-using Garvanex.Views.Grids;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.UserGroups
 {
@@ -13,49 +10,16 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.UserGroups
     /// Every group needs a title no other group has.
     /// </summary>
     [View(typeof(UserGroupDetailPageView))]
-    public class UserGroupDetailPageViewModel : PageViewModel, IWizardRowsPageViewModel
+    public class UserGroupDetailPageViewModel : WizardRowsPageViewModel<UserGroupTableItem, UserGroup>
     {
-        public UserGroupDetailPageViewModel(UserGroupWizardViewModel wizard)
+        public UserGroupDetailPageViewModel(UserGroupWizardViewModel wizard) : base(wizard.Table, x => new UserGroupTableItem(x))
         {
             Wizard = wizard;
-            CreateCommand = new HardCommand(ExecuteCreateCommand);
-            Wizard.Table.Deleted += (s, e) =>
-            {
-                foreach (UserGroupTableItem item in e.Items)
-                {
-                    Wizard.UserGroups.Remove(item);
-                }
-
-                Update();
-            };
-            Wizard.UserGroups.ListChanged += (s, e) => Update();
             AddValidationRule(() => this, x => !x.Wizard.UserGroups.Any(Wizard.IsTitleMissingOrTaken),
                 x => Resources.UserGroupDetailPageViewModel_Title_Error);
         }
 
         public UserGroupWizardViewModel Wizard { get; }
-
-        public IBaseGridViewModel Table => Wizard.Table;
-
-        public ICommand CreateCommand { get; }
-
-        public ICommand DeleteCommand => Wizard.Table.DeleteCommand;
-
-        public override bool RequestSave()
-        {
-            return Validate();
-        }
-
-        private void ExecuteCreateCommand()
-        {
-            var item = new UserGroupTableItem(new UserGroup
-            {
-                Id = Globals.CurrentSession.IdGenerator.GetNextId(),
-                FolderId = Globals.CurrentSession.DefaultFolderId,
-            });
-            Wizard.UserGroups.Add(item);
-            Wizard.Table.Current = item;
-        }
     }
 
     /// <summary>

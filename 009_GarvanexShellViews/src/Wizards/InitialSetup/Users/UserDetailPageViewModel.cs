@@ -9,11 +9,8 @@ using Garvanex.Controls.UserControls;
 using Garvanex.Data;
 using Garvanex.Data.Local;
 using Garvanex.Infrastructure.Bindings;
-using Garvanex.Infrastructure.Bindings.Commands;
 using Garvanex.Infrastructure.Utililities;
 using Garvanex.Shell.Properties;
-using Garvanex.Views;
-using Garvanex.Views.Grids;
 
 namespace Garvanex.Shell.Views.Wizards.InitialSetup.Users
 {
@@ -23,24 +20,14 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Users
     /// has, and a password. Saving puts the users, and their memberships, into the wizard's data set.
     /// </summary>
     [View(typeof(UserDetailPageView))]
-    public class UserDetailPageViewModel : PageViewModel, IWizardRowsPageViewModel
+    public class UserDetailPageViewModel : WizardRowsPageViewModel<UserTableItem, User>
     {
         private readonly List<Relation> _memberships = new List<Relation>();
 
-        public UserDetailPageViewModel(UserWizardViewModel wizard)
+        public UserDetailPageViewModel(UserWizardViewModel wizard) : base(new UserTableViewModel(wizard.Users), x => new UserTableItem(x))
         {
             Wizard = wizard;
-            UserTable = new UserTableViewModel(wizard.Users);
-            CreateCommand = new HardCommand(ExecuteCreateCommand);
-            UserTable.Deleted += (s, e) =>
-            {
-                foreach (UserTableItem item in e.Items)
-                {
-                    Wizard.Users.Remove(item);
-                }
-            };
             UserTable.CurrentChanged += (s, e) => Update();
-            Wizard.Users.ListChanged += (s, e) => Update();
             AddValidationRule(() => this, x => x.Wizard.Users.All(user => !IsLoginMissingOrTaken(user)),
                 x => Resources.UserDetailPageViewModel_LoginName_Error);
             AddValidationRule(() => this, x => x.Wizard.Users.All(user => !string.IsNullOrEmpty(user.Password)),
@@ -55,13 +42,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Users
 
         public UserWizardViewModel Wizard { get; }
 
-        public UserTableViewModel UserTable { get; }
-
-        public IBaseGridViewModel Table => UserTable;
-
-        public ICommand CreateCommand { get; }
-
-        public ICommand DeleteCommand => UserTable.DeleteCommand;
+        public UserTableViewModel UserTable => (UserTableViewModel)Rows;
 
         /// <summary>
         /// The groups a user may join: none, those of the data set and those of the server.
@@ -81,11 +62,6 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Users
                     UserTable.Current.GroupId = value;
                 }
             }
-        }
-
-        public override bool RequestSave()
-        {
-            return Validate();
         }
 
         public override void Save()
@@ -126,17 +102,6 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup.Users
             return string.IsNullOrEmpty(login)
                 || Wizard.Users.Any(x => x != item && string.Equals(x.LoginName?.Trim(), login, StringComparison.CurrentCultureIgnoreCase))
                 || Wizard.DataSet.Users.Any(x => x.CsObject != item.User && string.Equals(x.CsObject.LoginName?.Trim(), login, StringComparison.CurrentCultureIgnoreCase));
-        }
-
-        private void ExecuteCreateCommand()
-        {
-            var item = new UserTableItem(new User
-            {
-                Id = Globals.CurrentSession.IdGenerator.GetNextId(),
-                FolderId = Globals.CurrentSession.DefaultFolderId,
-            });
-            Wizard.Users.Add(item);
-            UserTable.Current = item;
         }
     }
 

@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using CentralServer;
 using Garvanex.Infrastructure.Annotations;
 using Garvanex.Infrastructure.Validation;
