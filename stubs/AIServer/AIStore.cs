@@ -255,8 +255,9 @@ namespace AIServer
 
         private static JObject ThumbnailHit(JObject t)
         {
-            var hit = new JObject();
-            foreach (var name in new[] { "shot_date_time", "camera_id", "srv_id", "system_type", "thumbnail_key", "thumbnail_key_plate", "object_id",
+            // The record's kind goes out as the source type under the server's system type, as the plug-in reads a hit.
+            var hit = new JObject { ["system_type"] = "multi-AI", ["source_type"] = t["system_type"] };
+            foreach (var name in new[] { "shot_date_time", "camera_id", "srv_id", "thumbnail_key", "thumbnail_key_plate", "object_id",
                                           "coordinate_x", "coordinate_y", "face_coordinate_x", "face_coordinate_y", "face_width", "face_height",
                                           "upperbody_coordinate_x", "upperbody_coordinate_y", "upperbody_width", "upperbody_height" })
             {

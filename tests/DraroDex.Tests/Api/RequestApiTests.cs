@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using DraroDex.Plugins.OSS;
 using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Domain.Request.AlarmRequest;
 using DraroDex.Plugins.OSS.Domain.Request.Common;
@@ -66,6 +67,24 @@ namespace DraroDex.Tests.Api
             var afterCancel = Api.GetThumbnailSearchResult(new SearchThumbnailResultRequest { ResultFrom = "1", ResultCount = "1" }, sessionId, Server);
             Assert.Equal("false", afterCancel.StatusBody.Status);
             Assert.Null(Api.CancelThumbnailSearchResult(new CancelSearchThumbnailRequest { search_session_id = sessionId }, Server));
+        }
+
+        [Fact]
+        public void FaceHitsNameTheirKindAsTheThumbnailBuilderReadsIt()
+        {
+            // The builder makes a thumbnail only for a hit whose source type names a kind.
+            var request = new ThumbnailSearchRequest
+            {
+                DateFrom = "2025-03-01 00:00:00",
+                DateTo = "2025-03-03 00:00:00",
+                SectionFace = new SectionFace { Cameras = Entrance },
+            };
+            var sessionId = Api.GetThumbnailSearchSession(request, Server).ResultBody.SessionId;
+            var hit = Api.GetThumbnailSearchResult(new SearchThumbnailResultRequest { ResultFrom = "1", ResultCount = "10" }, sessionId, Server).ResultBody.SearchResult.Single();
+
+            Assert.Equal("T-F1", hit.ThumbnailKey);
+            Assert.Equal("multi-AI", hit.SystemType);
+            Assert.Equal(Constants.SystemType.Face, Utilities.ConvertStringToSystemTypeEnum(hit.SourceType));
         }
 
         [Fact]

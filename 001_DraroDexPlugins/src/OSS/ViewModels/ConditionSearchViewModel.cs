@@ -272,7 +272,13 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 return result;
             }, token);
             IsLoadingDataFaceExport = false;
-            return FilterByName(items);
+            var found = FilterByName(items);
+            // The copy screen lists each face found as it is handed on.
+            foreach (var item in found)
+            {
+                OnHandleSetWatchlistItem?.Invoke(item);
+            }
+            return found;
         }
 
         private List<FaceRegisteredItem> FilterByName(List<FaceRegisteredItem> items)

@@ -351,7 +351,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             if (DraroDexFactory.IsLocalMode)
             {
                 var request = new ThumbnailSearchRequest();
-                CreateThumbnailSearchRequest(ref request, null, isChangeSortSearch, isChangeDisplayModeSearch);
+                CreateThumbnailSearchRequest(ref request, LocalServerName, isChangeSortSearch, isChangeDisplayModeSearch);
                 results = SearchThumbnailLocalMode(request) ?? new List<ThumbnailItemResult>();
                 ResultSearch.AIThumbnailResultCount = results.Count;
             }

@@ -499,6 +499,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 AIServerHelper.TestConnectAIServer();
 
             OnRequestGetServers(PluginWorkspaceType.EventMonitor);
+            CreateSectionModels();
 
 
             // The selected-camera display is refreshed before the background tasks start, so it

@@ -2,6 +2,7 @@ using DraroDex.Plugins.OSS.Common;
 using DraroDex.Plugins.OSS.Common.Utitlity;
 using DraroDex.Plugins.OSS.Domain.Classes;
 using DraroDex.Plugins.OSS.Domain.Response.Models;
+using DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewModels;
 using DraroDex.Plugins.OSS.Models.Class;
 using DraroDex.Plugins.OSS.Properties;
 using DraroDex.Plugins.OSS.ViewModels;
@@ -218,6 +219,28 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 }
             }
             cameraNotFound = string.Join(Environment.NewLine, lines);
+        }
+
+        /// <summary>
+        /// Creates the alarm section of each application the cameras run, as the recording
+        /// search shows a section per application; the view adds a control for each one set.
+        /// </summary>
+        private void CreateSectionModels()
+        {
+            var applications = CameraSearchModel.CameraModels.SelectMany(c => c.Capability ?? new List<string>())
+                .Select(Utilities.ConvertStringToSystemTypeEnum).Distinct().ToList();
+            FacePastEventModel = applications.Contains(Constants.SystemType.Face) ? new SectionFaceAlarmViewModel() : null;
+            PeoplePastEventModel = applications.Contains(Constants.SystemType.People) ? new SectionPeopleAlarmViewModel() : null;
+            VehiclePastEventModel = applications.Contains(Constants.SystemType.Vehicle) ? new SectionVehicleAlarmViewModel() : null;
+            AIVMDPastEventModel = applications.Contains(Constants.SystemType.Aivmd) ? new SectionAIVMDAlarmViewModel() : null;
+            SoundPastEventModel = applications.Contains(Constants.SystemType.Sound) ? new SectionSoundAlarmViewModel() : null;
+            OtherPastEventModel = applications.Contains(Constants.SystemType.Other) ? new SectionOtherAlarmViewModel() : null;
+            CustomPastEventModel = applications.Contains(Constants.SystemType.Custom) ? new SectionCustomAlarmViewModel() : null;
+            AnomalyPastEventModel = applications.Contains(Constants.SystemType.Anomaly) ? new SectionAnomalyAlarmViewModel() : null;
+            LPRPastEventModel = applications.Contains(Constants.SystemType.LPR) ? new SectionLPRAlarmViewModel() : null;
+            OCRPastEventModel = applications.Contains(Constants.SystemType.Genesis) ? new SectionOCRAlarmViewModel() : null;
+            ContainerPastEventModel = applications.Contains(Constants.SystemType.Container) ? new SectionContainerAlarmViewModel() : null;
+            OccupancyPastEventModel = applications.Contains(Constants.SystemType.Occupancy) ? new SectionOccupancyAlarmViewModel() : null;
         }
 
         /// <summary>Builds the alarm-type lists of every section from what the AI servers report.</summary>

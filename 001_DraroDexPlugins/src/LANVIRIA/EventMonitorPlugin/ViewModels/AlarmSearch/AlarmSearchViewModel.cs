@@ -194,6 +194,11 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmSearch
         }
 
         /// <summary>
+        ///     Administrators see the "show all" choice of the preset list
+        /// </summary>
+        public bool HasAdministratorRight => DraroDexFactory.CurrentUser?.IsAdmin ?? false;
+
+        /// <summary>
         ///     Get, set is enable save button
         /// </summary>
         public bool IsEnableSaveButton
