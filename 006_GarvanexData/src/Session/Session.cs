@@ -25,6 +25,7 @@ namespace Garvanex.Data
         private int? _organizationId;
         private bool _disposed;
         private readonly IDisposable _connectionReference;
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
 
         public Session(GarvanexConnection connection)
         {
@@ -227,7 +228,12 @@ namespace Garvanex.Data
 
         private void OnDataChanged(object sender, DataChangedEventArgs e)
         {
-            DataChanged?.Invoke(this, e);
+            // The change poll runs on a pool thread: listeners (the views) hear of a change on the thread that
+            // opened the session.
+            if (_context == null || SynchronizationContext.Current == _context)
+                DataChanged?.Invoke(this, e);
+            else
+                _context.Post(_ => DataChanged?.Invoke(this, e), null);
         }
 
         private void OnConnected(object sender, EventArgs e)
