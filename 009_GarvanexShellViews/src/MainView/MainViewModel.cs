@@ -49,12 +49,14 @@ namespace Garvanex.Shell.Views.MainView
                     continue;
                 }
 
+                // An item shows only where its group may show, pinned or not.
+                var group = NavBarGroups[category.CategoryType];
                 NavBarItems[viewType] = new NavBarItem
                 {
                     Value = viewType,
                     Text = viewType.GetEnumDisplayName(),
-                    Group = NavBarGroups[category.CategoryType],
-                    IsVisible = viewType.GetEnumAttributes<RequiredPermissionAttribute>().All(x => x.Restriction.CheckAccess())
+                    Group = group,
+                    IsVisible = group.IsVisible && viewType.GetEnumAttributes<RequiredPermissionAttribute>().All(x => x.Restriction.CheckAccess())
                 };
             }
 

@@ -1,9 +1,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using CentralServer;
 using CentralServer.Audit;
+using Garvanex.Controls.Controls;
 using Garvanex.Shell;
+using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.TableViews.Audit.Filter;
 using Garvanex.Shell.Views.TableViews.Audit.AuditJournalProblems;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -71,6 +75,40 @@ namespace Garvanex.Tests.Shell
                 Assert.Equal(2, items.Count);
                 Assert.All(items, x => Assert.Equal(EventType.UserLogin, x.Record.EventType));
                 Assert.True(items[0].Id < items[1].Id);
+            }
+        }
+
+        [Fact]
+        public void An_event_ticked_on_the_filter_dialogs_events_page_narrows_the_journal_to_it()
+        {
+            // An earlier login and its logout, so the journal holds more than one kind of event.
+            new MainWindowSession(_host.Port).Dispose();
+
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var table = Refresh(session);
+                Assert.Contains(table.Items, x => x.Record.EventType != EventType.UserLogin);
+                var filter = table.Actions.Single(x => x.Text == Resources.FilterViewModel_Filter);
+                Assert.DoesNotContain("{0}", filter.Text);
+
+                MainWindowSession.AnswerDialogs(() => filter.Execute(null), form =>
+                {
+                    ((FilterMultiPageDialogViewModel)MainWindowSession.Find<FilterMultiPageDialogView>(form).ViewModel).FilterViewModel.ActivePageIndex = 1;
+                    Application.DoEvents();
+                    var grid = MainWindowSession.Find<DataGridView>(MainWindowSession.Find<FilterItemsPageView>(form, x => x.Visible));
+                    var row = grid.Rows.Cast<DataGridViewRow>().Single(x => Equals(x.Cells[1].Value, EventType.UserLogin.ToString()));
+
+                    // What a click on the row's box does.
+                    grid.CurrentCell = row.Cells[0];
+                    Assert.True(grid.BeginEdit(false));
+                    ((IDataGridViewEditingCell)row.Cells[0]).EditingCellFormattedValue = true;
+                    grid.NotifyCurrentCellDirty(true);
+                    grid.EndEdit();
+
+                    MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_okButton").PerformClick();
+                });
+
+                MainWindowSession.WaitFor(() => !table.IsUpdating && table.Items.Count > 0 && table.Items.All(x => x.Record.EventType == EventType.UserLogin));
             }
         }
 

@@ -1,9 +1,13 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using CentralServer;
+using Garvanex.Controls.Controls;
 using Garvanex.Shell;
 using Garvanex.Shell.Properties;
+using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.MainView.CloudConnector;
 using Garvanex.Shell.Views.MainView.CyberSecurity;
 using Garvanex.Shell.Views.MainView.SystemUpgrade;
@@ -114,6 +118,59 @@ namespace Garvanex.Tests.Shell
             finally
             {
                 cloud.Stop();
+            }
+        }
+
+        [Fact]
+        public void The_address_changed_on_the_connection_page_is_saved_by_Apply_and_OK_and_shown_on_the_other_pages()
+        {
+            var cloud = new TcpListener(IPAddress.Loopback, 0);
+            cloud.Start();
+            var url = "http://127.0.0.1:" + ((IPEndPoint)cloud.LocalEndpoint).Port + "/";
+            CloudConnectorViewModel Connector(Form form) => (CloudConnectorViewModel)((CloudConnectorDialogViewModel)MainWindowSession.Find<CloudConnectorView>(form).ViewModel).MultiPageViewModel;
+            void Type(Form form, string text)
+            {
+                Connector(form).ActivePageIndex = 1;
+                Application.DoEvents();
+                MainWindowSession.Find<TextBox>(form, x => x.Name == "_cloudUrl").Text = text;
+            }
+            void Click(Form form, string name) => MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == name).PerformClick();
+
+            try
+            {
+                using (new MainWindowSession(_host.Port))
+                {
+                    MainWindowSession.AnswerDialogs(Utils.ShowCloudConnector, form =>
+                    {
+                        MainWindowSession.WaitFor(() => Connector(form).LoadTask().IsCompleted);
+                        Type(form, url);
+                        Click(form, "_apply");
+
+                        Assert.Equal(url, Globals.CurrentSession.DataManager.Do(x => x.GetCloudServiceUrl()));
+                        MainWindowSession.WaitFor(() => Connector(form).LocalServerSettingsPageViewModel.ServerStatus == "Registered at " + url);
+                        var status = Connector(form).CloudStatusPageViewModel.TestCloudConnectionAsync();
+                        MainWindowSession.WaitFor(() => status.IsCompleted);
+                        Assert.StartsWith("Connected", status.Result);
+
+                        Type(form, url + "next/");
+                        Click(form, "_okButton");
+                    });
+                    MainWindowSession.AnswerDialogs(Utils.ShowCloudConnector, form =>
+                    {
+                        MainWindowSession.WaitFor(() => Connector(form).ConnectionSettingsPageViewModel.CloudUrl == url + "next/");
+                        Assert.False(Connector(form).ConnectionSettingsPageViewModel.IsChanged);
+                    });
+                }
+            }
+            finally
+            {
+                cloud.Stop();
+                using (new MainWindowSession(_host.Port, false))
+                {
+                    var request = new UpdateRequest();
+                    ConnectionSettingsPageViewModel.AddSettingChange(request, null);
+                    Utils.UpdateObjects(new List<UpdateRequest> { request });
+                }
             }
         }
     }

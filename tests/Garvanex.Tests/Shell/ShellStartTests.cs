@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Garvanex.Controls.NavBar;
 using Garvanex.Controls.NavBar.NavigationTree;
 using Garvanex.Shell;
+using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.MainView;
 using Garvanex.Tests.Data;
@@ -62,6 +65,34 @@ namespace Garvanex.Tests.Shell
                 }
                 finally
                 {
+                    form.Dispose();
+                    Globals.Reset();
+                }
+            }
+        }
+
+        [Fact]
+        public void Pinned_events_and_actions_stay_hidden_where_the_licence_hides_their_group()
+        {
+            Globals.ConsoleApplication.Settings.NavigationTreeConfiguration = new NavigationTreeConfiguration { PinnedItems = { "Events", "Actions", "Devices" } };
+            using (var login = LogIn("admin"))
+            {
+                var form = Program.CreateMainForm(login.Session);
+                try
+                {
+                    form.Show();
+                    Application.DoEvents();
+
+                    var tree = form.Controls.Find("_navigationTreeView", true).OfType<NavigationTreeView>().Single().Controls.OfType<TreeView>().Single();
+                    IEnumerable<TreeNode> All(TreeNodeCollection nodes) => nodes.Cast<TreeNode>().SelectMany(x => new[] { x }.Concat(All(x.Nodes)));
+                    var shown = All(tree.Nodes).Select(x => x.Tag).OfType<INavBarItem>().Select(x => x.Value).ToList();
+                    Assert.Equal(new object[] { ViewType.Devices }, tree.Nodes[0].Nodes.Cast<TreeNode>().Select(x => ((INavBarItem)x.Tag).Value));
+                    Assert.DoesNotContain(ViewType.Events, shown);
+                    Assert.DoesNotContain(ViewType.Actions, shown);
+                }
+                finally
+                {
+                    Globals.CloseCurrentSession();
                     form.Dispose();
                     Globals.Reset();
                 }

@@ -144,6 +144,8 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
                 return false;
             }
 
+            // The server keeps the new address: the other pages show it from now on.
+            CloudUrl = ConnectionSettingsPageViewModel.CloudUrl;
             return true;
         }
 

@@ -25,6 +25,7 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
 
         public CloudConnectorViewModel Parent { get; }
 
+        [TrackChanges]
         public string CloudUrl
         {
             get => _cloudUrl;

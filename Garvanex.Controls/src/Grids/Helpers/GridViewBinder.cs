@@ -244,6 +244,14 @@ namespace Garvanex.Controls.Grids.Helpers
         private GridColumnBinder CreateBinder(GridColumn column, GridColumnType type, Type valueType)
         {
             var binder = new GridColumnBinder(this, column, type) { ValueType = valueType };
+            // A bool column is a check box, ticked where the view is editable.
+            if (type == GridColumnType.Text && (valueType == typeof(bool) || valueType == typeof(bool?)))
+            {
+                column.ColumnEdit = new RepositoryItemCheckEdit();
+                column.OptionsColumn.AllowEdit = true;
+                return binder;
+            }
+
             binder.EnsureEdit();
             switch (type)
             {

@@ -18,6 +18,12 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
         public BindingList<FilterItem> Items { get; } = new BindingList<FilterItem>();
 
         /// <summary>
+        /// The ids of the checked items: ticking an item changes the page.
+        /// </summary>
+        [TrackChanges]
+        private List<int> CheckedIds => Items.Where(x => x.IsChecked).Select(x => x.Id).ToList();
+
+        /// <summary>
         /// Every item that may be checked.
         /// </summary>
         protected abstract IEnumerable<FilterItem> GetItems();
