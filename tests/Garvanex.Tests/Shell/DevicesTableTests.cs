@@ -7,6 +7,7 @@ using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Device;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
@@ -89,6 +90,35 @@ namespace Garvanex.Tests.Shell
                     form.Dispose();
                     Globals.Reset();
                 }
+            }
+        }
+
+        [Fact]
+        public void The_address_page_of_a_device_reached_by_address_takes_its_host_and_a_changed_title_is_saved()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                var device = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder");
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
+                {
+                    var deviceViewModel = (DeviceViewModel)view.ViewModel;
+                    MainWindowSession.WaitFor(() => view.IsBound);
+                    var address = (UriPageDetailViewModel)deviceViewModel.PageViewModelInfos[PageViewType.DeviceUriBased].ViewModel;
+                    Assert.True(deviceViewModel.PageViewModelInfos[PageViewType.DeviceUriBased].IsVisible);
+                    Assert.Equal("192.0.2.20", address.Uri);
+
+                    address.Uri = " ";
+                    Assert.False(address.IsValid);
+                    address.Uri = "192.0.2.20";
+                    deviceViewModel.DeviceDetailViewModel.Title = "Parking encoder south";
+                    Assert.True(deviceViewModel.ApplyChanges(true));
+                }
+            }
+
+            using (new MainWindowSession(_host.Port))
+            {
+                Assert.Equal("192.0.2.20", Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder south").Host);
             }
         }
     }

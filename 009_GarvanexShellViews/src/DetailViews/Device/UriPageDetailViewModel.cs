@@ -1,4 +1,3 @@
-using System;
 using CentralServer;
 using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
@@ -19,8 +18,8 @@ namespace Garvanex.Shell.Views.DetailViews.Device
         public UriPageDetailViewModel()
         {
             AddValidationRule(() => Uri, () => this,
-                x => !string.IsNullOrWhiteSpace(x.Uri) && System.Uri.IsWellFormedUriString(x.Uri.Trim(), UriKind.Absolute),
-                x => Resources.GenericValidation_Field_NotValid_ErrorFormat);
+                x => !string.IsNullOrWhiteSpace(x.Uri),
+                x => Resources.GenericValidation_FieldCannotBeEmptyOrSpaces_ErrorFormat);
             AddPassword2ValidationRule();
         }
 

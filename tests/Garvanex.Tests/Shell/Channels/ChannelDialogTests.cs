@@ -9,6 +9,8 @@ using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using Garvanex.Tests.Data;
+using VMSManagedDevices.Serialization;
+using VMSManagedDevices.Serialization.Data;
 using Xunit;
 using static Garvanex.Tests.Shell.MainWindowSession;
 
@@ -64,6 +66,55 @@ namespace Garvanex.Tests.Shell.Channels
 
                 var stored = ReadChannel("Parking east gate");
                 Assert.Equal(5, stored.SubStreamStorageId);
+            }
+        }
+
+        [Fact]
+        public void An_rtsp_channel_shows_its_rtsp_page_with_the_stored_stream_type_and_a_changed_title_is_saved()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                using (var dialog = new Form())
+                using (var view = ShowDialog(dialog, ReadChannel("Parking west"), new ChannelView()))
+                {
+                    var channelViewModel = (ChannelViewModel)view.ViewModel;
+                    var rtsp = (RtspDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.ChannelRtspConfiguration].ViewModel;
+                    WaitFor(() => view.IsBound);
+                    // Its view reads its layout from its resources when the page is chosen.
+                    channelViewModel.ActiveViewType = PageViewType.ChannelRtspConfiguration;
+                    Assert.NotNull(Find<RtspDetailView>(view));
+                    WaitFor(() => rtsp.IsDataReceived);
+
+                    Assert.Equal(RtspStreamType.Tcp, rtsp.RtspStreamType);
+                    Assert.Equal(new[] { RtspStreamType.Udp, RtspStreamType.Tcp }, rtsp.RtspStreamTypes.ToArray());
+                    ((ChannelDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.Details].ViewModel).Title = "Parking west gate";
+                    Assert.True(channelViewModel.ApplyChanges(true));
+                }
+            }
+
+            using (new MainWindowSession(_host.Port))
+            {
+                var stored = ReadChannel("Parking west gate");
+                Assert.Equal(RtspStreamType.Tcp, ConfigSerializer.Default.GetElement<RtspConfiguration>(stored.ConfigurationData, "Channel_Rtsp").RtspStreamType);
+            }
+        }
+
+        [Fact]
+        public void The_video_page_of_an_onvif_channel_offers_the_encoder_values_of_its_device()
+        {
+            using (new MainWindowSession(_host.Port))
+            using (var dialog = new Form())
+            using (var view = ShowDialog(dialog, ReadChannel("Gate camera 1"), new ChannelView()))
+            {
+                var channelViewModel = (ChannelViewModel)view.ViewModel;
+                var video = (VideoConfigurationMapViewModel)channelViewModel.PageViewModelInfos[PageViewType.VideoConfiguration].ViewModel;
+                WaitFor(() => video.IsDataReceived);
+
+                var main = video.MainStreamConfigurationViewModel;
+                Assert.True(main.IsEditable);
+                Assert.Equal(new[] { "Profile_1", "Profile_2" }, main.Profiles.Select(x => x.DisplayText));
+                Assert.Equal("1920x1080", main.Resolutions.First().DisplayText);
+                Assert.Equal(new[] { "5", "15", "25" }, main.FrameRates.Select(x => x.DisplayText));
             }
         }
 
