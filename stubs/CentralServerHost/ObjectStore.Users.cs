@@ -33,6 +33,29 @@ namespace CentralServerHost
         }
 
         /// <summary>
+        /// The kinds of object each administration right lets a user edit, beyond resources and
+        /// relations; Management lets it edit every kind. Channels adds no kind: the client reads
+        /// that right itself.
+        /// </summary>
+        private static readonly Dictionary<AdminPermissions, CSObjectTypes[]> RightObjectTypes = new Dictionary<AdminPermissions, CSObjectTypes[]>
+        {
+            [AdminPermissions.UserCreation] = new[] { CSObjectTypes.User },
+            [AdminPermissions.RuleConfigurationManagement] = new[] { CSObjectTypes.Event, CSObjectTypes.Action, CSObjectTypes.EventActionRule, CSObjectTypes.BookmarkEscalationRule },
+            // A device is created under its server.
+            [AdminPermissions.DeviceManagement] = new[] { CSObjectTypes.Device, CSObjectTypes.DeviceGroup, CSObjectTypes.Server },
+            [AdminPermissions.ChannelAndCameraManagement] = new[] { CSObjectTypes.DeviceChannel, CSObjectTypes.DeviceChannelGroup },
+        };
+
+        private static List<CSObjectTypes> GetAllowedObjectTypes(List<AdminPermissions> adminPermissions)
+        {
+            if (adminPermissions.Contains(AdminPermissions.Management))
+                return CsObjectTypeMap.ObjectTypes.ToList();
+            return new[] { CSObjectTypes.Resource, CSObjectTypes.Relation }
+                .Concat(adminPermissions.SelectMany(x => RightObjectTypes.TryGetValue(x, out var types) ? types : new CSObjectTypes[0]))
+                .Distinct().ToList();
+        }
+
+        /// <summary>
         /// A permission without an id is a change of what its recipient may do with its resource:
         /// the verbs it grants are added to the record of that pair and the verbs it takes away are
         /// removed; a record left without a verb is dropped.

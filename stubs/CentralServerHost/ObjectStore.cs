@@ -176,9 +176,7 @@ namespace CentralServerHost
             {
                 var user = Find<User>(userId) ?? throw new CSException(CSException.NotLoggedIn);
                 var adminPermissions = GetAdminPermissions(userId);
-                var allowedTypes = adminPermissions.Contains(AdminPermissions.Management)
-                    ? CsObjectTypeMap.ObjectTypes.ToList()
-                    : new List<CSObjectTypes> { CSObjectTypes.Resource, CSObjectTypes.Relation };
+                var allowedTypes = GetAllowedObjectTypes(adminPermissions);
                 return new LoginInfo
                 {
                     UserId = user.Id,

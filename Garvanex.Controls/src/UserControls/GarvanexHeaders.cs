@@ -34,7 +34,8 @@ namespace Garvanex.Controls.UserControls
             Dark = 4096,
             Center = 8192,
             Left = 16384,
-            Link = 32768,
+            // A caption shown as a link: the title shows.
+            Link = 32768 | Title,
             IconButtons = 65536,
             ErrorsOnly = 131072,
             ErrorsAndWarnings = 262144,

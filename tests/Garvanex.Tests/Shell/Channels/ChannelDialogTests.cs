@@ -68,6 +68,32 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
+        public void The_recording_configuration_picker_offers_none_and_the_seed_configuration()
+        {
+            using (new MainWindowSession(_host.Port))
+            using (var dialog = new Form())
+            using (var view = ShowDialog(dialog, ReadChannel("Gate camera 1"), new ChannelView()))
+            {
+                WaitFor(() => view.IsBound);
+                var details = (ChannelDetailViewModel)((ChannelViewModel)view.ViewModel).PageViewModelInfos[PageViewType.Details].ViewModel;
+                string[] offered = null;
+                void Pick(string title) => AnswerDialogs(() => details.SelectRecordingConfigCommand.Execute(null), form =>
+                {
+                    var picker = (SingleItemSelectorViewModel<IResource>)Find<ResourceView>(form).ViewModel;
+                    offered = picker.Items.Select(x => x.Title).ToArray();
+                    picker.Current = picker.Items.Single(x => x.Title == title);
+                    picker.OkCommand.Execute(null);
+                });
+
+                Pick("Continuous recording");
+                Assert.Equal(new[] { Garvanex.Shell.Properties.Resources.None, "Continuous recording" }, offered);
+                Assert.Equal(26100, details.MainstreamRecordingConfigId);
+                Pick(Garvanex.Shell.Properties.Resources.None);
+                Assert.Equal(0, details.MainstreamRecordingConfigId);
+            }
+        }
+
+        [Fact]
         public void The_data_source_page_opens_the_data_overlay_with_the_channels_overlay()
         {
             DataOverlayViewModel overlay = null;

@@ -57,6 +57,19 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
+        public void Host_and_port_are_shown_for_the_channels_of_a_device_addressed_by_host_and_port()
+        {
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var rows = session.ShowTable<ChannelsTableViewModel>(ViewType.Channels).Items.ToDictionary(x => x.Title);
+
+                Assert.Equal(("192.0.2.10", (int?)80), (rows["Gate camera 1"].Host, rows["Gate camera 1"].Port));
+                // The RTSP encoder's model is addressed by URL.
+                Assert.Equal((null, null), (rows["Parking east"].Host, rows["Parking east"].Port));
+            }
+        }
+
+        [Fact]
         public void The_bulk_editor_opened_for_two_channels_writes_a_changed_value_into_both_and_no_other()
         {
             MultipleChannelViewModel editor = null;

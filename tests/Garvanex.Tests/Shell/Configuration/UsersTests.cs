@@ -10,6 +10,8 @@ using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile;
 using Garvanex.Shell.Views.DetailViews.Shared.Permissions;
 using Garvanex.Shell.Views.DetailViews.User;
+using Garvanex.Shell.Views.TableViews;
+using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Shell.Views.TableViews.Configuration.Users;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -84,6 +86,48 @@ namespace Garvanex.Tests.Shell.Configuration
 
                 var permission = Globals.CurrentSession.DataReader.GetData<Permission>().Values.Single(x => x.RecipientId == userId);
                 Assert.Equal((1020, UserPermissions.Playback), (permission.ResourceId, permission.Permissions));
+            }
+        }
+
+        [Fact]
+        public void A_group_given_device_management_gives_its_users_the_device_actions_at_their_next_login()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                Assert.False(DeviceActionsAllowedFor("operator"));
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.UserGroup });
+                var group = Globals.CurrentSession.DataReader.GetData<UserGroup>().Values.Single(x => x.Title == "Operators");
+                using (var form = new Form())
+                using (var view = MainWindowSession.ShowDialog<CsObjectView>(form, group))
+                {
+                    var viewModel = (BaseObjectViewModel)view.ViewModel;
+                    var profile = viewModel.GetViewModel<AdministrationProfilePageViewModel>(PageViewType.AdministrationProfile);
+                    profile.Permissions.Single(x => Equals(x.Permission, AdminPermissions.DeviceManagement)).IsSet = true;
+                    viewModel.OkCommand.Execute(null);
+                    Assert.True(viewModel.Result.IsApplied);
+                }
+
+                Assert.True(DeviceActionsAllowedFor("operator"));
+            }
+        }
+
+        /// <summary>
+        /// Whether the Devices table offers its create actions to the user, logged in anew.
+        /// </summary>
+        private bool DeviceActionsAllowedFor(string user)
+        {
+            var current = Globals.CurrentSession;
+            using (var session = new Session(GarvanexConnection.CreateConnection(_host.Args(user, user))))
+            {
+                Globals.CurrentSession = session;
+                try
+                {
+                    return new DevicesTableViewModel().Actions.Where(x => x.ActionType == UserActionType.Create).All(x => x.IsAllowed);
+                }
+                finally
+                {
+                    Globals.CurrentSession = current;
+                }
             }
         }
     }

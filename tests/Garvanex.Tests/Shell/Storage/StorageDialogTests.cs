@@ -73,5 +73,20 @@ namespace Garvanex.Tests.Shell.Storage
                 Assert.Equal(30 * 1024, saved.QuotaSpace);
             }
         }
+
+        [Fact]
+        public void The_fallback_page_shows_its_header()
+        {
+            using (var form = new Form())
+            {
+                var page = new FallbackPageView();
+                form.Controls.Add(page);
+                form.Show();
+
+                var title = MainWindowSession.Find<Garvanex.Controls.Controls.GarvanexLabel>(MainWindowSession.Find<Garvanex.Controls.UserControls.GarvanexViewHeaderControl>(page), x => x.Name == "Title");
+                Assert.True(title.Visible);
+                Assert.Equal("Fallback storage", title.Text);
+            }
+        }
     }
 }
