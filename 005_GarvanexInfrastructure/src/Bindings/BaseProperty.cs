@@ -25,7 +25,7 @@ namespace Garvanex.Infrastructure.Bindings
         public object Value
         {
             get => _value;
-            set => SetField2(ref _value, value);
+            set => SetField2(ref _value, CoerceValue(value));
         }
 
         public bool HasValue => _value != null;
@@ -83,6 +83,14 @@ namespace Garvanex.Infrastructure.Bindings
             Value = value;
             ResetChanges();
         }
+
+        /// <summary>
+        /// The value as it is stored; a typed property converts what an editor hands it.
+        /// </summary>
+        protected virtual object CoerceValue(object value)
+        {
+            return value;
+        }
     }
 
     /// <summary>
@@ -95,6 +103,15 @@ namespace Garvanex.Infrastructure.Bindings
         {
             Value = default(T);
             ResetChanges();
+        }
+
+        /// <summary>
+        /// A value of another type (such as the text typed into an editor that held no value) is
+        /// converted to <typeparamref name="T"/>; null, and a value that cannot be converted, is no value.
+        /// </summary>
+        protected override object CoerceValue(object value)
+        {
+            return value == null || value is T || ValueConverter.TryConvert(value, typeof(T), out value) ? value : null;
         }
 
         public T ValueT

@@ -22,6 +22,7 @@ namespace Garvanex.Infrastructure.Bindings
         private readonly Delegate _clickHandler;
         private System.Windows.Input.ICommand _command;
         private bool _isExecuting;
+        private bool _isOffForNoCommand;
 
         public CommandBinding(object target, System.Windows.Input.ICommand command, BindingOptions options, object parameter)
             : this(target, (object) null, options, parameter)
@@ -67,13 +68,19 @@ namespace Garvanex.Infrastructure.Bindings
         public override string SourceProperty => _commandPath?.Name;
 
         /// <summary>
-        /// Applies the command's CanExecute to the target's Enabled and/or Visible.
+        /// Applies the command's CanExecute to the target's Enabled and/or Visible. A target bound
+        /// to no command is off, whatever the options, until a command arrives.
         /// </summary>
         public void RefreshState()
         {
             var canExecute = _command != null && !_isExecuting && _command.CanExecute(GetParameter());
             if ((_options & BindingOptions.Enabled) != 0)
                 SetTargetProperty(Target, "Enabled", canExecute);
+            else if (_command == null || _isOffForNoCommand)
+            {
+                _isOffForNoCommand = _command == null;
+                SetTargetProperty(Target, "Enabled", _command != null);
+            }
             if ((_options & BindingOptions.Visibility) != 0)
                 SetTargetProperty(Target, "Visible", _command != null && _command.CanExecute(GetParameter()));
         }

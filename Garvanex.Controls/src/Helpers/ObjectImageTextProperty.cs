@@ -53,7 +53,8 @@ namespace Garvanex.Controls
 
                 private void Refresh()
                 {
-                    Text = Value.FormatWith(_textFormatter);
+                    // No value (the edited objects differ) leaves no text, so the editor shows its NullText.
+                    Text = Value == null ? null : Value.FormatWith(_textFormatter);
                     Image = _getImage?.Invoke(Value);
                 }
             }

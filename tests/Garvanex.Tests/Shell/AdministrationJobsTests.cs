@@ -126,6 +126,8 @@ namespace Garvanex.Tests.Shell
                 {
                     Assert.Contains((object)General(form).Lcid, General(form).Locales.Select(x => x.Value));
                     General(form).ShowIds = !showIds;
+                    // The settings dialog registers no Apply command: its button stays off.
+                    Assert.False(form.Controls.Find("_apply", true).Single().Enabled);
                     Click(form, "_okButton");
                 });
                 AnswerDialogs(() => command.Execute(null), form => Assert.Equal(!showIds, General(form).ShowIds));

@@ -70,6 +70,7 @@ namespace Garvanex.Shell.Views.BulkEdit.Channel
         /// </summary>
         private void MotionDetectorView_ViewModelBinding(object sender, EventArgs e)
         {
+            LookupHelpers.FormatForLookupEntry(_mode.LookUpEdit.Properties);
             LookupHelpers.BindLookupEditSource(_mode.LookUpEdit.Properties, ViewModel.UpdateModes);
             LookupHelpers.UpdateRowCount(_mode.LookUpEdit.Properties, 10);
 

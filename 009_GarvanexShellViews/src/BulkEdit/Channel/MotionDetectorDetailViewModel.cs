@@ -9,8 +9,8 @@ using Garvanex.Views;
 namespace Garvanex.Shell.Views.BulkEdit.Channel
 {
     /// <summary>
-    /// Motion detector page of the channel bulk editor: a mode to give every channel (None leaves
-    /// each channel's mode), and the server detector's settings the channels share.
+    /// Motion detector page of the channel bulk editor: a mode to give every channel (shown as the one
+    /// they share; None leaves each channel's mode), and the server detector's settings the channels share.
     /// </summary>
     public class MotionDetectorDetailViewModel : PageViewModel
     {
@@ -52,7 +52,7 @@ namespace Garvanex.Shell.Views.BulkEdit.Channel
         public override void Load()
         {
             var data = _parent.BulkData;
-            UpdateMode.Reset(data.MDModeUpdate ?? MotionDetectorUpdateMode.None);
+            UpdateMode.Reset(data.MDModeUpdate);
             MDMinimalFrameInterval.Reset(data.MDMinimalFrameInterval);
             MDSensitivity.Reset(data.MDSensitivity);
             MDUseLowResolutionStream.Reset(data.MDUseLowResolutionStream);

@@ -129,7 +129,7 @@ namespace Garvanex.Shell.Views.BulkEdit.MultipleChannel
                 EdgeStreamStorageId = GetCommonValue(channels, x => (int?)x.EdgeStreamStorageId),
                 VideoLostTime = GetCommonValue(channels, x => (int?)x.VideoLostTime),
                 MDMode = GetCommonValue(channels, x => (MotionDetectorModes?)x.MDMode),
-                MDModeUpdate = MotionDetectorUpdateMode.None,
+                MDModeUpdate = GetUpdateMode(GetCommonValue(channels, x => (MotionDetectorModes?)x.MDMode), GetCommonValue(channels, x => (bool?)x.MDUseLowResolutionStream)),
                 MDMinimalFrameInterval = GetCommonValue(channels, x => (int?)x.MDMinimalFrameInterval),
                 MDSensitivity = GetCommonValue(channels, x => (int?)x.MDSensitivity),
                 MDUseLowResolutionStream = GetCommonValue(channels, x => (bool?)x.MDUseLowResolutionStream),
@@ -198,6 +198,25 @@ namespace Garvanex.Shell.Views.BulkEdit.MultipleChannel
             channel.MDMinimalFrameInterval = data.MDMinimalFrameInterval ?? channel.MDMinimalFrameInterval;
             channel.MDSensitivity = data.MDSensitivity ?? channel.MDSensitivity;
             channel.MDUseLowResolutionStream = data.MDUseLowResolutionStream ?? channel.MDUseLowResolutionStream;
+        }
+
+        /// <summary>
+        /// The bulk choice that stands for the detector mode all channels share (the server detector works
+        /// for performance on the low-resolution stream); null, shown as Differs, when they differ.
+        /// </summary>
+        private static MotionDetectorUpdateMode? GetUpdateMode(MotionDetectorModes? mode, bool? lowResolution)
+        {
+            switch (mode)
+            {
+                case MotionDetectorModes.Off:
+                    return MotionDetectorUpdateMode.Disabled;
+                case MotionDetectorModes.Device:
+                    return MotionDetectorUpdateMode.Hardware;
+                case MotionDetectorModes.Server when lowResolution.HasValue:
+                    return lowResolution.Value ? MotionDetectorUpdateMode.SoftwareHighPerformance : MotionDetectorUpdateMode.SoftwareHighAccuracy;
+                default:
+                    return null;
+            }
         }
 
         /// <summary>

@@ -69,6 +69,15 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             SelectEdgeStreamStorageCommand = new HardCommand(ExecuteSelectEdgeStreamStorageCommand, CanExecuteSelectEdgeStreamStorageCommand);
 
             SelectEdgeStreamRecordingConfigCommand = new HardCommand(ExecuteSelectEdgeStreamRecordingConfigCommand, CanExecuteSelectEdgeStreamRecordingConfigCommand);
+
+            // The ids the pickers set are marked NotifyPropertyChanged(false) and set without a
+            // notice; the refresh after each pick shows them.
+            RegisterProperty((ChannelDetailViewModel x) => x.MainstreamRecordingConfigId);
+            RegisterProperty((ChannelDetailViewModel x) => x.SubstreamRecordingConfigId);
+            RegisterProperty((ChannelDetailViewModel x) => x.EdgeStreamRecordingConfigId);
+            RegisterProperty((ChannelDetailViewModel x) => x.MainstreamStorageId);
+            RegisterProperty((ChannelDetailViewModel x) => x.SubstreamStorageId);
+            RegisterProperty((ChannelDetailViewModel x) => x.EdgeStreamStorageId);
         }
 
         /// <summary>

@@ -42,6 +42,11 @@ namespace Garvanex.Shell.Views.DetailViews.Device
 			SelectServerCommand = new HardCommand(ExecuteSelectServerCommand, CanExecuteSelectServerCommand);
 			SelectDeviceModelCommand = new HardCommand(ExecuteSelectDeviceModelCommand, CanExecuteSelectDeviceModelCommand);
 			GenerateExternalSourceCodeCommand = new HardCommand(ExecuteGenerateExternalSourceCodeCommand, CanExecuteGenerateExternalSourceCodeCommand);
+			// The model the picker sets, and what is shown of it, have no notice of their own; the
+			// refresh the model's setter runs shows them.
+			RegisterProperty((DeviceDetailViewModel x) => x.DeviceModel);
+			RegisterProperty((DeviceDetailViewModel x) => x.DeviceModelName);
+			RegisterProperty((DeviceDetailViewModel x) => x.DeviceModelImage);
 		}
 
 		[NotifyPropertyChanged(false)]

@@ -57,6 +57,8 @@ namespace Garvanex.Shell.Views.DetailViews.LayoutTemplate
 
 			MergeCommand = new HardCommand(ExecuteMergeCommand, CanExecuteMergeCommand);
 			UnmergeCommand = new HardCommand(ExecuteUnmergeCommand, CanExecuteUnmergeCommand);
+			// Worked out from the controller's selection, which raises no notice of its own.
+			RegisterProperty((LayoutTemplateDetailViewModel x) => x.SelectionText);
 
 			_controller = controller;
 

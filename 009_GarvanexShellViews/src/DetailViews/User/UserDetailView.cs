@@ -32,8 +32,8 @@ namespace Garvanex.Shell.Views.DetailViews.User
             _loginName = new GarvanexTextBox { Name = "_loginName", Caption = "Login name" };
             _fullName = new GarvanexTextBox { Name = "_fullName", Caption = "Full name" };
             _email = new GarvanexTextBox { Name = "_email", Caption = "E-mail" };
-            _enabled = new GarvanexCheckBox { Name = "_enabled", Text = "Enabled" };
-            _isSetPassword = new GarvanexCheckBox { Name = "_isSetPassword", Text = "Set password" };
+            _enabled = new GarvanexCheckBox { Name = "_enabled", Caption = "Enabled" };
+            _isSetPassword = new GarvanexCheckBox { Name = "_isSetPassword", Caption = "Set password" };
             _password = new GarvanexTextBox { Name = "_password", Caption = "Password" };
             _password2 = new GarvanexTextBox { Name = "_password2", Caption = "Confirm password" };
             _password.TextEdit.Properties.UseSystemPasswordChar = true;

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
+using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.Common;
@@ -58,6 +59,8 @@ namespace Garvanex.Tests.Shell.Channels
 
                     Assert.Equal(new[] { "Main storage" }, offered);
                     Assert.Equal(5, details.SubstreamStorageId);
+                    // The id is set without a notice of its own; the refresh after the pick shows it at once.
+                    Assert.Equal("Main storage", Find<GarvanexIconEditBox>(view, x => x.Name == "_substreamStorage").GarvanexIconTextEditButton.IconTextEdit.Text);
                     details.Title = "Parking east gate";
                     Assert.True(channelViewModel.ApplyChanges(true));
                 }

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using CentralServer;
+using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
-using Garvanex.Shell.Views.BulkEdit.Channel;
 using Garvanex.Shell.Views.BulkEdit.MultipleChannel;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Channels;
@@ -57,20 +57,15 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
-        public void The_bulk_editor_opened_for_two_channels_writes_a_changed_value_into_both_and_no_other()
+        public void The_bulk_editor_opened_for_two_channels_writes_a_value_typed_over_differs_into_both_and_no_other()
         {
             MultipleChannelViewModel editor = null;
-            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
-            {
-                e.Cancel = true;
-                editor = Find<MultipleChannelView>(e.Form).ViewModel;
-                var details = (ChannelDetailViewModel)editor.ViewModelMap[MultipleChannelViewType.Details];
-                details.VideoLostTime.Value = 45;
-                editor.OkCommand.Execute(null);
-            };
             using (var session = new MainWindowSession(_host.Port))
             {
-                session.Answer(answer);
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.DeviceChannel });
+                var east = (DeviceChannel)Globals.CurrentSession.DataReader.GetCache<DeviceChannel>().Values.Single(x => x.Title == "Parking east").Clone();
+                east.VideoLostTime = 10;
+                Assert.Equal(0, Garvanex.Shell.Views.Common.Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { new UpdateRequestObject(RequestOperationType.Update, east) } }).ErrorCode);
                 var table = Find<ChannelsTableView>(session.Form);
                 var channels = (ChannelsTableViewModel)table.ViewModel;
                 Wait(channels.RefreshAsync());
@@ -80,7 +75,16 @@ namespace Garvanex.Tests.Shell.Channels
                 foreach (var row in Enumerable.Range(0, grid.RowCount).Where(x => ((ChannelsTableItem)grid.GetRow(x)).Title.StartsWith("Parking")).ToList())
                     grid.SelectRow(row);
                 Assert.Equal(2, channels.SelectedCount);
-                channels.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null);
+                AnswerDialogs(() => channels.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null), form =>
+                {
+                    editor = Find<MultipleChannelView>(form).ViewModel;
+                    // The channels' times differ, so the editor holds no value; the text typed over it is taken as a number.
+                    var videoLostTime = Find<GarvanexTextBox>(form, x => x.Name == "_videoLostTime").TextEdit;
+                    Assert.Null(videoLostTime.EditValue);
+                    videoLostTime.MaskBox.Text = "45";
+                    videoLostTime.DoValidate();
+                    editor.OkCommand.Execute(null);
+                });
                 Assert.NotNull(editor);
 
                 Assert.Equal(new[] { "Parking east", "Parking west" }, editor.Channels.Select(x => x.ChannelName).OrderBy(x => x));

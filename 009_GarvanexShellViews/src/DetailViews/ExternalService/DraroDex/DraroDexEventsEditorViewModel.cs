@@ -36,6 +36,10 @@ namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
             CancelCommand = new HardCommand(ExecuteCancelCommand, () => HasItem);
             AddValidationRule(() => Name, () => this, x => !string.IsNullOrWhiteSpace(x.Name),
                 x => Properties.Resources.GenericValidation_FieldCannotBeEmptyOrSpaces_ErrorFormat, ValidationSeverity.Error);
+            // Read sets the row's fields without a notice; its refresh shows them.
+            RegisterProperty((DraroDexEventsEditorViewModel x) => x.HasItem);
+            RegisterProperty((DraroDexEventsEditorViewModel x) => x.Name);
+            RegisterProperty((DraroDexEventsEditorViewModel x) => x.AlarmType);
             Read();
         }
 
