@@ -37,7 +37,7 @@ namespace CentralServer
     {
         public enum Type
         {
-            /// <summary>The resources' typed objects and the objects of <see cref="ObjectTypes"/> that belong to them.</summary>
+            /// <summary>The resources' typed objects and the objects of <see cref="ObjectTypes"/> that belong to them (an event or action also to the resource it takes as parameter).</summary>
             Default = 0,
             /// <summary>The resources, their typed objects and objects that belong to them.</summary>
             Resource = 1,

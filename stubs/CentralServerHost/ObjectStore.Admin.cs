@@ -156,18 +156,6 @@ namespace CentralServerHost
         }
 
         /// <summary>
-        /// The stand-in runs no external service, so a command to a known one is refused.
-        /// </summary>
-        public ServiceCommandResponse ExecuteServiceCommand(int externalServiceId, string request)
-        {
-            lock (_lock)
-            {
-                var errorCode = Find<ExternalService>(externalServiceId) == null ? CSException.ObjectNotFound : CSException.NotSupported;
-                return new ServiceCommandResponse { ErrorCode = errorCode, Text = CSException.GetErrorMessage(errorCode) };
-            }
-        }
-
-        /// <summary>
         /// The actions the access control system last reported for the configuration (none before
         /// it reported any), by token.
         /// </summary>

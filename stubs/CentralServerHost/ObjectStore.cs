@@ -69,6 +69,7 @@ namespace CentralServerHost
             store.LoadOpcNamespaces(root, serializer);
             store.LoadDiscoveryAndPackages(root, Path.GetDirectoryName(Path.GetFullPath(path)));
             store.LoadDataSourceProfileData(root);
+            store.LoadServiceDescriptions(root);
             var maxId = store._types.Values.SelectMany(x => x.Objects.Keys).DefaultIfEmpty(0).Max();
             store._nextId = Math.Max(SystemId.LastSystemObjectId, maxId) + 1;
             return store;
@@ -317,10 +318,11 @@ namespace CentralServerHost
                             .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Contains(x.Id) || ids.Contains(x.GetParentResourceId()))));
                         break;
                     default:
-                        // A permission is tied to its recipient as well as to its resource.
+                        // A permission is tied to its recipient as well as to its resource, an
+                        // event or action to the resource it takes as parameter too.
                         found = Resources.Where(x => ids.Contains(x.Id)).Cast<CsObject>()
                             .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || ids.Contains(x.GetParentResourceId())
-                                || x is Permission permission && ids.Contains(permission.RecipientId))));
+                                || x is Permission permission && ids.Contains(permission.RecipientId) || TakesAsParameter(x, ids))));
                         break;
                 }
 

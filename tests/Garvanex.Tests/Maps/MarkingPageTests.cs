@@ -1,6 +1,8 @@
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using CentralServer;
+using Garvanex.D2D;
 using Garvanex.D2D.Maps;
 using Garvanex.D2D.Maps.ImageMap;
 using Garvanex.Data;
@@ -47,6 +49,8 @@ namespace Garvanex.Tests.Maps
                     var page = new MapMarkingDetailViewModel(view.GarvanexImageMapDataFactory);
                     view.ViewModel = page;
                     page.Load(map, response);
+                    form.ClientSize = new Size(900, 500);
+                    view.Dock = System.Windows.Forms.DockStyle.Fill;
                     form.Controls.Add(view);
                     form.Show();
                     Assert.Same(page.MapData, view.Controller.GetData());
@@ -54,6 +58,15 @@ namespace Garvanex.Tests.Maps
                     Assert.Equal(2, page.MapData.Items.Count);
                     var zone = page.MapData.Items.OfType<GarvanexSecurityZone>().Single();
                     Assert.Equal(new System.Windows.Point(100, 50), zone.Location);
+                    Assert.False(page.IsChanged);
+
+                    // A click that selects the zone moves nothing.
+                    var host = Garvanex.Tests.Shell.MainWindowSession.Find<BetterWfHost>(view);
+                    var at = page.MapData.Transform.Transform(zone.Location);
+                    var click = new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Left, 1, (int)at.X, (int)at.Y, 0);
+                    foreach (var handler in new[] { "OnMouseDown", "OnMouseUp" })
+                        typeof(System.Windows.Forms.Control).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(host, new object[] { click });
+                    Assert.Same(zone, view.Controller.GetActiveItem());
                     Assert.False(page.IsChanged);
 
                     zone.Location = new System.Windows.Point(50, 25);

@@ -19,6 +19,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         private readonly IMapDataFactory _factory;
         private readonly List<MapItem> _loadedItems = new List<MapItem>();
         private bool _isTouched;
+        private string _loadedScene;
 
         protected MapMarkingDetailViewModelBase(IMapDataFactory factory)
         {
@@ -38,16 +39,33 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         public event EventHandler MapDataChanged;
 
         /// <summary>
-        /// Called by the view when the editor changed the scene (moved, added or removed items).
+        /// Called by the view when the editor may have changed the scene (moved, added or removed
+        /// items); the page is changed while the scene differs from the one loaded.
         /// </summary>
         public void Touch()
         {
-            if (_isTouched)
+            var isTouched = DescribeScene() != _loadedScene;
+            if (_isTouched == isTouched)
             {
                 return;
             }
-            _isTouched = true;
+            _isTouched = isTouched;
             Update();
+        }
+
+        /// <summary>
+        /// What saving writes of the scene's items, as text.
+        /// </summary>
+        private string DescribeScene()
+        {
+            var lines = new List<string>();
+            foreach (var item in MapData.Items)
+            {
+                UpdateServerItem(item);
+                var mapItem = GetServerItem(item);
+                lines.Add(mapItem == null ? null : mapItem.Id + " " + mapItem.LinkedResourceId + " " + mapItem.Trackable + " " + mapItem.UIData);
+            }
+            return string.Join("\n", lines);
         }
 
         public override void FillObjectRequest(ObjectRequestEx request)
@@ -80,6 +98,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
             }
 
             MapData = data;
+            _loadedScene = DescribeScene();
             MapDataChanged?.Invoke(this, EventArgs.Empty);
         }
 

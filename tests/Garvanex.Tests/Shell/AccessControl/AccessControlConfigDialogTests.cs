@@ -29,7 +29,7 @@ namespace Garvanex.Tests.Shell.AccessControl
         }
 
         [Fact]
-        public void The_dialog_lists_the_seed_doors_and_definitions_and_saves_a_changed_action()
+        public void The_dialog_lists_the_seed_doors_and_definitions_unchanged_and_saves_a_changed_action()
         {
             using (new MainWindowSession(_host.Port, mainWindow: false))
             {
@@ -49,6 +49,8 @@ namespace Garvanex.Tests.Shell.AccessControl
                     var lockAction = definitions.ItemsTable.Items.OfType<DefinitionItem.ActionItem>().Single(x => x.Action.Token == "lock");
                     Assert.Equal(ItemStatus.New, lockAction.ItemStatus);
                     Assert.False(definitions.IsActualConfigurationSaved);
+                    // Definitions the system added are shown, not an edit of the dialog.
+                    Assert.False(dialog.IsChanged);
 
                     Assert.True(dialog.PageViewModelInfos[PageViewType.AccessControlGallaherActions].IsVisible);
                     var actions = dialog.GetViewModel<ActionsPageViewModel>(PageViewType.AccessControlGallaherActions);

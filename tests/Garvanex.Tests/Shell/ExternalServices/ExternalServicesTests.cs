@@ -1,5 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
+using CentralServer;
+using DraroDex.Serialization;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.DetailViews;
@@ -24,7 +26,7 @@ namespace Garvanex.Tests.Shell.ExternalServices
         }
 
         [Fact]
-        public void The_tree_offers_external_services_and_the_DraroDex_dialog_lists_its_events()
+        public void The_tree_offers_external_services_and_the_DraroDex_dialog_lists_its_events_and_adds_one_of_an_offered_type()
         {
             using (var session = new MainWindowSession(_host.Port))
             {
@@ -50,7 +52,41 @@ namespace Garvanex.Tests.Shell.ExternalServices
                     Assert.Equal(new[] { "Known face at the gate", "Unregistered plate" }, events.TableViewModel.Items.Select(x => x.Name));
                     var details = (DraroDexExternalServiceDetailViewModel)serviceViewModel.PageViewModelInfos[PageViewType.DraroDexDetails].ViewModel;
                     Assert.Equal("127.0.0.1", details.Host);
+
+                    // New waits for the service's description and offers only the alarm kinds it describes.
+                    MainWindowSession.WaitFor(() => events.TableViewModel.CreateCommand.CanExecute(null));
+                    Assert.Equal(new[] { AlarmType.FaceMatching, AlarmType.RegisteredPlate, AlarmType.UnregisteredPlate }, events.EditorViewModel.AlarmTypes.ToArray());
+                    events.TableViewModel.CreateCommand.Execute(null);
+                    events.EditorViewModel.Name = "Resident plate";
+                    events.EditorViewModel.AlarmType = AlarmType.RegisteredPlate;
+                    events.EditorViewModel.ApplyCommand.Execute(null);
+                    Assert.True(serviceViewModel.IsChanged);
+                    Assert.True(serviceViewModel.ApplyChanges(true));
                 }
+
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog<ExternalServiceView>(dialog, Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.ExternalService>(19001, DatabaseType.Config)))
+                {
+                    var events = (DraroDexEventsPageViewModel)((ExternalServiceViewModel)view.ViewModel).PageViewModelInfos[PageViewType.DraroDexEvents].ViewModel;
+                    Assert.Equal(AlarmType.RegisteredPlate, events.TableViewModel.Items.Single(x => x.Name == "Resident plate").AlarmType);
+                }
+            }
+        }
+
+        [Fact]
+        public void The_events_and_actions_page_lists_the_event_that_takes_the_service_as_parameter()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            using (var dialog = new Form())
+            using (var view = MainWindowSession.ShowDialog<ExternalServiceView>(dialog, Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.ExternalService>(17003, DatabaseType.Config)))
+            {
+                var serviceViewModel = (ExternalServiceViewModel)view.ViewModel;
+                serviceViewModel.ActiveViewType = PageViewType.ExternalServiceEventsAndActions;
+                Application.DoEvents();
+                var page = (ExternalServiceEventsAndActionsPageViewModel)serviceViewModel.PageViewModelInfos[PageViewType.ExternalServiceEventsAndActions].ViewModel;
+                var item = page.Items.Single();
+                Assert.Equal(17004, item.Item.Id);
+                Assert.Equal(CentralServer.EventTypes.ExternalService, item.Type);
             }
         }
     }

@@ -18,21 +18,22 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions
     /// Definitions page of an access control configuration: the actions, parameters and statuses the
     /// system reports, merged with the administrator's copy kept in the configuration. Loading shows
     /// the copy, then reads what the server last received from the system; rows the system added,
-    /// changed or dropped are marked until the configuration is saved.
+    /// changed or dropped are marked until the configuration is saved. The page is changed once the
+    /// rows differ from those it loaded.
     /// </summary>
     public class DefinitionsPageViewModel : GarvanexPageViewModel, ICSObjectPageViewModel
     {
         private CentralServer.AccessControlConfig _accessControl;
         private object _editorViewModel;
         private bool _isBusy;
+        private string _loadedItems;
 
         public DefinitionsPageViewModel()
         {
             ReloadConfigurationCommand = new HardCommand(ExecuteReloadConfigurationCommand, CanExecuteReloadConfigurationCommand);
             ItemsTable.CurrentChanged += ItemsTable_CurrentChanged;
 
-            // A row the system changed counts as an edit too, so saving takes the new definitions.
-            RegisterGetIsChangedDelegate(() => ItemsTable.Items.Any(x => x.IsChanged));
+            RegisterGetIsChangedDelegate(() => DescribeItems() != _loadedItems);
             AddValidationRule<DefinitionsPageViewModel, bool>(() => IsActualConfigurationSaved, () => this, x => x.IsActualConfigurationSaved,
                 x => Resources.DefinitionsPageViewModel_ConfigurationNotSaved, ValidationSeverity.Warning);
         }
@@ -180,6 +181,17 @@ namespace Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions
             ItemsTable.Items.Reset(items);
 
             ItemsTable.Current = items.FirstOrDefault(x => x.Id == current);
+            _loadedItems = DescribeItems();
+        }
+
+        /// <summary>
+        /// What saving writes of the rows, as text.
+        /// </summary>
+        private string DescribeItems()
+        {
+            return ItemsTable.Items.Select(x => x is Item.ActionItem action ? action.Action
+                : x is Item.ParameterItem parameter ? new object[] { parameter.Parameter, parameter.Value }
+                : (object)(x as Item.StatusItem)?.Status).ToList().Serialize();
         }
 
         /// <summary>
