@@ -2,6 +2,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
 using DraroDex.Serialization;
+using Garvanex.Controls.UserControls;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.DetailViews;
@@ -54,12 +55,15 @@ namespace Garvanex.Tests.Shell.ExternalServices
                     Assert.Equal("127.0.0.1", details.Host);
 
                     // New waits for the service's description and offers only the alarm kinds it describes.
-                    MainWindowSession.WaitFor(() => events.TableViewModel.CreateCommand.CanExecute(null));
+                    var create = MainWindowSession.Find<Button>(dialog, x => x.Name == "_new");
+                    MainWindowSession.WaitFor(() => create.Visible);
+                    create.PerformClick();
                     Assert.Equal(new[] { AlarmType.FaceMatching, AlarmType.RegisteredPlate, AlarmType.UnregisteredPlate }, events.EditorViewModel.AlarmTypes.ToArray());
-                    events.TableViewModel.CreateCommand.Execute(null);
-                    events.EditorViewModel.Name = "Resident plate";
+                    var name = MainWindowSession.Find<GarvanexTextBox>(dialog, x => x.Name == "_name").TextEdit;
+                    Assert.Equal("", name.Text);
+                    name.Text = "Resident plate";
                     events.EditorViewModel.AlarmType = AlarmType.RegisteredPlate;
-                    events.EditorViewModel.ApplyCommand.Execute(null);
+                    MainWindowSession.Find<Button>(dialog, x => x.Name == "_apply").PerformClick();
                     Assert.True(serviceViewModel.IsChanged);
                     Assert.True(serviceViewModel.ApplyChanges(true));
                 }

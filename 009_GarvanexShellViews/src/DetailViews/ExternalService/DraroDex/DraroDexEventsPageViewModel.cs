@@ -176,6 +176,8 @@ namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
 			finally
 			{
 				Update();
+				// The table's New follows IsDataReceived.
+				TableViewModel.Update();
 			}
 		}
 
