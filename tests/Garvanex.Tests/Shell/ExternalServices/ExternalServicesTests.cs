@@ -1,5 +1,8 @@
 using System.Linq;
 using System.Windows.Forms;
+using CentralServer;
+using DraroDex.Serialization;
+using Garvanex.Controls.UserControls;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.DetailViews;
@@ -24,7 +27,7 @@ namespace Garvanex.Tests.Shell.ExternalServices
         }
 
         [Fact]
-        public void The_tree_offers_external_services_and_the_DraroDex_dialog_lists_its_events()
+        public void The_tree_offers_external_services_and_the_DraroDex_dialog_lists_its_events_and_adds_one_of_an_offered_type()
         {
             using (var session = new MainWindowSession(_host.Port))
             {
@@ -50,7 +53,44 @@ namespace Garvanex.Tests.Shell.ExternalServices
                     Assert.Equal(new[] { "Known face at the gate", "Unregistered plate" }, events.TableViewModel.Items.Select(x => x.Name));
                     var details = (DraroDexExternalServiceDetailViewModel)serviceViewModel.PageViewModelInfos[PageViewType.DraroDexDetails].ViewModel;
                     Assert.Equal("127.0.0.1", details.Host);
+
+                    // New waits for the service's description and offers only the alarm kinds it describes.
+                    var create = MainWindowSession.Find<Button>(dialog, x => x.Name == "_new");
+                    MainWindowSession.WaitFor(() => create.Visible);
+                    create.PerformClick();
+                    Assert.Equal(new[] { AlarmType.FaceMatching, AlarmType.RegisteredPlate, AlarmType.UnregisteredPlate }, events.EditorViewModel.AlarmTypes.ToArray());
+                    var name = MainWindowSession.Find<GarvanexTextBox>(dialog, x => x.Name == "_name").TextEdit;
+                    Assert.Equal("", name.Text);
+                    name.Text = "Resident plate";
+                    events.EditorViewModel.AlarmType = AlarmType.RegisteredPlate;
+                    MainWindowSession.Find<Button>(dialog, x => x.Name == "_apply").PerformClick();
+                    Assert.True(serviceViewModel.IsChanged);
+                    Assert.True(serviceViewModel.ApplyChanges(true));
                 }
+
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog<ExternalServiceView>(dialog, Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.ExternalService>(19001, DatabaseType.Config)))
+                {
+                    var events = (DraroDexEventsPageViewModel)((ExternalServiceViewModel)view.ViewModel).PageViewModelInfos[PageViewType.DraroDexEvents].ViewModel;
+                    Assert.Equal(AlarmType.RegisteredPlate, events.TableViewModel.Items.Single(x => x.Name == "Resident plate").AlarmType);
+                }
+            }
+        }
+
+        [Fact]
+        public void The_events_and_actions_page_lists_the_event_that_takes_the_service_as_parameter()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            using (var dialog = new Form())
+            using (var view = MainWindowSession.ShowDialog<ExternalServiceView>(dialog, Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.ExternalService>(17003, DatabaseType.Config)))
+            {
+                var serviceViewModel = (ExternalServiceViewModel)view.ViewModel;
+                serviceViewModel.ActiveViewType = PageViewType.ExternalServiceEventsAndActions;
+                Application.DoEvents();
+                var page = (ExternalServiceEventsAndActionsPageViewModel)serviceViewModel.PageViewModelInfos[PageViewType.ExternalServiceEventsAndActions].ViewModel;
+                var item = page.Items.Single();
+                Assert.Equal(17004, item.Item.Id);
+                Assert.Equal(CentralServer.EventTypes.ExternalService, item.Type);
             }
         }
     }
