@@ -43,19 +43,30 @@ namespace Garvanex.Shell
                     session = login.Session;
                 }
 
-                using (var form = CreateMainForm(session))
-                {
-                    Application.Run(form);
-                }
-
-                // A logout (CloseCurrentSession) asks for the login again; closing the window ends the program.
-                var showLogin = Globals.ShowLogin;
-                Globals.Reset();
-                if (!showLogin)
+                if (!RunSession(session))
                 {
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        ///     Shows the main window of the session until it closes and ends the session; true when a logout
+        ///     (CloseCurrentSession) asks for the login again, false when closing the window ends the program.
+        /// </summary>
+        internal static bool RunSession(Session session)
+        {
+            using (var form = CreateMainForm(session))
+            {
+                Application.Run(form);
+            }
+
+            // Under Mono, Application.Run leaves a plain context behind; Reset captures the context for the next
+            // session, whose continuations must run on the UI thread.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var showLogin = Globals.ShowLogin;
+            Globals.Reset();
+            return showLogin;
         }
 
         /// <summary>

@@ -21,6 +21,11 @@ namespace Garvanex.Infrastructure.Bindings
         /// </summary>
         event EventHandler DetectingChanges;
 
+        /// <summary>
+        /// Raised by <see cref="RaiseValidationError"/> so views can show the current errors.
+        /// </summary>
+        event EventHandler<ValidationEventArgs> ValidationErrorRaised;
+
         void NotifyCommands();
 
         bool EnsureIsValid();
@@ -90,17 +95,24 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// Validates afresh and announces the result to the views that show errors.
+        /// Validates afresh and announces the result to the views that show errors, those of the
+        /// validation sources (for example the pages of a dialog) too.
         /// </summary>
         public virtual void RaiseValidationError()
         {
             _errorsRaised = true;
+            foreach (var source in GetValidationSources().OfType<ICommandViewModel>().Where(x => !ReferenceEquals(x, this)))
+                source.RaiseValidationError();
             var result = ValidateAll();
             ValidationErrorRaised?.Invoke(this, new ValidationEventArgs(result));
         }
 
+        /// <summary>
+        /// The most serious message of the property; those below an error are shown like a warning.
+        /// </summary>
         string IDataErrorInfo.this[string columnName] => GetVisibleErrors()
-            .FirstOrDefault(x => ReferenceEquals(x.Source, this) && x.PropertyName == columnName && x.IsError)?.Message ?? string.Empty;
+            .Where(x => ReferenceEquals(x.Source, this) && x.PropertyName == columnName && x.Severity > ValidationSeverity.None)
+            .OrderByDescending(x => x.Severity).FirstOrDefault()?.Message ?? string.Empty;
 
         string IDataErrorInfo.Error => GetVisibleErrors().FirstOrDefault(x => x.IsError)?.Message ?? string.Empty;
 
@@ -142,6 +154,15 @@ namespace Garvanex.Infrastructure.Bindings
         protected virtual IEnumerable<IErrorSource> GetValidationSources()
         {
             return Enumerable.Empty<IErrorSource>();
+        }
+
+        /// <summary>
+        /// A changed property may change what is valid, so the cached result is dropped.
+        /// </summary>
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            ResetValidation();
+            base.OnPropertyChanged(propertyName);
         }
 
         /// <summary>

@@ -300,6 +300,7 @@ namespace Garvanex.Shell.Views.DetailViews
             }
 
             GarvanexObjectViewModel.ActiveViewChanged += ViewModel_ActiveViewChanged;
+            GarvanexObjectViewModel.ValidationErrorRaised += ViewModel_ValidationErrorRaised;
             ControlBindings.AddNotifyPropertyChangedBinding(_navigatableViewsControl.NavBarManager, x => x.Value, GarvanexObjectViewModel, x => x.ActiveViewType);
             ControlBindings.AddCommandBinding(_ok, GarvanexObjectViewModel, x => x.OkCommand, BindingOptions.OnSourcePropertyChanged, BindingOptions.ControlEnabledOnly);
             ControlBindings.AddCommandBinding(_cancel, GarvanexObjectViewModel, x => x.CancelCommand, BindingOptions.OnSourcePropertyChanged, BindingOptions.ControlEnabledOnly);
@@ -392,6 +393,7 @@ namespace Garvanex.Shell.Views.DetailViews
                 info.StateChanged -= Info_StateChanged;
             }
             GarvanexObjectViewModel.ActiveViewChanged -= ViewModel_ActiveViewChanged;
+            GarvanexObjectViewModel.ValidationErrorRaised -= ViewModel_ValidationErrorRaised;
             // Also removes the validation informer registered during binding.
             ControlBindings.Clear();
         }
@@ -444,6 +446,19 @@ namespace Garvanex.Shell.Views.DetailViews
                 // Restricted pages are greyed out and stay hidden unless ShowRestrictedFeatures is
                 // set.
                 item.IsVisible = item.IsVisible && Settings.Default.ShowRestrictedFeatures;
+            }
+        }
+
+        /// <summary>
+        /// Once the errors are raised (OK with invalid input), the page list shows each page's
+        /// error and warning counts.
+        /// </summary>
+        private void ViewModel_ValidationErrorRaised(object sender, EventArgs e)
+        {
+            foreach (PageViewModelInfo info in GarvanexObjectViewModel.PageViewModelInfos.Values)
+            {
+                _navBarItems[info.PageViewType].IsNotificationVisible = true;
+                UpdateItem(info);
             }
         }
 

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Garvanex.Controls.NavBar.NavigationTree;
 using Garvanex.Shell;
@@ -66,6 +68,26 @@ namespace Garvanex.Tests.Shell
                     Globals.Reset();
                 }
             }
+        }
+
+        [Fact]
+        public void After_a_logout_the_next_session_runs_its_continuations_on_the_ui_thread()
+        {
+            using (var login = LogIn("admin"))
+            using (var logout = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // The user logs out of the main window that the program runs.
+                logout.Tick += (s, e) => { logout.Stop(); Globals.CloseCurrentSession(); };
+                logout.Start();
+
+                Assert.True(Program.RunSession(login.Session));
+            }
+
+            int? ranOn = null;
+            Task.Run(() => ScheduledAction.PostOnce(() => ranOn = Thread.CurrentThread.ManagedThreadId)).Wait();
+            MainWindowSession.WaitFor(() => ranOn != null);
+
+            Assert.Equal(Thread.CurrentThread.ManagedThreadId, ranOn);
         }
 
         [Fact]
