@@ -130,18 +130,24 @@ namespace Garvanex.Controls.Helpers
     }
 
     /// <summary>
-    /// Shows the error of the whole view model (<see cref="IDataErrorInfo.Error"/>) beside the container,
-    /// for errors that no single editor carries.
+    /// Shows the error of the whole view model (<see cref="IDataErrorInfo.Error"/>) as an error icon with the message
+    /// as its tooltip in the top right corner of the container, for errors that no single editor carries.
     /// </summary>
     public class ValidationErrorUiInformer : IDisposable
     {
         private readonly Control _container;
-        private readonly ErrorProvider _errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink, RightToLeft = true };
+        private readonly ErrorProvider _errorProvider = new ErrorProvider();
+        private readonly ToolTip _toolTip = new ToolTip();
+        private readonly PictureBox _icon;
         private object _dataSource;
 
         public ValidationErrorUiInformer(Control container)
         {
             _container = container;
+            // An error provider draws its icon beside the control, outside a container that fills its dialog.
+            _icon = new PictureBox { Image = _errorProvider.Icon.ToBitmap(), Anchor = AnchorStyles.Top | AnchorStyles.Right, Visible = false };
+            _icon.Size = _icon.Image.Size;
+            _container.Controls.Add(_icon);
         }
 
         public object DataSource
@@ -151,11 +157,15 @@ namespace Garvanex.Controls.Helpers
             {
                 if (_dataSource is INotifyPropertyChanged oldSource)
                     oldSource.PropertyChanged -= OnPropertyChanged;
+                if (_dataSource is IErrorSource oldErrorSource)
+                    oldErrorSource.Validated -= OnPropertyChanged;
 
                 _dataSource = value;
 
                 if (_dataSource is INotifyPropertyChanged newSource)
                     newSource.PropertyChanged += OnPropertyChanged;
+                if (_dataSource is IErrorSource newErrorSource)
+                    newErrorSource.Validated += OnPropertyChanged;
 
                 Show();
             }
@@ -164,11 +174,13 @@ namespace Garvanex.Controls.Helpers
         private void Show()
         {
             var error = (_dataSource as IDataErrorInfo)?.Error ?? string.Empty;
-            _errorProvider.SetIconAlignment(_container, ErrorIconAlignment.TopRight);
-            _errorProvider.SetError(_container, error);
+            _toolTip.SetToolTip(_icon, error);
+            _icon.Location = new System.Drawing.Point(_container.ClientSize.Width - _icon.Width - 2, 2);
+            _icon.Visible = error.Length > 0;
+            _icon.BringToFront();
         }
 
-        private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
+        private void OnPropertyChanged(object sender, EventArgs e)
         {
             if (_container.InvokeRequired)
                 _container.BeginInvoke(new Action(Show));
@@ -180,9 +192,13 @@ namespace Garvanex.Controls.Helpers
         {
             if (_dataSource is INotifyPropertyChanged source)
                 source.PropertyChanged -= OnPropertyChanged;
+            if (_dataSource is IErrorSource errorSource)
+                errorSource.Validated -= OnPropertyChanged;
 
             _dataSource = null;
-            _errorProvider.SetError(_container, string.Empty);
+            _container.Controls.Remove(_icon);
+            _icon.Dispose();
+            _toolTip.Dispose();
             _errorProvider.Dispose();
         }
     }

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
+using Garvanex.Controls.Controls;
+using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.Common;
@@ -9,6 +11,7 @@ using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using Garvanex.Tests.Data;
+using Garvanex.Views;
 using Xunit;
 using static Garvanex.Tests.Shell.MainWindowSession;
 
@@ -64,6 +67,42 @@ namespace Garvanex.Tests.Shell.Channels
 
                 var stored = ReadChannel("Parking east gate");
                 Assert.Equal(5, stored.SubStreamStorageId);
+            }
+        }
+
+        [Fact]
+        public void Ok_on_an_emptied_title_shows_the_error_on_the_page_and_in_the_page_list_and_saves_once_it_is_corrected()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                using (var dialog = new Form())
+                using (var view = ShowDialog(dialog, ReadChannel("Parking west"), new ChannelView()))
+                {
+                    var viewModel = (ChannelViewModel)view.ViewModel;
+                    WaitFor(() => view.IsBound);
+                    var title = Find<GarvanexTextEdit>(view, x => x.Name == "_title");
+                    var details = Find<NavigatorViewsControl>(view).NavBarManager.NavigationItems.Single(x => Equals(x.Value, PageViewType.Details));
+
+                    title.EditValue = "";
+                    viewModel.OkCommand.Execute(null);
+
+                    Assert.False(viewModel.IsClosed);
+                    Assert.NotEmpty(title.ErrorText);
+                    Assert.Contains(view.Controls.OfType<PictureBox>(), x => x.Visible);
+                    Assert.True(details.IsNotificationVisible);
+                    Assert.Equal("1", details.Notification.CriticalText);
+                    // The seed's video-lost time of 0 s is out of range: a warning, shown but not blocking.
+                    Assert.Equal("1", details.Notification.WarningText);
+                    Assert.NotEmpty(Find<GarvanexTextBox>(view, x => x.Name == "_videoLostTime").TextEdit.ErrorText);
+                    Assert.NotNull(ReadChannel("Parking west"));
+
+                    title.EditValue = "Parking west gate";
+                    viewModel.OkCommand.Execute(null);
+
+                    Assert.True(viewModel.IsClosed);
+                }
+
+                Assert.NotNull(ReadChannel("Parking west gate"));
             }
         }
 
