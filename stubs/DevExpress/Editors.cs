@@ -20,7 +20,8 @@ namespace DevExpress.XtraEditors
         readonly RepositoryItem _properties;
         object _editValue;
         int _updating;
-        ErrorProvider _errorProvider;
+        PictureBox _errorIcon;
+        ToolTip _errorToolTip;
         string _errorText;
 
         protected BaseEdit()
@@ -74,15 +75,24 @@ namespace DevExpress.XtraEditors
         public override string Text { get => Properties.GetDisplayText(EditValue); set => EditValue = value; }
         public bool ReadOnly { get => Properties.ReadOnly; set => Properties.ReadOnly = value; }
 
-        /// <summary>An error shown by an error icon beside the editor.</summary>
+        /// <summary>An error shown by an error icon at the right end of the editor, the text as its tooltip.</summary>
         public string ErrorText
         {
             get => _errorText;
             set
             {
                 _errorText = value;
-                if (_errorProvider == null && string.IsNullOrEmpty(value)) return;
-                (_errorProvider ?? (_errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink })).SetError(this, value ?? "");
+                if (_errorIcon == null && string.IsNullOrEmpty(value)) return;
+                if (_errorIcon == null)
+                {
+                    // An error provider would draw the icon beside the editor, where a layout or the dialog's edge hides it.
+                    using (var provider = new ErrorProvider()) _errorIcon = new PictureBox { Dock = DockStyle.Right, Image = provider.Icon.ToBitmap(), SizeMode = PictureBoxSizeMode.CenterImage };
+                    _errorIcon.Width = _errorIcon.Image.Width + 2;
+                    _errorToolTip = new ToolTip();
+                    Controls.Add(_errorIcon);
+                }
+                _errorToolTip.SetToolTip(_errorIcon, value ?? "");
+                _errorIcon.Visible = !string.IsNullOrEmpty(value);
             }
         }
 
@@ -99,7 +109,7 @@ namespace DevExpress.XtraEditors
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) { _errorProvider?.Dispose(); _properties.Dispose(); }
+            if (disposing) { _errorToolTip?.Dispose(); _properties.Dispose(); }
             base.Dispose(disposing);
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Garvanex.Controls.Controls;
@@ -50,12 +51,12 @@ namespace Garvanex.Controls.Helpers
         }
 
         /// <summary>
-        /// Reads the errors again and shows them.
+        /// Reads the errors again and shows them; a control bound to several properties shows the first error among them.
         /// </summary>
         public void Refresh()
         {
-            foreach (var (control, propertyName) in GetBoundControls(_container))
-                SetError(control, GetError(propertyName));
+            foreach (var control in GetBoundControls(_container).GroupBy(x => x.Item1, x => x.Item2))
+                SetError(control.Key, control.Select(GetError).FirstOrDefault(x => x.Length > 0) ?? string.Empty);
         }
 
         private string GetError(string propertyName)

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Garvanex.Controls.Helpers;
 using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
@@ -61,6 +62,7 @@ namespace Garvanex.Shell.Views.DetailViews.Device
 
             viewModel.FieldNames["Title"] = _title.Caption;
             viewModel.FieldNames["DeviceModelName"] = _model.Caption;
+            ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = viewModel });
         }
 
         protected override void Dispose(bool disposing)

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.Helpers;
 using Garvanex.D2D;
 using Garvanex.D2D.LayoutTemplate;
 using Garvanex.D2D.LayoutTemplate.Rendering.DirectWrite;
@@ -71,6 +72,7 @@ namespace Garvanex.Shell.Views.DetailViews.LayoutTemplate
             ControlBindings.AddOneWayBinding(_selection, x => x.Text, vm, x => x.SelectionText);
             ControlBindings.AddCommandBinding(_merge, vm.MergeCommand, BindingOptions.AttachCommandEnabledEvents);
             ControlBindings.AddCommandBinding(_unmerge, vm.UnmergeCommand, BindingOptions.AttachCommandEnabledEvents);
+            ControlBindings.Register(new DxPropertyErrorManager(this) { DataSource = vm });
         }
 
         private void OnViewModelUnbinding(object sender, EventArgs e)
