@@ -29,7 +29,7 @@ namespace Garvanex.Tests.Shell.Channels
             _host = host;
         }
 
-        private static DeviceChannel ReadChannel(string title)
+        internal static DeviceChannel ReadChannel(string title)
         {
             Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.DeviceChannel });
             return Globals.CurrentSession.DataReader.GetCache<DeviceChannel>().Values.Single(x => x.Title == title);
