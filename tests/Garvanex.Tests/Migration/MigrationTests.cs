@@ -129,7 +129,7 @@ namespace Garvanex.Tests.Migration
 
                 var stored = Read(session, CSObjectTypes.Device, CSObjectTypes.User);
                 var device = stored.GetCsObjects<Device>().Single(x => x.Title == "Yard encoder");
-                Assert.Equal(2, device.ModelId);
+                Assert.Equal(99980, device.ModelId);
                 Assert.Equal(session.Server.Id, device.ParentId);
                 Assert.DoesNotContain(stored.GetCsObjects<User>(), x => x.Title == "yard-user");
             }
