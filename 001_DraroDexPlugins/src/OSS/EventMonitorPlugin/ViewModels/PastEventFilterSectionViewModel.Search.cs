@@ -230,6 +230,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
             var applications = CameraSearchModel.CameraModels.SelectMany(c => c.Capability ?? new List<string>())
                 .Select(Utilities.ConvertStringToSystemTypeEnum).Distinct().ToList();
             FacePastEventModel = applications.Contains(Constants.SystemType.Face) ? new SectionFaceAlarmViewModel() : null;
+            // The face section's watchlist image, read by its presets and request, starts empty.
+            FacePastEventModel?.CreateFaceImageAlarmEvent();
             PeoplePastEventModel = applications.Contains(Constants.SystemType.People) ? new SectionPeopleAlarmViewModel() : null;
             VehiclePastEventModel = applications.Contains(Constants.SystemType.Vehicle) ? new SectionVehicleAlarmViewModel() : null;
             AIVMDPastEventModel = applications.Contains(Constants.SystemType.Aivmd) ? new SectionAIVMDAlarmViewModel() : null;
