@@ -154,7 +154,12 @@ namespace DevExpress.XtraEditors
             if (e.KeyCode == Keys.Enter && Properties.ValidateOnEnterKey) DoValidate();
         }
 
-        protected override void UpdateDisplay() => Box.Text = EditValue == null && Box.Focused ? "" : Properties.GetDisplayText(EditValue);
+        /// <summary>The same text is not set again: that would move the caret of the text being typed.</summary>
+        protected override void UpdateDisplay()
+        {
+            var text = EditValue == null && Box.Focused ? "" : Properties.GetDisplayText(EditValue);
+            if (Box.Text != text) Box.Text = text;
+        }
 
         /// <summary>Shows a text without taking it as typed.</summary>
         protected void ShowText(string text) => Showing(() => Box.Text = text);

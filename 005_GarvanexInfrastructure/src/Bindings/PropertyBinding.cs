@@ -77,7 +77,8 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// Writes the control value back into the model.
+        /// Writes the control value back into the model; a value that changes the model refreshes
+        /// it, so its commands, change marks and validation follow what the user typed.
         /// </summary>
         public void UpdateSource()
         {
@@ -87,7 +88,10 @@ namespace Garvanex.Infrastructure.Bindings
             _isUpdating = true;
             try
             {
-                _sourcePath.TrySetValue(_convertBack != null ? _convertBack(value) : value);
+                _sourcePath.TryGetValue(out var before);
+                if (_sourcePath.TrySetValue(_convertBack != null ? _convertBack(value) : value)
+                    && _sourcePath.TryGetValue(out var after) && !Equals(before, after))
+                    (Source as ViewModel)?.UpdateState();
             }
             finally
             {

@@ -56,6 +56,9 @@ namespace Garvanex.Tests.Shell.Channels
                     Assert.NotNull(ChannelDialogTests.ReadChannel("Parking west"));
 
                     title.EditValue = "Parking west gate";
+                    // What is typed refreshes the dialog: the page list drops the error and Apply is on.
+                    Assert.Null(details.Notification?.CriticalText);
+                    Assert.True(Find<GarvanexSimpleButton>(view, x => x.Text == Garvanex.Shell.Properties.Resources.GarvanexObjectView_ApplyButtonText).Enabled);
                     viewModel.OkCommand.Execute(null);
 
                     Assert.True(viewModel.IsClosed);
