@@ -142,6 +142,16 @@ namespace Garvanex.Controls.Grids.Helpers
                 UpdateGridView();
         }
 
-        private void OnSelectedItemsChanged(object sender, EventArgs e) => UpdateGridView();
+        /// <summary>
+        /// A selection the model sets moves the focus, and so the current row, to its first row when the current row is
+        /// not among it, as a click on that row does.
+        /// </summary>
+        private void OnSelectedItemsChanged(object sender, EventArgs e)
+        {
+            if (!_updating && _dataSource is ICurrent current && ((ISelectItems)_dataSource).GetSelectedItems() is IList items
+                && items.Count > 0 && !items.Contains(current.Current))
+                current.Current = items[0];
+            UpdateGridView();
+        }
     }
 }

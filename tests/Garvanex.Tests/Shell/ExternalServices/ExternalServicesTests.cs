@@ -64,6 +64,9 @@ namespace Garvanex.Tests.Shell.ExternalServices
                     name.Text = "Resident plate";
                     events.EditorViewModel.AlarmType = AlarmType.RegisteredPlate;
                     MainWindowSession.Find<Button>(dialog, x => x.Name == "_apply").PerformClick();
+                    // The new row is selected and the editor beside it shows it.
+                    Assert.Same(events.TableViewModel.Items.Last(), events.EditorViewModel.Item);
+                    Assert.Equal("Resident plate", name.Text);
                     Assert.True(serviceViewModel.IsChanged);
                     Assert.True(serviceViewModel.ApplyChanges(true));
                 }
