@@ -83,12 +83,13 @@ public partial class MultiPageDialogView : GarvanexXtraView, IDialogView
             BindingOptions.OneTime,
             BindingOptions.OnPropertyChanged);
 
-        // ApplyCommand exists only after the view model calls RegisterApplyCommand.
+        // ApplyCommand exists only after the view model calls RegisterApplyCommand; the button is
+        // on while it can run (while something was changed).
         ControlBindings.AddCommandBinding(
             _apply,
             MultiPageDialogViewModel,
             x => x.ApplyCommand,
-            BindingOptions.OneTime,
+            BindingOptions.OneTime | BindingOptions.Enabled,
             BindingOptions.OnPropertyChanged);
     }
 

@@ -122,6 +122,23 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
+        public void The_cloud_connector_opened_without_an_edit_is_not_changed_and_offers_no_Apply()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                MainWindowSession.AnswerDialogs(Utils.ShowCloudConnector, form =>
+                {
+                    var dialog = (CloudConnectorDialogViewModel)MainWindowSession.Find<CloudConnectorView>(form).ViewModel;
+                    MainWindowSession.WaitFor(() => ((CloudConnectorViewModel)dialog.MultiPageViewModel).LoadTask().IsCompleted);
+                    Application.DoEvents();
+
+                    Assert.False(dialog.IsChanged);
+                    Assert.False(MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_apply").Enabled);
+                });
+            }
+        }
+
+        [Fact]
         public void The_address_changed_on_the_connection_page_is_saved_by_Apply_and_OK_and_shown_on_the_other_pages()
         {
             var cloud = new TcpListener(IPAddress.Loopback, 0);
