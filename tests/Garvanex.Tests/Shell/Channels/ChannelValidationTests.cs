@@ -1,15 +1,9 @@
-using System;
 using System.Linq;
 using System.Windows.Forms;
-using CentralServer;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
-using Garvanex.Infrastructure.Bindings;
-using Garvanex.Shell;
-using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Channel;
-using Garvanex.Shell.Views.DetailViews.Channel.Editors;
 using Garvanex.Tests.Data;
 using Garvanex.Views;
 using Xunit;
