@@ -252,14 +252,14 @@ namespace DevExpress.XtraEditors
             foreach (var b in buttons)
             {
                 if (!b.Visible) continue;
-                var button = new Button
+                // A label, as Mono's button draws no text in a button as low as the editor.
+                var button = new Label
                 {
                     Text = b.Image == null ? b.DisplayText : "", Image = b.Image, Enabled = b.Enabled && !Properties.ReadOnly,
-                    FlatStyle = FlatStyle.Flat, Margin = Padding.Empty, TabStop = false, Tag = b,
+                    TextAlign = ContentAlignment.MiddleCenter, Margin = Padding.Empty, Tag = b,
                     Size = new Size(b.Width > 0 ? b.Width : Math.Max(18, Height), Math.Max(18, Height)),
                 };
-                button.FlatAppearance.BorderSize = 0;
-                button.Click += (s, e) => OnEditorButtonClick((EditorButton)((Button)s).Tag);
+                button.Click += (s, e) => OnEditorButtonClick((EditorButton)((Label)s).Tag);
                 (b.IsLeft ? _left : _right).Controls.Add(button);
             }
         }

@@ -152,9 +152,9 @@ namespace Garvanex.Controls.Grids.Helpers
 
             if (!_view.Columns.Contains(column.GridColumn))
             {
-                column.GridColumn.Visible = column.IsAllowed;
+                column.GridColumn.Visible &= column.IsAllowed;
                 _view.Columns.Add(column.GridColumn);
-                if (column.IsAllowed)
+                if (column.GridColumn.Visible)
                     column.GridColumn.VisibleIndex = _view.Columns.Count(c => c.Visible) - 1;
                 column.ApplyVisibleConfigurations();
             }

@@ -50,6 +50,8 @@ namespace Garvanex.Tests.Shell.ExternalServices
                     Application.DoEvents();
                     var events = (DraroDexEventsPageViewModel)serviceViewModel.PageViewModelInfos[PageViewType.DraroDexEvents].ViewModel;
                     Assert.Same(events.TableViewModel, MainWindowSession.Find<DraroDexEventsTableView>(dialog).ViewModel);
+                    // The Id column stays bound but hidden.
+                    Assert.False(((DevExpress.XtraGrid.Views.Base.ColumnView)MainWindowSession.Find<DevExpress.XtraGrid.GridControl>(MainWindowSession.Find<DraroDexEventsTableView>(dialog)).MainView).Columns["Id"].Visible);
                     Assert.Equal(new[] { "Known face at the gate", "Unregistered plate" }, events.TableViewModel.Items.Select(x => x.Name));
                     var details = (DraroDexExternalServiceDetailViewModel)serviceViewModel.PageViewModelInfos[PageViewType.DraroDexDetails].ViewModel;
                     Assert.Equal("127.0.0.1", details.Host);
