@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Controls.Grids.Helpers;
-using DevExpress.XtraEditors.Repository;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell.Properties;
 
@@ -61,11 +60,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup
             gridView.DefaultUi();
             gridView.OptionsBehavior.Editable = true;
             new GridViewBinder(gridView)
-                .AddColumn(c => c.NewColumn(Resources.WizardCheckListPageView_CheckedColumn, 40, (WizardCheckItem x) => x.IsChecked).Do(x =>
-                {
-                    x.GridColumn.ColumnEdit = new RepositoryItemCheckEdit();
-                    x.GridColumn.OptionsColumn.AllowEdit = true;
-                }))
+                .AddColumn(c => c.NewColumn(Resources.WizardCheckListPageView_CheckedColumn, 40, (WizardCheckItem x) => x.IsChecked))
                 .AddColumn(c => c.NewColumn(Resources.WizardCheckListPageView_TitleColumn, 300, (WizardCheckItem x) => x.Title));
             Controls.Add(_grid);
             Controls.Add(_caption);

@@ -98,8 +98,6 @@ namespace Garvanex.Shell.Views.DetailViews.ExternalService.DraroDex
             _alarmType = _item?.AlarmType ?? default(AlarmType);
             ResetChanges();
             Update();
-            // The fields are read past their setters, so the view learns of them here.
-            NotifyProperties(false);
         }
 
         private void ExecuteApplyCommand()

@@ -1,4 +1,3 @@
-using DevExpress.XtraEditors.Repository;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.Wizards.ServerAutoDiscovery.Grids
@@ -13,11 +12,7 @@ namespace Garvanex.Shell.Views.Wizards.ServerAutoDiscovery.Grids
             GridView.OptionsBehavior.Editable = true;
             // Titles and ports are edited on the parameters page; the grid only picks the servers.
             GridViewBinder
-                .AddColumn(c => c.NewColumn(Resources.FoundServersGridView_SelectedColumn, 40, (FoundServerGridItem x) => x.IsSelected).Do(x =>
-                {
-                    x.GridColumn.ColumnEdit = new RepositoryItemCheckEdit();
-                    x.GridColumn.OptionsColumn.AllowEdit = true;
-                }))
+                .AddColumn(c => c.NewColumn(Resources.FoundServersGridView_SelectedColumn, 40, (FoundServerGridItem x) => x.IsSelected))
                 .AddColumn(c => c.NewColumn(Resources.FoundServersGridView_TitleColumn, 180, (FoundServerGridItem x) => x.Title))
                 .AddColumn(c => c.NewColumn(Resources.FoundServersGridView_HostColumn, 120, (FoundServerGridItem x) => x.Host))
                 .AddColumn(c => c.NewColumn(Resources.FoundServersGridView_PortColumn, 60, (FoundServerGridItem x) => x.Port))
