@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.Grids.CustomGrid;
 using Garvanex.Shell;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.Common;
@@ -30,18 +31,28 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
-        public void The_cyber_security_report_lists_the_seed_devices_without_a_strong_password()
+        public void The_cyber_security_report_lists_the_seed_devices_without_a_strong_password_and_its_search_narrows_them()
         {
             using (new MainWindowSession(_host.Port))
             {
-                var commands = Globals.GetMainView().MainViewModel.ApplicationCommands.Select(x => x.Text).ToList();
-                Assert.All(new[] { Resources.SettingsViewModel_Caption, Resources.CloudConnectorViewModel_Cloud_connector, Resources.UpgradeSettingsViewModel_Caption, "Cybersecurity report" }, x => Assert.Contains(x, commands));
+                var commands = Globals.GetMainView().MainViewModel.ApplicationCommands;
+                Assert.All(new[] { Resources.SettingsViewModel_Caption, Resources.CloudConnectorViewModel_Cloud_connector, Resources.UpgradeSettingsViewModel_Caption }, x => Assert.Contains(x, commands.Select(c => c.Text)));
 
-                var report = new CyberSecurityReportDetailViewModel(CyberSecurityTreeItem.CreateReport());
-                MainWindowSession.WaitFor(() => report.Items.Count == 2);
+                string[] listed = null, searched = null;
+                MainWindowSession.AnswerDialogs(() => commands.Single(x => x.Text == "Cybersecurity report").Execute(null), form =>
+                {
+                    var report = ((CyberSecurityReportDetailDialogViewModel)MainWindowSession.Find<CyberSecurityReportDetailView>(form).ViewModel).InnerModel;
+                    MainWindowSession.WaitFor(() => report.Items.Count == 2);
+                    Assert.All(report.Items, x => Assert.Equal(Resources.DevicePasswordValidator_EmptyPassword, x.Problem));
+                    var grid = (GarvanexGridView)MainWindowSession.Find<GarvanexGridControl>(form).MainView;
+                    listed = Enumerable.Range(0, grid.DataRowCount).Select(x => ((CyberSecurityReportGridItem)grid.GetRow(x)).Source).ToArray();
+                    MainWindowSession.Find<GarvanexSearchControl>(form).SearchText = "Parking";
+                    MainWindowSession.WaitFor(() => grid.DataRowCount < 2);
+                    searched = Enumerable.Range(0, grid.DataRowCount).Select(x => ((CyberSecurityReportGridItem)grid.GetRow(x)).Source).ToArray();
+                });
 
-                Assert.Equal(new[] { "Gate camera", "Parking encoder" }, report.Items.Select(x => x.Source));
-                Assert.All(report.Items, x => Assert.Equal(Resources.DevicePasswordValidator_EmptyPassword, x.Problem));
+                Assert.Equal(new[] { "Gate camera", "Parking encoder" }, listed);
+                Assert.Equal(new[] { "Parking encoder" }, searched);
             }
         }
 

@@ -32,6 +32,7 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
             Controls.Add(_grid);
             Controls.Add(_actions);
             _gridView.GridViewBinder
+                .SetDefaultRowVisibility()
                 .AddColumn(c => c.NewColumn("Source", 250, (CyberSecurityReportGridItem x) => x.SourceHtml).AllowHtmlDraw(UiGlobals.ImageStore16.ImageCollection))
                 .AddColumn(c => c.NewColumn("Category", 150, (CyberSecurityReportGridItem x) => x.Category))
                 .AddColumn(c => c.NewColumn("Problem", 400, (CyberSecurityReportGridItem x) => x.Problem));
@@ -67,6 +68,7 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
                 _actions.Controls.Add(button);
             }
 
+            viewModel.Searching += ViewModel_Searching;
             viewModel.ExportToCsv += ViewModel_ExportToCsv;
             viewModel.EndUpdate += ViewModel_EndUpdate;
             UpdateActions();
@@ -74,12 +76,15 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
 
         private void OnViewModelUnbinding(object sender, EventArgs e)
         {
+            TableViewModel.Searching -= ViewModel_Searching;
             TableViewModel.ExportToCsv -= ViewModel_ExportToCsv;
             TableViewModel.EndUpdate -= ViewModel_EndUpdate;
             _grid.DataSource = null;
             foreach (Control button in _actions.Controls.Cast<Control>().ToList())
                 button.Dispose();
         }
+
+        private void ViewModel_Searching(object sender, SearchableEventArgs e) => _gridView.FillSearchableEventArgs(e);
 
         private void ViewModel_EndUpdate(object sender, EventArgs e)
         {
