@@ -252,14 +252,15 @@ namespace DevExpress.XtraEditors
             foreach (var b in buttons)
             {
                 if (!b.Visible) continue;
-                // A label, as Mono's button draws no text in a button as low as the editor.
+                // A label, as Mono's button draws no text in a button as low as the editor; a click focuses the
+                // editor as a button does, so the value it picks is validated when the editor is left.
                 var button = new Label
                 {
                     Text = b.Image == null ? b.DisplayText : "", Image = b.Image, Enabled = b.Enabled && !Properties.ReadOnly,
                     TextAlign = ContentAlignment.MiddleCenter, Margin = Padding.Empty, Tag = b,
                     Size = new Size(b.Width > 0 ? b.Width : Math.Max(18, Height), Math.Max(18, Height)),
                 };
-                button.Click += (s, e) => OnEditorButtonClick((EditorButton)((Label)s).Tag);
+                button.Click += (s, e) => { Focus(); OnEditorButtonClick((EditorButton)((Label)s).Tag); };
                 (b.IsLeft ? _left : _right).Controls.Add(button);
             }
         }

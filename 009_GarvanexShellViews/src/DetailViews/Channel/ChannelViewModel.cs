@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using CentralServer;
 using Garvanex.Data;
+using VMSManagedDevices.Serialization;
 
 namespace Garvanex.Shell.Views.DetailViews.Channel
 {
@@ -133,6 +135,22 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             ConfigurationReadTaskStarted?.Invoke(this, new ConfigurationReadTaskEventArgs(task, cancellationToken));
         }
 
+        protected override void BeginSave(DeviceChannel resource, UpdateRequest request)
+        {
+            // The model pages write their settings into this map, as the device dialog's pages do.
+            _configuration = new Dictionary<string, object>();
+        }
+
+        protected override void OnSavePage(IGarvanexPageViewModel page, DeviceChannel resource, UpdateRequest request)
+        {
+            (page as IConfigurationMapUpdater)?.Update(_configuration);
+        }
+
+        protected override void FinalizeSave(DeviceChannel resource, UpdateRequest request)
+        {
+            resource.ConfigurationData = _configuration.Any() ? ConfigSerializer.Default.Serialize(_configuration) : null;
+        }
+
         private void RegisterFeaturePage(PageViewType pageViewType, string feature)
         {
             PageViewModelInfos.Register(new PageViewModelInfo(pageViewType)
@@ -146,5 +164,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
         {
             return DeviceModel?.DataDictionary?.ContainsKey(feature) == true;
         }
+
+        private IDictionary<string, object> _configuration;
     }
 }

@@ -73,7 +73,7 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
-        public void An_rtsp_channel_shows_its_rtsp_page_with_the_stored_stream_type_and_a_changed_title_is_saved()
+        public void An_rtsp_channel_shows_its_rtsp_page_with_the_stored_stream_type_and_a_changed_stream_type_is_saved()
         {
             using (new MainWindowSession(_host.Port))
             {
@@ -90,15 +90,15 @@ namespace Garvanex.Tests.Shell.Channels
 
                     Assert.Equal(RtspStreamType.Tcp, rtsp.RtspStreamType);
                     Assert.Equal(new[] { RtspStreamType.Udp, RtspStreamType.Tcp }, rtsp.RtspStreamTypes.ToArray());
-                    ((ChannelDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.Details].ViewModel).Title = "Parking west gate";
+                    rtsp.RtspStreamType = RtspStreamType.Udp;
                     Assert.True(channelViewModel.ApplyChanges(true));
                 }
             }
 
             using (new MainWindowSession(_host.Port))
             {
-                var stored = ReadChannel("Parking west gate");
-                Assert.Equal(RtspStreamType.Tcp, ConfigSerializer.Default.GetElement<RtspConfiguration>(stored.ConfigurationData, "Channel_Rtsp").RtspStreamType);
+                var stored = ReadChannel("Parking west");
+                Assert.Equal(RtspStreamType.Udp, ConfigSerializer.Default.GetElement<RtspConfiguration>(stored.ConfigurationData, "Channel_Rtsp").RtspStreamType);
             }
         }
 
