@@ -259,7 +259,8 @@ namespace DevExpress.XtraEditors
                     TextAlign = ContentAlignment.MiddleCenter, Margin = Padding.Empty, Tag = b,
                     Size = new Size(b.Width > 0 ? b.Width : Math.Max(18, Height), Math.Max(18, Height)),
                 };
-                button.Click += (s, e) => OnEditorButtonClick((EditorButton)((Label)s).Tag);
+                // A click on a button, as on the rest of the editor, puts the focus in the editor, so leaving it validates it.
+                button.Click += (s, e) => { Focus(); OnEditorButtonClick((EditorButton)((Label)s).Tag); };
                 (b.IsLeft ? _left : _right).Controls.Add(button);
             }
         }

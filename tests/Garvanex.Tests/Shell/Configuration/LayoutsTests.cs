@@ -1,8 +1,15 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.Utils.Win;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using Garvanex.Controls.Controls;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.LayoutTemplate;
+using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Layouts;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -22,23 +29,34 @@ namespace Garvanex.Tests.Shell.Configuration
         }
 
         [Fact]
-        public void The_layout_template_of_the_table_saves_a_changed_title()
+        public void The_layout_template_of_the_table_saves_a_changed_title_and_the_grid_picked_from_the_lists()
         {
             using (var client = new MainWindowSession(_host.Port))
             {
-                var template = client.ShowTable<LayoutsTableViewModel>(ViewType.Layouts).Items.Single();
-                using (var form = new Form())
-                using (var view = MainWindowSession.ShowDialog<LayoutTemplateView>(form, template.CsObject))
+                var table = client.ShowTable<LayoutsTableViewModel>(ViewType.Layouts);
+                MainWindowSession.AnswerDialogs(() => table.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null), form =>
                 {
-                    var viewModel = (LayoutTemplateViewModel)view.ViewModel;
-                    var details = viewModel.GetViewModel<LayoutTemplateDetailViewModel>(PageViewType.Details);
+                    var details = ((LayoutTemplateViewModel)MainWindowSession.Find<LayoutTemplateView>(form).ViewModel).GetViewModel<LayoutTemplateDetailViewModel>(PageViewType.Details);
                     Assert.Equal((2, 2), (details.ColumnCount, details.RowCount));
                     details.Title = "Quad view B";
-                    viewModel.OkCommand.Execute(null);
-                    Assert.True(viewModel.Result.IsApplied);
-                }
+                    foreach (var name in new[] { "_columns", "_rows" })
+                    {
+                        // A click on the editor's drop-down glyph, then on the row "3" of its list.
+                        var edit = MainWindowSession.Find<LookUpEdit>(form, x => x.Name == name);
+                        typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainWindowSession.Find<Label>(edit, x => x.Tag is EditorButton), new object[] { EventArgs.Empty });
+                        var list = MainWindowSession.Find<ListBox>(((IPopupControl)edit).PopupWindow);
+                        list.SelectedIndex = list.FindStringExact("3");
+                        edit.ClosePopup();
+                    }
 
-                Assert.Equal("Quad view B", client.ShowTable<LayoutsTableViewModel>(ViewType.Layouts).Items.Single().Title);
+                    // A click on OK takes the focus.
+                    var ok = MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_ok");
+                    ok.Focus();
+                    ok.PerformClick();
+                });
+
+                var template = (CentralServer.LayoutTemplate)client.ShowTable<LayoutsTableViewModel>(ViewType.Layouts).Items.Single().CsObject;
+                Assert.Equal(("Quad view B", 3, 3), (template.Title, template.ColumnCount, template.RowCount));
             }
         }
     }
