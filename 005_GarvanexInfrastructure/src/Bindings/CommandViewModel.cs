@@ -166,11 +166,14 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// Every refresh may change what is valid, so the cached result is dropped first.
+        /// Every refresh may change what is valid, so the cached result is dropped first, with those of the
+        /// validation sources, whose rules may read this model (the audit period's end reads its start).
         /// </summary>
         protected override void OnUpdating()
         {
             ResetValidation();
+            foreach (var source in GetValidationSources().OfType<CommandViewModel>())
+                source.ResetValidation();
             base.OnUpdating();
         }
     }

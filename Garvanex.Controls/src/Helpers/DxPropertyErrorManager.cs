@@ -138,7 +138,8 @@ namespace Garvanex.Controls.Helpers
     {
         private readonly Control _container;
         private readonly ErrorProvider _errorProvider = new ErrorProvider();
-        private readonly ToolTip _toolTip = new ToolTip();
+        // Mono shows a tooltip of a window that is not active only with ShowAlways.
+        private readonly ToolTip _toolTip = new ToolTip { ShowAlways = true };
         private readonly PictureBox _icon;
         private object _dataSource;
 

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -109,6 +110,33 @@ namespace Garvanex.Tests.Shell
                 });
 
                 MainWindowSession.WaitFor(() => !table.IsUpdating && table.Items.Count > 0 && table.Items.All(x => x.Record.EventType == EventType.UserLogin));
+            }
+        }
+
+        [Fact]
+        public void A_period_from_after_till_is_refused_with_the_rules_message_on_its_page_until_corrected()
+        {
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var filter = Refresh(session).Actions.Single(x => x.Text == Resources.FilterViewModel_Filter);
+                MainWindowSession.AnswerDialogs(() => filter.Execute(null), form =>
+                {
+                    var period = ((FilterMultiPageDialogViewModel)MainWindowSession.Find<FilterMultiPageDialogView>(form).ViewModel).FilterViewModel.FilterPeriodPageViewModel;
+                    period.IsFromBeginning = period.IsTillNow = false;
+                    period.From.Value = period.To.Value.AddDays(1);
+
+                    MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_okButton").PerformClick();
+
+                    Assert.True(form.Visible);
+                    Assert.Equal(Resources.FilterPeriodPageViewModel_ToMustBeGreaterThanFrom, ((IDataErrorInfo)period).Error);
+                    Assert.Contains(MainWindowSession.All(MainWindowSession.Find<FilterPeriodPageView>(form)), x => x is PictureBox && x.Visible);
+
+                    // The rule lives on the end and reads the start: a corrected start clears it.
+                    period.From.Value = period.To.Value.AddDays(-1);
+                    Assert.Equal(string.Empty, ((IDataErrorInfo)period).Error);
+                    MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_okButton").PerformClick();
+                    Assert.False(form.Visible);
+                });
             }
         }
 

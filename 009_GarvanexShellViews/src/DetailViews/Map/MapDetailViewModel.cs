@@ -63,7 +63,8 @@ namespace Garvanex.Shell.Views.DetailViews.Map
                 {
                     _map.SetImageData(File.ReadAllBytes(dialog.FileName));
                 }
-                catch (GarvanexException ex)
+                // A file too large or too big an image (GarvanexException), or no image at all (ArgumentException).
+                catch (Exception ex) when (ex is GarvanexException || ex is ArgumentException)
                 {
                     DialogUtils.ShowError(ex.Message);
                 }

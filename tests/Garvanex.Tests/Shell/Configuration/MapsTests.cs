@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Garvanex.D2D.Maps;
@@ -63,6 +65,27 @@ namespace Garvanex.Tests.Shell.Configuration
                 var camera = page.MapData.Items.OfType<GarvanexCamera>().Single();
                 Assert.Equal((1021, "Gate camera 1"), (camera.LinkedResourceId, camera.Title));
             }
+        }
+
+        [Fact]
+        public void A_file_that_is_no_image_chosen_as_a_new_maps_image_shows_an_error_and_leaves_the_map_without_one()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "garvanex-" + Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllText(path, "no image");
+            string error = null;
+            using (var client = new MainWindowSession(_host.Port))
+            using (var form = new Form())
+            using (var view = MainWindowSession.ShowDialog(form, null, new MapView()))
+            {
+                client.Answer((s, e) => { e.Cancel = true; error = e.Form.Text; });
+                var page = ((MapViewModel)view.ViewModel).GetViewModel<MapDetailViewModel>(PageViewType.Details);
+                using (MainWindowSession.AnswerFileDialog(path))
+                    page.SelectImageCommand.Execute(null);
+
+                Assert.Equal("Error", error);
+                Assert.Null(page.Image);
+            }
+            File.Delete(path);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using Garvanex.Controls.Helpers;
 using Garvanex.Shell.Properties;
 
 namespace Garvanex.Shell.Views.TableViews.Audit.Filter
@@ -39,6 +40,8 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
                 ControlBindings.AddCommandBinding(lastDay, model.ApplyPeriodCommand, commandParameter: Period.LastDay);
                 ControlBindings.AddCommandBinding(lastWeek, model.ApplyPeriodCommand, commandParameter: Period.LastWeek);
                 ControlBindings.AddCommandBinding(lastMonth, model.ApplyPeriodCommand, commandParameter: Period.LastMonth);
+                // The period's rule names To.Time, which no editor here binds: its message shows at the page's top right.
+                ControlBindings.Register(new ValidationErrorUiInformer(this) { DataSource = model });
             };
         }
     }
