@@ -88,7 +88,7 @@ namespace DevExpress.XtraEditors
                     // An error provider would draw the icon beside the editor, where a layout or the dialog's edge hides it.
                     using (var provider = new ErrorProvider()) _errorIcon = new PictureBox { Dock = DockStyle.Right, Image = provider.Icon.ToBitmap(), SizeMode = PictureBoxSizeMode.CenterImage };
                     _errorIcon.Width = _errorIcon.Image.Width + 2;
-                    _errorToolTip = new ToolTip();
+                    _errorToolTip = new ToolTip { ShowAlways = true }; // Mono shows a tooltip of a window that is not active only with ShowAlways.
                     Controls.Add(_errorIcon);
                 }
                 _errorToolTip.SetToolTip(_errorIcon, value ?? "");
