@@ -521,6 +521,9 @@ namespace CentralServerHost
                 ApplyPermissionChange(change);
                 return;
             }
+            // An object created without an id gets one of its own, as a temporary id does.
+            if (item.OperationType == RequestOperationType.New && csObject.Id == 0)
+                csObject.Id = _nextId++;
             if (csObject is User user)
             {
                 var existing = Find<User>(user.Id);

@@ -54,13 +54,13 @@ namespace Garvanex.Tests.Shell
         /// </summary>
         private void Select(string title) => SelectRow(Find<DevicesTableView>(_session.Form), Devices.Items.IndexOf(Refreshed(title)));
 
-        private static void SelectRow(Control view, int index)
+        private static void SelectRow(Control view, params int[] indexes)
         {
             var grid = (DevExpress.XtraGrid.Views.Base.ColumnView)Find<DevExpress.XtraGrid.GridControl>(view).MainView;
-            var row = grid.GetRowHandle(index);
             grid.ClearSelection();
-            grid.FocusedRowHandle = row;
-            grid.SelectRow(row);
+            grid.FocusedRowHandle = grid.GetRowHandle(indexes[0]);
+            foreach (var index in indexes)
+                grid.SelectRow(grid.GetRowHandle(index));
         }
 
         [Fact]
@@ -159,22 +159,40 @@ namespace Garvanex.Tests.Shell
             Assert.Equal(new[] { "Root folder", "Entrance" }, shown.Select(x => ((FolderTreeGridItem)tree.GetDataRecordByNode(x)).Text));
         }
 
-        [Fact]
-        public void Assign_group_puts_a_device_in_a_group_and_remove_from_group_takes_it_out()
+        /// <summary>
+        /// Assign group on the rows of the devices, the group picked in the dialog, as a user does.
+        /// </summary>
+        private void AssignGroup(string group, params string[] devices)
         {
-            var group = new DeviceGroup { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = "Dock", FolderId = Globals.CurrentSession.DefaultFolderId };
-            Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { group.ToUpdateRequestObject() } });
-            Select("Parking encoder");
+            Wait(Devices.RefreshAsync());
+            SelectRow(Find<DevicesTableView>(_session.Form), devices.Select(x => Devices.Items.IndexOf(Devices.Items.Single(i => i.Title == x))).ToArray());
             var assign = Devices.Actions.Single(x => x.Text == Garvanex.Shell.Properties.Resources.ResourceTableViewModel_Actions_AssignGroup_Text);
             AnswerDialogs(() => assign.Execute(null), form =>
             {
                 var picker = Find<Garvanex.Shell.Views.Common.ResourceView>(form);
                 var items = ((Garvanex.Shell.Views.Common.AddToGroupSelectorViewModel)picker.ViewModel).Items;
-                SelectRow(picker, items.IndexOf(items.Single(x => x.Title == "Dock")));
+                SelectRow(picker, items.IndexOf(items.Single(x => x.Title == group)));
                 Click(form, "_okButton");
             });
+        }
+
+        [Fact]
+        public void Assign_group_one_after_another_and_to_several_at_once_keeps_every_membership_and_remove_from_group_takes_them_out()
+        {
+            foreach (var title in new[] { "Dock", "Gate", "Site" })
+                Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { new DeviceGroup { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = title, FolderId = Globals.CurrentSession.DefaultFolderId }.ToUpdateRequestObject() } });
+            AssignGroup("Dock", "Parking encoder");
+            AssignGroup("Gate", "Gate camera");
+            AssignGroup("Site", "Gate camera", "Parking encoder");
+
+            var groups = Globals.CurrentSession.DataReader.GetData<DeviceGroup>().Values.ToDictionary(x => x.Id, x => x.Title);
+            var devices = Globals.CurrentSession.DataReader.GetData<Device>().Values.ToDictionary(x => x.Id, x => x.Title);
+            Assert.Equal(new[] { "Dock: Parking encoder", "Gate: Gate camera", "Site: Gate camera", "Site: Parking encoder" },
+                Globals.CurrentSession.DataReader.GetData<Relation>().Values.Where(x => groups.ContainsKey(x.ParentId))
+                    .Select(x => groups[x.ParentId] + ": " + devices[x.ChildId]).OrderBy(x => x));
 
             var remove = Devices.Actions.Single(x => x.Text == Garvanex.Shell.Properties.Resources.ResourceTableViewModel_Actions_RemoveFromGroup_Text);
+            Wait(Devices.RefreshAsync());
             WaitFor(() => remove.CanExecute(null) && !Devices.IsUpdating);
             remove.Execute(null);
             // The command refreshes the table once the server took the change.

@@ -94,7 +94,7 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
-        public void The_address_page_of_a_device_reached_by_address_takes_its_host_and_a_changed_title_is_saved()
+        public void The_rtsp_encoder_shows_one_page_for_its_host_and_saves_the_host_typed_there()
         {
             using (new MainWindowSession(_host.Port))
             {
@@ -104,21 +104,21 @@ namespace Garvanex.Tests.Shell
                 {
                     var deviceViewModel = (DeviceViewModel)view.ViewModel;
                     MainWindowSession.WaitFor(() => view.IsBound);
-                    var address = (UriPageDetailViewModel)deviceViewModel.PageViewModelInfos[PageViewType.DeviceUriBased].ViewModel;
-                    Assert.True(deviceViewModel.PageViewModelInfos[PageViewType.DeviceUriBased].IsVisible);
-                    Assert.Equal("192.0.2.20", address.Uri);
+                    Assert.False(deviceViewModel.PageViewModelInfos[PageViewType.DeviceUriBased].IsVisible);
+                    Assert.True(deviceViewModel.PageViewModelInfos[PageViewType.DeviceNetwork].IsVisible);
+                    var network = deviceViewModel.NetworkPageDetailViewModel;
+                    Assert.Equal("192.0.2.20", network.Host);
 
-                    address.Uri = " ";
-                    Assert.False(address.IsValid);
-                    address.Uri = "192.0.2.20";
-                    deviceViewModel.DeviceDetailViewModel.Title = "Parking encoder south";
+                    network.Host = " ";
+                    Assert.False(network.IsValid);
+                    network.Host = "192.0.2.21";
                     Assert.True(deviceViewModel.ApplyChanges(true));
                 }
             }
 
             using (new MainWindowSession(_host.Port))
             {
-                Assert.Equal("192.0.2.20", Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder south").Host);
+                Assert.Equal("192.0.2.21", Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder").Host);
             }
         }
     }

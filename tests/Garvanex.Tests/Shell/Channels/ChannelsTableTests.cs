@@ -1,11 +1,17 @@
 using System;
 using System.Linq;
+using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Controls.UserControls;
+using Garvanex.Data;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.BulkEdit.MultipleChannel;
+using Garvanex.Shell.Views.Common;
+using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.DetailViews.GenericGroup;
+using Garvanex.Shell.Views.DetailViews.Shared.Groups;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Channels;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
@@ -29,6 +35,22 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         private static string[] Titles(ChannelsTableViewModel channels) => channels.Items.Select(x => x.Title).OrderBy(x => x).ToArray();
+
+        /// <summary>
+        /// The Channels table with the rows of both Parking channels chosen in the grid, as a user does.
+        /// </summary>
+        private static ChannelsTableViewModel SelectParkingChannels(MainWindowSession session)
+        {
+            var table = Find<ChannelsTableView>(session.Form);
+            var channels = (ChannelsTableViewModel)table.ViewModel;
+            Wait(channels.RefreshAsync());
+            var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(table).MainView;
+            grid.ClearSelection();
+            foreach (var row in Enumerable.Range(0, grid.RowCount).Where(x => ((ChannelsTableItem)grid.GetRow(x)).Title.StartsWith("Parking")).ToList())
+                grid.SelectRow(row);
+            Assert.Equal(2, channels.SelectedCount);
+            return channels;
+        }
 
         [Fact]
         public void Navigate_to_channels_lists_the_selected_devices_channels_and_the_navigation_tree_lists_all()
@@ -64,7 +86,7 @@ namespace Garvanex.Tests.Shell.Channels
                 var rows = session.ShowTable<ChannelsTableViewModel>(ViewType.Channels).Items.ToDictionary(x => x.Title);
 
                 Assert.Equal(("192.0.2.10", (int?)80), (rows["Gate camera 1"].Host, rows["Gate camera 1"].Port));
-                // The RTSP encoder's model is addressed by URL.
+                // The RTSP encoder's flags hold no HostPort.
                 Assert.Equal((null, null), (rows["Parking east"].Host, rows["Parking east"].Port));
             }
         }
@@ -79,15 +101,7 @@ namespace Garvanex.Tests.Shell.Channels
                 var east = (DeviceChannel)Globals.CurrentSession.DataReader.GetCache<DeviceChannel>().Values.Single(x => x.Title == "Parking east").Clone();
                 east.VideoLostTime = 10;
                 Assert.Equal(0, Garvanex.Shell.Views.Common.Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { new UpdateRequestObject(RequestOperationType.Update, east) } }).ErrorCode);
-                var table = Find<ChannelsTableView>(session.Form);
-                var channels = (ChannelsTableViewModel)table.ViewModel;
-                Wait(channels.RefreshAsync());
-                // The rows are chosen in the grid, as a user does.
-                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(table).MainView;
-                grid.ClearSelection();
-                foreach (var row in Enumerable.Range(0, grid.RowCount).Where(x => ((ChannelsTableItem)grid.GetRow(x)).Title.StartsWith("Parking")).ToList())
-                    grid.SelectRow(row);
-                Assert.Equal(2, channels.SelectedCount);
+                var channels = SelectParkingChannels(session);
                 AnswerDialogs(() => channels.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null), form =>
                 {
                     editor = Find<MultipleChannelView>(form).ViewModel;
@@ -107,6 +121,34 @@ namespace Garvanex.Tests.Shell.Channels
                 Assert.Equal(45, stored["Parking east"]);
                 Assert.Equal(45, stored["Parking west"]);
                 Assert.NotEqual(45, stored["Gate camera 1"]);
+            }
+        }
+
+        [Fact]
+        public void Assign_group_puts_the_chosen_channels_in_a_new_channel_group_whose_members_page_lists_them()
+        {
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var group = new DeviceChannelGroup { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = "Lanes", FolderId = Globals.CurrentSession.DefaultFolderId };
+                Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { group.ToUpdateRequestObject() } });
+                var channels = SelectParkingChannels(session);
+                AnswerDialogs(() => channels.Actions.Single(x => x.Text == Garvanex.Shell.Properties.Resources.ResourceTableViewModel_Actions_AssignGroup_Text).Execute(null), form =>
+                {
+                    var picker = (AddToGroupSelectorViewModel)Find<ResourceView>(form).ViewModel;
+                    picker.SetSelectedItems(picker.Items.Where(x => x.Title == "Lanes").ToList());
+                    picker.ExecuteOkCommand();
+                });
+
+                group = Globals.CurrentSession.DataReader.GetData<DeviceChannelGroup>().Values.Single(x => x.Title == "Lanes");
+                using (var dialog = new Form())
+                using (var view = ShowDialog<GenericGroupView<DeviceChannelGroup>>(dialog, group))
+                {
+                    WaitFor(() => view.IsBound);
+                    var members = (MembersViewModel)((GenericGroupViewModel<DeviceChannelGroup>)view.ViewModel).PageViewModelInfos[PageViewType.Members].ViewModel;
+                    Assert.Equal(new[] { "Parking east", "Parking west" }, Enumerable.Range(0, members.Resources.Count).Where(members.GetIsSelected).Select(x => members.Resources[x].Title));
+                }
+                // The other tests list the seed's channels alone.
+                Utils.UpdateObjects(new UpdateRequest { UpdateRequestObjects = { group.ToDeleteRequestObject() } });
             }
         }
     }
