@@ -67,7 +67,8 @@ namespace Garvanex.Views
                 _header.HeaderMode = value;
                 var ok = (value & GarvanexViewHeaderControl.ViewHeaderControlMode.Ok) != 0;
                 var okCancel = (value & (GarvanexViewHeaderControl.ViewHeaderControlMode.OkCancel | GarvanexViewHeaderControl.ViewHeaderControlMode.ShowCancelAccept)) != 0;
-                _footer.Visible = ok || okCancel;
+                // A wrapped dialog view with an OK of its own keeps it: the footer's would close without its command.
+                _footer.Visible = (ok || okCancel) && (_view as IDialogView)?.AcceptButton == null;
                 _footer.CancelButton.Visible = okCancel;
             }
         }

@@ -172,6 +172,7 @@ namespace Garvanex.Tests.Shell
                 var picker = Find<Garvanex.Shell.Views.Common.ResourceView>(form);
                 var items = ((Garvanex.Shell.Views.Common.AddToGroupSelectorViewModel)picker.ViewModel).Items;
                 SelectRow(picker, items.IndexOf(items.Single(x => x.Title == group)));
+                Assert.Equal(new[] { "_okButton" }, form.Controls.Find("OkButton", true).Concat(form.Controls.Find("_okButton", true)).Where(x => x.Visible).Select(x => x.Name));
                 Click(form, "_okButton");
             });
         }
