@@ -64,7 +64,8 @@ namespace Garvanex.Infrastructure.Bindings
         /// <summary>
         /// Two-way binding with converters: <paramref name="convert"/> turns the model value into
         /// the control value, <paramref name="convertBack"/> the other way (a null converter passes
-        /// the value as it is).
+        /// the value as it is). The model value is written into the control at once whatever
+        /// <paramref name="update"/> says: the callers pass false and still need it.
         /// </summary>
         public BindingBase AddBinding<TControl, TControlProperty, TViewModel, TViewModelProperty>(
             TControl control,
@@ -77,7 +78,7 @@ namespace Garvanex.Infrastructure.Bindings
             bool update = true)
         {
             return Add(new PropertyBinding(control, controlProperty, viewModel, viewModelProperty,
-                Wrap(convert), Wrap(convertBack), dataSourceUpdateMode, true, update));
+                Wrap(convert), Wrap(convertBack), dataSourceUpdateMode, true, true));
         }
 
         /// <summary>

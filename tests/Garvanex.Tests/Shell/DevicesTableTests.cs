@@ -7,7 +7,9 @@ using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.Common.Login;
+using Garvanex.Controls.Controls;
 using Garvanex.Shell.Views.DetailViews;
+using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Device;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
@@ -119,6 +121,35 @@ namespace Garvanex.Tests.Shell
             using (new MainWindowSession(_host.Port))
             {
                 Assert.Equal("192.0.2.21", Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder").Host);
+            }
+        }
+
+        [Fact]
+        public void Related_items_shows_on_a_saved_device_only_and_opens_the_dialog_of_the_channel_chosen()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, null, new DeviceView()))
+                {
+                    MainWindowSession.WaitFor(() => view.IsBound);
+                    Assert.False(MainWindowSession.Find<GarvanexDropDownButton>(view, x => x.Name == "_relatedDropDown").Visible);
+                }
+
+                var device = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder");
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
+                {
+                    MainWindowSession.WaitFor(() => view.IsBound);
+                    Assert.True(MainWindowSession.Find<GarvanexDropDownButton>(view, x => x.Name == "_relatedDropDown").Visible);
+                    var actions = ((DeviceViewModel)view.ViewModel).GetRelatedItemsActions();
+                    Assert.Equal(new[] { "Parking east", "Parking west" }, actions.Select(x => x.Text).OrderBy(x => x));
+
+                    string opened = null;
+                    MainWindowSession.AnswerDialogs(() => actions.Single(x => x.Text == "Parking west").Execute(null),
+                        form => opened = ((ChannelViewModel)MainWindowSession.Find<ChannelView>(form).ViewModel).CsObject.Title);
+                    Assert.Equal("Parking west", opened);
+                }
             }
         }
     }

@@ -109,7 +109,6 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             DeviceModel = Device != null && Globals.CurrentSession.DataReader.GetCache<DeviceModelWrapper>().TryGetValue(Device.ModelId, out var model)
                 ? model
                 : null;
-            ShowRelatedItems = !resource.IsNew();
             // Page visibility depends on the model just found.
             UpdateModelInfos();
         }

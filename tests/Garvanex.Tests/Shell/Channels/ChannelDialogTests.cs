@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
+using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
@@ -112,6 +113,8 @@ namespace Garvanex.Tests.Shell.Channels
                 var channelViewModel = (ChannelViewModel)view.ViewModel;
                 var video = (VideoConfigurationMapViewModel)channelViewModel.PageViewModelInfos[PageViewType.VideoConfiguration].ViewModel;
                 WaitFor(() => video.IsDataReceived);
+                // A channel has no related items, so its dialog offers none.
+                Assert.False(Find<GarvanexDropDownButton>(view, x => x.Name == "_relatedDropDown").Visible);
 
                 var main = video.MainStreamConfigurationViewModel;
                 Assert.True(main.IsEditable);
