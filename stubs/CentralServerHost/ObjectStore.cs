@@ -181,7 +181,7 @@ namespace CentralServerHost
                 return new LoginInfo
                 {
                     UserId = user.Id,
-                    UserTitle = user.FullName ?? user.Title,
+                    UserTitle = string.IsNullOrEmpty(user.FullName) ? user.Title : user.FullName,
                     ServerId = _serverId,
                     AdminPermissions = adminPermissions,
                     AllowedObjectTypes = allowedTypes,

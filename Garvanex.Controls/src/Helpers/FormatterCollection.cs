@@ -44,9 +44,9 @@ namespace Garvanex.Controls.Helpers
         public IFormatter EnumDisplayNameFormatter { get; } = new DelegateFormatter<Enum>(x => x?.GetEnumDisplayName() ?? string.Empty);
 
         /// <summary>
-        /// A server object id as a plain number.
+        /// A server object or record id (int or long) as a plain number; no id as an empty text.
         /// </summary>
-        public IFormatter IdFormatter { get; } = new DelegateFormatter<int>(x => x.ToString(CultureInfo.InvariantCulture));
+        public IFormatter IdFormatter { get; } = new DelegateFormatter<object>(x => Convert.ToString(x, CultureInfo.InvariantCulture));
 
         /// <summary>
         /// A resource as its title.

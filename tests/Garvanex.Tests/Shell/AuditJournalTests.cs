@@ -59,6 +59,28 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
+        public void With_IDs_shown_the_ID_column_shows_each_records_number()
+        {
+            var showIds = Settings.Default.ShowIds;
+            Settings.Default.ShowIds = true;
+            try
+            {
+                using (var session = new MainWindowSession(_host.Port))
+                {
+                    var items = Refresh(session).Items;
+                    var grid = (DevExpress.XtraGrid.Views.Base.ColumnView)MainWindowSession.Find<DevExpress.XtraGrid.GridControl>(MainWindowSession.Find<AuditJournalProblemsTableView>(session.Form)).MainView;
+
+                    var shown = Enumerable.Range(0, items.Count).Select(x => grid.GetRowCellDisplayText(grid.GetRowHandle(x), grid.Columns["Id"]));
+                    Assert.Equal(items.Select(x => x.Id.ToString()), shown);
+                }
+            }
+            finally
+            {
+                Settings.Default.ShowIds = showIds;
+            }
+        }
+
+        [Fact]
         public void The_filter_keeps_the_chosen_events_up_to_its_limit_in_its_order()
         {
             // An earlier login (and its logout) before the one below.

@@ -54,6 +54,8 @@ namespace Garvanex.Tests.Shell.Configuration
                     var details = viewModel.UserDetailViewModel;
                     details.Title = details.LoginName = "nina";
                     details.Password = details.Password2 = "nina1";
+                    // The full name's box left empty hands on an empty text.
+                    details.FullName = string.Empty;
                     var resources = viewModel.GetViewModel<UserResourcesViewModel>(PageViewType.UserResources);
                     resources.SelectedResource = resources.Resources.Single(x => x.Title == "Gate camera");
                     resources.PermissionGridItems.Single(x => x.Permission == UserPermissions.View).IsSelected = true;
@@ -68,6 +70,8 @@ namespace Garvanex.Tests.Shell.Configuration
                 using (var session = new Session(GarvanexConnection.CreateConnection(_host.Args("nina", "nina1"))))
                 {
                     Assert.Equal(new[] { AdminPermissions.Management }, session.AdminPermissions.ToArray());
+                    // Saved without a full name: the header and window title show the user's title.
+                    Assert.Equal("nina", session.UserTitle);
                     userId = session.UserId;
                 }
 

@@ -30,6 +30,7 @@ namespace Garvanex.Tests.Shell.Storage
         public void The_storage_dialog_shows_the_seed_storage_directories_and_saves_a_quota()
         {
             string[] shown = null;
+            string caption = null;
             EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
             {
                 var view = e.Form.Controls.Find("StorageDialogView", true).OfType<StorageDialogView>().SingleOrDefault();
@@ -42,6 +43,7 @@ namespace Garvanex.Tests.Shell.Storage
                 directories.TableViewModel.Current = directories.TableViewModel.Items.Single(x => x.Path == "/var/tmp/garvanex/main-b");
                 directories.EditorViewModel.QuotaGB = 30;
                 directories.EditorViewModel.ApplyCommand.Execute(null);
+                caption = dialog.Caption;
                 dialog.OkCommand.Execute(null);
                 e.Form.DialogResult = dialog.Result.IsSuccess ? DialogResult.OK : DialogResult.Cancel;
             };
@@ -62,6 +64,8 @@ namespace Garvanex.Tests.Shell.Storage
                     MainWindowSession.WaitFor(() => shown != null && page.IsChanged);
 
                     Assert.Equal(new[] { "/var/tmp/garvanex/main-a", "/var/tmp/garvanex/main-b" }, shown);
+                    Assert.Contains(Garvanex.Shell.Properties.Resources.StorageDialogViewModel_Caption, caption);
+                    Assert.DoesNotContain("{0}", caption);
                     Assert.True(page.IsChanged);
                     // OK of the server's dialog writes the directory with the server.
                     serverViewModel.OkCommand.Execute(null);
