@@ -150,6 +150,24 @@ namespace Garvanex.Controls.UserControls
             _title.TextAlign = (_headerMode & ViewHeaderControlMode.Center) != 0 ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
         }
 
+        /// <summary>
+        /// Mono measures an auto-sized control by its children docked Top, Bottom or Fill alone; the
+        /// parts here dock to the sides, so the height is that of the highest part the mode shows.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            var size = base.GetPreferredSize(proposedSize);
+            var parts = new (Control Part, ViewHeaderControlMode Mode)[]
+                { (_title, ViewHeaderControlMode.Title), (ControlPanel, ViewHeaderControlMode.ControlPanel), (SearchControl, ViewHeaderControlMode.Search) };
+            foreach (var (part, mode) in parts)
+            {
+                if ((_headerMode & mode) != 0)
+                    size.Height = Math.Max(size.Height, part.GetPreferredSize(proposedSize).Height + Padding.Vertical);
+            }
+
+            return size;
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

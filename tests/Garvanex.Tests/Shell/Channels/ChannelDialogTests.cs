@@ -103,7 +103,7 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
-        public void The_video_page_of_an_onvif_channel_offers_the_encoder_values_of_its_device()
+        public void The_video_page_of_an_onvif_channel_offers_the_encoder_values_of_its_device_under_its_header_and_stream_headings()
         {
             using (new MainWindowSession(_host.Port))
             using (var dialog = new Form())
@@ -118,6 +118,14 @@ namespace Garvanex.Tests.Shell.Channels
                 Assert.Equal(new[] { "Profile_1", "Profile_2" }, main.Profiles.Select(x => x.DisplayText));
                 Assert.Equal("1920x1080", main.Resolutions.First().DisplayText);
                 Assert.Equal(new[] { "5", "15", "25" }, main.FrameRates.Select(x => x.DisplayText));
+
+                channelViewModel.ActiveViewType = PageViewType.VideoConfiguration;
+                var page = Find<VideoConfigurationView>(view);
+                Application.DoEvents();
+                Assert.Equal(video.Title, page.Header.Text);
+                // The header is sized to its caption, so the caption is not hidden under the page.
+                Assert.True(page.Header.Height > 0);
+                Assert.Equal(new[] { "Main stream", "Substream" }, All(page).OfType<GarvanexHeading2>().OrderBy(x => x.Left).Select(x => x.Caption));
             }
         }
 
