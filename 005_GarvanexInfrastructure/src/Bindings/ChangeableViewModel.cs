@@ -175,7 +175,11 @@ namespace Garvanex.Infrastructure.Bindings
                 return false;
 
             if (field is INotifyPropertyChanged old && _subscribed.Remove(old))
+            {
                 old.PropertyChanged -= SubModel_PropertyChanged;
+                if (old is ViewModel oldViewModel)
+                    oldViewModel.StateChanged -= SubModel_StateChanged;
+            }
 
             field = value;
             SubscribeSubModels();
@@ -251,12 +255,25 @@ namespace Garvanex.Infrastructure.Bindings
 
             foreach (var subModel in current)
             {
-                if (_subscribed.Add(subModel))
-                    subModel.PropertyChanged += SubModel_PropertyChanged;
+                if (!_subscribed.Add(subModel))
+                    continue;
+                subModel.PropertyChanged += SubModel_PropertyChanged;
+                if (subModel is ViewModel viewModel)
+                    viewModel.StateChanged += SubModel_StateChanged;
             }
         }
 
+        /// <summary>
+        /// A notice of a sub-model refreshes this view model; the notices a sub-model raises during
+        /// its own refresh refresh it once, when that refresh ends, rather than once each.
+        /// </summary>
         private void SubModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (!IsUpdateSuspended && !(sender is ViewModel { IsUpdating: true }))
+                Update();
+        }
+
+        private void SubModel_StateChanged(object sender, EventArgs e)
         {
             if (!IsUpdateSuspended)
                 Update();

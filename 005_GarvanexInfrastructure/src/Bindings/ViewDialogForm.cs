@@ -1,7 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Garvanex.Infrastructure.Utililities;
 
 namespace Garvanex.Infrastructure.Bindings
 {
@@ -14,6 +18,8 @@ namespace Garvanex.Infrastructure.Bindings
         private readonly Control _view;
         private readonly DialogOptions _options;
         private IDialogViewModel _dialogViewModel;
+        private Icon _icon;
+        private byte[] _iconPixels;
 
         public ViewDialogForm(IView view, DialogOptions options)
         {
@@ -79,6 +85,7 @@ namespace Garvanex.Infrastructure.Bindings
                 Attach(null);
                 // The view belongs to the caller, which disposes it.
                 Controls.Remove(_view);
+                _icon?.Dispose();
             }
 
             base.Dispose(disposing);
@@ -106,7 +113,54 @@ namespace Garvanex.Infrastructure.Bindings
             Text = _dialogViewModel.Caption ?? string.Empty;
             var bitmap = _dialogViewModel.IconBitmap;
             if (bitmap != null)
-                Icon = Icon.FromHandle(bitmap.GetHicon());
+                UpdateIcon(bitmap);
+        }
+
+        /// <summary>
+        /// Makes the window's icon from the bitmap unless it shows the image already: the view
+        /// model may hand a new bitmap of the same image on every read, and each icon made costs
+        /// a conversion of its pixels. The icon made before is freed.
+        /// </summary>
+        private void UpdateIcon(Bitmap bitmap)
+        {
+            var pixels = GetPixels(bitmap);
+            if (_iconPixels != null && pixels.SequenceEqual(_iconPixels))
+                return;
+
+            var handle = bitmap.GetHicon();
+            var old = _icon;
+            try
+            {
+                using (var icon = Icon.FromHandle(handle))
+                    Icon = _icon = (Icon)icon.Clone();
+            }
+            finally
+            {
+                WinApi.DestroyIcon(handle);
+            }
+
+            _iconPixels = pixels;
+            old?.Dispose();
+        }
+
+        /// <summary>
+        /// The bitmap's size and its pixels as 32-bit ARGB.
+        /// </summary>
+        private static byte[] GetPixels(Bitmap bitmap)
+        {
+            var data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+            try
+            {
+                var pixels = new byte[8 + data.Stride * data.Height];
+                BitConverter.GetBytes(data.Width).CopyTo(pixels, 0);
+                BitConverter.GetBytes(data.Height).CopyTo(pixels, 4);
+                Marshal.Copy(data.Scan0, pixels, 8, data.Stride * data.Height);
+                return pixels;
+            }
+            finally
+            {
+                bitmap.UnlockBits(data);
+            }
         }
 
         private void DialogViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -23,6 +23,7 @@ namespace Garvanex.Infrastructure.Bindings
     {
         private readonly List<ICommand> _commands = new List<ICommand>();
         private int _suspendCount;
+        private int _updating;
         private bool _updatePending;
 
         /// <summary>
@@ -42,6 +43,11 @@ namespace Garvanex.Infrastructure.Bindings
         public bool IsUpdateSuspended => _suspendCount > 0;
 
         /// <summary>
+        /// True while a refresh raises its notices; StateChanged follows them.
+        /// </summary>
+        internal bool IsUpdating => _updating > 0;
+
+        /// <summary>
         /// Refreshes the view model: raises Updating, notifies every property of the default
         /// group, re-asks the commands and raises StateChanged. While suspended the refresh is
         /// remembered and runs once on resume.
@@ -55,9 +61,18 @@ namespace Garvanex.Infrastructure.Bindings
             }
 
             _updatePending = false;
-            OnUpdating();
-            NotifyProperties(true);
-            NotifyCommands();
+            _updating++;
+            try
+            {
+                OnUpdating();
+                NotifyProperties(true);
+                NotifyCommands();
+            }
+            finally
+            {
+                _updating--;
+            }
+
             OnStateChanged();
         }
 

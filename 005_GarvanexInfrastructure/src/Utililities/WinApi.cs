@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Garvanex.Infrastructure.Utililities
 {
     /// <summary>
-    /// Window messages sent straight to a native window.
+    /// Window messages sent straight to a native window, and native icon handles freed.
     /// </summary>
     public static class WinApi
     {
@@ -31,6 +31,24 @@ namespace Garvanex.Infrastructure.Utililities
         public static IntPtr SendMessage(IntPtr hWnd, int msg, int wParam, string lParam)
         {
             return SendMessage(hWnd, (uint)msg, (IntPtr)wParam, lParam);
+        }
+
+        [DllImport("user32.dll", EntryPoint = "DestroyIcon")]
+        private static extern bool NativeDestroyIcon(IntPtr hIcon);
+
+        [DllImport("gdiplus.dll")]
+        private static extern int GdipDisposeImage(IntPtr image);
+
+        /// <summary>
+        /// Frees a handle made by <see cref="System.Drawing.Bitmap.GetHicon"/>, which its caller owns: a
+        /// native icon on Windows, elsewhere the GDI+ image that Mono hands out as the icon.
+        /// </summary>
+        public static void DestroyIcon(IntPtr hIcon)
+        {
+            if (IsWindows)
+                NativeDestroyIcon(hIcon);
+            else
+                GdipDisposeImage(hIcon);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Threading;
@@ -311,6 +312,34 @@ namespace Garvanex.Tests.Infrastructure
                 Assert.True(result.IsSuccess);
                 Assert.Equal("Edit", caption);
                 Assert.False(view.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void DialogUtils_MakesTheWindowIconAgainOnlyForAnotherImage()
+        {
+            var vm = new EditViewModel { IconBitmap = new Bitmap(16, 16) };
+            using (var view = new DialogTestView { ViewModel = vm })
+            {
+                var icons = new List<Icon>();
+                var options = new DialogOptions(onDialogShowing: args => args.Form.Shown += (s, e) =>
+                {
+                    icons.Add(args.Form.Icon);
+                    // A new bitmap of the same image, and a refresh, which notices the icon again, keep the icon.
+                    vm.IconBitmap = new Bitmap(16, 16);
+                    vm.Update();
+                    icons.Add(args.Form.Icon);
+                    var other = new Bitmap(16, 16);
+                    other.SetPixel(3, 3, Color.Red);
+                    vm.IconBitmap = other;
+                    icons.Add(args.Form.Icon);
+                    vm.Close(true);
+                });
+
+                DialogUtils.ShowDialogView(view, options);
+
+                Assert.Same(icons[0], icons[1]);
+                Assert.NotSame(icons[1], icons[2]);
             }
         }
 

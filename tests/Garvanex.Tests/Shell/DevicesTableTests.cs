@@ -9,6 +9,7 @@ using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Device;
+using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -119,6 +120,40 @@ namespace Garvanex.Tests.Shell
             using (new MainWindowSession(_host.Port))
             {
                 Assert.Equal("192.0.2.21", Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder").Host);
+            }
+        }
+
+        [Fact]
+        public void The_bulk_editor_of_both_devices_follows_an_edit_and_drops_it_on_cancel_with_one_refresh_a_level()
+        {
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var devices = session.ShowTable<DevicesTableViewModel>(ViewType.Devices);
+                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)MainWindowSession.Find<DevExpress.XtraGrid.GridControl>(MainWindowSession.Find<DevicesTableView>(session.Form)).MainView;
+                grid.ClearSelection();
+                for (var row = 0; row < grid.RowCount; row++)
+                    grid.SelectRow(row);
+                Garvanex.Shell.Views.BulkEdit.Device.DevicesDialogViewModel dialog = null;
+                MainWindowSession.AnswerDialogs(() => devices.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null), form =>
+                {
+                    dialog = (Garvanex.Shell.Views.BulkEdit.Device.DevicesDialogViewModel)MainWindowSession.Find<Garvanex.Shell.Views.BulkEdit.Device.DeviceView>(form).ViewModel;
+                    var flips = 0;
+                    dialog.IsChangedChanged += (s, e) => flips++;
+                    // The edit of a field reaches the dialog through the page and the pages.
+                    ((Garvanex.Shell.Views.BulkEdit.Device.NetworkPageDetailViewModel)dialog.DeviceViewModel.Pages.Single()).Username.Value = "operator";
+                    Assert.Equal(1, flips);
+
+                    // Cancel loads the page again; a sub-model's refresh refreshes its owner once, not once for
+                    // each of its notices, so the dialog hears a few hundred notices (not some million).
+                    var notices = 0;
+                    dialog.PropertyChanged += (s, e) => notices++;
+                    dialog.CancelCommand.Execute(null);
+                    Assert.Equal(2, flips);
+                    Assert.InRange(notices, 1, 2000);
+                });
+
+                Assert.True(dialog.IsClosed);
+                Assert.False(dialog.Result.IsSuccess);
             }
         }
     }
