@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Garvanex.Controls.Controls;
 using Garvanex.Controls.UserControls;
@@ -42,6 +43,9 @@ namespace Garvanex.Views
                 if (_view != null)
                 {
                     _view.Dock = DockStyle.Fill;
+                    // A page's own header gives way to the wrapper's, so its caption shows once.
+                    foreach (var header in _view.Controls.OfType<GarvanexViewHeaderControl>().Where(x => x.Dock == DockStyle.Top))
+                        header.Visible = false;
                     Controls.Add(_view);
                     _view.BringToFront();
                     if (_view.Width > 0 && _view.Height > 0)

@@ -129,6 +129,11 @@ namespace Garvanex.Tests.Shell.Channels
                 // The header is sized to its caption, so the caption is not hidden under the page.
                 Assert.True(page.Header.Height > 0);
                 Assert.Equal(new[] { "Main stream", "Substream" }, All(page).OfType<GarvanexHeading2>().OrderBy(x => x.Left).Select(x => x.Caption));
+
+                // The details page sits in a wrapper with its caption, so the page's own header gives way.
+                channelViewModel.ActiveViewType = PageViewType.Details;
+                Application.DoEvents();
+                Assert.False(Find<ChannelDetailView>(view).Header.Visible);
             }
         }
 
