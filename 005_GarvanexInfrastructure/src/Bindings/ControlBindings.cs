@@ -32,9 +32,9 @@ namespace Garvanex.Infrastructure.Bindings
 
         /// <summary>
         /// Two-way binding of a control property to a view model property. The model value is
-        /// written into the control at once (unless <paramref name="update"/> is false) and on every
-        /// change; the control value is written back as the update mode says (by default when the
-        /// control is validated). <paramref name="updateMode"/>, <paramref name="mode"/>,
+        /// written into the control at once, whatever <paramref name="update"/> says (the callers pass
+        /// false and still need the value), and on every change; the control value is written back as
+        /// the update mode says (by default when the control is validated). <paramref name="updateMode"/>, <paramref name="mode"/>,
         /// <paramref name="validationMode"/>, <paramref name="updateModeTarget"/> and
         /// <paramref name="whenModelIsUpdating"/> are other names of the update mode; the first one
         /// given wins. With <paramref name="makeResponsive"/> false control changes are not written back.
@@ -58,14 +58,13 @@ namespace Garvanex.Infrastructure.Bindings
                 effectiveMode = DataSourceUpdateMode.Never;
 
             return Add(new PropertyBinding(control, controlProperty, viewModel, viewModelProperty, null, null,
-                effectiveMode, true, update));
+                effectiveMode, true));
         }
 
         /// <summary>
         /// Two-way binding with converters: <paramref name="convert"/> turns the model value into
         /// the control value, <paramref name="convertBack"/> the other way (a null converter passes
-        /// the value as it is). The model value is written into the control at once whatever
-        /// <paramref name="update"/> says: the callers pass false and still need it.
+        /// the value as it is). <paramref name="update"/> is as in the overload above.
         /// </summary>
         public BindingBase AddBinding<TControl, TControlProperty, TViewModel, TViewModelProperty>(
             TControl control,
@@ -78,7 +77,7 @@ namespace Garvanex.Infrastructure.Bindings
             bool update = true)
         {
             return Add(new PropertyBinding(control, controlProperty, viewModel, viewModelProperty,
-                Wrap(convert), Wrap(convertBack), dataSourceUpdateMode, true, true));
+                Wrap(convert), Wrap(convertBack), dataSourceUpdateMode, true));
         }
 
         /// <summary>
@@ -92,7 +91,7 @@ namespace Garvanex.Infrastructure.Bindings
             Func<TViewModelProperty, TControlProperty> convert = null)
         {
             return Add(new PropertyBinding(control, controlProperty, viewModel, viewModelProperty,
-                Wrap(convert), null, DataSourceUpdateMode.Never, true, true));
+                Wrap(convert), null, DataSourceUpdateMode.Never, true));
         }
 
         /// <summary>
@@ -131,7 +130,7 @@ namespace Garvanex.Infrastructure.Bindings
             return Add(new PropertyBinding(control, controlProperty, viewModel, viewModelProperty,
                 Wrap(convert), Wrap(convertBack),
                 toModel == ControlUpdateMode.Never ? DataSourceUpdateMode.Never : DataSourceUpdateMode.OnPropertyChanged,
-                toView != ControlUpdateMode.Never, true));
+                toView != ControlUpdateMode.Never));
         }
 
         /// <summary>

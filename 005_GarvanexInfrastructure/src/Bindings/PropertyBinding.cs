@@ -20,7 +20,7 @@ namespace Garvanex.Infrastructure.Bindings
 
         public PropertyBinding(object target, LambdaExpression targetProperty, object source, LambdaExpression sourceProperty,
             Func<object, object> convert, Func<object, object> convertBack, DataSourceUpdateMode updateMode,
-            bool updateTarget, bool initialUpdate)
+            bool updateTarget)
             : base(target, source)
         {
             _convert = convert;
@@ -43,8 +43,7 @@ namespace Garvanex.Infrastructure.Bindings
                     _targetPath.Changed += TargetPath_Changed;
             }
 
-            if (initialUpdate)
-                UpdateTarget();
+            UpdateTarget();
         }
 
         public override string TargetProperty => _targetPath.Name;
