@@ -316,11 +316,10 @@ namespace CentralServerHost
                             .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Contains(x.Id) || ids.Contains(x.GetParentResourceId()))));
                         break;
                     default:
-                        // A permission is tied to its recipient as well as to its resource, an
-                        // event or action to the resource it takes as parameter too.
+                        // A permission or link is tied to both its ends, an event or action to
+                        // the resource it takes as parameter too.
                         found = Resources.Where(x => ids.Contains(x.Id)).Cast<CsObject>()
-                            .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || ids.Contains(x.GetParentResourceId())
-                                || x is Permission permission && ids.Contains(permission.RecipientId) || TakesAsParameter(x, ids))));
+                            .Concat(All.Where(x => request.ObjectTypes.Contains(x.ObjectType) && (ids.Count == 0 || RefersTo(x, ids) || TakesAsParameter(x, ids))));
                         break;
                 }
 

@@ -39,7 +39,8 @@ namespace Garvanex.Controls.UserControls
             IconButtons = 65536,
             ErrorsOnly = 131072,
             ErrorsAndWarnings = 262144,
-            TitleDescription = 524288,
+            // A title with a description below it: the title shows.
+            TitleDescription = 524288 | Title,
             Expanded = 1048576,
             Default = Title | ControlPanel,
             CaptionOnly = Title,

@@ -130,7 +130,12 @@ namespace Garvanex.Tests.Shell
                     Assert.False(form.Controls.Find("_apply", true).Single().Enabled);
                     Click(form, "_okButton");
                 });
-                AnswerDialogs(() => command.Execute(null), form => Assert.Equal(!showIds, General(form).ShowIds));
+                AnswerDialogs(() => command.Execute(null), form =>
+                {
+                    Assert.Equal(!showIds, General(form).ShowIds);
+                    // The General page's header shows its title.
+                    Assert.True(Find<Garvanex.Controls.UserControls.GarvanexViewHeaderControl>(Find<GeneralSettingsPageView>(form)).Controls["Title"].Visible);
+                });
                 // The views rebuilt for the saved settings: the shown table reads the server again.
                 WaitFor(() => Devices.Items.Count > 0);
             }

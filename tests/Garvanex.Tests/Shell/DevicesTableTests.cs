@@ -11,6 +11,8 @@ using Garvanex.Controls.Controls;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Device;
+using Garvanex.Shell.Views.DetailViews.Shared.ResourceFolders;
+using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
@@ -152,6 +154,45 @@ namespace Garvanex.Tests.Shell
                     Assert.Equal("Parking west", opened);
                 }
             }
+        }
+
+        [Fact]
+        public void The_folder_page_of_a_device_shows_its_linked_folder_and_keeps_another_chosen_instead()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                var device = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Gate camera");
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
+                {
+                    var deviceViewModel = (DeviceViewModel)view.ViewModel;
+                    var folders = deviceViewModel.GetViewModel<ResourceFolderRelationPageViewModel>(PageViewType.ResourceFolders);
+                    Assert.Equal(new[] { "Entrance" }, Selected(folders));
+                    folders.SelectLeft(new[] { IndexOf(folders, "Entrance") });
+                    folders.RemoveCommand.Execute(null);
+                    folders.SelectRight(new[] { IndexOf(folders, "Parking") });
+                    folders.AddCommand.Execute(null);
+                    deviceViewModel.OkCommand.Execute(null);
+                    Assert.True(deviceViewModel.Result.IsApplied);
+                }
+
+                Assert.Equal(new[] { 1002 }, Globals.CurrentSession.DataReader.GetData<ResourceFolderRelation>().Values.Where(x => x.ResourceId == device.Id).Select(x => x.FolderId));
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
+                {
+                    Assert.Equal(new[] { "Parking" }, Selected(((DeviceViewModel)view.ViewModel).GetViewModel<ResourceFolderRelationPageViewModel>(PageViewType.ResourceFolders)));
+                }
+            }
+        }
+
+        private static string[] Selected(ResourceSelectorViewModel page)
+        {
+            return Enumerable.Range(0, page.Resources.Count).Where(page.GetIsSelected).Select(x => page.Resources[x].Title).ToArray();
+        }
+
+        private static int IndexOf(ResourceSelectorViewModel page, string title)
+        {
+            return page.Resources.IndexOf(page.Resources.Single(x => x.Title == title));
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using Garvanex.Data;
 using Garvanex.Shell;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Views;
+using Garvanex.Shell.Views.Common.Folders.AssignedFolders;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile;
 using Garvanex.Shell.Views.DetailViews.Shared.Permissions;
@@ -112,6 +113,39 @@ namespace Garvanex.Tests.Shell.Configuration
                 }
 
                 Assert.True(DeviceActionsAllowedFor("operator"));
+            }
+        }
+
+        [Fact]
+        public void The_folder_access_page_shows_the_folders_linked_to_a_user_and_keeps_one_added()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                Assert.Equal(new[] { "Root folder" }, ShownFolders("admin", null));
+                Assert.Equal(new[] { "Parking" }, ShownFolders("operator", 1001));
+                Assert.Equal(new[] { "Entrance", "Parking" }, ShownFolders("operator", null));
+            }
+        }
+
+        /// <summary>
+        /// The folders the user's folder access page shows as selected; a folder id given is added and saved.
+        /// </summary>
+        private static string[] ShownFolders(string user, int? addedFolderId)
+        {
+            using (var form = new Form())
+            using (var view = MainWindowSession.ShowDialog(form, Globals.CurrentSession.DataReader.GetData<CentralServer.User>().Values.Single(x => x.Title == user), new UserView()))
+            {
+                var viewModel = (UserViewModel)view.ViewModel;
+                var folders = viewModel.GetViewModel<UserFoldersPageViewModel>(PageViewType.AccessibleFolders);
+                var shown = folders.Resources.Where(x => folders.GetIsSelected(x.Id)).Select(x => x.Title).ToArray();
+                if (addedFolderId.HasValue)
+                {
+                    folders.SetIsSelected(addedFolderId.Value, true);
+                    viewModel.OkCommand.Execute(null);
+                    Assert.True(viewModel.Result.IsApplied);
+                }
+
+                return shown;
             }
         }
 

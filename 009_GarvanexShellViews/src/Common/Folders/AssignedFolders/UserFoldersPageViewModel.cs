@@ -33,13 +33,13 @@ namespace Garvanex.Shell.Views.Common.Folders.AssignedFolders
         public bool GetIsSelected(int id)
         {
             var index = IndexOf(id);
-            return index >= 0 && GetIsSelected(index);
+            return index >= 0 && base.GetIsSelected(index);
         }
 
         public void SetIsSelected(int id, bool value)
         {
             var index = IndexOf(id);
-            if (index < 0 || GetIsSelected(index) == value)
+            if (index < 0 || base.GetIsSelected(index) == value)
                 return;
 
             if (value)
