@@ -159,7 +159,7 @@ namespace Garvanex.Tests.Shell
         [Fact]
         public void The_folder_page_of_a_device_shows_its_linked_folder_and_keeps_another_chosen_instead()
         {
-            using (new MainWindowSession(_host.Port))
+            using (var session = new MainWindowSession(_host.Port))
             {
                 var device = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Gate camera");
                 using (var dialog = new Form())
@@ -177,6 +177,11 @@ namespace Garvanex.Tests.Shell
                 }
 
                 Assert.Equal(new[] { 1002 }, Globals.CurrentSession.DataReader.GetData<ResourceFolderRelation>().Values.Where(x => x.ResourceId == device.Id).Select(x => x.FolderId));
+                // The folder tree's Parking folder lists the device linked into it.
+                var devices = session.ShowTable<DevicesTableViewModel>(ViewType.Devices);
+                ((IFolderFilter)devices).SetFolders(new[] { 1002 }, true);
+                Application.DoEvents();
+                Assert.Equal(new[] { "Gate camera", "Parking encoder" }, devices.Items.Where(x => x.IsVisible).Select(x => x.Title).OrderBy(x => x));
                 using (var dialog = new Form())
                 using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
                 {
