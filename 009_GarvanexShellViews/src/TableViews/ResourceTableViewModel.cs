@@ -21,7 +21,7 @@ namespace Garvanex.Shell.Views.TableViews
         private readonly bool _isFolderFilterSupported;
         private HashSet<int> _folderIds;
         private ILookup<int, Relation> _relationsByChildId = Enumerable.Empty<Relation>().ToLookup(x => x.ChildId);
-        private ILookup<int, int> _linkedFolderIds = Enumerable.Empty<ResourceFolderRelation>().ToLookup(x => x.ResourceId, x => x.FolderId);
+        private ILookup<int, ResourceFolderRelation> _folderRelationsByResourceId = Enumerable.Empty<ResourceFolderRelation>().ToLookup(x => x.ResourceId);
 
         protected ResourceTableViewModel(bool isFolderFilterSupported = false, bool supportsNotification = false)
         {
@@ -61,10 +61,10 @@ namespace Garvanex.Shell.Views.TableViews
         protected override async Task<GetDataResponse> GetDataAsync(GetDataOptions options, CancellationToken cancellationToken)
         {
             // Resources with their relations: the session's resource graph then knows each row's groups,
-            // and the folder links the folders each row is linked into.
+            // and its folder-link lookup the folders each row is linked into.
             var relations = await GetServerDataAsync(new List<CSObjectTypes> { CSObjectTypes.Resource, CSObjectTypes.Relation, CSObjectTypes.ResourceFolderRelation }, cancellationToken);
             _relationsByChildId = (relations?.GetCsObjects<Relation>() ?? Enumerable.Empty<Relation>()).ToLookup(x => x.ChildId);
-            _linkedFolderIds = (relations?.GetCsObjects<ResourceFolderRelation>() ?? Enumerable.Empty<ResourceFolderRelation>()).ToLookup(x => x.ResourceId, x => x.FolderId);
+            _folderRelationsByResourceId = Globals.CurrentSession.DataReader.GetLookupData(DatabaseType.Main).GetResourceFolderRelationsByResourceIdLookup();
 
             var response = await GetResourceData(options, cancellationToken);
             if (response?.Data != null && !response.IsSorted)
@@ -105,7 +105,7 @@ namespace Garvanex.Shell.Views.TableViews
             }
 
             // A folder lists the resources that lie in it and those linked into it.
-            return item.FolderId.HasValue && _folderIds.Contains(item.FolderId.Value) || _linkedFolderIds[item.Id].Any(_folderIds.Contains);
+            return item.FolderId.HasValue && _folderIds.Contains(item.FolderId.Value) || _folderRelationsByResourceId[item.Id].Any(x => _folderIds.Contains(x.FolderId));
         }
 
         /// <summary>
