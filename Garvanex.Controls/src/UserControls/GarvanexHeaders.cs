@@ -31,7 +31,8 @@ namespace Garvanex.Controls.UserControls
             NoImage = 512,
             NoNavigation = 1024,
             NoClose = 2048,
-            Dark = 4096,
+            // A dark header band: the title shows.
+            Dark = 4096 | Title,
             Center = 8192,
             Left = 16384,
             // A caption shown as a link: the title shows.
@@ -141,7 +142,7 @@ namespace Garvanex.Controls.UserControls
             ControlPanel.Visible = (_headerMode & ViewHeaderControlMode.ControlPanel) != 0;
             SearchControl.Visible = (_headerMode & ViewHeaderControlMode.Search) != 0;
 
-            if ((_headerMode & ViewHeaderControlMode.Dark) != 0)
+            if (_headerMode.HasFlag(ViewHeaderControlMode.Dark))
             {
                 BackColor = UiGlobals.HeaderBackColor;
                 _title.ForeColor = UiGlobals.HeaderForeColor;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Garvanex.Controls.NavBar;
 using Garvanex.Infrastructure.Bindings;
+using Garvanex.Infrastructure.Validation;
 
 namespace Garvanex.Views
 {
@@ -164,12 +165,17 @@ namespace Garvanex.Views
             return !result || Pages.All(p => p.EnsureIsValid());
         }
 
+        /// <summary>
+        /// The pages' errors are the dialog's errors, so a dialog that validates raises them on its pages.
+        /// </summary>
+        protected override IEnumerable<IErrorSource> GetValidationSources()
+        {
+            return base.GetValidationSources().Concat(Pages);
+        }
+
         public override void RaiseValidationError()
         {
             base.RaiseValidationError();
-
-            foreach (var page in Pages)
-                page.RaiseValidationError();
 
             var invalid = Pages.FindIndex(p => !p.EnsureIsValid());
             if (invalid >= 0)

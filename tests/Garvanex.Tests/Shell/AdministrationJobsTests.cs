@@ -147,6 +147,37 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
+        public void Settings_refuse_an_auto_refresh_interval_out_of_range_with_its_message_on_the_field()
+        {
+            var command = Globals.GetMainView().MainViewModel.ApplicationCommands.Single(x => x.Text == Garvanex.Shell.Properties.Resources.SettingsViewModel_Caption);
+            var interval = Garvanex.Shell.Properties.Settings.Default.AutoRefreshInterval;
+            try
+            {
+                AnswerDialogs(() => command.Execute(null), form =>
+                {
+                    var pages = ((SettingsDialogViewModel)Find<SettingsView>(form).ViewModel).MultiPageViewModel;
+                    ((MonitoringSettingsPageViewModel)pages.Pages[1]).AutoRefreshInterval = 5000;
+                    Click(form, "_okButton");
+
+                    // The dialog stays open on the Monitoring page, its header titled, the range message on the field.
+                    Assert.True(form.Visible);
+                    Assert.Equal(1, pages.ActivePageIndex);
+                    Assert.True(Find<Garvanex.Controls.UserControls.GarvanexViewHeaderControl>(Find<MonitoringSettingsPageView>(form)).Controls["Title"].Visible);
+                    var field = ((Garvanex.Controls.UserControls.GarvanexTextBox)form.Controls.Find("_autoRefreshInterval", true).Single()).TextEdit;
+                    Assert.Equal(string.Format(Garvanex.Shell.Properties.Resources.GenericValidation_FieldMustBeInRange_ErrorFormat, 0, 3600), field.ErrorText);
+                    field.Text = "45";
+                    Click(form, "_okButton");
+                });
+                Assert.Equal(45000, Garvanex.Shell.Properties.Settings.Default.AutoRefreshInterval);
+            }
+            finally
+            {
+                Garvanex.Shell.Properties.Settings.Default.AutoRefreshInterval = interval;
+                Garvanex.Shell.Properties.Settings.Default.Save();
+            }
+        }
+
+        [Fact]
         public void About_opens_from_the_application_menu()
         {
             var command = Globals.GetMainView().MainViewModel.ApplicationCommands.Single(x => x.Text == Garvanex.Shell.Properties.Resources.MainViewModel_About);
