@@ -41,6 +41,7 @@ namespace Garvanex.Infrastructure.Bindings
     public class CommandViewModel : ViewModel, ICommandViewModel, IDataErrorInfo
     {
         private ValidationResult _validationResult;
+        private List<ValidationError> _localErrors = new List<ValidationError>();
         private bool _errorsRaised;
 
         /// <summary>
@@ -80,7 +81,8 @@ namespace Garvanex.Infrastructure.Bindings
         /// </summary>
         private ValidationResult ValidateAll()
         {
-            var errors = new List<ValidationError>(ValidateLocalCore()?.ValidationErrors ?? Enumerable.Empty<ValidationError>());
+            _localErrors = new List<ValidationError>(ValidateLocalCore()?.ValidationErrors ?? Enumerable.Empty<ValidationError>());
+            var errors = new List<ValidationError>(_localErrors);
             foreach (var source in GetValidationSources().Where(x => x != null && !ReferenceEquals(x, this)))
                 errors.AddRange(source.EnsureValidationResult().ValidationErrors);
 
@@ -108,10 +110,11 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// The most serious message of the property; those below an error are shown like a warning.
+        /// The most serious message of the property, given by this view model's own rules or about this view model;
+        /// those below an error are shown like a warning.
         /// </summary>
         string IDataErrorInfo.this[string columnName] => GetVisibleErrors()
-            .Where(x => ReferenceEquals(x.Source, this) && x.PropertyName == columnName && x.Severity > ValidationSeverity.None)
+            .Where(x => (ReferenceEquals(x.Source, this) || _localErrors.Contains(x)) && x.PropertyName == columnName && x.Severity > ValidationSeverity.None)
             .OrderByDescending(x => x.Severity).FirstOrDefault()?.Message ?? string.Empty;
 
         string IDataErrorInfo.Error => GetVisibleErrors().FirstOrDefault(x => x.IsError)?.Message ?? string.Empty;
@@ -121,6 +124,24 @@ namespace Garvanex.Infrastructure.Bindings
             return _errorsRaised || Validation == ValidationType.SetDataError
                 ? EnsureValidationResult().ValidationErrors
                 : Enumerable.Empty<ValidationError>();
+        }
+
+        /// <summary>
+        /// This view model and its validation sources at every depth, each once.
+        /// </summary>
+        public ISet<IErrorSource> GetValidationSourceTree()
+        {
+            var found = new HashSet<IErrorSource>();
+            AddValidationSources(this, found);
+            return found;
+        }
+
+        private static void AddValidationSources(IErrorSource source, ISet<IErrorSource> found)
+        {
+            if (source == null || !found.Add(source) || !(source is CommandViewModel viewModel))
+                return;
+            foreach (var child in viewModel.GetValidationSources())
+                AddValidationSources(child, found);
         }
 
         /// <summary>

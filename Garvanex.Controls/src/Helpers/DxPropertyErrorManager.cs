@@ -5,15 +5,17 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Garvanex.Controls.Controls;
+using Garvanex.Infrastructure.Bindings;
 using Garvanex.Infrastructure.Validation;
 
 namespace Garvanex.Controls.Helpers
 {
     /// <summary>
     /// Shows the validation errors of a view model on the editors bound to it: for each control inside the
-    /// container bound to the view model (by the ControlBindings of the views in the container, or by a
-    /// WinForms data binding), the error of the bound property (<see cref="IDataErrorInfo"/>) becomes the
-    /// control's error text. Errors follow every property change and every validation of the view model.
+    /// container bound to the view model or to one of its validation sources, such as a sub-model (by the
+    /// ControlBindings of the views in the container), or to the view model by a WinForms data binding, the
+    /// error of the bound property (<see cref="IDataErrorInfo"/> of the bound object) becomes the control's
+    /// error text. Errors follow every property change and every validation of the view model.
     /// </summary>
     public class DxPropertyErrorManager : IDisposable
     {
@@ -55,13 +57,18 @@ namespace Garvanex.Controls.Helpers
         /// </summary>
         public void Refresh()
         {
-            foreach (var control in GetBoundControls(_container).GroupBy(x => x.Item1, x => x.Item2))
-                SetError(control.Key, control.Select(GetError).FirstOrDefault(x => x.Length > 0) ?? string.Empty);
+            foreach (var control in GetBoundControls(_container, GetSources()).GroupBy(x => x.Item1))
+                SetError(control.Key, control.Select(x => GetError(x.Item2, x.Item3)).FirstOrDefault(x => x.Length > 0) ?? string.Empty);
         }
 
-        private string GetError(string propertyName)
+        private ISet<IErrorSource> GetSources()
         {
-            if (!(_dataSource is IDataErrorInfo errorInfo) || string.IsNullOrEmpty(propertyName))
+            return (_dataSource as CommandViewModel)?.GetValidationSourceTree() ?? new HashSet<IErrorSource>();
+        }
+
+        private static string GetError(object source, string propertyName)
+        {
+            if (!(source is IDataErrorInfo errorInfo) || string.IsNullOrEmpty(propertyName))
                 return string.Empty;
 
             return errorInfo[propertyName] ?? string.Empty;
@@ -75,7 +82,7 @@ namespace Garvanex.Controls.Helpers
                 _errorProvider.SetError(control, error);
         }
 
-        private IEnumerable<(Control, string)> GetBoundControls(Control parent)
+        private IEnumerable<(Control, object, string)> GetBoundControls(Control parent, ISet<IErrorSource> sources)
         {
             if (parent == null)
                 yield break;
@@ -84,8 +91,9 @@ namespace Garvanex.Controls.Helpers
             {
                 foreach (var binding in view.ControlBindings.Bindings)
                 {
-                    if (binding.Target is Control target && ReferenceEquals(binding.Source, _dataSource) && !string.IsNullOrEmpty(binding.SourceProperty))
-                        yield return (target, binding.SourceProperty);
+                    if (binding.Target is Control target && !string.IsNullOrEmpty(binding.SourceProperty) &&
+                        (ReferenceEquals(binding.Source, _dataSource) || binding.Source is IErrorSource source && sources.Contains(source)))
+                        yield return (target, binding.Source, binding.SourceProperty);
                 }
             }
 
@@ -94,10 +102,10 @@ namespace Garvanex.Controls.Helpers
                 foreach (Binding binding in control.DataBindings)
                 {
                     if (ReferenceEquals(binding.DataSource, _dataSource))
-                        yield return (control, binding.BindingMemberInfo.BindingField);
+                        yield return (control, _dataSource, binding.BindingMemberInfo.BindingField);
                 }
 
-                foreach (var child in GetBoundControls(control))
+                foreach (var child in GetBoundControls(control, sources))
                     yield return child;
             }
         }
@@ -122,7 +130,7 @@ namespace Garvanex.Controls.Helpers
             if (_dataSource is IErrorSource errorSource)
                 errorSource.Validated -= OnValidated;
 
-            foreach (var (control, _) in GetBoundControls(_container))
+            foreach (var (control, _, _) in GetBoundControls(_container, GetSources()))
                 SetError(control, string.Empty);
 
             _dataSource = null;

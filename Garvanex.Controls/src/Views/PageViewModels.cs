@@ -166,11 +166,12 @@ namespace Garvanex.Views
         }
 
         /// <summary>
-        /// The pages' errors are the dialog's errors, so a dialog that validates raises them on its pages.
+        /// The pages' errors are the dialog's errors, so a dialog that validates raises them on its pages;
+        /// a page that is also a sub-model counts once.
         /// </summary>
         protected override IEnumerable<IErrorSource> GetValidationSources()
         {
-            return base.GetValidationSources().Concat(Pages);
+            return base.GetValidationSources().Concat(Pages).Distinct();
         }
 
         public override void RaiseValidationError()

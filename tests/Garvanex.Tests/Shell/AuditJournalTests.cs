@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using CentralServer;
 using CentralServer.Audit;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.UserControls;
 using Garvanex.Shell;
 using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.TableViews.Audit.Filter;
@@ -132,6 +133,22 @@ namespace Garvanex.Tests.Shell
                 });
 
                 MainWindowSession.WaitFor(() => !table.IsUpdating && table.Items.Count > 0 && table.Items.All(x => x.Record.EventType == EventType.UserLogin));
+            }
+        }
+
+        [Fact]
+        public void The_filter_dialogs_period_page_shows_the_time_of_the_journals_first_record_once_looked_up()
+        {
+            using (var session = new MainWindowSession(_host.Port))
+            {
+                var filter = Refresh(session).Actions.Single(x => x.Text == Resources.FilterViewModel_Filter);
+                MainWindowSession.AnswerDialogs(() => filter.Execute(null), form =>
+                {
+                    var model = ((FilterMultiPageDialogViewModel)MainWindowSession.Find<FilterMultiPageDialogView>(form).ViewModel).FilterViewModel;
+                    var firstEvent = MainWindowSession.Find<GarvanexTextBox>(MainWindowSession.Find<FilterPeriodPageView>(form), x => x.Caption == Resources.FilterPeriodPageView_FirstEvent_Caption);
+                    MainWindowSession.WaitFor(() => model.FirstEventDateTimeUtc > DateTime.MinValue && firstEvent.TextEdit.Text.Length > 0);
+                    Assert.Equal(model.FirstEventDateTimeUtc.Value.ToString(), firstEvent.TextEdit.Text);
+                });
             }
         }
 

@@ -8,6 +8,8 @@ using Garvanex.Shell.Views;
 using Garvanex.Shell.Data;
 using Garvanex.Shell.Views.Common.Login;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.UserControls;
+using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Device;
@@ -203,6 +205,58 @@ namespace Garvanex.Tests.Shell
         [Fact]
         public void The_bulk_editor_of_both_devices_follows_an_edit_and_drops_it_on_cancel_with_one_refresh_a_level()
         {
+            var dialog = EditBothDevices((form, dialog) =>
+            {
+                var flips = 0;
+                dialog.IsChangedChanged += (s, e) => flips++;
+                // The edit of a field reaches the dialog through the page and the pages.
+                ((Garvanex.Shell.Views.BulkEdit.Device.NetworkPageDetailViewModel)dialog.DeviceViewModel.Pages.Single()).Username.Value = "operator";
+                Assert.Equal(1, flips);
+
+                // Cancel loads the page again; a sub-model's refresh refreshes its owner once, not once for
+                // each of its notices, so the dialog hears a few hundred notices (not some million).
+                var notices = 0;
+                dialog.PropertyChanged += (s, e) => notices++;
+                dialog.CancelCommand.Execute(null);
+                Assert.Equal(2, flips);
+                Assert.InRange(notices, 1, 2000);
+            });
+
+            Assert.True(dialog.IsClosed);
+            Assert.False(dialog.Result.IsSuccess);
+        }
+
+        [Fact]
+        public void The_bulk_editor_refuses_a_ticked_empty_password_with_its_message_on_the_box_once_and_saves_a_password()
+        {
+            var dialog = EditBothDevices((form, dialog) =>
+            {
+                var page = (Garvanex.Shell.Views.BulkEdit.Device.NetworkPageDetailViewModel)dialog.DeviceViewModel.Pages.Single();
+                var ok = MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_okButton");
+                page.PasswordBlock.IsPasswordSet.Value = true;
+                ok.PerformClick();
+
+                // The editors are bound to the page's sub-models, whose rules give the messages.
+                Assert.True(form.Visible);
+                Assert.Equal(Resources.DevicePasswordValidator_EmptyPassword, MainWindowSession.Find<GarvanexCheckedPasswordBox2>(form).TextEdit.ErrorText);
+                Assert.Single(dialog.EnsureValidationResult().ValidationErrors, x => x.Message == Resources.DevicePasswordValidator_EmptyPassword);
+                page.Port.Value = 70000;
+                Assert.Equal(string.Format(Resources.GenericValidation_FieldOutOfRange_ErrorFormat),
+                    MainWindowSession.Find<GarvanexTextBox>(form, x => x.Name == "_port").TextEdit.ErrorText);
+
+                page.PasswordBlock.Password1.Value = "secret";
+                Assert.Equal(string.Empty, MainWindowSession.Find<GarvanexCheckedPasswordBox2>(form).TextEdit.ErrorText);
+                ok.PerformClick();
+            });
+
+            Assert.True(dialog.Result.IsSuccess);
+        }
+
+        /// <summary>
+        /// Opens the bulk editor on both devices of the Devices table, as a user selecting both rows and pressing Edit.
+        /// </summary>
+        private Garvanex.Shell.Views.BulkEdit.Device.DevicesDialogViewModel EditBothDevices(Action<Form, Garvanex.Shell.Views.BulkEdit.Device.DevicesDialogViewModel> answer)
+        {
             using (var session = new MainWindowSession(_host.Port))
             {
                 var devices = session.ShowTable<DevicesTableViewModel>(ViewType.Devices);
@@ -214,23 +268,9 @@ namespace Garvanex.Tests.Shell
                 MainWindowSession.AnswerDialogs(() => devices.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null), form =>
                 {
                     dialog = (Garvanex.Shell.Views.BulkEdit.Device.DevicesDialogViewModel)MainWindowSession.Find<Garvanex.Shell.Views.BulkEdit.Device.DeviceView>(form).ViewModel;
-                    var flips = 0;
-                    dialog.IsChangedChanged += (s, e) => flips++;
-                    // The edit of a field reaches the dialog through the page and the pages.
-                    ((Garvanex.Shell.Views.BulkEdit.Device.NetworkPageDetailViewModel)dialog.DeviceViewModel.Pages.Single()).Username.Value = "operator";
-                    Assert.Equal(1, flips);
-
-                    // Cancel loads the page again; a sub-model's refresh refreshes its owner once, not once for
-                    // each of its notices, so the dialog hears a few hundred notices (not some million).
-                    var notices = 0;
-                    dialog.PropertyChanged += (s, e) => notices++;
-                    dialog.CancelCommand.Execute(null);
-                    Assert.Equal(2, flips);
-                    Assert.InRange(notices, 1, 2000);
+                    answer(form, dialog);
                 });
-
-                Assert.True(dialog.IsClosed);
-                Assert.False(dialog.Result.IsSuccess);
+                return dialog;
             }
         }
     }

@@ -125,6 +125,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             // Null means "still loading" to the UI, while DateTime.MinValue means the lookup ended
             // with no result.
             FirstEventDateTimeUtc = null; // reset cached value
+            FilterPeriodPageViewModel.RaisePropertyChanged(nameof(FilterPeriodPageViewModel.FirstEventDateTimeUtc));
             Update();
 
             try
@@ -142,6 +143,7 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
                 _cancellationTokenSource = null;
             }
 
+            FilterPeriodPageViewModel.RaisePropertyChanged(nameof(FilterPeriodPageViewModel.FirstEventDateTimeUtc));
             Update();
         }
 
