@@ -91,10 +91,15 @@ public partial class MultiPageDialogView : GarvanexXtraView, IDialogView
             x => x.ApplyCommand,
             BindingOptions.OneTime | BindingOptions.Enabled,
             BindingOptions.OnPropertyChanged);
+
+        // Raises ViewModelBinding, on which the dialogs register their error informer.
+        base.BindViewModel();
     }
 
     protected override void UnbindViewModel()
     {
+        base.UnbindViewModel();
+
         _multiPageView.ViewModel = null;
 
         ControlBindings.Clear();

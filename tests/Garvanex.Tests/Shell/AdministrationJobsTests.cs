@@ -147,7 +147,7 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
-        public void Settings_refuse_an_auto_refresh_interval_out_of_range_with_its_message_on_the_field()
+        public void Settings_refuse_an_auto_refresh_interval_out_of_range_with_its_message_on_the_field_and_the_error_icon()
         {
             var command = Globals.GetMainView().MainViewModel.ApplicationCommands.Single(x => x.Text == Garvanex.Shell.Properties.Resources.SettingsViewModel_Caption);
             var interval = Garvanex.Shell.Properties.Settings.Default.AutoRefreshInterval;
@@ -165,6 +165,8 @@ namespace Garvanex.Tests.Shell
                     Assert.True(Find<Garvanex.Controls.UserControls.GarvanexViewHeaderControl>(Find<MonitoringSettingsPageView>(form)).Controls["Title"].Visible);
                     var field = ((Garvanex.Controls.UserControls.GarvanexTextBox)form.Controls.Find("_autoRefreshInterval", true).Single()).TextEdit;
                     Assert.Equal(string.Format(Garvanex.Shell.Properties.Resources.GenericValidation_FieldMustBeInRange_ErrorFormat, 0, 3600), field.ErrorText);
+                    // The dialog's error icon shows once at its top right.
+                    Assert.Single(Find<SettingsView>(form).Controls.OfType<PictureBox>(), x => x.Visible);
                     field.Text = "45";
                     Click(form, "_okButton");
                 });

@@ -153,7 +153,7 @@ namespace Garvanex.Tests.Shell
         }
 
         [Fact]
-        public void A_period_from_after_till_is_refused_with_the_rules_message_on_its_page_until_corrected()
+        public void A_period_unticked_on_its_page_from_after_till_is_refused_with_the_rules_message_until_corrected()
         {
             using (var session = new MainWindowSession(_host.Port))
             {
@@ -161,7 +161,11 @@ namespace Garvanex.Tests.Shell
                 MainWindowSession.AnswerDialogs(() => filter.Execute(null), form =>
                 {
                     var period = ((FilterMultiPageDialogViewModel)MainWindowSession.Find<FilterMultiPageDialogView>(form).ViewModel).FilterViewModel.FilterPeriodPageViewModel;
-                    period.IsFromBeginning = period.IsTillNow = false;
+                    // Unticked as a click does, the focus staying on the box: the date boxes are on at once.
+                    var page = MainWindowSession.Find<FilterPeriodPageView>(form);
+                    foreach (var box in MainWindowSession.All(page).OfType<GarvanexCheckBox>().Take(2))
+                        box.CheckEdit.Checked = false;
+                    Assert.All(MainWindowSession.All(page).OfType<GarvanexDateTimeEdit>(), x => Assert.True(x.Enabled));
                     period.From.Value = period.To.Value.AddDays(1);
 
                     MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_okButton").PerformClick();

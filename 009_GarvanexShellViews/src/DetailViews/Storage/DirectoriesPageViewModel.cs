@@ -67,6 +67,7 @@ namespace Garvanex.Shell.Views.DetailViews.Storage
             }
 
             TableViewModel.Current = e.Item;
+            TableViewModel.SetSelectedItems(new[] { e.Item });
             Update();
         }
     }

@@ -79,6 +79,47 @@ namespace Garvanex.Tests.Shell.Storage
         }
 
         [Fact]
+        public void A_new_local_directory_applied_in_the_editor_is_the_highlighted_row_and_Delete_removes_it()
+        {
+            object added = null;
+            object[] highlighted = null;
+            string[] left = null;
+            using (var session = new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                session.Answer((s, e) => e.Form.Shown += (sender, args) =>
+                {
+                    var page = MainWindowSession.Find<DirectoriesPageView>(e.Form);
+                    if (page == null)
+                        return;
+                    var directories = (DirectoriesPageViewModel)page.ViewModel;
+                    var grid = (DevExpress.XtraGrid.Views.Base.ColumnView)MainWindowSession.Find<DevExpress.XtraGrid.GridControl>(e.Form).MainView;
+                    grid.FocusedRowHandle = grid.GetRowHandle(1); // a click on main-b
+                    directories.TableViewModel.CreateLocalDirectoryCommand.Execute(null);
+                    directories.EditorViewModel.ApplyCommand.Execute(null);
+                    added = directories.TableViewModel.Items.Last();
+                    // The rows' validation runs after the apply and puts the view model's selection back on the grid.
+                    for (var i = 0; i < 20; i++)
+                        Application.DoEvents();
+                    highlighted = grid.GetSelectedRows().Select(grid.GetRow).ToArray();
+                    directories.TableViewModel.DeleteCommand.Execute(null);
+                    left = directories.TableViewModel.Items.Select(x => x.Path).ToArray();
+                    e.Form.Close();
+                });
+                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
+                using (var view = (CsObjectView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType))
+                {
+                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
+                    serverViewModel.CsObjectEditor.LoadObject(server);
+                    ((ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel).DirectoriesCommand.Execute(null);
+                    MainWindowSession.WaitFor(() => left != null);
+                }
+            }
+
+            Assert.Equal(new[] { added }, highlighted);
+            Assert.Equal(new[] { "/var/tmp/garvanex/main-a", "/var/tmp/garvanex/main-b" }, left);
+        }
+
+        [Fact]
         public void The_fallback_page_shows_its_header()
         {
             using (var form = new Form())

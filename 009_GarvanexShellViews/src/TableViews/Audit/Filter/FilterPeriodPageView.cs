@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Garvanex.Controls.Helpers;
 using Garvanex.Shell.Properties;
 
@@ -26,10 +27,10 @@ namespace Garvanex.Shell.Views.TableViews.Audit.Filter
             ViewModelBinding += (s, e) =>
             {
                 var model = (FilterPeriodPageViewModel)ViewModel;
-                ControlBindings.AddBinding(isFromBeginning.CheckEdit, x => x.EditValue, model, x => x.IsFromBeginning);
+                ControlBindings.AddBinding(isFromBeginning.CheckEdit, x => x.EditValue, model, x => x.IsFromBeginning, DataSourceUpdateMode.OnPropertyChanged);
                 ControlBindings.AddBinding(from, x => x.EditValue, model.From, x => x.Value);
                 ControlBindings.AddOneWayBinding(from, x => x.Enabled, model, x => x.IsFromBeginning, x => !x);
-                ControlBindings.AddBinding(isTillNow.CheckEdit, x => x.EditValue, model, x => x.IsTillNow);
+                ControlBindings.AddBinding(isTillNow.CheckEdit, x => x.EditValue, model, x => x.IsTillNow, DataSourceUpdateMode.OnPropertyChanged);
                 ControlBindings.AddBinding(to, x => x.EditValue, model.To, x => x.Value);
                 ControlBindings.AddOneWayBinding(to, x => x.Enabled, model, x => x.IsTillNow, x => !x);
                 ControlBindings.AddBinding(sortAsc.CheckEdit, x => x.EditValue, model, x => x.SortAsc);
