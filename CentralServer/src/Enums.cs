@@ -210,6 +210,10 @@ namespace CentralServer
         SystemObjectAction = 1012,
         ServerDiscovery = 1013,
         AlarmZoneActionMap = 1014,
+        /// <summary>
+        /// A digital certificate kept under a server, which the server's HTTPS endpoint may serve.
+        /// </summary>
+        DigitalCertificate = 1015,
         ServerStorage = 11,
         MailServer = 80,
         TimeSeriesDatabase = 83,

@@ -14,11 +14,11 @@ namespace Garvanex.Infrastructure.Validation
         BlockingWarning = 3,
         /// <summary>A precondition of another field is missing; shown like a warning.</summary>
         Prerequisite = 4,
-        /// <summary>Marks a rule whose failure ends the rule list of the property.</summary>
-        Bail = 5,
         /// <summary>A problem that clears itself when the user goes on; shown like a warning.</summary>
         Resume = 6,
         Error = 10,
-        Critical = 11
+        /// <summary>An error whose failure also ends the rule list of the property.</summary>
+        Bail = 11,
+        Critical = 12
     }
 }

@@ -67,7 +67,10 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 			// The dialog saved the configuration itself; the row shows what the server holds now.
 			Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.AccessControlConfig });
 			if (Globals.CurrentSession.DataReader.GetData<CentralServer.AccessControlConfig>().TryGetValue(configuration.Id, out var saved))
+			{
 				Configurations.Items[Configurations.Items.IndexOf(configuration)] = saved;
+				Configurations.Current = saved;
+			}
 		}
 
 		private void ExecuteRemoveCommand()

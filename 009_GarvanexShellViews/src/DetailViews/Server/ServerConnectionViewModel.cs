@@ -307,13 +307,13 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 		}
 
 		/// <summary>
-		/// Offers the components kept under this server, which include its certificates.
+		/// Offers the digital certificates kept under this server.
 		/// </summary>
 		private void ExecuteSelectSslCertificateCommand()
 		{
 			Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Resource });
 			var certificates = Globals.CurrentSession.DataReader.GetData<CentralServer.Resource>().Values
-				.Where(x => x.ParentId == _serverId && x.Type == ResourceType.Component)
+				.Where(x => x.ParentId == _serverId && x.Type == ResourceType.DigitalCertificate)
 				.OrderBy(x => x.Title);
 			if (SelectResourceId(certificates, DigitalCertificateId, out var id))
 			{

@@ -73,7 +73,7 @@ namespace Garvanex.Tests.Shell.AccessControl
         }
 
         [Fact]
-        public void The_servers_access_control_page_lists_the_configuration_and_opens_its_dialog()
+        public void The_servers_access_control_page_lists_the_configuration_opens_its_dialog_and_removes_it_right_after_an_edit()
         {
             using (new MainWindowSession(_host.Port, mainWindow: false))
             {
@@ -81,10 +81,16 @@ namespace Garvanex.Tests.Shell.AccessControl
                 page.Load(Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.Server>(1, DatabaseType.Config), null);
                 Assert.Equal("Main building access", page.Configurations.Current.Title);
 
-                var opened = false;
-                MainWindowSession.AnswerDialogs(() => page.EditCommand.Execute(null),
-                    form => opened = MainWindowSession.Find<AccessControlConfigView>(form) != null);
-                Assert.True(opened);
+                MainWindowSession.AnswerDialogs(() => page.EditCommand.Execute(null), form =>
+                {
+                    var dialog = (AccessControlConfigViewModel)MainWindowSession.Find<AccessControlConfigView>(form).ViewModel;
+                    dialog.GetViewModel<AccessControlConfigDetailViewModel>(PageViewType.Details).Description = "Doors and gates of the main building";
+                    dialog.OkCommand.Execute(null);
+                });
+
+                page.RemoveCommand.Execute(null);
+                Assert.Empty(page.Configurations.Items);
+                Assert.True(page.IsChanged);
             }
         }
 

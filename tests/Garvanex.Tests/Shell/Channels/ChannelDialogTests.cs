@@ -138,6 +138,28 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
+        public void The_events_page_of_an_onvif_channel_lists_its_message_handlers_and_a_channel_save_keeps_them()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                using (var dialog = new Form())
+                using (var view = ShowDialog(dialog, ReadChannel("Gate camera 1"), new ChannelView()))
+                {
+                    var channelViewModel = (ChannelViewModel)view.ViewModel;
+                    WaitFor(() => view.IsBound);
+                    var info = channelViewModel.PageViewModelInfos[PageViewType.ChannelEventsConfiguration];
+                    Assert.True(info.IsVisible);
+                    Assert.Equal(new[] { "Gate motion", "Gate tamper" }, ((EventsDetailViewModel)info.ViewModel).Items.Select(x => x.Name));
+                    ((ChannelDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.Details].ViewModel).VideoLostTimeSeconds = 7;
+                    Assert.True(channelViewModel.ApplyChanges(true));
+                }
+
+                var stored = ConfigSerializer.Default.GetElement<EventsConfiguration>(ReadChannel("Gate camera 1").ConfigurationData, "Channel_Events");
+                Assert.Equal(new[] { "Gate motion", "Gate tamper" }, stored.MessageHandlers.Select(x => x.Name));
+            }
+        }
+
+        [Fact]
         public void The_recording_configuration_picker_offers_none_and_the_seed_configuration()
         {
             using (new MainWindowSession(_host.Port))

@@ -79,6 +79,35 @@ namespace Garvanex.Tests.Shell.Storage
         }
 
         [Fact]
+        public void A_fallback_timeout_of_30_keeps_the_server_dialog_open_with_its_range_message_and_180_is_saved()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
+                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
+                var viewType = ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType;
+                using (var view = (CsObjectView)Activator.CreateInstance(viewType))
+                {
+                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
+                    serverViewModel.CsObjectEditor.LoadObject(server);
+                    var fallback = ((ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel).Fallback;
+
+                    fallback.FallbackStorageActivationTimeout = 30;
+                    serverViewModel.OkCommand.Execute(null);
+                    Assert.False(serverViewModel.Result.IsApplied);
+                    Assert.Equal(string.Format(Garvanex.Shell.Properties.Resources.Validation_FieldValueMustBeInRangeFormat, 60, 300),
+                        ((System.ComponentModel.IDataErrorInfo)fallback)[nameof(fallback.FallbackStorageActivationTimeout)]);
+
+                    fallback.FallbackStorageActivationTimeout = 180;
+                    serverViewModel.OkCommand.Execute(null);
+                    Assert.True(serverViewModel.Result.IsApplied);
+                }
+
+                Assert.Equal(180000, Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.Server>(1, DatabaseType.Config).FallbackStorageActivationTimeout);
+            }
+        }
+
+        [Fact]
         public void The_fallback_page_shows_its_header()
         {
             using (var form = new Form())
