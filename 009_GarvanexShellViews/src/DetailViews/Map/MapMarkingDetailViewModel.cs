@@ -15,6 +15,24 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         }
 
         /// <summary>
+        /// A picture loaded on the details page becomes the background at once.
+        /// </summary>
+        protected override void OnParent(IGarvanexObjectViewModel viewModel)
+        {
+            base.OnParent(viewModel);
+            if (viewModel is MapViewModel parent)
+            {
+                parent.ImageChanged += (sender, e) =>
+                {
+                    if (IsLoaded)
+                    {
+                        ReinitializeMapData(((ClientImageMapData)MapData).Map);
+                    }
+                };
+            }
+        }
+
+        /// <summary>
         /// The background is the picture of the map's details page; a map without saved settings
         /// takes the picture's size.
         /// </summary>

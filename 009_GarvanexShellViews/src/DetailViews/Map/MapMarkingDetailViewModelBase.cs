@@ -34,7 +34,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         public MapData MapData { get; private set; }
 
         /// <summary>
-        /// Raised after a load replaced MapData.
+        /// Raised after a load replaced MapData or a new picture changed it.
         /// </summary>
         public event EventHandler MapDataChanged;
 
@@ -141,6 +141,15 @@ namespace Garvanex.Shell.Views.DetailViews.Map
         private static IDictionary<int, IResource> GetResources()
         {
             return Globals.CurrentSession.DataReader.GetCache<Resource>().Values.ToDictionary(x => x.Id, x => (IResource)x);
+        }
+
+        /// <summary>
+        /// Reads the map's own settings into the scene shown again, as after a new picture, and shows it.
+        /// </summary>
+        protected void ReinitializeMapData(ICSObject resource)
+        {
+            InitializeMapData(MapData, resource);
+            MapDataChanged?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,7 @@ using Garvanex.Maps.GeoMap;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.GeoMap;
+using Garvanex.Shell.Views.DetailViews.GeoMap.Data;
 using Garvanex.Shell.Views.DetailViews.Map;
 using Garvanex.Shell.Views.DetailViews.Map.Data;
 using Garvanex.Shell.Views.DetailViews.Shared.DefaultDetail;
@@ -102,6 +104,34 @@ namespace Garvanex.Tests.Shell.Configuration
                 }
 
                 Assert.Contains("Harbour", client.ShowTable<MapsTableViewModel>(ViewType.Maps).Items.Select(x => x.Title));
+            }
+        }
+
+        [Fact]
+        public void A_camera_placed_on_the_geo_map_keeps_the_radius_typed_in()
+        {
+            using (var client = new MainWindowSession(_host.Port))
+            using (var form = new Form())
+            using (var view = MainWindowSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
+            {
+                var viewModel = (GeoMapViewModel)view.ViewModel;
+                viewModel.ActiveViewType = PageViewType.GeoMapMarking;
+                Application.DoEvents();
+                var camera = viewModel.GetViewModel<GeoMapMarkingDetailViewModel>(PageViewType.GeoMapMarking).CreateItem(MapItemType.Camera, 1021);
+                MainWindowSession.Find<GeoMapMarkingDetailView>(view).Controller.AddItem(camera, new Point(20, 20));
+                // As the property grid sets it.
+                var properties = camera.GetUiProperties();
+                TypeDescriptor.GetProperties(properties)["Radius"].SetValue(properties, 30.0);
+                viewModel.OkCommand.Execute(null);
+                Assert.True(viewModel.Result.IsApplied);
+            }
+
+            using (var client = new MainWindowSession(_host.Port))
+            using (var form = new Form())
+            using (var view = MainWindowSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
+            {
+                var properties = ((GeoMapViewModel)view.ViewModel).GetViewModel<GeoMapMarkingDetailViewModel>(PageViewType.GeoMapMarking).MapData.Items.OfType<GarvanexGeoCamera>().Single().GetUiProperties();
+                Assert.Equal((30.0, 0.0), ((double)TypeDescriptor.GetProperties(properties)["Radius"].GetValue(properties), (double)TypeDescriptor.GetProperties(properties)["Angle"].GetValue(properties)));
             }
         }
 

@@ -117,6 +117,21 @@ namespace Garvanex.Tests.Shell.Configuration
         }
 
         [Fact]
+        public void The_administration_profile_page_of_a_user_shows_the_rights_of_its_group_as_inherited()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            using (var form = new Form())
+            using (var view = MainWindowSession.ShowDialog(form, Globals.CurrentSession.DataReader.GetData<CentralServer.User>().Values.Single(x => x.Title == "operator"), new UserView()))
+            {
+                var profile = ((UserViewModel)view.ViewModel).GetViewModel<AdministrationProfilePageViewModel>(PageViewType.AdministrationProfile);
+                var channels = profile.Permissions.Single(x => Equals(x.Permission, AdminPermissions.Channels));
+                // The Operators group (1010) grants Channels through its own profile; the user's profile sets nothing.
+                Assert.False(channels.IsSet);
+                Assert.Equal(new[] { 1010 }, channels.InheritedFrom);
+            }
+        }
+
+        [Fact]
         public void The_folder_access_page_shows_the_folders_linked_to_a_user_and_keeps_one_added()
         {
             using (new MainWindowSession(_host.Port, mainWindow: false))

@@ -245,8 +245,8 @@ namespace Garvanex.Shell.Views.DetailViews.GeoMap.Data
                     }
 
                     // Keeps the current direction and changes only the length; a zero-length
-                    // vector has no direction to keep.
-                    Vector v = this.Owner.RadiusVector;
+                    // vector (a new camera's) takes the direction its Angle shows, 0 (up).
+                    Vector v = this.Owner.RadiusVector.Length > 0 ? this.Owner.RadiusVector : new Vector(0, -1);
                     v.Normalize();
                     v *= value / (4.007501668557849e+07 / this.Owner.SceneData.Bounds.Width);
 

@@ -315,7 +315,8 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile
 
 			// The lookup may be null, which leaves relations null; the loop below handles that.
 			IEnumerable<Relation> relations = lookupData.GetRelationsByChildIdLookup()?[parentId];
-			Globals.CurrentSession.DataReader.Cache.TryGetItem(parentId, out UserProfile profile);
+			// A profile has an id of its own and names the group it belongs to by ResourceId.
+			var profile = Globals.CurrentSession.DataReader.GetData<UserProfile>().Values.FirstOrDefault(x => x.ResourceId == parentId);
 			if (!_userGroupInfos.TryGetValue(sourceRelation.ParentId, out info))
 			{
 				info = new UserGroupInfo(resource, relations, profile);
