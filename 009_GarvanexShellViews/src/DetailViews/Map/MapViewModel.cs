@@ -49,6 +49,8 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 			{
 				IsVisibleDelegate = () => ((MapDetailViewModel)PageViewModelInfos[PageViewType.Details].ViewModel).Image != null,
 			});
+			// A picture set through SetImageData is another array than the loaded one, which BeginSave saves.
+			RegisterGetIsChangedDelegate(() => ImageData != _initialImageData?.Data);
 		}
 
 		protected override void FillObjectRequestEx(ObjectRequestEx request)

@@ -70,6 +70,38 @@ namespace Garvanex.Tests.Shell.Configuration
         }
 
         [Fact]
+        public void Another_picture_loaded_for_the_image_map_shows_its_size_on_the_marking_page_at_once_and_is_saved()
+        {
+            var sizes = new[] { new Size(800, 600), new Size(640, 480) }; // the second puts the seed's size back
+            foreach (var size in sizes)
+            {
+                var path = Path.Combine(Path.GetTempPath(), "garvanex-" + Guid.NewGuid().ToString("N") + ".png");
+                using (var bitmap = new Bitmap(size.Width, size.Height))
+                    bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                using (var client = new MainWindowSession(_host.Port))
+                using (var form = new Form())
+                using (var view = MainWindowSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
+                {
+                    var viewModel = (MapViewModel)view.ViewModel;
+                    viewModel.ActiveViewType = PageViewType.MapMarking;
+                    Application.DoEvents();
+                    using (MainWindowSession.AnswerFileDialog(path))
+                        viewModel.GetViewModel<MapDetailViewModel>(PageViewType.Details).SelectImageCommand.Execute(null);
+                    var page = viewModel.GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
+                    Assert.Equal(new System.Windows.Size(size.Width, size.Height), ((ImageMapData)page.MapData).Background.Size);
+                    viewModel.OkCommand.Execute(null);
+                    Assert.True(viewModel.Result.IsApplied);
+                }
+
+                using (var client = new MainWindowSession(_host.Port))
+                using (var form = new Form())
+                using (var view = MainWindowSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
+                    Assert.Equal(size, ((MapViewModel)view.ViewModel).Image.Size);
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
         public void A_file_that_is_no_image_chosen_as_a_new_maps_image_shows_an_error_and_leaves_the_map_without_one()
         {
             var path = Path.Combine(Path.GetTempPath(), "garvanex-" + Guid.NewGuid().ToString("N") + ".png");
