@@ -676,12 +676,20 @@ namespace DevExpress.XtraEditors.Popup
             Grid = new XtraGrid.GridControl { Dock = DockStyle.Fill, MainView = p.View };
             Grid.DataSource = p.DataSource;
             p.View.ApplyFindFilter(ownerEdit.PopupFilterText);
-            var selected = ownerEdit.GetSelectedDataRow();
-            if (selected != null) p.View.FocusedRowHandle = p.View.GetRowHandle(DataHelperIndex(p, selected));
             p.View.DoubleClick += ViewDoubleClick;
             Controls.Add(Grid);
         }
         public XtraGrid.GridControl Grid { get; }
+
+        /// <summary>The shown grid selects its first row; the editor's row is focused after that.</summary>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            var edit = (GridLookUpEdit)OwnerEdit;
+            var selected = edit.GetSelectedDataRow();
+            if (selected != null) edit.Properties.View.FocusedRowHandle = edit.Properties.View.GetRowHandle(DataHelperIndex(edit.Properties, selected));
+        }
+
         static int DataHelperIndex(RepositoryItemGridLookUpEdit p, object row) => p.GetRows().IndexOf(row);
         void ViewDoubleClick(object sender, EventArgs e) => OwnerEdit.ClosePopup();
         protected override void Dispose(bool disposing)

@@ -412,11 +412,17 @@ namespace DevExpress.XtraGrid.Views.Base
             if (e.ListChangedType == ListChangedType.ItemChanged) Grid?.Invalidate(); else RefreshData();
         }
 
+        /// <summary>Adds a column for each field; the refresh under way shows them, not one refresh per column added.</summary>
         void PopulateColumns()
         {
             if (_list.Count == 0 && !(_list is ITypedList)) return;
-            foreach (PropertyDescriptor p in ListBindingHelper.GetListItemProperties(_list))
-                if (Columns[p.Name] == null) Columns.AddVisible(p.Name, p.DisplayName);
+            _syncing++;
+            try
+            {
+                foreach (PropertyDescriptor p in ListBindingHelper.GetListItemProperties(_list))
+                    if (Columns[p.Name] == null) Columns.AddVisible(p.Name, p.DisplayName);
+            }
+            finally { _syncing--; }
         }
 
         IEnumerable<GridColumn> GroupColumns => Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex);

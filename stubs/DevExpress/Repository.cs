@@ -141,10 +141,16 @@ namespace DevExpress.XtraEditors.Repository
                 : text.IndexOf(typed, StringComparison.CurrentCultureIgnoreCase) >= 0;
         }
         public DefaultBoolean AllowNullInput { get; set; }
+        /// <summary>The rows' texts are HTML; as in the grids, the editor shows them without their tags.</summary>
+        public DefaultBoolean AllowHtmlDraw { get; set; }
 
         public System.Collections.IList GetRows() => DataHelper.GetList(DataSource);
         public object GetKeyValue(object row) => DataHelper.GetValue(row, ValueMember);
-        public string GetRowText(object row) => Convert.ToString(DataHelper.GetValue(row, DisplayMember), CultureInfo.CurrentCulture);
+        public string GetRowText(object row)
+        {
+            var text = Convert.ToString(DataHelper.GetValue(row, DisplayMember), CultureInfo.CurrentCulture);
+            return AllowHtmlDraw == DefaultBoolean.True ? Html.ToPlainText(text) : text;
+        }
 
         public object GetDataSourceRowByKeyValue(object keyValue)
         {

@@ -36,8 +36,8 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// Shows the view in a modal window; returns the result of its dialog view model (or
-        /// whether the window closed with OK when the view has none).
+        /// Shows the view in a modal window; returns the result of its dialog view model (or, when
+        /// there is none, a success for a window closed with OK and else null).
         /// </summary>
         public static ViewDialogResult ShowDialogView(IView view, DialogOptions options = null)
         {

@@ -44,9 +44,10 @@ namespace Garvanex.Infrastructure.Bindings
         }
 
         /// <summary>
-        /// The result of the dialog view model, or whether the window closed with OK.
+        /// The result of the dialog view model; without one, a success when the window closed with OK, else
+        /// none (null).
         /// </summary>
-        public ViewDialogResult Result => _dialogViewModel?.Result ?? new ViewDialogResult(DialogResult == DialogResult.OK);
+        public ViewDialogResult Result => _dialogViewModel?.Result ?? (DialogResult == DialogResult.OK ? ViewDialogResult.True : null);
 
         /// <summary>
         /// Called by <see cref="DialogUtils"/> just before the window is shown: binds to the current

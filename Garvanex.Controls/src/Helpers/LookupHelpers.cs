@@ -4,6 +4,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.Utils;
+using Garvanex.Controls.Editors.GlyphSkinnedTextEdit;
 
 namespace Garvanex.Controls.Helpers
 {
@@ -53,6 +54,8 @@ namespace Garvanex.Controls.Helpers
             properties.DisplayMember = DisplayMember;
             properties.ValueMember = ValueMember;
             properties.IsHtmlDraw = true;
+            properties.View.Columns.Clear();
+            properties.View.Columns.AddVisible(DisplayMember).ColumnEdit = new RepositoryItemGlyphSkinnedTextEdit { AllowHtmlDraw = DefaultBoolean.True };
         }
 
         /// <summary>

@@ -79,7 +79,11 @@ namespace Garvanex.Controls.UserControls
         /// <summary>
         /// Draws the row texts as HTML (&lt;image=N&gt; icons from HtmlImages).
         /// </summary>
-        public bool IsHtmlDraw { get; set; }
+        public bool IsHtmlDraw
+        {
+            get => AllowHtmlDraw == DefaultBoolean.True;
+            set => AllowHtmlDraw = value ? DefaultBoolean.True : DefaultBoolean.False;
+        }
 
         public ImageCollection HtmlImages { get; set; }
 

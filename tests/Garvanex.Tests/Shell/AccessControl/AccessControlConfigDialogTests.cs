@@ -1,6 +1,12 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using CentralServer;
+using DevExpress.Utils.Win;
+using DevExpress.XtraEditors.Controls;
+using Garvanex.Controls.Controls;
+using Garvanex.Controls.UserControls;
 using Garvanex.Shell;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig;
@@ -8,6 +14,7 @@ using Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItems;
 using DefinitionItem = Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Item;
 using ItemsPageItem = Garvanex.Shell.Views.DetailViews.AccessControlConfig.AccessControlItems.Item;
 using ActionEditorViewModel = Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Editors.ActionEditorViewModel;
+using StatusEditorView = Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions.Editors.StatusEditorView;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig.Definitions;
 using Garvanex.Shell.Views.DetailViews.AccessControlConfig.Gallaher;
 using Garvanex.Tests.Data;
@@ -69,6 +76,43 @@ namespace Garvanex.Tests.Shell.AccessControl
                 Assert.Equal("Release door", saved.Actions.Single(x => x.Token == "unlock").CustomTitle);
                 Assert.Equal(new[] { "lock", "unlock" }, saved.Actions.Select(x => x.Token).OrderBy(x => x));
                 Assert.Equal("5", saved.ParameterValues.Single().Value);
+            }
+        }
+
+        [Fact]
+        public void A_severity_picked_from_the_status_editors_drop_down_listing_them_as_text_is_kept_by_the_status()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                var config = Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.AccessControlConfig>(18000, DatabaseType.Config);
+                using (var form = new Form())
+                using (var view = MainWindowSession.ShowDialog<AccessControlConfigView>(form, config))
+                {
+                    var dialog = (AccessControlConfigViewModel)view.ViewModel;
+                    dialog.ActiveViewType = PageViewType.AccessControlDefinitions;
+                    var definitions = dialog.GetViewModel<DefinitionsPageViewModel>(PageViewType.AccessControlDefinitions);
+                    MainWindowSession.WaitFor(() => definitions.IsDataLoaded);
+                    var open = definitions.ItemsTable.Items.OfType<DefinitionItem.StatusItem>().Single(x => x.Status.Token == "open");
+                    definitions.ItemsTable.Current = open;
+                    Application.DoEvents();
+
+                    // A click on the drop-down glyph lists the severities as text, the status's own focused; Alarm is picked.
+                    var editor = MainWindowSession.Find<StatusEditorView>(form);
+                    var edit = MainWindowSession.Find<GarvanexGridLookUpEdit>(editor);
+                    Assert.Equal("Warning", edit.Text.Trim());
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainWindowSession.Find<Label>(edit, x => x.Tag is EditorButton), new object[] { EventArgs.Empty });
+                    var rows = MainWindowSession.Find<DataGridView>(((IPopupControl)edit).PopupWindow).Rows.Cast<DataGridViewRow>();
+                    Assert.Equal(new[] { "Normal", "Warning", "Alarm" }, rows.Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value)).Trim()));
+                    Assert.Equal(1, edit.Properties.View.FocusedRowHandle);
+                    edit.Properties.View.FocusedRowHandle = 2;
+                    edit.ClosePopup();
+
+                    // The focus moves on to the title.
+                    MainWindowSession.Find<GarvanexTextEdit>(editor, x => x.Name == "_title").Focus();
+                    Assert.Equal(AccessControlSeverities.Alarm, open.Status.Severity);
+                    Assert.Equal("Alarm", edit.Text.Trim());
+                    Assert.True(dialog.IsChanged);
+                }
             }
         }
 
