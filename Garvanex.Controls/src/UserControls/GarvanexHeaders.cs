@@ -37,7 +37,8 @@ namespace Garvanex.Controls.UserControls
             Left = 16384,
             // A caption shown as a link: the title shows.
             Link = 32768 | Title,
-            IconButtons = 65536,
+            // Buttons drawn as icons beside the title: the title shows.
+            IconButtons = 65536 | Title,
             ErrorsOnly = 131072,
             ErrorsAndWarnings = 262144,
             // A title with a description below it: the title shows.
@@ -271,11 +272,12 @@ namespace Garvanex.Controls.UserControls
         public Panel Panel { get; }
 
         /// <summary>
-        /// A row of buttons filling the panel, right to left.
+        /// A row of buttons filling the panel, right to left; it measures its buttons, so an auto-sized footer is
+        /// as high as they are.
         /// </summary>
         protected internal void AddButtonRow(params Control[] buttons)
         {
-            var row = new GarvanexFlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.RightToLeft, WrapContents = false, Name = "Buttons" };
+            var row = new GarvanexFlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, FlowDirection = FlowDirection.RightToLeft, WrapContents = false, Name = "Buttons" };
             row.Controls.AddRange(buttons);
             Panel.Controls.Add(row);
         }

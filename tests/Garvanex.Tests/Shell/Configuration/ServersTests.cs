@@ -1,8 +1,16 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.Utils.Win;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using Garvanex.Controls.UserControls;
+using Garvanex.Shell;
 using Garvanex.Shell.Views;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Server;
+using Garvanex.Shell.Views.DetailViews.Server.ExternalAudit;
 using Garvanex.Shell.Views.TableViews.Configuration.Servers;
 using Garvanex.Tests.Data;
 using Xunit;
@@ -36,6 +44,42 @@ namespace Garvanex.Tests.Shell.Configuration
                     Assert.Contains(pages, x => x.PageViewType == PageViewType.Storage);
                     Assert.All(pages, x => Assert.True(((ICSObjectPageViewModel)x.ViewModel).IsLoaded, x.PageViewType.ToString()));
                 }
+            }
+        }
+
+        [Fact]
+        public void PostgreSql_picked_in_the_external_audit_database_dialog_shows_its_connection_fields_and_is_kept()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                var page = new ExternalAuditViewModel();
+                page.Load(Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.Server>(1, CentralServer.DatabaseType.Config), null);
+                MainWindowSession.AnswerDialogs(() => page.ConfigureCommand.Execute(null), form =>
+                {
+                    // A click on the kind's drop-down glyph, then on PostgreSql in its list.
+                    var edit = MainWindowSession.Find<LookUpEdit>(form);
+                    typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(MainWindowSession.Find<Label>(edit, x => x.Tag is EditorButton), new object[] { EventArgs.Empty });
+                    var list = MainWindowSession.Find<ListBox>(((IPopupControl)edit).PopupWindow);
+                    list.SelectedIndex = list.FindStringExact("PostgreSql");
+                    edit.ClosePopup();
+
+                    var connection = MainWindowSession.Find<PostgresConnectionView>(form);
+                    Assert.NotNull(connection);
+                    foreach (var (name, text) in new[] { ("_host", "db.local"), ("_username", "auditor") })
+                    {
+                        var box = MainWindowSession.Find<GarvanexTextBox>(connection, x => x.Name == name);
+                        box.TextEdit.MaskBox.Text = text;
+                        box.TextEdit.DoValidate();
+                    }
+
+                    // The header shows the title, the footer its buttons.
+                    var footer = MainWindowSession.Find<DialogViewFooterControl>(form);
+                    Assert.True(MainWindowSession.Find<GarvanexViewHeaderControl>(form).Height > 0 && footer.Height >= footer.OkButton.Bottom);
+                    footer.OkButton.PerformClick();
+                });
+
+                Assert.Equal(DatabaseType.PostgreSql, page.DatabaseType);
+                Assert.Contains("db.local", page.ConnectionData);
             }
         }
     }

@@ -68,7 +68,8 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
             ControlBindings.AddBinding(_databaseType.LookUpEdit,
                 x => x.EditValue,
                 model,
-                x => x.DatabaseType);
+                x => x.DatabaseType,
+                DataSourceUpdateMode.OnPropertyChanged);
 
             // One-way: when the model swaps Connection, the placeholder gets the new view model,
             // which triggers the placeholder binding below.
