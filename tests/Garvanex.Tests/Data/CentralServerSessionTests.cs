@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -98,8 +99,8 @@ namespace Garvanex.Tests.Data
             {
                 var devices = session.DataReader.GetCache<Device>();
                 var channels = session.DataReader.GetCache<DeviceChannel>();
-                Assert.Equal(new[] { "Gate camera", "Parking encoder" }, devices.Values.Select(x => x.Title).OrderBy(x => x));
-                Assert.Equal(3, channels.Count);
+                Assert.Subset(new HashSet<string>(devices.Values.Select(x => x.Title)), new HashSet<string> { "Gate camera", "Parking encoder" });
+                Assert.Equal(new[] { "Gate camera 1", "Parking east", "Parking west" }, channels.Values.Where(x => x.ParentId == 1020 || x.ParentId == 1030).Select(x => x.Title).OrderBy(x => x));
                 Assert.All(channels.Values, c => Assert.Same(devices[c.ParentId], CsRelationsHelper.Instance.GetParent(c, session.DataReader.Cache)));
             }
         }

@@ -66,7 +66,7 @@ namespace Garvanex.Tests.Shell
         [Fact]
         public void After_login_the_devices_table_lists_the_devices_of_all_folders()
         {
-            WaitFor(() => Devices.Items.Count(x => x.ItemType == ResourceType.Device && x.IsVisible) == 2);
+            WaitFor(() => Devices.Items.Count(x => x.ItemType == ResourceType.Device && x.IsVisible) == Globals.CurrentSession.DataReader.GetData<Device>().Count);
         }
 
         [Fact]
@@ -242,7 +242,7 @@ namespace Garvanex.Tests.Shell
         {
             var view = Find<DevicesTableView>(_session.Form);
             var deviceFilter = Devices.Filters.Single(x => x.ComposeText(1) == string.Format(Garvanex.Shell.Properties.Resources.DevicesTableViewModel_Filters_Device_Format, 1));
-            WaitFor(() => deviceFilter.Text == deviceFilter.ComposeText(2));
+            WaitFor(() => deviceFilter.Text == deviceFilter.ComposeText(Globals.CurrentSession.DataReader.GetData<Device>().Count));
             Application.DoEvents();
 
             Assert.Contains(deviceFilter.Text, view.Controls.Find("_filtersPanel", true).Single().Controls.Cast<Control>().Select(x => x.Text));

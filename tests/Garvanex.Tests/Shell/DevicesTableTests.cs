@@ -13,11 +13,14 @@ using Garvanex.Shell.Properties;
 using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Channel;
 using Garvanex.Shell.Views.DetailViews.Device;
+using Garvanex.Shell.Views.DetailViews.Device.Plugins;
 using Garvanex.Shell.Views.DetailViews.Shared.ResourceFolders;
 using Garvanex.Shell.Views.Common;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Tests.Data;
+using VMSManagedDevices.Serialization;
+using VMSManagedDevices.Serialization.Data;
 using Xunit;
 
 namespace Garvanex.Tests.Shell
@@ -73,7 +76,7 @@ namespace Garvanex.Tests.Shell
                         Application.DoEvents();
 
                     Assert.True(refresh.Result);
-                    Assert.Equal(new[] { "Gate camera", "Parking encoder" },
+                    Assert.Equal(login.Session.DataReader.GetData<Device>().Values.Select(x => x.Title).OrderBy(x => x),
                         viewModel.Items.Where(x => x.ItemType == ResourceType.Device).Select(x => x.Title).OrderBy(x => x));
 
                     // Editing a device: its own dialog, filled from the server before it is shown.
@@ -126,6 +129,63 @@ namespace Garvanex.Tests.Shell
             using (new MainWindowSession(_host.Port))
             {
                 Assert.Equal("192.0.2.21", Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Parking encoder").Host);
+            }
+        }
+
+        [Fact]
+        public void The_plate_cameras_onvif_page_opens_and_a_ticked_option_is_saved()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                var device = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Lobby plate camera");
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
+                {
+                    var deviceViewModel = (DeviceViewModel)view.ViewModel;
+                    MainWindowSession.WaitFor(() => view.IsBound);
+                    // Its view reads its layout from its resources when the page is chosen.
+                    deviceViewModel.ActiveViewType = PageViewType.DeviceOnvif;
+                    Assert.NotNull(MainWindowSession.Find<OnvifPageView>(view));
+                    deviceViewModel.GetViewModel<OnvifPageViewModel>(PageViewType.DeviceOnvif).DisableCache = true;
+                    Assert.True(deviceViewModel.ApplyChanges(true));
+                }
+            }
+
+            using (new MainWindowSession(_host.Port))
+            {
+                var stored = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Lobby plate camera");
+                Assert.True(ConfigSerializer.Default.GetElement<DeviceOnvifConfiguration>(stored.Configuration, "Device_Onvif").DisableCache);
+            }
+        }
+
+        [Fact]
+        public void A_relay_typed_in_the_ai_cameras_relay_mapping_grid_is_saved()
+        {
+            using (new MainWindowSession(_host.Port))
+            {
+                var device = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Loading bay AI camera");
+                using (var dialog = new Form())
+                using (var view = MainWindowSession.ShowDialog(dialog, device, new DeviceView()))
+                {
+                    var deviceViewModel = (DeviceViewModel)view.ViewModel;
+                    MainWindowSession.WaitFor(() => view.IsBound);
+                    deviceViewModel.ActiveViewType = PageViewType.DevicePanasonicAiRelayMapping;
+                    var grid = MainWindowSession.Find<DataGridView>(MainWindowSession.Find<PanasonicAiRelayMappingPageView>(view));
+
+                    // What typing 3 into the relay cell of channel 1 does.
+                    grid.CurrentCell = grid.Rows[0].Cells[1];
+                    Assert.True(grid.BeginEdit(false));
+                    grid.EditingControl.Text = "3";
+                    grid.EndEdit();
+                    Assert.True(deviceViewModel.ApplyChanges(true));
+                }
+            }
+
+            using (new MainWindowSession(_host.Port))
+            {
+                var stored = Globals.CurrentSession.DataReader.GetData<Device>().Values.Single(x => x.Title == "Loading bay AI camera");
+                var item = ConfigSerializer.Default.GetElement<PanasonicAiRelayMappingConfiguration>(stored.Configuration, "Device_PanasonicAiRelayMapping").Items.Single();
+                Assert.Equal((1, 3), (item.ChannelNumber, item.RelayNumber));
             }
         }
 
@@ -263,7 +323,8 @@ namespace Garvanex.Tests.Shell
                 var grid = (DevExpress.XtraGrid.Views.Grid.GridView)MainWindowSession.Find<DevExpress.XtraGrid.GridControl>(MainWindowSession.Find<DevicesTableView>(session.Form)).MainView;
                 grid.ClearSelection();
                 for (var row = 0; row < grid.RowCount; row++)
-                    grid.SelectRow(row);
+                    if (((DevicesTableItem)grid.GetRow(row)).Title is "Gate camera" or "Parking encoder")
+                        grid.SelectRow(row);
                 Garvanex.Shell.Views.BulkEdit.Device.DevicesDialogViewModel dialog = null;
                 MainWindowSession.AnswerDialogs(() => devices.Actions.Single(x => x.ActionType == UserActionType.Edit).Execute(null), form =>
                 {

@@ -38,20 +38,21 @@ namespace Garvanex.Tests.Shell
                 var commands = Globals.GetMainView().MainViewModel.ApplicationCommands;
                 Assert.All(new[] { Resources.SettingsViewModel_Caption, Resources.CloudConnectorViewModel_Cloud_connector, Resources.UpgradeSettingsViewModel_Caption }, x => Assert.Contains(x, commands.Select(c => c.Text)));
 
+                var devices = Globals.CurrentSession.DataReader.GetData<Device>().Values.Select(x => x.Title).OrderBy(x => x).ToArray();
                 string[] listed = null, searched = null;
                 MainWindowSession.AnswerDialogs(() => commands.Single(x => x.Text == "Cybersecurity report").Execute(null), form =>
                 {
                     var report = ((CyberSecurityReportDetailDialogViewModel)MainWindowSession.Find<CyberSecurityReportDetailView>(form).ViewModel).InnerModel;
-                    MainWindowSession.WaitFor(() => report.Items.Count == 2);
+                    MainWindowSession.WaitFor(() => report.Items.Count == devices.Length);
                     Assert.All(report.Items, x => Assert.Equal(Resources.DevicePasswordValidator_EmptyPassword, x.Problem));
                     var grid = (GarvanexGridView)MainWindowSession.Find<GarvanexGridControl>(form).MainView;
                     listed = Enumerable.Range(0, grid.DataRowCount).Select(x => ((CyberSecurityReportGridItem)grid.GetRow(x)).Source).ToArray();
                     MainWindowSession.Find<GarvanexSearchControl>(form).SearchText = "Parking";
-                    MainWindowSession.WaitFor(() => grid.DataRowCount < 2);
+                    MainWindowSession.WaitFor(() => grid.DataRowCount < devices.Length);
                     searched = Enumerable.Range(0, grid.DataRowCount).Select(x => ((CyberSecurityReportGridItem)grid.GetRow(x)).Source).ToArray();
                 });
 
-                Assert.Equal(new[] { "Gate camera", "Parking encoder" }, listed);
+                Assert.Equal(devices, listed);
                 Assert.Equal(new[] { "Parking encoder" }, searched);
             }
         }

@@ -104,6 +104,28 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
+        public void An_rtsp_channel_shows_its_rtsp_device_page_and_a_typed_path_is_saved()
+        {
+            using (new MainWindowSession(_host.Port))
+            using (var dialog = new Form())
+            using (var view = ShowDialog(dialog, ReadChannel("Parking west"), new ChannelView()))
+            {
+                var channelViewModel = (ChannelViewModel)view.ViewModel;
+                WaitFor(() => view.IsBound);
+                // Its view reads its layout from its resources when the page is chosen.
+                channelViewModel.ActiveViewType = PageViewType.ChannelRtspDeviceConfiguration;
+                Assert.NotNull(Find<RtspDeviceDetailView>(view));
+                ((RtspDeviceDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.ChannelRtspDeviceConfiguration].ViewModel).Path = "/stream1";
+                Assert.True(channelViewModel.ApplyChanges(true));
+            }
+
+            using (new MainWindowSession(_host.Port))
+            {
+                Assert.Equal("/stream1", ConfigSerializer.Default.GetElement<RstpDeviceConfiguration>(ReadChannel("Parking west").ConfigurationData, "Channel_RtspDevice").Path);
+            }
+        }
+
+        [Fact]
         public void The_video_page_of_an_onvif_channel_offers_the_encoder_values_of_its_device_under_its_header_and_stream_headings()
         {
             using (new MainWindowSession(_host.Port))

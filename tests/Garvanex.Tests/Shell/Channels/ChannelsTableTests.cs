@@ -61,7 +61,10 @@ namespace Garvanex.Tests.Shell.Channels
                 var devices = (DevicesTableViewModel)Find<DevicesTableView>(session.Form).ViewModel;
                 var channels = (ChannelsTableViewModel)Find<ChannelsTableView>(session.Form).ViewModel;
                 Wait(devices.RefreshAsync());
-                devices.SetSelectedItems(devices.Items.Where(x => x.Title == "Gate camera").ToList());
+                // Chosen in the grid, as a user clicks its row.
+                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Find<DevExpress.XtraGrid.GridControl>(Find<DevicesTableView>(session.Form)).MainView;
+                grid.ClearSelection();
+                grid.SelectRow(Enumerable.Range(0, grid.RowCount).Single(x => grid.GetRow(x) == devices.Items.Single(i => i.Title == "Gate camera")));
 
                 devices.Actions.Single(x => x.ActionType == UserActionType.Navigation).Execute(null);
                 WaitFor(() => channels.Items.Count == 1);
@@ -73,8 +76,9 @@ namespace Garvanex.Tests.Shell.Channels
                 // Chosen in the navigation tree, the table is no longer bound to the device.
                 mainViewModel.NavigationViewType = ViewType.Devices;
                 mainViewModel.NavigationViewType = ViewType.Channels;
-                WaitFor(() => channels.Items.Count == 3);
-                Assert.Equal(new[] { "Gate camera 1", "Parking east", "Parking west" }, Titles(channels));
+                var all = Globals.CurrentSession.DataReader.GetData<DeviceChannel>().Values.Select(x => x.Title).OrderBy(x => x).ToArray();
+                WaitFor(() => channels.Items.Count == all.Length);
+                Assert.Equal(all, Titles(channels));
             }
         }
 

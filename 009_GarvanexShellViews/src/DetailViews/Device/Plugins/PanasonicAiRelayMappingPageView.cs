@@ -31,7 +31,7 @@ namespace Garvanex.Shell.Views.DetailViews.Device.Plugins
             _gridViewBinder
                 .AddColumn(c => c.NewColumn<PanasonicAiRelayMappingRow, int>(Resources.PanasonicAiRelayMappingPageView_ChannelColumn, 100, x => x.ChannelNumber)
                     .Do(x => x.GridColumn.OptionsColumn.AllowEdit = false))
-                .AddColumn(c => c.NewColumn<PanasonicAiRelayMappingRow, int>(Resources.PanasonicAiRelayMappingPageView_RelayColumn, 150, x => x.RelayNumber));
+                .AddColumn(c => c.NewColumn<PanasonicAiRelayMappingRow, int>(GridColumnType.TextEditor, Resources.PanasonicAiRelayMappingPageView_RelayColumn, 150, x => x.RelayNumber));
 
             ViewModelBinding += OnViewModelBinding;
             ViewModelUnbinding += OnViewModelUnbinding;
