@@ -141,8 +141,10 @@ namespace DevExpress.XtraEditors
         protected virtual void OnEditorTextChanged()
         {
             if (!Properties.IsTextAllowed(Box.Text)) { int caret = Math.Max(0, Box.SelectionStart - 1); RefreshDisplay(); Box.SelectionStart = caret; return; }
+            // An emptied box hands on its empty text: the binding takes it as null for a nullable
+            // number, and a plain number keeps its value.
             object value;
-            try { value = Properties.ParseText(Box.Text, EditValue?.GetType()); }
+            try { value = Box.TextLength == 0 ? Box.Text : Properties.ParseText(Box.Text, EditValue?.GetType()); }
             catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException || ex is NotSupportedException || ex is ArgumentException) { return; }
             ChangeEditValue(value, false);
         }

@@ -17,6 +17,7 @@ namespace Garvanex.Infrastructure.Bindings
         private readonly DataSourceUpdateMode _updateMode;
         private readonly bool _updateTarget;
         private bool _isUpdating;
+        private bool _rejected;
 
         public PropertyBinding(object target, LambdaExpression targetProperty, object source, LambdaExpression sourceProperty,
             Func<object, object> convert, Func<object, object> convertBack, DataSourceUpdateMode updateMode,
@@ -33,15 +34,10 @@ namespace Garvanex.Infrastructure.Bindings
             if (_updateTarget)
                 _sourcePath.Changed += SourcePath_Changed;
 
-            if (_updateMode == DataSourceUpdateMode.OnPropertyChanged)
+            if (_updateMode == DataSourceUpdateMode.OnPropertyChanged || _updateMode == DataSourceUpdateMode.OnValidation && !(target is Control))
                 _targetPath.Changed += TargetPath_Changed;
-            else if (_updateMode == DataSourceUpdateMode.OnValidation)
-            {
-                if (target is Control control)
-                    control.Validated += Control_Validated;
-                else
-                    _targetPath.Changed += TargetPath_Changed;
-            }
+            if (_updateMode != DataSourceUpdateMode.Never && target is Control control)
+                control.Validated += Control_Validated;
 
             UpdateTarget();
         }
@@ -88,8 +84,8 @@ namespace Garvanex.Infrastructure.Bindings
             try
             {
                 _sourcePath.TryGetValue(out var before);
-                if (_sourcePath.TrySetValue(_convertBack != null ? _convertBack(value) : value)
-                    && _sourcePath.TryGetValue(out var after) && !Equals(before, after))
+                _rejected = !_sourcePath.TrySetValue(_convertBack != null ? _convertBack(value) : value);
+                if (!_rejected && _sourcePath.TryGetValue(out var after) && !Equals(before, after))
                     (Source as ViewModel)?.UpdateState();
             }
             finally
@@ -116,9 +112,19 @@ namespace Garvanex.Infrastructure.Bindings
             UpdateSource();
         }
 
+        /// <summary>
+        /// A control value the model could not take (an emptied box bound to a plain number) gives
+        /// way to the model's value once the control is left.
+        /// </summary>
         private void Control_Validated(object sender, EventArgs e)
         {
-            UpdateSource();
+            if (_updateMode == DataSourceUpdateMode.OnValidation)
+                UpdateSource();
+            if (_rejected)
+            {
+                _rejected = false;
+                UpdateTarget();
+            }
         }
     }
 }

@@ -21,11 +21,24 @@ namespace Garvanex.Infrastructure.Bindings
         private readonly List<string> _registeredUnnotified = new List<string>();
 
         /// <summary>
+        /// With <c>true</c>, the full notification after loading: raises PropertyChanged for every
+        /// public readable property and every registered one, whatever its group. With <c>false</c>,
+        /// only the group marked <c>false</c> (<see cref="NotifyGroup"/>).
+        /// </summary>
+        protected virtual void NotifyProperties(bool notify = true)
+        {
+            if (notify)
+                NotifyGroup(true);
+            NotifyGroup(false);
+        }
+
+        /// <summary>
         /// Raises PropertyChanged for every public readable property whose group flag equals
         /// <paramref name="notify"/> (a property without the attribute belongs to the <c>true</c>
-        /// group), and, for the <c>true</c> group, for every property registered with <see cref="RegisterProperty{TViewModel,TProperty}"/>.
+        /// group), and for the properties registered with that group (<see cref="RegisterProperty{TViewModel,TProperty}"/>
+        /// registers with <c>true</c>).
         /// </summary>
-        protected void NotifyProperties(bool notify = true)
+        protected void NotifyGroup(bool notify)
         {
             foreach (var name in notify ? GetGroup(GetType(), true).Union(_registered) : GetGroup(GetType(), false).Union(_registeredUnnotified))
                 OnPropertyChanged(name);

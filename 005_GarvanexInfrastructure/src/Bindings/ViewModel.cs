@@ -25,6 +25,7 @@ namespace Garvanex.Infrastructure.Bindings
         private int _suspendCount;
         private int _updating;
         private bool _updatePending;
+        private bool _notifyAllPending;
 
         /// <summary>
         /// Raised at the start of every refresh, before the property and command notices, so
@@ -65,7 +66,12 @@ namespace Garvanex.Infrastructure.Bindings
             try
             {
                 OnUpdating();
-                NotifyProperties(true);
+                NotifyGroup(true);
+                if (_notifyAllPending)
+                {
+                    _notifyAllPending = false;
+                    NotifyGroup(false);
+                }
                 NotifyCommands();
             }
             finally
@@ -91,6 +97,21 @@ namespace Garvanex.Infrastructure.Bindings
 
             if (update || _updatePending)
                 Update();
+        }
+
+        /// <summary>
+        /// A full notification while refreshes are held back joins the refresh that runs on resume,
+        /// so what is loaded after it in the same scope is announced too.
+        /// </summary>
+        protected override void NotifyProperties(bool notify = true)
+        {
+            if (notify && _suspendCount > 0)
+            {
+                _notifyAllPending = _updatePending = true;
+                return;
+            }
+
+            base.NotifyProperties(notify);
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using CentralServer;
+using Garvanex.Controls.Controls;
 using Garvanex.Shell.Views.DetailViews.Server.BookmarkPolicy;
 using Xunit;
 
@@ -43,6 +45,26 @@ namespace Garvanex.Tests.Shell.Server
             page.ResetCommand.Execute(null);
             page.Save();
             Assert.Equal(ServerBookmarkPolicy.GetDefaultSeverityColors(), page.Severities);
+        }
+
+        [Fact]
+        public void The_editor_follows_the_chosen_row()
+        {
+            var page = new SeverityPageViewModel
+            {
+                Severities = new Dictionary<Severity, Color> { { Severity.Information, Color.Green }, { Severity.Warning, Color.Yellow } }
+            };
+            page.Load();
+            using (var form = new Form())
+            {
+                var view = new SeverityPageView { ViewModel = page };
+                form.Controls.Add(view);
+                form.Show();
+                page.TableViewModel.Current = page.TableViewModel.Items[1];
+
+                Assert.Equal("Warning", MainWindowSession.Find<GarvanexLabel>(view, x => x.Name == "_severity").Text);
+                Assert.Equal(Color.Yellow, MainWindowSession.Find<GarvanexColorEdit>(view).EditValue);
+            }
         }
     }
 }

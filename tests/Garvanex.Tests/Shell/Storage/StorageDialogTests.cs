@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
+using DevExpress.XtraEditors;
+using Garvanex.Controls.Controls;
+using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
 using Garvanex.Shell.Data;
@@ -76,6 +79,52 @@ namespace Garvanex.Tests.Shell.Storage
                 var saved = Globals.CurrentSession.DataReader.GetData<StorageDirectory>().Values.Single(x => x.Path == "/var/tmp/garvanex/main-b");
                 Assert.Equal(30 * 1024, saved.QuotaSpace);
             }
+        }
+
+        [Fact]
+        public void The_directory_editor_shows_a_new_shared_directory_and_each_rows_storage()
+        {
+            bool? pathEnabled = null;
+            bool? usernameVisible = null;
+            string applyText = null, newStorage = null, rowStorage = null;
+            EventHandler<DialogUtils.DialogShowingEventArgs> answer = (s, e) =>
+            {
+                if (MainWindowSession.Find<StorageDialogView>(e.Form) != null)
+                    e.Form.Shown += (s2, a) =>
+                    {
+                        var view = MainWindowSession.Find<DirectoriesPageView>(e.Form);
+                        var table = ((DirectoriesPageViewModel)view.ViewModel).TableViewModel;
+                        TextEdit Box(string name) => MainWindowSession.Find<GarvanexTextBox>(view, x => x.Name == name).TextEdit;
+                        table.CreateSharedDirectoryCommand.Execute(null);
+                        pathEnabled = Box("_path").Enabled;
+                        usernameVisible = MainWindowSession.Find<GarvanexTextBox>(view, x => x.Name == "_username").Visible;
+                        applyText = MainWindowSession.Find<GarvanexSimpleButton>(view, x => x.Name == "_apply").Text;
+                        newStorage = (string)Box("_storage").EditValue;
+                        table.Current = table.Items.Last();
+                        rowStorage = (string)Box("_storage").EditValue;
+                        e.Form.Close();
+                    };
+            };
+
+            using (var session = new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                session.Answer(answer);
+                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
+                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
+                using (var view = (CsObjectView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType))
+                {
+                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
+                    serverViewModel.CsObjectEditor.LoadObject(server);
+                    ((ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel).DirectoriesCommand.Execute(null);
+                    MainWindowSession.WaitFor(() => rowStorage != null);
+                }
+            }
+
+            Assert.True(pathEnabled);
+            Assert.True(usernameVisible);
+            Assert.Equal(Garvanex.Shell.Properties.Resources.DirectoryEditorView_AddButtonText_IsNew, applyText);
+            Assert.Equal("", newStorage);
+            Assert.Equal("Main storage", rowStorage);
         }
 
         [Fact]
