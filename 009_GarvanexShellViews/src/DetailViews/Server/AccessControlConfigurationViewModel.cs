@@ -70,6 +70,7 @@ namespace Garvanex.Shell.Views.DetailViews.Server
 			{
 				Configurations.Items[Configurations.Items.IndexOf(configuration)] = saved;
 				Configurations.Current = saved;
+				Configurations.SetSelectedItems(new[] { saved });
 			}
 		}
 
