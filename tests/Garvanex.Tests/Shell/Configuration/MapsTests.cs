@@ -39,6 +39,16 @@ namespace Garvanex.Tests.Shell.Configuration
             return maps.Items.Single(x => x.Title == title);
         }
 
+        /// <summary>
+        /// Shows the dialog's marking page, as a click on it does.
+        /// </summary>
+        private static TPage ShowMarking<TPage>(BaseObjectViewModel viewModel, PageViewType type) where TPage : class
+        {
+            viewModel.ActiveViewType = type;
+            Application.DoEvents();
+            return viewModel.GetViewModel<TPage>(type);
+        }
+
         [Fact]
         public void A_channel_placed_on_the_image_map_over_its_background_is_there_after_a_new_login()
         {
@@ -48,9 +58,7 @@ namespace Garvanex.Tests.Shell.Configuration
             {
                 var viewModel = (MapViewModel)view.ViewModel;
                 Assert.True(viewModel.PageViewModelInfos[PageViewType.MapMarking].IsVisible);
-                viewModel.ActiveViewType = PageViewType.MapMarking;
-                Application.DoEvents();
-                var page = viewModel.GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
+                var page = ShowMarking<MapMarkingDetailViewModel>(viewModel, PageViewType.MapMarking);
                 Assert.Equal(new System.Windows.Size(640, 480), ((ImageMapData)page.MapData).Background.Size);
 
                 var camera = page.CreateItem(MapItemType.Camera, 1021);
@@ -83,11 +91,9 @@ namespace Garvanex.Tests.Shell.Configuration
                 using (var view = MainWindowSession.ShowDialog<MapView>(form, ShowMaps(client, "Ground floor").CsObject))
                 {
                     var viewModel = (MapViewModel)view.ViewModel;
-                    viewModel.ActiveViewType = PageViewType.MapMarking;
-                    Application.DoEvents();
+                    var page = ShowMarking<MapMarkingDetailViewModel>(viewModel, PageViewType.MapMarking);
                     using (MainWindowSession.AnswerFileDialog(path))
                         viewModel.GetViewModel<MapDetailViewModel>(PageViewType.Details).SelectImageCommand.Execute(null);
-                    var page = viewModel.GetViewModel<MapMarkingDetailViewModel>(PageViewType.MapMarking);
                     Assert.Equal(new System.Windows.Size(size.Width, size.Height), ((ImageMapData)page.MapData).Background.Size);
                     viewModel.OkCommand.Execute(null);
                     Assert.True(viewModel.Result.IsApplied);
@@ -147,9 +153,7 @@ namespace Garvanex.Tests.Shell.Configuration
             using (var view = MainWindowSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
             {
                 var viewModel = (GeoMapViewModel)view.ViewModel;
-                viewModel.ActiveViewType = PageViewType.GeoMapMarking;
-                Application.DoEvents();
-                var camera = viewModel.GetViewModel<GeoMapMarkingDetailViewModel>(PageViewType.GeoMapMarking).CreateItem(MapItemType.Camera, 1021);
+                var camera = ShowMarking<GeoMapMarkingDetailViewModel>(viewModel, PageViewType.GeoMapMarking).CreateItem(MapItemType.Camera, 1021);
                 MainWindowSession.Find<GeoMapMarkingDetailView>(view).Controller.AddItem(camera, new Point(20, 20));
                 // As the property grid sets it.
                 var properties = camera.GetUiProperties();
@@ -175,9 +179,7 @@ namespace Garvanex.Tests.Shell.Configuration
             using (var view = MainWindowSession.ShowDialog<GeoMapView>(form, ShowMaps(client, "City overview").CsObject))
             {
                 var viewModel = (GeoMapViewModel)view.ViewModel;
-                viewModel.ActiveViewType = PageViewType.GeoMapMarking;
-                Application.DoEvents();
-                var page = viewModel.GetViewModel<GeoMapMarkingDetailViewModel>(PageViewType.GeoMapMarking);
+                var page = ShowMarking<GeoMapMarkingDetailViewModel>(viewModel, PageViewType.GeoMapMarking);
                 Assert.IsType<ClientGeoMapData>(page.MapData);
                 Assert.Same(page.MapData, MainWindowSession.Find<GeoMapMarkingDetailView>(view).Controller.GetData());
                 Assert.False(page.IsChanged);

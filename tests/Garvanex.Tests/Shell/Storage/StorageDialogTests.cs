@@ -29,6 +29,21 @@ namespace Garvanex.Tests.Shell.Storage
             _host = host;
         }
 
+        /// <summary>
+        /// Runs <paramref name="action"/> on the dialog view model of the seed's server, loaded as its dialog loads it.
+        /// </summary>
+        private static void WithServerDialog(Action<BaseObjectViewModel> action)
+        {
+            Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
+            var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
+            using (var view = (CsObjectView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType))
+            {
+                var serverViewModel = (BaseObjectViewModel)view.ViewModel;
+                serverViewModel.CsObjectEditor.LoadObject(server);
+                action(serverViewModel);
+            }
+        }
+
         [Fact]
         public void The_storage_dialog_shows_the_seed_storage_directories_and_saves_a_quota()
         {
@@ -54,13 +69,8 @@ namespace Garvanex.Tests.Shell.Storage
             using (var session = new MainWindowSession(_host.Port, mainWindow: false))
             {
                 session.Answer(answer);
-                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
-                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
-                var viewType = ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType;
-                using (var view = (CsObjectView)Activator.CreateInstance(viewType))
+                WithServerDialog(serverViewModel =>
                 {
-                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
-                    serverViewModel.CsObjectEditor.LoadObject(server);
                     var page = (ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel;
 
                     page.DirectoriesCommand.Execute(null);
@@ -73,7 +83,7 @@ namespace Garvanex.Tests.Shell.Storage
                     // OK of the server's dialog writes the directory with the server.
                     serverViewModel.OkCommand.Execute(null);
                     Assert.True(serverViewModel.Result.IsApplied);
-                }
+                });
 
                 Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.StorageDirectory });
                 var saved = Globals.CurrentSession.DataReader.GetData<StorageDirectory>().Values.Single(x => x.Path == "/var/tmp/garvanex/main-b");
@@ -108,14 +118,11 @@ namespace Garvanex.Tests.Shell.Storage
                     left = directories.TableViewModel.Items.Select(x => x.Path).ToArray();
                     e.Form.Close();
                 });
-                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
-                using (var view = (CsObjectView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType))
+                WithServerDialog(serverViewModel =>
                 {
-                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
-                    serverViewModel.CsObjectEditor.LoadObject(server);
                     ((ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel).DirectoriesCommand.Execute(null);
                     MainWindowSession.WaitFor(() => left != null);
-                }
+                });
             }
 
             Assert.Equal(new[] { added }, highlighted);
@@ -127,13 +134,8 @@ namespace Garvanex.Tests.Shell.Storage
         {
             using (new MainWindowSession(_host.Port, mainWindow: false))
             {
-                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
-                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
-                var viewType = ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType;
-                using (var view = (CsObjectView)Activator.CreateInstance(viewType))
+                WithServerDialog(serverViewModel =>
                 {
-                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
-                    serverViewModel.CsObjectEditor.LoadObject(server);
                     var fallback = ((ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel).Fallback;
 
                     fallback.FallbackStorageActivationTimeout = 30;
@@ -145,7 +147,7 @@ namespace Garvanex.Tests.Shell.Storage
                     fallback.FallbackStorageActivationTimeout = 180;
                     serverViewModel.OkCommand.Execute(null);
                     Assert.True(serverViewModel.Result.IsApplied);
-                }
+                });
 
                 Assert.Equal(180000, Globals.CurrentSession.DataManager.LoadObjectEx<CentralServer.Server>(1, DatabaseType.Config).FallbackStorageActivationTimeout);
             }
@@ -179,15 +181,11 @@ namespace Garvanex.Tests.Shell.Storage
             using (var session = new MainWindowSession(_host.Port, mainWindow: false))
             {
                 session.Answer(answer);
-                Globals.CurrentSession.DataReader.Refresh(new[] { CSObjectTypes.Server });
-                var server = Globals.CurrentSession.DataReader.GetData<CentralServer.Server>().Values.Single(x => x.Id == 1);
-                using (var view = (CsObjectView)Activator.CreateInstance(ServerModelHelpers.GetCsObjectInfo(typeof(CentralServer.Server)).DefaultViewType))
+                WithServerDialog(serverViewModel =>
                 {
-                    var serverViewModel = (BaseObjectViewModel)view.ViewModel;
-                    serverViewModel.CsObjectEditor.LoadObject(server);
                     ((ServerStoragePage)serverViewModel.PageViewModelInfos[PageViewType.Storage].ViewModel).DirectoriesCommand.Execute(null);
                     MainWindowSession.WaitFor(() => rowStorage != null);
-                }
+                });
             }
 
             Assert.True(pathEnabled);
