@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CentralServer;
 using Garvanex.Controls.Controls;
+using Garvanex.Controls.Layouts;
 using Garvanex.Controls.UserControls;
 using Garvanex.Infrastructure.Bindings;
 using Garvanex.Shell;
@@ -178,6 +179,26 @@ namespace Garvanex.Tests.Shell.Channels
 
                 var stored = ConfigSerializer.Default.GetElement<EventsConfiguration>(ReadChannel("Gate camera 1").ConfigurationData, "Channel_Events");
                 Assert.Equal(new[] { "Gate motion", "Gate tamper" }, stored.MessageHandlers.Select(x => x.Name));
+            }
+        }
+
+        [Fact]
+        public void The_details_page_of_a_file_based_replication_channel_shows_its_replicated_stream_boxes()
+        {
+            using (new MainWindowSession(_host.Port))
+            using (var dialog = new Form())
+            using (var view = ShowDialog(dialog, ReadChannel("Archived gate camera"), new ChannelView()))
+            {
+                WaitFor(() => view.IsBound);
+                Application.DoEvents();
+                var wrapper = Find<GarvanexWrapper>(view, x => x.Name == "_replicationStreamsWrapper");
+                var boxes = Find<GarvanexFlowLayoutPanel>(wrapper);
+
+                Assert.True(wrapper.Visible);
+                // The wrapper's panel takes the height of its check boxes and lies inside the wrapper.
+                Assert.True(boxes.Height > 0);
+                Assert.Equal(boxes.Height, wrapper.Panel.Height);
+                Assert.True(wrapper.Panel.Bottom <= wrapper.Height);
             }
         }
 
