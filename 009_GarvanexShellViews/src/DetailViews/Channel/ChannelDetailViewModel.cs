@@ -78,6 +78,9 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             RegisterProperty((ChannelDetailViewModel x) => x.MainstreamStorageId);
             RegisterProperty((ChannelDetailViewModel x) => x.SubstreamStorageId);
             RegisterProperty((ChannelDetailViewModel x) => x.EdgeStreamStorageId);
+            // The device title button follows the proposal, which is known only after the page has
+            // loaded, and each title edit; the refresh after either shows it.
+            RegisterProperty((ChannelDetailViewModel x) => x.IsDeviceTitleAvailable);
         }
 
         /// <summary>

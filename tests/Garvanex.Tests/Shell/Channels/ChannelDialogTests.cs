@@ -203,6 +203,26 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
+        public void The_use_device_title_button_shows_once_the_proposal_is_known_and_hides_once_pressed()
+        {
+            using (new MainWindowSession(_host.Port))
+            using (var dialog = new Form())
+            using (var view = ShowDialog(dialog, ReadChannel("Parking east"), new ChannelView()))
+            {
+                WaitFor(() => view.IsBound);
+                var details = (ChannelDetailViewModel)((ChannelViewModel)view.ViewModel).PageViewModelInfos[PageViewType.Details].ViewModel;
+                var button = Find<GarvanexSimpleButton>(view, x => x.Name == "_useDeviceTitle");
+                WaitFor(() => details.ProposedTitle != null);
+                Application.DoEvents();
+
+                Assert.True(button.Visible);
+                button.PerformClick();
+                Assert.Equal(details.ProposedTitle, details.Title);
+                Assert.False(button.Visible);
+            }
+        }
+
+        [Fact]
         public void The_recording_configuration_picker_offers_none_and_the_seed_configuration()
         {
             using (new MainWindowSession(_host.Port))
