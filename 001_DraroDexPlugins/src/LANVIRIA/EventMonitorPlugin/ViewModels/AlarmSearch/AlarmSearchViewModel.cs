@@ -375,9 +375,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmSearch
                     string.Empty, Constants.MessageLayoutType.YesNoLayout, null, false, null, false);
                 Utilities.ShowDialog(deleteConfirmMsg);
 
-                // DialogResult is read with Value, so a dialog closed without a Yes or No answer
-                // throws here instead of counting as No.
-                if (deleteConfirmMsg.DialogResult.Value)
+                // DialogResult is compared with true, so a dialog closed without a Yes or No answer
+                // counts as No.
+                if (deleteConfirmMsg.DialogResult == true)
                 {
                     await DeletePresetItem(presetItem);
                 }
@@ -453,7 +453,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmSearch
                 {
                     var msgBox = new MessageBoxView(Properties.Resources.PresetNameExistMessage, string.Empty, Constants.MessageLayoutType.YesNoLayout, null, false, null, false);
                     Utilities.ShowDialog(msgBox);
-                    if (msgBox.DialogResult.Value)
+                    if (msgBox.DialogResult == true)
                     {
                         await SaveSettingConfig();
                     }
