@@ -377,10 +377,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                                         }
                                     }
 
-                                    // Clearing these flags also stops the thumbnail workers of the
-                                    // current run.
-                                    _IsPastEventThreadRunning = false;
-                                    _IsGettingAlarmPastEvent = false;
+                                    // Only this session's page ends; results from the other
+                                    // sessions are still cached.
                                     break;
                                 default:
                                     break;
@@ -703,21 +701,19 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                     // after it was queued.
                     ThreadPool.QueueUserWorkItem(a =>
                     {
-                        // A skipped item never decrements toProcess, so the count does not reach 0
-                        // and the event is not set by it.
-                        if (((CancellationToken)a).IsCancellationRequested || !_IsPastEventThreadRunning)
+                        // A skipped item still decrements toProcess, so the count can reach 0
+                        // and the event is set.
+                        if (!((CancellationToken)a).IsCancellationRequested && _IsPastEventThreadRunning)
                         {
-                            return;
+                            GetAlarmPastEventMultiThread(data);
                         }
-
-                        GetAlarmPastEventMultiThread(data);
                         // The last item to finish clears the busy flag and releases WaitOne.
                         if (Interlocked.Decrement(ref toProcess) == 0)
                         {
                             _IsGettingAlarmPastEvent = false;
-                            // No signal if the run stopped or the event was already disposed,
+                            // No signal if the event was already disposed,
                             // since Set on a closed handle throws.
-                            if (!_IsPastEventThreadRunning || resetEvent.SafeWaitHandle.IsClosed)
+                            if (resetEvent.SafeWaitHandle.IsClosed)
                             {
                                 return;
                             }
