@@ -364,7 +364,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
             IsDisplayFilterData = (FilterDataAlarmList != null) ? (FilterDataAlarmList.Where(a => a.Selected).Any()) : false;
             // The control-changed event is raised only when the number of selected chips differs
             // from the count captured before the update.
-            if (SelectedFilterItemCount != FilterDataAlarmList.Where(a => a.Selected).Count())
+            if (SelectedFilterItemCount != ((FilterDataAlarmList != null) ? FilterDataAlarmList.Where(a => a.Selected).Count() : 0))
             {
                 AddOrRemoveFilterDataItem();
             }
@@ -449,7 +449,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
             }
             // The count is taken after the chips are set, so the comparison that follows only
             // raises the event if the chip states change again.
-            SelectedFilterItemCount = FilterDataAlarmList.Where(a => a.Selected).Count();
+            SelectedFilterItemCount = (FilterDataAlarmList != null) ? FilterDataAlarmList.Where(a => a.Selected).Count() : 0;
             OnChangeFilterDataItemList();
         }
 
