@@ -744,8 +744,8 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
             try
             {
                 // One command drives both Copy and Cancel. When the button reads Cancel, the copy
-                // token is cancelled and disposed and the UI is restored without starting a new
-                // copy.
+                // token is cancelled, so the running copy starts no further item, and the UI is
+                // restored without starting a new copy.
                 if (ButtonContent.Equals(Resources.Cancel))
                 {
                     IsShowProcessCopy = true;
@@ -757,8 +757,6 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
                     if (_CancelTokenSource != null)
                     {
                         _CancelTokenSource.Cancel();
-                        _CancelTokenSource.Dispose();
-                        _CancelTokenSource = null;
                     }
                     return;
                 }
@@ -784,9 +782,15 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
                 ResizeModeSyncFace = ResizeMode.NoResize;
                 IsEnabledServerSourceSelector = false;
                 IsEnabledServerTargetSelector = false;
-                // This token comes from the last Get run, not from the copy's own source, so
-                // cancelling a Get also cancels this connectivity check.
-                var resultCheck = await CheckSeverAIComunicate(ServerTargetSelected, _CancelGetFaceTokenSource.Token);
+                // A fresh token is created for each copy, so a cancel from an earlier run does not
+                // affect this one. It also covers this connectivity check.
+                _CancelTokenSource = new CancellationTokenSource();
+                var copyToken = _CancelTokenSource.Token;
+                var resultCheck = await CheckSeverAIComunicate(ServerTargetSelected, copyToken);
+                if (copyToken.IsCancellationRequested)
+                {
+                    return;
+                }
                 bool hasCodeS0001 = false;
                 if (resultCheck != null && !string.IsNullOrEmpty(resultCheck.Result))
                 {
@@ -823,10 +827,6 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
                     return;
                 }
 
-                // A fresh token is created for each copy, so a cancel from an earlier run does not
-                // affect this one.
-                _CancelTokenSource = new CancellationTokenSource();
-
                 await CopyFaceData();
             }
             catch (Exception exception)
@@ -852,10 +852,11 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
             {
                 // If the token is already cancelled before the task starts, awaiting it throws.
                 // The exception is logged and the method returns null.
+                var token = _CancelTokenSource.Token;
                 Task runTask = Task.Run(async () =>
                 {
                     var copiedCount = ListFaceRegistered.Where(x => x.IsSelectToCopy).Count();
-                    await CopyData(copiedCount);
+                    await CopyData(copiedCount, token);
                     // The final summary reads, for example, succeeded 8, not copied 1, error 1,
                     // separated by ", ".
                     CopyResultString = string.Format(Resources.SyncFacewatchlist_TotalSucceeded, CopySuccessCount) +
@@ -866,7 +867,7 @@ namespace DraroDex.Plugins.OSS.Models.SyncFace
                     ResizeModeSyncFace = ResizeMode.CanResize;
                     ButtonContent = Resources.Copy;
                     return true;
-                }, _CancelTokenSource.Token);
+                }, token);
                 await runTask;
                 return runTask;
             }
