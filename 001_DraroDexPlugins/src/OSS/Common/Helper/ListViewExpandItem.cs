@@ -60,8 +60,9 @@ public class ListViewExpandItem : ListViewItem
     /// </summary>
     private void ListViewItem_PreviewMouseMove(object sender, MouseEventArgs e)
     {
-        if (potentialDragStartPoint == null)
+        if (potentialDragStartPoint == null || e.LeftButton != MouseButtonState.Pressed)
         {
+            potentialDragStartPoint = null;
             return;
         }
         var item = (ListViewExpandItem)sender;
