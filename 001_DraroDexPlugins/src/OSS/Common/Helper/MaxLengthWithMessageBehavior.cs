@@ -45,8 +45,8 @@ public class MaxLengthWithMessageBehavior : Behavior<TextBox>
         if (!string.IsNullOrEmpty(e.TextComposition.CompositionText) || string.IsNullOrEmpty(e.Text))
             return; // chưa commit
 
-        // The length check ignores any selection the new text would replace.
-        var newText = textBox.Text.Insert(textBox.CaretIndex, e.Text);
+        // The length check accounts for any selection the new text would replace.
+        var newText = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, e.Text);
         if (newText.Length > maxLength)
         {
             // Blocks keystrokes for 200 ms so fast typing does not trigger the message again and
@@ -78,7 +78,7 @@ public class MaxLengthWithMessageBehavior : Behavior<TextBox>
             var clipboard = Clipboard.GetText() ?? "";
             // Example: limit 10, text of 8 and a 5 character paste gives 13, so the field keeps
             // the first 10.
-            var newText = textBox.Text.Insert(textBox.CaretIndex, clipboard);
+            var newText = textBox.Text.Remove(textBox.SelectionStart, textBox.SelectionLength).Insert(textBox.SelectionStart, clipboard);
             if (newText.Length > maxLength)
             {
                 textBox.Text = newText.Substring(0, maxLength);
