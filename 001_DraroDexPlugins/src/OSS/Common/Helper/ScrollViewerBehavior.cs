@@ -20,7 +20,7 @@ namespace DraroDex.Plugins.OSS.Common.Helper
                     scrollViewer.ScrollToTop();
                     // Reset to false so the next true is a real value change and fires this
                     // callback again; otherwise only the first request scrolls.
-                    SetAutoScrollToTop(o, false);
+                    o.SetCurrentValue(AutoScrollToTopProperty, false);
                 }
             }));
 
