@@ -120,8 +120,8 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
             serverItem.IsTestConnected = true;
             if (!string.IsNullOrEmpty(responseString))
             {
-                // A non-empty reply counts as reachable. Any later parse or servers/info failure
-                // throws up to the loop in the calling method.
+                // A non-empty reply counts as reachable. A later parse failure throws up to the
+                // loop in the calling method.
                 UpdateServerConnectionData(ref serverItem, responseString, url);
                 return true;
             }
@@ -191,7 +191,15 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
                     }
                 }
 
-                var serverInfo = GetWebAccessLink(url.Append(string.Format("V{0}", maxApiVer).ToLower() + "/servers/info").ToString(), serverItem);
+                ServerItemResult serverInfo = null;
+                try
+                {
+                    serverInfo = GetWebAccessLink(url.Append(string.Format("V{0}", maxApiVer).ToLower() + "/servers/info").ToString(), serverItem);
+                }
+                catch (Exception ex)
+                {
+                    Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
+                }
                 if (serverInfo != null)
                 {
                     // The console address is always HTTPS on the server IP, whatever protocol the
