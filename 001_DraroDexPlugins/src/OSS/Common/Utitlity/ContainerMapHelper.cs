@@ -36,14 +36,14 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
 
         /// <summary>
         /// The file is resolved against the current working directory, not the assembly location.
-        /// Every line is kept, including blank ones.
+        /// Blank lines are skipped.
         /// </summary>
         private static void ReadContainerMapFile()
         {
             dataRead.Clear();
             foreach (string line in File.ReadLines(Environment.CurrentDirectory + @"\Common\Data\" + @"containers_map.txt"))
             {
-                if (line != null)
+                if (!string.IsNullOrWhiteSpace(line))
                 {
                     string[] words = line.Split(';');
                     dataRead.Add(words);
