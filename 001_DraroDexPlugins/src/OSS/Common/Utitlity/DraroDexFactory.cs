@@ -340,6 +340,7 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
                     }
                 }
 
+                serverConnections = new List<ServerConnection>(serverConnections);
                 if (ServerConnections.Count > 0)
                 {
                     // The list is cleared and refilled in place rather than replaced, so anyone
