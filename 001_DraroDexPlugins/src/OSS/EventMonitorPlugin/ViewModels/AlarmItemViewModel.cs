@@ -800,7 +800,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 				AlarmDateTime = Utilities.ConvertServerTimeToUTCTime(this.DateItem).ToString("yyyy-MM-dd HH:mm:ss.fff", global::System.Globalization.CultureInfo.InvariantCulture),
 				CameraId = this.CameraInfo.CameraID,
 				Comment = this.Comment,
-				Command = ((command != null) ? command : ((!(this.Status == "AlarmStatusNew")) ? ((!(this.Status == "Viewed")) ? ((!(this.Status == "Dismissed")) ? "unchecked" : "checked") : "viewed") : "unchecked"))
+				Command = ((command != null) ? command : ((!(this.Status == Properties.Resources.AlarmStatusNew)) ? ((!(this.Status == Properties.Resources.Viewed)) ? ((!(this.Status == Properties.Resources.Dismissed)) ? "unchecked" : "checked") : "viewed") : "unchecked"))
 			};
 		}
 		/// <summary>
