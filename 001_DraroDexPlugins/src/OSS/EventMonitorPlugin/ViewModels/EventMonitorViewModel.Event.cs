@@ -295,16 +295,16 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
             int currentThread = 0;
             foreach (var alarmItem in inputList)
             {
-                if (currentThread < number_of_threads)
+                if (currentThread < number_of_threads && totalAlarm < 100)
                 {
                     childList.Add(alarmItem);
                     currentThread++;
                 }
                 else
                 {
-                    // Reaching this branch means the current chunk already holds number_of_threads
-                    // items. It is closed and a new chunk starts with this item, so currentThread
-                    // restarts at 1 rather than 0.
+                    // Below item 100, reaching this branch means the current chunk already holds
+                    // number_of_threads items. It is closed and a new chunk starts with this item,
+                    // so currentThread restarts at 1 rather than 0.
                     if (totalAlarm < 100)
                     {
                         resultList.Add(childList);
