@@ -379,8 +379,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
         /// <summary>
         /// This runs synchronously and returns an already-completed task, so awaiting it gives no
-        /// asynchrony. DetectedImageData is replaced only when the response has thumbnails.
-        /// Otherwise only the count is reset and the old list stays bound.
+        /// asynchrony. DetectedImageData is filled when the response has thumbnails.
+        /// Otherwise the list is emptied and the count is reset.
         /// </summary>
         private Task GetDetectData(string imageUrl)
         {
@@ -410,11 +410,13 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 }
                 else
                 {
+                    DetectedImageData = new ObservableCollection<DetectedImage>();
                     TotalDetectedImage = 0;
                 }
             }
             else
             {
+                DetectedImageData = new ObservableCollection<DetectedImage>();
                 TotalDetectedImage = 0;
             }
 
@@ -1128,8 +1130,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 _ImageOriginalWidth = _ImageOriginal.Width;
                 _ImageOriginalHeight = _ImageOriginal.Height;
                 // The scale between displayed image and original image
-                _ImageWidth = ImageSource.Width;
-                _ImageHeight = ImageSource.Height;
+                _ImageWidth = _ImageOriginal.Width;
+                _ImageHeight = _ImageOriginal.Height;
                 _ScaleX = _ImageSource.Width / _ImageOriginal.Width;
                 _ScaleY = _ImageSource.Height / _ImageOriginal.Height;
                 var rightSpace = _ImageCanvas.Width - _ImageSource.Width;
@@ -1164,10 +1166,10 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
             var newImage = BaseViewModel.ResizeImage(BaseViewModel.ConvertBitmapFromSource(image), new System.Drawing.Size((int)imageCanvas.Width, (int)imageCanvas.Height));
 
             // The new image will be shown in reference image canvas
-            var bitmap = new Bitmap((int)image.Width, (int)image.Height);
+            var bitmap = new Bitmap(newImage.Width, newImage.Height);
             var graphics = Graphics.FromImage(bitmap);
             graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
-            graphics.DrawImage(newImage, 0, 0, (int)image.Width, (int)image.Height);
+            graphics.DrawImage(newImage, 0, 0, newImage.Width, newImage.Height);
             graphics.Dispose();
 
             return BaseViewModel.BitmapToImageSource(bitmap);
@@ -1228,8 +1230,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 {
                     var decoder = BitmapDecoder.Create(originalFileStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                     BitmapEncoder encoder = new JpegBitmapEncoder();
-                    // When the frame has no metadata, no frame is added to the encoder, and Save
-                    // will then fail and be logged by the catch.
+                    // When the frame has no metadata, the decoded frame is added to the encoder
+                    // as it is.
                     if (decoder.Frames[0] != null && decoder.Frames[0].Metadata != null)
                     {
                         BitmapFrame bitmapFrame = (BitmapFrame)decoder.Frames[0].Clone();
@@ -1241,6 +1243,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                     else
                     {
                         ((JpegBitmapEncoder)encoder).Rotation = rotation;
+                        encoder.Frames.Add(decoder.Frames[0]);
                     }
 
                     using (Stream newFileStream = File.Open(newFileName, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
