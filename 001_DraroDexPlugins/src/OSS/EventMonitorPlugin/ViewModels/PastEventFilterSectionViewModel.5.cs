@@ -77,6 +77,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 PeoplePastEventModel.OnHandleRefreshBorderBrush += RefreshFilterControl;
             }
 
+            if (VehiclePastEventModel != null)
+                VehiclePastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
+
             if (AIVMDPastEventModel != null)
             {
                 AIVMDPastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
