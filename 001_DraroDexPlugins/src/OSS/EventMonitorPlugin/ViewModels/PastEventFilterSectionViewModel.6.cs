@@ -201,6 +201,10 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
             }
         }
 
+        // Number of AlarmResults already turned into headers, and the id the next header takes.
+        private int _TimelineShownResultCount;
+        private int _TimelineNextHeaderId = 1;
+
         private bool SettingPeopleSearchExactlyPhotoButton(ThumbnailResponse thumbnailResponse)
         {
             // Only the case-insensitive text "yes" in WholeBody returns true. A null response, a
@@ -282,6 +286,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                         listTimeHeader.Add(timeHeader);
                         id++;
                     }
+                    _TimelineShownResultCount = PastEventResultModel.AlarmResults.Count;
+                    _TimelineNextHeaderId = id;
                     // Headers with the same time are merged by the utility. Ids may then have
                     // gaps, and those ids drive the row striping.
                     listTimeHeader = Utilities.GroupTimeBySameTime(listTimeHeader);
@@ -406,15 +412,14 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
         {
             TimeHeader timeHeader = new TimeHeader();
             var listTimeHeader = new List<TimeHeader>();
-            // The append path assumes the grid already has at least one camera row, and that the
-            // first row's cell count equals the number of results already placed. Otherwise the
-            // indexes throw, or the wrong slice is used.
-            var lastTimeHeaderId = PastEventResultModel.ListAlarmModelResult[0].ListAlarm.Count + 1;
-            // For example, with 50 results loaded and the first row holding 30 cells, this gives
+            // The append path assumes new results were added to the end of AlarmResults after
+            // the results already placed. Otherwise the wrong slice is used.
+            var lastTimeHeaderId = _TimelineNextHeaderId;
+            // For example, with 50 results loaded and 30 already placed, this gives
             // 20. GetRange(30, 20) then takes the new results.
-            var totalAlarmResultGetMore = PastEventResultModel.AlarmResults.Count - PastEventResultModel.ListAlarmModelResult[0].ListAlarm.Count;
+            var totalAlarmResultGetMore = PastEventResultModel.AlarmResults.Count - _TimelineShownResultCount;
 
-            var startIndex = PastEventResultModel.ListAlarmModelResult[0].ListAlarm.Count;
+            var startIndex = _TimelineShownResultCount;
             var newAlarms = PastEventResultModel.AlarmResults.ToList().GetRange(startIndex, totalAlarmResultGetMore).Where(x => x.BitmapDetection != null).OrderBy(x => x.DateItem).ToList();
             try
             {
@@ -439,6 +444,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                     listTimeHeader.Add(timeHeader);
                     lastTimeHeaderId++;
                 }
+                _TimelineNextHeaderId = lastTimeHeaderId;
+                _TimelineShownResultCount = startIndex + totalAlarmResultGetMore;
 
                 // Grouping happens only inside the new batch. A time that matches the last header
                 // of the earlier page stays a separate header.
