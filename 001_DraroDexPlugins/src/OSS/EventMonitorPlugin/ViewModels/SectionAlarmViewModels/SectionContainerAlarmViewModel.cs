@@ -191,9 +191,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                     Attributes = new List<string>() { "Matching_Status" }
                 });
             }
-            // MatchingType is lowercased without a null check, so a watchlist with no type throws
-            // here.
-            if ("platelist".Equals(item.MatchingType.ToLower()) && item.TargetGroups != null && item.TargetGroups.Any() && !String.IsNullOrEmpty(item.TargetGroups[0]))
+            // A watchlist with no matching type is treated as not being a plate list.
+            if ("platelist".Equals(item.MatchingType?.ToLower()) && item.TargetGroups != null && item.TargetGroups.Any() && !String.IsNullOrEmpty(item.TargetGroups[0]))
             {
                 lstItem.Add(new DetailContainerMatchingItem
                 {
