@@ -377,7 +377,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
         /// <summary>
         /// Releases the watchlist item and the search model before the base class disposes.
         /// </summary>
-        protected virtual void Dispose(bool disposing)
+        protected override void Dispose(bool disposing)
         {
             ReleaseMemoryObject();
             base.Dispose(disposing);
