@@ -64,14 +64,13 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
 
                     //Create response body
                     GetMatchingRequests requestRequests = null;
-                    // wlResponse is declared outside the loop and never reset, so in plugin mode a
-                    // server that gives no response reuses the previous server's response and adds
-                    // its lists again.
+                    // wlResponse is declared outside the loop and reset for each server.
                     SectionOCRGetResponse wlResponse = null;
 
                     foreach (KeyValuePair<string, DefaultClientApi> clientApi in RequestApi.GetInstance().ClientAPIByServer)
                     {
                         requestRequests = new GetMatchingRequests();
+                        wlResponse = null;
                         String serverName = clientApi.Key;
 
                         // Create unique request id for looping all servers to make sure getting a exactly right response.
