@@ -184,11 +184,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                                     }
                                 }
                                 peopleAlarmItem.ItemContentTooltips = GetDetailPeopleMatching(resultbody, serverName, attributeSets);
-                                // ItemContentTooltips is null when GetDetailPeopleMatching failed,
-                                // and Any() on null throws here. That exception is caught by the
-                                // outer handler, which stops the whole rebuild, so lists on later
-                                // servers are not added.
-                                if (peopleAlarmItem.ItemContentTooltips.Any() || peopleAlarmItem.BitmapWatchlistItem != null)
+                                // ItemContentTooltips is null when GetDetailPeopleMatching failed.
+                                // Such an item then shows a tooltip only when it has an image.
+                                if ((peopleAlarmItem.ItemContentTooltips != null && peopleAlarmItem.ItemContentTooltips.Any()) || peopleAlarmItem.BitmapWatchlistItem != null)
                                 {
                                     peopleAlarmItem.IsShowTooltip = true;
                                 }
