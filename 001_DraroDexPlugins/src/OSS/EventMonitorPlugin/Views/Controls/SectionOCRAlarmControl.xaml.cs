@@ -100,8 +100,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
         #region Events
         private void UserControl_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            // This handler is removed only in Dispose; Loaded can fire again after the control is
-            // reloaded, which adds it again.
+            // Loaded can fire again after the control is reloaded, so any earlier subscription is
+            // removed first and a single handler remains until Dispose.
+            CallBack.OnHandleSupportedCameraTextChangeEvent -= UpdateORCTitle;
             CallBack.OnHandleSupportedCameraTextChangeEvent += UpdateORCTitle;
         }
 
