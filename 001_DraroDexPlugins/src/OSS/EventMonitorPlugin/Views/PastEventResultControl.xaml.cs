@@ -443,7 +443,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views
                 //remove alarm unknown in SelectedItems
                 if (gridAlarmResult.SelectedItems != null && gridAlarmResult.SelectedItems.Count > 0)
                 {
-                    foreach (AlarmItemViewModel obj in gridAlarmResult.SelectedItems)
+                    foreach (AlarmItemViewModel obj in gridAlarmResult.SelectedItems.Cast<AlarmItemViewModel>().ToList())
                     {
                         if (obj != null && obj.IsUnknownStatus)
                         {
@@ -752,7 +752,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views
                 return;
             }
 
-            if (scrollViewer.VerticalOffset == scrollViewer.ScrollableWidth && e.VerticalChange > 0)
+            if (scrollViewer.VerticalOffset == scrollViewer.ScrollableHeight && e.VerticalChange > 0)
             {
 
                 // The extra 100 moves past the current end so the same end position does not
