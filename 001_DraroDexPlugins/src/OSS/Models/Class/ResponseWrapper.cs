@@ -72,7 +72,7 @@ namespace DraroDex.Plugins.OSS.Models.Class
             {
                 response = RequestApi.GetInstance().GetThumbnailBase64(request, serverName, Constants.SystemType.Vehicle);
             }
-            if (response != null && response.ResultBody.ThumbnailImage != null)
+            if (response != null && response.ResultBody != null && response.ResultBody.ThumbnailImage != null)
             {
                 result = response.ResultBody.ThumbnailImage;
             }
