@@ -10,7 +10,7 @@ namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
     public class ImageSnapshotSizeConstant
     {
         public const string ImageSize_640_360 = "640360";
-        public const string ImageSize_854_480 = "1024576";
+        public const string ImageSize_854_480 = "854480";
         public const string ImageSize_1024_576 = "1024576";
         public const string ImageSize_1280_720 = "1280720";
         public const string ImageSize_1366_768 = "1366768";
@@ -21,10 +21,10 @@ namespace DraroDex.Plugins.OSS.Models.Class.SearchInterest
         public const string ImageSize_7600_4320 = "76004320";
         public const string ImageSize_4320_7600 = "43207600";
         public const string ImageSize_2160_3840 = "21603840";
-        public const string ImageSize_1440_2560 = "14002560";
+        public const string ImageSize_1440_2560 = "14402560";
         public const string ImageSize_1088_1920 = "10881920";
         public const string ImageSize_1080_1920 = "10801920";
-        public const string ImageSize_900_1600 = "1600900";
+        public const string ImageSize_900_1600 = "9001600";
         public const string ImageSize_768_1366 = "7681366";
         public const string ImageSize_720_1280 = "7201280";
         public const string ImageSize_576_1024 = "5761024";
