@@ -413,7 +413,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                         break;
 
                     case FeatureItemType.Color:
-                        var itemColor = BagColorList.FirstOrDefault(a => a.IsSelect.Value);
+                        var itemColor = BagColorList.FirstOrDefault(a => a.IsSelect == true);
                         if (itemColor != null)
                         {
                             itemColor.IsFlagNotRaiseChange = true;
