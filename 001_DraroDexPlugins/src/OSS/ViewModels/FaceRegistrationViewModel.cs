@@ -343,6 +343,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 // reveals the face list, and the timer is not restarted, so tracking ends there.
                 if (_StopWatchTraking.ElapsedMilliseconds <= FaceTrackingSpan)
                 {
+                    _StopWatchTrakingLastElapsed = _StopWatchTraking.ElapsedMilliseconds;
                     // FirstOrDefault returns null when the list is empty, and the dereference that
                     // follows then throws; the catch below logs it and stops tracking.
                     DetectObject firstDetectObject = DetectFaceImageList.FirstOrDefault();
@@ -351,7 +352,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     // Elapsed time since the last recorded mark is subtracted from the 500 ms
                     // interval so ticks stay near a fixed cadence. For example, with 120 ms
                     // measured the next tick is scheduled in 380 ms; _StopWatchTrakingLastElapsed
-                    // is only ever set to 0 here, so ms is the total elapsed time.
+                    // is marked at the start of this tick, so ms is the time spent in this tick.
                     long ms = _StopWatchTraking.ElapsedMilliseconds - _StopWatchTrakingLastElapsed;
                     double intervalNext = FaceTrackInterval - ms;
                     // Once elapsed time exceeds the interval the difference goes negative, and it
