@@ -232,9 +232,12 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     }
                     else if (menuItem.Header.ToString().Equals(Resources.DisplayTextVehicleRegistration))
                     {
-                        // The day/night work mode is read without null checks, so a response
-                        // without a body throws here. This branch also calls
-                        // RecordingSearchViewModel without the null guard used elsewhere.
+                        // The click is ignored when the search view model or the response body
+                        // is missing, since the day/night work mode comes from that body.
+                        if (RecordingSearchViewModel == null || baseThumbnail.ThumbnailResponseData?.ResultBody == null)
+                        {
+                            return;
+                        }
                         string workMode = baseThumbnail.ThumbnailResponseData.ResultBody.Daynight;
                         RegistrationVehicleWatchlistControl registrationWatchlistControl = new(RecordingSearchViewModel.GetAllCameraItem(), baseThumbnail.ThumbnailBase64, baseThumbnail.Attributes, workMode);
                         // The dialog is shown only if the watch list check passes.
