@@ -566,6 +566,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
             catch (Exception e)
             {
+                IsGettingFaceDetect = false;
                 Logger.WriteException(e, MethodBase.GetCurrentMethod().Name);
             }
         }
@@ -772,6 +773,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
             {
                 Utilities.WriteLogException(e.Message, MethodBase.GetCurrentMethod().Name);
             }
+            finally
+            {
+                bitmap?.Dispose();
+            }
         }
 
         /// <summary>
@@ -886,6 +891,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
             {
                 Utilities.WriteLogException(e.Message, MethodBase.GetCurrentMethod().Name);
             }
+            finally
+            {
+                bitmap?.Dispose();
+            }
         }
 
         /// <summary>
@@ -965,6 +974,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
             catch (Exception ex)
             {
                 Utilities.WriteLogException(ex.Message, MethodBase.GetCurrentMethod().Name);
+            }
+            finally
+            {
+                bitmap?.Dispose();
             }
         }
 
