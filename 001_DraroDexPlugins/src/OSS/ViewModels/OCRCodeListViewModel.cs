@@ -1902,9 +1902,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
             catch (Exception e)
             {
                 Utilities.WriteLogException(e.Message, MethodBase.GetCurrentMethod().Name);
+                return false;
             }
-            // true is also returned after an exception has been logged. Only validation failures
-            // and a rejected server reply return false.
+            // false is returned after an exception has been logged, after validation failures
+            // and after a rejected server reply.
             return true;
         }
 
