@@ -394,13 +394,12 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     ThreadPool.QueueUserWorkItem(x =>
                     {
                         var token = (CancellationToken)x;
-                        if (token.IsCancellationRequested || !_IsGettingAdvancedThumbnail)
+                        if (!token.IsCancellationRequested && _IsGettingAdvancedThumbnail)
                         {
-                            return;
+                            // The handle state is passed along so the worker can skip fetching once
+                            // the event has been disposed.
+                            GetThumbnailMultiThread(dictionaryEntry, resetEvent.SafeWaitHandle.IsClosed);
                         }
-                        // The handle state is passed along so the worker can skip fetching once
-                        // the event has been disposed.
-                        GetThumbnailMultiThread(dictionaryEntry, resetEvent.SafeWaitHandle.IsClosed);
                         // Only the worker that brings the counter to zero clears the flag and
                         // releases the waiting thread.
                         if (Interlocked.Decrement(ref toProcess) == 0)
@@ -408,7 +407,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                             _IsGettingThumbnail = false;
                             // Set is skipped once the handle is closed, because setting a disposed
                             // event would throw.
-                            if (!_IsGettingAdvancedThumbnail || resetEvent.SafeWaitHandle.IsClosed)
+                            if (resetEvent.SafeWaitHandle.IsClosed)
                             {
                                 return;
                             }
