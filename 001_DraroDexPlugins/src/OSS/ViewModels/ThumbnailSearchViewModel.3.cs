@@ -209,7 +209,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                         // The record is matched on both thumbnail file name and camera id, because
                         // the same file name can occur under several cameras. The first match wins
                         // if there are duplicates.
-                        var peopleInfo = DraroDexFactory.LocalThumbnail.LocalModePeople.Where(x => x.GeneralInfo.ThumbnailFileName == thumbnailItem.DemoThumbFileName && x.GeneralInfo.CameraID == thumbnailItem.CameraId).FirstOrDefault();
+                        var peopleInfo = DraroDexFactory.LocalThumbnail.LocalModePeople.Where(x => x.GeneralInfo != null && x.GeneralInfo.ThumbnailFileName == thumbnailItem.DemoThumbFileName && x.GeneralInfo.CameraID == thumbnailItem.CameraId).FirstOrDefault();
                         if (peopleInfo != null)
                         {
                             // A null attribute leaves its list null, so it is absent rather than
