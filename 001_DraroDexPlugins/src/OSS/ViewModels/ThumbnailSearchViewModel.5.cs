@@ -446,8 +446,13 @@ public partial class ThumbnailSearchViewModel : AIPluginViewModel, IDisposable
 
     private void StartAlertWorkspaceTimer()
     {
-        // A new timer is made on each call and any timer already running is not stopped. Two
-        // alerts in quick succession can each schedule a hide.
+        // A new timer is made on each call and any timer already running is stopped first, so
+        // only the latest alert schedules a hide.
+        if (_AlertWorkspaceTimer != null)
+        {
+            _AlertWorkspaceTimer.Tick -= AlertWorkspaceTimer_Tick;
+            _AlertWorkspaceTimer.Stop();
+        }
         _AlertWorkspaceTimer = new DispatcherTimer();
         _AlertWorkspaceTimer.Tick += AlertWorkspaceTimer_Tick;
         _AlertWorkspaceTimer.Interval = new TimeSpan(0, 0, 5);
