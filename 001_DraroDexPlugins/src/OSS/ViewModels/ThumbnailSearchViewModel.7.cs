@@ -179,9 +179,8 @@ namespace DraroDex.Plugins.OSS.ViewModels
                         {
                             foreach (var cameraInfo in serverInfo.CameraInfo)
                             {
-                                // IsChecked is nullable. Any exception here is logged and the flag
-                                // reached so far is returned.
-                                if (cameraInfo.IsChecked.Value)
+                                // IsChecked is nullable, and a null state counts as unchecked.
+                                if (cameraInfo.IsChecked.GetValueOrDefault())
                                 {
                                     isCamOff = false;
                                     break;
@@ -343,7 +342,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         {
             foreach (CameraSectionItem cameraItem in cameras)
             {
-                var isCam = _InterestAreaSearchModel.Cameras.Any(x => x.CameraID == cameraItem.CameraId && x.IsChecked.Value);
+                var isCam = _InterestAreaSearchModel.Cameras.Any(x => x.CameraID == cameraItem.CameraId && x.IsChecked.GetValueOrDefault());
                 var camCI = _InterestAreaSearchModel.Cameras.FirstOrDefault(x => x.CameraID == cameraItem.CameraId);
                 if (isCam && camCI != null && camCI.Areas != null && camCI.Areas.Count > 0)
                 {
