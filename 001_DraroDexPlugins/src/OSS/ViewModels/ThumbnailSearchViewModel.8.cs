@@ -567,6 +567,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                 PeopleSearchModel.SelectedTabIndex = Convert.ToInt32(SelectedTabPeopleSearch.PeoplePhoto); // People Photo
                 PeopleSearchModel.Base64Thumbnal = peopleThumbnail.ThumbnailBase64;
                 PeopleSearchModel.PhotoUpload = (BitmapImage)BaseViewModel.Base64ToImage(peopleThumbnail.ThumbnailBase64);
+                PeopleSearchModel.IsPhotoUploadEmpty = false;
                 // Object ID, camera, time and similarity are set only for object-ID research. For
                 // a plain photo research they keep whatever values they held before.
                 if (isResearchByObjectID)
@@ -575,7 +576,6 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     PeopleSearchModel.CameraID = peopleThumbnail.CameraInfo?.CameraID;
                     PeopleSearchModel.ShotDateTime = peopleThumbnail.DateToUTC;
                     PeopleSearchModel.PhotoSimilarity = similarity.ToString();
-                    PeopleSearchModel.IsPhotoUploadEmpty = false;
                 }
                 PeopleSearchModel.IsOnFilterItem = true;
                 if (CameraSearchModel != null)
