@@ -106,6 +106,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                                         // Returning here also skips the caching step at the end of
                                         // the method, so results already gathered from other
                                         // servers in this pass are not cached.
+                                        _IsGettingAdvancedThumbnail = false;
                                         return;
                                     }
                                 }
@@ -272,6 +273,31 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     {
                         localModeThumbnail.LocalModeVehicles.Add(vehicle);
                     }
+                }
+            }
+
+            foreach (var lpr in DraroDexFactory.LocalThumbnail.LocalModeLPRs)
+            {
+                if (!string.IsNullOrEmpty(request.DateFrom))
+                {
+                    if (DateTime.Parse(lpr.GeneralInfo.ShotDateTime) < DateTime.Parse(request.DateFrom))
+                    {
+                        continue;
+                    }
+                }
+
+                if (!string.IsNullOrEmpty(request.DateTo))
+                {
+                    if (DateTime.Parse(lpr.GeneralInfo.ShotDateTime) > DateTime.Parse(request.DateTo))
+                    {
+                        continue;
+                    }
+                }
+
+                if (((request.SectionPeople == null && request.SectionVehicle == null && request.SectionFace == null && request.SectionLPR == null) ||
+                       request.SectionLPR != null))
+                {
+                    localModeThumbnail.LocalModeLPRs.Add(lpr);
                 }
             }
 
