@@ -156,7 +156,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
 				Utilities.WriteLogException(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
 			}
 			// The event filter is scoped to the current user's name.
-			this.EventViewModel = new DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.PastEventFilterSectionViewModel(DraroDexFactory.CurrentUser.UserName);
+			this.EventViewModel = new DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.PastEventFilterSectionViewModel(DraroDexFactory.CurrentUser?.UserName);
 			this.EventView = new DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls.PastEventFilterSectionView
 			{
 				DataContext = this.EventViewModel
