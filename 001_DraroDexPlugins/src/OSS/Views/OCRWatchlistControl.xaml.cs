@@ -245,6 +245,9 @@ namespace DraroDex.Plugins.OSS.Views
                             ScrollViewer scrollGrandChild = Utilities.FindVisualChild<ScrollViewer>(CameraSearchOCRWatchlist.MapContainerList);
                             if (scrollGrandChild != null)
                             {
+                                args = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
+                                args.RoutedEvent = MouseWheelEvent;
+                                args.Source = sender;
                                 scrollGrandChild.RaiseEvent(args);
                             }
                         }                        
