@@ -48,7 +48,10 @@ namespace DraroDex.Plugins.OSS.Views
             DraroDexFactory.MediaElement.TryDequeue(out MediaCtrl);
             // The playback control is added in code rather than in XAML because it comes from the
             // shared factory pool.
-            VideoWorkspaceGrid.Children.Add(MediaCtrl);
+            if (MediaCtrl != null)
+            {
+                VideoWorkspaceGrid.Children.Add(MediaCtrl);
+            }
         }
         #endregion Construction
 
@@ -255,8 +258,12 @@ namespace DraroDex.Plugins.OSS.Views
                     return;
                 }
 
-                // ResponseData and ResultBody are not null-checked here. A missing value throws,
-                // and this handler has no catch.
+                // ResponseData and ResultBody must both be present. When either is missing,
+                // nothing is registered.
+                if (baseThumbnail.ThumbnailResponseData == null || baseThumbnail.ThumbnailResponseData.ResultBody == null)
+                {
+                    return;
+                }
                 var timeZoneVideoLog = baseThumbnail.ThumbnailResponseData.ResultBody.Daynight;
                 var registrationWatchlistControl = new RegistrationWatchlistControl(_ViewModel.GetAllCameraItem(), baseThumbnail.ThumbnailBase64, baseThumbnail.Attributes, timeZoneVideoLog);
                 // The registration dialog opens only when CheckWatchlistItem returns true.
@@ -329,7 +336,7 @@ namespace DraroDex.Plugins.OSS.Views
                 if (activedButton != null)
                 {
                     BaseThumbnail baseThumbnail = (BaseThumbnail)activedButton.DataContext;
-                    if (baseThumbnail != null)
+                    if (baseThumbnail != null && baseThumbnail.ThumbnailResponseData != null && baseThumbnail.ThumbnailResponseData.ResultBody != null)
                     {
                         var timeZoneVideoLog = baseThumbnail.ThumbnailResponseData.ResultBody.Daynight;
                         var registrationWatchlistControl = new RegistrationVehicleWatchlistControl(_ViewModel.GetAllCameraItem(), baseThumbnail.ThumbnailBase64, baseThumbnail.Attributes, timeZoneVideoLog);
@@ -367,7 +374,7 @@ namespace DraroDex.Plugins.OSS.Views
         {
             try
             {
-                if (this.DataContext != null && this.DataContext.GetType() == typeof(ThumbnailSearchViewModel))
+                if (_ViewModel != null)
                 {
                     if ((Button)sender == null)
                     {
@@ -431,9 +438,9 @@ namespace DraroDex.Plugins.OSS.Views
             List<string> serverSupportLPR = new List<string>();
             try
             {
-                if (this.DataContext != null && this.DataContext.GetType() == typeof(ThumbnailSearchViewModel))
+                if (_ViewModel != null)
                 {
-                    var serverList = ((ThumbnailSearchViewModel)DataContext).GetAllCameraItem();
+                    var serverList = _ViewModel.GetAllCameraItem();
                     if (serverList != null)
                     {
                         foreach (var server in serverList)
