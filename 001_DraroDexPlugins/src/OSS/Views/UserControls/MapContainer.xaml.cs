@@ -74,6 +74,9 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
         private Rectangle _RectangleSelected;
         private Point _StartPoint;
 
+        // Names registered on MapCanvas, including their random suffix.
+        private readonly List<string> _RegisteredNames = new List<string>();
+
         public Size ImageSize { get; set; }
 
         public static double Delta { get; set; }
@@ -202,14 +205,14 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         // Unregister all elements.
-                        foreach (FrameworkElement element in MapCanvas.Children.OfType<FrameworkElement>())
+                        foreach (string registeredName in _RegisteredNames)
                         {
                             try
                             {
-                                FrameworkElement elementRegistered = (FrameworkElement)MapCanvas.FindName(element.Name);
-                                if (elementRegistered != null && element.Name.Length > 0)
+                                object elementRegistered = MapCanvas.FindName(registeredName);
+                                if (elementRegistered != null && registeredName.Length > 0)
                                 {
-                                    MapCanvas.UnregisterName(element.Name);
+                                    MapCanvas.UnregisterName(registeredName);
                                 }
                             }
                             catch (Exception ex)
@@ -218,9 +221,9 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                             }
                         }
 
-                        // Children are cleared only after the name pass, because that loop is
-                        // still enumerating MapCanvas.Children and removing items inside it would
-                        // throw.
+                        _RegisteredNames.Clear();
+
+                        // Children are cleared after the name pass.
                         MapCanvas.Children.Clear();
 
                         DrawMapItems();
@@ -370,7 +373,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                                     // registration gets the first 8 hex characters of a new GUID.
                                     // That part holds no hyphen. The element's own Name stays
                                     // without the suffix.
-                                    MapCanvas.RegisterName(name.Trim() + Guid.NewGuid().ToString().Substring(0, 8), mapItem);
+                                    RegisterMapName(name.Trim() + Guid.NewGuid().ToString().Substring(0, 8), mapItem);
                                 }
                             }
                             catch (Exception ex)
@@ -441,7 +444,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                 PathGeometry pathGeometry = new PathGeometry();
                 pathGeometry.Figures.Add(figure);
 
-                if(MapCanvas.Children.Count == 0)
+                if (!MapCanvas.Children.OfType<System.Windows.Shapes.Path>().Any(p => p.Name == GetUIElementName(facilityMapItem, false, true, false)))
                 {
                     System.Windows.Shapes.Path rangePath = new System.Windows.Shapes.Path
                     {
@@ -453,7 +456,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         RenderTransform = new RotateTransform(facilityMapItem.Direction),
                 };
 
-                    MapCanvas.RegisterName(rangePath.Name + Guid.NewGuid().ToString().Substring(0, 8) + mapIndex.ToString(), rangePath);
+                    RegisterMapName(rangePath.Name + Guid.NewGuid().ToString().Substring(0, 8) + mapIndex.ToString(), rangePath);
                     // The cone's apex (0,0) is placed at startPoint plus half the icon size, i.e.
                     // the icon's bottom-right corner. The RotateTransform turns the cone about
                     // that apex.
@@ -508,7 +511,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                 };
 
 
-                MapCanvas.RegisterName("CAM" + Guid.NewGuid().ToString().Substring(0, 8), border);
+                RegisterMapName("CAM" + Guid.NewGuid().ToString().Substring(0, 8), border);
                 Canvas.SetLeft(border, startPoint.X - itemSize.Width / 2);
                 // The caption's left edge lines up with the icon's left edge, and its top sits
                 // below the icon by StartPointY × the icon height. For example, y 300 and height
@@ -823,7 +826,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
         {
             try
             {
-                if (MapCanvas.Children.Count == 0)
+                if (!MapCanvas.Children.OfType<Image>().Any(i => i.Name == GetUIElementName(mapItem, false, false, true)))
                 {
                     BitmapImage logo = new BitmapImage(new Uri(MapPointer));
                     Image image = new Image()
@@ -836,7 +839,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         Stretch = Stretch.Uniform
                     };
 
-                    MapCanvas.RegisterName(image.Name + Guid.NewGuid().ToString().Substring(0, 8), image);
+                    RegisterMapName(image.Name + Guid.NewGuid().ToString().Substring(0, 8), image);
                     // This centres the pointer, then shifts it by the total margin (2 + 2). For
                     // example, point (400,300) with a 150-wide pointer gives left 400 − 75 − 4 =
                     // 321.
@@ -849,6 +852,12 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
             {
                 Logger.WriteException(ex, MethodBase.GetCurrentMethod().Name);
             }
+        }
+
+        private void RegisterMapName(string name, object element)
+        {
+            MapCanvas.RegisterName(name, element);
+            _RegisteredNames.Add(name);
         }
 
         /// <summary>
@@ -1040,8 +1049,8 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                     {
                         _RectangleSelected.Width = w;
                         _RectangleSelected.Height = h;
-                        Canvas.SetLeft(_RectangleSelected, _StartPoint.X);
-                        Canvas.SetTop(_RectangleSelected, _StartPoint.Y);
+                        Canvas.SetLeft(_RectangleSelected, x);
+                        Canvas.SetTop(_RectangleSelected, y);
                     }
                     break;
                 case Constants.MapItemTypes.PlaybackPane:
@@ -1225,7 +1234,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
 
                         // The box is in MapCanvas units and item points are in map image pixels,
                         // so both are compared in the same canvas space.
-                        System.Drawing.Rectangle regionSlected = new System.Drawing.Rectangle((int)_StartPoint.X, (int)_StartPoint.Y, (int)_RectangleSelected.ActualWidth, (int)_RectangleSelected.ActualHeight);
+                        System.Drawing.Rectangle regionSlected = new System.Drawing.Rectangle((int)Canvas.GetLeft(_RectangleSelected), (int)Canvas.GetTop(_RectangleSelected), (int)_RectangleSelected.ActualWidth, (int)_RectangleSelected.ActualHeight);
                         if (regionSlected.Contains(new System.Drawing.Point((int)startPoint.X, (int)startPoint.Y))
                             && regionSlected.Contains(new System.Drawing.Point((int)(startPoint.X + itemSize.Width), (int)(startPoint.Y + itemSize.Height))))
                         {
