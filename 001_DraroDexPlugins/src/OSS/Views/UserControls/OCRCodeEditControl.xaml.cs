@@ -159,6 +159,12 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                 // Handled only stops the routed event from bubbling; the ComboBox selection has
                 // already changed.
                 e.Handled = true;
+                if (e.RemovedItems.Count > 0)
+                {
+                    cboServers.SelectionChanged -= ComboBox_SelectionChanged;
+                    cboServers.SelectedItem = e.RemovedItems[0];
+                    cboServers.SelectionChanged += ComboBox_SelectionChanged;
+                }
             }
         }
 
