@@ -146,8 +146,43 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         return;
                     }
 
-                    // Unlike a drop, this path raises OnSelectPhoto without resetting the view
-                    // model, the rectangle or the transforms.
+                    // Like a drop, this path resets the view model, the rectangle and the
+                    // transforms before raising OnSelectPhoto.
+                    if (DataContext != null && DataContext.GetType() == typeof(NewRegistrationViewModel))
+                    {
+                        var vm = (NewRegistrationViewModel)DataContext;
+
+                        if (vm.IsGettingFaceDetect)
+                        {
+                            return;
+                        }
+
+                        vm.ResetEyeMask();
+                        vm.IsCheckArea = false;
+                        vm.DetectImageData = new ObservableCollection<DetectObject>();
+                        vm.ZoomValue = 7;
+                        vm.ZoomImage = 0.5;
+                        vm.TotalDetectedFace = 0;
+                        vm.CanRotateImage = false;
+                        vm.PreviewImage = null;
+                        vm.RectangleWidth = 0;
+                        vm.RectangleHeight = 0;
+                    }
+
+                    imageRecTangle.Width = 0;
+                    imageRecTangle.Height = 0;
+                    Canvas.SetLeft(imageRecTangle, 0);
+                    Canvas.SetTop(imageRecTangle, 0);
+
+                    lblSelectedImageRespondingMessage.Text = string.Empty;
+
+                    TransformGroup group = new TransformGroup();
+                    group.Children.Add(new ScaleTransform());
+                    group.Children.Add(new TranslateTransform());
+                    ImageViewbox.RenderTransform = group;
+                    ImageViewbox.RenderTransformOrigin = new Point(0.0, 0.0);
+                    SetDefaultOriginalImage();
+
                     OnSelectPhoto?.Invoke(open.FileName, imageCanvas, imageRecTangle);
                 }
             }
@@ -213,11 +248,21 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                 {
                     // Check image quality 
                     BitmapImage temp = new BitmapImage();
-                    temp.BeginInit();
-                    temp.UriSource = new Uri(filename);
-                    temp.Rotation = Rotation.Rotate0;
-                    temp.EndInit();
-                    temp.Freeze();
+                    try
+                    {
+                        temp.BeginInit();
+                        temp.UriSource = new Uri(filename);
+                        temp.Rotation = Rotation.Rotate0;
+                        temp.EndInit();
+                        temp.Freeze();
+                    }
+                    catch (Exception ex)
+                    {
+                        Utilities.WriteLogException(ex.ToString(), MethodBase.GetCurrentMethod()?.Name);
+                        e.Handled = true;
+                        e.Effects = DragDropEffects.None;
+                        return;
+                    }
 
                     if (_UploadType == Constants.SystemType.People && temp.PixelWidth < 100)
                     {
