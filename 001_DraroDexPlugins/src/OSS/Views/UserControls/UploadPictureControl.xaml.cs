@@ -456,6 +456,35 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         file.ToLower().EndsWith(".jpeg") ||
                         file.ToLower().EndsWith(".png"))
                     {
+                        var myBitmap = new BitmapImage();
+                        try
+                        {
+                            myBitmap.BeginInit();
+                            myBitmap.UriSource = new Uri(file);
+                            myBitmap.Rotation = Rotation.Rotate0;
+                            myBitmap.EndInit();
+                            myBitmap.Freeze();
+                        }
+                        catch (Exception ex)
+                        {
+                            Utilities.WriteLogException(ex.ToString(), System.Reflection.MethodBase.GetCurrentMethod().Name);
+                            return;
+                        }
+                        // Same minimum widths as the upload dialog path.
+                        if (_UploadType == Constants.SystemType.People && myBitmap.PixelWidth < 100)
+                        {
+                            Utilities.ShowDialog(new MessageBoxView(string.Format(Properties.Resources.ImageQualityDetectMessage, myBitmap.PixelWidth, 100),
+                                                                    string.Empty,
+                                                                    Constants.MessageLayoutType.OKLayout));
+                            return;
+                        }
+                        else if (_UploadType == Constants.SystemType.Vehicle && myBitmap.PixelWidth < 113)
+                        {
+                            Utilities.ShowDialog(new MessageBoxView(string.Format(Properties.Resources.ImageQualityDetectMessage, myBitmap.PixelWidth, 113),
+                                                                    string.Empty,
+                                                                    Constants.MessageLayoutType.OKLayout));
+                            return;
+                        }
                         // The subscriber gets the path, canvas and rectangle to load the photo
                         // into.
                         OnSelectPhoto?.Invoke(file, imageCanvas, imageRecTangle);
