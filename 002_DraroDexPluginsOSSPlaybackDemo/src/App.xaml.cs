@@ -34,11 +34,15 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo
                     {
                         CultureInfo.CurrentCulture = new CultureInfo(langGuid);
                     }
-                    // If the date does not parse, no window is shown at all.
+                    // If the date does not parse, no window is shown and the application shuts down.
                     if (DateTime.TryParse(date, CultureInfo.CurrentCulture, DateTimeStyles.AdjustToUniversal, out DateTime playDate))
                     {
                         MainWindow mainWindow = new MainWindow(fileName, playDate, startFrom);
                         mainWindow.Show();
+                    }
+                    else
+                    {
+                        Shutdown();
                     }
                 }
                 else
