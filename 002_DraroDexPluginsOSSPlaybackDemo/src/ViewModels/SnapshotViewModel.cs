@@ -385,6 +385,7 @@ public class SnapshotViewModel : ViewModelBase, IDisposable
         // Raises RequestGetActualSize so the view can push the canvas and snapshot sizes before
         // the mapping below reads them. It has to come before the crop arithmetic.
         GetActualSize();
+        var originalBitmap = _BitmapSource;
         if (_IsCropChecked)
         {
             // Only an exact zero width or height counts as no selection.
@@ -399,12 +400,26 @@ public class SnapshotViewModel : ViewModelBase, IDisposable
             // in the canvas, so half the spare space is subtracted first. Example: canvas 800
             // wide, snapshot 600 wide, bitmap 1200 px wide, selection left 250 gives (250 - 100) /
             // 600 * 1200 = 300.
-            var __SelectrectLeft = (int)((_SelectRectLeft - (_CanvasActualWidth - _SnapshotActualWidth) / 2) / _SnapshotActualWidth * _BitmapSource.Width);
-            var __SelectRectTop = (int)((_SelectRectTop - (_CanvasActualHeight - _SnapshotActualHeight) / 2) / _SnapshotActualHeight * _BitmapSource.Height);
+            var selectLeft = Math.Min(_SelectRectLeft, _SelectRectLeft + _SelectRectWidth);
+            var selectTop = Math.Min(_SelectRectTop, _SelectRectTop + _SelectRectHeight);
+            var selectWidth = Math.Abs(_SelectRectWidth);
+            var selectHeight = Math.Abs(_SelectRectHeight);
+            var __SelectrectLeft = (int)((selectLeft - (_CanvasActualWidth - _SnapshotActualWidth) / 2) / _SnapshotActualWidth * _BitmapSource.Width);
+            var __SelectRectTop = (int)((selectTop - (_CanvasActualHeight - _SnapshotActualHeight) / 2) / _SnapshotActualHeight * _BitmapSource.Height);
             // Width and height only scale and have no offset. Example: a selection 150 wide on a
             // 600-wide snapshot of a 1200 px bitmap gives 300 px.
-            var __SelectRectWidth = (int)(_SelectRectWidth / _SnapshotActualWidth * _BitmapSource.Width);
-            var __SelectRectHeight = (int)(_SelectRectHeight / _SnapshotActualHeight * _BitmapSource.Height);
+            var __SelectRectWidth = (int)(selectWidth / _SnapshotActualWidth * _BitmapSource.Width);
+            var __SelectRectHeight = (int)(selectHeight / _SnapshotActualHeight * _BitmapSource.Height);
+            __SelectRectWidth = Math.Min(__SelectrectLeft + __SelectRectWidth, _BitmapSource.PixelWidth) - Math.Max(__SelectrectLeft, 0);
+            __SelectRectHeight = Math.Min(__SelectRectTop + __SelectRectHeight, _BitmapSource.PixelHeight) - Math.Max(__SelectRectTop, 0);
+            __SelectrectLeft = Math.Max(__SelectrectLeft, 0);
+            __SelectRectTop = Math.Max(__SelectRectTop, 0);
+            if (__SelectRectWidth <= 0 || __SelectRectHeight <= 0)
+            {
+                var messageBox = new OSS.Views.MessageBoxView(OSS.Properties.Resources.SnapshotSelectImageArea, string.Empty, Constants.MessageLayoutType.Ok, null, true, null);
+                Utilities.ShowDialog(messageBox);
+                return;
+            }
 
             // Replaces the field itself, so the clipboard, file and print branches below all use
             // the cropped picture.
@@ -444,6 +459,7 @@ public class SnapshotViewModel : ViewModelBase, IDisposable
             {
                 // Returns without closing, so the dialog stays open and the user can pick another
                 // path.
+                _BitmapSource = originalBitmap;
                 var messageBoxView = new OSS.Views.MessageBoxView(OSS.Properties.Resources.ErrorSavingFile2, string.Empty, Constants.MessageLayoutType.Ok, null, true, null);
                 Utilities.ShowDialog(messageBoxView);
                 return;
