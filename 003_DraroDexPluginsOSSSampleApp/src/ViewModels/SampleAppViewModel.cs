@@ -797,11 +797,11 @@ namespace DraroDex.Plugins.OSS.SampleApp.ViewModels
         {
             if (IsDisplayPlayback && IsHaveVideo)
             {
-                // Rate ladder for rewind. From 1x, presses give 0.5x, then -0.5x, and then no
-                // branch matches, so the rate stays at -0.5x. From a positive rate the rate
+                // Rate ladder for rewind. From 1x, presses give 0.5x, then -0.5x, -1x, -2x and so
+                // on down to -32x, where no branch matches, so -32x is the floor. From a positive rate the rate
                 // halves, so 32x falls to 16x. The message is sent even when the rate did not
                 // change.
-                if (CurrentRate < -0.5f && CurrentRate > -32f)
+                if (CurrentRate <= -0.5f && CurrentRate > -32f)
                 {
                     CurrentRate *= 2f;
                 }
