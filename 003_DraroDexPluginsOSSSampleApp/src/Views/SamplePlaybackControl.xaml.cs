@@ -120,20 +120,23 @@ namespace DraroDex.Plugins.OSS.SampleApp.Views
 
                     }
                 }
-                ((SampleAppViewModel)this.DataContext).RetryCount = 0;
+                var viewModel = this.DataContext as SampleAppViewModel;
+                if (viewModel != null)
+                    viewModel.RetryCount = 0;
             }
             catch (Exception ex)
             {
                 Utilities.WriteLogException(ex.Message, System.Reflection.MethodBase.GetCurrentMethod().Name);
                 // Retries the same thumbnail recursively while RetryCount is 0 to 3, so up to four
                 // retries follow the first attempt; after that the count resets.
-                if (((SampleAppViewModel)this.DataContext).RetryCount <= 3)
+                var retryModel = this.DataContext as SampleAppViewModel;
+                if (retryModel != null && retryModel.RetryCount <= 3)
                 {
-                    ((SampleAppViewModel)this.DataContext).RetryCount++;
+                    retryModel.RetryCount++;
                     HandlePlaybackdemo(curThumb);
                 }
-                else
-                    ((SampleAppViewModel)this.DataContext).RetryCount = 0; // Reset retry count
+                else if (retryModel != null)
+                    retryModel.RetryCount = 0; // Reset retry count
             }
         }
 
