@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
 
@@ -25,29 +26,40 @@ namespace Garvanex.Infrastructure.Bindings
 #endregion
 #region Fields
 
-        private EventHandler _valueChangedEventHandler;
+        private readonly List<Tuple<object, EventHandler, EventHandler>> _valueChangedEventHandlers =
+            new List<Tuple<object, EventHandler, EventHandler>>();
 
 #endregion
 #region Methods
 
         public override void AddValueChanged(object component, EventHandler handler)
         {
-            // Only one handler is kept per descriptor; a second subscription replaces the wrapper,
-            // so the first can no longer be removed.
-            _valueChangedEventHandler = (sender, e) => _synchronizationContext.Send(
+            // Each subscription gets its own wrapper, remembered together with the component and handler
+            // so that it can be removed later.
+            EventHandler valueChangedEventHandler = (sender, e) => _synchronizationContext.Send(
                 o => handler.Invoke(sender, e),
                 null);
 
-            Source.AddValueChanged(GetRealInstance(component), _valueChangedEventHandler);
+            var instance = GetRealInstance(component);
+            _valueChangedEventHandlers.Add(Tuple.Create(instance, handler, valueChangedEventHandler));
+            Source.AddValueChanged(instance, valueChangedEventHandler);
         }
 
         public override void RemoveValueChanged(object component, EventHandler handler)
         {
-            // Removes the stored wrapper whatever handler is passed, since the caller's handler
+            // Removes the stored wrapper that belongs to the passed handler, since the caller's handler
             // was never added to the source directly.
-            Source.RemoveValueChanged(GetRealInstance(component), _valueChangedEventHandler);
-
-            _valueChangedEventHandler = null;
+            var instance = GetRealInstance(component);
+            for (int i = _valueChangedEventHandlers.Count - 1; i >= 0; i--)
+            {
+                var entry = _valueChangedEventHandlers[i];
+                if (entry.Item1 == instance && entry.Item2 == handler)
+                {
+                    Source.RemoveValueChanged(instance, entry.Item3);
+                    _valueChangedEventHandlers.RemoveAt(i);
+                    break;
+                }
+            }
         }
 
         #endregion
