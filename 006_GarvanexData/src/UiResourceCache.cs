@@ -84,6 +84,7 @@ namespace Garvanex.Data
 
                 {
                     _removedSortedResources.Add(uiResource.Resource);
+                    _addedSortedResources.RemoveWhere(x => x.Id == resource.Id);
                     _addedSortedResources.Add(resource);
                 }
 
@@ -136,10 +137,12 @@ namespace Garvanex.Data
             // Neighbours stay in the graph and get marked updated so their snapshot entries drop
             // the links.
             _uiResources.Remove(uiResource.Id);
+            _updatedResources.Remove(uiResource);
             _removedResources.Add(uiResource);
             if (uiResource.Resource != null)
             {
                 _removedSortedResources.Add(uiResource.Resource);
+                _addedSortedResources.RemoveWhere(x => x.Id == uiResource.Id);
             }
         }
         
