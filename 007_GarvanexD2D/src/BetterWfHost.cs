@@ -38,7 +38,8 @@ namespace Garvanex.D2D
 
         private void BetterWfHost_HandleDestroyed(object sender, System.EventArgs e)
         {
-            Terminate();
+            if (!RecreatingHandle)
+                Terminate();
         }
 
         /// <summary>
@@ -156,6 +157,11 @@ namespace Garvanex.D2D
 
         protected override void OnHandleDestroyed(System.EventArgs e)
         {
+            if (_isInitialized)
+            {
+                _isInitialized = false;
+                _presenter.RecreateTarget -= _scenePresenter_RecreateTarget;
+            }
             _disposables.DisposeAndClear();
 
             base.OnHandleDestroyed(e);
