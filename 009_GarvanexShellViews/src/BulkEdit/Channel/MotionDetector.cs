@@ -243,7 +243,7 @@ namespace Garvanex.Shell.Views.BulkEdit.Channel
             trackBarLabel10,
             trackBarLabel11});
             this._sensitivity.Properties.LookAndFeel.SkinName = "GARVANEX Default";
-            this._sensitivity.Properties.Maximum = 1000;
+            this._sensitivity.Properties.Maximum = 100;
             this._sensitivity.Properties.ShowLabels = true;
             this._sensitivity.Properties.ShowValueToolTip = true;
             this._sensitivity.Properties.TickFrequency = 10;
