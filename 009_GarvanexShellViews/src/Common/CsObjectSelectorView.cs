@@ -403,6 +403,14 @@ namespace Garvanex.Shell.Views.Common
                 ControlBindings.AddBinding(createDropDownButton, x => x.Text, defaultAction, y => y.Text);
                 ControlBindings.AddCommandBinding(createDropDownButton, defaultAction);
                 _customControlsPanel.Controls.Add(createDropDownButton);
+                // The create button and its popup belong to this binding only, so they go away
+                // together with the other bindings when ControlBindings.Clear runs on unbinding.
+                ControlBindings.Register(new Infrastructure.Bindings.DisposeAction(() =>
+                    {
+                        _customControlsPanel.Controls.Remove(createDropDownButton);
+                        createDropDownButton.Dispose();
+                        _dxCreatePopupMenu = null;
+                    }));
 
                 InitializeCreatePopupMenu(actions.Where(x => !Equals(x, defaultAction)));
                 createDropDownButton.ShowDropDownControl += createDropDownButton_ShowDropDownControl;
