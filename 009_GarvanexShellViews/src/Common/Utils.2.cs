@@ -406,7 +406,7 @@ namespace Garvanex.Shell.Views.Common
         {
             // Wraps the single request in a list and returns its only result, or null if the list
             // call failed.
-            return UpdateObjects(new List<UpdateRequest> { request }, databaseType, isErrorHandled).FirstOrDefault();
+            return UpdateObjects(new List<UpdateRequest> { request }, databaseType, isErrorHandled)?.FirstOrDefault();
         }
 
         public static List<UpdateResult> UpdateObjects(List<UpdateRequest> requests, DatabaseType databaseType = DatabaseType.Main, Func<UpdateRequest, UpdateResult, bool> isErrorHandled = null)
