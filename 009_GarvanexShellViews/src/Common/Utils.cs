@@ -322,9 +322,9 @@ namespace Garvanex.Shell.Views.Common
 
 				editor.CreateObject();
 
-				// Unlike the other dialogs this cast result is not replaced when null, despite the
+				// As with the other dialogs this cast result is replaced when null, matching the
 				// NotNull mark.
-				return (CsObjectViewDialogResult)DialogUtils.ShowDialogView(view);
+				return (CsObjectViewDialogResult)DialogUtils.ShowDialogView(view) ?? new CsObjectViewDialogResult();
 			}
 		}
 
