@@ -121,6 +121,14 @@ public class AccessControlItemsPageViewModel : GarvanexPageViewModel, ICSObjectP
             var response = await Globals.CurrentSession.DataManager.DoAsync(x => x.GetObjects(new ObjectRequestEx { Resources = { _accessControl }, ObjectTypes = { CSObjectTypes.DoorConfig, CSObjectTypes.SecurityPartitionConfig, CSObjectTypes.SecurityZoneConfig, CSObjectTypes.SecurityOutputConfig } }));
             // The items table is bound to the UI, so it is rebuilt on the UI thread.
             DxThreadHelper.InvokeSync(() => RecreateItems(response, accessControlId));
+            Warning = null;
+        }
+        catch (OperationCanceledException)
+        {
+        }
+        catch (Exception ex)
+        {
+            Warning = ex.Message;
         }
         finally
         {
