@@ -131,12 +131,15 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 
 		private async void ExecuteReloadCommand()
 		{
+			var targetId = TargetId;
 			_busy = true;
 			Update();
 
 			try
 			{
-				var response = await Globals.CurrentSession.DataManager.DoAsync(x => x.GetAccessControlActions(TargetId), CancellationToken.None);
+				var response = await Globals.CurrentSession.DataManager.DoAsync(x => x.GetAccessControlActions(targetId), CancellationToken.None);
+				// A list for a target that is no longer current is dropped and reloaded below.
+				if (targetId != TargetId) return;
 				_actions = response;
 				// ToDictionary throws on duplicate ids; that throw is caught below and shown as an
 				// error.
@@ -155,6 +158,7 @@ namespace Garvanex.Shell.Views.DetailViews.Action
 				// Clears the busy flag on every path so commands re-enable even after a failure.
 				_busy = false;
 				Update();
+				if (targetId != TargetId) ReloadCommand.Execute(null);
 			}
 		}
 
