@@ -237,6 +237,9 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
                     _edgeStreamRecordingConfiguration.Visible = vm.IsEdgeRecordingSupported;
                     _edgeStreamStorage.Visible = vm.IsEdgeRecordingSupported;
                     _substreamStorageStreamTypesWrapper.Visible = true;
+                    _recordingConfig.Visible = true;
+                    _substreamRecordingConfig.Visible = true;
+                    _substreamStorage.Visible = true;
                 }
                 
                 // The id is shown only when the ShowIds user setting is on, and never for
