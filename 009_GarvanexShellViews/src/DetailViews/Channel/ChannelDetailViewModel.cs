@@ -202,7 +202,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             get
             {
                 var channelViewModel = (ChannelViewModel)ParentViewModel;
-                if (channelViewModel == null) return false;
+                if (channelViewModel?.Device == null) return false;
 
                 // The device model is looked up in the central cache by the device's model id. If
                 // the model is not cached, edge recording counts as unsupported.
