@@ -69,6 +69,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.Editors.Elements
             ControlBindings.AddOneWayBinding(_bottomLine, x => x.Visible, _bottom, x => x.Visible);
 
             viewModel.ListCommands.ListChanged += ListCommands_ListChanged;
+            ListCommands_ListChanged(viewModel.ListCommands, new ListChangedEventArgs(ListChangedType.Reset, -1));
         }
 
         private void ElementsTableView_ViewModelUnbinding(object sender, EventArgs e)
