@@ -108,6 +108,7 @@ public class MessageHandlersViewModel : ChangeableViewModel
         // When no resolver is present or the namespace is undeclared, the prefix is null and the
         // path uses unprefixed names.
         string? prefix = messageHelper.XmlNamespaceResolver?.LookupPrefix("http://docs.oasis-open.org/wsn/b-2");
+        prefix = string.IsNullOrEmpty(prefix) ? prefix : prefix + ":";
         var element = System.Xml.XPath.Extensions.XPathSelectElement(messageHelper.XDocument,
             "//" + prefix + "NotificationMessage/" + prefix + "Topic", messageHelper.XmlNamespaceResolver);
         // When a message has no Topic element, no condition and no wsnt namespace are added, and
