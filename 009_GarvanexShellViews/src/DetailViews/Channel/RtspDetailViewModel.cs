@@ -308,7 +308,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             RtspStreamType = RtspStreamType,
             UseBasicAuth = UseBasicAuth ? true : (Boolean?)null,
             UsePortForDescribe = HasUsePortForDescribe ? UsePortForDescribe : (Boolean?)null,
-            AddAcceptHeaderForDescribe = HasAddAcceptHeaderForDescribe ? (AddAcceptHeaderForDescribe ? (Boolean?)null : false) : (Boolean?)null,
+            AddAcceptHeaderForDescribe = HasAddAcceptHeaderForDescribe ? AddAcceptHeaderForDescribe : (Boolean?)null,
             JpegDimensionOverflow = HasJpegDimensionOverflow ? JpegDimensionOverflow : (Boolean?)null,
             ProcessRtpExtensionData = HasProcessRtpExtensionData ? ProcessRtpExtensionData : (Boolean?)null,
             UseRtsps = HasUseRtsps ? UseRtsps : (Boolean?)null,
