@@ -675,10 +675,9 @@ namespace Garvanex.Shell.Views.DetailViews.Channel
             // Converts the stored speed threshold back to the 1..7 slider: scale from the
             // detector's speed range to 1..7, invert, then round by adding .5. With a range of
             // 0..100 and a stored 50, the scale gives 4.0, the inversion gives 4 and the slider
-            // shows 4. When no detector options are loaded, min and max are both 0 and the
-            // division is 0/0, so the value is NaN and the int cast does not give a meaningful
-            // slider position.
-            SceneDynamics = _vcaConfiguration.ObjectSpeedThreshold != null
+            // shows 4. When no detector options are loaded, there is no speed range, so the
+            // slider falls back to 4.
+            SceneDynamics = _vcaConfiguration.ObjectSpeedThreshold != null && _detectorOptions != null
                 ? (int)(Invert(
                     ChangeScale(_vcaConfiguration.ObjectSpeedThreshold.GetValueOrDefault(),
                         _detectorOptions?.ObjectSpeedThresholdMin ?? 0,
