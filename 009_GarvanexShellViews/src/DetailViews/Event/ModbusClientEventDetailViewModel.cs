@@ -363,7 +363,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
                 Type = IsValueTypeApplicable ? DataType : 0,
                 Swap = IsSwapApplicable ? Swap : 0,
                 Operator = Operator,
-                Value = ToStoredValue(Parameter1.Value),
+                Value = (Parameter1.IsVisible) ? ToStoredValue(Parameter1.Value) : 0,
                 Value2 = (Parameter2.IsVisible) ? ToStoredValue(Parameter2.Value) : 0
             };
 
