@@ -422,13 +422,13 @@ namespace Garvanex.Shell.Views.DetailViews.Event
             };
 
             // Only the fields for the chosen type are filled. The second limit is written only
-            // when Parameter2 is shown, which happens for range operators. Convert here uses the
-            // current culture, unlike the invariant formatting used in Load.
+            // when Parameter2 is shown, which happens for range operators. Float values are read
+            // with the invariant culture, matching the formatting used in Load.
             switch (ValueType)
             {
                 case VariableValueTypes.Float:
-                    data.DoubleValue = Convert.ToDouble(Parameter1.Value);
-                    if (Parameter2.IsVisible) data.DoubleValue2 = Convert.ToDouble(Parameter2.Value);
+                    data.DoubleValue = Convert.ToDouble(Parameter1.Value, CultureInfo.InvariantCulture);
+                    if (Parameter2.IsVisible) data.DoubleValue2 = Convert.ToDouble(Parameter2.Value, CultureInfo.InvariantCulture);
                     break;
 
                 case VariableValueTypes.String:
@@ -548,7 +548,7 @@ namespace Garvanex.Shell.Views.DetailViews.Event
                             return false;
                         }
 
-                        value  = Convert.ToDouble(parameter.Value);
+                        value  = Convert.ToDouble(parameter.Value, CultureInfo.InvariantCulture);
                         format = null;
                         return true;
 
