@@ -153,9 +153,8 @@ namespace Garvanex.Shell.Views.DetailViews
 
             foreach (PropertyInfo pageProperty in _pageProperties)
             {
-                // The values are read from ParentViewModel, so the properties found on the source
-                // type must also exist on the parent.
-                if (pageProperty.GetValue(ParentViewModel) == error.Source)
+                // The values are read from the source, whose type declares these properties.
+                if (pageProperty.GetValue(_source) == error.Source)
                 {
                     return true;
                 }
