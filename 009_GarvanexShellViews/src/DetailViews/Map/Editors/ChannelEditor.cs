@@ -54,7 +54,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map.Editors
                     // If the id is not in the cache, a placeholder is shown whose title is the
                     // formatted id, so the id stays visible.
                     _resource = Globals.CurrentSession.DataReader.GetCachedItem<CentralServer.Resource>((int)value)
-                        ?? new DefaultResource(CSObjectTypes.Channel, ResourceType.Channel, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter), 0);
+                        ?? new DefaultResource(CSObjectTypes.Channel, ResourceType.Channel, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter), (int)value);
                 }
 
                 // Setting the value from code only refreshes the display. EditValueChanged is
