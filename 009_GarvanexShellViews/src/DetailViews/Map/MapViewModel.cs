@@ -67,6 +67,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map
 			// previously loaded map.
 			_initialImageData = null;
 			ImageData = null;
+			Image = null;
 
 			if (response?.GetCsObjects<BinaryData>().FirstOrDefault(x => x.Name == "BackgroundImage") is { } imageData)
 			{
