@@ -338,7 +338,7 @@ namespace Garvanex.Shell.Views.DetailViews.Report
             
             // The saved counters are sorted and numbered here; the CounterFilter change check
             // compares selected Counters with this list by SequenceEqual, which depends on order.
-            foreach (var counter in reportConfig.Counters.OrderBy(x => x.DeviceCounterId).ThenBy(x => x.ChannelId))
+            foreach (var counter in reportConfig.Counters.OrderBy(x => x.ChannelId).ThenBy(x => x.DeviceCounterId))
             {
                 _originalCounters.Add(new Counter
                                           {
