@@ -105,11 +105,11 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
             // An empty port falls back to 5432, so the port is always written explicitly.
             string port = (Port ?? 5432).ToString();
 
-            string host = Host.Get(x => x.Trim());
-            string database = Database.Get(x => x.Trim());
-            string username = Username.Get(x => x.Trim());
-            // The password is trimmed and passed through Escape unchanged, so a semicolon in it
-            // splits the key/value pair.
+            string host = Escape(Host.Get(x => x.Trim()));
+            string database = Escape(Database.Get(x => x.Trim()));
+            string username = Escape(Username.Get(x => x.Trim()));
+            // The password is trimmed and passed through Escape, which quotes it when it holds
+            // characters that would otherwise split the key/value pair.
             string password = Escape(Password.Get(x => x.Trim()));
             return $@"User id={username};Password={password};Host={host};Port={port};Database={database};Pooling=true;Minimum Pool Size=5;Maximum Pool Size=100;";
         }
@@ -129,11 +129,14 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
         }
 
         /// <summary>
-        /// Returns the text as given; no quoting is applied for PostgreSQL.
+        /// Returns the text as given, or wrapped in double quotes (inner quotes doubled) when it
+        /// contains a semicolon, equals sign or quote character.
         /// </summary>
         private string Escape(string text)
         {
-            return text;
+            if (text == null || text.IndexOfAny(new[] { ';', '=', '"', '\'' }) < 0)
+                return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
         }
 
         /// <summary>
