@@ -82,7 +82,10 @@ namespace Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile
 			// Changes are reset after the read, so the values just loaded do not count as edits.
 			this.ResetChanges();
 			this.UpdateState();
-			this.AddGroups(_groupCollection);
+			if (_groupCollection != null)
+			{
+				this.AddGroups(_groupCollection);
+			}
 		}
 
 		public void Save(ICSObject resource, UpdateRequest request)
