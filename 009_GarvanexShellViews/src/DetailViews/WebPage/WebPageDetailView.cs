@@ -20,7 +20,7 @@ namespace Garvanex.Shell.Views.DetailViews.WebPage
 		{
 			InitializeComponent();
 
-			ViewModelType = typeof(GarvanexPageViewModel);
+			ViewModelType = typeof(WebPageDetailViewModel);
 			ViewModelBinding += OnViewModelBinding;
 			ViewModelUnbinding += ReportDetailPageView_ViewModelUnbinding;
 
