@@ -202,6 +202,7 @@ namespace Garvanex.Shell
             connectionArgs.AutoReconnect = false;
             connectionArgs.Host = otherServer.Host;
             connectionArgs.ServerUid = otherServer.Key;
+            connectionArgs.IsCloudConnection = false;
             return GarvanexConnection.CreateConnection(connectionArgs);
         }
 
