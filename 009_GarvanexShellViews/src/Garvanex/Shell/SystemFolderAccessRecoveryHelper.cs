@@ -58,9 +58,9 @@ namespace Garvanex.Shell
         public static List<IResource> ReadMissingSystemFolderAccessObjects()
         {
             var dataReader = Globals.CurrentSession.DataReader;
-            // Users and user groups are read in one call, and their folder relations come from the
-            // same result.
-            var result = dataReader.GetData(new[] { CSObjectTypes.User, CSObjectTypes.Usergroup }, DatabaseType.GARVANEX);
+            // Users, user groups and computer user groups are read in one call, and their folder
+            // relations come from the same result.
+            var result = dataReader.GetData(new[] { CSObjectTypes.User, CSObjectTypes.Usergroup, CSObjectTypes.Computerusergroup }, DatabaseType.GARVANEX);
             var resources = result
                 .GetReadOnlyEntityMap<Resource>()
                 .Values;
