@@ -167,7 +167,18 @@ namespace Garvanex.Shell.Views.MainView.CloudConnector
 
             
             // CancellationToken.None is used, so closing the dialog does not cancel this fetch.
-            var cloudUrl = await Globals.CurrentSession.DataManager.DoAsync(x => x.GetCloudServiceUrl(), CancellationToken.None);
+            string cloudUrl;
+            try
+            {
+                cloudUrl = await Globals.CurrentSession.DataManager.DoAsync(x => x.GetCloudServiceUrl(), CancellationToken.None);
+            }
+            catch (Exception ex)
+            {
+                // The pages await the load, so it completes here too; they then show no address.
+                DialogUtils.ShowError(ex.Message);
+                loadTaskCompletionSource.TrySetResult(false);
+                return;
+            }
             // A value that is already set is kept. The fetched address only fills an empty
             // CloudUrl.
             if (CloudUrl== null)
