@@ -244,6 +244,11 @@ namespace Garvanex.Shell.Views.MainView.Settings
             }
 
             var systemPolicies = policies.GetSystemPolicies();
+            if (systemPolicies == null)
+            {
+                return null;
+            }
+
             systemPolicies.SystemConfigurationFlags = systemPolicies.SystemConfigurationFlags.SetFlag(SystemConfigurationFlags.EnableFolders, value);
             policies.SetSystemPolicies(systemPolicies);
 
