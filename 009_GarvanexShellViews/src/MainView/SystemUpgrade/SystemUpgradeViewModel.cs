@@ -146,7 +146,7 @@ namespace Garvanex.Shell.Views.MainView.SystemUpgrade
 
             var cancellationToken = _source.Token;
             // Repeats while calls arrived during the last pass. The finally block lowers the
-            // count, so even the early return on a null status passes through it before the loop
+            // count, so even the early continue on a null status passes through it before the loop
             // test.
             while (RefreshCount > 0)
             {
@@ -170,7 +170,7 @@ namespace Garvanex.Shell.Views.MainView.SystemUpgrade
                     if (installationStatus == null)
                     {
                         UpgradeTasks.Clear();
-                        return;
+                        continue;
                     }
 
                     var newItems = new List<UpgradeTaskGridItem>();
