@@ -20,6 +20,9 @@ public partial class MultiPageDialogView : GarvanexXtraView, IDialogView
         ViewModelType = typeof(MultiPageDialogViewModel);
 
         _bottomPanel.BackColor = UiGlobals.FooterBackColor;
+
+        // Enter stays with the page editors, as in the object dialogs; Escape cancels.
+        CancelButton = _cancelButton;
     }
 
     #endregion
