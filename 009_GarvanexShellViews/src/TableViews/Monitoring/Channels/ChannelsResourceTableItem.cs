@@ -129,10 +129,10 @@ namespace Garvanex.Shell.Views.TableViews.Monitoring.Channels
                         channelStatus.ConfigurationUpdateResult.FormatWith(Globals.Formatters.HexFormatter));
                 }
 
-                // Raises the status to at least Warning, or Error on a non-zero configuration
+                // Raises the status to at least Success, or Error on a non-zero configuration
                 // result; UpdateStatus is expected to keep the more severe of the current and new
                 // status.
-                UpdateStatus(channelStatus.ConfigurationUpdateResult == 0 ? TableItemStatus.Warning : TableItemStatus.Error);
+                UpdateStatus(channelStatus.ConfigurationUpdateResult == 0 ? TableItemStatus.Success : TableItemStatus.Error);
 
                 // calculate recording status
                 RecordingStatus = channelStatus.RecordingStreamStatuses.Any(x => x.Value.RecordingStatus != RecordingStreamTypes.None) ? Resources.ChannelsTableItem_Activated : Resources.ChannelsTableItem_Not_activated;
