@@ -246,8 +246,8 @@ namespace Garvanex.Shell.Views.TableViews
                 updateModeTarget: DataSourceUpdateMode.OnPropertyChanged, makeResponsive: false);
             _controlBindings.AddActionBinding(_dropDownButton, this, x => x.Count, (button, handler) =>
             {
-                // One visible action gets a plain arrow. Any other count uses the split style.
-                button.DropDownArrowStyle = handler.Count == 1 ? DropDownArrowStyle.Show : DropDownArrowStyle.SplitButton;
+                // One visible action shows no arrow. Any other count uses the split style.
+                button.DropDownArrowStyle = handler.Count == 1 ? DropDownArrowStyle.Hide : DropDownArrowStyle.SplitButton;
             });
             _controlBindings.AddCommandBinding(_dropDownButton, this, BindingOptions.Visibility);
             _controlBindings.AddOneWayBinding(_dropDownButton, x => x.Visible, this, x => x.Visible);
