@@ -310,13 +310,13 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Pages.DeviceParameter
 
         private bool CanExecuteChangeModelCommand()
         {
-            return this.Items.Count > 0;
+            return this.Items.Count == 1;
         }
 
         private void ExecuteChangeModelCommand()
         {
-            // Single throws unless exactly one device is selected, although the command is enabled
-            // for any non-empty selection.
+            // Single throws unless exactly one device is selected, which the command requires
+            // before it is enabled.
             DeviceGridItem deviceGridItem = this.Items.Single();
 
             var newCategorizedModel = new DeviceModelWrapper(this.ModelProperty.Value);
