@@ -276,9 +276,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                     });
                 }
 
-                // MatchingType must not be null here: ToLower on null throws, and the catch then
-                // returns null, leaving the item without a tooltip.
-                bool isPlateNoMatching = !"platelist".Equals(item.MatchingType.ToLower());
+                // A watchlist with no matching type is treated as not being a plate list.
+                bool isPlateNoMatching = !"platelist".Equals(item.MatchingType?.ToLower());
                 //Vehicle Speed
                 int speed;
                 if (attributeSettings.Any(x => "vehiclespeed".Equals(x.Name) && x.IsChecked) && !string.IsNullOrEmpty(item.Speed) && int.TryParse(item.Speed, out speed))
