@@ -248,9 +248,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
 						Content = $"{Utilities.GetTranslationWord(item.Direction)}",
 					});
 				}
-				// A null MatchingType throws here, which makes the whole tooltip null. Any type
-				// other than "platelist" counts as a vehicle list.
-				bool isVehicleListType = !"platelist".Equals(item.MatchingType.ToLower());
+				// Any type other than "platelist", or none, counts as a vehicle list.
+				bool isVehicleListType = !"platelist".Equals(item.MatchingType?.ToLower());
 				// The speed must parse as an integer and is shown only for vehicle lists,
 				// converted from m/s into the registry unit. When that unit is unset it falls back
 				// to mph, so 10 m/s becomes about 22 mph after rounding.
