@@ -1975,9 +1975,10 @@ namespace DraroDex.Plugins.OSS.ViewModels
             catch (Exception e)
             {
                 Utilities.WriteLogException(e.Message, MethodBase.GetCurrentMethod().Name);
+                return false;
             }
-            // true is returned when no file is set and after a logged exception. Only a missing or
-            // rejected server reply returns false.
+            // true is returned when no file is set. A logged exception and a missing or rejected
+            // server reply return false.
             return true;
         }
 
