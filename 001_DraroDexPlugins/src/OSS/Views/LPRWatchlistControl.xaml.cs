@@ -268,7 +268,12 @@ namespace DraroDex.Plugins.OSS.Views
                         {
                             ScrollViewer mapListScrollViewer = Utilities.FindVisualChild<ScrollViewer>(CameraSearchLPRWatchlist.MapContainerList);
                             if (mapListScrollViewer != null)
+                            {
+                                eArg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
+                                eArg.RoutedEvent = MouseWheelEvent;
+                                eArg.Source = sender;
                                 mapListScrollViewer.RaiseEvent(eArg);
+                            }
                         }
 
                     }
