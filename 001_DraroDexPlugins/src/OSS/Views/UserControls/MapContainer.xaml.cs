@@ -673,7 +673,7 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
             try
             {
                 FacilityMapItemInfo mapItem = (FacilityMapItemInfo)border.Tag;
-                Border label = (Border)MapCanvas.FindName(GetUIElementName(mapItem, true, false, false));
+                Border label = MapCanvas.Children.OfType<Border>().FirstOrDefault(b => b.Name == GetUIElementName(mapItem, true, false, false));
                 if (label != null && (bool)e.NewValue != label.IsVisible)
                 {
                     // Hidden keeps the label's layout slot, unlike Collapsed.
