@@ -114,6 +114,25 @@ namespace Garvanex.Tests.Infrastructure
         }
 
         [Fact]
+        public void UiBindingProxy_TwoListenersThatBothUnsubscribeGetNoMoreChanges()
+        {
+            var source = new Source { Name = "a" };
+            var proxy = new UiBindingProxy<Source>(source, new RecordingContext());
+            var property = TypeDescriptor.GetProperties(proxy)["Name"];
+            var notices = 0;
+            EventHandler first = (s, e) => notices++;
+            EventHandler second = (s, e) => notices++;
+
+            property.AddValueChanged(proxy, first);
+            property.AddValueChanged(proxy, second);
+            property.RemoveValueChanged(proxy, first);
+            property.RemoveValueChanged(proxy, second);
+            source.Name = "b";
+
+            Assert.Equal(0, notices);
+        }
+
+        [Fact]
         public void ObservableProperty_RaisesValueOnRealChangesOnly()
         {
             var property = new ObservableProperty<int>(1);
