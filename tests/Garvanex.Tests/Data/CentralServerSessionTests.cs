@@ -163,5 +163,25 @@ namespace Garvanex.Tests.Data
                 Assert.Null(reader.DataReader.GetCachedItem<Folder>(id));
             }
         }
+
+        [Fact]
+        public void A_removed_resource_leaves_the_resource_snapshot_and_the_sort_order()
+        {
+            var cache = new UiResourceCache();
+            cache.AddOrUpdate(new Resource { Id = 1, Title = "Gate" });
+            cache.AddOrUpdate(new Resource { Id = 2, Title = "Lobby" });
+            cache.AddOrUpdate(new Resource { Id = 3, Title = "Yard" });
+            cache.AddOrUpdate(new Relation { Id = 10, ParentId = 1, ChildId = 2 });
+            cache.RemoveResource(3);
+            cache.UpdateUiResources();
+            Assert.Equal(new[] { 1, 2 }, cache.DefaultResourceSortOrder.Keys.OrderBy(x => x));
+
+            cache.RemoveResource(2);
+            var snapshot = cache.UpdateUiResources();
+
+            Assert.Equal(new[] { 1 }, snapshot.Keys);
+            Assert.Empty(snapshot[1].Children);
+            Assert.Equal(new[] { 1 }, cache.DefaultResourceSortOrder.Keys);
+        }
     }
 }
