@@ -183,5 +183,21 @@ namespace Garvanex.Tests.Data
             Assert.Empty(snapshot[1].Children);
             Assert.Equal(new[] { 1 }, cache.DefaultResourceSortOrder.Keys);
         }
+
+        [Fact]
+        public void A_resource_renamed_twice_in_one_batch_keeps_one_rank()
+        {
+            var cache = new UiResourceCache();
+            cache.AddOrUpdate(new Resource { Id = 1, Title = "Gate" });
+            cache.AddOrUpdate(new Resource { Id = 2, Title = "Lobby" });
+            cache.UpdateUiResources();
+
+            cache.AddOrUpdate(new Resource { Id = 1, Title = "Office" });
+            cache.AddOrUpdate(new Resource { Id = 1, Title = "Yard" });
+            cache.UpdateUiResources();
+
+            Assert.Equal(2, cache.DefaultResourceSortOrder[1]);
+            Assert.Equal(1, cache.DefaultResourceSortOrder[2]);
+        }
     }
 }
