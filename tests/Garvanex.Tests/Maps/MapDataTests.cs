@@ -284,6 +284,25 @@ namespace Garvanex.Tests.Maps
             Assert.Equal(new[] { "0,0", "0,1", "1,0", "2,0" }, excluded);
             Assert.Equal(2, updated);
         }
+
+        private sealed class RecreatableHost : BetterWfHost
+        {
+            public void Recreate() => RecreateHandle();
+        }
+
+        [Fact]
+        public void ARecreatedHostHandleKeepsTheController()
+        {
+            using (var host = new RecreatableHost())
+            {
+                host.Initiaize(new D2D.ExclusionGrid.ExclusionGridFactory());
+                host.CreateControl();
+                host.Recreate();
+
+                Assert.True(host.IsHandleCreated);
+                Assert.False(((Controller)host.Controller).IsDisposed);
+            }
+        }
     }
 
     public class IntervalCollectionTests
