@@ -185,5 +185,38 @@ namespace Garvanex.Tests.Shell.EventsActions
                     stored.Select(x => x.EventType).Distinct().OrderBy(x => x));
             }
         }
+
+        [Fact]
+        public void A_stored_float_limit_of_an_opc_event_is_saved_unchanged_under_a_decimal_comma_culture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            using (var form = new Form())
+            {
+                var view = new TestEventView();
+                form.Controls.Add(view);
+                form.Show();
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                    var stored = new CentralServer.Event { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = "Gate", EventType = EventTypes.OpcClient, ParentId = OpcClientId };
+                    new ConditionData { VariableName = "Plant.Gate", ValueType = VariableValueTypes.Float, Operator = ConditionData.ConditionOperators.InsideRange, DoubleValue = 1.5, DoubleValue2 = 2.5 }.Encode(stored);
+                    ((BaseObjectViewModel)view.ViewModel).CsObjectEditor.LoadObject(stored);
+                    Application.DoEvents();
+
+                    var page = (OpcClientEventDetailViewModel)view.Pages[PageViewType.OpcClientEvent].ViewModel;
+                    var saved = new CentralServer.Event { EventType = EventTypes.OpcClient };
+                    page.Save(saved, new UpdateRequest());
+
+                    var data = saved.DecodeAsConditionData();
+                    Assert.Equal(1.5, data.DoubleValue);
+                    Assert.Equal(2.5, data.DoubleValue2);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+            }
+        }
     }
 }
