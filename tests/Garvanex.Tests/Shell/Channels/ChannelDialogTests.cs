@@ -75,6 +75,22 @@ namespace Garvanex.Tests.Shell.Channels
         }
 
         [Fact]
+        public void A_channel_without_a_device_shows_its_details_page_without_edge_recording()
+        {
+            using (new MainWindowSession(_host.Port))
+            using (var dialog = new Form())
+            using (var view = ShowDialog(dialog, new DeviceChannel { Id = Globals.CurrentSession.IdGenerator.GetNextId(), Title = "Loose channel", ServerId = 1 }, new ChannelView()))
+            {
+                var channelViewModel = (ChannelViewModel)view.ViewModel;
+                WaitFor(() => view.IsBound);
+
+                Assert.Null(channelViewModel.Device);
+                Assert.False(((ChannelDetailViewModel)channelViewModel.PageViewModelInfos[PageViewType.Details].ViewModel).IsEdgeRecordingSupported);
+                Assert.False(Find<GarvanexIconEditBox>(view, x => x.Name == "_edgeStreamStorage").Visible);
+            }
+        }
+
+        [Fact]
         public void An_rtsp_channel_shows_its_rtsp_page_with_the_stored_stream_type_and_a_changed_stream_type_is_saved()
         {
             using (new MainWindowSession(_host.Port))
