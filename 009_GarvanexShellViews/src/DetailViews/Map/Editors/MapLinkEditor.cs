@@ -86,7 +86,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map.Editors
                 // the formatted id, so it is not lost.
                 _resource = value == null || (int)value == 0 ?
                     new DefaultResource(CSObjectTypes.MapLink, ResourceType.MapLink, Properties.Resources.MapLinkEditor_DefaultTitle) :
-                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.MapLink, ResourceType.MapLink, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter));
+                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.MapLink, ResourceType.MapLink, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter), (int)value);
                 UpdateControl();
             }
         }
