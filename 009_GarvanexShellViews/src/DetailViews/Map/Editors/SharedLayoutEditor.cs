@@ -37,7 +37,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map.Editors
                 // shown with a formatted-id title.
                 _resource = value == null || (int)value == 0 ?
                     new DefaultResource(CSObjectTypes.SharedLayout, ResourceType.SharedLayout, Properties.Resources.SharedLayoutEditor_DefaultTitle) :
-                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.SharedLayout, ResourceType.SharedLayout, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter));
+                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.SharedLayout, ResourceType.SharedLayout, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter), (int)value);
                 UpdateControl();
 
             }
