@@ -37,7 +37,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map.Editors
                 // titled from the formatted id, so the number survives a round trip.
                 _resource = value == null || (int)value == 0 ?
                     new DefaultResource(CSObjectTypes.ChannelResource, ResourceType.ChannelResource, Properties.Resources.ChannelEditor_DefaultTitle) :
-                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.ChannelResource, ResourceType.ChannelResource, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter));
+                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.ChannelResource, ResourceType.ChannelResource, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter), (int)value);
                 UpdateControl();
             }
         }
