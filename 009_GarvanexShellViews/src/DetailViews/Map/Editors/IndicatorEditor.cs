@@ -38,7 +38,7 @@ namespace Garvanex.Shell.Views.DetailViews.Map.Editors
                 // keeps its value and gets a title formatted from the id.
                 _resource = value == null || (int)value == 0 ?
                     new DefaultResource(CSObjectTypes.Indicator, ResourceType.Indicator, Properties.Resources.ResourceDisplayNameFormatter_Default) :
-                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.Indicator, ResourceType.Indicator, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter));
+                    (IResource)Globals.CurrentSession.DataReader.GetCachedItem<Resource>((int)value) ?? new DefaultResource(CSObjectTypes.Indicator, ResourceType.Indicator, ((int)value).FormatWith(Globals.Formatters.ResourceDisplayNameFormatter), (int)value);
                 UpdateControl();
             }
         }
