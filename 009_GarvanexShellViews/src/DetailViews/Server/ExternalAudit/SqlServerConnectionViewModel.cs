@@ -112,8 +112,8 @@ namespace Garvanex.Shell.Views.DetailViews.Server.ExternalAudit
             string portInfo = Port == null || Port == 1433 || Port == -1 ? null : string.Format(",{0}", Port.Value);
 
             string server = ((Server.Get(x => x.Trim()) + portInfo));
-            string database = Database.Get(x => x.Trim());
-            string username = Username.Get(x => x.Trim());
+            string database = Escape(Database.Get(x => x.Trim()));
+            string username = Escape(Username.Get(x => x.Trim()));
             // The password is trimmed before use, so leading or trailing spaces typed by the user
             // are dropped.
             string password = Escape(Password.Get(x => x.Trim()));
