@@ -205,8 +205,8 @@ namespace Garvanex.Shell.ViewModels.DetailViews.Server.ExternalAudit
             // value. A null Port gives "Port=3306".
             string port = (this.Port ?? 3306).ToString();
             string host = this.Host.Get(x => x.Trim());
-            string database = this.Database.Get(x => x.Trim());
-            string user = this.Username.Get(x => x.Trim());
+            string database = this.Escape(this.Database.Get(x => x.Trim()));
+            string user = this.Escape(this.Username.Get(x => x.Trim()));
             // The password is trimmed, so spaces around it are left out of the connection string.
             // GetData still stores them untrimmed.
             string password = this.Escape(this.Password.Get(x => x.Trim()));
@@ -238,6 +238,8 @@ namespace Garvanex.Shell.ViewModels.DetailViews.Server.ExternalAudit
         /// <returns>Escaped value</returns>
         private string Escape(string text)
         {
+            if (text == null) return null;
+            if (text.Contains("'") || text.Contains("\"") || text.Contains(";")) return string.Format("\"{0}\"", text.Replace("\"", "\"\""));
             return text;
         }
 
