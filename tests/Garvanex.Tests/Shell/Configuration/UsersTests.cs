@@ -11,6 +11,7 @@ using Garvanex.Shell.Views.DetailViews;
 using Garvanex.Shell.Views.DetailViews.Shared.AdministrationProfile;
 using Garvanex.Shell.Views.DetailViews.Shared.Permissions;
 using Garvanex.Shell.Views.DetailViews.User;
+using Garvanex.Shell.Views.DetailViews.UserGroupLdap;
 using Garvanex.Shell.Views.TableViews;
 using Garvanex.Shell.Views.TableViews.Configuration.Devices;
 using Garvanex.Shell.Views.TableViews.Configuration.Users;
@@ -128,6 +129,19 @@ namespace Garvanex.Tests.Shell.Configuration
                 // The Operators group (1010) grants Channels through its own profile; the user's profile sets nothing.
                 Assert.False(channels.IsSet);
                 Assert.Equal(new[] { 1010 }, channels.InheritedFrom);
+            }
+        }
+
+        [Fact]
+        public void A_new_LDAP_group_opens_with_its_administration_profile_page_loaded()
+        {
+            using (new MainWindowSession(_host.Port, mainWindow: false))
+            {
+                using var view = new LdapGroupView();
+                var viewModel = (LdapGroupViewModel)view.ViewModel;
+                viewModel.CsObjectEditor.CreateObject();
+                // The LDAP group has no membership page, so the profile page has no groups to inherit from.
+                Assert.True(viewModel.GetViewModel<AdministrationProfilePageViewModel>(PageViewType.AdministrationProfile).IsLoaded);
             }
         }
 
