@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -81,6 +82,14 @@ namespace Garvanex.Tests.Shell.Configuration
                 Assert.Equal(DatabaseType.PostgreSql, page.DatabaseType);
                 Assert.Contains("db.local", page.ConnectionData);
             }
+        }
+
+        [Fact]
+        public void A_PostgreSql_password_with_a_semicolon_reaches_the_connection_string_whole()
+        {
+            var connection = new PostgresConnectionViewModel { Host = "db.local", Username = "auditor", Password = "audit;2024" };
+            var parsed = new DbConnectionStringBuilder { ConnectionString = connection.GetConnectionString() };
+            Assert.Equal("audit;2024", parsed["Password"]);
         }
     }
 }
