@@ -691,14 +691,14 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                 {
                     var result = false;
                     // Capabilities are compared in lower case on both sides, since the list above
-                    // uses lower-case names. A null Capability or IsChecked throws, and the camera
-                    // list found so far is returned.
+                    // uses lower-case names. A null Capability throws, and the camera list found so
+                    // far is returned; a null IsChecked counts as unchecked.
                     var capabilites = cam.Capability.ConvertAll(x => x.ToLower());
                     if (capabilites.Intersect(listSupportedCapabilities).Any())
                     {
                         result = true;
                     }
-                    if (cam.IsChecked.Value && result)
+                    if (cam.IsChecked.GetValueOrDefault() && result)
                     {
                         listSupportedCameras.Add(new AICameraInfo()
                         {
