@@ -655,7 +655,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		public global::System.DateTime DateTimeToUtc { get; set; }
 		public bool IsVisibled { get; set; }
 
-		// The timeline (PastEventFilterSectionViewModel.6) reads the alarm by these names.
+		// The timeline (PastEventFilterSectionViewModel.Timeline) reads the alarm by these names.
 		public string CameraID => this.CameraInfo?.CameraID;
 
 		public string ServerID => this.CameraInfo?.ServerID;
