@@ -1,118 +1,162 @@
 using System;
-using System.Windows;
+using Garvanex.Infrastructure.Utililities;
 
 namespace Garvanex.D2D
 {
-	/// <summary>
-	/// Base for scene controllers over typed scene data: the monitor, snapshots and Updated come
-	/// from Controller; this adds the data, the client area and centring.
-	/// </summary>
-	public abstract class Controller<T> : Controller
-		where T : ISceneData
-	{
-		protected Rect _clientRect = new Rect(0, 0, 10, 10);
+    /// <summary>
+    /// Base for controllers that publish an immutable scene snapshot for rendering: edits happen
+    /// under the monitor, readers take the latest snapshot via GetBuffer. Controller&lt;T&gt; adds
+    /// the typed data and the client area on top of it.
+    /// </summary>
+    public abstract class Controller : IController, IDisposable
+    {
+        private readonly SynchronizedMonitor _monitor;
+        private readonly object _bufferLock = new object();
+        private ISceneData _frame;
 
-		protected T _data;
+        protected Controller()
+        {
+            RaiseUpdated = true;
+            _monitor = new SynchronizedMonitor();
+            // The monitor fires Updated after an update is requested, so the snapshot is rebuilt
+            // from outside any edit in progress.
+            _monitor.Updated += delegate { UpdateBuffer(); };
+        }
 
-		public T Data => _data;
+        protected bool _raiseUpdated;
 
-		public Size ClientSize
-		{
-			get
-			{
-				using (LockRead())
-				{
-					return _clientRect.Size;
-				}
-			}
-			set
-			{
-				ClientRect = new Rect(_clientRect.X, _clientRect.Y, value.Width, value.Height);
-			}
-		}
+        public bool RaiseUpdated
+        {
+            get { return _raiseUpdated; }
+            set { _raiseUpdated = value; }
+        }
 
-		/// <summary>
-		/// Only a changed rectangle is applied; it is handed to the data once data is set.
-		/// </summary>
-		public Rect ClientRect
-		{
-			get
-			{
-				using (LockRead())
-				{
-					return _clientRect;
-				}
-			}
-			set
-			{
-				using (LockWrite())
-				{
-					if (_clientRect == value)
-					{
-						return;
-					}
-					if (_data == null)
-					{
-						_clientRect = value;
-						return;
-					}
-					SetClientRect(value);
-				}
-			}
-		}
+        public bool IsDisposed { get; private set; }
 
-		/// <summary>
-		/// Replaces the data and gives it the current client size; data of another type throws
-		/// InvalidCastException.
-		/// </summary>
-		public void SetData(ISceneData data)
-		{
-			using (LockWrite())
-			{
-				_data = (T)data;
-				if (_data != null)
-				{
-					SetClientRect(_clientRect);
-				}
-			}
-		}
+        /// <summary>
+        /// A second Dispose returns at once, so Dispose(bool) runs at most once.
+        /// </summary>
+        public virtual void Dispose()
+        {
+            if (IsDisposed)
+            {
+                return;
+            }
+            Dispose(true);
+            IsDisposed = true;
+            GC.SuppressFinalize(this);
+        }
 
-		protected virtual void SetClientRect(Rect rectangle)
-		{
-			using (LockWrite())
-			{
-				_clientRect = rectangle;
-				_data.ClientSize = rectangle.Size;
-			}
-		}
+        /// <summary>
+        /// Enters the monitor for writing; the snapshot is rebuilt when the outermost entry ends.
+        /// </summary>
+        public IDisposable Lock()
+        {
+            return LockWrite();
+        }
 
-		/// <summary>
-		/// Moves the viewport so the centre of the scene bounds is in its middle.
-		/// </summary>
-		protected void Center()
-		{
-			using (LockWrite())
-			{
-				var center = _data.Bounds.Center();
-				var viewPort = _data.ViewPort;
-				_data.ViewPort = new Rect(center.X - viewPort.Width / 2.0, center.Y - viewPort.Height / 2.0, viewPort.Width, viewPort.Height);
-			}
-		}
+        public void RequestUpdate()
+        {
+            _monitor.RequestUpdate();
+        }
 
-		/// <summary>
-		/// A clone is handed to the renderer so later edits do not change a frame being drawn.
-		/// </summary>
-		protected override ISceneData GetSceneBuffer()
-		{
-			using (LockRead())
-			{
-				var cloneable = _data as ICloneable;
-				if (cloneable == null)
-				{
-					return _data;
-				}
-				return (ISceneData)cloneable.Clone();
-			}
-		}
-	}
+        /// <summary>
+        /// The separate buffer lock lets a renderer fetch the last snapshot without waiting on the
+        /// read/write monitor.
+        /// </summary>
+        public ISceneData GetBuffer()
+        {
+            lock (_bufferLock)
+            {
+                return _frame;
+            }
+        }
+
+        public IDisposable LockWrite(bool checkReentrancy = false)
+        {
+            return _monitor.Enter(true, checkReentrancy);
+        }
+
+        /// <summary>
+        /// Runs BeforeUpdate under the write lock; leaving the write lock publishes a new snapshot.
+        /// </summary>
+        public void Update()
+        {
+            using (LockWrite())
+            {
+                BeforeUpdate();
+            }
+        }
+
+        /// <summary>
+        /// Requests a new snapshot when BeforeUpdate reports a change or force is set.
+        /// </summary>
+        public void Update(bool force)
+        {
+            using (LockRead())
+            {
+                if (BeforeUpdate() || force)
+                {
+                    _monitor.RequestUpdate();
+                }
+            }
+        }
+
+        public event EventHandler Updated;
+
+        protected virtual bool BeforeUpdate()
+        {
+            return false;
+        }
+
+        protected abstract ISceneData GetSceneBuffer();
+
+        protected virtual void Dispose(bool isDisposing)
+        {
+        }
+
+        protected IDisposable LockRead(bool checkReentrancy = false)
+        {
+            return _monitor.Enter(false, checkReentrancy);
+        }
+
+        /// <summary>
+        /// Notifications arriving after Dispose are dropped, so no subscriber sees a disposed
+        /// controller.
+        /// </summary>
+        protected virtual void OnUpdated()
+        {
+            if (IsDisposed)
+            {
+                return;
+            }
+            EventHandler h = Updated;
+            if (h != null)
+            {
+                h(this, EventArgs.Empty);
+            }
+        }
+
+        private void UpdateBuffer()
+        {
+            // The snapshot is built before taking the buffer lock so the lock is held only for the
+            // reference swap.
+            ISceneData result = GetSceneBuffer();
+            lock (_bufferLock)
+            {
+                _frame = result;
+            }
+            // Host code can turn RaiseUpdated off to swap buffers silently, for example during
+            // batched edits.
+            if (RaiseUpdated)
+            {
+                OnUpdated();
+            }
+        }
+
+        ~Controller()
+        {
+            Dispose(false);
+        }
+    }
 }
