@@ -27,31 +27,26 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		/// </summary>
 		private void ReleaseMemoryProperties()
 		{
-			bool flag = this.FaceAlarmDetails != null;
-			if (flag)
+			if (this.FaceAlarmDetails != null)
 			{
 				this.FaceAlarmDetails = null;
 			}
 			// Cancelling the token comes before stopping the background alarm thread, so any work
 			// still running sees the cancellation before the thread is torn down.
-			bool flag2 = this._CancelTokenPastEventTab != null;
-			if (flag2)
+			if (this._CancelTokenPastEventTab != null)
 			{
 				this._CancelTokenPastEventTab.Cancel();
 			}
 			this.StopThreadGetAlarmBackground();
-			bool flag3 = this._LogMultiThreadGetThumbnailPastEvent != null;
-			if (flag3)
+			if (this._LogMultiThreadGetThumbnailPastEvent != null)
 			{
 				this._LogMultiThreadGetThumbnailPastEvent.Clear();
 			}
-			bool flag4 = this._LocalAlarmPastEventThread != null;
-			if (flag4)
+			if (this._LocalAlarmPastEventThread != null)
 			{
 				this._LocalAlarmPastEventThread.Clear();
 			}
-			bool flag5 = this._LocalCachePastAlarmModels != null;
-			if (flag5)
+			if (this._LocalCachePastAlarmModels != null)
 			{
 				this._LocalCachePastAlarmModels.Clear();
 			}
@@ -68,60 +63,49 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		public Dictionary<Constants.SystemType, bool> GetFilterControlStatusPastEvent()
 		{
 			Dictionary<Constants.SystemType, bool> filterControlStatus = new Dictionary<Constants.SystemType, bool>();
-			bool flag = this.FacePastEventModel != null;
-			if (flag)
+			if (this.FacePastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Face, this.FacePastEventModel.IsOnFilter);
 			}
-			bool flag2 = this.PeoplePastEventModel != null;
-			if (flag2)
+			if (this.PeoplePastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.People, this.PeoplePastEventModel.IsOnFilter);
 			}
-			bool flag3 = this.AIVMDPastEventModel != null;
-			if (flag3)
+			if (this.AIVMDPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Aivmd, this.AIVMDPastEventModel.IsOnFilter);
 			}
-			bool flag4 = this.SoundPastEventModel != null;
-			if (flag4)
+			if (this.SoundPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Sound, this.SoundPastEventModel.IsOnFilter);
 			}
-			bool flag5 = this.OccupancyPastEventModel != null;
-			if (flag5)
+			if (this.OccupancyPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Occupancy, this.OccupancyPastEventModel.IsOnFilter);
 			}
-			bool flag6 = this.VehiclePastEventModel != null;
-			if (flag6)
+			if (this.VehiclePastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Vehicle, this.VehiclePastEventModel.IsOnFilter);
 			}
-			bool flag7 = this.AnomalyPastEventModel != null;
-			if (flag7)
+			if (this.AnomalyPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Anomaly, this.AnomalyPastEventModel.IsOnFilter);
 			}
-			bool flag8 = this.LPRPastEventModel != null;
-			if (flag8)
+			if (this.LPRPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.LPR, this.LPRPastEventModel.IsOnFilter);
 			}
-			bool flag9 = this.OCRPastEventModel != null;
-			if (flag9)
+			if (this.OCRPastEventModel != null)
 			{
 				// The OCR model is reported under SystemType.Genesis, not under a type of its own
 				// name, so readers of this dictionary must look it up by Genesis.
 				filterControlStatus.Add(Constants.SystemType.Genesis, this.OCRPastEventModel.IsOnFilter);
 			}
-			bool flag10 = this.ContainerPastEventModel != null;
-			if (flag10)
+			if (this.ContainerPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Container, this.ContainerPastEventModel.IsOnFilter);
 			}
-			bool flag11 = this.CustomPastEventModel != null;
-			if (flag11)
+			if (this.CustomPastEventModel != null)
 			{
 				filterControlStatus.Add(Constants.SystemType.Custom, this.CustomPastEventModel.IsOnFilter);
 			}
@@ -134,8 +118,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
-			bool flag = !this._DisposedValue;
-			if (flag)
+			if (!this._DisposedValue)
 			{
                 this.ReleaseMemoryProperties();
 			}

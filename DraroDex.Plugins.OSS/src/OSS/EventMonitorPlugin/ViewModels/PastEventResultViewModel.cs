@@ -36,8 +36,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		{
 			// The result collection and its clone are created together, only when the list is
 			// empty, so that both are non-null after construction.
-			bool flag = this._AlarmResults == null;
-			if (flag)
+			if (this._AlarmResults == null)
 			{
 				this._AlarmResults = new ObservableCollection<AlarmItemViewModel>();
 				this.ClonedAlarmResults = new ObservableCollection<AlarmItemViewModel>();
@@ -49,8 +48,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 			this._ShowSearchButtonCenter = false;
 			this.IsActiveTimeline = Visibility.Collapsed;
 			this._IsOpenResearchPopup = false;
-			bool flag2 = this.ListModeDisplayItems == null;
-			if (flag2)
+			if (this.ListModeDisplayItems == null)
 			{
 				this.ListModeDisplayItems = new ObservableCollection<ModeDisplayItem>();
 			}
@@ -472,12 +470,10 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		{
 			try
 			{
-				bool flag = this.AlarmItemSelected == null;
-				if (!flag)
+				if (this.AlarmItemSelected != null)
 				{
 					VehicleAlarmViewModel vehicleAlarmItem = null;
-					bool flag2 = this.AlarmItemSelected is VehicleAlarmViewModel;
-					if (flag2)
+					if (this.AlarmItemSelected is VehicleAlarmViewModel)
 					{
 						vehicleAlarmItem = (VehicleAlarmViewModel)this.AlarmItemSelected;
 					}
@@ -495,11 +491,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		/// </summary>
 		public void OpenPeopleSearchOption()
 		{
-			bool flag = this.AlarmItemSelected == null;
-			if (!flag)
+			if (this.AlarmItemSelected != null)
 			{
-				bool flag2 = this.AlarmItemSelected is PeopleAlarmViewModel;
-				if (flag2)
+				if (this.AlarmItemSelected is PeopleAlarmViewModel)
 				{
 					PeopleAlarmViewModel peopleAlarm = (PeopleAlarmViewModel)this.AlarmItemSelected;
 					peopleAlarm.IsOpenResearchPopup = true;
@@ -509,11 +503,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
 		public void ClosePeopleSearchOption()
 		{
-			bool flag = this.AlarmItemSelected == null;
-			if (!flag)
+			if (this.AlarmItemSelected != null)
 			{
-				bool flag2 = this.AlarmItemSelected is PeopleAlarmViewModel;
-				if (flag2)
+				if (this.AlarmItemSelected is PeopleAlarmViewModel)
 				{
 					PeopleAlarmViewModel peopleAlarm = (PeopleAlarmViewModel)this.AlarmItemSelected;
 					peopleAlarm.IsOpenResearchPopup = false;

@@ -99,19 +99,15 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		/// </summary>
 		public void SetDetailPeopleAlarmItem(PeopleAlarmViewModel alarmItem, AlarmEventItem peopleDetailAlarmItem)
 		{
-			bool flag = peopleDetailAlarmItem != null;
-			if (flag)
+			if (peopleDetailAlarmItem != null)
 			{
-				bool flag2 = peopleDetailAlarmItem is PeopleAlarmEventItem;
-				if (flag2)
+				if (peopleDetailAlarmItem is PeopleAlarmEventItem)
 				{
 					PeopleAlarmEventItem peopleAlarmEventItem = peopleDetailAlarmItem as PeopleAlarmEventItem;
-					bool flag3 = peopleAlarmEventItem != null;
-					if (flag3)
+					if (peopleAlarmEventItem != null)
 					{
 						DetailMatching detailAlarmItem = alarmItem.CreateDetailAlarmItem(peopleAlarmEventItem);
-						bool flag4 = detailAlarmItem != null;
-						if (flag4)
+						if (detailAlarmItem != null)
 						{
 							alarmItem.Details = detailAlarmItem.DetailString;
 						}
@@ -135,8 +131,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 			DetailMatching detailAlarmModel = null;
 			try
 			{
-				bool flag = item == null;
-				if (flag)
+				if (item == null)
 				{
 					return detailAlarmModel;
 				}
@@ -154,13 +149,11 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
 		protected virtual void Dispose(bool disposing)
 		{
-			bool flag = !this._DisposedValue;
-			if (flag)
+			if (!this._DisposedValue)
 			{
 				// The attribute list is cleared and set to null only when disposing is true. It is
 				// not rebuilt after this, so later reads of PeopleAttributes see null.
-				bool flag2 = disposing && this.PeopleAttributes != null;
-				if (flag2)
+				if (disposing && this.PeopleAttributes != null)
 				{
 					this.PeopleAttributes.Clear();
 					this.PeopleAttributes = null;

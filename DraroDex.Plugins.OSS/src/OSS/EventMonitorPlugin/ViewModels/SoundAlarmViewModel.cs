@@ -45,8 +45,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 				// Sound alarms have no registered image or feature, so the empty-registration
 				// state is shown.
 				alarm.IsRegisteredImageEmpty = true;
-				bool flag6 = alarmSearch.AudioDetect != null;
-				if (flag6)
+				if (alarmSearch.AudioDetect != null)
 				{
 					// The level and threshold are shown on two lines, for example "Level: 72 " and
 					// then "Threshold: 60" on the next line.
@@ -70,8 +69,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
 		protected virtual void Dispose(bool disposing)
 		{
-			bool flag = !this._DisposedValue;
-			if (flag)
+			if (!this._DisposedValue)
 			{
 				this._DisposedValue = true;
 			}

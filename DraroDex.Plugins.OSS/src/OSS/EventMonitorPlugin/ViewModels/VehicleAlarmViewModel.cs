@@ -87,19 +87,15 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		/// </summary>
 		public void SetDetailVehicleAlarmItem(VehicleAlarmViewModel alarmItem, AlarmEventItem vehicleDetailAlarmItem)
 		{
-			bool flag = vehicleDetailAlarmItem != null;
-			if (flag)
+			if (vehicleDetailAlarmItem != null)
 			{
-				bool flag2 = vehicleDetailAlarmItem is VehicleAlarmEventItem;
-				if (flag2)
+				if (vehicleDetailAlarmItem is VehicleAlarmEventItem)
 				{
 					VehicleAlarmEventItem vehicleAlarmEventItem = vehicleDetailAlarmItem as VehicleAlarmEventItem;
-					bool flag3 = vehicleAlarmEventItem != null;
-					if (flag3)
+					if (vehicleAlarmEventItem != null)
 					{
 						DetailMatching detailAlarmItem = alarmItem.CreateDetailAlarmItem(vehicleAlarmEventItem);
-						bool flag4 = detailAlarmItem != null;
-						if (flag4)
+						if (detailAlarmItem != null)
 						{
 							alarmItem.Details = detailAlarmItem.DetailString;
 						}
@@ -121,8 +117,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 			DetailMatching detailAlarmModel = null;
 			try
 			{
-				bool flag = item == null;
-				if (flag)
+				if (item == null)
 				{
 					return detailAlarmModel;
 				}
@@ -140,13 +135,11 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
 		protected virtual void Dispose(bool disposing)
 		{
-			bool flag = !this._DisposedValue;
-			if (flag)
+			if (!this._DisposedValue)
 			{
 				// The attribute list is released only when disposing is true. After this,
 				// VehicleAttributes is null.
-				bool flag2 = disposing && this.VehicleAttributes != null;
-				if (flag2)
+				if (disposing && this.VehicleAttributes != null)
 				{
 					this.VehicleAttributes.Clear();
 					this.VehicleAttributes = null;
