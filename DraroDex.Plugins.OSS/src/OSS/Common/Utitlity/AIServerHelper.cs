@@ -176,7 +176,7 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
                     var versions = response.ResultBody.MultiAISoftVersion.Split('.');
                     if (versions.Length > 2)
                     {
-                        var lstver = new List<string>();
+                        var versionParts = new List<string>();
                         var i = 0;
                         foreach (var ver in versions)
                         {
@@ -184,10 +184,10 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
                             {
                                 break;
                             }
-                            lstver.Add(ver);
+                            versionParts.Add(ver);
                             i++;
                         }
-                        multiAiSoftVer = string.Join(".", lstver.Select(x => x).ToList());
+                        multiAiSoftVer = string.Join(".", versionParts.Select(x => x).ToList());
                     }
                 }
 

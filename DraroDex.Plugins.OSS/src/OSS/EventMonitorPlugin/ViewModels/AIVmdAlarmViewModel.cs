@@ -76,18 +76,18 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 					}
 				}
 				stringBuilder.Append(string.Format("{0}: {1}", Properties.Resources.AIVMDDectionAreaTitle, alarmSearch.AreaID));
-				double num = 0.0;
+				double likelihoodPercent = 0.0;
 				// Likelihood is a 0..1 fraction, turned into a percentage: 0.876 becomes 87.6 and
 				// is shown as "88%" after rounding.
 				if (alarmSearch.AIVMD != null && alarmSearch.AIVMD.Likelihood > 0.0)
 				{
-					num = alarmSearch.AIVMD.Likelihood * 100.0;
+					likelihoodPercent = alarmSearch.AIVMD.Likelihood * 100.0;
 				}
 				// Zero, negative or missing confidence all show the not-available text instead of
 				// "0%".
-				if (0.0 < num)
+				if (0.0 < likelihoodPercent)
 				{
-					stringBuilder.Append(string.Format("{0}{1}: {2}", global::System.Environment.NewLine, Properties.Resources.DetectedScore, string.Format("{0}%", global::System.Math.Round(num))));
+					stringBuilder.Append(string.Format("{0}{1}: {2}", global::System.Environment.NewLine, Properties.Resources.DetectedScore, string.Format("{0}%", global::System.Math.Round(likelihoodPercent))));
 				}
 				else
 				{

@@ -542,7 +542,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		{
 			get
 			{
-				int num = 0;
+				int graphicsObjectId = 0;
 				if (this.ThumbnailResponseData != null && this.ThumbnailResponseData.ResultBody != null)
 				{
 					switch (this.EventType)
@@ -552,18 +552,18 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 						// than on the result body.
 						if (this.ThumbnailResponseData.ResultBody.RecommendedSize != null && this.ThumbnailResponseData.ResultBody.RecommendedSize.Count > 0)
 						{
-							int.TryParse(this.ThumbnailResponseData.ResultBody.RecommendedSize[0].GraphicsObjectID, out num);
+							int.TryParse(this.ThumbnailResponseData.ResultBody.RecommendedSize[0].GraphicsObjectID, out graphicsObjectId);
 						}
 						break;
 					case Constants.SystemType.People:
-						int.TryParse(this.ThumbnailResponseData.ResultBody.GraphicsObjectID, out num);
+						int.TryParse(this.ThumbnailResponseData.ResultBody.GraphicsObjectID, out graphicsObjectId);
 						break;
 					case Constants.SystemType.Vehicle:
-						int.TryParse(this.ThumbnailResponseData.ResultBody.GraphicsObjectID, out num);
+						int.TryParse(this.ThumbnailResponseData.ResultBody.GraphicsObjectID, out graphicsObjectId);
 						break;
 					}
 				}
-				return num;
+				return graphicsObjectId;
 			}
 		}
 		public bool IsPeopleSearchExactlyPhoto
@@ -704,7 +704,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 		{
 			try
 			{
-				bool flag = false;
+				bool accepted = false;
 				string text = string.Empty;
 				// Without camera info there is no server list or camera id, so nothing is sent and
 				// no notice is shown.
@@ -768,7 +768,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 							this.Status = Properties.Resources.Dismissed;
 							break;
 						}
-						flag = true;
+						accepted = true;
 						// Remaining servers are not contacted once one accepts the update.
 						break;
 					}
@@ -779,7 +779,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 						text = baseResponse.StatusBody.Details[0].Message;
 					}
 				}
-				if (!flag)
+				if (!accepted)
 				{
 					DraroDex.Plugins.OSS.Views.MessageBoxView messageBoxView = new DraroDex.Plugins.OSS.Views.MessageBoxView(text, string.Empty, Constants.MessageLayoutType.OKLayout, null, true, null, false);
 					messageBoxView.ShowDialog();

@@ -508,7 +508,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
             {
                 if (PastEventResultModel != null)
                 {
-                    int dataRevc = 0;
+                    int addedCount = 0;
 
                     foreach (AlarmItemViewModel item in alarmItemResults)
                     {
@@ -541,7 +541,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                         {
                             PastEventResultModel.AlarmResults.Add(item);
 
-                            dataRevc += 1;
+                            addedCount += 1;
                         }
 
                         // Every item goes into the cloned list, even one the status filter hides,
@@ -550,7 +550,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                     }
 
                     // ResultCount counts only items that passed the filter.
-                    PastEventResultModel.ResultCount += dataRevc;
+                    PastEventResultModel.ResultCount += addedCount;
                 }
             });
         }

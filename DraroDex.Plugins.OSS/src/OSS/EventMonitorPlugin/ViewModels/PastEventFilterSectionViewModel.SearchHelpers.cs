@@ -631,20 +631,20 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                         // queue only when a response arrived.
                         if (Utilities.GetNetworkCommunicationMode() == 2)
                         {
-                            var aGIwatchMessageInit = new iAGMessage { MessageId = messageId, ServerName = serverName, Request = request, ApiName = "CancelThumbnailSearchResult" };
-                            DraroDexFactory.DraroDexMessage.Add(aGIwatchMessageInit);
-                            if (aGIwatchMessageInit.Response == null)
+                            var cancelMessage = new iAGMessage { MessageId = messageId, ServerName = serverName, Request = request, ApiName = "CancelThumbnailSearchResult" };
+                            DraroDexFactory.DraroDexMessage.Add(cancelMessage);
+                            if (cancelMessage.Response == null)
                             {
-                                DraroDexFactory.SendRequestTo3rdServerCB(aGIwatchMessageInit);
-                                Utilities.WaitForReceiveRespone(aGIwatchMessageInit, 30);
+                                DraroDexFactory.SendRequestTo3rdServerCB(cancelMessage);
+                                Utilities.WaitForReceiveRespone(cancelMessage, 30);
                             }
-                            var aGIwatchMessage = Utilities.GetProgressingMessage(messageId);
-                            if (aGIwatchMessage != null && aGIwatchMessage.Response != null)
+                            var progressingMessage = Utilities.GetProgressingMessage(messageId);
+                            if (progressingMessage != null && progressingMessage.Response != null)
                             {
                                 // Any reply in mode 2 is deserialised to BaseResponse. A non-null
                                 // response, whatever its status, counts as cancelled.
-                                response = (BaseResponse)JsonConvert.DeserializeObject(aGIwatchMessage.Response.ToString(), typeof(BaseResponse));
-                                DraroDexFactory.DraroDexMessage.Remove(aGIwatchMessageInit);
+                                response = (BaseResponse)JsonConvert.DeserializeObject(progressingMessage.Response.ToString(), typeof(BaseResponse));
+                                DraroDexFactory.DraroDexMessage.Remove(cancelMessage);
                             }
                         }
                         else

@@ -448,8 +448,8 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.AlarmSearch
                 // Name matching ignores case and surrounding spaces, so "Preset 01" and " preset
                 // 01 " count as the same preset. A match asks whether to overwrite and returns
                 // either way, which means the count limit below is never checked for an overwrite.
-                var countPestExist = PresetList.Count(a => a.PresetName.Trim().ToLower().Equals(PresetNameSetting.Trim().ToLower()));
-                if (countPestExist > 0)
+                var countPresetExist = PresetList.Count(a => a.PresetName.Trim().ToLower().Equals(PresetNameSetting.Trim().ToLower()));
+                if (countPresetExist > 0)
                 {
                     var msgBox = new MessageBoxView(Properties.Resources.PresetNameExistMessage, string.Empty, Constants.MessageLayoutType.YesNoLayout, null, false, null, false);
                     Utilities.ShowDialog(msgBox);

@@ -120,12 +120,12 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
                     FilterDataItem filterItem = (FilterDataItem)btn.DataContext;
                     if (filterItem != null)
                     {
-                        var dconText = this.DataContext as ViewModels.SectionAlarmViewModels.SectionPeopleAlarmViewModel;
-                        dconText.RemoveFilterDataItem(filterItem);
+                        var sectionViewModel = this.DataContext as ViewModels.SectionAlarmViewModels.SectionPeopleAlarmViewModel;
+                        sectionViewModel.RemoveFilterDataItem(filterItem);
 
                         // Once the last item is removed, focus goes back to the section button so
                         // keyboard focus does not stay on a removed row.
-                        if (dconText.FilterDataAlarmList == null || dconText.FilterDataAlarmList.Count == 0)
+                        if (sectionViewModel.FilterDataAlarmList == null || sectionViewModel.FilterDataAlarmList.Count == 0)
                             PeopleAlarmButtonPopup.Focus();
                     }
                 }

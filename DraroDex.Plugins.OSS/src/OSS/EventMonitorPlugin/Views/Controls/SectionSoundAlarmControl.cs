@@ -135,11 +135,11 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
                     FilterDataItem filterItem = (FilterDataItem)btn.DataContext;
                     if (filterItem != null)
                     {
-                        var dconText = this.DataContext as ViewModels.SectionAlarmViewModels.SectionSoundAlarmViewModel;
-                        dconText.RemoveFilterDataItem(filterItem);
+                        var sectionViewModel = this.DataContext as ViewModels.SectionAlarmViewModels.SectionSoundAlarmViewModel;
+                        sectionViewModel.RemoveFilterDataItem(filterItem);
 
                         // After the last item is removed, focus returns to the section button.
-                        if (dconText.FilterDataAlarmList == null || dconText.FilterDataAlarmList.Count == 0)
+                        if (sectionViewModel.FilterDataAlarmList == null || sectionViewModel.FilterDataAlarmList.Count == 0)
                             SoundAlarmButtonPopup.Focus();
                     }
                 }

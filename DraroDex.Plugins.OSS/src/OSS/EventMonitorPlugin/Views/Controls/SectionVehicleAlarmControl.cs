@@ -139,12 +139,12 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
                     FilterDataItem filterItem = (FilterDataItem)btn.DataContext;
                     if (filterItem != null)
                     {
-                        var dconText = this.DataContext as ViewModels.SectionAlarmViewModels.SectionVehicleAlarmViewModel;
-                        dconText.RemoveFilterDataItem(filterItem);
+                        var sectionViewModel = this.DataContext as ViewModels.SectionAlarmViewModels.SectionVehicleAlarmViewModel;
+                        sectionViewModel.RemoveFilterDataItem(filterItem);
 
                         // If the list is now empty, focus returns to the section button so it is
                         // not left on a discarded row.
-                        if (dconText.FilterDataAlarmList == null || dconText.FilterDataAlarmList.Count == 0)
+                        if (sectionViewModel.FilterDataAlarmList == null || sectionViewModel.FilterDataAlarmList.Count == 0)
                             VehicleAlarmButtonPopup.Focus();
                     }
                 }
