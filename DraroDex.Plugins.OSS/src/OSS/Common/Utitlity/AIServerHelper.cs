@@ -187,7 +187,7 @@ namespace DraroDex.Plugins.OSS.Common.Utitlity
                             versionParts.Add(ver);
                             i++;
                         }
-                        multiAiSoftVer = string.Join(".", versionParts.Select(x => x).ToList());
+                        multiAiSoftVer = string.Join(".", versionParts);
                     }
                 }
 
