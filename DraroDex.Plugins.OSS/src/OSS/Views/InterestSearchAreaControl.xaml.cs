@@ -87,7 +87,7 @@ namespace DraroDex.Plugins.OSS.Views
 
                     // Screen height in device-independent units, e.g. 2160 pixels at DPI scale 1.5
                     // gives 1440.
-                    double hightScreen = (hostScreen.RealResolution.Height) / ((double)hostScreen.DpiScale.DpiScaleY);
+                    double hightScreen = (hostScreen.RealResolution.Height) / hostScreen.DpiScale.DpiScaleY;
                     // Pulls the popup up so its bottom edge stays on screen, e.g. height 1440,
                     // popup 600, offset 1000 becomes 840.
                     if (hightScreen < popupVerticalOffset + this.InterestAreaPopup.Height)

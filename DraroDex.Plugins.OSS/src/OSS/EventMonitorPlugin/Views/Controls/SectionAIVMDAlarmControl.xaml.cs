@@ -86,7 +86,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
             }
 
             // Check bottom of monitor
-            double screenHeight = currentScreen.RealResolution.Height / (double)currentScreen.DpiScale.DpiScaleY;
+            double screenHeight = currentScreen.RealResolution.Height / currentScreen.DpiScale.DpiScaleY;
             if (screenHeight < offsetY + AIVMDAlaramEventPopup.Height)
             {
                 // Pull the popup up so its bottom edge meets the screen bottom, e.g. 1080 / 1.0 -

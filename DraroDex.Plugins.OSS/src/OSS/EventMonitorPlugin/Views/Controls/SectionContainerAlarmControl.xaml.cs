@@ -52,7 +52,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
 			}
 			// Screen height in device-independent units, e.g. 2160 pixels at scale 2 gives 1080,
 			// so it compares with popup units.
-			var heightRealResolution = (currenrScreen.RealResolution.Height / (double)currenrScreen.DpiScale.DpiScaleY);
+			var heightRealResolution = (currenrScreen.RealResolution.Height / currenrScreen.DpiScale.DpiScaleY);
 			// Pulls the popup up so its bottom stays on screen; this runs after the top clamp, so
 			// a popup taller than the screen gets a negative offset.
 			if ((heightRealResolution) < (currentVertical + ContainerDetectionPopup.Height))

@@ -53,7 +53,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
             {
                 currentVertical = 0;
             }
-            var heightRealResolution = (currenrScreen.RealResolution.Height / (double)currenrScreen.DpiScale.DpiScaleY);
+            var heightRealResolution = (currenrScreen.RealResolution.Height / currenrScreen.DpiScale.DpiScaleY);
             // The bottom-edge clamp runs last, so it wins over the top clamp when the popup is
             // taller than the screen.
             if ((heightRealResolution) < (currentVertical + CustomDetectionPopup.Height))

@@ -73,7 +73,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
             // The resolution is divided by the DPI scale so the height is in the same
             // device-independent units as the popup offsets. Example: 2160 px at scale 1.5 gives
             // 1440.
-            var virtualScreenHeight = currenScreen.RealResolution.Height / (double)currenScreen.DpiScale.DpiScaleY;
+            var virtualScreenHeight = currenScreen.RealResolution.Height / currenScreen.DpiScale.DpiScaleY;
 
             // If the panel would run past the bottom, it is pulled up so its bottom edge meets the
             // screen edge. This check comes after the top clamp, so bottom fit wins when the panel

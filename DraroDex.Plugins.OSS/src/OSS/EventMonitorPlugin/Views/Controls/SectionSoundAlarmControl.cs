@@ -87,7 +87,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
             }
             // The screen height is converted to device-independent units so it matches the popup
             // offsets. Example: 1080 px at scale 1.25 gives 864.
-            var virtualScreenHeight = currenScreen.RealResolution.Height / (double)currenScreen.DpiScale.DpiScaleY;
+            var virtualScreenHeight = currenScreen.RealResolution.Height / currenScreen.DpiScale.DpiScaleY;
 
             // If the panel would overflow the bottom, it is pulled up to fit. This check runs
             // last, so it overrides the top clamp.

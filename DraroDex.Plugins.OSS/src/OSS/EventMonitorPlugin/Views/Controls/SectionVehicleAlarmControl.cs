@@ -90,7 +90,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
             }
             // Height is divided by the DPI scale to match the popup's device-independent offsets.
             // Example: 1440 px at scale 1.0 stays 1440.
-            var virtualScreenHeight = currenScreen.RealResolution.Height / (double)currenScreen.DpiScale.DpiScaleY;
+            var virtualScreenHeight = currenScreen.RealResolution.Height / currenScreen.DpiScale.DpiScaleY;
 
             // The bottom-fit check runs after the top clamp, so on a short screen the panel can
             // still end up with a negative top.
