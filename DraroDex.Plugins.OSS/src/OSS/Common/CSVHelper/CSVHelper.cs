@@ -421,7 +421,7 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
                         // trimmed before comparing, but the cell itself is not.
                         if(!string.IsNullOrEmpty(item[Country]) && ContainerMapHelper.Countries.Where(x => x.ValueText.ToLower().Trim() == item[Country].ToLower()).Count() <= 0)
                         {
-                            item[2] = string.Empty;
+                            item[Country] = string.Empty;
                         }
 
                         if (!string.IsNullOrEmpty(item[City]))
@@ -429,38 +429,38 @@ namespace DraroDex.Plugins.OSS.Common.CSVHelper
                             // A city containing a comma keeps it. The quotes are stripped for the
                             // lookup and added back on output, so the exported field stays one CSV
                             // field.
-                            item[3] = MakeStandardCityName(item[3]);
-                            if (item[3].Trim().Contains(","))
+                            item[City] = MakeStandardCityName(item[City]);
+                            if (item[City].Trim().Contains(","))
                             {
                                 updateCity = true;
-                                revisedCity = item[3].Trim().Replace('"', ' ').Trim();
+                                revisedCity = item[City].Trim().Replace('"', ' ').Trim();
                             }
                             else
                             {
-                                revisedCity = item[3].Trim();
+                                revisedCity = item[City].Trim();
                             }
 
                             if (ContainerMapHelper.Cities.Where(x => x.DisplayText.ToLower().Trim() == revisedCity.ToLower()).Count() <= 0)
                             {
-                                item[3] = string.Empty;
+                                item[City] = string.Empty;
                             }
                         }
 
                         if (!string.IsNullOrEmpty(item[Company]) )
                         {
-                            if (item[4].Trim().Contains(","))
+                            if (item[Company].Trim().Contains(","))
                             {
                                 updateCompany = true;
-                                revisedCompany = item[4].Trim().Replace('"', ' ').Trim();
+                                revisedCompany = item[Company].Trim().Replace('"', ' ').Trim();
                             }
                             else
                             {
-                                revisedCompany = item[4].Trim();
+                                revisedCompany = item[Company].Trim();
                             }                            
 
                             if (ContainerMapHelper.Companies.Where(x => x.DisplayText.ToLower().Trim() == revisedCompany.ToLower()).Count() <= 0)
                             {
-                                item[4] = string.Empty;
+                                item[Company] = string.Empty;
                             }
                         }
                         // The error flag covers only the code and size checks. Unknown country,
