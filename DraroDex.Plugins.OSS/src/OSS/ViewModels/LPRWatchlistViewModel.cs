@@ -228,7 +228,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
         {
             var matchingRequest = new GetMatchingRequests();
             SectionLPRGetResponse result = null;
-            if (Utilities.GetNetworkCommunicationMode() == 2)
+            if (Utilities.GetNetworkCommunicationMode() == (int)NetworkCommunicationMode.Proxy)
             {
                 result = Utilities.CreateAndSendMessageTo3rdServer<SectionLPRGetResponse>(new iAGMessage
                 {
@@ -465,7 +465,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             if (!string.IsNullOrEmpty(AIServerSelectedItem))
             {
                 LPRGroupGetResponse result = null;
-                if (Utilities.GetNetworkCommunicationMode() == 2)
+                if (Utilities.GetNetworkCommunicationMode() == (int)NetworkCommunicationMode.Proxy)
                 {
                     result = Utilities.CreateAndSendMessageTo3rdServer<LPRGroupGetResponse>(new iAGMessage
                     {

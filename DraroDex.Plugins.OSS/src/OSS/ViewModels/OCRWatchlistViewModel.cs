@@ -1110,7 +1110,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             GetMatchingRequests matchingRequest = new GetMatchingRequests();
             SectionOCRGetResponse result = null;
             Guid msgId = Guid.NewGuid();
-            if (Utilities.GetNetworkCommunicationMode() == 2)
+            if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
             {
                 iAGMessage message = new iAGMessage
                 {
@@ -1266,7 +1266,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                     {
                         DeleteMatchingResponse result = null;
                         Guid msgId = Guid.NewGuid();
-                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                         {
                             iAGMessage message = new iAGMessage
                             {
@@ -1505,7 +1505,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                                     {
                                         SetMatchingResponse result = null;
                                         Guid msgId = Guid.NewGuid();
-                                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                                         {
                                             iAGMessage message = new iAGMessage
                                             {
@@ -1543,7 +1543,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
                                     {
                                         SetMatchingResponse result = null;
                                         Guid msgId = Guid.NewGuid();
-                                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                                         {
                                             iAGMessage message = new iAGMessage
                                             {
@@ -1880,7 +1880,7 @@ namespace DraroDex.Plugins.OSS.ViewModels
             {
                 LPRGroupGetResponse result = null;
                 Guid msgId = Guid.NewGuid();
-                if (Utilities.GetNetworkCommunicationMode() == 2)
+                if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                 {
                     iAGMessage message = new iAGMessage
                     {

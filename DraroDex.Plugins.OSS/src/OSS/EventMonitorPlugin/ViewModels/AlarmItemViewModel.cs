@@ -721,7 +721,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 					DraroDex.Plugins.OSS.Domain.Response.Common.BaseResponse baseResponse;
 					// Mode 2 routes through the message relay, where the reply arrives
 					// asynchronously and is matched back by the message GUID.
-					if (Utilities.GetNetworkCommunicationMode() == 2)
+					if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
 					{
 						DraroDex.Plugins.OSS.Common.Utitlity.iAGMessage iAGMessage = new DraroDex.Plugins.OSS.Common.Utitlity.iAGMessage
 						{

@@ -77,7 +77,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                                         // In mode 2 the request goes out as a message and the
                                         // reply is polled for up to 30; the message is removed
                                         // from the shared list only when a response arrived.
-                                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                                         {
                                             iAGMessage message1 = new iAGMessage { MessageId = _Id_1, ApiName = "GetAlarmSearchSession", Request = alarmSearchRequest, ServerName = serverName };
                                             DraroDexFactory.DraroDexMessage.Add(message1);

@@ -757,7 +757,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
 
             // Mode 2 sends the request through the shared message channel and waits up to 30 for
             // the reply. Any other mode calls the API directly.
-            if (Utilities.GetNetworkCommunicationMode() == 2)
+            if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
             {
                 iAGMessage MessageRequest = new iAGMessage()
                 {

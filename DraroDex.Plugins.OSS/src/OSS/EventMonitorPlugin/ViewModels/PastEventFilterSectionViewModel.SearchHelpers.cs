@@ -629,7 +629,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
                         // In communication mode 2, the request goes through the shared message
                         // queue and waits up to 30 for a reply. The message is removed from the
                         // queue only when a response arrived.
-                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                         {
                             var cancelMessage = new iAGMessage { MessageId = messageId, ServerName = serverName, Request = request, ApiName = "CancelThumbnailSearchResult" };
                             DraroDexFactory.DraroDexMessage.Add(cancelMessage);

@@ -49,7 +49,7 @@ namespace DraroDex.Plugins.OSS.Models.Class
             // In mode 2 the message is added to the shared list before it is sent, so the reply
             // can be matched by MessageId. The message is removed only after a response has
             // arrived.
-            if (Utilities.GetNetworkCommunicationMode() == 2)
+            if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
             {
                 iAGMessage iAGMessage = new iAGMessage()
                 {
@@ -96,7 +96,7 @@ namespace DraroDex.Plugins.OSS.Models.Class
             try
             {
                 Guid MessageId = Guid.NewGuid();
-                if (Utilities.GetNetworkCommunicationMode() == 2)
+                if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                 {
                     iAGMessage iAGMessage = new iAGMessage()
                     {
@@ -320,7 +320,7 @@ namespace DraroDex.Plugins.OSS.Models.Class
             try
             {
                 GetLicensePlateResponse response = null;
-                if (Utilities.GetNetworkCommunicationMode() == 2)
+                if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                 {
                     Guid MessageId = Guid.NewGuid();
                     iAGMessage iAGMessage = new iAGMessage()

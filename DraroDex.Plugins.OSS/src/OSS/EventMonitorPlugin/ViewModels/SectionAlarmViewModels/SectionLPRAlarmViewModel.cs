@@ -64,7 +64,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
 					string serverName = client.Key;
 					var request = new GetMatchingRequests();
 					SectionLPRGetResponse response = null;
-					if (Utilities.GetNetworkCommunicationMode() == 2)
+					if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
 					{
 						Guid messageId = Guid.NewGuid();
 						iAGMessage iMessage = new iAGMessage()

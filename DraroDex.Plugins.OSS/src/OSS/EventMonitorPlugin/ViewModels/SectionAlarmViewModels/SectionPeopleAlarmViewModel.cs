@@ -49,7 +49,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                         var messageId = Guid.NewGuid();
                         // Mode 2 sends the request as a queued message and polls for the reply by
                         // MessageId. Every other mode calls the server API directly.
-                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                         {
                             var iAGMessage = new Common.Utitlity.iAGMessage()
                             {

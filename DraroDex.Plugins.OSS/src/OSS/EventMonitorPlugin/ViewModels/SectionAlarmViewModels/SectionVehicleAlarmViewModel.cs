@@ -61,7 +61,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                         // In communication mode 2 the request travels as a queued message and this
                         // thread blocks up to 30 seconds per server waiting for the reply;
                         // otherwise the API is called directly.
-                        if (Utilities.GetNetworkCommunicationMode() == 2)
+                        if (Utilities.GetNetworkCommunicationMode() == (int)Constants.NetworkCommunicationMode.Proxy)
                         {
                             Guid messageId = Guid.NewGuid();
                             var Request = new iAGMessage
