@@ -333,7 +333,6 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
         }
 
-        // #692
         public bool IsImageDragVisibility
         {
             get => _IsImageDragVisibility;
@@ -344,7 +343,6 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
         }
 
-        // #692
         public bool IsTextDragVisibility
         {
             get => _IsTextDragVisibility;
@@ -355,7 +353,6 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
         }
 
-        // #692
         public bool IsTextOrVisibility
         {
             get => _IsTextOrVisibility;
@@ -366,7 +363,6 @@ namespace DraroDex.Plugins.OSS.ViewModels
             }
         }
 
-        // #692
         public bool IsUploadFileBtnVisibility
         {
             get => _IsUploadFileBtnVisibility;
