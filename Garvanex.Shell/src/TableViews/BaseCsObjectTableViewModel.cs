@@ -16,8 +16,8 @@ namespace Garvanex.Shell.Views.TableViews
 			// The type id comes from an IdAttribute on the concrete class; with no attribute it
 			// stays null and every dialog id built from it is null too. SingleOrDefault throws if
 			// the attribute appears more than once.
-			Garvanex.Infrastructure.Annotations.IdAttribute a = System.Linq.Enumerable.SingleOrDefault<Garvanex.Infrastructure.Annotations.IdAttribute>(Garvanex.Infrastructure.Extensions.ObjectExtensions.GetClassAttributes<Garvanex.Infrastructure.Annotations.IdAttribute>(this, false));
-			this._typeId = ((a != null) ? a.Id : null);
+			Garvanex.Infrastructure.Annotations.IdAttribute idAttribute = System.Linq.Enumerable.SingleOrDefault<Garvanex.Infrastructure.Annotations.IdAttribute>(Garvanex.Infrastructure.Extensions.ObjectExtensions.GetClassAttributes<Garvanex.Infrastructure.Annotations.IdAttribute>(this, false));
+			this._typeId = ((idAttribute != null) ? idAttribute.Id : null);
 			this._editCommand = new Garvanex.Infrastructure.Bindings.Commands.Generic.HardCommand<T>(new System.Action<T>(this.ExecuteEditCommand), new System.Func<T, bool>(this.CanExecuteEditCommand));
 			// The two filters count rows created or updated in the current session; the flags are
 			// captured once when each item is built.
@@ -160,8 +160,8 @@ namespace Garvanex.Shell.Views.TableViews
 			{
 				return false;
 			}
-			T t = System.Linq.Enumerable.SingleOrDefault<T>(this.GetSelectedItems());
-			return this.GetEditCommandForItem(t).CanExecute(t);
+			T selectedItem = System.Linq.Enumerable.SingleOrDefault<T>(this.GetSelectedItems());
+			return this.GetEditCommandForItem(selectedItem).CanExecute(selectedItem);
 		}
 		protected override bool CanExecuteNavigateToItemCommand(object item)
 		{
@@ -287,8 +287,8 @@ namespace Garvanex.Shell.Views.TableViews
 		}
 		protected virtual void ExecuteEditSelectedItemCommand()
 		{
-			T t = System.Linq.Enumerable.SingleOrDefault<T>(this.GetSelectedItems());
-			this.GetEditCommandForItem(t).Execute(t);
+			T selectedItem = System.Linq.Enumerable.SingleOrDefault<T>(this.GetSelectedItems());
+			this.GetEditCommandForItem(selectedItem).Execute(selectedItem);
 		}
 		/// <summary>
 		/// Goes to the item's related view when one is defined, otherwise opens its editor;
@@ -296,21 +296,21 @@ namespace Garvanex.Shell.Views.TableViews
 		/// </summary>
 		protected override void ExecuteNavigateToItemCommand(object item)
 		{
-			T t = item as T;
-			if (t == null)
+			T tableItem = item as T;
+			if (tableItem == null)
 			{
 				throw new System.Exception("Unexpected Type");
 			}
-			ViewType viewTypeForItem = this.GetViewTypeForItem(t);
+			ViewType viewTypeForItem = this.GetViewTypeForItem(tableItem);
 			if (viewTypeForItem != ViewType.None)
 			{
 				this.ChangeView(viewTypeForItem, new T[]
 				{
-					t
+					tableItem
 				});
 				return;
 			}
-			this.GetEditCommandForItem(t).Execute(t);
+			this.GetEditCommandForItem(tableItem).Execute(tableItem);
 		}
 		protected virtual string GetDeletionDialogId(bool hasDeps)
 		{
