@@ -266,7 +266,7 @@ namespace Garvanex.Shell.Views.TableViews
 						if (updateResult != null && updateResult.ErrorCode == CentralServer.ErrorCode.Success)
 						{
 							this.OnDeleted(new Garvanex.Infrastructure.Bindings.DeleteEventArgs(selectedItems.ToList<T>()));
-							bool flag = await this.RefreshAsync(default(System.Threading.CancellationToken));
+							await this.RefreshAsync(default(System.Threading.CancellationToken));
 						}
 					}
 				}
@@ -389,14 +389,14 @@ namespace Garvanex.Shell.Views.TableViews
 			where x.CsObject is CentralServer.IEnableable && (x.CsObject as CentralServer.IEnableable).IsEnabled
 			select (CentralServer.ICSObject)((System.ICloneable)x.CsObject).Clone(), false))
 			{
-				bool flag = await this.RefreshAsync(default(System.Threading.CancellationToken));
+				await this.RefreshAsync(default(System.Threading.CancellationToken));
 			}
 		}
 		private async void ExecuteEditCommand(T o)
 		{
 			if (Garvanex.Shell.Views.Common.Utils.EditCSObject(o.CsObject, null, null).IsApplied)
 			{
-				bool flag = await this.RefreshAsync(default(System.Threading.CancellationToken));
+				await this.RefreshAsync(default(System.Threading.CancellationToken));
 			}
 		}
 		private async void ExecuteEnableCommand()
@@ -405,7 +405,7 @@ namespace Garvanex.Shell.Views.TableViews
 			where x.CsObject is CentralServer.IEnableable && !(x.CsObject as CentralServer.IEnableable).IsEnabled
 			select (CentralServer.ICSObject)((System.ICloneable)x.CsObject).Clone(), true))
 			{
-				bool flag = await this.RefreshAsync(default(System.Threading.CancellationToken));
+				await this.RefreshAsync(default(System.Threading.CancellationToken));
 			}
 		}
 		private string GetDialogId([Garvanex.Infrastructure.Annotations.NotNull] string id)
