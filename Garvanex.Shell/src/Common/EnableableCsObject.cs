@@ -34,8 +34,7 @@ namespace Garvanex.Shell.Views.Common
         /// </summary>
         public object Clone()
         {
-            T tmp = _object;
-            return new EnableableCsObject<T>((T)tmp.Clone(), _getEnabled, _setEnabled);
+            return new EnableableCsObject<T>((T)_object.Clone(), _getEnabled, _setEnabled);
         }
     }
 }
