@@ -28,13 +28,13 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup
 			StepsDescription = Resources.SmallBusinessWizardViewModel_StepsDescription.ToUi();
 			// Numbers the step captions 1, 2, 3 in list order, so reordering the list renumbers
 			// them.
-			var num = 0;
+			var stepNumber = 0;
 			WizardViewModelSteps = new List<WizardStepViewModel>
 			{
 				new WizardStepViewModel(this)
 				{
 					Image = ImageHelper.GetImage32(ImageType.Device),
-	                Caption = string.Format(Resources.SmallBusinessWizardViewModel_WizardViewModelSteps_Caption_Step_Format, ++num, Resources.SmallBusinessWizardViewModel_Device_Caption),
+	                Caption = string.Format(Resources.SmallBusinessWizardViewModel_WizardViewModelSteps_Caption_Step_Format, ++stepNumber, Resources.SmallBusinessWizardViewModel_Device_Caption),
 	                DefaultDescription = Resources.SmallBusinessWizardViewModel_Device_DefaultDescription,
 	                ActionDescription = Resources.SmallBusinessWizardViewModel_Device_ActionDescription,
 	                ExecuteDelegate = ExecuteDeviceAndChannelsStep,
@@ -43,7 +43,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup
 				new WizardStepViewModel(this)
 				{
 					Image = ImageHelper.GetImage32(ImageType.User),
-	                Caption = string.Format(Resources.SmallBusinessWizardViewModel_WizardViewModelSteps_Caption_Step_Format, ++num, Resources.SmallBusinessWizardViewModel_User_Caption),
+	                Caption = string.Format(Resources.SmallBusinessWizardViewModel_WizardViewModelSteps_Caption_Step_Format, ++stepNumber, Resources.SmallBusinessWizardViewModel_User_Caption),
 	                DefaultDescription = Resources.SmallBusinessWizardViewModel_User_DefaultDescription,
 	                ActionDescription = Resources.SmallBusinessWizardViewModel_User_ActionDescription,
 	                ExecuteDelegate = ExecuteUsersStep,
@@ -52,7 +52,7 @@ namespace Garvanex.Shell.Views.Wizards.InitialSetup
 				new WizardStepViewModel(this)
 				{
 					Image = ImageHelper.GetImage32(ImageType.EventAction),
-	                Caption = string.Format(Resources.SmallBusinessWizardViewModel_WizardViewModelSteps_Caption_Step_Format, ++num, Resources.SmallBusinessWizardViewModel_EventsActions_Caption),
+	                Caption = string.Format(Resources.SmallBusinessWizardViewModel_WizardViewModelSteps_Caption_Step_Format, ++stepNumber, Resources.SmallBusinessWizardViewModel_EventsActions_Caption),
 	                DefaultDescription = Resources.SmallBusinessWizardViewModel_EventsActions_DefaultDescription,
 	                ActionDescription = Resources.SmallBusinessWizardViewModel_EventsActions_ActionDescription,
 	                ExecuteDelegate = ExecuteEventsActionsStep,
