@@ -124,7 +124,7 @@ namespace Garvanex.Shell.Views.DetailViews.User
         }
 
         /// <summary>
-        /// CSDEV-6247 - If the copy window title contains spaces, then this will
+        /// If the copy window title contains spaces, then this will
         ///  put invalid information into the default description field.
         ///  so fixing this by replacing spaces with underscores.
         /// </summary>
