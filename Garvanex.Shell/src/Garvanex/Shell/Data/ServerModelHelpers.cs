@@ -62,10 +62,10 @@ namespace Garvanex.Shell.Data
 				return;
 			}
 
-			DeviceDigitalOutput.Modes modes = ((IEnumerable<DeviceDigitalOutput.Modes>)applicableModes).FirstOrDefault();
-			if (output.Mode != modes)
+			DeviceDigitalOutput.Modes firstApplicableMode = ((IEnumerable<DeviceDigitalOutput.Modes>)applicableModes).FirstOrDefault();
+			if (output.Mode != firstApplicableMode)
 			{
-				output.Mode = modes;
+				output.Mode = firstApplicableMode;
 			}
 
 			// An empty or null pulse list skips both checks, because Min and Max would throw on an
@@ -82,11 +82,11 @@ namespace Garvanex.Shell.Data
 				// {0.5, 2} and a value of 3, the value becomes 0.5.
 				if (((System.Enum)output.Capabilities).HasFlag((System.Enum)DeviceDigitalOutput.Capability.PulseTimeInRange))
 				{
-					float num = ((IEnumerable<float>)output.PulseTimeList).Min();
-					float num2 = ((IEnumerable<float>)output.PulseTimeList).Max();
-					if (output.PulseTimeFloat < num || output.PulseTimeFloat > num2)
+					float minPulseTime = ((IEnumerable<float>)output.PulseTimeList).Min();
+					float maxPulseTime = ((IEnumerable<float>)output.PulseTimeList).Max();
+					if (output.PulseTimeFloat < minPulseTime || output.PulseTimeFloat > maxPulseTime)
 					{
-						output.PulseTimeFloat = num;
+						output.PulseTimeFloat = minPulseTime;
 					}
 				}
 			}
