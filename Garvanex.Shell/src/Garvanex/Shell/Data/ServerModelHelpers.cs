@@ -35,13 +35,13 @@ namespace Garvanex.Shell.Data
 		public static IList<DeviceDigitalOutput.Modes> GetApplicableModes(this DeviceDigitalOutput output)
 		{
 			List<DeviceDigitalOutput.Modes> list = new List<DeviceDigitalOutput.Modes>();
-			if (((System.Enum)output.Capabilities).HasFlag((System.Enum)DeviceDigitalOutput.Capability.Bistable))
+			if (output.Capabilities.HasFlag(DeviceDigitalOutput.Capability.Bistable))
 			{
 				list.Add(DeviceDigitalOutput.Modes.Line);
 				list.Add(DeviceDigitalOutput.Modes.MainSource);
 			}
 
-			if (((System.Enum)output.Capabilities).HasFlag((System.Enum)DeviceDigitalOutput.Capability.Monostable))
+			if (output.Capabilities.HasFlag(DeviceDigitalOutput.Capability.Monostable))
 			{
 				list.Add(DeviceDigitalOutput.Modes.Pulse);
 			}
@@ -57,12 +57,12 @@ namespace Garvanex.Shell.Data
 		public static void Initialize(this DeviceDigitalOutput output, bool newItem)
 		{
 			IList<DeviceDigitalOutput.Modes> applicableModes = output.GetApplicableModes();
-			if (applicableModes.Contains(output.Mode) || !((IEnumerable<DeviceDigitalOutput.Modes>)applicableModes).Any())
+			if (applicableModes.Contains(output.Mode) || !applicableModes.Any())
 			{
 				return;
 			}
 
-			DeviceDigitalOutput.Modes firstApplicableMode = ((IEnumerable<DeviceDigitalOutput.Modes>)applicableModes).FirstOrDefault();
+			DeviceDigitalOutput.Modes firstApplicableMode = applicableModes.FirstOrDefault();
 			if (output.Mode != firstApplicableMode)
 			{
 				output.Mode = firstApplicableMode;
@@ -70,20 +70,20 @@ namespace Garvanex.Shell.Data
 
 			// An empty or null pulse list skips both checks, because Min and Max would throw on an
 			// empty sequence.
-			if (newItem && output.PulseTimeList != null && ((IEnumerable<float>)output.PulseTimeList).Any())
+			if (newItem && output.PulseTimeList != null && output.PulseTimeList.Any())
 			{
-				if (((System.Enum)output.Capabilities).HasFlag((System.Enum)DeviceDigitalOutput.Capability.PulseTime) && !output.PulseTimeList.Contains(output.PulseTimeFloat))
+				if (output.Capabilities.HasFlag(DeviceDigitalOutput.Capability.PulseTime) && !output.PulseTimeList.Contains(output.PulseTimeFloat))
 				{
-					output.PulseTimeFloat = ((IEnumerable<float>)output.PulseTimeList).Min();
+					output.PulseTimeFloat = output.PulseTimeList.Min();
 				}
 
 				// A range check runs after the list check, so an output with both flags is first
 				// snapped to the list minimum and then bounded by it. For example, with a list of
 				// {0.5, 2} and a value of 3, the value becomes 0.5.
-				if (((System.Enum)output.Capabilities).HasFlag((System.Enum)DeviceDigitalOutput.Capability.PulseTimeInRange))
+				if (output.Capabilities.HasFlag(DeviceDigitalOutput.Capability.PulseTimeInRange))
 				{
-					float minPulseTime = ((IEnumerable<float>)output.PulseTimeList).Min();
-					float maxPulseTime = ((IEnumerable<float>)output.PulseTimeList).Max();
+					float minPulseTime = output.PulseTimeList.Min();
+					float maxPulseTime = output.PulseTimeList.Max();
 					if (output.PulseTimeFloat < minPulseTime || output.PulseTimeFloat > maxPulseTime)
 					{
 						output.PulseTimeFloat = minPulseTime;
