@@ -39,7 +39,7 @@ namespace Garvanex.Shell.Views.TableViews
 		/// </summary>
 		private void OnCurrentChanged(object sender, System.EventArgs e)
 		{
-			if (((IBaseCsObjectTableItem)base.Current)?.CsObject == null)
+			if (base.Current?.CsObject == null)
 			{
 				return;
 			}
@@ -96,7 +96,7 @@ namespace Garvanex.Shell.Views.TableViews
 		private void ExecuteCopyObjectCommand()
 		{
 			// Copies a clone so the dialog never edits the object shown in the table.
-			CentralServer.ICSObject iCSObject = (CentralServer.ICSObject)((IBaseCsObjectTableItem)base.Current)?.CsObject.Clone();
+			CentralServer.ICSObject iCSObject = (CentralServer.ICSObject)base.Current?.CsObject.Clone();
 			if (iCSObject == null)
 			{
 				return;
@@ -110,7 +110,7 @@ namespace Garvanex.Shell.Views.TableViews
 		}
 		private bool CanExecuteCopyObjectCommand()
 		{
-			CentralServer.ICSObject cSObject = ((IBaseCsObjectTableItem)base.Current)?.CsObject;
+			CentralServer.ICSObject cSObject = base.Current?.CsObject;
 			if (cSObject == null)
 			{
 				return false;
@@ -121,7 +121,7 @@ namespace Garvanex.Shell.Views.TableViews
 			}
 			// Copy needs a current object, edit access to its type, and the type info allowing a
 			// copy.
-			return Garvanex.Shell.Data.ServerModelHelpers.GetCsObjectInfo(((object)cSObject).GetType()).CanEditCopy(cSObject);
+			return Garvanex.Shell.Data.ServerModelHelpers.GetCsObjectInfo(cSObject.GetType()).CanEditCopy(cSObject);
 		}
 		protected void AddDefaultEnableableActions()
 		{
