@@ -80,6 +80,18 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels
             if (VehiclePastEventModel != null)
                 VehiclePastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
 
+            if (OtherPastEventModel != null)
+                OtherPastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
+
+            if (OCRPastEventModel != null)
+                OCRPastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
+
+            if (ContainerPastEventModel != null)
+                ContainerPastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
+
+            if (OccupancyPastEventModel != null)
+                OccupancyPastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
+
             if (AIVMDPastEventModel != null)
             {
                 AIVMDPastEventModel.OnHandleFilterControlChanged += FilterItem_SelectionChanged;
