@@ -148,40 +148,10 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
 
                     // Like a drop, this path resets the view model, the rectangle and the
                     // transforms before raising OnSelectPhoto.
-                    if (DataContext != null && DataContext.GetType() == typeof(NewRegistrationViewModel))
+                    if (!ResetForNewPhoto())
                     {
-                        var vm = (NewRegistrationViewModel)DataContext;
-
-                        if (vm.IsGettingFaceDetect)
-                        {
-                            return;
-                        }
-
-                        vm.ResetEyeMask();
-                        vm.IsCheckArea = false;
-                        vm.DetectImageData = new ObservableCollection<DetectObject>();
-                        vm.ZoomValue = 7;
-                        vm.ZoomImage = 0.5;
-                        vm.TotalDetectedFace = 0;
-                        vm.CanRotateImage = false;
-                        vm.PreviewImage = null;
-                        vm.RectangleWidth = 0;
-                        vm.RectangleHeight = 0;
+                        return;
                     }
-
-                    imageRecTangle.Width = 0;
-                    imageRecTangle.Height = 0;
-                    Canvas.SetLeft(imageRecTangle, 0);
-                    Canvas.SetTop(imageRecTangle, 0);
-
-                    lblSelectedImageRespondingMessage.Text = string.Empty;
-
-                    TransformGroup group = new TransformGroup();
-                    group.Children.Add(new ScaleTransform());
-                    group.Children.Add(new TranslateTransform());
-                    ImageViewbox.RenderTransform = group;
-                    ImageViewbox.RenderTransformOrigin = new Point(0.0, 0.0);
-                    SetDefaultOriginalImage();
 
                     OnSelectPhoto?.Invoke(open.FileName, imageCanvas, imageRecTangle);
                 }
@@ -286,46 +256,10 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                         return;
                     }
 
-                    if (DataContext != null && DataContext.GetType() == typeof(NewRegistrationViewModel))
+                    if (!ResetForNewPhoto())
                     {
-                        var vm = (NewRegistrationViewModel)DataContext;
-
-                        // While face detection runs, the drop is ignored entirely: no reset and no
-                        // OnSelectPhoto.
-                        if (vm.IsGettingFaceDetect)
-                        {
-                            return;
-                        }
-
-                        vm.ResetEyeMask();
-                        vm.IsCheckArea = false;
-                        vm.DetectImageData = new ObservableCollection<DetectObject>();
-                        // ZoomValue 7 and ZoomImage 0.5 must stay consistent, since (7 - 2) / 10 =
-                        // 0.5. Otherwise the first slider move after a drop computes a wrong step.
-                        vm.ZoomValue = 7;
-                        vm.ZoomImage = 0.5;
-                        vm.TotalDetectedFace = 0;
-                        vm.CanRotateImage = false;
-                        vm.PreviewImage = null;
-                        vm.RectangleWidth = 0;
-                        vm.RectangleHeight = 0;
+                        return;
                     }
-
-                    imageRecTangle.Width = 0;
-                    imageRecTangle.Height = 0;
-                    Canvas.SetLeft(imageRecTangle, 0);
-                    Canvas.SetTop(imageRecTangle, 0);
-
-                    lblSelectedImageRespondingMessage.Text = string.Empty;
-
-                    // A fresh group resets the scale to 1 and the offset to 0 before the new image
-                    // is announced.
-                    TransformGroup group = new TransformGroup();
-                    group.Children.Add(new ScaleTransform());
-                    group.Children.Add(new TranslateTransform());
-                    ImageViewbox.RenderTransform = group;
-                    ImageViewbox.RenderTransformOrigin = new Point(0.0, 0.0);
-                    SetDefaultOriginalImage();
 
                     // Subscribers receive the canvas and the rectangle after the rectangle has
                     // been zeroed and moved back to 0,0.
@@ -345,6 +279,55 @@ namespace DraroDex.Plugins.OSS.Views.UserControls
                     e.Effects = DragDropEffects.None;
                 }
             }
+        }
+
+        /// <summary>
+        /// Resets the view model, the rectangle and the transforms for a newly chosen photo. Returns
+        /// false, and resets nothing, while face detection runs.
+        /// </summary>
+        private bool ResetForNewPhoto()
+        {
+            if (DataContext != null && DataContext.GetType() == typeof(NewRegistrationViewModel))
+            {
+                var vm = (NewRegistrationViewModel)DataContext;
+
+                // While face detection runs, the new photo is ignored entirely: no reset and no
+                // OnSelectPhoto.
+                if (vm.IsGettingFaceDetect)
+                {
+                    return false;
+                }
+
+                vm.ResetEyeMask();
+                vm.IsCheckArea = false;
+                vm.DetectImageData = new ObservableCollection<DetectObject>();
+                // ZoomValue 7 and ZoomImage 0.5 must stay consistent, since (7 - 2) / 10 =
+                // 0.5. Otherwise the first slider move after a new photo computes a wrong step.
+                vm.ZoomValue = 7;
+                vm.ZoomImage = 0.5;
+                vm.TotalDetectedFace = 0;
+                vm.CanRotateImage = false;
+                vm.PreviewImage = null;
+                vm.RectangleWidth = 0;
+                vm.RectangleHeight = 0;
+            }
+
+            imageRecTangle.Width = 0;
+            imageRecTangle.Height = 0;
+            Canvas.SetLeft(imageRecTangle, 0);
+            Canvas.SetTop(imageRecTangle, 0);
+
+            lblSelectedImageRespondingMessage.Text = string.Empty;
+
+            // A fresh group resets the scale to 1 and the offset to 0 before the new image
+            // is announced.
+            TransformGroup group = new TransformGroup();
+            group.Children.Add(new ScaleTransform());
+            group.Children.Add(new TranslateTransform());
+            ImageViewbox.RenderTransform = group;
+            ImageViewbox.RenderTransformOrigin = new Point(0.0, 0.0);
+            SetDefaultOriginalImage();
+            return true;
         }
 
         /// <summary>
