@@ -96,16 +96,16 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
 
                 foreach (var aivmdObject in aivmdObjects)
                 {
-                    // Object types are only collected from objects that also carry OtherLabels, so
-                    // an object with types but null OtherLabels adds no object-type entries.
+                    // Object types and other labels are collected independently: an object may
+                    // carry either one without the other.
                     if (aivmdObject.OtherLabels != null)
                     {
                         var labels = aivmdObject.OtherLabels.SelectMany(x => x.LabelNames).ToList();
                         otherLabels.AddRange(labels);
-                        if (aivmdObject.ObjectTypes != null)
-                        {
-                            objectTypes.AddRange(aivmdObject.ObjectTypes);
-                        }
+                    }
+                    if (aivmdObject.ObjectTypes != null)
+                    {
+                        objectTypes.AddRange(aivmdObject.ObjectTypes);
                     }
                 }
                 // Dedupes case-insensitively, keeping the first spelling seen, then sorts; e.g.
