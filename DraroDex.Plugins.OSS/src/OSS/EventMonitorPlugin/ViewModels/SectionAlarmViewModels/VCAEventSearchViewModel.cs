@@ -234,16 +234,16 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
             var vcaUnSelectedList = VCAAlarmEventList.Where(a => !a.IsCheckedEvent).ToList();
             if (vcaSelectedList != null && vcaSelectedList.Any())
             {
-                foreach (var item in VCAFilterData.Where(x => !x.Selected && vcaSelectedList.Any(v => v.VCAIdentifer == x.DisplayText)))
+                foreach (var item in VCAFilterData.Where(x => !x.Selected && vcaSelectedList.Any(v => v.VCAIdentifer == x.DisplayText && v.CameraModel == x.CameraModel)))
                 {
                     item.Selected = true;
                 }
             }
             if (vcaUnSelectedList != null && vcaUnSelectedList.Any())
             {
-                // Runs after the select pass, so if the same VCAIdentifer is both checked on one
-                // item and unchecked on another, the filter ends up cleared.
-                foreach (var item in VCAFilterData.Where(x => x.Selected && vcaUnSelectedList.Any(v => v.VCAIdentifer == x.DisplayText)))
+                // A filter item follows the event of its own camera model, so an unchecked event of
+                // another model with the same VCAIdentifer leaves it selected.
+                foreach (var item in VCAFilterData.Where(x => x.Selected && vcaUnSelectedList.Any(v => v.VCAIdentifer == x.DisplayText && v.CameraModel == x.CameraModel)))
                 {
                     item.Selected = false;
                 }
@@ -362,9 +362,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.ViewModels.SectionAlarmViewMod
                 }
 
             }
-            // Runs even when vcaAlarmItemPreset is null, in which case the AlarmType access below
-            // throws.
-            if (VCAAlarmEventList != null)
+            if (VCAAlarmEventList != null && vcaAlarmItemPreset != null)
             {
                 // Update all alarmType item selected
                 foreach (var alarmEventItem in VCAAlarmEventList)
