@@ -49,6 +49,9 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
 
         Point _PreviousMouseLocation;
 
+        // Kept between moves of a drag: every second move moves the image.
+        bool _IsMouseActive;
+
         /// <summary>
         /// The caller fills this map. It is handed to the view model only when Register or Search
         /// is clicked, so changes made before the click are picked up.
@@ -209,7 +212,6 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
         private void MediaPlayer_MouseDrag(object sender, System.Windows.Input.MouseEventArgs e)
         {
 
-            bool isMouseActive = false;
             // The hand cursor shows only while the left button is held, and the arrow cursor comes
             // back once it is released.
             if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
@@ -223,7 +225,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
 
             if (e.LeftButton == System.Windows.Input.MouseButtonState.Pressed)
             {
-                if (isMouseActive == true)
+                if (_IsMouseActive == true)
                 {
                     try
                     {
@@ -233,7 +235,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
                         Int32 deltaX = (Int32)(mousePosition.X - _PreviousMouseLocation.X);
                         Int32 deltaY = (Int32)(mousePosition.Y - _PreviousMouseLocation.Y);
                         _ViewModel.DragMoveImage(deltaX, deltaY);
-                        isMouseActive = false;
+                        _IsMouseActive = false;
                         // Update the previous mouse location
                         _PreviousMouseLocation = mousePosition;
 
@@ -245,7 +247,7 @@ namespace DraroDex.Plugins.OSS.EventMonitorPlugin.Views.Controls
                 }
                 else
                 {
-                    isMouseActive = true;
+                    _IsMouseActive = true;
                     return;
                 }
 
