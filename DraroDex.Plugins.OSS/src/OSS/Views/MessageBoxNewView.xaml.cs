@@ -177,6 +177,8 @@ namespace DraroDex.Plugins.OSS.Views
                     break;
             }
 
+            // Set UIElements first, so the text is measured with the label's font size
+            messageBoxLabel.Content = textBlock;
             // If the message is too long -> Add tooltip and allow its own line breaks
             textBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
             // The measured width includes the 20 + 20 padding. For example, text measuring 400
@@ -197,8 +199,6 @@ namespace DraroDex.Plugins.OSS.Views
                 textBlock.TextWrapping = TextWrapping.Wrap;
             }
 
-            // Set UIElements
-            messageBoxLabel.Content = textBlock;
             this.MessageContent.Children.Add(messageBoxLabel);
         }
 
@@ -225,14 +225,14 @@ namespace DraroDex.Plugins.OSS.Views
                 Padding = new Thickness(20, 0, 20, 0),
                 TextTrimming = TextTrimming.CharacterEllipsis
             };
+            // Set UIElements first, so the text is measured with the label's font size
+            messageBoxLabel.Content = textBlockMessage;
             // If the message is too long -> Add tooltip
             textBlockMessage.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
             if (textBlockMessage.DesiredSize.Width > 365)
             {
                 textBlockMessage.ToolTip = messages;
             }
-            // Set UIElements
-            messageBoxLabel.Content = textBlockMessage;
             this.MessageContent.Children.Add(messageBoxLabel);
         }
 
