@@ -277,6 +277,25 @@ namespace DraroDex.Plugins.OSS.Views
         {
             ControlTabName.SelectedIndex = 0;
             Utilities.IsFirstTimeOpenApp = false;
+            // Takes the CallBack events again after an Unloaded released them; removing them first
+            // keeps a single subscription while the constructor's are still in place.
+            UserControl_Unloaded(sender, e);
+            CallBack.OnHandleResearchThumbnailEvent += ResearchThumbnail;
+            CallBack.OnHandleOpenFilterAreaEvent += OpenFilterArea;
+            CallBack.OnHandleCollapsedFilterAreaEvent += CollapsedpeFilterArea;
+            CallBack.OnHandleDataLoadingEvent += ShowDataLoading;
+        }
+
+        /// <summary>
+        /// Releases the static CallBack events, which would otherwise keep a closed view and its view
+        /// model alive and reacting to every raise.
+        /// </summary>
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+            CallBack.OnHandleResearchThumbnailEvent -= ResearchThumbnail;
+            CallBack.OnHandleOpenFilterAreaEvent -= OpenFilterArea;
+            CallBack.OnHandleCollapsedFilterAreaEvent -= CollapsedpeFilterArea;
+            CallBack.OnHandleDataLoadingEvent -= ShowDataLoading;
         }
 
         /// <summary>
