@@ -657,13 +657,12 @@ namespace DraroDex.Plugins.OSS
         {
             var byteArray = Convert.FromBase64String(base64String);
 
-            using (var memoryStream = new System.IO.MemoryStream(byteArray))
-            {
-                memoryStream.Position = 0;
-                var returnImage = (Bitmap)System.Drawing.Image.FromStream(memoryStream);
+            // GDI+ reads from the stream for the Bitmap's whole life, so it is left open.
+            var memoryStream = new System.IO.MemoryStream(byteArray);
+            memoryStream.Position = 0;
+            var returnImage = (Bitmap)System.Drawing.Image.FromStream(memoryStream);
 
-                return returnImage;
-            }
+            return returnImage;
         }
 
         /// <summary>
@@ -1476,10 +1475,12 @@ namespace DraroDex.Plugins.OSS
         {
             try
             {
-                using var memStream = new System.IO.MemoryStream();
+                // GDI+ reads from the stream for the returned Bitmap's whole life, so it is left open.
+                var memStream = new System.IO.MemoryStream();
                 var encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create((BitmapSource)srcImage));
                 encoder.Save(memStream);
+                memStream.Position = 0;
 
                 var tempPath = String.Empty;
                 tempPath = System.IO.Path.GetTempPath();
@@ -1493,8 +1494,9 @@ namespace DraroDex.Plugins.OSS
                 }
                 var bmp = (Bitmap)System.Drawing.Image.FromStream(memStream);
                 using var fileStreamNew = new System.IO.FileStream(filename, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
-                bmp.Save(memStream, ImageFormat.Jpeg);
-                var bitmapArray = memStream.ToArray();
+                using var jpegStream = new System.IO.MemoryStream();
+                bmp.Save(jpegStream, ImageFormat.Jpeg);
+                var bitmapArray = jpegStream.ToArray();
                 fileStreamNew.Write(bitmapArray, 0, bitmapArray.Length);
 
                 return bmp;
@@ -1756,10 +1758,12 @@ namespace DraroDex.Plugins.OSS
         {
             try
             {
-                using var memStream = new System.IO.MemoryStream();
+                // GDI+ reads from the stream for the returned Bitmap's whole life, so it is left open.
+                var memStream = new System.IO.MemoryStream();
                 var encoder = new PngBitmapEncoder();
                 encoder.Frames.Add(BitmapFrame.Create((BitmapSource)srcImage));
                 encoder.Save(memStream);
+                memStream.Position = 0;
 
                 var tempPath = String.Empty;
                 tempPath = System.IO.Path.GetTempPath();
@@ -1773,9 +1777,10 @@ namespace DraroDex.Plugins.OSS
                 var bmp = (System.Drawing.Bitmap)System.Drawing.Image.FromStream(memStream);
 
                 using (var fileStreamNew = new System.IO.FileStream(filename, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
+                using (var jpegStream = new System.IO.MemoryStream())
                 {
-                    bmp.Save(memStream, ImageFormat.Jpeg);
-                    byte[] bitmapArray = memStream.ToArray();
+                    bmp.Save(jpegStream, ImageFormat.Jpeg);
+                    byte[] bitmapArray = jpegStream.ToArray();
                     fileStreamNew.Write(bitmapArray, 0, bitmapArray.Length);
                 }
 
@@ -3716,6 +3721,7 @@ namespace DraroDex.Plugins.OSS
                     decoder.DecodePixelWidth = width;
                     decoder.DecodePixelHeight = height;
                     memStream.Flush();
+                    memStream.Position = 0;
                     decoder.StreamSource = memStream;
                     decoder.EndInit();
 
