@@ -309,9 +309,10 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
             if (DemoMediaPlayer == null) return;
             if (!_DemoMediaPlayer.IsPlaying) return;
             float speed = 0;
-            // The speed is the text after the first '|', so "Rewind|0.5" gives 0.5x. If it does
-            // not parse, the speed is 0. The request is ignored while paused.
-            float.TryParse(e.ToString().Split('|')[1], out speed);
+            // The speed is the text after the first '|', so "Rewind|0.5" gives 0.5x, read with the
+            // invariant culture the host writes it in. If it does not parse, the speed is 0. The
+            // request is ignored while paused.
+            float.TryParse(e.ToString().Split('|')[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out speed);
             CurrentRate = speed;
             _DemoMediaPlayer.SetRate(CurrentRate);
         }
@@ -320,7 +321,7 @@ namespace DraroDex.Plugins.OSS.PlaybackDemo.ViewModels
             if (DemoMediaPlayer == null) return;
             if (!_DemoMediaPlayer.IsPlaying) return;
             float speed = 0;
-            float.TryParse(e.ToString().Split('|')[1], out speed);
+            float.TryParse(e.ToString().Split('|')[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out speed);
             CurrentRate = speed;
             _DemoMediaPlayer.SetRate(CurrentRate);
         }

@@ -814,8 +814,8 @@ namespace DraroDex.Plugins.OSS.SampleApp.ViewModels
                     CurrentRate = -0.5f;
                 }
                 // The pipe message is the command name, a bar and the new rate, e.g. "Rewind|0.5".
-                // The rate is formatted with the current culture.
-                SendMessage($"{messRewind}|{CurrentRate.ToString()}");
+                // The rate is formatted with the invariant culture, which the player reads it in.
+                SendMessage($"{messRewind}|{CurrentRate.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
             }
         }
 
@@ -840,7 +840,7 @@ namespace DraroDex.Plugins.OSS.SampleApp.ViewModels
                     CurrentRate = 0.5f;
                 }
                 // Same format as the rewind message, e.g. "Fast|2".
-                SendMessage($"{messFast}|{CurrentRate.ToString()}");
+                SendMessage($"{messFast}|{CurrentRate.ToString(System.Globalization.CultureInfo.InvariantCulture)}");
             }
         }
 
