@@ -29,8 +29,7 @@ namespace Garvanex.Shell.Views.DetailViews
 
         private void TitleProviderResourcePageViewModelUpdating(object sender, EventArgs e)
         {
-            // IsAutoTitle starts false, so a subclass must set it for GenerateTitle to be used at
-            // all.
+            // IsAutoTitle starts true, so GenerateTitle is used until a Title is set.
             if (!IsAutoTitle)
             {
                 return;
@@ -41,7 +40,7 @@ namespace Garvanex.Shell.Views.DetailViews
             ViewTitle = title;
         }
 
-        protected bool IsAutoTitle;
+        protected bool IsAutoTitle = true;
 
         protected string ViewTitle;
 
