@@ -10,7 +10,7 @@ using System.ComponentModel.DataAnnotations;
 namespace Garvanex.Shell.Views.DetailViews.Channel.OnvifMessages.MessageHandlers
 {
     /// <summary>
-    /// Shown as the details page for the SetVariable, SetMatrix and SetInput handler types.
+    /// Shown as the details page for the SetAlarm, SetMatrix and SetInput handler types.
     /// </summary>
     [View(typeof(EventDetailPageView))]
     public class EventDetailPageViewModel : PageViewModel, ITitleProvider

@@ -54,14 +54,14 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.OnvifMessages.MessageHandlers
             Pages.Clear();
             Items.Clear();
 
-            // Items[0] and Items[1] below rely on Items having just been cleared. Only SetAlarm
+            // Items[0] and Items[1] below rely on Items having just been cleared. Only SetVariable
             // gets the variable details page; a type not listed adds no pages.
             switch (Item.Type)
             {
                 case VMSManagedDevices.Serialization.Data.MessageHandlerType.SetVariable:
 
                     Items.Add(new NavBarItem { Text = Resources.Caption_Details, ImageType = ImageType.Details, Group = Groups[0], Value = PageType.Details, IsNotificationVisible = true });
-                    Pages.Add(new EventDetailPageViewModel(this) { NavBarItem = Items[0] });
+                    Pages.Add(new VariableDetailPageViewModel(this) { NavBarItem = Items[0] });
 
                     Items.Add(new NavBarItem { Text = "Mapping", ImageType = ImageType.Mapping, Group = Groups[0], Value = PageType.Mapping });
                     Pages.Add(new MappingPageViewModel(this) { NavBarItem = Items[1] });
@@ -85,7 +85,7 @@ namespace Garvanex.Shell.Views.DetailViews.Channel.OnvifMessages.MessageHandlers
                     break;
                 case VMSManagedDevices.Serialization.Data.MessageHandlerType.SetAlarm:
                     Items.Add(new NavBarItem { Text = Resources.Caption_Details, ImageType = ImageType.Details, Group = Groups[0], Value = PageType.Details, IsNotificationVisible = true });
-                    Pages.Add(new VariableDetailPageViewModel(this) { NavBarItem = Items[0] });
+                    Pages.Add(new EventDetailPageViewModel(this) { NavBarItem = Items[0] });
 
                     Items.Add(new NavBarItem { Text = "Mapping", ImageType = ImageType.Mapping, Group = Groups[0], Value = PageType.Mapping });
                     Pages.Add(new MappingPageViewModel(this) { NavBarItem = Items[1] });
