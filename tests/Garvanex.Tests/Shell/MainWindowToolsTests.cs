@@ -40,9 +40,11 @@ namespace Garvanex.Tests.Shell
 
                 var devices = Globals.CurrentSession.DataReader.GetData<Device>().Values.Select(x => x.Title).OrderBy(x => x).ToArray();
                 string[] listed = null, searched = null;
+                CyberSecurityReportDetailDialogViewModel dialog = null;
                 MainWindowSession.AnswerDialogs(() => commands.Single(x => x.Text == "Cybersecurity report").Execute(null), form =>
                 {
-                    var report = ((CyberSecurityReportDetailDialogViewModel)MainWindowSession.Find<CyberSecurityReportDetailView>(form).ViewModel).InnerModel;
+                    dialog = (CyberSecurityReportDetailDialogViewModel)MainWindowSession.Find<CyberSecurityReportDetailView>(form).ViewModel;
+                    var report = dialog.InnerModel;
                     MainWindowSession.WaitFor(() => report.Items.Count == devices.Length);
                     Assert.All(report.Items, x => Assert.Equal(Resources.DevicePasswordValidator_EmptyPassword, x.Problem));
                     var grid = (GarvanexGridView)MainWindowSession.Find<GarvanexGridControl>(form).MainView;
@@ -50,10 +52,12 @@ namespace Garvanex.Tests.Shell
                     MainWindowSession.Find<GarvanexSearchControl>(form).SearchText = "Parking";
                     MainWindowSession.WaitFor(() => grid.DataRowCount < devices.Length);
                     searched = Enumerable.Range(0, grid.DataRowCount).Select(x => ((CyberSecurityReportGridItem)grid.GetRow(x)).Source).ToArray();
+                    MainWindowSession.Find<GarvanexSimpleButton>(form, x => x.Name == "_ok").PerformClick();
                 });
 
                 Assert.Equal(devices, listed);
                 Assert.Equal(new[] { "Parking encoder" }, searched);
+                Assert.True(dialog.Result.IsSuccess);
             }
         }
 

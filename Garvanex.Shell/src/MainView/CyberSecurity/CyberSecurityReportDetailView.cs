@@ -43,7 +43,7 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
         }
 
         /// <summary>
-        /// Detaches the grid from the inner model, mirroring what the binding handler attaches.
+        /// Detaches the grid and the OK button, mirroring what the binding handler attaches.
         /// </summary>
         private void CyberSecurityReportDetailView_ViewModelUnbinding(object sender, EventArgs e)
         {
@@ -55,6 +55,7 @@ namespace Garvanex.Shell.Views.MainView.CyberSecurity
         {
             var viewModel = (CyberSecurityReportDetailDialogViewModel)this.ViewModel;
             _grid.ViewModel = viewModel.InnerModel;
+            ControlBindings.AddCommandBinding(_ok, viewModel.OkCommand);
         }
 
         public IDialogViewModel DialogViewModel => (IDialogViewModel)ViewModel;
