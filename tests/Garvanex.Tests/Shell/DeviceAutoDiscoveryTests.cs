@@ -29,6 +29,12 @@ namespace Garvanex.Tests.Shell
 
                 Assert.Equal(new[] { "192.0.2.31", "192.0.2.32" }, wizard.FoundDevices.Select(x => x.Host).OrderBy(x => x));
                 Assert.Equal(3, wizard.FoundChannels.Count);
+
+                // Back to no model: the channels go and the automatic title names the host.
+                var device = wizard.FoundDevices.First(x => x.Channels.Count > 0);
+                device.ModelId = 0;
+                Assert.Empty(device.Channels);
+                Assert.Contains(device.Host, device.DeviceTitle);
             }
         }
     }

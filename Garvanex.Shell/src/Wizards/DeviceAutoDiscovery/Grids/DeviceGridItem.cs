@@ -270,12 +270,13 @@ namespace Garvanex.Shell.Views.Wizards.DeviceAutoDiscovery.Grids {
                     else {
                         Device.ConfigFlags = 0;
                         _deviceModel = null;
+                        // The channels go first: the title setter renames them through the model.
+                        Channels.Clear();
                         // The model is already null at this point, so the automatic title becomes
                         // the "unknown" network format built from Host.
                         if (!_isTitleUpdated) {
                             DeviceTitle = ComposeDeviceTitle(_deviceModel);
                         }
-                        Channels.Clear();
                     }
                 }
             }
