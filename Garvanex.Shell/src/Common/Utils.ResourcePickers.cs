@@ -223,10 +223,11 @@ namespace Garvanex.Shell.Views.Common
 
         public static CentralServer.Resource SelectResourceExcept(CentralServer.CSObjectTypes type, string caption, IResource current, ISet<int> unselectable)
         {
-            // Secondary VCA mappings and ids in unselectable are left out.
+            // Only resources of the given type are offered; secondary VCA mappings and ids in
+            // unselectable are left out.
             return SelectResource(caption, current, () =>
                 Globals.CurrentSession.DataReader.GetData<CentralServer.Resource>(DatabaseType.Main).Values
-                .Where(x => x.Type != ResourceType.VCASecondaryMappings && !unselectable.Contains(((ICSObject)x).Id)));
+                .Where(x => ((ICSObject)x).ObjectType == type && x.Type != ResourceType.VCASecondaryMappings && !unselectable.Contains(((ICSObject)x).Id)));
         }
 
         public static CentralServer.Resource SelectResource(string caption, IResource current, Func<IEnumerable<IResource>> getSelectableResourcesDelegate)
